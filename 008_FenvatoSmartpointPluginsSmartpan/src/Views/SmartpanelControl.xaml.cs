@@ -1,0 +1,27 @@
+using System.Windows;
+using Fenvato.MvvmHelper;
+using Fenvato.Smartpoint.Container;
+using Fenvato.Smartpoint.Plugins.Smartpanel.Properties;
+using Fenvato.Smartpoint.Plugins.Smartpanel.Views.Controls;
+using Fenvato.Smartpoint.Plugins.Smartpanel.ViewModels;
+using Fenvato.Smartpoint.Plugins.Smartpanel.ViewModels.Interfaces;
+using Fenvato.GallaDor.Container;
+using Fenvato.GallaDor.Models.Interfaces;
+
+namespace Fenvato.Smartpoint.Plugins.Smartpanel.Views
+{
+    /// <summary>
+    /// Interaction logic for SmartpanelControl.xaml
+    /// </summary>
+    public partial class SmartpanelControl : ValidationUserControl
+    {
+        /// <summary>
+        /// Builds the panel's controls from its XAML; the class derives from ValidationUserControl,
+        /// and this constructor adds nothing else.
+        /// </summary>
+        public SmartpanelControl()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Fenvato.Quavanor.Controls;
+
+namespace Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket.Views
+{
+    /// <summary>
+    /// Interaction logic for PriceAsOneTicketCommandToolbarButtonView.xaml
+    /// </summary>
+    public partial class PriceAsOneTicketCommandToolbarButtonView : SmartCommandToolbarButton
+    {
+        /// <summary>
+        /// The button's content is defined in the SmartCommandToolbarButton base class, because its
+        /// XAML declares no children of its own.
+        /// </summary>
+        public PriceAsOneTicketCommandToolbarButtonView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,2 @@
+using System.Runtime.CompilerServices;
+using Fenvato.Smartpoint;

@@ -1,0 +1,27 @@
+using System;
+using Fenvato.Smartpoint.Helpers.UI;
+using Fenvato.Smartpoint.Plugins.SmartCopy.Properties;
+using Fenvato.Smartpoint.Controls.Interfaces;
+using Fenvato.TravelData;
+using Fenvato.Smartpoint.Plugins.SmartCopy.Helpers.TE7;
+
+namespace Fenvato.Smartpoint.Plugins.SmartCopy
+{
+    /// <summary>
+    /// Creating a Handler only sets the csWindow environment variable; nothing else happens.
+    /// </summary>
+    class Handler
+    {
+        public Handler()
+        {
+            Initialize();
+        }
+
+        private void Initialize()
+        {
+               // This sets the variable for the current process only; each new Handler sets it
+               // back to "Never Opened".
+               System.Environment.SetEnvironmentVariable("csWindow", "Never Opened");
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace PriveNo.com.elberel.cdsdv {
+    using System.Xml.Serialization;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.18408")]
+    public delegate void GetAllWorkstationDevicesExCompletedEventHandler(object sender, GetAllWorkstationDevicesExCompletedEventArgs e);
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.18408")]
+    public delegate void GetPoolInformationCompletedEventHandler(object sender, GetPoolInformationCompletedEventArgs e);
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.18408")]
+    public delegate void UpdateHPMInfoCompletedEventHandler(object sender, UpdateHPMInfoCompletedEventArgs e);
+}

@@ -1,0 +1,12 @@
+using Fenvato.ContentBrokerProxy.Models.VSD.BookingApi;
+
+namespace Fenvato.ContentBrokerProxy.Models
+{
+    /// <summary>
+    /// Wraps one unique id; null until assigned.
+    /// </summary>
+    public class BookingIdModel
+    {
+        public UniqueIdModel UniqueId { get; set; }
+    }
+}

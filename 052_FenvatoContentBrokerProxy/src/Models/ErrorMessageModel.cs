@@ -1,0 +1,10 @@
+namespace Fenvato.ContentBrokerProxy.Models
+{
+    /// <summary>
+    /// Wraps one error text; null until set.
+    /// </summary>
+    public class ErrorMessageModel
+    {
+        public string ErrorMessage { get; set; }
+    }
+}

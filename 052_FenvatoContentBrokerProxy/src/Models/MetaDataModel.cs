@@ -1,0 +1,9 @@
+namespace Fenvato.ContentBrokerProxy.Models
+{
+    /// <summary>
+    /// Internal and has no members.
+    /// </summary>
+    class MetaDataModel
+    {
+    }
+}

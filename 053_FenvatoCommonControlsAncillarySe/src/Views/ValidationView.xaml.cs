@@ -1,0 +1,20 @@
+using Fenvato.Common.Controls.AncillaryServices.Annotations;
+using System.Windows.Controls;
+
+
+namespace Fenvato.Common.Controls.AncillaryServices.Views
+{
+  /// <summary>
+  /// Interaction logic for ValidationView.xaml
+  /// </summary>
+  public partial class ValidationView : UserControl
+  {
+    /// <summary>
+    /// InitializeComponent must run first; it loads the XAML and creates the named elements.
+    /// </summary>
+    public ValidationView()
+    {
+      InitializeComponent();
+    }
+  }
+}

@@ -1,0 +1,63 @@
+using ContentBrokerServices;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using Fenvato.TravelData.Domain.Pricing;
+
+namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
+{
+    /// <summary>
+    /// A custom converter to deserialize an air filed fare object.
+    /// </summary>
+    public class AirFiledFareConverter : JsonConverter
+    {
+        /// <summary>
+        /// Type checks are not supported by this converter.
+        /// </summary>
+        /// <param name="objectType">The object type.</param>
+        /// <exception cref="NotSupportedException">Always thrown.</exception>
+        public override bool CanConvert(Type objectType)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Serialization is not handled by this converter; nothing is written.
+        /// </summary>
+        /// <param name="writer">The json writer</param>
+        /// <param name="value">The value to serialize</param>
+        /// <param name="serializer">The serializer</param>
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        {
+        }
+
+        /// <summary>
+        /// Deserializes a Json string in an air filed fare object.
+        /// </summary>
+        /// <param name="reader">The Json reader.</param>
+        /// <param name="objectType">The target object type.</param>
+        /// <param name="existingValue">The exiting value.</param>
+        /// <param name="serializer">The serializer.</param>
+        /// <returns></returns>
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
+
+            JObject item = JObject.Load(reader);
+
+            var val = Activator.CreateInstance(objectType, true);
+
+            // The segment information is not populated by this converter.
+            item.Remove("SegmentInformation");
+            item.Remove("SegmentInformationList");
+
+            // Populate all the other properties
+            serializer.Populate(item.CreateReader(), val);
+            return val;
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using ContentBrokerServices;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using Fenvato.TravelData.Domain.Car;
+
+namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
+{
+    /// <summary>
+    /// A custom converter to deserialize a car type object.
+    /// </summary>
+    public class CarTypeConverter : JsonConverter
+    {
+        /// <summary>
+        /// Type checks are not supported by this converter.
+        /// </summary>
+        /// <param name="objectType">The object type.</param>
+        /// <exception cref="NotSupportedException">Always thrown.</exception>
+        public override bool CanConvert(Type objectType)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Serialization is not handled by this converter; nothing is written.
+        /// </summary>
+        /// <param name="writer">The json writer</param>
+        /// <param name="value">The value to serialize</param>
+        /// <param name="serializer">The serializer</param>
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        {
+        }
+
+        /// <summary>
+        /// Deserializes a Json string in a car type object.
+        /// </summary>
+        /// <param name="reader">The Json reader.</param>
+        /// <param name="objectType">The target object type.</param>
+        /// <param name="existingValue">The exiting value.</param>
+        /// <param name="serializer">The serializer.</param>
+        /// <returns></returns>
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
+
+            JObject item = JObject.Load(reader);
+
+            string pseudoTypeCode = string.Empty;
+            JToken jTypeCode;
+            if (item.TryGetValue("PseudoTypeCode", out jTypeCode))
+            {
+                pseudoTypeCode = item.GetValue("PseudoTypeCode").ToString();
+            }
+            bool success = false;
+            CarSize carSize;
+            success = Enum.TryParse(item.GetValue("CarSize").ToString(), out carSize);
+
+            bool success2 = false;
+            CarCategory carCategory;
+            success2 = Enum.TryParse(item.GetValue("CarCategory").ToString(), out carCategory);
+
+            bool success3 = false;
+            CarSize carDriveType;
+            success3 = Enum.TryParse(item.GetValue("CarTransmissionAndDrive").ToString(), out carDriveType);
+
+            bool success4 = false;
+            CarSize carFuelAC;
+            success4 = Enum.TryParse(item.GetValue("CarFuelAndAirConditioning").ToString(), out carFuelAC);
+
+            object retCarType = null;
+
+            if (string.IsNullOrEmpty(pseudoTypeCode) && success && success2 && success3 && success4)
+            {
+                retCarType = Activator.CreateInstance(objectType, carSize, carCategory, carDriveType, carFuelAC);
+            }
+            else
+            {
+                retCarType = Activator.CreateInstance(objectType, pseudoTypeCode);
+            }
+
+            serializer.Populate(item.CreateReader(), retCarType);
+            return retCarType;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using Fenvato.TravelData.ContentBroker.Models.Air;
+
+namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
+{
+    /// <summary>
+    /// A custom converter to deserialize a Fenvato.TravelData.ContentBroker.Models.Air.UpsellBrand object.
+    /// </summary>
+    public class UpsellBrandConverter : JsonConverter
+    {
+        /// <summary>
+        /// Type checks are not supported by this converter.
+        /// </summary>
+        /// <param name="objectType">The object type.</param>
+        /// <exception cref="NotSupportedException">Always thrown.</exception>
+        public override bool CanConvert(Type objectType)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Serialization is not handled by this converter; nothing is written.
+        /// </summary>
+        /// <param name="writer">The json writer</param>
+        /// <param name="value">The value to serialize</param>
+        /// <param name="serializer">The serializer</param>
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        {
+        }
+
+        /// <summary>
+        /// Deserializes a Json string in a Fenvato.TravelData.ContentBroker.Models.Air.UpsellBrand object.
+        /// </summary>
+        /// <param name="reader">The Json reader.</param>
+        /// <param name="objectType">The target object type.</param>
+        /// <param name="existingValue">The exiting value.</param>
+        /// <param name="serializer">The serializer.</param>
+        /// <returns></returns>
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
+
+            JObject item = JObject.Load(reader);
+
+            // Default value for UpsellBrand.
+            var val = Activator.CreateInstance(objectType);
+           
+            // Populate all the other properties
+            serializer.Populate(item.CreateReader(), val);
+
+            return val;
+        }
+    }
+}

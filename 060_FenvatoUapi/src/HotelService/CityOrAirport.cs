@@ -1,0 +1,47 @@
+using System.Xml.Serialization;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Xml.Schema;
+using System;
+using System.ComponentModel;
+
+namespace Fenvato.Uapi.HotelService {
+  [Serializable()]
+  [GeneratedCode("System.Xml", "4.7.2558.0")]
+  [DebuggerStepThrough()]
+  [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.fenvato.com/schema/common_v37_0")]
+  [System.ComponentModel.DesignerCategoryAttribute("code")]
+  public class CityOrAirport : Location {
+    
+    private string codeField;
+    
+    private bool preferCityField;
+    
+    public CityOrAirport() {
+      this.preferCityField = false;
+    }
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Code {
+      get {
+        return this.codeField;
+      }
+      set {
+        this.codeField = value;
+        this.RaisePropertyChanged("Code");
+      }
+    }
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    [System.ComponentModel.DefaultValueAttribute(false)]
+    public bool PreferCity {
+      get {
+        return this.preferCityField;
+      }
+      set {
+        this.preferCityField = value;
+        this.RaisePropertyChanged("PreferCity");
+      }
+    }
+  }
+}

@@ -1,0 +1,53 @@
+namespace Fenvato.Uapi.HotelService {
+    [System.ServiceModel.ServiceContractAttribute(Namespace = "http://www.fenvato.com/service/hotel_v37_0", ConfigurationName = "HotelService.HotelSuperShopperServicePortType")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public interface HotelSuperShopperServicePortType {
+        [System.ServiceModel.OperationContractAttribute(Action = "http://localhost:8080/kestrel/HotelService", ReplyAction = "*")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults = true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeFeeInfo))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeTax))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeProviderReservationDetail))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(BaseAsyncProviderSpecificResponse))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeErrorInfo))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeBookingTransactionsAllowed))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeOTAKeyword))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeKeyword))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeAgencyHierarchyReference))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeDateRange))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeProfileRef))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeLocation))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceRuleType))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typePassengerType))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeTimeSpec))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeSearchLocation))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeRateDescription))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeSearchTimeSpec))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeAgentInfo))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Segment))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeTaxInfo))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(MCOInformation))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(BaseReservation))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeGuaranteeInformation))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeVoucherInformation))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeAdaptedRoomGuestAllocation))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeHotelDetails))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeResultMessage))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(BaseRsp))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typePaymentCard))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeRemark))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeRemarkWithTravelerRef))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SeatAssignment))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Location))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(typeVendorLocation))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(BaseCoreReq))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(HotelChain[]))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Amenity[]))]
+        [System.ServiceModel.FaultContractAttribute(typeof(ErrorInfo), Action = "http://localhost:8080/kestrel/HotelService", Name="ErrorInfo", Namespace="http://www.fenvato.com/schema/common_v37_0")]
+        Fenvato.Uapi.HotelService.serviceResponse9 service(Fenvato.Uapi.HotelService.serviceRequest9 request);
+
+        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action = "http://localhost:8080/kestrel/HotelService", ReplyAction = "*")]
+        System.IAsyncResult Beginservice(Fenvato.Uapi.HotelService.serviceRequest9 request, System.AsyncCallback callback, object asyncState);
+
+        Fenvato.Uapi.HotelService.serviceResponse9 Endservice(System.IAsyncResult result);
+    }
+}

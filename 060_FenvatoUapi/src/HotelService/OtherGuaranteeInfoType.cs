@@ -1,0 +1,18 @@
+namespace Fenvato.Uapi.HotelService {
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.fenvato.com/schema/common_v37_0")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.2558.0")]
+    public enum OtherGuaranteeInfoType {
+        
+        [System.Xml.Serialization.XmlEnumAttribute("IATA/ARC Number")]
+        IATAARCNumber,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("Agency Address")]
+        AgencyAddress,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("Deposit Taken")]
+        DepositTaken,
+        
+        Others,
+    }
+}

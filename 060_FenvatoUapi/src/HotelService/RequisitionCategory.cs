@@ -1,0 +1,11 @@
+namespace Fenvato.Uapi.HotelService {
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.fenvato.com/schema/common_v37_0")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.2558.0")]
+    public enum RequisitionCategory {
+        
+        Government,
+        
+        Other,
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+
+namespace Fenvato.TravelData
+{
+	/// <summary>
+	/// A client file reference as reported by the GDS
+	/// </summary>
+    public sealed class ClientFileAssociation : IEquatable<ClientFileAssociation>
+	{
+        /// <summary>
+        /// Only this assembly creates instances, from parsed host data.
+        /// </summary>
+        internal ClientFileAssociation()
+		{
+		}
+
+        /// <summary>
+        /// The associated file's number
+        /// </summary>
+        public int Number { get; internal set; }
+
+        /// <summary>
+        /// The type of associated file
+        /// </summary>
+        public ClientFileType FileType { get; internal set; }
+
+        /// <summary>
+        /// The host Gds used for the associated file.
+        /// Currently this attribute's value is always GDS.APOLLO, since the 
+        /// server consuming service is always APOLLO.
+        /// This attribute is merely here in case at some point with 
+        /// change where the consuming service host is.
+        /// </summary>
+        public Gds Host { get; internal set; }
+
+        /// <summary>
+        /// If the file is an agency file, this is agencies customized title
+        /// </summary>
+        public string AgencyTitle { get; internal set; }
+
+        /// <summary>
+        /// If the file is a business file, this is the business title
+        /// </summary>
+        public string BusinessTitle { get; internal set; }
+
+        /// <summary>
+        /// If the file is a personal file, this is the client full name
+        /// </summary>
+        public string PersonalTitle { get; internal set; }
+
+        /// <summary>
+        /// If the file's status is not equal to suspended
+        /// </summary>
+        public bool ClientFileIsActive { get; internal set; }
+
+        /// <summary>
+        /// Whether or not any travel preferences exist in the file's seventh line
+        /// </summary>
+        public bool TravelPreferencesExists { get; internal set; }
+
+        /// <summary>
+        /// Two objects are equal when all eight properties match; the comparison is by value, not
+        /// by reference.
+        /// </summary>
+        public bool Equals(ClientFileAssociation other)
+        {
+            if (other == null)
+            {
+                return false;
+            }
+
+            return other.AgencyTitle == this.AgencyTitle &&
+                    other.BusinessTitle == this.BusinessTitle &&
+                    other.ClientFileIsActive == this.ClientFileIsActive &&
+                    other.FileType == this.FileType &&
+                    other.Host == this.Host &&
+                    other.Number == this.Number &&
+                    other.PersonalTitle == this.PersonalTitle &&
+                    other.TravelPreferencesExists == this.TravelPreferencesExists;
+        }
+
+        /// <summary>
+        /// Equals is overridden without overriding GetHashCode. Hash-based collections therefore
+        /// use the hash based on reference and may treat equal items as different.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as ClientFileAssociation;
+            if (other == null)
+            {
+                // When obj is null or of another type, this reference comparison is false.
+                return this == obj;
+            }
+            return this.Equals(other);
+        }
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Fenvato.TravelData.Gws
+{
+    /// <summary>
+    /// Represents an asynchronous multiple request submission method.
+    /// </summary>
+    /// <param name="sender">Object that threw the event.</param>
+    /// <param name="e">Event arguments.</param>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3761.0")]
+    internal delegate void MultiSubmitXmlCompletedEventHandler(object sender, MultiSubmitXmlCompletedEventArgs e);
+}

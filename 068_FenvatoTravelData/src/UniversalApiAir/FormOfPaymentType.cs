@@ -1,0 +1,29 @@
+namespace Fenvato.TravelData.UniversalApiAir {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.3761.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.fenvato.com/schema/common_v8_0")]
+    public enum FormOfPaymentType {
+        
+        Certificate,
+        
+        Cash,
+        
+        Credit,
+        
+        Check,
+        
+        Ticket,
+        
+        Debit,
+        
+        Invoice,
+        
+        Requisition,
+        
+        MiscFormOfPayment,
+        
+        AgencyPayment,
+        
+        DirectBill,
+    }
+}

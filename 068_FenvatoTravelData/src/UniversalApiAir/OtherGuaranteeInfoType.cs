@@ -1,0 +1,18 @@
+namespace Fenvato.TravelData.UniversalApiAir {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.3761.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.fenvato.com/schema/common_v8_0")]
+    public enum OtherGuaranteeInfoType {
+        
+        [System.Xml.Serialization.XmlEnumAttribute("IATA/ARC Number")]
+        IATAARCNumber,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("Agency Address")]
+        AgencyAddress,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("Deposit Taken")]
+        DepositTaken,
+        
+        Others,
+    }
+}

@@ -1,0 +1,15 @@
+namespace Fenvato.TravelData.UniversalApiAir {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.3761.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.fenvato.com/schema/hotel_v10_0")]
+    public enum RateMatchIndicatorStatus {
+        
+        Available,
+        
+        NotAvailable,
+        
+        SubstituteOffered,
+        
+        MaximumExceeded,
+    }
+}

@@ -1,0 +1,23 @@
+namespace Fenvato.TravelData.UniversalApiAir {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.3761.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.fenvato.com/schema/hotel_v10_0")]
+    public enum RateMatchIndicatorType {
+        
+        RateCategory,
+        
+        RoomCount,
+        
+        BedType,
+        
+        AdultCount,
+        
+        ChildCount,
+        
+        AdultRollaway,
+        
+        ChildRollaway,
+        
+        Crib,
+    }
+}

@@ -1,0 +1,17 @@
+#pragma warning disable 1591
+
+namespace Fenvato.TravelData.UniversalApiAir {
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.fenvato.com/schema/common_v8_0")]
+    [System.SerializableAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.3761.0")]
+    public enum typeCommissionType {
+        
+        Flat,
+        
+        PercentBase,
+        
+        PercentTotal,
+    }
+}
+
+#pragma warning restore 1591

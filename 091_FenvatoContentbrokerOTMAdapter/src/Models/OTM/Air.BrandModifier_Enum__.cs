@@ -1,0 +1,17 @@
+using System;
+#pragma warning disable 1591
+
+namespace Fenvato.Contentbroker.OTM.Adapter.Models.OTM {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.fenvato.com/schema/catalog/air/v5")]
+    public enum BrandModifier_Enum {
+        
+        /// <remarks/>
+        FareFamilyDisplay,
+        
+        /// <remarks/>
+        BasicDetailOnly,
+    }
+}
+#pragma warning restore 1591

@@ -1,0 +1,19 @@
+namespace Fenvato.Contentbroker.OTM.Adapter.Models.OTM
+{
+    using System.Xml.Serialization;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.fenvato.com/schema/catalog/v5")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace = "http://www.fenvato.com/schema/catalog/v5", IsNullable = false)]
+    public partial class AssociatedProducts
+    {
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "IDREFS")]
+        public string ProductRef { get; set; }
+
+        [System.Xml.Serialization.XmlElementAttribute(Namespace = "http://www.opentravel.org/OTM/Common/v0")]
+        public ExtensionPoint ExtensionPoint { get; set; }
+    }
+}

@@ -1,0 +1,31 @@
+using System.Text.RegularExpressions;
+using Fenvato.Core.Helpers;
+
+namespace Fenvato.Controls.Models.Terminal.Commands1GV
+{
+    /// <summary>
+    /// Read-only paging command for the HOA listing. It takes its values from the base matching
+    /// alone.
+    /// </summary>
+    public class CommandHoaPageDown : TerminalCommandBase
+    {
+        private const string CommandDefinition = "HOA*PD";
+        public override Regex Pattern { get; } = CommandRegularExpressions.CommandHoaPageDown;
+
+        public override bool IsReadOnly { get; } = true;
+
+        public CommandHoaPageDown()
+        { }
+
+        public CommandHoaPageDown(string commandText) : base(commandText)
+        {
+        }
+
+        public override string Command => CommandDefinition;
+
+        public static bool TryGetCommand(string commandText, out CommandHoaPageDown command)
+        {
+            return TryGetCommand(commandText, CommandDefinition, out command);
+        }
+    }
+}

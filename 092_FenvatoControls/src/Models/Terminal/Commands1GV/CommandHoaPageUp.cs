@@ -1,0 +1,31 @@
+using System.Text.RegularExpressions;
+using Fenvato.Core.Helpers;
+
+namespace Fenvato.Controls.Models.Terminal.Commands1GV
+{
+    /// <summary>
+    /// Read-only paging command for the HOA listing. It takes its values from the base matching
+    /// alone.
+    /// </summary>
+    public class CommandHoaPageUp : TerminalCommandBase
+    {
+        private const string CommandDefinition = "HOA*PU";
+        public override Regex Pattern { get; } = CommandRegularExpressions.CommandHoaPageUp;
+
+        public override bool IsReadOnly { get; } = true;
+
+        public CommandHoaPageUp()
+        { }
+
+        public CommandHoaPageUp(string commandText) : base(commandText)
+        {
+        }
+
+        public override string Command => CommandDefinition;
+
+        public static bool TryGetCommand(string commandText, out CommandHoaPageUp command)
+        {
+            return TryGetCommand(commandText, CommandDefinition, out command);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Threading.Tasks;
+using Caliburn.Micro;
+using Fenvato.Controls.Models.Terminal;
+using Fenvato.Controls.Services.CommandHandling.Common;
+using Fenvato.Controls.Events.ViewModelEvents.EventExtensions;
+using Fenvato.Controls.Models.Terminal.Commands1GV;
+using Fenvato.Controls.Events.ViewModelEvents;
+
+namespace Fenvato.Controls.Services.CommandHandling.OneGV.CommandHandlers.Handlers
+{
+    /// <summary>
+    /// Moves the hotel grid to the next page of results.
+    /// </summary>
+    public class HandlerHoaPageDown : TerminalCommandHandlerBase<CommandHoaPageDown>
+    {
+        private readonly IEventAggregator eventAggregator;
+
+        public HandlerHoaPageDown(IEventAggregator eventAggregator)
+        {
+            this.eventAggregator = eventAggregator;
+        }
+
+        public override async Task<CommandResult> HandleAsync(CommandHoaPageDown command)
+        {
+            // The grid's response is awaited but ignored, so this command always reports success.
+            await eventAggregator.PublishOnUiThreadWithResult<CommandResponse>(
+                new HotelsGridNavigationEvent(NavigationDirection.PageNext));
+
+            return new CommandResult(CommandResponse.Success);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Fenvato.Controls.Models;
+
+namespace Fenvato.Controls.Services.Data.HotelData.Interfaces
+{
+    public interface IHotelFilteringStrategy
+    {
+        IEnumerable<HotelInfoDisplayModel> FilterHotels(IEnumerable<HotelInfoDisplayModel> hotels, IHotelFilteringParameters hotelFilteringParameters);
+    }
+}

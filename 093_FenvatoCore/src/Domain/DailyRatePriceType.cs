@@ -1,0 +1,11 @@
+namespace Fenvato.Core.Domain
+{
+    /// <summary>
+    /// Regular is value zero and therefore the default when nothing is set.
+    /// </summary>
+    public enum DailyRatePriceType
+    {
+        Regular,
+        Average
+    }
+}

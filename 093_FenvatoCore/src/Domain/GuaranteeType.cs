@@ -1,0 +1,26 @@
+using System.ComponentModel;
+
+namespace Fenvato.Core.Domain
+{
+    /// <summary>
+    /// Values follow declaration order, so adding members in the middle changes stored numbers.
+    /// </summary>
+    public enum GuaranteeType
+    {
+        [Description("Deposit Required")]
+        Deposit,
+        [Description("Guarantee Required")]
+        Guarantee,
+        [Description("Prepayment Required")]
+        Prepayment,
+        [Description("Unknown")]
+        Unknown,
+        /// <summary>
+        /// Shares its label with Guarantee, so a label-to-member lookup cannot tell them apart.
+        /// </summary>
+        [Description("Guarantee Required")]
+        GuaranteeRequired,
+        [Description("Pre Payment Required")]
+        PrePay
+    }
+}

@@ -1,0 +1,64 @@
+using System.ComponentModel;
+
+namespace Fenvato.Core.Domain
+{
+    /// <summary>
+    /// Phone types.
+    /// </summary>
+    public enum PhoneType
+    {
+        /// <summary>
+        /// Unknown phone
+        /// </summary>
+        [Description("")]
+        Undefined,
+
+        /// <summary>
+        /// Hotel Phone
+        /// </summary>
+        [Description("Phone")]
+        Phone,
+
+        /// <summary>
+        /// Hotel Reservations phone
+        /// </summary>
+        [Description("Reservations")]
+        Reservations,
+
+        /// <summary>
+        /// Sales phone
+        /// </summary>
+        [Description("Sales")]
+        Sales,
+
+        /// <summary>
+        /// Other phones
+        /// </summary>
+        [Description("Other phone")]
+        OtherPhone,
+
+        /// <summary>
+        /// Hotel Fax phone
+        /// </summary>
+        [Description("Fax")]
+        Fax,
+
+        /// <summary>
+        /// Hotel Reservations fax
+        /// </summary>
+        [Description("Reservations fax")]
+        ReservationsFax,
+
+        /// <summary>
+        /// Hotel sales fax
+        /// </summary>
+        [Description("Sales fax")]
+        SalesFax,
+        
+        /// <summary>
+        /// Other fax phone
+        /// </summary>
+        [Description("Other fax")]
+        OtherFax
+    }
+}

@@ -1,0 +1,15 @@
+namespace Fenvato.Core.Domain
+{
+    /// <summary>
+    /// FromTerminal is the first member, so an unset SearchTypes reads as a terminal search.
+    /// </summary>
+    public enum SearchTypes
+    {
+        FromTerminal,
+        ByMapLocationField,
+        ByCoordinates,
+        ByAdvertisement,
+        ByRateCodesSelection,
+        ByTravelScreenPreferences
+    }
+}

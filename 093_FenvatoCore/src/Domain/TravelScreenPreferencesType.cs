@@ -1,0 +1,13 @@
+namespace Fenvato.Core.Domain
+{
+    /// <summary>
+    /// NotAvailable is the first member and so the default when preferences were never resolved.
+    /// </summary>
+    public enum TravelScreenPreferencesType
+    {
+        NotAvailable,
+        Personal,
+        Business,
+        Merged
+    }
+}

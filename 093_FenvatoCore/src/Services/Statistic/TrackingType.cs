@@ -1,0 +1,12 @@
+namespace Fenvato.Core.Services.Statistic
+{
+    /// <summary>
+    /// Which search a tracker measures.
+    /// </summary>
+    public enum TrackingType
+    {
+        HotelsSearch,
+        RatesSearch,
+        HotelDetailsSearch
+    }
+}

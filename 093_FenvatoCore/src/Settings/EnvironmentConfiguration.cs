@@ -1,0 +1,13 @@
+namespace Fenvato.Core.Settings
+{
+    /// <summary>
+    /// Backend environment the app is configured for.
+    /// </summary>
+    public enum EnvironmentConfiguration
+    {
+        Development,
+        Staging,
+        PreProduction,
+        Production
+    }
+}

@@ -1,0 +1,11 @@
+using Fenvato.Tracking.Interfaces;
+
+namespace Fenvato.Core.Tracking.Dimentions
+{
+    /// <summary>
+    /// Class for SettingsLoading dimentions
+    /// </summary>
+    public class SettingsLoadingDimentions : ICustomDimentions
+    {
+    }
+}

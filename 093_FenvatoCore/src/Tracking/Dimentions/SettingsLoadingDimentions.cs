@@ -1,0 +1,11 @@
+using Fenvato.Tracking.Interfaces;
+
+namespace Fenvato.Core.Tracking.Dimentions
+{
+    /// <summary>
+    /// Carries no fields; settings loading reports only its duration.
+    /// </summary>
+    public class SettingsLoadingDimentions : ICustomDimentions
+    {
+    }
+}

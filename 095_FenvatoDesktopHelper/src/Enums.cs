@@ -1,0 +1,29 @@
+namespace Fenvato.DesktopHelper
+{
+    /// <summary>
+    /// Reservation host environment to connect to.
+    /// </summary>
+    public enum HostSystem
+    {
+        Production,
+        Copy,
+        Test
+    }
+
+    /// <summary>
+    /// Special characters in the host's terminal display.
+    /// </summary>
+    public enum SpecialCharacter
+    {
+        Unknown,
+        Cross,
+        Pillow,
+        CommandStart,
+        SOM,
+        Tabstop,
+        Asterisk,
+        Colon,
+        SemiColon,
+        DollarSign
+    }
+}

@@ -1,0 +1,14 @@
+using Linq=System.Linq.Enumerable;
+namespace Fenvato.DocumentGenerator.Formatter
+{
+    /// <summary>
+    /// Needs no formatting of its own; FormatFile always succeeds.
+    /// </summary>
+    public class CreditCardCharge : Fenvato.DocumentGenerator.Formatter.Formatter
+    {
+        public override bool FormatFile()
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Fenvato.DocumentGenerator.Formatter
+{
+    /// <summary>
+    /// Needs no formatting of its own; FormatFile always succeeds.
+    /// </summary>
+    public class RefundNotice : Fenvato.DocumentGenerator.Formatter.Formatter
+    {
+
+        public override bool FormatFile()
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Threading;
+using Fenvato.HostAccess.Helpers;
+
+namespace Fenvato.HostAccess.WorldspanHostPlugin.CDSServices
+{
+    /// <summary>
+    /// Failure reasons for CDS queries.
+    /// </summary>
+    internal enum Errors
+    { 
+        AccessDenied,
+        Timeout      
+    };
+}

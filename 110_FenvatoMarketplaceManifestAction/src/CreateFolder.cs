@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+
+namespace Fenvato.Marketplace.Manifest.Actions
+{
+    public class CreateFolder:IManifestAction
+    {
+        public bool Execute(PackageManifestContext context)
+        {
+            if (string.IsNullOrEmpty(FolderDestinationPath))
+            {
+                return false;
+            }
+
+            string folderDestinationPath = FolderDestinationPath;
+
+            try
+            {
+                if (!Directory.Exists(folderDestinationPath))
+                    Directory.CreateDirectory(folderDestinationPath);
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+                
+
+            return true;
+        }
+
+        public bool Undo(PackageManifestContext context)
+        {
+            return true;
+        }
+
+        public bool CanBeUndone
+        {
+            get { return false; }
+        }
+
+
+        public string FolderDestinationPath { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Fenvato.Marketplace.Updater
+{
+    /// <summary>
+    /// Result of reading update information from a manifest.
+    /// </summary>
+    public enum UpdateInfoStatus
+    {
+        Ok,
+        InvalidManifestData
+    }
+
+}

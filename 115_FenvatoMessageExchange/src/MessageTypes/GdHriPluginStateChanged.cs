@@ -1,0 +1,7 @@
+namespace Fenvato.MessageExchange.MessageTypes
+{
+    public class GdHriPluginStateChanged
+    {
+        public bool EnabledState { get; set; }
+    }
+}

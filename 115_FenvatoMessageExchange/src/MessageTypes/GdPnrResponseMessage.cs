@@ -1,0 +1,7 @@
+namespace Fenvato.MessageExchange.MessageTypes
+{
+    public class GdPnrResponseMessage
+    {
+        public string Pnr { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenvato.MessageExchange.MessageTypes
+{
+    public class GdShowTerminalEntryMessage : GdTerminalEntryBaseMessage
+    {
+        public string TerminalEntry { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenvato.MessageExchange.MessageTypes
+{
+    public class GdSmartpointIsReadyResponse
+    {
+        public bool IsReady { get; set; }
+    }
+}

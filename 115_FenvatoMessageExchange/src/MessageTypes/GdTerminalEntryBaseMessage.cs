@@ -1,0 +1,7 @@
+namespace Fenvato.MessageExchange.MessageTypes
+{
+    public class GdTerminalEntryBaseMessage
+    {
+        public int WindowId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenvato.MessageExchange.MessageTypes
+{
+    public class TmcGuiBookingMessage
+    {
+        public string SuccessMessage { get; set; }
+    }
+}

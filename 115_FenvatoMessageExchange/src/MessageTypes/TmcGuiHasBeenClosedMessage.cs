@@ -1,0 +1,6 @@
+namespace Fenvato.MessageExchange.MessageTypes
+{
+    public class TmcGuiHasBeenClosedMessage : GdTerminalEntryBaseMessage
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenvato.MessageExchange.MessageTypes
+{
+    public class TmcGuiToggleViewMessage
+    {
+        public bool TmcGuiIsFocused { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenvato.MessageExchange.MessageTypes
+{
+    public class WsBookingRequestMessage
+    {
+        public string Command { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenvato.MessageExchange.MessageTypes
+{
+    public class WsCurrentAgencyCityCodeResponseMessage
+    {
+        public string AgencyCityCode { get; set; }
+    }
+}

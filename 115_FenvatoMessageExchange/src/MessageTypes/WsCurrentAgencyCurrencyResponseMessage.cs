@@ -1,0 +1,7 @@
+namespace Fenvato.MessageExchange.MessageTypes
+{
+    public class WsCurrentAgencyCurrencyResponseMessage
+    {
+        public string AgencyCurrency { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Fenvato.PolicyGateway.Models.Highlighting
+{
+    /// <summary>
+    /// Says which code field of a warning rule applies.
+    /// </summary>
+    public enum WarningType
+    {
+        CountryWarning,
+        CityWarning,
+        VendorWarning
+    }
+}

@@ -1,0 +1,66 @@
+namespace Fenvato.Smartpanel.Interfaces.Properties {
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        private static global::System.Globalization.CultureInfo resourceCulture;
+
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Resources() {
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Fenvato.Smartpanel.Interfaces.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+
+        internal static string ALL_CARRIERS_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("ALL_CARRIERS_DESCRIPTION", resourceCulture);
+            }
+        }
+
+        internal static string ARRIVAL {
+            get {
+                return ResourceManager.GetString("ARRIVAL", resourceCulture);
+            }
+        }
+
+        internal static string DEFAULT_CARRIER_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("DEFAULT_CARRIER_DESCRIPTION", resourceCulture);
+            }
+        }
+
+        internal static string DEPARTURE {
+            get {
+                return ResourceManager.GetString("DEPARTURE", resourceCulture);
+            }
+        }
+
+        internal static string SECOND {
+            get {
+                return ResourceManager.GetString("SECOND", resourceCulture);
+            }
+        }
+    }
+}

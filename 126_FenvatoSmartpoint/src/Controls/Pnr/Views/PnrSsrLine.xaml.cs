@@ -1,0 +1,19 @@
+using System.Windows.Controls;
+using System.Windows.Documents;
+
+namespace Fenvato.Smartpoint.Controls.Pnr.Views
+{
+    /// <summary>
+    /// Interaction logic for PnrSsrLine.xaml
+    /// </summary>
+    public partial class PnrSsrLine : Span
+    {
+        /// <summary>
+        /// Builds the segment and passenger spans from the XAML before they can be filled.
+        /// </summary>
+        public PnrSsrLine()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,52 @@
+namespace Fenvato.Smartpoint.Controls
+{
+    using System;
+    using System.Windows;
+    using System.Windows.Controls;
+    using Fenvato.Smartpoint;
+
+    /// <summary>
+    /// SmartMenuItem
+    /// </summary>
+    public class SmartMenuItem : MenuItem, ICloneable
+    {
+        /// <summary>
+        /// Identifies the Keyword dependency property.
+        /// </summary>
+        public static readonly DependencyProperty KeywordProperty = DependencyProperty.Register(
+             "Keyword",
+             typeof(string),
+             typeof(SmartMenuItem),
+             new PropertyMetadata(default(string)));
+
+        /// <summary>
+        /// Gets or sets the keyword associated to this instance.
+        /// </summary>
+        /// <value>The keyword.</value>
+        public string Keyword
+        {
+            get
+            {
+                return (string)this.GetValue(KeywordProperty);
+            }
+
+            set
+            {
+                this.SetValue(KeywordProperty, value);
+            }
+        }
+
+        #region Method(s) from ICloneable
+        /// <summary>
+        /// Creates a new object that is a copy of the current instance.
+        /// </summary>
+        /// <returns>A new object that is a copy of this instance.</returns>
+        public object Clone()
+        {
+            // A shallow copy: reference fields and the dependency property value store are shared
+            // with the original and not duplicated.
+            return this.MemberwiseClone();
+        }
+        #endregion Method(s) from ICloneable
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fenvato.Smartpoint.Controls
+{
+    /// <summary>
+    /// SmartPnrContextualToolbarButton
+    /// </summary>
+    public class SmartPnrContextualToolbarButton : SmartToolbarButtonBase
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Fenvato.Smartpoint.Helpers
+{
+    /// <summary>
+    /// Carries no data; handlers learn only that the event occurred.
+    /// </summary>
+    public class HostContainerEventArgs : EventArgs
+    {
+        public HostContainerEventArgs()
+        {}
+    }
+}

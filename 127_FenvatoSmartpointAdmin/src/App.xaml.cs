@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Fenvato.Smartpoint.Admin
+{
+    public partial class App : Application
+    {
+    }
+}
