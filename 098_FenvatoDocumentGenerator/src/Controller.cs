@@ -1,4 +1,4 @@
-using EnumDocumentConverter;
+using Enumerators.EnumDocumentConverter;
 using System;
 using System.Xml;
 using System.Text;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
-using EnumDocumentConverter;
+using Enumerators.EnumDocumentConverter;
 using System.IO;
 using Fenvato.DocumentGenerator.Logger;
 
@@ -63,12 +63,11 @@ namespace Fenvato.DocumentGenerator
                         //Checks Format and calls Generate Document 
                         if (!Format) //Not Proper Format
                         {
-                            // Text is encoded as UTF-16, two bytes per character, while detection
-                            // decodes as ASCII; for example "AB" becomes four bytes with zeros
-                            // between the letters.
+                            // Text is encoded as UTF-8, which the converters decode; plain ASCII
+                            // text gives the same bytes that detection reads.
                             if (Text.Length > 0)//Not a File(generated using a printer directive)
                             {
-                                isDocGenerated = GenerateDocument(FileName, new UnicodeEncoding().GetBytes(Text), "");
+                                isDocGenerated = GenerateDocument(FileName, new UTF8Encoding().GetBytes(Text), "");
                             }
                             else//Input DC file 
                             {

@@ -1,0 +1,2 @@
+// The forms name the generator's enums as EnumDocumentConverter.X.
+global using EnumDocumentConverter = Enumerators.EnumDocumentConverter;

@@ -1,0 +1,2 @@
+// Most files name the enums as EnumDocumentConverter.X, ConvertToDOC as Enumerators.EnumDocumentConverter.X.
+global using EnumDocumentConverter = Enumerators.EnumDocumentConverter;
