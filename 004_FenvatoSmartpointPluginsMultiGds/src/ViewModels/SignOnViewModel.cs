@@ -7,6 +7,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using Fenvato.Logging;
 using Fenvato.MvvmHelper;
+using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers;
