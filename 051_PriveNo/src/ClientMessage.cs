@@ -69,7 +69,8 @@ namespace PriveNo
 
             try
             {
-                TrailerPattern = Encoding.Default.GetBytes("");
+                // The trailer as OutboundMessage writes it (GUID D1-D3 of endGuid, D4 zero).
+                TrailerPattern = new byte[] { 0x40, 0x94, 0x23, 0x3C, 0x81, 0x0C, 0x95, 0xDE, 0, 0, 0, 0, 0, 0, 0, 0 };
 
                 // Message length
                 tmpbuff = FlipString(header, HdrPosLength, HdrLenLength);

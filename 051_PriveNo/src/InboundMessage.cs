@@ -468,6 +468,37 @@ namespace PriveNo
 
 
         /// <summary>
+        /// Decrypts a received message with the session key: the bytes before the trailer are the
+        /// cipher text. Returns null when the encryptor reports a failure.
+        /// </summary>
+        unsafe private byte[] DecryptMessage(byte[] data)
+        {
+            int cipherLength = data.Length - myTrailerLength;
+            if (cipherLength <= 0)
+                return null;
+            byte[] outBuff = new byte[cipherLength];
+            byte[] errBuff = new byte[4000];
+            uint outLen = 0;
+            int retVal;
+
+            fixed (byte* pIn = data)
+            fixed (byte* pOut = outBuff)
+            fixed (byte* pErr = errBuff)
+            {
+                retVal = hostSocket.terminalConnection.myEncryptor.DecryptData(pIn, (uint)cipherLength, pOut, &outLen, pErr, 4000);
+            }
+            if (retVal != 0)
+            {
+                ClientInterface.ClientLogItem("Error decrypting data - " + Encoding.ASCII.GetString(errBuff).TrimEnd('\0'), System.Diagnostics.EventLogEntryType.Error);
+                return null;
+            }
+
+            byte[] retData = new byte[outLen];
+            Array.Copy(outBuff, retData, outLen);
+            return retData;
+        }
+
+        /// <summary>
         /// Releases the buffers held by this message
         /// </summary>
         public void Dispose()

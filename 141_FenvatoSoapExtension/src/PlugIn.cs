@@ -9,7 +9,7 @@ using System.Web;
 
 namespace Fenvato.SoapExtension
 {
-  public class EncryptionExtension : SoapExtension
+  public class EncryptionExtension : System.Web.Services.Protocols.SoapExtension
 	{
 		private Stream inwardStream;
 	  private Stream outwardStream;
