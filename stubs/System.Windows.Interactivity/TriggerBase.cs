@@ -1,0 +1,88 @@
+// Stand-in for System.Windows.Interactivity.TriggerBase (Blend triggers), which no registry here
+// serves.
+using System.Windows.Media.Animation;
+
+namespace System.Windows.Interactivity
+{
+    /// <summary>
+    /// Something that, once attached to an element, runs its <see cref="Actions"/> when it fires.
+    /// The actions are attached to the same element as the trigger.
+    /// </summary>
+    public abstract class TriggerBase : Animatable, IAttachedObject
+    {
+        private readonly TriggerActionCollection actions = new TriggerActionCollection();
+        private DependencyObject associatedObject;
+
+        protected DependencyObject AssociatedObject
+        {
+            get
+            {
+                ReadPreamble();
+                return associatedObject;
+            }
+        }
+
+        DependencyObject IAttachedObject.AssociatedObject
+        {
+            get { return AssociatedObject; }
+        }
+
+        public TriggerActionCollection Actions
+        {
+            get { return actions; }
+        }
+
+        public void Attach(DependencyObject dependencyObject)
+        {
+            if (dependencyObject == associatedObject)
+            {
+                return;
+            }
+
+            if (associatedObject != null)
+            {
+                throw new InvalidOperationException("A trigger can be attached to only one object.");
+            }
+
+            WritePreamble();
+            associatedObject = dependencyObject;
+            WritePostscript();
+
+            actions.Attach(dependencyObject);
+            OnAttached();
+        }
+
+        public void Detach()
+        {
+            OnDetaching();
+
+            WritePreamble();
+            associatedObject = null;
+            WritePostscript();
+
+            actions.Detach();
+        }
+
+        /// <summary>Runs every action of the trigger, in order, with <paramref name="parameter"/>.</summary>
+        protected void InvokeActions(object parameter)
+        {
+            foreach (TriggerAction action in actions)
+            {
+                action.CallInvoke(parameter);
+            }
+        }
+
+        protected virtual void OnAttached()
+        {
+        }
+
+        protected virtual void OnDetaching()
+        {
+        }
+
+        protected override Freezable CreateInstanceCore()
+        {
+            return (Freezable)Activator.CreateInstance(GetType());
+        }
+    }
+}
