@@ -7,6 +7,7 @@ namespace Fenvato.Smartpoint.Enterprise.Model
     using System.ComponentModel.DataAnnotations.Schema;
     using System.Linq;
     using System.Runtime.Serialization;
+    using PreferenceRuleDetailType = Fenvato.Smartpoint.Enterprise.Utilities.Enums.PreferenceRules.eDetailType;
 
     /// <summary>
     /// Booking preference rule for a corporate account. Typed lists such as account codes, carriers

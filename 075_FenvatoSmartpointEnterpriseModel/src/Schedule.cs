@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Fenvato.Smartpoint.Enterprise.Model.Core;
-using Fenvato.Smartpoint.Enterprise.Model.Core.Contracts;
 using Fenvato.Smartpoint.Enterprise.Utilities;
 using Fenvato.Smartpoint.Enterprise.Utilities.Enums;
 using System.ComponentModel.DataAnnotations;

@@ -9,6 +9,7 @@ namespace Fenvato.Smartpoint.Enterprise.Model
     using System.Runtime.Serialization;
     using Fenvato.Smartpoint.Enterprise.Model.Core;
     using Fenvato.Smartpoint.Enterprise.Utilities.Helpers.Attributes;
+    using PreferenceRuleDetailType = Fenvato.Smartpoint.Enterprise.Utilities.Enums.PreferenceRules.eDetailType;
 
     /// <summary>
     /// Smartpanel extension of a PreferenceRule. It shares its key one-to-one and holds air, hotel

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Fenvato.Smartpoint.Enterprise.Model.Core;
-using Fenvato.Smartpoint.Enterprise.Model.Core.Contracts;
 using Fenvato.Smartpoint.Enterprise.Utilities;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using Fenvato.Smartpoint.Enterprise.Model.Core;
-using Fenvato.Smartpoint.Enterprise.Utilities.Enums.Workflow;
 
 namespace Fenvato.Smartpoint.Enterprise.Model
 {

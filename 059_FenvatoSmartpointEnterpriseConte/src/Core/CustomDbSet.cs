@@ -11,7 +11,7 @@ namespace Fenvato.Smartpoint.Enterprise.Context.Core
 	/// </summary>
 	/// <typeparam name="T">The type of entity for which a set should be created.</typeparam>
 	[Serializable]
-	public sealed class CustomDbSet<T> : IDbSet<T> where T : class
+	public sealed class CustomDbSet<T> : IDbSet<T>, IList<T> where T : class
 	{
 		/// <summary>
 		/// Local exposes this collection directly, so changes made through Local show up in queries

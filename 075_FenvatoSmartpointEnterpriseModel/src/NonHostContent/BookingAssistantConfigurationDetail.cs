@@ -11,9 +11,9 @@ namespace Fenvato.Smartpoint.Enterprise.Model.NonHostContent
     {
         public BookingAssistantConfigurationDetail()
         {
-            // New instances default to noGds so the required Gds check passes even when Gds is
+            // New instances default to NotDefined so the required Gds check passes even when Gds is
             // never set.
-            Gds = global::Fenvato.Smartpoint.Enterprise.Utilities.Enums.Gds.noGds;
+            Gds = global::Fenvato.Smartpoint.Enterprise.Utilities.Enums.Gds.NotDefined;
         }
 
         [DataMember()]
