@@ -1,8 +1,3 @@
-using Fenvato.GDTools.UAPI.Sell;
-using Fenvato.GDTools.UAPI.Price;
-using Fenvato.GDTools.UAPI.Smm;
-using Fenvato.GDTools.UAPI;
-using Fenvato.GDTools.Utils;
 
 using Fenvato.LimoBooking;
 

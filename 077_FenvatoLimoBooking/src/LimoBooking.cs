@@ -84,7 +84,7 @@ namespace Fenvato.LimoBooking
         {
             CarrierLimoBooking limoBooking;
 
-            if (carrierSystem == CarrierSystem.Emirates)
+            if (carrierSystem == CarrierSystem.EK)
             {                
                 limoBooking = new EKLimoBooking();
             }

@@ -13,7 +13,7 @@ namespace Fenvato.TicketReport
     /// <summary>
     /// Builds the ticket summary table and writes it either to a PDF report or to an Excel sheet.
     /// </summary>
-    internal class Exporter
+    internal partial class Exporter
     {
         private void WriteBackToExcelSheet(DataTable datatable, Microsoft.Office.Interop.Excel.Worksheet sheet)
         {

@@ -548,8 +548,7 @@ namespace Fenvato.TicketReport
             // 
             // pccTotalsBindingSource
             // 
-            this.pccTotalsBindingSource.DataSource = typeof(PccTotals);
-            this.pccTotalsBindingSource.Sort = "Pcc";
+            this.pccTotalsBindingSource.DataSource = new PccTotals();
             // 
             // label2
             // 
@@ -929,6 +928,7 @@ namespace Fenvato.TicketReport
             this.statusStrip1.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewTotals)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pccTotalsBindingSource)).EndInit();
+            this.pccTotalsBindingSource.Sort = "Pcc";
             ((System.ComponentModel.ISupportInitialize)(this.bindingSource1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ticketsBindingSource)).EndInit();

@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Linq;
+using Fenvato.Tests.GDTools;
+using Fenvato.TicketReport;
+using Xunit;
+
+namespace Fenvato.Tests.TicketReport
+{
+    [Collection("Elsavan Desktop")]
+    public class TicketReportTests : IDisposable
+    {
+        private readonly DesktopSession session = new DesktopSession();
+
+        public void Dispose()
+        {
+            session.Dispose();
+        }
+
+        private static string Ticket(string number, string type, string fop, string total, string extra = "")
+        {
+            return "<Ticket><TktNum>" + number + "</TktNum><IssueDt>20250105</IssueDt><SON>7XK1AB12CD</SON><AirV>EK</AirV>" +
+                "<FOP>" + fop + "</FOP><PsgrName>JONES/ANNA</PsgrName><RecLoc>K7X2PQ</RecLoc><Currency>GBP</Currency>" +
+                "<TotalFare>" + total + "</TotalFare><TransType>" + type + "</TransType>" + extra + "</Ticket>";
+        }
+
+        [Fact]
+        public void The_report_of_a_pcc_lists_its_tickets_and_totals_them_by_form_of_payment()
+        {
+            session.Desktop.SetRecord("TicketReport", "7XK1", "<TicketReport>" +
+                Ticket("1761234567890", "TK", "<ID>1</ID>", "595.50") +
+                Ticket("1761234567891", "TK", "<ID>6</ID><Vnd>VI</Vnd>", "345.00", "<ConjTktNum>92</ConjTktNum>") +
+                Ticket("1761234567893", "RF", "<ID>1</ID>", "-100.00", "<RefundAmt>100.00</RefundAmt>") +
+                Ticket("1761234567894", "VD", "<ID>1</ID>", "50.00") +
+                "</TicketReport>");
+            Fenvato.TicketReport.Properties.Settings.Default.PseudoRemovalList = "7XK1";
+            var monitor = new PccMonitor { StartDate = new DateTime(2025, 1, 1), EndDate = new DateTime(2025, 1, 7), SearchedCurrency = "/cu-GBP" };
+
+            Tickets tickets = monitor.Search("7XK1");
+            PccTicketTotal total = PccMonitor.Total("7XK1", tickets);
+
+            Assert.Equal(new[] { "1761234567890", "1761234567891", "1761234567893" }, tickets.Select(t => t.TicketNumber));
+            Assert.Equal(new[] { "Cash", "Credit Card VI", "Cash" }, tickets.Select(t => t.FormOfPayment));
+            Assert.Equal("RF - Refund", tickets[2].TransactionType);
+            Assert.Equal("1761234567891-92", tickets[1].TicketNumberWCX);
+            Assert.All(tickets, t => Assert.Equal("AB12CD", t.SignOn));
+            Assert.Equal("GBP", total.Currency);
+            Assert.Equal(595.50, total.Cash, 2);
+            Assert.Equal(345.00, total.CreditCard, 2);
+            Assert.Equal(100.00, total.CashRefunds, 2);
+            Assert.Equal(840.50, total.Total, 2);
+            string request = session.Desktop.Requests.Single();
+            Assert.Contains("<StartDt>20250101</StartDt><EndDt>20250107</EndDt><Mods>/cu-GBP</Mods>", request);
+        }
+
+        [Fact]
+        public void Voided_tickets_are_reported_only_when_asked_for()
+        {
+            session.Desktop.SetRecord("TicketReport", "7XK1", "<TicketReport>" + Ticket("1761234567894", "VD", "<ID>1</ID>", "50.00") + "</TicketReport>");
+
+            Assert.Empty(new PccMonitor().Search("7XK1"));
+            Assert.Equal("VD - Void", new PccMonitor { IncludeVoided = true }.Search("7XK1").Single().TransactionType);
+        }
+
+        [Fact]
+        public void A_pcc_the_host_refuses_gives_no_tickets_and_is_listed_as_an_error()
+        {
+            Fenvato.TicketReport.Program.ErrorList.Clear();
+
+            Assert.Empty(new PccMonitor().Search("ZZZ9"));
+            Assert.Equal(new[] { "ZZZ9: NO DATA" }, Fenvato.TicketReport.Program.ErrorList);
+        }
+    }
+}
