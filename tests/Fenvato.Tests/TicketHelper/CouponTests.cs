@@ -27,7 +27,7 @@ namespace Fenvato.Tests.TicketHelper
                 "<StartAirp>DXB</StartAirp><EndAirp>LHR</EndAirp><StartTm>0745</StartTm></Coupon>" +
                 "</ETicket></TicketRetrieval>");
 
-            var coupons = Helper.FindCoupons("176 1234567890", false);
+            var coupons = Fenvato.TicketHelper.Helper.FindCoupons("176 1234567890", false);
 
             Assert.Equal(new[] { "EK 8 Y 10MAR LHRDXB 2040", "EK 1 Y 20MAR DXBLHR 0745" }, coupons.Select(c => c.Coupon));
             Assert.Equal(new[] { "O", "F" }, coupons.Select(c => c.Status));
@@ -38,7 +38,7 @@ namespace Fenvato.Tests.TicketHelper
         [Fact]
         public void A_ticket_the_host_does_not_hold_gives_no_coupons()
         {
-            Assert.Empty(Helper.FindCoupons("1769999999999", true));
+            Assert.Empty(Fenvato.TicketHelper.Helper.FindCoupons("1769999999999", true));
         }
     }
 }
