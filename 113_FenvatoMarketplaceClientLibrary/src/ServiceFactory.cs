@@ -1,4 +1,3 @@
-using Fenvato.Marketplace.Services.Interface;
 using Fenvato.Marketplace.ClientLibrary.MPCallbackHome;
 using Fenvato.Marketplace.ClientLibrary.MPConfigurationService;
 using Fenvato.Marketplace.ClientLibrary.MPInstrumentation;

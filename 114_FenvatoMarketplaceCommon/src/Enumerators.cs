@@ -38,7 +38,9 @@ namespace Fenvato.Marketplace.Common
         Plicense,
         PushLicense,
         Site,
-        Seat
+        Seat,
+        Permanent = Plicense,
+        Tech
     }
 
     /// <summary>

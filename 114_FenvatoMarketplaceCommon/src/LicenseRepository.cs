@@ -7,7 +7,7 @@ namespace Fenvato.Marketplace.Common
 {
 	#region LicenseRepository
 
-	public class LicenseRepository
+	public partial class LicenseRepository
 	{
 		#region Private Data Members
 

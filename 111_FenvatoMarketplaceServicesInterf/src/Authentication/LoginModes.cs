@@ -9,6 +9,10 @@ namespace Fenvato.Marketplace.Services.Interface.Authentication
 
         Default,
 
-        Developer
+        Developer,
+
+        Agency,
+
+        ProSupervisor
     }
 }
