@@ -45,7 +45,6 @@ namespace Fenvato.Smartpoint.SdkReflector.Wrappers
         public void CreateReportColumns(string filePath)
         {
             var fi = new FileInfo(filePath);
-            ExcelPackage.LicenseContext = LicenseContext.Commercial;
             using (var package = new ExcelPackage(fi))
             {
                 // The sheet is looked up by name, since later writes expect "Worksheet1".
@@ -204,7 +203,6 @@ namespace Fenvato.Smartpoint.SdkReflector.Wrappers
         public void UpdateExcelWithMethodDetails(string filePath, List<string[]> methodDetails)
         {
             var fi = new FileInfo(filePath);
-            ExcelPackage.LicenseContext = LicenseContext.Commercial;
             using (var package = new ExcelPackage(fi))
             {
                 var ws = package.Workbook.Worksheets["Worksheet1"];

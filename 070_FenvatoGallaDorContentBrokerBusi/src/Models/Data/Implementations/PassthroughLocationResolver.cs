@@ -3,6 +3,7 @@ using Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Interfaces.Data.Locat
 using Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Data.Locations;
 using System;
 using System.Collections.Generic;
+using ILocation = Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Interfaces.Data.Locations.ILocation;
 
 namespace Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Data.Implementations
 {

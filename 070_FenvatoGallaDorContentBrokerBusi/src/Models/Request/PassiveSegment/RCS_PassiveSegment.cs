@@ -1,5 +1,5 @@
 using System;
-using Fenvato.Traveldata.ElsavanWebServices.Enums;
+using Gds = Fenvato.TravelData.Gds;
 using Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Enums;
 
 namespace Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Request.PassiveSegment

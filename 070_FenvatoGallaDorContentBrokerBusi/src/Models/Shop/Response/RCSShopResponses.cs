@@ -6,6 +6,7 @@ using Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Response;
 using Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Interfaces.Common;
 using Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Interfaces.Response;
 using Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Interfaces.Shop.Response;
+using ClassCode = Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Response.ClassCode;
 
 namespace Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Shop.Response
 {

@@ -1,0 +1,9 @@
+namespace Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Interfaces.Request
+{
+  /// <summary>
+  /// Credentials of the rail content service.
+  /// </summary>
+  public interface IRCSCredentials : IBaseCredentials
+  {
+  }
+}
