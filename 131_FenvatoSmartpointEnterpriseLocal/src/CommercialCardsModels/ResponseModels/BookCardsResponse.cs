@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Fenvato.GallaDor.ContentBroker.Business.Entities.Models.Response;
+using Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Response;
 
 namespace Fenvato.Smartpoint.Enterprise.LocalModels.CommercialCardsModels.ResponseModels
 {

@@ -1,6 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using Fenvato.Smartpoint.Enterprise.LocalModels.Reporting.Models;
-using Fenvato.GallaDor.ContentBroker.Business.Entities.Models.Request;
+using Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Request;
 
 namespace Fenvato.Smartpoint.Enterprise.LocalModels.Reporting.Request
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Fenvato.GallaDor.ContentBroker.Business.Entities.Models.Response;
+using Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Response;
 using Fenvato.Smartpoint.Enterprise.LocalModels.Reporting.Models;
 
 namespace Fenvato.Smartpoint.Enterprise.LocalModels.Reporting.Response
