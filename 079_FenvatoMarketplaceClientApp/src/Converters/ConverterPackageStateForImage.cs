@@ -60,11 +60,11 @@ namespace Fenvato.Marketplace.Client.App.Converters
 				case DownloadStates.DownloadErrorConnection:
 					return MainWindowRes.IMG_DOWNLOADSTATUS_ERROR;
 				case DownloadStates.DownloadErrorGeneric:
-					return MainWindowRes.IMG_DOWNLOADSTATUS_SUCCESS;
+					return MainWindowRes.IMG_DOWNLOADSTATUS_ERROR;
 				case DownloadStates.DownloadInProgress:
 					return MainWindowRes.IMG_DOWNLOADSTATUS_DOWNLOADING;
 				case DownloadStates.DownloadSuccess:
-					return MainWindowRes.IMG_DOWNLOADSTATUS_ERROR;
+					return MainWindowRes.IMG_DOWNLOADSTATUS_SUCCESS;
 				case DownloadStates.IdleError:
 					return null;
 				case DownloadStates.IdleNotDownloaded:

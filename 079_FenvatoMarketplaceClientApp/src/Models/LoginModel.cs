@@ -9,8 +9,7 @@ namespace Fenvato.Marketplace.Client.App.Models
         {
             var service = new Marketplace.ClientLibrary.ServiceFactory(Helpers.ServicesHelper.GetConfigFilePath()).AuthenticationServiceClient();
             String passwordHash = String.Empty;
-            // passwordHash starts empty and is passed by ref, so the service may write back to it.
-            var result = service.ValidateHostUser(ref passwordHash, signedUser.SignOn, signedUser.Pcc, signedUser.GdsName);
+            var result = service.ValidateHostUser(out passwordHash, signedUser.SignOn, signedUser.Pcc, signedUser.GdsName);
             return result;
         }
 

@@ -453,7 +453,7 @@ namespace Fenvato.Marketplace.Updater.Helpers
                 targetLicenseFilePath = GetCopyOfManifestPath(installPackagePath);
 
                 ZipFileContentType contentType = CheckZipFileContent(installPackagePath, out var installFile);
-                if (contentType == ZipFileContentType.Unknown)
+                if (contentType == ZipFileContentType.Invalid)
                 {
                     UpdaterLogger.Log(string.Format("Update {0} was not possible to install (Zip content invalid)", path));
                     op.Status = InstalledOperationStatus.Error;
@@ -603,7 +603,7 @@ namespace Fenvato.Marketplace.Updater.Helpers
                 #endregion
 
                 ZipFileContentType contentType = CheckZipFileContent(installPackagePath, out var installFile);
-                if (contentType == ZipFileContentType.Unknown)
+                if (contentType == ZipFileContentType.Invalid)
                 {
                     UpdaterLogger.Log(string.Format("Update {0} was not possible to uninstall (Zip content invalid)", path));
                     op.Status = InstalledOperationStatus.Error;
@@ -777,7 +777,7 @@ namespace Fenvato.Marketplace.Updater.Helpers
                     {
                         // Only the signature is checked here; the platform value is checked later
                         // in InstallLicense.
-                        var currentLicense = License.FromXml(File.ReadAllText(licencePath));
+                        var currentLicense = Fenvato.Marketplace.Common.License.FromXml(File.ReadAllText(licencePath));
                         if (!currentLicense.HasValidSignature)
                         {
                             UpdaterLogger.Log(string.Format("License in {0} DOES NOT have valid signature. License not installed.", path));
@@ -816,7 +816,7 @@ namespace Fenvato.Marketplace.Updater.Helpers
                 }
 
                 MainWindowViewModel.Instance.InstallState = InstallStates.Licensing;
-                var license = License.FromXml(File.ReadAllText(licencePath));
+                var license = Fenvato.Marketplace.Common.License.FromXml(File.ReadAllText(licencePath));
                 if (!license.HasValidSignature)
                 {
                     UpdaterLogger.Log(string.Format("License in {0} DOES NOT have valid signature. License not installed.", path));

@@ -5,7 +5,6 @@ namespace Fenvato.Marketplace.Updater.ViewModels
     using System.Linq;
     using System.Windows;
     using System.Windows.Input;
-    using Classes;
     using Enums;
     using Fenvato.Marketplace.Updater.Views;
 

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Fenvato.Marketplace.Updater.Classes;
 using Fenvato.Marketplace.Updater.Helpers;
 
 using Fenvato.Marketplace.Updater.Views;

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Fenvato.Marketplace.Updater.Classes;
 using Fenvato.Marketplace.Updater.Enums;
 using Fenvato.Marketplace.Updater.Helpers;
 using Fenvato.Marketplace.Updater.Properties;

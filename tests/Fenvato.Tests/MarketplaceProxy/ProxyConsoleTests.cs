@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.ServiceModel;
+using System.Text;
+using System.Threading;
+using System.Xml.Linq;
+using Fenvato.Smartpoint.Marketplace.Core.Downloader;
+using Xunit;
+
+namespace Fenvato.Tests.MarketplaceProxy
+{
+    /// <summary>
+    /// The marketplace proxy program (part 080) as it runs: started with its own configuration,
+    /// it opens its services on localhost:12345, serves a client on this machine the package it
+    /// fetches from the package server (a loopback stand-in the test starts) and exits on Enter.
+    /// </summary>
+    public class ProxyConsoleTests : IDisposable
+    {
+        private const string ExeName = "Fenvato.Marketplace.Proxy.ConsoleApp.exe";
+
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "mpproxy-" + Guid.NewGuid().ToString("N"));
+        private readonly HttpListener packageServer = new HttpListener();
+        private readonly List<string> packageRequests = new List<string>();
+        private readonly StringBuilder output = new StringBuilder();
+        private readonly Process proxy;
+
+        public ProxyConsoleTests()
+        {
+            string bin = Path.Combine(folder, "bin");
+            Directory.CreateDirectory(bin);
+            CopyWithDependencies(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ExeName), bin);
+
+            int port = FreePort();
+            packageServer.Prefixes.Add("http://127.0.0.1:" + port + "/Package/");
+            packageServer.Start();
+            new Thread(ServePackages) { IsBackground = true }.Start();
+
+            new XDocument(new XElement("configuration", new XElement("appSettings",
+                Setting("PackagesBaseUrl", "http://127.0.0.1:" + port + "/Package/"),
+                Setting("ProxyCacheFolder", Path.Combine(folder, "cache"))))).Save(Path.Combine(bin, ExeName + ".config"));
+
+            bool onMono = Type.GetType("Mono.Runtime") != null;
+            proxy = Process.Start(new ProcessStartInfo
+            {
+                FileName = onMono ? "mono" : Path.Combine(bin, ExeName),
+                Arguments = onMono ? "\"" + Path.Combine(bin, ExeName) + "\"" : string.Empty,
+                WorkingDirectory = bin,
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            });
+            proxy.OutputDataReceived += (s, e) => { lock (output) { output.AppendLine(e.Data); } };
+            proxy.BeginOutputReadLine();
+            WaitForOutput("Fenvato Marketplace Proxy is ready.");
+        }
+
+        public void Dispose()
+        {
+            if (!proxy.HasExited)
+            {
+                proxy.Kill();
+            }
+
+            packageServer.Close();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void A_client_on_this_machine_gets_the_package_through_the_proxy_which_exits_on_enter()
+        {
+            var guid = Guid.NewGuid();
+
+            byte[] package = Download(guid, "1.2.0.0");
+
+            Assert.Equal("zip of /Package/" + guid.ToString("D") + "/1.2.0.0", Encoding.ASCII.GetString(package));
+            Assert.Contains("Proxy CallbackHome service is ready at http://localhost:12345/cbh", Output);
+            Assert.Contains(" " + guid + " 1.2.0.0 OK", Output);
+
+            proxy.StandardInput.WriteLine();
+            Assert.True(proxy.WaitForExit(20000));
+            Assert.Equal(0, proxy.ExitCode);
+            Assert.Contains("Exiting...", Output);
+        }
+
+        [Fact]
+        public void A_package_asked_for_again_is_served_from_the_proxy_cache()
+        {
+            var guid = Guid.NewGuid();
+
+            byte[] first = Download(guid, "2.0.0.0");
+            byte[] second = Download(guid, "2.0.0.0");
+
+            Assert.Equal(first, second);
+            Assert.Single(packageRequests);
+        }
+
+        private string Output
+        {
+            get { lock (output) { return output.ToString(); } }
+        }
+
+        private static byte[] Download(Guid guid, string version)
+        {
+            var factory = new ChannelFactory<IProxyDownloadService>(new BasicHttpBinding(), "http://localhost:12345/proxydownload");
+            try
+            {
+                return factory.CreateChannel().DownloadPackage(guid, version);
+            }
+            finally
+            {
+                factory.Abort();
+            }
+        }
+
+        private void ServePackages()
+        {
+            while (packageServer.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = packageServer.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+
+                lock (packageRequests)
+                {
+                    packageRequests.Add(context.Request.Url.AbsolutePath);
+                }
+
+                byte[] body = Encoding.ASCII.GetBytes("zip of " + context.Request.Url.AbsolutePath);
+                context.Response.ContentLength64 = body.Length;
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+        }
+
+        private void WaitForOutput(string text)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!Output.Contains(text))
+            {
+                Assert.False(proxy.HasExited, "The proxy ended: " + Output);
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(30), "The proxy did not start: " + Output);
+                Thread.Sleep(100);
+            }
+        }
+
+        private static XElement Setting(string key, string value)
+        {
+            return new XElement("add", new XAttribute("key", key), new XAttribute("value", value));
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// The program and the assemblies of this output folder that it loads.
+        /// </summary>
+        private static void CopyWithDependencies(string file, string target)
+        {
+            File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
+            foreach (AssemblyName reference in Assembly.LoadFrom(file).GetReferencedAssemblies())
+            {
+                string dependency = Path.Combine(Path.GetDirectoryName(file), reference.Name + ".dll");
+                if (File.Exists(dependency) && !File.Exists(Path.Combine(target, reference.Name + ".dll")))
+                {
+                    CopyWithDependencies(dependency, target);
+                }
+            }
+        }
+    }
+}
