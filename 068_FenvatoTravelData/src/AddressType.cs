@@ -36,6 +36,16 @@ namespace Fenvato.TravelData
         /// Home Address
         ///</summary>
         [Description("Home Address")]
-        Home = 4
+        Home = 4,
+
+        /// <summary>
+        /// Business address.
+        /// </summary>
+        Business = 5,
+
+        /// <summary>
+        /// Billing address.
+        /// </summary>
+        Billing = 6
     }
 }

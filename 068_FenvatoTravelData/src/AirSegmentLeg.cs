@@ -1,6 +1,4 @@
 using System;
-using Fenvato.CommonLibrary.Pricing;
-using Fenvato.TravelData.ModelBase;
 
 namespace Fenvato.TravelData
 {

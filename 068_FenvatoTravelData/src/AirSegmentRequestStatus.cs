@@ -14,6 +14,10 @@ namespace Fenvato.TravelData
         ///<summary />
         Passive,
         ///<summary />
-        Open
+        Open,
+        ///<summary>Passive, confirmed.</summary>
+        PassiveOK,
+        ///<summary>Confirmed.</summary>
+        OK
     }
 }

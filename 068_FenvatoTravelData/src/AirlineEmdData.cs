@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Fenvato.TravelData.Cache.CacheDataset;
+using static Fenvato.TravelData.Cache.CacheDataset;
 
 namespace Fenvato.TravelData
 {

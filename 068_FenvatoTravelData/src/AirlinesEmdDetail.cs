@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Fenvato.TravelData.Cache;
-using Fenvato.TravelData.Cache.CacheDataset;
+using static Fenvato.TravelData.Cache.CacheDataset;
 
 namespace Fenvato.TravelData
 {

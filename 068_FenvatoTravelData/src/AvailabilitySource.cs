@@ -33,6 +33,16 @@ namespace Fenvato.TravelData
         /// <summary>
         /// Polled Availability Doesn't Exist Cache Used.
         /// </summary>
-        PolledAvailabilityDoesNotExistCacheUsed = 5
+        PolledAvailabilityDoesNotExistCacheUsed = 5,
+
+        /// <summary>
+        /// Availability from a source other than the carrier (the host's own).
+        /// </summary>
+        Other = 6,
+
+        /// <summary>
+        /// Availability taken directly from the carrier.
+        /// </summary>
+        Direct = 7
     }
 }

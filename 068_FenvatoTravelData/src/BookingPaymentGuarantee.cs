@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using Fenvato.TravelData.Helpers;
-using High = global::Fenvato.HostAccess.MessageData.High;
 
 namespace Fenvato.TravelData
 {
@@ -123,7 +122,46 @@ namespace Fenvato.TravelData
         /// <summary>
         /// Non burst
         /// </summary>
-        NonBurst
+        NonBurst,
+        /// <summary>
+        /// No ticketing arrangement (the same as Unknown).
+        /// </summary>
+        None = Unknown,
+
+        /// <summary>
+        /// Electronic ticket.
+        /// </summary>
+        Electronic,
+
+        /// <summary>
+        /// Authority to issue.
+        /// </summary>
+        AuthorityToIssue,
+
+        /// <summary>
+        /// Ticketing time limit.
+        /// </summary>
+        TimeLimit,
+
+        /// <summary>
+        /// Ticket at a location.
+        /// </summary>
+        TicketAtLocation,
+
+        /// <summary>
+        /// Ticket, with update warnings and errors.
+        /// </summary>
+        TicketAndUpdateWarningsAndErrors,
+
+        /// <summary>
+        /// Ticket, with retrieve warnings and errors.
+        /// </summary>
+        TicketAndRetrieveWarningsAndErrors,
+
+        /// <summary>
+        /// Manual, not ticketing.
+        /// </summary>
+        ManualNotTicketing
     }
 
     /// <summary>
@@ -332,7 +370,66 @@ namespace Fenvato.TravelData
         /// <summary>
         /// Bulletin Settlement and Plan - BSP
         /// </summary>
-        BSP
+        BSP,
+        /// <summary>
+        /// No form of payment (the same as Unknown).
+        /// </summary>
+        None = Unknown,
+
+        /// <summary>
+        /// Non refundable (the same as NonRef).
+        /// </summary>
+        NonRefundable = NonRef,
+
+        /// <summary>
+        /// Non refundable, under the spelling the PNR viewer uses (the same as NonRef).
+        /// </summary>
+        NonReferable = NonRef,
+
+        /// <summary>
+        /// Agency (the same as Agent).
+        /// </summary>
+        Agency = Agent,
+
+        /// <summary>
+        /// Free text (the same as Freeform).
+        /// </summary>
+        FreeText = Freeform,
+
+        /// <summary>
+        /// Free text form of payment (the same as Freeform).
+        /// </summary>
+        FreeTextFormOfPayment = Freeform,
+
+        /// <summary>
+        /// Miles (loyalty points).
+        /// </summary>
+        Million,
+
+        /// <summary>
+        /// Tours.
+        /// </summary>
+        Tours,
+
+        /// <summary>
+        /// Tour code.
+        /// </summary>
+        Tourcode,
+
+        /// <summary>
+        /// ACH (automated clearing house).
+        /// </summary>
+        Ach,
+
+        /// <summary>
+        /// Electronic miscellaneous document (EMD).
+        /// </summary>
+        ElectronicMiscellaneousDocument,
+
+        /// <summary>
+        /// Account code.
+        /// </summary>
+        AccountCode
     }
 
 

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
-using Fenvato.HostAccess.MessageData;
-using High = global::Fenvato.HostAccess.MessageData.High;
 using Fenvato.TravelData.Helpers;
 
 namespace Fenvato.TravelData

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Fenvato.TravelData.Helpers;
-using High = global::Fenvato.HostAccess.MessageData.High;
 
 namespace Fenvato.TravelData
 {
@@ -401,6 +400,26 @@ namespace Fenvato.TravelData
         /// <summary>
         /// By First available.
         /// </summary>
-        ByFirstAvailable
+        ByFirstAvailable,
+
+        /// <summary>
+        /// By airline, carriers mixed.
+        /// </summary>
+        AirlineMixed,
+
+        /// <summary>
+        /// By elapsed flight time.
+        /// </summary>
+        ElapsedFlightTime,
+
+        /// <summary>
+        /// By fare, according to the class of service requested.
+        /// </summary>
+        FareAccordingToClassOfServiceRequested,
+
+        /// <summary>
+        /// Lowest fare in each carrier, then time of departure.
+        /// </summary>
+        LowestFareInEachCarrierThenTimeOfDeparture
     }
 }

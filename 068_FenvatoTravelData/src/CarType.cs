@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 using Fenvato.TravelData.Cache;
-using Fenvato.TravelData.TerminalCommand;
 
 namespace Fenvato.TravelData
 {

@@ -8,7 +8,7 @@ namespace Fenvato.TravelData
     /// <summary>
     /// Form of payment
     /// </summary>
-    public sealed class FormOfPayment : IEquatable<FormOfPayment>
+    public sealed partial class FormOfPayment : IEquatable<FormOfPayment>
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="FormOfPayment" /> class.

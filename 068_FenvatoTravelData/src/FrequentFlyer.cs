@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Fenvato.TravelData.Cache;
-using Fenvato.TravelData.TerminalCommand;
 
 namespace Fenvato.TravelData {
     #region namespace declaration

@@ -16,6 +16,12 @@ namespace Fenvato.TravelData
         ExcludeCarrier,
         OnlySelectedCarrier,
         IncludeAllCarriers,
+        /// <summary>The carrier and its alliance partners.</summary>
+        IncludePartners,
+        /// <summary>The carrier is preferred, shown first.</summary>
+        Preferred,
+        /// <summary>The carrier applies to one leg only (CarrierSearchItem.LegNumber).</summary>
+        ForSpecificLeg,
     }
     //
     // Summary:

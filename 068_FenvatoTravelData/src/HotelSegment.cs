@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using Fenvato.TravelData.Cache;
-using Fenvato.TravelData.Modify.Passive;
 
 namespace Fenvato.TravelData {
     #region namespace declaration

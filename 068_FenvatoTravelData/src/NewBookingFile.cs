@@ -404,7 +404,7 @@ namespace Fenvato.TravelData
             {
                 // All three queue settings are required together. A queue number of zero or below
                 // is rejected.
-                if (QueueGds == Gds.NoGds || string.IsNullOrWhiteSpace(QueuePcc) || QueueNumber <= 0)
+                if (QueueGds == Gds.UnknownOrMultiple || string.IsNullOrWhiteSpace(QueuePcc) || QueueNumber <= 0)
                 {
                     throw new InvalidOperationException(
                         "To queue a booking file, the queue GDS, PCC and number must be set.");

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using Fenvato.TravelData.Helpers;
-using Fenvato.HostAccess.MessageData;
-using High = global::Fenvato.HostAccess.MessageData.High;
 
 namespace Fenvato.TravelData
 {

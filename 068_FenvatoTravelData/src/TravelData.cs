@@ -5,7 +5,6 @@ using Fenvato.CommonLibrary;
 using Fenvato.Logging;
 using Fenvato.TravelData.Helpers;
 using System.ServiceModel;
-using Fenvato.CommonLibrary.Configuration;
 
 namespace Fenvato.TravelData
 {
@@ -512,7 +511,56 @@ namespace Fenvato.TravelData
         /// <summary>
         /// Garrino GDS
         /// </summary>
-        Garrino
+        Garrino,
+
+        /// <summary>
+        /// No host given (a search that names no host).
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// A host code that is not recognised.
+        /// </summary>
+        Unknown,
+
+        /// <summary>
+        /// DriveshareNet (host code 1B).
+        /// </summary>
+        DriveshareNet,
+        /// <summary>
+        /// Apollo GDS, under the upper-case name the terminal code uses.
+        /// </summary>
+        APOLLO = Apollo,
+
+        /// <summary>
+        /// Worldspan GDS, under the upper-case name the terminal code uses.
+        /// </summary>
+        WORLDSPAN = Worldspan,
+
+        /// <summary>
+        /// Elsavan GDS, under the upper-case name the terminal code uses.
+        /// </summary>
+        ELSAVAN = Elsavan,
+
+        /// <summary>
+        /// Garrino GDS, under the name the terminal code uses for it.
+        /// </summary>
+        FENVATO = Garrino,
+
+        /// <summary>
+        /// Worldspan Go.
+        /// </summary>
+        WorldspanGo,
+
+        /// <summary>
+        /// Sapphire.
+        /// </summary>
+        Sapphire,
+
+        /// <summary>
+        /// Pegasse.
+        /// </summary>
+        Pegasse
     }
 
     /// <summary>

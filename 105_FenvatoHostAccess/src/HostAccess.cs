@@ -12,7 +12,7 @@ using Fenvato.Smartpoint.InstallationData;
 using Fenvato.HostAccess.ConfigServer;
 using System.Collections.ObjectModel;
 using System.Net;
-using Enumerations = Fenvato.HostAccess.HostSupport.Enumerations;
+using Enumerations = Fenvato.HostAccess.Enumerations;
 
 [assembly: CLSCompliant(true)]
 

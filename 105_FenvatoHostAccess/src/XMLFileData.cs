@@ -180,10 +180,7 @@ namespace Fenvato.HostAccess
         private XmlNode GetConnectionNode(string connectionName)
         {
             XmlNode connectionNode = null;
-            // The step "Connection_*" matches only elements literally named "Connection_*", since
-            // XPath has no name wildcards within a name. Elements named Connection_1 and so on are
-            // not matched by this path.
-            foreach (XmlNode node in xmlDocument.SelectNodes("Root_Section/Connections_List/Connection_*"))
+            foreach (XmlNode node in xmlDocument.SelectNodes("Root_Section/Connections_List/*[starts-with(name(), 'Connection_')]"))
             {
                 if (GetSubNodeValue(node, "DataLink_ConnectionName") == connectionName)
                 {
@@ -229,7 +226,7 @@ namespace Fenvato.HostAccess
         {
             List<string> connectionIds = new List<string>();
 
-            foreach (XmlNode node in xmlDocument.SelectNodes("Root_Section/Connections_List/Connection_*"))
+            foreach (XmlNode node in xmlDocument.SelectNodes("Root_Section/Connections_List/*[starts-with(name(), 'Connection_')]"))
             {
                 // A node without a name adds a null id to the list.
                 connectionIds.Add(GetSubNodeValue(node, "DataLink_ConnectionName"));

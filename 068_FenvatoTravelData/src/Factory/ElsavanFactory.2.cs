@@ -60,7 +60,7 @@ namespace Fenvato.TravelData.Factory
 
             // The default email action uses the overload without an email setting. Any other
             // action passes it on to the request.
-            endBookingFileRequest = (endTransactEmailAction == EndTransactEmailAction.DefaultEndTransactAction)
+            endBookingFileRequest = (endTransactEmailAction == EndTransactEmailAction.None)
                                         ? BookingFileCreationHelper.CreateEndBookingRequest(receivedFrom, endBookingFileRequest,retrieveBookingFile, pcc)
                                         : BookingFileCreationHelper.CreateEndBookingRequest(receivedFrom, endTransactEmailAction, endBookingFileRequest,retrieveBookingFile, pcc);
 

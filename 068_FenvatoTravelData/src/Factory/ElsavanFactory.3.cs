@@ -17,11 +17,7 @@ namespace Fenvato.TravelData.Factory
     using Fenvato.TravelData.Car.Response;
     using Fenvato.TravelData.Domain;
     using Fenvato.TravelData.Domain.Air;
-    using Fenvato.TravelData.Domain.Booking;
-    using Fenvato.TravelData.Domain.Car;
     using Fenvato.TravelData.Domain.Common;
-    using Fenvato.TravelData.Domain.Fare;
-    using Fenvato.TravelData.Fare;
     using Fenvato.TravelData.Factory.Elsavan;
     using Fenvato.TravelData.Search;
     using AirfareSearchCriteria = Fenvato.TravelData.Search.AirfareSearchCriteria;
@@ -227,7 +223,7 @@ namespace Fenvato.TravelData.Factory
             availabilitySearchResponse.AdvertisingHeadlines = GeneralHelper.ParseAdvertisingHeadlines(response.SelectSingleNode("//HeadLineAd"));
             // The parser may already have set a warning from the AirAvail node. The general
             // warning lookup runs only when it has not, so it never overwrites a parsed warning.
-            if (availabilitySearchResponse.WarningMessage == WarningMessage.None)
+            if (availabilitySearchResponse.WarningMessage == WarningMessage.NoWarningOrError)
             {
                 availabilitySearchResponse.WarningMessage = GeneralHelper.GetWarningMessage(response, "AirAvail");
             }
@@ -586,7 +582,7 @@ namespace Fenvato.TravelData.Factory
         {
             // Multi-display requests are parsed as a summary. All other command types go through
             // the rules-display request and are parsed as full rules text.
-            if (fareRulesRequest.CommandType == FareRulesCommandType.FareQuoteMultiDisplay)
+            if (fareRulesRequest.CommandType == LastCommandForFareRule.FareDisplay)
             {
                 XmlNode request = FaresHelper.CreateFareRulesFollowUpRequest(fareRulesRequest, FareQuoteMultipleDisplayVersion);
                 XmlNode response = SendSessionedXmlRequest(request);

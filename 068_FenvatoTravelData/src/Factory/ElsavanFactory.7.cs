@@ -474,13 +474,13 @@ namespace Fenvato.TravelData.Factory
         /// </summary>
         /// <param name="seatMapRequest">The seat map request.</param>
         /// <returns>An aggregated SeatMapResponse.</returns>
-        public override SeatMapResponse GetAggregatedSeatMaps(SeatMapRequest seatMapRequest)
+        public override Response.SeatMapResponse GetAggregatedSeatMaps(SeatMapRequest seatMapRequest)
         {
             System.Xml.XmlNode seatMapRequestNode = SeatMapHelper.CreateSeatMapRequest(seatMapRequest, "7");
 
             // This default is what the caller gets when no request node can be built. In that case
             // nothing is sent and the class of service stays Unknown.
-            SeatMapResponse seatMapResponse = new SeatMapResponse(ClassOfService.Unknown); // Default CoS to not specified.
+            Response.SeatMapResponse seatMapResponse = new Response.SeatMapResponse(ClassOfService.Unknown); // Default CoS to not specified.
 
             if (seatMapRequestNode != null)
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using Fenvato.TravelData.Factory.Elsavan;
-using Fenvato.TravelData.Elsavan;
 using Fenvato.TravelData.Response;
 using Fenvato.TravelData.Search;
 

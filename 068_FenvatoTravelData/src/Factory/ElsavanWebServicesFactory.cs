@@ -10,7 +10,6 @@ using System.Net;
 using System.Text;
 using System.Xml;
 using System.Xml.XPath;
-using Fenvato.TravelData.General;
 using Fenvato.TravelData.Helpers;
 using Fenvato.TravelData.SharedServices;
 

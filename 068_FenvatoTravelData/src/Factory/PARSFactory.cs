@@ -11,34 +11,15 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using Fenvato.CommonLibrary.Helpers;
-using Fenvato.Logging.Helpers;
 using Fenvato.TravelData.Car.Request;
 using Fenvato.TravelData.Car.Response;
 using Fenvato.TravelData.Domain.Air;
-using Fenvato.TravelData.Domain.AncillaryEasy;
-using Fenvato.TravelData.Domain.BookingFile;
-using Fenvato.TravelData.Domain.Car;
 using Fenvato.TravelData.Domain.Common;
-using Fenvato.TravelData.Domain.Indexes;
-using Fenvato.TravelData.Domain.Search;
-using Fenvato.TravelData.EGateWay;
-using Fenvato.TravelData.EGateWayAncillaries;
-using Fenvato.TravelData.EGateWayClient;
-using Fenvato.TravelData.EGateWayController.Configuration;
-using Fenvato.TravelData.EGateWayUbsService;
-using Fenvato.TravelData.Exceptions;
-using Fenvato.TravelData.Factory.Apollo;
 using Fenvato.TravelData.Factory.Garrino;
-using Fenvato.TravelData.Factory.Garrino.Ancillary;
-using Fenvato.TravelData.Factory.Garrino.ClientFiles;
-using Fenvato.TravelData.Factory.Garrino.Sells;
-using Fenvato.TravelData.Factory.Common.DescriptionParsers;
 using Fenvato.TravelData.Helpers;
 using Fenvato.TravelData.Request;
 using Fenvato.TravelData.Response;
 using Fenvato.TravelData.Search;
-using Fenvato.TravelData.ServiceImplementation;
-using Fenvato.TravelData.FenvatoTerminalService;
 
 #endregion Using Directives
 
@@ -47,7 +28,7 @@ namespace Fenvato.TravelData.Factory
 	/// <summary>
 	/// Factory object that supports PARS based providers. (Garrino, WELNEZAWorldspan)
 	/// </summary>
-	public abstract class PARSFactory : SessionedCommunicationFactory, ITransaction
+	public abstract partial class PARSFactory : SessionedCommunicationFactory, ITransaction
 	{
 		#region Fields
 
@@ -517,13 +498,13 @@ namespace Fenvato.TravelData.Factory
 				privateFareAccountCode: searchCriteria.PrivateFareAccountCode,
 				privateFareContractCode: searchCriteria.PrivateFareContractCode,
 				includePublishedFares: searchCriteria.IncludePublishedFares,
-				exemptAllTaxes: searchCriteria.ExemptAllTaxes,
-				liftedBlankTaxCodes: searchCriteria.ExemptTaxCodes,
-				liftedBlankTaxCountryCodes: searchCriteria.ExemptTaxCountryCodes,
+				exemptTaxes: searchCriteria.ExemptAllTaxes,
+				exemptTaxCodes: searchCriteria.ExemptTaxCodes,
+				exemptTaxCountryCodes: searchCriteria.ExemptTaxCountryCodes,
 				gds: searchCriteria.Gds,
 				rootNode: priceRequest,
-				currency: currency,
-				includeNetFares: searchCriteria.IncludeNetFaresOnly,
+				equivCurrencyCode: currency,
+				includeNetFaresOnly: searchCriteria.IncludeNetFaresOnly,
 				searchCriteria: searchCriteria,
                 brandMetaData: brandMetaData);
 
@@ -1239,7 +1220,7 @@ namespace Fenvato.TravelData.Factory
 			{
 				PropertyIdentifier = hodRequest.PropertyIdentifier,
 				CheckInDate = hodRequest.CheckInDate,
-				ProviderInfo = new ProviderInfo("Fenvato", "Fenvato")
+				ProviderInfo = new ProviderInfo("Fenvato", "Fenvato", null)
 			};
 			hotelProperty.CheckOutDate = hodRequest.CheckOutDate;
 
@@ -1599,7 +1580,7 @@ namespace Fenvato.TravelData.Factory
 					// command. The Worldspan subclass reads a different key, chosen by the exact
 					// runtime type, so further subclasses of that type would use the Garrino key.
 					string bsiaSignOnCommand = ConfigurationManager.AppSettings["GarrinoBsiaSignOn"] ?? string.Empty;
-					if (this.GetType() == typeof(EGateWayWorldspanFactory))
+					if (this.GetType().Name == "EGateWayWorldspanFactory")
 					{
 						bsiaSignOnCommand = ConfigurationManager.AppSettings["WorldspanBsiaSignOn"] ?? string.Empty;
 					}

@@ -6,7 +6,6 @@ using System.Web.Services.Protocols;
 using System.Xml;
 using System.Xml.Linq;
 using Fenvato.CommonLibrary.Helpers;
-using Fenvato.Garrino;
 using Fenvato.HostAccess;
 using Fenvato.TravelData.Factory.Elsavan;
 using Fenvato.TravelData.Request;
@@ -373,7 +372,7 @@ namespace Fenvato.TravelData.Factory
                          DateTime departureDate,
                          bool searchBranches,
                          string branchPcc,
-            Fenvato.Smartpoint.InstallationData.Gds host)
+            Fenvato.TravelData.Gds host)
         {
             AddMethodCall("FindBookingFiles")
                 .WithParameter("passengerName", passengerName)

@@ -14,6 +14,8 @@ using Fenvato.TravelData.Car.Request;
 
 namespace Fenvato.TravelData.Factory
 {
+    using OptionalService = Fenvato.TravelData.UniversalApiAir.OptionalService;
+
     /// <summary>
     /// Contains functions for connecting to the Universal API/Web Service
     /// </summary>
@@ -449,8 +451,8 @@ namespace Fenvato.TravelData.Factory
             EndpointAddress endpointAddress = new EndpointAddress(this.ServiceUri?.ToString() + relativeUrl);
             BasicHttpBinding binding = new BasicHttpBinding();
 
-            binding.Security.Mode = BasicHttpSecurityMode.Message;
-            binding.Security.Message.ClientCredentialType = (BasicHttpMessageCredentialType)3;
+            binding.Security.Mode = BasicHttpSecurityMode.Transport;
+            binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Basic;
             // A new authorization inspector is built for every client and replaces the previous
             // one held in the field.
             this.authorizationHeaderMessageInspector = new AuthorizationHeaderMessageInspector(this.UserName, this.password);

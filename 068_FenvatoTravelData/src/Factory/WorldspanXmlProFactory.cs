@@ -7,6 +7,7 @@ namespace Fenvato.TravelData.Factory
     using Fenvato.TravelData.Factory.Worldspan;
     using Fenvato.TravelData.Search;
     using Fenvato.TravelData.Helpers;
+    using Fenvato.CommonLibrary.Helpers;
     using System.Globalization;
 
     /// <summary>
@@ -484,7 +485,7 @@ namespace Fenvato.TravelData.Factory
 
                 fareQuote.FareList = BuildFares(fareQuoteNode, lastTicketingDate, currencyCode);
 
-                var originDestination = new AirOriginDestination(ConnectionType.Segment);
+                var originDestination = new AirOriginDestination(1);
                 var solution = new AirOriginDestinationSolution();
                 solution.SegmentList = BuildSegments(fareQuoteNode);
 

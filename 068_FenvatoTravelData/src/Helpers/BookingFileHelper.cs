@@ -60,7 +60,7 @@ namespace Fenvato.TravelData.Helpers
             if (response.ErrorMessages.Any())
             {
                 // System errors are for internal use only and shouldn't be shown to end user
-                return response.ErrorInformationMessages.CleanError();
+                return response.ErrorInformationMessages.CleanError(ErrorType.Error);
             }
 
             return string.Empty;
@@ -673,7 +673,7 @@ namespace Fenvato.TravelData.Helpers
             }
 
             // A before payment of type None is treated like no payment, so it is never deleted.
-            if (beforeBookingFile.FormOfPayment != null && beforeBookingFile.FormOfPayment.TypeOfPayment != TypeOfPayment.None &&
+            if (beforeBookingFile.FormOfPayment != null && beforeBookingFile.FormOfPayment.TypeOfPayment != TypeOfPayment.Unknown &&
                 afterBookingFile.FormOfPayment == null)
             {
                 transaction.AddNodeToTransaction(beforeBookingFile.FormOfPayment, TransactionAction.Delete);
@@ -688,7 +688,7 @@ namespace Fenvato.TravelData.Helpers
             {
                 // This is an add when the before payment is missing or None. It returns after the
                 // send, so no modify follows.
-                if (beforeBookingFile.FormOfPayment == null || beforeBookingFile.FormOfPayment.TypeOfPayment == TypeOfPayment.None)
+                if (beforeBookingFile.FormOfPayment == null || beforeBookingFile.FormOfPayment.TypeOfPayment == TypeOfPayment.Unknown)
                 {
                     if (afterBookingFile.FormOfPayment != null)
                     {
@@ -779,7 +779,7 @@ namespace Fenvato.TravelData.Helpers
                 }
             }
             else if (afterBookingFile.TicketIssue == null &&
-                     beforeBookingFile.TicketIssue != null && beforeBookingFile.TicketIssue.IssuanceType != TicketIssuanceType.None)
+                     beforeBookingFile.TicketIssue != null && beforeBookingFile.TicketIssue.IssuanceType != TicketIssuance.Unknown)
             {
                 //if afterBookingFile ticket issue is null and beforeBookingFile ticket issue was not null, delete.
 

@@ -159,7 +159,7 @@ namespace Fenvato.TravelData.Helpers
         /// Anything outside the listed codes, including null, maps to
         /// PassengerType.PassengerTypeCode rather than to an error.
         /// </summary>
-        public static PassengerType ConvertToPassengerType(string passengerTypeCode)
+        public static PassengerType ConvertToPassengerType(this string passengerTypeCode)
         {
             switch (passengerTypeCode)
             {
@@ -539,7 +539,7 @@ namespace Fenvato.TravelData.Helpers
         /// </summary>
         /// <param name="code">Elsavan compass heading</param>
         /// <returns>CompassHeading</returns>
-        public static CompassHeading ConvertToCompassDirection(string code)
+        public static CompassHeading ConvertToCompassDirection(this string code)
         {
             // A missing heading means no restriction, so AnyDirection is returned rather than an
             // error.

@@ -120,10 +120,10 @@ namespace Fenvato.TravelData.Helpers
             if (cipherText.StartsWith(AlgorithmIdentifier, StringComparison.Ordinal))
             {
                 cipherText = cipherText.Substring(AlgorithmIdentifier.Length);
-                return Aes.Decrypt(cipherText, sharedSecret, _salt);
+                return CryptoProviders.Aes.Decrypt(cipherText, sharedSecret, _salt);
             }
 
-            return Rijndael.Decrypt(cipherText, sharedSecret, CipherMode.CFB, _salt);
+            return CryptoProviders.Rijndael.Decrypt(cipherText, sharedSecret, CipherMode.CFB, _salt);
         }
 
         [Obsolete("This method will be removed in the next release of Smartpoint. Please use the method EncryptStringAES(string, SecureString) instead.")]
@@ -203,7 +203,7 @@ namespace Fenvato.TravelData.Helpers
                 throw new ArgumentNullException("sharedSecret");
             }
 
-            string encryptedValue = Aes.Encrypt(plainText, sharedSecret, _salt);
+            string encryptedValue = CryptoProviders.Aes.Encrypt(plainText, sharedSecret, _salt);
 
             return AlgorithmIdentifier + encryptedValue;
         }

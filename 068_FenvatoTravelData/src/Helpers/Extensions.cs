@@ -69,7 +69,7 @@ namespace Fenvato.TravelData.Helpers
         {
             // Set the PassengerType for this passenger based on the code that was passed. If there is no code defined for PassengerType (e.g. C06, Unknown, ADTTC, etc...)
             // we need to set the SpecificPassengerTypeCode
-            person.PassengerType = Converters.PassengerTypeConverter.ToPassengerType(passengerTypeCode);
+            person.PassengerType = Fenvato.TravelData.Converters.PassengerTypeConverter.ToPassengerType(passengerTypeCode);
 
             // The raw code is stored only when the converter has no dedicated enum value for it.
             // For example, "C06" ends up with its own specific code kept.
@@ -100,7 +100,7 @@ namespace Fenvato.TravelData.Helpers
             else
             {
                 // Use the code defined by the PassengerType property
-                passengerTypeCode = Converters.PassengerTypeConverter.ToCode(person.PassengerType);
+                passengerTypeCode = Fenvato.TravelData.Converters.PassengerTypeConverter.ToCode(person.PassengerType);
             }
 
             // When an age is known, a child code of "CHD" is sent as "CNN". Other codes pass
@@ -208,7 +208,7 @@ namespace Fenvato.TravelData.Helpers
         /// <returns>Single character code of credit card issuer</returns>
         public static string ToCode(this CreditCardIssuer issuer)
         {
-            return Converters.CreditCardIssuerConverter.ToCode(issuer);
+            return Fenvato.TravelData.Converters.CreditCardIssuerConverter.ToCode(issuer);
         }
 
         /// <summary>

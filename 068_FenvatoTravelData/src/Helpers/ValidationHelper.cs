@@ -557,7 +557,7 @@ namespace Fenvato.TravelData.Helpers
         /// <returns>If the method returns a non-null and non empty string, this means validation failed and the 
         /// nature of the failure is given in the string; if it is a null or string.Empty, 
         /// validation passed and all is well.</returns>
-        internal static string ValidateMaximumInCollection<T>(ICollection<T> collection, string collectionDescriptor, string collectionType, int numberAdding, int maximumCollectionSize)
+        internal static string ValidateMaximumInCollection<T>(this ICollection<T> collection, string collectionDescriptor, string collectionType, int numberAdding, int maximumCollectionSize)
         {
             if (collection.Count + numberAdding <= maximumCollectionSize)
             {

@@ -14,7 +14,7 @@ namespace Fenvato.TravelData.Helpers
         /// <param name="parameterName">Name of the parameter.</param>
         /// <param name="parameter">The parameter.</param>
         /// <exception cref="ArgumentNullException">When the parameter is null.</exception>
-        public static void ArgumentIsNotNull(string parameterName, object parameter)
+        public static void ArgumentIsNotNull<T>(string parameterName, T parameter)
         {
             if (parameter == null)
             {

@@ -7,7 +7,6 @@ using Fenvato.TravelData.Domain.Enumerations;
 using Fenvato.TravelData.Domain.Request;
 using Fenvato.TravelData.Helpers;
 using Fenvato.TravelData.SharedServices.Common;
-using Fenvato.TravelData.SharedServices.Enumerations;
 
 namespace Fenvato.TravelData.Request
 {

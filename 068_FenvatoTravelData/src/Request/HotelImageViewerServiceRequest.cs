@@ -13,7 +13,7 @@ namespace Fenvato.TravelData.Request
         /// <summary>
         /// The GDS making the request.
         /// </summary>
-        public Fenvato.TravelData.Domain.Enumerations.Gds CurrentGDS { get; set; }
+        public Fenvato.TravelData.Gds CurrentGDS { get; set; }
 
         /// <summary>
         /// This is a plain string with no parsing here, so its format is whatever the consumer of

@@ -12,6 +12,7 @@ using Fenvato.TravelData.Domain.Services;
 
 namespace Fenvato.TravelData.Response
 {
+    using OptionalService = Fenvato.TravelData.Domain.Services.OptionalService;
     /// <summary>
     /// The AncillaryShopDASResponse type
     /// Used to return the DAS AirSegments as OptionalServices

@@ -11,6 +11,7 @@ using Fenvato.TravelData.Helpers;
 
 namespace Fenvato.TravelData.Response
 {
+    using OptionalService = Fenvato.TravelData.Domain.Services.OptionalService;
     /// <summary>
     /// Represents the <c>ANCILLARY SHOP</c> response.
     /// </summary>

@@ -1,8 +1,6 @@
 using System.CodeDom.Compiler;
 using System.ServiceModel;
 using Fenvato.TravelData.UniversalApiAir;
-using Fenvato.TravelData.UniversalApiAirAlliance;
-using Fenvato.TravelData.UniversalApiAirRail;
 ///Generated Code
 
 namespace Fenvato.TravelData.UniversalApiAir

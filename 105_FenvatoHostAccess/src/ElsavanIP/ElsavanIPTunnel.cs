@@ -1,5 +1,6 @@
 using System.Net;
 using System.Diagnostics;
+using Fenvato.HostAccess.Helpers;
 
 using System.Net.Sockets;
 

@@ -90,6 +90,12 @@ namespace Fenvato.HostAccess.NexusHandler
         /// A Data message is a message communicating NetWorkAccess data
         /// between the client and server.
         /// </summary>
-        Data = 0x060000
+        Data = 0x060000,
+
+        /// <summary>
+        /// A Negotiation message carries the client's authentication record (application, pool
+        /// and connect-as name) after the connection is established.
+        /// </summary>
+        Negotiation = 0x070000
     }
 }

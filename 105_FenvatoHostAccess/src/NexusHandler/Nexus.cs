@@ -6,10 +6,9 @@ using System.Reflection;
 using System.Net;
 
 using Fenvato.HostAccess.Communications;
-using Fenvato.HostAccess.Communications.RawTCP;
 using Fenvato.HostAccess.Communications.Plugin.Interface;
 using Fenvato.HostAccess.Helpers;
-using Fenvato.HostAccess.WorldspanHostPlugin;
+using CDSConfiguration = Fenvato.HostAccess.GarrenixHostPlugin.CDSConfiguration;
 using System.Configuration;
 
 namespace Fenvato.HostAccess.NexusHandler

@@ -1,6 +1,6 @@
 using System;
 
-namespace Fenvato.HostAccess.WorldspanHostPlugin
+namespace Fenvato.HostAccess.GarrenixHostPlugin
 {
     /// <summary>
     /// CDSConfigEventArgs

@@ -17,9 +17,9 @@ namespace Fenvato.TravelData.Air.Response
             ExchangeTickets = new List<ExchangeTicket>();
             TicketTexts = new List<TicketText>();
             PassengerFacilityCharges=new List<PassengerFacilityCharge>();
-            TicketSegments = new List<Fenvato.TravelData.Air.TicketSegmentInfo>();
-            BaggageInfos = new List<Fenvato.TravelData.Air.TicketBaggageInfo>();
-            BaggageFareQuoteInfos = new List<Fenvato.TravelData.Air.TicketBaggageFareQuoteInfo>();
+            TicketSegments = new List<Fenvato.TravelData.TicketSegmentInfo>();
+            BaggageInfos = new List<Fenvato.TravelData.TicketBaggageInfo>();
+            BaggageFareQuoteInfos = new List<Fenvato.TravelData.TicketBaggageFareQuoteInfo>();
         }
         /// <summary>
         /// TourCode
@@ -28,7 +28,7 @@ namespace Fenvato.TravelData.Air.Response
         /// <summary>
         /// Passenger
         /// </summary>
-        public Fenvato.TravelData.Air.Person Passenger { get; set; }
+        public Fenvato.TravelData.Person Passenger { get; set; }
         /// <summary>
         /// OBFees
         /// </summary>

@@ -48,7 +48,7 @@ namespace Fenvato.TravelData.Domain.Air
         }
 
         /// <summary>Indicates the cabin class to be used.</summary>
-        public Fenvato.TravelData.Domain.Air.ClassOfService? CabinClass { get; set; }
+        public Fenvato.TravelData.ClassOfService? CabinClass { get; set; }
 
         /// <summary>A <see cref="string">string</see> containing a given pricing command key.</summary>
         public string CommandKey { get; set; }

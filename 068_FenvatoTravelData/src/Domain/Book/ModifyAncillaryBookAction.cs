@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Fenvato.TravelData.Domain.Common;
 using Fenvato.TravelData.Domain.Enumerations;
-using Fenvato.TravelData.Domain.Response;
 using Fenvato.TravelData.Domain.Services;
 using Fenvato.TravelData.Helpers;
 

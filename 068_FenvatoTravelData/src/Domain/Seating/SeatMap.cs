@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Fenvato.TravelData.Domain.Response;
 using Fenvato.TravelData.Helpers;
 
 namespace Fenvato.TravelData.Domain.Seating

@@ -1,4 +1,3 @@
-using Fenvato.TravelData.Domain.Response;
 
 namespace Fenvato.TravelData.Domain.Seating
 {

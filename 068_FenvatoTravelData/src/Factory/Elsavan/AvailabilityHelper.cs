@@ -8,13 +8,10 @@ namespace Fenvato.TravelData.Factory.Elsavan
     using System.Xml;
     using System.Xml.Linq;
 
-    using Fenvato.CommonLibrary.Extensions;
     using Fenvato.CommonLibrary.Helpers;
-    using Fenvato.Smartpoint.InstallationData.Factory.AppConfigMessageProvider;
     using Fenvato.TravelData.Properties;
     using Fenvato.TravelData.Search;
 
-    using Extensions = Fenvato.CommonLibrary.Extensions.Extensions;
 
     /// <summary>
     /// Availability search helpers
@@ -116,7 +113,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             }
 
             // Class of service to search for
-            if (availabilitySearch.ClassOfService != ClassOfServiceType.None)
+            if (availabilitySearch.ClassOfService != ClassOfService.Unknown)
             {
                 airAvailModificationsNode.AddNode("Class", availabilitySearch.ClassOfService.ToCode());
             }

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using Fenvato.CommonLibrary.Exceptions;
 using Fenvato.CommonLibrary.Helpers;
 
 namespace Fenvato.TravelData.Factory.Elsavan

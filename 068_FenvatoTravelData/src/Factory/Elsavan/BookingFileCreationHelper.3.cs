@@ -378,7 +378,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
         {
             // Voucher and card handling are exclusive. When the payment type object is null or has
             // another ConfermaType, no Conferma fields are written.
-            if (bookingParameters.ConfermaPaymentType != null && bookingParameters.ConfermaPaymentType.ConfermaType == ConfermaType.ConfermaVoucher)
+            if (bookingParameters.ConfermaPaymentType != null && bookingParameters.ConfermaPaymentType.ConfermaType == ConfermaType.ConfermaVan)
             {
                 AddConfermaVanNodeInHotelOptionElement(bookingParameters, fieldArrayNode);
             }
@@ -505,7 +505,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
 
         private static void AddConfermaVanNodeInHotelOptionElement(HotelBookingParameters bookingParameters, XmlNode fieldArrayNode)
         {
-            if (bookingParameters.ConfermaPaymentType != null && bookingParameters.ConfermaPaymentType.ConfermaType == ConfermaType.ConfermaVoucher)
+            if (bookingParameters.ConfermaPaymentType != null && bookingParameters.ConfermaPaymentType.ConfermaType == ConfermaType.ConfermaVan)
             {
                 AddPaymentTypeInConfermaVanNode(bookingParameters, fieldArrayNode);
 

@@ -10,7 +10,6 @@ using Fenvato.TravelData.Air;
 using Fenvato.TravelData.Helpers;
 using Fenvato.TravelData.Search;
 using Fenvato.CommonLibrary.Helpers;
-using Fenvato.CommonLibrary.Contracts;
 
 namespace Fenvato.TravelData.Factory.Elsavan
 {

@@ -38,7 +38,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
 
             carAvailMods.AddNode("EndDt", availabilitySearch.DropOffDateTime.ToWebServiceDateString());
             carAvailMods.AddNode("EndTm", availabilitySearch.DropOffDateTime.ToString("HHmm", DateTimeFormatInfo.InvariantInfo));
-            if (availabilitySearch.LocationType != Fenvato.TravelData.CarLocation.Unknown)
+            if (availabilitySearch.LocationType != Fenvato.TravelData.CarPickupLocation.DefaultForCity)
             {
                 carAvailMods.AddNode("LocnCat", availabilitySearch.LocationType.ToCode());
             }
@@ -58,7 +58,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 }
             }
 
-            if (availabilitySearch.RateType != Fenvato.TravelData.CarRateType.Unknown)
+            if (availabilitySearch.RateType != Fenvato.TravelData.CarRateType.NotSet)
             {
                 carAvailMods.AddNode("RateType", availabilitySearch.RateType.ToCode());
             }
@@ -127,7 +127,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             }
 
             // SortBy is always sent: "A" when sorting by rate and "U" for any other order.
-            if (availabilitySearch.SortOrder == Fenvato.TravelData.SortOrder.Rate)
+            if (availabilitySearch.SortOrder == Fenvato.TravelData.CarAvailabilitySortOrder.ApproximateTotal)
             {
                 carAvailMods.AddNode("SortBy", "A");
             }
@@ -283,7 +283,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 carIndexMods.AddNode("Airp", searchCriteria.Airp.Code);
             }
 
-            if (searchCriteria.LocnCat != Fenvato.TravelData.CarLocation.Unknown)
+            if (searchCriteria.LocnCat != Fenvato.TravelData.CarPickupLocation.DefaultForCity)
             {
                 carIndexMods.AddNode("LocnCat", searchCriteria.LocnCat.ToCode());
             }

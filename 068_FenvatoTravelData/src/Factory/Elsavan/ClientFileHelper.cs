@@ -6,7 +6,6 @@ using System.Security;
 using System.Text;
 using System.Xml;
 using Fenvato.CommonLibrary.Helpers;
-using Fenvato.TravelData.Extensions;
 
 namespace Fenvato.TravelData.Factory.Elsavan
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Fenvato.TravelData.Universal.Elsavan;
 
 namespace Fenvato.TravelData.Factory.Elsavan
 {

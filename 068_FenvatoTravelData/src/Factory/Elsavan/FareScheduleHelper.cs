@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Xml;
-using Fenvato.CommonLibrary.Exceptions;
 using Fenvato.CommonLibrary.Helpers;
 using Fenvato.TravelData.Helpers;
 using Fenvato.TravelData.Search;
@@ -118,7 +117,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                   airAvailabilityResponse.AdvertisingHeadlines = hostResponse.SelectSingleNode("//HeadLineAd").ParseAdvertisingHeadlines();
 
                   // Check for warning in general area
-                  if (airAvailabilityResponse.WarningMessage == WarningMessage.NoError)
+                  if (airAvailabilityResponse.WarningMessage == WarningMessage.NoWarningOrError)
                         airAvailabilityResponse.WarningMessage = hostResponse.GetWarningMessage("AirAvail");
             }
 
@@ -160,7 +159,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                                     YAmt = childNode.ToInt("YAmt"),
                                     FareBasis = string.IsNullOrEmpty(childNode.ToString("FIC")) ? string.Empty : childNode.ToString("FIC"),
                                     BookingClass = childNode.ToString("BookClass"),
-                                    TripType = childNode.ToString("TripType") == string.Empty ? TripType.None : childNode.ToString("TripType") == "R" ? TripType.Return : TripType.OneWay,
+                                    TripType = childNode.ToString("TripType") == string.Empty ? TripType.Unknown : childNode.ToString("TripType") == "R" ? TripType.RoundTrip : TripType.OneWay,
                                     RuleLookUpRequired = childNode.ToBool("RuleLookup")
 
                               };
@@ -232,7 +231,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                   WarningMessage warningMessage = rawFareScheduleresponse.GetWarningMessage("FareSchedule");
                   // Only a real warning is turned into its description. Otherwise WarningMessage
                   // keeps its default.
-                  if (warningMessage != WarningMessage.NoError)
+                  if (warningMessage != WarningMessage.NoWarningOrError)
                         fareScheduleResponse.WarningMessage = warningMessage.GetWarningMessageDescription();
             }
             #endregion

@@ -8,7 +8,6 @@ namespace Fenvato.TravelData.Factory.Elsavan
     using System.Text;
     using System.Text.RegularExpressions;
     using System.Xml;
-    using Fenvato.Garrino.OpenSegInstallation;
     using Fenvato.CommonLibrary.Helpers;
     using Fenvato.TravelData.Air;
     using Fenvato.TravelData.Air.Request;
@@ -503,7 +502,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             return zpTaxes;
         }
 
-        internal static ReadOnlyCollection<string> ParseAdvertisingHeadlines(XmlNode headlineNode)
+        internal static ReadOnlyCollection<string> ParseAdvertisingHeadlines(this XmlNode headlineNode)
         {
             List<string> headlines = new List<string>();
             if (headlineNode is null)
@@ -1406,6 +1405,14 @@ namespace Fenvato.TravelData.Factory.Elsavan
         }
 
         /// <summary>
+        /// Creates the root node from the transaction name and version given as one pair.
+        /// </summary>
+        internal static XmlNode CreateRootNode(string[] transactionNameAndVersion)
+        {
+            return CreateRootNode(transactionNameAndVersion[0], transactionNameAndVersion[1]);
+        }
+
+        /// <summary>
         /// Root element names are made of the transaction name and its version. Example:
         /// AgencyInfoDisplay with version 1 gives AgencyInfoDisplay_1. Each call creates a new
         /// document.
@@ -1438,7 +1445,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
         /// <param name="response"> The response received from the terminal. </param>
         /// <param name="transactionSpecificNodeName"> The transaction specific WarningCode / Error node name.</param>
         /// <returns> Warning message enumeration representing the host message. </returns>
-        internal static WarningMessage GetWarningMessage(XmlNode response, string transactionSpecificNodeName)
+        internal static WarningMessage GetWarningMessage(this XmlNode response, string transactionSpecificNodeName)
         {
             XmlNode warningTransactionErrorCodeNode = response.SelectSingleNode("//TransactionErrorCode/Code");
             XmlNode warningSpecificNode = null;
@@ -1569,7 +1576,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             return GetWarningMessageDescription(warningMessage);
         }
 
-        internal static string GetWarningMessageDescription(WarningMessage warningMessage)
+        internal static string GetWarningMessageDescription(this WarningMessage warningMessage)
         {
             string warningMessageText = string.Empty;
             switch (warningMessage)

@@ -17,7 +17,6 @@ using Fenvato.TravelData.Domain.Enumerations;
 using Fenvato.TravelData.Helpers;
 using Fenvato.TravelData.Properties;
 using Fenvato.TravelData.Search;
-using Fenvato.TravelData.Utils;
 
 
 #endregion
@@ -1205,9 +1204,9 @@ namespace Fenvato.TravelData.Factory.Elsavan
 
             if (passenger.Age.HasValue)
             {
-                if (passenger.PassengerType == Domain.Common.PassengerType.Child ||
-                    passenger.PassengerType == Domain.Common.PassengerType.PassengerTypeCode ||
-                    passenger.PassengerType == Domain.Common.PassengerType.Adult)
+                if (passenger.PassengerType == PassengerType.Child ||
+                    passenger.PassengerType == PassengerType.PassengerTypeCode ||
+                    passenger.PassengerType == PassengerType.Adult)
                 {
                     // Age is sent as two digits, so 7 becomes "07", and only for child, type-code
                     // and adult passengers.
@@ -1495,30 +1494,30 @@ namespace Fenvato.TravelData.Factory.Elsavan
             string age = (passenger.Age.HasValue && passenger.Age.Value > 0) ? passenger.Age.Value.ToString().PadLeft(2, '0') : string.Empty;
             XmlNode picNode = storePriceNode.AddNode(rootPicNode);
 
-            if (passenger.PassengerType == Domain.Common.PassengerType.Child)
+            if (passenger.PassengerType == PassengerType.Child)
             {
                 picNode.AddNode("PIC",
                                 passenger.Age.HasValue
                                     ? "C" + age
-                                    : Domain.Common.PassengerType.Child.ToDescription());
+                                    : PassengerType.Child.ToDescription());
             }
-            else if (passenger.PassengerType == Domain.Common.PassengerType.Infant)
+            else if (passenger.PassengerType == PassengerType.Infant)
             {
                 picNode.AddNode("PIC",
                                 string.IsNullOrEmpty(passenger.SpecificPassengerTypeCode)
-                                    ? Domain.Common.PassengerType.Infant.ToDescription()
+                                    ? PassengerType.Infant.ToDescription()
                                     : passenger.SpecificPassengerTypeCode);
             }
-            else if (passenger.PassengerType != Domain.Common.PassengerType.PassengerTypeCode && passenger.PassengerType != Domain.Common.PassengerType.Unknown)
+            else if (passenger.PassengerType != PassengerType.PassengerTypeCode && passenger.PassengerType != PassengerType.Unknown)
             {
                 picNode.AddNode("PIC", passenger.PassengerType.ToDescription() + age);
             }
-            else if (passenger.PassengerType == Domain.Common.PassengerType.PassengerTypeCode)
+            else if (passenger.PassengerType == PassengerType.PassengerTypeCode)
             {
                 //Do not add if the PassengerTypeCode is not specified.
                 if (!string.IsNullOrEmpty(passenger.SpecificPassengerTypeCode))
                 {
-                    if (passenger.SpecificPassengerTypeCode.Equals(Domain.Common.PassengerType.Child.ToDescription()))
+                    if (passenger.SpecificPassengerTypeCode.Equals(PassengerType.Child.ToDescription()))
                     {
                         // A type-code passenger whose code equals the child description is sent
                         // like a child: C plus the age, or the code itself when there is no age.
@@ -1730,11 +1729,11 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 switch (rspPIC)
                 {
                     case "ADT":
-                        airFare.PassengerType = Domain.Common.PassengerType.Adult;
+                        airFare.PassengerType = PassengerType.Adult;
                         break;
 
                     case "AD":
-                        airFare.PassengerType = Domain.Common.PassengerType.Adult;
+                        airFare.PassengerType = PassengerType.Adult;
                         airFare.SpecificPassengerTypeCode = "ADT";
                         break;
 
@@ -1742,12 +1741,12 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     case "CMA":
                     case "FIF":
                     case "ITX":
-                        airFare.PassengerType = Domain.Common.PassengerType.Adult;
+                        airFare.PassengerType = PassengerType.Adult;
                         airFare.SpecificPassengerTypeCode = rspPIC;
                         break;
 
                     case "CNN":
-                        airFare.PassengerType = Domain.Common.PassengerType.Child;
+                        airFare.PassengerType = PassengerType.Child;
                         break;
 
                     case "APC":
@@ -1782,12 +1781,12 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     case "ZCU":
                     case "ZEC":
                     case "ZNN":
-                        airFare.PassengerType = Domain.Common.PassengerType.Child;
+                        airFare.PassengerType = PassengerType.Child;
                         airFare.SpecificPassengerTypeCode = rspPIC;
                         break;
 
                     case "INF":
-                        airFare.PassengerType = Domain.Common.PassengerType.Infant;
+                        airFare.PassengerType = PassengerType.Infant;
                         break;
 
                     case "API":
@@ -1819,12 +1818,12 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     case "WBS":
                     case "ZEI":
                     case "ZUI":
-                        airFare.PassengerType = Domain.Common.PassengerType.Infant;
+                        airFare.PassengerType = PassengerType.Infant;
                         airFare.SpecificPassengerTypeCode = rspPIC;
                         break;
 
                     default:
-                        airFare.PassengerType = Domain.Common.PassengerType.PassengerTypeCode;
+                        airFare.PassengerType = PassengerType.PassengerTypeCode;
                         airFare.SpecificPassengerTypeCode = rspPIC;
                         break;
                 }
@@ -1836,11 +1835,11 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 switch (requestedPIC)
                 {
                     case "ADT":
-                        airFare.RequestedPassengerType = Domain.Common.PassengerType.Adult;
+                        airFare.RequestedPassengerType = PassengerType.Adult;
                         break;
 
                     case "AD":
-                        airFare.RequestedPassengerType = Domain.Common.PassengerType.Adult;
+                        airFare.RequestedPassengerType = PassengerType.Adult;
                         airFare.RequestedSpecificPassengerTypeCode = "ADT";
                         break;
 
@@ -1848,12 +1847,12 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     case "CMA":
                     case "FIF":
                     case "ITX":
-                        airFare.RequestedPassengerType = Domain.Common.PassengerType.Adult;
+                        airFare.RequestedPassengerType = PassengerType.Adult;
                         airFare.RequestedSpecificPassengerTypeCode = requestedPIC;
                         break;
 
                     case "CNN":
-                        airFare.RequestedPassengerType = Domain.Common.PassengerType.Child;
+                        airFare.RequestedPassengerType = PassengerType.Child;
                         break;
 
                     case "APC":
@@ -1888,12 +1887,12 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     case "ZCU":
                     case "ZEC":
                     case "ZNN":
-                        airFare.RequestedPassengerType = Domain.Common.PassengerType.Child;
+                        airFare.RequestedPassengerType = PassengerType.Child;
                         airFare.RequestedSpecificPassengerTypeCode = requestedPIC;
                         break;
 
                     case "INF":
-                        airFare.RequestedPassengerType = Domain.Common.PassengerType.Infant;
+                        airFare.RequestedPassengerType = PassengerType.Infant;
                         break;
 
                     case "API":
@@ -1925,12 +1924,12 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     case "WBS":
                     case "ZEI":
                     case "ZUI":
-                        airFare.RequestedPassengerType = Domain.Common.PassengerType.Infant;
+                        airFare.RequestedPassengerType = PassengerType.Infant;
                         airFare.RequestedSpecificPassengerTypeCode = requestedPIC;
                         break;
 
                     default:
-                        airFare.RequestedPassengerType = Domain.Common.PassengerType.PassengerTypeCode;
+                        airFare.RequestedPassengerType = PassengerType.PassengerTypeCode;
                         airFare.RequestedSpecificPassengerTypeCode = requestedPIC;
                         break;
                 }
@@ -1985,7 +1984,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     // Non-adult fares number their passengers from PsgrNum upwards: PsgrNum 3 with
                     // 2 passengers gives 3 and 4. Adults stay at 0 until the renumbering after the
                     // loop.
-                    if (airFare.PassengerType != Domain.Common.PassengerType.Adult)
+                    if (airFare.PassengerType != PassengerType.Adult)
                     {
                         psgr.PassengerNumber = startPsgrDescNum + i;
                     }
@@ -2022,7 +2021,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             // and non-adult fares, each free number from 1 up to the total passenger count goes to
             // one adult still at 0. For example, with 2 adults and 1 child numbered 1, the adults
             // get 2 and 3.
-            if (returnValue.Fares.Any(f => f.PassengerType != Domain.Common.PassengerType.Adult))
+            if (returnValue.Fares.Any(f => f.PassengerType != PassengerType.Adult))
             {
                 // Related fare groups found 
                 // Make sure all passengers in the group are assigned a different passenger number if more than one in the group
@@ -2036,7 +2035,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     }
 
                     // Find an adult type fare group with pass num 0
-                    var adultFare = returnValue.Fares.FirstOrDefault(f => f.PassengerType == Domain.Common.PassengerType.Adult && f.PassengerList.Any(p => p.PassengerNumber == 0));
+                    var adultFare = returnValue.Fares.FirstOrDefault(f => f.PassengerType == PassengerType.Adult && f.PassengerList.Any(p => p.PassengerNumber == 0));
 
                     // Adjust other empty pass in the collection for a proper number
                     if (adultFare != null)
@@ -2635,23 +2634,23 @@ namespace Fenvato.TravelData.Factory.Elsavan
             {
                 case "AD":
                 case "ADT":
-                    psgrType = Domain.Common.PassengerType.Adult;
+                    psgrType = PassengerType.Adult;
                     break;
 
                 case "CNN":
-                    psgrType = Domain.Common.PassengerType.Child;
+                    psgrType = PassengerType.Child;
                     break;
 
                 case "INF":
-                    psgrType = Domain.Common.PassengerType.Infant;
+                    psgrType = PassengerType.Infant;
                     break;
 
                 case "ITX":
-                    psgrType = Domain.Common.PassengerType.InclusiveTourType;
+                    psgrType = PassengerType.InclusiveTourType;
                     break;
 
                 default:
-                    psgrType = Domain.Common.PassengerType.PassengerTypeCode;
+                    psgrType = PassengerType.PassengerTypeCode;
                     code = passengerType;
                     break;
             }
@@ -2784,7 +2783,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 // segment's links has baggage data. It applies to all passenger types.
                 if (segment.FareLinkList.All(b => b.BaggageAllowance == null))
                 {
-                    var fareInfo = new FareInfo(KeyGenerationHelper.GetUniqueKey(), segment.FareBasis, Domain.Common.PassengerType.Unknown, segment.Origin, segment.Destination)
+                    var fareInfo = new FareInfo(KeyGenerationHelper.GetUniqueKey(), segment.FareBasis, PassengerType.Unknown, segment.Origin, segment.Destination, DateTime.MinValue)
                     {
                         BaggageAllowance = baggageAllowance
                     };

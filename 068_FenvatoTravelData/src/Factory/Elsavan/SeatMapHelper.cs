@@ -14,6 +14,8 @@ using Fenvato.TravelData.Search;
 
 namespace Fenvato.TravelData.Factory.Elsavan
 {
+    using Seat = Fenvato.TravelData.Domain.Seating.Seat;
+    using SeatMapResponse = Fenvato.TravelData.Response.SeatMapResponse;
     /// <summary>
     /// Seat Map Helper.
     /// </summary>

@@ -164,7 +164,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                         // path below passes the host year through unchanged.
                         ccExpYear = ccExpYear - 2000;
 
-                        sellPreferences.CreditCard = new CreditCard(issuer, ccAcct.Trim(), ccExpMonth, ccExpYear, string.Empty, null, null, null);
+                        sellPreferences.CreditCard = new CreditCard(issuer, ccAcct.Trim(), ccExpMonth, ccExpYear, string.Empty);
                   }
 
                   string airFrequentFlyerNumber = sellOptsNode.ToString("AirFreqCustAcct");
@@ -226,7 +226,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                                     // issuer code is not trimmed.
                                     if (expiryMonth > 0 && expiryMonth <= 12)
                                     {
-                                          CreditCard creditCard = new CreditCard(CreditCardIssuerConverter.ToCreditCardIssuer(ccv), accountNumber, expiryMonth, expiryYear, string.Empty, null, null, null);
+                                          CreditCard creditCard = new CreditCard(CreditCardIssuerConverter.ToCreditCardIssuer(ccv), accountNumber, expiryMonth, expiryYear, string.Empty);
 
                                           FormOfPayment creditCardPayment = new FormOfPayment(TypeOfPayment.CreditCard, creditCard);
                                           // The type is set again after construction, so the

@@ -97,7 +97,7 @@ namespace Fenvato.TravelData.Factory.Garrino
             var returnDataOption = "A";
             rootNode.AddNode("FS", flightServiceRequired);
             rootNode.AddNode("RDO", returnDataOption);
-            if (availabilitySearch.RailIndicator != RailIndicator.None)
+            if (availabilitySearch.RailIndicator != '\0')
             {
                 rootNode.AddNode("SA").AddNode("S").AddNode("RSA").AddNode("RS", flightServiceRequired);
             }
@@ -184,7 +184,7 @@ namespace Fenvato.TravelData.Factory.Garrino
             // is sent as it stands, and only a single character keeps the width.
             fwdBwdSearch = availabilitySearch.AllowFwdBwdSearch == '\0' ? " " : availabilitySearch.AllowFwdBwdSearch.ToString();
 
-            if (availabilitySearch.WaitListIndicator != WaitListIndicator.None)
+            if (availabilitySearch.WaitListIndicator != '\0')
             {
                 // The enum name is written directly, so only single-character names keep the F
                 // string aligned.

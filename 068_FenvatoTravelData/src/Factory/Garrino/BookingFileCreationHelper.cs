@@ -6,7 +6,6 @@ using System.Text;
 using System.Xml;
 using Fenvato.CommonLibrary.Helpers;
 using Fenvato.TravelData.Air;
-using Fenvato.TravelData.Enumerations;
 using Fenvato.TravelData.Helpers;
 using Fenvato.TravelData.Search;
 using System.Text.RegularExpressions;
@@ -2341,7 +2340,7 @@ namespace Fenvato.TravelData.Factory.Garrino
         /// <param name="includeNetFaresOnly">If true allows client to specify that they want only netted fares to be found</param>
         /// <param name="searchCriteria">Search criteria.</param>
         /// <param name="brandMetaData">brand metaData</param>
-        internal static void AppendStorePriceRequest(string pnrLocator, Collection<int> segmentNumbers, IEnumerable<Person> passengers, Dictionary<int, string> fareBasisCodes, bool includeAgencyPrivateFares, bool includeAirlinePrivateFares, string privateFarePcc, string privateFareAccountCode, string privateFareContractCode, bool includePublishedFares, bool exemptTaxes, Collection<string> exemptTaxCodes, Collection<string> exemptTaxCountryCodes, Gds gds, XmlNode rootNode, string equivCurrencyCode, bool includeNetFaresOnly, AirfareSearchCriteria searchCriteria, List<BrandMetadata> brandMetaData)
+        internal static void AppendStorePriceRequest(string pnrLocator, Collection<int> segmentNumbers, IEnumerable<Person> passengers, Dictionary<int, string> fareBasisCodes, bool includeAgencyPrivateFares, bool includeAirlinePrivateFares, string privateFarePcc, string privateFareAccountCode, string privateFareContractCode, bool includePublishedFares, bool exemptTaxes, Collection<string> exemptTaxCodes, Collection<string> exemptTaxCountryCodes, Gds gds, XmlNode rootNode, string equivCurrencyCode, bool includeNetFaresOnly, AirfareSearchCriteria searchCriteria, List<BrandMetadata> brandMetaData = null)
         {
             // Build F (Pricing Determinants)
             var areaOrZone = "      ";

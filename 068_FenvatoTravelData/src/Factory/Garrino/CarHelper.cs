@@ -12,7 +12,7 @@ namespace Fenvato.TravelData.Factory.Garrino
     using Fenvato.CommonLibrary.Helpers;
     using Fenvato.TravelData.Helpers;
     using Fenvato.TravelData.Search;
-    using CarAddressInfo = Fenvato.TravelData.Domain.Common.CarAddress;
+    using CarAddressInfo = Fenvato.TravelData.CarAddress;
 
     /// <summary>
     /// Car Help
@@ -243,7 +243,7 @@ namespace Fenvato.TravelData.Factory.Garrino
                 }
             }
             
-            if (availabilitySearch.RateType != CarRateType.Unspecified)
+            if (availabilitySearch.RateType != CarRateType.NotSet)
             {
                 // The rate type code is right-aligned in two characters, then padded on the right
                 // to four. For example, "D" becomes " D  ".

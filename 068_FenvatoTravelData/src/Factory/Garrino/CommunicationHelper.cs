@@ -236,7 +236,7 @@ namespace Fenvato.TravelData.Factory.Garrino
             string responseMessage = string.Empty;
             // A null or failed lookup is not checked here; the gateway string and the message
             // written to responseMessage are handed back together.
-            string gateway = CdsInterface.GetPoolInformation(ip, connectionId, poolName, isSSL, isPubilc, ref responseMessage, "SMARTPOINT1J");
+            string gateway = CdsInterface.GetPoolInformation(ip, connectionId, poolName, isSSL, isPubilc, ref responseMessage);
             return new KeyValuePair<string, string>(gateway, responseMessage);
         }
 
@@ -290,7 +290,7 @@ namespace Fenvato.TravelData.Factory.Garrino
                 Gateway = response.Key;
             }
 
-            EncryptionStatus encType = isEncryptionRequired ? EncryptionStatus.Encrypt : EncryptionStatus.Clear;
+            EncryptionStatus encType = isEncryptionRequired ? EncryptionStatus.NeedsEncrypting : EncryptionStatus.NotEncrypted;
 
             Connection = new TerminalConnection(Gateway, connectionId, poolName, encType, string.Empty, string.Empty);
             Connection.MessageReceivedEvent += TerminalMessageReceivedEvent;
@@ -473,7 +473,7 @@ namespace Fenvato.TravelData.Factory.Garrino
         {
             string responseMessage = string.Empty;
 
-            List<Pool> pools = CdsInterface.GetAllWorkstationDevicesEx(ipAddress, connectionId, isSSL, isPublic, ref responseMessage, "SMARTPOINT1J");
+            List<Pool> pools = CdsInterface.GetAllWorkstationDevicesEx(ipAddress, connectionId, isSSL, isPublic, ref responseMessage);
 
             // The device type of the whole helper is taken from the first pool that has a name; if
             // no pool has one, DeviceType keeps its previous value.
@@ -775,7 +775,7 @@ namespace Fenvato.TravelData.Factory.Garrino
                 Status = "Disconnected";
                 // A peer-state rejection replaces the pending reply with a fixed text so the
                 // waiting caller can tell why it failed.
-                if (e.RejectReason == TerminalRejectReasons.PeerStateError)
+                if (e.RejectReason == TerminalMessageType.OSI_REJECT)
                 {
                     GatewayResponse = "OSI_REJECT received from the gateway";
                 }
@@ -796,7 +796,7 @@ namespace Fenvato.TravelData.Factory.Garrino
             {
                 TraveldataTracing.WriteFactoryWarning("priveNo.TerminalDisconnectedEvent", "Gateway Session being Disconnected, closing connection.", FactoryName);
                 Status = "Disconnected";
-                if (e.RejectReason == TerminalRejectReasons.PeerStateError)
+                if (e.RejectReason == TerminalMessageType.OSI_REJECT)
                 {
                     GatewayResponse = "OSI_REJECT received from the gateway";
                 }
@@ -908,7 +908,7 @@ namespace Fenvato.TravelData.Factory.Garrino
             {
                 // On a transport failure the connection is disposed, but Connection is not set to
                 // null and the event handlers stay attached.
-                case StatusType.TransportFailure:
+                case StatusType.WS_SESSION_CLOSED:
                     GatewayResponse = LocalStatus + " welneZa session has been closed.";
                     Connection.Disconnect(true);
                     Connection.Dispose();

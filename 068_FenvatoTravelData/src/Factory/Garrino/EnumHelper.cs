@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using Fenvato.Garrino;
 
 namespace Fenvato.TravelData.Factory.Garrino
 {
@@ -908,7 +907,7 @@ namespace Fenvato.TravelData.Factory.Garrino
         /// <returns>
         /// The <see cref="HotelAvailability"/>.
         /// </returns>
-        internal static HotelAvailability ConvertToHotelAvailabilityType(string code)
+        internal static HotelAvailability ConvertToHotelAvailabilityType(this string code)
         {
             // Empty or null input means not available, which is a different answer from the
             // single-space code below.
@@ -964,7 +963,7 @@ namespace Fenvato.TravelData.Factory.Garrino
         /// <returns>
         /// The <see cref="DistanceUnit"/>.
         /// </returns>
-        public static DistanceUnit ConvertToDistanceUnitHotelUnit(string code)
+        public static DistanceUnit ConvertToDistanceUnitHotelUnit(this string code)
         {
             // Hotel distances use their own letters: "B" is miles and "A" is kilometres, in any
             // case. These are not the "M" and "K" used by ConvertToDistanceUnit, so the two
@@ -1036,7 +1035,7 @@ namespace Fenvato.TravelData.Factory.Garrino
         /// <returns>
         /// The <see cref="HotelTextRulesCategory"/>.
         /// </returns>
-        internal static HotelTextRulesCategory ConvertToHotelTextRulesCategory(string code)
+        internal static HotelTextRulesCategory ConvertToHotelTextRulesCategory(this string code)
         {
             if (string.IsNullOrEmpty(code))
             {
@@ -1121,7 +1120,7 @@ namespace Fenvato.TravelData.Factory.Garrino
         /// <returns>
         /// The <see cref="BestAvailableRateParticipantType"/>.
         /// </returns>
-        internal static BestAvailableRateParticipantType ConvertToBestAvailableRateParticipantType(string code)
+        internal static BestAvailableRateParticipantType ConvertToBestAvailableRateParticipantType(this string code)
         {
             // Empty, null and unknown codes all mean NonParticipant. Both "D" and "B" map to
             // EnhancedParticipant, so the mapping cannot be reversed to a single code.

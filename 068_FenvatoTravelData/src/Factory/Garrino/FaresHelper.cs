@@ -12,7 +12,6 @@ using Fenvato.TravelData.Factory.Elsavan;
 using Fenvato.TravelData.Helpers;
 using Fenvato.TravelData.Properties;
 using Fenvato.TravelData.Search;
-using Fenvato.TravelData.Types;
 
 namespace Fenvato.TravelData.Factory.Garrino
 {

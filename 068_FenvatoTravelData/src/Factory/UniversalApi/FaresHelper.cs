@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Fenvato.TravelData.Factory.UniversalApi.Extentions;
-using Fenvato.TravelData.LowFareSearch;
 using Fenvato.TravelData.Search;
 using Fenvato.TravelData.UniversalApiAir;
-using Fenvato.TravelData.UniversalApiAir.Modifiers;
 
 namespace Fenvato.TravelData.Factory.UniversalApi
 {

@@ -4,6 +4,7 @@ namespace Fenvato.TravelData.Factory.Worldspan
     using System.Globalization;
     using System.Xml;
     using Fenvato.TravelData.Helpers;
+    using Fenvato.CommonLibrary.Helpers;
 
     /// <summary>
     /// Worldspan XML Extensions

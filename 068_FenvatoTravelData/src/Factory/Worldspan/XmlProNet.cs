@@ -7,6 +7,7 @@ using System.Security;
 using System.Text;
 using System.Xml;
 using Fenvato.TravelData.Factory.Worldspan.zlib;
+using ComponentAce.Compression.Libs.zlib;
 
 namespace Fenvato.TravelData.Factory.Worldspan
 {

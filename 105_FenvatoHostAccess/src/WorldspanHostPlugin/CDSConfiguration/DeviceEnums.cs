@@ -2,7 +2,7 @@ using System.Linq;
 using Fenvato.HostAccess.Helpers;
 
 
-namespace Fenvato.HostAccess.WorldspanHostPlugin.CDSConfiguration
+namespace Fenvato.HostAccess.GarrenixHostPlugin.CDSConfiguration
 {
     /// <summary>
     /// Device types from CdsDataTypes.h

@@ -1,7 +1,7 @@
 using System.Threading;
 using Fenvato.HostAccess.Helpers;
 
-namespace Fenvato.HostAccess.WorldspanHostPlugin.CDSServices
+namespace Fenvato.HostAccess.GarrenixHostPlugin.CDSServices
 {
     /// <summary>
     /// Failure reasons for CDS queries.

@@ -1,0 +1,279 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Xml;
+using Fenvato.CommonLibrary.Helpers;
+
+namespace Fenvato.TravelData.Factory.Elsavan
+{
+    /// <summary>
+    /// Builds the booking file retrieval requests of the Elsavan host and reads its booking file
+    /// answers into <see cref="BookingFile"/>.
+    /// </summary>
+    /// <remarks>
+    /// A booking file answer holds a PNRBFRetrieve element: GenPNRInfo (RecLoc, FileAddr,
+    /// OwningAgncyPCC, CurrentAgncyPCC, PriceDataExistInd), one LNameInfo per surname group
+    /// (LNameNum, NumPsgrs, NameType, LName), one FNameInfo per passenger (PsgrNum, AbsNameNum,
+    /// FName), NameRmkInfo (LNameNum, PsgrNum, NameRmk), AirSeg (SegNum, Status, Dt, AirV, FltNum,
+    /// BIC, StartAirp, EndAirp, StartTm, EndTm, DayChg, NumPsgrs), PhoneInfo (PhoneFldNum, Pt,
+    /// Type, Phone) and GenRmkInfo (GenRmkNum, GenlRmk). Host messages come as ErrText/Text or
+    /// TextMsg/Txt; a simultaneous changes warning as SimultaneousChgs/Text.
+    /// </remarks>
+    internal static class BookingFileRetrievalHelper
+    {
+        private const string RootName = "PNRBFManagement";
+
+        /// <summary>
+        /// A request for the booking file with the record locator (and optional file address), or
+        /// for the current booking file when no record locator is given.
+        /// </summary>
+        internal static XmlNode CreateBookingFileRetrievalRequest(string recordLocator, string fileAddress, Gds gds, string version)
+        {
+            XmlNode request = GeneralHelper.CreateRootNode(RootName, version);
+            XmlNode mods = request.AddNode("PNRBFRetrieveMods");
+            if (string.IsNullOrEmpty(recordLocator))
+            {
+                mods.AddNode("CurrentPNR");
+            }
+            else
+            {
+                XmlNode address = mods.AddNode("PNRAddr");
+                address.AddNode("FileAddr", fileAddress ?? string.Empty);
+                address.AddNode("RecLoc", recordLocator.ToUpper(CultureInfo.InvariantCulture));
+            }
+
+            return request;
+        }
+
+        /// <summary>
+        /// A request that ignores the current booking file and shows the next one of the queue.
+        /// </summary>
+        internal static XmlNode CreateBookingFileIgnore(string version)
+        {
+            XmlNode request = GeneralHelper.CreateRootNode(RootName, version);
+            request.AddNode("IgnoreMods").AddNode("IgnoreNextInd", "Y");
+            return request;
+        }
+
+        /// <summary>
+        /// Reads a booking file answer. An answer without booking file data gives a booking file
+        /// marked <see cref="BookingFile.BookingFileContainsNoData"/> that holds the host's
+        /// messages as retrieval errors.
+        /// </summary>
+        internal static BookingFile ParseBookingFileResponse(XmlNode response, bool apolloMode)
+        {
+            var bookingFile = new BookingFile();
+            if (response == null)
+            {
+                bookingFile.BookingFileContainsNoData = true;
+                return bookingFile;
+            }
+
+            foreach (XmlNode message in response.SelectNodes("//ErrText/Text | //TextMsg/Txt"))
+            {
+                if (!string.IsNullOrWhiteSpace(message.InnerText))
+                {
+                    bookingFile.RetrievalErrors.Add(message.InnerText.Trim());
+                }
+            }
+
+            XmlNode simultaneous = response.SelectSingleNode("//SimultaneousChgs/Text");
+            if (simultaneous != null)
+            {
+                bookingFile.SimultaneousUpdateText = simultaneous.InnerText.Trim();
+            }
+
+            XmlNode retrieve = response.SelectSingleNode("//PNRBFRetrieve");
+            if (retrieve == null || !retrieve.HasChildNodes)
+            {
+                bookingFile.BookingFileContainsNoData = true;
+                return bookingFile;
+            }
+
+            XmlNode general = retrieve.SelectSingleNode("GenPNRInfo");
+            if (general != null)
+            {
+                bookingFile.RecordLocator = general.ToString("RecLoc");
+                bookingFile.OwningAgencyPcc = general.ToString("OwningAgncyPCC");
+                bookingFile.CurrentAgencyPcc = general.ToString("CurrentAgncyPCC");
+                bookingFile.FareDataExistsInd = general.ToString("PriceDataExistInd") == "Y";
+            }
+
+            ParsePassengers(retrieve, bookingFile, apolloMode);
+            ParseAirSegments(retrieve, bookingFile);
+            ParsePhones(retrieve, bookingFile);
+            ParseRemarks(retrieve, bookingFile);
+
+            bookingFile.BookingFileContainsNoData = string.IsNullOrEmpty(bookingFile.RecordLocator)
+                && bookingFile.PassengerList.Count == 0 && bookingFile.SegmentList.Count == 0;
+            return bookingFile;
+        }
+
+        private static void ParsePassengers(XmlNode retrieve, BookingFile bookingFile, bool apolloMode)
+        {
+            var lastNames = new Dictionary<int, XmlNode>();
+            foreach (XmlNode lastNameNode in retrieve.SelectNodes("LNameInfo"))
+            {
+                lastNames[lastNameNode.ToInt("LNameNum")] = lastNameNode;
+            }
+
+            int lastNameNumber = 0;
+            int firstNameNumber = 0;
+            foreach (XmlNode firstNameNode in retrieve.SelectNodes("FNameInfo"))
+            {
+                // The first names follow the name group they belong to; PsgrNum counts within the
+                // group and restarts at 1 with the next group.
+                int passengerNumber = firstNameNode.ToInt("PsgrNum");
+                if (passengerNumber <= firstNameNumber || lastNameNumber == 0)
+                {
+                    lastNameNumber++;
+                }
+
+                firstNameNumber = passengerNumber;
+                XmlNode lastNameNode;
+                lastNames.TryGetValue(lastNameNumber, out lastNameNode);
+
+                var person = new Person
+                {
+                    LastNameNumber = lastNameNumber,
+                    FirstNameNumber = passengerNumber,
+                    PassengerNumber = firstNameNode.ToInt("AbsNameNum"),
+                    LastName = lastNameNode == null ? string.Empty : lastNameNode.ToString("LName")
+                };
+
+                SplitFirstName(person, firstNameNode.ToString("FName"));
+                if (lastNameNode != null && lastNameNode.ToInt("NumPsgrs") > 1 && lastNameNode.ToString("NameType") == "G")
+                {
+                    person.IsGroup = true;
+                    person.NumberOfPassengers = lastNameNode.ToInt("NumPsgrs");
+                }
+
+                string nameType = lastNameNode == null ? string.Empty : lastNameNode.ToString("NameType");
+                XmlNode remarkNode = retrieve.SelectNodes("NameRmkInfo").Cast<XmlNode>()
+                    .FirstOrDefault(r => r.ToInt("LNameNum") == lastNameNumber && r.ToInt("PsgrNum") == passengerNumber);
+                PassengerHelper.ParseFromRemarks(person, remarkNode == null ? null : remarkNode.ToString("NameRmk"), nameType);
+                bookingFile.PassengerList.Add(person);
+            }
+        }
+
+        /// <summary>
+        /// The first name field holds the first name, then any middle name, then the title
+        /// (MR, MRS...).
+        /// </summary>
+        private static void SplitFirstName(Person person, string firstNameField)
+        {
+            var parts = (firstNameField ?? string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+            if (parts.Count > 1 && person.StandardNamePrefixes.Contains(parts[parts.Count - 1]))
+            {
+                person.Prefix = parts[parts.Count - 1];
+                parts.RemoveAt(parts.Count - 1);
+            }
+
+            person.FirstName = parts.Count > 0 ? parts[0] : string.Empty;
+            person.MiddleName = parts.Count > 1 ? string.Join(" ", parts.Skip(1)) : null;
+        }
+
+        private static void ParseAirSegments(XmlNode retrieve, BookingFile bookingFile)
+        {
+            foreach (XmlNode segmentNode in retrieve.SelectNodes("AirSeg"))
+            {
+                var segment = new AirSegment
+                {
+                    SegmentNumber = segmentNode.ToInt("SegNum"),
+                    Carrier = new AirVendor(segmentNode.ToString("AirV")),
+                    FlightNumber = segmentNode.ToInt("FltNum"),
+                    BookingClass = segmentNode.ToString("BIC"),
+                    Origin = new IataLocation(segmentNode.ToString("StartAirp"), LocationType.Airport),
+                    Destination = new IataLocation(segmentNode.ToString("EndAirp"), LocationType.Airport),
+                    SegmentStatusCode = segmentNode.ToString("Status"),
+                    NumberOfSeats = segmentNode.ToInt("NumPsgrs")
+                };
+
+                segment.StartDateTime = segmentNode.ToDateTime("Dt", "StartTm");
+                segment.EndDateTime = segment.StartDateTime == DateTime.MinValue
+                    ? DateTime.MinValue
+                    : segmentNode.ToDateTime("Dt", "EndTm").AddDays(segmentNode.ToInt("DayChg"));
+                bookingFile.SegmentList.Add(segment);
+            }
+
+            bookingFile.SegmentList.Sort((left, right) => left.SegmentNumber.CompareTo(right.SegmentNumber));
+        }
+
+        private static void ParsePhones(XmlNode retrieve, BookingFile bookingFile)
+        {
+            foreach (XmlNode phoneNode in retrieve.SelectNodes("PhoneInfo"))
+            {
+                var phone = new BookingFilePhone
+                {
+                    Number = phoneNode.ToInt("PhoneFldNum"),
+                    TypeCode = phoneNode.ToString("Type"),
+                    PhoneNumber = phoneNode.ToString("Phone")
+                };
+
+                string city = phoneNode.ToString("Pt");
+                if (!string.IsNullOrEmpty(city))
+                {
+                    phone.CityCode = new IataLocation(city, LocationType.AirportOrCityCityPreferred);
+                }
+
+                bookingFile.PhoneNumbers.Add(phone);
+            }
+        }
+
+        private static void ParseRemarks(XmlNode retrieve, BookingFile bookingFile)
+        {
+            var remarks = new List<BookingFileRemark>();
+            foreach (XmlNode remarkNode in retrieve.SelectNodes("GenRmkInfo"))
+            {
+                remarks.Add(new BookingFileRemark(remarkNode.ToString("GenlRmk")) { Number = remarkNode.ToInt("GenRmkNum"), RemarkType = RemarkType.General });
+            }
+
+            bookingFile.Remarks = remarks.AsReadOnly();
+        }
+
+        /// <summary>
+        /// Reads the answer to a booking file search: the list of matching booking files, or, when
+        /// the host went straight to the one match, that booking file.
+        /// </summary>
+        internal static BookingFileSearchResultCollection ParseBookingFileSearchResponse(XmlNode response, Gds host, bool apolloMode)
+        {
+            var results = new List<BookingFileSearchResult>();
+            var errors = new List<string>();
+            BookingFile bookingFile = null;
+            if (response != null)
+            {
+                foreach (XmlNode itemNode in response.SelectNodes("//PNRBFSearch/SearchItem"))
+                {
+                    results.Add(new BookingFileSearchResult
+                    {
+                        Host = host,
+                        RecordLocator = itemNode.ToString("RecLoc"),
+                        FileAddress = itemNode.ToString("FileAddr"),
+                        PassengerName = itemNode.ToString("Name"),
+                        NumberOfSeats = itemNode.ToInt("NumPsgrs"),
+                        FirstSegmentDate = itemNode.ToDate("Dt"),
+                        Cities = itemNode.ToString("Cities"),
+                        Canceled = itemNode.ToString("CxlInd") == "Y"
+                    });
+                }
+
+                foreach (XmlNode message in response.SelectNodes("//ErrText/Text | //TextMsg/Txt"))
+                {
+                    errors.Add(message.InnerText.Trim());
+                }
+
+                if (results.Count == 0 && response.SelectSingleNode("//PNRBFRetrieve") != null)
+                {
+                    bookingFile = ParseBookingFileResponse(response, apolloMode);
+                }
+            }
+
+            return new BookingFileSearchResultCollection(results)
+            {
+                BookingFile = bookingFile,
+                Errors = errors.AsReadOnly()
+            };
+        }
+    }
+}

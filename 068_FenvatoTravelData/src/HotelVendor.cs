@@ -1,0 +1,44 @@
+using System;
+
+namespace Fenvato.TravelData
+{
+    /// <summary>
+    /// A hotel chain, known by its two-letter vendor code.
+    /// </summary>
+    public sealed class HotelVendor : IEquatable<HotelVendor>
+    {
+        public HotelVendor(string code)
+        {
+            Code = code;
+        }
+
+        public string Code { get; internal set; }
+
+        public string Name { get; set; }
+
+        public string Description
+        {
+            get { return string.IsNullOrEmpty(Name) ? Code : Code + " - " + Name; }
+        }
+
+        public bool Equals(HotelVendor other)
+        {
+            return other != null && string.Equals(other.Code, Code, StringComparison.OrdinalIgnoreCase);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return Equals(obj as HotelVendor);
+        }
+
+        public override int GetHashCode()
+        {
+            return (Code ?? string.Empty).ToUpperInvariant().GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return Code;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+namespace Fenvato.TravelData
+{
+    /// <summary>
+    /// A passive (auxiliary) segment that is none of the typed segments: its subtype (HTL, CAR,
+    /// TUR, LIM...), vendor, status, start point and free description.
+    /// </summary>
+    public sealed class OtherSegment : Segment
+    {
+        internal OtherSegment()
+        {
+        }
+
+        public override SegmentType SegmentType
+        {
+            get { return SegmentType.Other; }
+        }
+
+        /// <summary>The kind of passive segment, for example HTL, CAR, TUR or LIM.</summary>
+        public string SegmentSubtype { get; internal set; }
+
+        public string VendorCode { get; internal set; }
+
+        public string SegmentStatusCode { get; internal set; }
+
+        public IataLocation StartLocation { get; internal set; }
+
+        /// <summary>The free text of the segment.</summary>
+        public string Description { get; internal set; }
+    }
+}

@@ -1,0 +1,204 @@
+// Stand-in for the host's XML Select web service (SOAP 1.1, namespace
+// http://webservices.elsavan.com), which the Elsavan web services factory of Fenvato.TravelData
+// calls and which is not part of this repository. It listens on http://127.0.0.1:<port>/ and
+// answers:
+//   BeginSession / EndSession   a new session token / nothing
+//   SubmitXml / SubmitXmlOnSession   the answer held for the request: first the one held for the
+//           request's root element name and one of the values in the request (for example a
+//           record locator), then the one held for the root element name alone; with none held,
+//           an ErrText "NO DATA" answer
+//   SubmitTerminalTransaction   the entry itself, as the screen shows it
+// Answers are set by code (Hold). A fault text, when set, is answered to every XML request as a
+// SOAP fault instead.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Xml.Linq;
+
+namespace XmlSelectService
+{
+    public sealed class XmlSelectServiceStandIn : IDisposable
+    {
+        private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
+        private static readonly XNamespace Service = "http://webservices.elsavan.com";
+
+        private readonly HttpListener listener = new HttpListener();
+        private readonly Dictionary<string, string> answers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly List<string> requests = new List<string>();
+        private readonly Thread thread;
+        private int sessions;
+
+        public XmlSelectServiceStandIn()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            listener.Prefixes.Add(Url);
+            listener.Start();
+            thread = new Thread(Serve) { IsBackground = true, Name = "XmlSelectServiceStandIn" };
+            thread.Start();
+        }
+
+        public int Port { get; private set; }
+
+        public string Url
+        {
+            get { return "http://127.0.0.1:" + Port + "/XmlSelect/"; }
+        }
+
+        /// <summary>When set, every XML request is answered with a SOAP fault holding this text.</summary>
+        public string FaultText { get; set; }
+
+        /// <summary>The XML requests received (the request element, as sent).</summary>
+        public IList<string> Requests
+        {
+            get { lock (requests) { return requests.ToList(); } }
+        }
+
+        /// <summary>Holds the answer for requests with this root element name (and, if given, this value).</summary>
+        public void Hold(string rootName, string value, string answerXml)
+        {
+            lock (answers)
+            {
+                answers[string.IsNullOrEmpty(value) ? rootName : rootName + "_" + value] = answerXml;
+            }
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                listener.Stop();
+                listener.Close();
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+
+        private void Serve()
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = listener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+
+                try
+                {
+                    Answer(context);
+                }
+                catch (Exception exception)
+                {
+                    Write(context, 500, Fault(exception.Message));
+                }
+            }
+        }
+
+        private void Answer(HttpListenerContext context)
+        {
+            string body;
+            using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+            {
+                body = reader.ReadToEnd();
+            }
+
+            XElement operation = XDocument.Parse(body).Root.Element(Soap + "Body").Elements().First();
+            string name = operation.Name.LocalName;
+            switch (name)
+            {
+                case "BeginSession":
+                    Write(context, 200, Result(name, new XText("SESSION" + Interlocked.Increment(ref sessions))));
+                    break;
+                case "EndSession":
+                    Write(context, 200, Result(name, null));
+                    break;
+                case "SubmitTerminalTransaction":
+                    Write(context, 200, Result(name, new XText(">" + (string)operation.Element(Service + "Request"))));
+                    break;
+                case "SubmitXml":
+                case "SubmitXmlOnSession":
+                    XElement request = operation.Element(Service + "Request").Elements().First();
+                    lock (requests)
+                    {
+                        requests.Add(request.ToString(SaveOptions.DisableFormatting));
+                    }
+
+                    if (!string.IsNullOrEmpty(FaultText))
+                    {
+                        Write(context, 500, Fault(FaultText));
+                        break;
+                    }
+
+                    Write(context, 200, Result(name, XElement.Parse(Find(request))));
+                    break;
+                default:
+                    Write(context, 500, Fault("Unknown operation " + name));
+                    break;
+            }
+        }
+
+        private string Find(XElement request)
+        {
+            string root = request.Name.LocalName;
+            lock (answers)
+            {
+                foreach (string value in request.Descendants().Where(e => !e.HasElements).Select(e => e.Value.Trim()).Where(v => v.Length > 0))
+                {
+                    string answer;
+                    if (answers.TryGetValue(root + "_" + value, out answer))
+                    {
+                        return answer;
+                    }
+                }
+
+                string rootAnswer;
+                if (answers.TryGetValue(root, out rootAnswer))
+                {
+                    return rootAnswer;
+                }
+            }
+
+            return "<" + root + "><ErrText><Text>NO DATA</Text></ErrText></" + root + ">";
+        }
+
+        private static XDocument Result(string operation, XNode content)
+        {
+            var response = new XElement(Service + (operation + "Response"));
+            if (content != null)
+            {
+                response.Add(new XElement(Service + (operation + "Result"), content));
+            }
+
+            return new XDocument(new XElement(Soap + "Envelope", new XElement(Soap + "Body", response)));
+        }
+
+        private static XDocument Fault(string text)
+        {
+            return new XDocument(new XElement(Soap + "Envelope", new XElement(Soap + "Body",
+                new XElement(Soap + "Fault", new XElement("faultcode", "soap:Server"), new XElement("faultstring", text)))));
+        }
+
+        private static void Write(HttpListenerContext context, int status, XDocument document)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(document.Declaration + document.ToString(SaveOptions.DisableFormatting));
+            context.Response.StatusCode = status;
+            context.Response.ContentType = "text/xml; charset=utf-8";
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.OutputStream.Close();
+        }
+    }
+}

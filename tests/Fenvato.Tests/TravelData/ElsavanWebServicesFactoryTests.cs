@@ -1,0 +1,84 @@
+using System;
+using System.Linq;
+using Fenvato.TravelData;
+using Fenvato.TravelData.Factory;
+using XmlSelectService;
+using Xunit;
+
+namespace Fenvato.Tests.TravelData
+{
+    /// <summary>
+    /// The Elsavan web services factory (the factory the program uses for a host web services
+    /// connection) against the loopback stand-in of the XML Select service.
+    /// </summary>
+    public class ElsavanWebServicesFactoryTests : IDisposable
+    {
+        private const string BookingAnswer =
+            "<PNRBFManagement_59><PNRBFRetrieve>" +
+            "<GenPNRInfo><FileAddr>7F2A</FileAddr><RecLoc>ABC123</RecLoc><OwningAgncyPCC>1AB2</OwningAgncyPCC><CurrentAgncyPCC>1AB2</CurrentAgncyPCC><PriceDataExistInd>N</PriceDataExistInd></GenPNRInfo>" +
+            "<LNameInfo><LNameNum>1</LNameNum><NumPsgrs>2</NumPsgrs><NameType></NameType><LName>SMITH</LName></LNameInfo>" +
+            "<FNameInfo><PsgrNum>1</PsgrNum><AbsNameNum>1</AbsNameNum><FName>JOHN MR</FName></FNameInfo>" +
+            "<FNameInfo><PsgrNum>2</PsgrNum><AbsNameNum>2</AbsNameNum><FName>JANE MRS</FName></FNameInfo>" +
+            "<AirSeg><SegNum>1</SegNum><Status>HK</Status><Dt>20300612</Dt><DayChg>00</DayChg><AirV>ZZ</AirV><NumPsgrs>2</NumPsgrs><StartAirp>LHR</StartAirp><EndAirp>JFK</EndAirp><StartTm>0900</StartTm><EndTm>1130</EndTm><BIC>Y</BIC><FltNum>100</FltNum></AirSeg>" +
+            "<AirSeg><SegNum>2</SegNum><Status>HK</Status><Dt>20300620</Dt><DayChg>01</DayChg><AirV>ZZ</AirV><NumPsgrs>2</NumPsgrs><StartAirp>JFK</StartAirp><EndAirp>LHR</EndAirp><StartTm>1900</StartTm><EndTm>0700</EndTm><BIC>Y</BIC><FltNum>101</FltNum></AirSeg>" +
+            "<PhoneInfo><PhoneFldNum>1</PhoneFldNum><Pt>LON</Pt><Type>A</Type><Phone>020 7946 0000</Phone></PhoneInfo>" +
+            "</PNRBFRetrieve></PNRBFManagement_59>";
+
+        private readonly XmlSelectServiceStandIn service = new XmlSelectServiceStandIn();
+
+        public void Dispose()
+        {
+            service.Dispose();
+        }
+
+        private ElsavanWebServicesFactory CreateFactory()
+        {
+            return new ElsavanWebServicesFactory("PROFILE1", new Uri(service.Url));
+        }
+
+        [Fact]
+        public void A_booking_answer_becomes_a_booking_file_with_its_passengers_and_segments()
+        {
+            service.Hold("PNRBFManagement_59", "ABC123", BookingAnswer);
+
+            BookingFile bookingFile = CreateFactory().RetrieveBookingFile("ABC123");
+
+            Assert.Contains("<RecLoc>ABC123</RecLoc>", service.Requests.Single());
+            Assert.False(bookingFile.BookingFileContainsNoData);
+            Assert.Equal("ABC123", bookingFile.RecordLocator);
+            Assert.Equal("1AB2", bookingFile.OwningAgencyPcc);
+
+            Assert.Equal(2, bookingFile.Passengers.Count);
+            Assert.Equal(new[] { "SMITH/JOHN", "SMITH/JANE" }, bookingFile.Passengers.Select(p => p.LastName + "/" + p.FirstName));
+            Assert.Equal(new[] { "MR", "MRS" }, bookingFile.Passengers.Select(p => p.Prefix));
+            Assert.Equal(new[] { 1, 2 }, bookingFile.Passengers.Select(p => p.PassengerNumber));
+
+            Assert.Equal(2, bookingFile.AirSegments.Count);
+            AirSegment outbound = bookingFile.AirSegments[0];
+            Assert.Equal("ZZ", outbound.Carrier.Code);
+            Assert.Equal(100, outbound.FlightNumber);
+            Assert.Equal("LHR", outbound.Origin.Code);
+            Assert.Equal("JFK", outbound.Destination.Code);
+            Assert.Equal(new DateTime(2030, 6, 12, 9, 0, 0), outbound.StartDateTime);
+            AirSegment inbound = bookingFile.AirSegments[1];
+            Assert.Equal(2, inbound.SegmentNumber);
+            Assert.Equal(new DateTime(2030, 6, 21, 7, 0, 0), inbound.EndDateTime);
+            Assert.Equal("020 7946 0000", bookingFile.PhoneNumbers.Single().PhoneNumber);
+        }
+
+        [Fact]
+        public void A_queue_list_answered_with_a_bare_finish_or_ignore_message_is_refused()
+        {
+            // The list of a queue comes back as the host's "finish or ignore" message alone when
+            // the session is still signed on to a queue; the factory raises it instead of reading
+            // it as an empty queue.
+            service.Hold("QueueProcessing_15", null, "<QueueProcessing_15><Text>FIN OR IGN</Text></QueueProcessing_15>");
+            bool more;
+
+            var error = Assert.Throws<InvalidOperationException>(() => CreateFactory().ListBookingFilesOnQueue("1AB2", 5, string.Empty, 0, out more));
+
+            Assert.Equal("Check that you are not already signed on to a queue.", error.Message);
+            Assert.Contains("QueueSignInCountListMods", service.Requests.Single());
+        }
+    }
+}
