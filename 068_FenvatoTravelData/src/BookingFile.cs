@@ -12,32 +12,32 @@ namespace Fenvato.TravelData
     /// factories fill it from a host answer; the related <c>BookingFile*</c> classes describe its
     /// items.
     /// </summary>
-    public class BookingFile
+    public partial class BookingFile
     {
         public BookingFile()
         {
             PassengerList = new List<Person>();
             SegmentList = new List<Segment>();
             Remarks = new ReadOnlyCollection<BookingFileRemark>(new List<BookingFileRemark>());
-            ItineraryRemarks = new Collection<BookingFileRemark>();
-            InvoiceRemarks = new Collection<BookingFileInvoiceRemark>();
-            VendorRemarks = new Collection<BookingFileVendorRemark>();
-            ProgrammaticSsrs = new Collection<BookingFileProgrammaticSsr>();
-            ManualSsrs = new Collection<BookingFileManualSsr>();
-            OtherSupplementaryInformationRemarks = new Collection<BookingFileOtherSupplementaryInformation>();
-            EmailAddresses = new Collection<BookingFileEmailAddress>();
-            PhoneNumbers = new Collection<BookingFilePhone>();
-            VendorLocators = new Collection<BookingFileVendorLocator>();
-            Reminders = new Collection<BookingFileReminder>();
-            BookingFileLinks = new Collection<BookingFileLink>();
-            ClientFileAssociations = new Collection<ClientFileAssociation>();
-            SeatAllocations = new Collection<SeatAllocation>();
-            FiledFares = new Collection<AirFiledFareQuote>();
-            CustomCheckRules = new Collection<CustomCheckRule>();
-            CorporateIdentificationLines = new Collection<CorporateIdentification>();
-            OptionalServices = new Collection<OptionalService>();
-            GlobalAccessUntranslatableItems = new Collection<string>();
-            RetrievalErrors = new Collection<string>();
+            ItineraryRemarks = new BookingFileCollection<BookingFileRemark>();
+            InvoiceRemarks = new BookingFileCollection<BookingFileRemark>();
+            VendorRemarks = new BookingFileCollection<BookingFileVendorRemark>();
+            ProgrammaticSsrs = new BookingFileCollection<BookingFileProgrammaticSsr>();
+            ManualSsrs = new BookingFileCollection<BookingFileManualSsr>();
+            OtherSupplementaryInformationRemarks = new BookingFileCollection<BookingFileOtherSupplementaryInformation>();
+            EmailAddresses = new BookingFileCollection<BookingFileEmailAddress>();
+            PhoneNumbers = new BookingFileCollection<BookingFilePhone>();
+            VendorLocators = new BookingFileCollection<BookingFileVendorLocator>();
+            Reminders = new BookingFileCollection<BookingFileReminder>();
+            BookingFileLinks = new BookingFileCollection<BookingFileLink>();
+            ClientFileAssociations = new BookingFileCollection<ClientFileAssociation>();
+            SeatAllocations = new BookingFileCollection<SeatAllocation>();
+            FiledFares = new BookingFileCollection<AirFiledFareQuote>();
+            CustomCheckRules = new BookingFileCollection<CustomCheckRule>();
+            CorporateIdentificationLines = new BookingFileCollection<CorporateIdentification>();
+            OptionalServices = new BookingFileCollection<Domain.Services.OptionalService>();
+            GlobalAccessUntranslatableItems = new BookingFileCollection<string>();
+            RetrievalErrors = new BookingFileCollection<string>();
             QueueInformation = new QueueInfo();
             BookingFileRetrievedDateTime = DateTime.Now;
         }
@@ -82,7 +82,7 @@ namespace Fenvato.TravelData
         public string SimultaneousUpdateText { get; internal set; }
 
         /// <summary>Errors that the host returned with the booking file.</summary>
-        public Collection<string> RetrievalErrors { get; internal set; }
+        public BookingFileCollection<string> RetrievalErrors { get; internal set; }
 
         public bool RetrievalErrorOccurred
         {
@@ -97,9 +97,9 @@ namespace Fenvato.TravelData
         public List<Person> PassengerList { get; internal set; }
 
         /// <summary>The passengers; the collection edits <see cref="PassengerList"/>.</summary>
-        public Collection<Person> Passengers
+        public BookingFileCollection<Person> Passengers
         {
-            get { return new Collection<Person>(PassengerList); }
+            get { return new BookingFileCollection<Person>(PassengerList); }
         }
 
         #endregion
@@ -110,9 +110,9 @@ namespace Fenvato.TravelData
         public List<Segment> SegmentList { get; internal set; }
 
         /// <summary>The segments; the collection edits <see cref="SegmentList"/>.</summary>
-        public Collection<Segment> Segments
+        public BookingFileCollection<Segment> Segments
         {
-            get { return new Collection<Segment>(SegmentList); }
+            get { return new BookingFileCollection<Segment>(SegmentList); }
         }
 
         public ReadOnlyCollection<AirSegment> AirSegments
@@ -135,9 +135,9 @@ namespace Fenvato.TravelData
             get { return SegmentList.OfType<CruiseSegment>().ToList().AsReadOnly(); }
         }
 
-        public Collection<SeatAllocation> SeatAllocations { get; internal set; }
+        public BookingFileCollection<SeatAllocation> SeatAllocations { get; internal set; }
 
-        public Collection<BookingFileVendorLocator> VendorLocators { get; internal set; }
+        public BookingFileCollection<BookingFileVendorLocator> VendorLocators { get; internal set; }
 
         #endregion
 
@@ -147,32 +147,32 @@ namespace Fenvato.TravelData
         public ReadOnlyCollection<BookingFileRemark> Remarks { get; internal set; }
 
         /// <summary>Remarks that belong to a segment of the itinerary.</summary>
-        public Collection<BookingFileRemark> ItineraryRemarks { get; internal set; }
+        public BookingFileCollection<BookingFileRemark> ItineraryRemarks { get; internal set; }
 
-        public Collection<BookingFileInvoiceRemark> InvoiceRemarks { get; internal set; }
+        public BookingFileCollection<BookingFileRemark> InvoiceRemarks { get; internal set; }
 
-        public Collection<BookingFileVendorRemark> VendorRemarks { get; internal set; }
+        public BookingFileCollection<BookingFileVendorRemark> VendorRemarks { get; internal set; }
 
-        public Collection<BookingFileProgrammaticSsr> ProgrammaticSsrs { get; internal set; }
+        public BookingFileCollection<BookingFileProgrammaticSsr> ProgrammaticSsrs { get; internal set; }
 
-        public Collection<BookingFileManualSsr> ManualSsrs { get; internal set; }
+        public BookingFileCollection<BookingFileManualSsr> ManualSsrs { get; internal set; }
 
-        public Collection<BookingFileOtherSupplementaryInformation> OtherSupplementaryInformationRemarks { get; internal set; }
+        public BookingFileCollection<BookingFileOtherSupplementaryInformation> OtherSupplementaryInformationRemarks { get; internal set; }
 
-        public Collection<BookingFileReminder> Reminders { get; internal set; }
+        public BookingFileCollection<BookingFileReminder> Reminders { get; internal set; }
 
-        public Collection<BookingFileLink> BookingFileLinks { get; internal set; }
+        public BookingFileCollection<BookingFileLink> BookingFileLinks { get; internal set; }
 
-        public Collection<CustomCheckRule> CustomCheckRules { get; internal set; }
+        public BookingFileCollection<CustomCheckRule> CustomCheckRules { get; internal set; }
 
-        public Collection<CorporateIdentification> CorporateIdentificationLines { get; internal set; }
+        public BookingFileCollection<CorporateIdentification> CorporateIdentificationLines { get; internal set; }
 
-        public Collection<ClientFileAssociation> ClientFileAssociations { get; internal set; }
+        public BookingFileCollection<ClientFileAssociation> ClientFileAssociations { get; internal set; }
 
         /// <summary>Booking file items that the host could not translate, as text.</summary>
-        public Collection<string> GlobalAccessUntranslatableItems { get; internal set; }
+        public BookingFileCollection<string> GlobalAccessUntranslatableItems { get; internal set; }
 
-        public Collection<OptionalService> OptionalServices { get; internal set; }
+        public BookingFileCollection<Domain.Services.OptionalService> OptionalServices { get; internal set; }
 
         #endregion
 
@@ -184,15 +184,15 @@ namespace Fenvato.TravelData
 
         public Address BillingAddress { get; internal set; }
 
-        public Collection<BookingFileEmailAddress> EmailAddresses { get; internal set; }
+        public BookingFileCollection<BookingFileEmailAddress> EmailAddresses { get; internal set; }
 
-        public Collection<BookingFilePhone> PhoneNumbers { get; internal set; }
+        public BookingFileCollection<BookingFilePhone> PhoneNumbers { get; internal set; }
 
         public FormOfPayment FormOfPayment { get; set; }
 
         public BookingFileTicketIssue TicketIssue { get; internal set; }
 
-        public Collection<AirFiledFareQuote> FiledFares { get; internal set; }
+        public BookingFileCollection<AirFiledFareQuote> FiledFares { get; internal set; }
 
         #endregion
 

@@ -124,11 +124,6 @@ namespace Fenvato.TravelData
         /// </summary>
         NonBurst,
         /// <summary>
-        /// No ticketing arrangement (the same as Unknown).
-        /// </summary>
-        None = Unknown,
-
-        /// <summary>
         /// Electronic ticket.
         /// </summary>
         Electronic,
@@ -372,36 +367,6 @@ namespace Fenvato.TravelData
         /// </summary>
         BSP,
         /// <summary>
-        /// No form of payment (the same as Unknown).
-        /// </summary>
-        None = Unknown,
-
-        /// <summary>
-        /// Non refundable (the same as NonRef).
-        /// </summary>
-        NonRefundable = NonRef,
-
-        /// <summary>
-        /// Non refundable, under the spelling the PNR viewer uses (the same as NonRef).
-        /// </summary>
-        NonReferable = NonRef,
-
-        /// <summary>
-        /// Agency (the same as Agent).
-        /// </summary>
-        Agency = Agent,
-
-        /// <summary>
-        /// Free text (the same as Freeform).
-        /// </summary>
-        FreeText = Freeform,
-
-        /// <summary>
-        /// Free text form of payment (the same as Freeform).
-        /// </summary>
-        FreeTextFormOfPayment = Freeform,
-
-        /// <summary>
         /// Miles (loyalty points).
         /// </summary>
         Million,
@@ -429,7 +394,27 @@ namespace Fenvato.TravelData
         /// <summary>
         /// Account code.
         /// </summary>
-        AccountCode
+        AccountCode,
+
+        /// <summary>
+        /// Free text form of payment.
+        /// </summary>
+        FreeTextFormOfPayment,
+
+        /// <summary>
+        /// Paid with a ticket (EMD generator, 099).
+        /// </summary>
+        Ticket,
+
+        /// <summary>
+        /// Miscellaneous document (EMD generator, 099).
+        /// </summary>
+        MiscellaneousDocument,
+
+        /// <summary>
+        /// Credit card on file (EMD generator, 099).
+        /// </summary>
+        CreditOnFile
     }
 
 

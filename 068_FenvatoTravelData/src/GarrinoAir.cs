@@ -147,5 +147,13 @@ namespace Fenvato.TravelData
         /// </summary>
         [Description("CLASS_OF_SERVICE_UPPER_DESCRIPTION")]
         Upper,
+        /// <summary>
+        /// The cabin classes of the content broker's OTM offers (part 091): premium business,
+        /// premium, all cabins and mixed cabins.
+        /// </summary>
+        PremiumBusiness,
+        Premium,
+        All,
+        Mixed,
     }
 }

@@ -32,6 +32,23 @@ namespace Fenvato.TravelData
         StoredInvoice,
         TicketNumberField,
         UDIDS1,
-        UDIDS2
+        UDIDS2,
+        // The remark categories the EMD generator (099) reads.
+        Booking,
+        Accounting,
+        Auction,
+        Client,
+        FareAndService,
+        FareNegotiation,
+        Ticket,
+        XstarPlus,
+        DoYouOverride,
+        FreeText,
+        AgencyCorporate,
+        AgencyRef,
+        FareRules,
+        FareStatement,
+        TicketingArrangements,
+        CancelAll
     }
 }

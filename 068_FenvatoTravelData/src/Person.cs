@@ -62,6 +62,12 @@ namespace Fenvato.TravelData
 
         public string MiddleName { get; set; }
 
+        /// <summary>The name suffix (for example JR).</summary>
+        public string Suffix { get; set; }
+
+        /// <summary>The customer information of the name field (after the name, in the host display).</summary>
+        public string CustomerInformation { get; set; }
+
         /// <summary>Title that follows the first name (MR, MRS...).</summary>
         public string Prefix { get; set; }
 

@@ -528,26 +528,6 @@ namespace Fenvato.TravelData
         /// </summary>
         DriveshareNet,
         /// <summary>
-        /// Apollo GDS, under the upper-case name the terminal code uses.
-        /// </summary>
-        APOLLO = Apollo,
-
-        /// <summary>
-        /// Worldspan GDS, under the upper-case name the terminal code uses.
-        /// </summary>
-        WORLDSPAN = Worldspan,
-
-        /// <summary>
-        /// Elsavan GDS, under the upper-case name the terminal code uses.
-        /// </summary>
-        ELSAVAN = Elsavan,
-
-        /// <summary>
-        /// Garrino GDS, under the name the terminal code uses for it.
-        /// </summary>
-        FENVATO = Garrino,
-
-        /// <summary>
         /// Worldspan Go.
         /// </summary>
         WorldspanGo,

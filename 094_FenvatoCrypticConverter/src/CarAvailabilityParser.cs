@@ -192,7 +192,7 @@ namespace Fenvato.CrypticConverter
                 if (match.Groups[10].Captures.Count > 0)
                 {
                     string strLocation = match.Groups[11].Captures[0].Value;
-                    carSearch.Location = new IataLocation(strLocation, LocationType.MetroArea);
+                    carSearch.Location = new IataLocation(strLocation, LocationType.City);
 
                     // Group 12 is always one letter followed by two digits. For example, "T08"
                     // gives "08", which parses to 8, so the TryParse cannot fail here.
@@ -219,7 +219,7 @@ namespace Fenvato.CrypticConverter
                 else if (match.Groups[14].Captures.Count > 0)
                 {
                     string strLocation = match.Groups[14].Captures[0].Value;
-                    carSearch.Location = new IataLocation(strLocation, LocationType.MetroArea);
+                    carSearch.Location = new IataLocation(strLocation, LocationType.City);
                 }
             }
         }
@@ -397,54 +397,54 @@ namespace Fenvato.CrypticConverter
         private CarCategory GetCarTypeFromCode(string carTypeCode)
         {
             // All mapping is from Cryptic Cryptic Specification
-            CarCategory category = CarCategory.None;
+            CarCategory category = CarCategory.Unknown;
 
-            // Unlisted letters fall through and return CarCategory.None.
+            // Unlisted letters fall through and return CarCategory.Unknown.
             switch (carTypeCode)
             {
                 case "B":
                     {
-                        category = CarCategory.Economy;
+                        category = CarCategory.TwoOrThreeDoor;
                         break;
                     }
                 case "C":
                     {
-                        category = CarCategory.Compact;
+                        category = CarCategory.TwoOrFourDoor;
                         break;
                     }
                 case "D":
                     {
-                        category = CarCategory.Intermediate;
+                        category = CarCategory.FourOrFiveDoor;
                         break;
                     }
                 case "S":
                     {
-                        category = CarCategory.Standard;
+                        category = CarCategory.Sport;
                         break;
                     }
                 case "T":
                     {
-                        category = CarCategory.FullSize;
+                        category = CarCategory.Convertible;
                         break;
                     }
                 case "X":
                     {
-                        category = CarCategory.SportsCar;
+                        category = CarCategory.Special;
                         break;
                     }
                 case "F":
                     {
-                        category = CarCategory.LuxurySUV;
+                        category = CarCategory.Suv;
                         break;
                     }
                 case "L":
                     {
-                        category = CarCategory.Luxury;
+                        category = CarCategory.Limousine;
                         break;
                     }
                 case "P":
                     {
-                        category = CarCategory.PremiumSUV;
+                        category = CarCategory.PickupRegularCab;
                         break;
                     }
                 case "R":
@@ -454,12 +454,12 @@ namespace Fenvato.CrypticConverter
                     }
                 case "V":
                     {
-                        category = CarCategory.RegularVAN;
+                        category = CarCategory.PassengerVan;
                         break;
                     }
                 case "W":
                     {
-                        category = CarCategory.VAN11To15Passenger;
+                        category = CarCategory.EstateWagon;
                         break;
                     }
             }
@@ -474,7 +474,7 @@ namespace Fenvato.CrypticConverter
         private CarSize GetCarSizeFromCode(string carSizeCode)
         {
             // All mapping is from Cryptic Cryptic Specification
-            CarSize size = CarSize.None;
+            CarSize size = CarSize.Unknown;
 
             switch (carSizeCode)
             {
@@ -520,7 +520,7 @@ namespace Fenvato.CrypticConverter
                     }
                 default:
                     {
-                        size = CarSize.None;
+                        size = CarSize.Unknown;
                         break;
                     }
             }
@@ -534,19 +534,19 @@ namespace Fenvato.CrypticConverter
         /// <param name="transmissionCode"></param>
         private CarTransmissionAndDrive GetTransmission(string transmissionCode)
         {
-            CarTransmissionAndDrive transmission = CarTransmissionAndDrive.None;
+            CarTransmissionAndDrive transmission = CarTransmissionAndDrive.Unknown;
 
             // Only "A" and "M" are accepted. Any other code throws instead of returning None.
             switch (transmissionCode)
             {
                 case "A":
                     {
-                        transmission = CarTransmissionAndDrive.FourWheelDrive;
+                        transmission = CarTransmissionAndDrive.AutomaticUnspecifiedDrive;
                         break;
                     }
                 case "M":
                     {
-                        transmission = CarTransmissionAndDrive.ManualDrive;
+                        transmission = CarTransmissionAndDrive.ManualUnspecifiedDrive;
                         break;
                     }
                 default:
@@ -564,19 +564,19 @@ namespace Fenvato.CrypticConverter
         /// <param name="airCode"></param>
         private CarFuelAndAirConditioning GetAir(string airCode)
         {
-            CarFuelAndAirConditioning air = CarFuelAndAirConditioning.None;
+            CarFuelAndAirConditioning air = CarFuelAndAirConditioning.Unknown;
 
             // Only "N" and "R" are accepted. Any other code throws.
             switch (airCode)
             {
                 case "N":
                     {
-                        air = CarFuelAndAirConditioning.NoAirConditioning;
+                        air = CarFuelAndAirConditioning.UnspecifiedFuelWithoutAirConditioning;
                         break;
                     }
                 case "R":
                     {
-                        air = CarFuelAndAirConditioning.HasAirConditioning;
+                        air = CarFuelAndAirConditioning.UnspecifiedFuelWithAirConditioning;
                         break;
                     }
                 default:
@@ -633,7 +633,7 @@ namespace Fenvato.CrypticConverter
             {
                 case "A":
                     {
-                        carSearch.LocationType = CarPickupLocation.Airport;
+                        carSearch.LocationType = CarPickupLocation.AirportTerminal;
                         break;
                     }
                 case "C":
@@ -644,13 +644,13 @@ namespace Fenvato.CrypticConverter
 
                 case "R":
                     {
-                        carSearch.LocationType = CarPickupLocation.Region;
+                        carSearch.LocationType = CarPickupLocation.Resort;
                         break;
                     }
 
                 case "O":
                     {
-                        carSearch.LocationType = CarPickupLocation.Other;
+                        carSearch.LocationType = CarPickupLocation.OffAirport;
                         break;
                     }
 
@@ -659,43 +659,43 @@ namespace Fenvato.CrypticConverter
                 //-----------------------------
                 case "T":
                     {
-                        carSearch.LocationType = CarPickupLocation.Airport;
+                        carSearch.LocationType = CarPickupLocation.AirportTerminal;
                         break;
                     }
 
                 case "AS":
                     {
-                        carSearch.LocationType = CarPickupLocation.Airport;
+                        carSearch.LocationType = CarPickupLocation.AirportTerminal;
                         break;
                     }
 
                 case "ES":
                     {
-                        carSearch.LocationType = CarPickupLocation.EnRouteStation;
+                        carSearch.LocationType = CarPickupLocation.EastSuburban;
                         break;
                     }
 
                 case "NS":
                     {
-                        carSearch.LocationType = CarPickupLocation.NeighborhoodStation;
+                        carSearch.LocationType = CarPickupLocation.NorthSuburban;
                         break;
                     }
 
                 case "SS":
                     {
-                        carSearch.LocationType = CarPickupLocation.SuburbanStation;
+                        carSearch.LocationType = CarPickupLocation.SouthSuburban;
                         break;
                     }
 
                 case "WS":
                     {
-                        carSearch.LocationType = CarPickupLocation.WaterfrontStation;
+                        carSearch.LocationType = CarPickupLocation.WestSuburban;
                         break;
                     }
 
                 case "S":
                     {
-                        carSearch.LocationType = CarPickupLocation.Station;
+                        carSearch.LocationType = CarPickupLocation.Suburban;
                         break;
                     }
             }
@@ -710,17 +710,17 @@ namespace Fenvato.CrypticConverter
         {
             // This overload handles the single-letter suffix of a vendor location such as "T08".
             // Its letters mean something different from the /L- codes, and unknown letters set the
-            // category to None.
+            // category to DefaultForCity.
             switch (carLocationTypeCode)
             {
                 case "T":
                     {
-                        carSearch.Category = CarPickupLocation.Airport;
+                        carSearch.Category = CarPickupLocation.AirportTerminal;
                         break;
                     }
                 case "O":
                     {
-                        carSearch.Category = CarPickupLocation.Other;
+                        carSearch.Category = CarPickupLocation.OffAirport;
                         break;
                     }
                 case "C":
@@ -730,42 +730,42 @@ namespace Fenvato.CrypticConverter
                     }
                 case "P":
                     {
-                        carSearch.Category = CarPickupLocation.CityAndTermainals;
+                        carSearch.Category = CarPickupLocation.Port;
                         break;
                     }
                 case "X":
                     {
-                        carSearch.Category = CarPickupLocation.CityAndOffAirportLocations;
+                        carSearch.Category = CarPickupLocation.TrainStation;
                         break;
                     }
                 case "N":
                     {
-                        carSearch.Category = CarPickupLocation.NeighborhoodStation;
+                        carSearch.Category = CarPickupLocation.NorthSuburban;
                         break;
                     }
                 case "E":
                     {
-                        carSearch.Category = CarPickupLocation.EnRouteStation;
+                        carSearch.Category = CarPickupLocation.EastSuburban;
                         break;
                     }
                 case "S":
                     {
-                        carSearch.Category = CarPickupLocation.SuburbanStation;
+                        carSearch.Category = CarPickupLocation.SouthSuburban;
                         break;
                     }
                 case "W":
                     {
-                        carSearch.Category = CarPickupLocation.WaterfrontStation;
+                        carSearch.Category = CarPickupLocation.WestSuburban;
                         break;
                     }
                 case "R":
                     {
-                        carSearch.Category = CarPickupLocation.Region;
+                        carSearch.Category = CarPickupLocation.Resort;
                         break;
                     }
                 default:
                     {
-                        carSearch.Category = CarPickupLocation.None;
+                        carSearch.Category = CarPickupLocation.DefaultForCity;
                         break;
                     }
             }
@@ -838,7 +838,7 @@ namespace Fenvato.CrypticConverter
                     }
                 case "P":
                     {
-                        rateType = CarRateType.Point;
+                        rateType = CarRateType.Package;
                         break;
                     }
                 default:
@@ -985,7 +985,7 @@ namespace Fenvato.CrypticConverter
 
         private DistanceUnit GetUnits(Match match)
         {
-            DistanceUnit distanceUnit = DistanceUnit.None;
+            DistanceUnit distanceUnit = DistanceUnit.Unknown;
 
             string extractedValue = match.Groups[9].Captures.Count > 0 ? match.Groups[9].Captures[0].Value : string.Empty;
 
@@ -1078,7 +1078,7 @@ namespace Fenvato.CrypticConverter
                         if (dropOffLocation.Length > 3)
                         { dropOffLocation = dropOffLocation.Substring(0, 3); }
 
-                        carSearch.DropOffLocation = new IataLocation(dropOffLocation, LocationType.MetroArea);
+                        carSearch.DropOffLocation = new IataLocation(dropOffLocation, LocationType.City);
                     }
                 }
             }
@@ -1199,7 +1199,7 @@ namespace Fenvato.CrypticConverter
                     {
                         crypticCommand = crypticCommand.Replace(rateCategory, string.Empty);
                         rateCategory = rateCategory.Replace("/", string.Empty);
-                        carSearch.RateCategory = LoadCarRateCategoryFromCode(rateCategory);
+                        carSearch.RateCategory = LoadCarRateCategoryFromCode(rateCategory).ToString();
                     }
                 }
             }
@@ -1289,63 +1289,63 @@ namespace Fenvato.CrypticConverter
         /// <param name="carRateCategoryCode"></param>
         private CarRateCategory LoadCarRateCategoryFromCode(string carRateCategoryCode)
         {
-            CarRateCategory category = CarRateCategory.None;
+            CarRateCategory category = CarRateCategory.Any;
 
             switch (carRateCategoryCode)
             {
                 case "A":
                     {
-                        category = CarRateCategory.A;
+                        category = CarRateCategory.Association;
                         break;
                     }
                 case "B":
                     {
-                        category = CarRateCategory.B;
+                        category = CarRateCategory.Business;
                         break;
                     }
                 case "C":
                     {
-                        category = CarRateCategory.C;
+                        category = CarRateCategory.Corporate;
                         break;
                     }
                 case "G":
                     {
-                        category = CarRateCategory.G;
+                        category = CarRateCategory.Government;
                         break;
                     }
                 case "I":
                     {
-                        category = CarRateCategory.I;
+                        category = CarRateCategory.TravelIndustry;
                         break;
                     }
                 case "K":
                     {
-                        category = CarRateCategory.K;
+                        category = CarRateCategory.Package;
                         break;
                     }
                 case "P":
                     {
-                        category = CarRateCategory.P;
+                        category = CarRateCategory.Promotional;
                         break;
                     }
                 case "R":
                     {
-                        category = CarRateCategory.R;
+                        category = CarRateCategory.Credential;
                         break;
                     }
                 case "S":
                     {
-                        category = CarRateCategory.S;
+                        category = CarRateCategory.Standard;
                         break;
                     }
                 case "U":
                     {
-                        category = CarRateCategory.U;
+                        category = CarRateCategory.Consortium;
                         break;
                     }
                 case "V":
                     {
-                        category = CarRateCategory.V;
+                        category = CarRateCategory.Convention;
                         break;
                     }
             }

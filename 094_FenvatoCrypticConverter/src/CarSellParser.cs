@@ -67,13 +67,13 @@ namespace Fenvato.CrypticConverter
 					case HotelAndCarModifyType.Date:
 						keyString = @"(?<pickUp>(?<startDate>\d{1,2})(?<startMonth>[A-Z]{3}))?(?<dropOff>-(?<endDate>\d{1,2})(?<endMonth>[A-Z]{3}))?(/ARR-(?<arrival>([0-9]{4})|([0-9]{1,2}[AP]))(-(?<flight>[A-Z]{2}\d{1,4}))?)?";
 						break;
-					case HotelAndCarModifyType.Equipment:
+					case HotelAndCarModifyType.Type:
 						keyString = @"[A-Z]{4}";
 						break;
-					case HotelAndCarModifyType.Optional:
+					case HotelAndCarModifyType.ModifyOptionalInfo:
 						keyString = @".*";
 						break;
-					case HotelAndCarModifyType.RemoveOptional:
+					case HotelAndCarModifyType.DeleteOptionalInfo:
 						keyString = @".*";
 						break;
 				}
@@ -115,11 +115,11 @@ namespace Fenvato.CrypticConverter
 							}
 						}
 					}
-					else if(modificationType.Key == HotelAndCarModifyType.Equipment)
+					else if(modificationType.Key == HotelAndCarModifyType.Type)
 					{
 						carRentalSegment.CarType = new CarType(modificationType.Value);
 					}
-					else if(modificationType.Key == HotelAndCarModifyType.Optional)
+					else if(modificationType.Key == HotelAndCarModifyType.ModifyOptionalInfo)
 					{
 						EvaluateOptionalFields(modificationType.Value, carBookingParameters, carRentalSegment);
 					}
@@ -130,15 +130,15 @@ namespace Fenvato.CrypticConverter
 					{
 						throw new InvalidCrypticEntryException("INVALID DATE FORMAT");
 					}
-					else if(modificationType.Key == HotelAndCarModifyType.Equipment)
+					else if(modificationType.Key == HotelAndCarModifyType.Type)
 					{
 						throw new InvalidCrypticEntryException("INVALID FORMAT SPECIFIED");
 					}
-					else if(modificationType.Key == HotelAndCarModifyType.Optional)
+					else if(modificationType.Key == HotelAndCarModifyType.ModifyOptionalInfo)
 					{
 						throw new InvalidCrypticEntryException("INVALID OPTIONAL DATA SPECIFIED");
 					}
-					else if(modificationType.Key == HotelAndCarModifyType.RemoveOptional)
+					else if(modificationType.Key == HotelAndCarModifyType.DeleteOptionalInfo)
 					{
 						throw new InvalidCrypticEntryException("INVALID OPTIONAL DATA SPECIFIED");
 					}
@@ -411,7 +411,7 @@ namespace Fenvato.CrypticConverter
 			if(returnElectronicVoucherType.IsMatch)
 			{
 				carBookingParameters.ElectronicVoucherType = (CarElectronicVoucherType)returnElectronicVoucherType.ReturnObject[0];
-				if(carBookingParameters.ElectronicVoucherType == CarElectronicVoucherType.Full)
+				if(carBookingParameters.ElectronicVoucherType == CarElectronicVoucherType.FullCredit)
 				{
 					carBookingParameters.ElectronicVoucherCurrency = returnElectronicVoucherType.ReturnObject[1] as Currency;
 					carBookingParameters.ElectronicVoucherAmount = Convert.ToDouble(returnElectronicVoucherType.ReturnObject[2].ToString());
@@ -563,13 +563,13 @@ namespace Fenvato.CrypticConverter
 								modificationList.Add(HotelAndCarModifyType.Date, matchedResult.Groups["data"].ToString());
 								break;
 							case "T":
-								modificationList.Add(HotelAndCarModifyType.Equipment, matchedResult.Groups["data"].ToString());
+								modificationList.Add(HotelAndCarModifyType.Type, matchedResult.Groups["data"].ToString());
 								break;
 							case "O":
-								modificationList.Add(HotelAndCarModifyType.Optional, matchedResult.Groups["data"].ToString());
+								modificationList.Add(HotelAndCarModifyType.ModifyOptionalInfo, matchedResult.Groups["data"].ToString());
 								break;
 							case "X":
-								modificationList.Add(HotelAndCarModifyType.RemoveOptional, matchedResult.Groups["data"].ToString());
+								modificationList.Add(HotelAndCarModifyType.DeleteOptionalInfo, matchedResult.Groups["data"].ToString());
 								break;
 						}
 					}

@@ -331,10 +331,10 @@ namespace Fenvato.CrypticConverter
                     case "AX": issuer = CreditCardIssuer.AmericanExpress; break;
                     case "DC": issuer = CreditCardIssuer.DinersClub; break;
                     case "DS": issuer = CreditCardIssuer.Discover; break;
-                    case "VI": issuer = CreditCardIssuer.Visa; break;
-                    case "JC": issuer = CreditCardIssuer.JCB; break;
-                    case "TP": issuer = CreditCardIssuer.TravelersCheck; break;
-                    case "CA": issuer = CreditCardIssuer.Mastercard; break;
+                    case "VI": issuer = CreditCardIssuer.VisaCard; break;
+                    case "JC": issuer = CreditCardIssuer.Jcb; break;
+                    case "TP": issuer = CreditCardIssuer.AirPlus; break;
+                    case "CA": issuer = CreditCardIssuer.MasterCardAccessEuroCard; break;
                     case "CB": issuer = CreditCardIssuer.CarteBlanche; break;
                     default: issuer = CreditCardIssuer.Unknown; break;
                 }
@@ -1009,10 +1009,10 @@ namespace Fenvato.CrypticConverter
 
                 //if code is for enum voucher type
                 if (!String.IsNullOrEmpty(match.Groups["type"].ToString()))
-                    voucherType.Add(Fenvato.TravelData.Factory.Elsavan.EnumHelper.ConvertToCarElectronicVoucherType(match.Groups["type"].ToString()));
+                    voucherType.Add(Fenvato.TravelData.Factory.Garrino.EnumHelper.ConvertToCarElectronicVoucherType(match.Groups["type"].ToString()));
                 else
                 {
-                    voucherType.Add(CarElectronicVoucherType.VariableCharge);
+                    voucherType.Add(CarElectronicVoucherType.SpecifiedValueVoucher);
                     voucherType.Add(new Currency(match.Groups["currency"].ToString()));
 
                     double charge = 0d;

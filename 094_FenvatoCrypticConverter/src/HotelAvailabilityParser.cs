@@ -341,7 +341,7 @@ namespace Fenvato.CrypticConverter
                 throw new InvalidCrypticEntryException("MAXIMUM OF ONE HOTEL LOCATION ALLOWED");
             }
 
-            if (search.HotelLocations.Any(hotelLocation => hotelLocation == HotelLocation.Unspecified))
+            if (search.HotelLocations.Any(hotelLocation => hotelLocation == HotelLocation.Unknown))
             {
                 throw new InvalidCrypticEntryException("INVALID SEARCH QUALIFIER - LOCATION");
             }
@@ -563,12 +563,12 @@ namespace Fenvato.CrypticConverter
                     modifier = HotelPropertyType.Motel;
                     break;
                 case "SU":
-                    modifier = HotelPropertyType.Suite;
+                    modifier = HotelPropertyType.Suites;
                     break;
                 case "CO":
                 // "CO" and "APT" both map to the same property type.
                 case "APT":
-                    modifier = HotelPropertyType.CondoApartment;
+                    modifier = HotelPropertyType.Condo;
                     break;
                 case "RE":
                     modifier = HotelPropertyType.Resort;
@@ -633,7 +633,7 @@ namespace Fenvato.CrypticConverter
                         for (int counter = 0; counter < arr.Length; counter++)
                         {
                             HotelRateCategory rateCategory = GetRateCategory(arr[counter]);
-                            HotelSearch.RateCategories.Add(rateCategory);
+                            HotelSearch.RateCategories.Add(rateCategory.ToString());
                         }
                     }
                 }
@@ -647,7 +647,7 @@ namespace Fenvato.CrypticConverter
         /// <returns>HotelRateCategory enumeration</returns>
         private HotelRateCategory GetRateCategory(string rateCategoryCode)
         {
-            HotelRateCategory rateCategory = HotelRateCategory.Rack;
+            HotelRateCategory rateCategory = HotelRateCategory.Standard;
             switch (rateCategoryCode)
             {
                 case "A":
@@ -656,11 +656,11 @@ namespace Fenvato.CrypticConverter
                     break;
                 case "B":
                 case "CLB":
-                    rateCategory = HotelRateCategory.ClubMember;
+                    rateCategory = HotelRateCategory.HotelClubMembers;
                     break;
                 case "R":
                 case "RAC":
-                    rateCategory = HotelRateCategory.Rack;
+                    rateCategory = HotelRateCategory.Standard;
                     break;
                 case "C":
                 case "COR":
@@ -676,11 +676,11 @@ namespace Fenvato.CrypticConverter
                     break;
                 case "S":
                 case "SEN":
-                    rateCategory = HotelRateCategory.Senior;
+                    rateCategory = HotelRateCategory.SeniorCitizen;
                     break;
                 case "L":
                 case "SPL":
-                    rateCategory = HotelRateCategory.SpecialNegotiatedRate;
+                    rateCategory = HotelRateCategory.Special;
                     break;
                 case "W":
                 case "WKD":
@@ -693,7 +693,7 @@ namespace Fenvato.CrypticConverter
                     break;
                 case "F":
                 case "FMP":
-                    rateCategory = HotelRateCategory.FrequentGuestPlan;
+                    rateCategory = HotelRateCategory.FamilyPlan;
                     break;
                 case "T":
                 case "TUR":
@@ -705,7 +705,7 @@ namespace Fenvato.CrypticConverter
                     break;
                 case "I":
                 case "TVL":
-                    rateCategory = HotelRateCategory.Travel;
+                    rateCategory = HotelRateCategory.TravelIndustry;
                     break;
                 // "Z" is accepted but keeps the default Rack category.
                 case "Z":
@@ -762,10 +762,10 @@ namespace Fenvato.CrypticConverter
             switch (hotelAmenityCode)
             {
                 case "AIR":
-                    modifier = HotelAmenity.Airport;
+                    modifier = HotelAmenity.AirCondition;
                     break;
                 case "BAB":
-                    modifier = HotelAmenity.BabySitting;
+                    modifier = HotelAmenity.Childcare;
                     break;
                 case "BAR":
                 case "HAIR":
@@ -773,61 +773,61 @@ namespace Fenvato.CrypticConverter
                     modifier = HotelAmenity.Barber;
                     break;
                 case "CAB":
-                    modifier = HotelAmenity.CablenTV;
+                    modifier = HotelAmenity.CableTV;
                     break;
                 case "CAR":
-                    modifier = HotelAmenity.CarParking;
+                    modifier = HotelAmenity.Parking;
                     break;
                 case "CON":
-                    modifier = HotelAmenity.Concierge;
+                    modifier = HotelAmenity.ConciergeDesk;
                     break;
                 case "ENT":
                     modifier = HotelAmenity.Entertainment;
                     break;
                 case "FAM":
-                    modifier = HotelAmenity.Family;
+                    modifier = HotelAmenity.FamilyPlan;
                     break;
                 case "GOL":
                     modifier = HotelAmenity.Golf;
                     break;
                 case "HAN":
-                    modifier = HotelAmenity.Handicapped;
+                    modifier = HotelAmenity.HandicapFacility;
                     break;
                 case "HEA":
-                    modifier = HotelAmenity.Health;
+                    modifier = HotelAmenity.HealthClub;
                     break;
                 case "KIT":
                     modifier = HotelAmenity.Kitchen;
                     break;
                 case "LAU":
-                    modifier = HotelAmenity.Laundry;
+                    modifier = HotelAmenity.LaundryAndOrValet;
                     break;
                 case "MEE":
-                    modifier = HotelAmenity.Meeting;
+                    modifier = HotelAmenity.MeetingRoom;
                     break;
                 case "MIN":
-                    modifier = HotelAmenity.Minibar;
+                    modifier = HotelAmenity.MiniBar;
                     break;
                 case "MOV":
-                    modifier = HotelAmenity.MovieChannel;
+                    modifier = HotelAmenity.Movies;
                     break;
                 case "NOS":
-                    modifier = HotelAmenity.Nosmoking;
+                    modifier = HotelAmenity.NonsmokingRoom;
                     break;
                 case "PAR":
-                    modifier = HotelAmenity.PayParking;
+                    modifier = HotelAmenity.Parking;
                     break;
                 case "PET":
-                    modifier = HotelAmenity.PetFriendly;
+                    modifier = HotelAmenity.SmallPetsAllowed;
                     break;
                 case "POO":
-                    modifier = HotelAmenity.Pool;
+                    modifier = HotelAmenity.IndoorOrOutdoorPool;
                     break;
                 case "IND":
-                    modifier = HotelAmenity.PrivateIndoorPool;
+                    modifier = HotelAmenity.IndoorPool;
                     break;
                 case "OUT":
-                    modifier = HotelAmenity.PrivateOutdoorPool;
+                    modifier = HotelAmenity.OutdoorPool;
                     break;
                 case "RES":
                     modifier = HotelAmenity.Restaurant;
@@ -839,19 +839,19 @@ namespace Fenvato.CrypticConverter
                     modifier = HotelAmenity.Sauna;
                     break;
                 case "SEC":
-                    modifier = HotelAmenity.Security;
+                    modifier = HotelAmenity.SecretaryService;
                     break;
                 case "TEN":
-                    modifier = HotelAmenity.Tennis;
+                    modifier = HotelAmenity.TennisCourt;
                     break;
                 case "WET":
-                    modifier = HotelAmenity.Wetbar;
+                    modifier = HotelAmenity.WetBar;
                     break;
                 case "FIRE":
-                    modifier = HotelAmenity.ExtinguisherOnEachFloor;
+                    modifier = HotelAmenity.FireSafety;
                     break;
                 case "HSI":
-                    modifier = HotelAmenity.Studios;
+                    modifier = HotelAmenity.Internet;
                     break;
                 default :
                     throw new ArgumentException("Unsupported Amenity code.");
@@ -996,7 +996,7 @@ namespace Fenvato.CrypticConverter
             switch (unit)
             {
                 case "K":
-                    returnValue = DistanceUnit.Kilometres;
+                    returnValue = DistanceUnit.Kilometers;
                     break;
                 case "M":
                 default:
@@ -1171,35 +1171,35 @@ namespace Fenvato.CrypticConverter
         /// <returns>Transportation Type enumeration</returns>
         private HotelTransportation GetTransportationType(string transportationTypeCode)
         {
-            HotelTransportation transportation = HotelTransportation.Unspecified;
+            HotelTransportation transportation = HotelTransportation.Any;
             switch (transportationTypeCode)
             {
                 case "W":
-                    transportation = HotelTransportation.Walking;
+                    transportation = HotelTransportation.Walk;
                     break;
                 case "O":
-                    transportation = HotelTransportation.Transportation;
+                    transportation = HotelTransportation.Other;
                     break;
                 case "C":
-                    transportation = HotelTransportation.Car;
+                    transportation = HotelTransportation.RentalCar;
                     break;
                 case "L":
                     transportation = HotelTransportation.Limo;
                     break;
                 case "P":
-                    transportation = HotelTransportation.Plane;
+                    transportation = HotelTransportation.Other;
                     break;
                 case "S":
-                    transportation = HotelTransportation.Shuttle;
+                    transportation = HotelTransportation.CourtesyBus;
                     break;
                 case "B":
-                    transportation = HotelTransportation.BusTrain;
+                    transportation = HotelTransportation.Public;
                     break;
                 case "T":
                     transportation = HotelTransportation.Taxi;
                     break;
                 case "R":
-                    transportation = HotelTransportation.RedLine;
+                    transportation = HotelTransportation.Other;
                     break;
                 default:
                     throw new ArgumentException("Unhandled Transportation type parameter.");

@@ -79,23 +79,23 @@ namespace Fenvato.CrypticConverter
                 format = string.Empty;
                 switch (item.Key)
                 {
-                    case HotelAndCarModifyType.DateOfService:
+                    case HotelAndCarModifyType.Date:
                         // Not anchored. Days here may be one or two digits and the hyphen is
                         // required, unlike in the direct sell. Example: "5MAR-07MAR".
                         format = @"(?<startDate>\d{1,2})(?<startMonth>[A-Z]{3})-(?<endDate>\d{1,2})(?<endMonth>[A-Z]{3})";
                         break;
-                    case HotelAndCarModifyType.UnitCountAndRateIndex:
+                    case HotelAndCarModifyType.Type:
                         // Example: "1ABC123-2" gives 1 room (one digit at most), rate code ABC123
                         // and 2 adults.
                         format = @"(?<numberOfRooms>\d{1})(?<bookingCode>[A-Z0-9]{6,7})-(?<number>\d{1,2})";
                         break;
-                    case HotelAndCarModifyType.OptionalField:
+                    case HotelAndCarModifyType.ModifyOptionalInfo:
                         // ".*" matches any value, including an empty one, so this entry is never
                         // rejected here. Its content is checked later by EvaluateOptionalFields.
                         format = @".*";
                         break;
                     // The entry is matched, but this method changes nothing for it.
-                    case HotelAndCarModifyType.ProductDelete:
+                    case HotelAndCarModifyType.DeleteOptionalInfo:
                         format = @".*";
                         break;
                 }
@@ -105,7 +105,7 @@ namespace Fenvato.CrypticConverter
                 Match match = regex.Match(input);
                 if (match.Success)
                 {
-                    if (item.Key == HotelAndCarModifyType.DateOfService)
+                    if (item.Key == HotelAndCarModifyType.Date)
                     {
                         string startDate = match.Groups["startDate"].ToString() + match.Groups["startMonth"];
                         string endDate = match.Groups["endDate"].ToString() + match.Groups["endMonth"];
@@ -113,13 +113,13 @@ namespace Fenvato.CrypticConverter
                         hotelRoom.HotelProperty.CheckInDate = CustomConverter.ToDateTime(startDate);
                         hotelRoom.HotelProperty.CheckOutDate = CustomConverter.ToDateTime(endDate);
                     }
-                    else if (item.Key == HotelAndCarModifyType.UnitCountAndRateIndex)
+                    else if (item.Key == HotelAndCarModifyType.Type)
                     {
                         hotelRoom.HotelProperty.NumberOfAdults = Convert.ToInt32(match.Groups["number"].ToString());
                         hotelRoom.RateCode = match.Groups["bookingCode"].ToString();
                         hotelBookingParameters.NumberOfRooms = Convert.ToInt32(match.Groups["numberOfRooms"].ToString());
                     }
-                    else if (item.Key == HotelAndCarModifyType.OptionalField)
+                    else if (item.Key == HotelAndCarModifyType.ModifyOptionalInfo)
                     {
                         // Groups[0] is the whole entry text.
                         EvaluateOptionalFields(match.Groups[0].ToString(), hotelBookingParameters, hotelRoom);
@@ -129,13 +129,13 @@ namespace Fenvato.CrypticConverter
                 {
                     switch (item.Key)
                     {
-                        case HotelAndCarModifyType.DateOfService:
+                        case HotelAndCarModifyType.Date:
                             throw new InvalidCrypticEntryException("INVALID DATE FORMAT");
-                        case HotelAndCarModifyType.UnitCountAndRateIndex:
+                        case HotelAndCarModifyType.Type:
                             throw new InvalidCrypticEntryException("INVALID FORMAT SPECIFIED");
-                        case HotelAndCarModifyType.OptionalField:
+                        case HotelAndCarModifyType.ModifyOptionalInfo:
                             throw new InvalidCrypticEntryException("INVALID OPTIONAL DATA SPECIFIED");
-                        case HotelAndCarModifyType.ProductDelete:
+                        case HotelAndCarModifyType.DeleteOptionalInfo:
                             throw new InvalidCrypticEntryException("INVALID OPTIONAL DATA SPECIFIED");
                     }
                 }
@@ -203,13 +203,13 @@ namespace Fenvato.CrypticConverter
                     {
                         switch (match.Groups["modifier"].ToString())
                         {
-                            case "D": modifications.Add(HotelAndCarModifyType.DateOfService, match.Groups["data"].ToString()); 
+                            case "D": modifications.Add(HotelAndCarModifyType.Date, match.Groups["data"].ToString()); 
                                 break;
-                            case "R": modifications.Add(HotelAndCarModifyType.UnitCountAndRateIndex, match.Groups["data"].ToString()); 
+                            case "R": modifications.Add(HotelAndCarModifyType.Type, match.Groups["data"].ToString()); 
                                 break;
-                            case "O": modifications.Add(HotelAndCarModifyType.OptionalField, match.Groups["data"].ToString()); 
+                            case "O": modifications.Add(HotelAndCarModifyType.ModifyOptionalInfo, match.Groups["data"].ToString()); 
                                 break;
-                            case "X": modifications.Add(HotelAndCarModifyType.ProductDelete, match.Groups["data"].ToString()); 
+                            case "X": modifications.Add(HotelAndCarModifyType.DeleteOptionalInfo, match.Groups["data"].ToString()); 
                                 break;
                         }
                     }

@@ -19,25 +19,25 @@ namespace Fenvato.DesktopHelper
                 case CreditCardIssuer.AmericanExpress:
                     code = "AX";
                     break;
-                case CreditCardIssuer.BCACreditCard:
+                case CreditCardIssuer.AirPlus:
                     code = "TP";
                     break;
                 case CreditCardIssuer.DinersClub:
                     code = "DC";
                     break;
-                case CreditCardIssuer.DiscoveryCard:
+                case CreditCardIssuer.Discover:
                     code = "DS";
                     break;
-                case CreditCardIssuer.JCB:
+                case CreditCardIssuer.Jcb:
                     code = "JC";
                     break;
                 case CreditCardIssuer.MasterCard:
                     code = "MC";
                     break;
-                case CreditCardIssuer.ChinaUnionPayCard:
+                case CreditCardIssuer.MasterCardAccessEuroCard:
                     code = "CA";
                     break;
-                case CreditCardIssuer.Visa:
+                case CreditCardIssuer.VisaCard:
                     code = "VI";
                     break;
                 case CreditCardIssuer.NotSpecified:
@@ -74,7 +74,7 @@ namespace Fenvato.DesktopHelper
                 case PassengerType.Infant:
                     code = "INF";
                     break;
-                case PassengerType.Specific:
+                case PassengerType.PassengerTypeCode:
                     // A null specific code gives an empty string.
                     if (specificPassengerTypeCode != null) code = specificPassengerTypeCode;
                     break;
@@ -193,49 +193,49 @@ namespace Fenvato.DesktopHelper
                 case FareFilingCauseOfError.ClassOverride:
                     code = "CLASS OVERRIDE";
                     break;
-                case FareFilingCauseOfError.CurrencyMismatch:
+                case FareFilingCauseOfError.CurrenciesDoesNotMatch:
                     code = "CURRENCY MISMATCH";
                     break;
-                case FareFilingCauseOfError.NeedRebook:
+                case FareFilingCauseOfError.FareNeedsRebooking:
                     code = "NEED REBOOK";
                     break;
-                case FareFilingCauseOfError.ItineraryAmended:
+                case FareFilingCauseOfError.ItineraryIsAmendedAndNotFiled:
                     code = "AMENDED ITINERARY";
                     break;
                 case FareFilingCauseOfError.MarriageLogic:
                     code = "MARRIAGE LOGIC";
                     break;
-                case FareFilingCauseOfError.MultiplePasesngerTypeCodesOnNetFare:
+                case FareFilingCauseOfError.MultiplePassengerTypeCodesOnNetFare:
                     code = "MULTIPLE PASSENGER TYPE CODES ON NET FARE";
                     break;
                 case FareFilingCauseOfError.NeedPlatingCarrier:
                     code = "NEED PLATING CARRIER";
                     break;
-                case FareFilingCauseOfError.NeedNames:
+                case FareFilingCauseOfError.NoNamesInBookingFile:
                     code = "NEED NAMES";
                     break;
-                case FareFilingCauseOfError.NumberOfDecimalsMismatch:
+                case FareFilingCauseOfError.NumberOfDecimalsDoNotMatch:
                     code = "NUMBER OF DECIMALS MISMATCH";
                     break;
                 case FareFilingCauseOfError.OpenSegment:
                     code = "OPEN SEGMENT";
                     break;
-                case FareFilingCauseOfError.PassengerMismatch:
+                case FareFilingCauseOfError.PassengersDoesNotMatchPassengerInBookingFile:
                     code = "PASSENGER MISMATCH";
                     break;
-                case FareFilingCauseOfError.PrivateFareTourcodeMisMatch:
+                case FareFilingCauseOfError.PrivateFareTourCodeMismatch:
                     code = "PRIVATE FARE TOUR CODE MISMATCH";
                     break;
-                case FareFilingCauseOfError.PseudoItinerary:
+                case FareFilingCauseOfError.PseudoCodeItinerary:
                     code = "PSEUDO ITINERARY";
                     break;
-                case FareFilingCauseOfError.ReturnTrip:
+                case FareFilingCauseOfError.ReturnTripSpecified:
                     code = "RETURN TRIP";
                     break;
-                case FareFilingCauseOfError.TicketDate:
+                case FareFilingCauseOfError.TicketingDate:
                     code = "TICKET DATE";
                     break;
-                case FareFilingCauseOfError.TicketModifier:
+                case FareFilingCauseOfError.TicketingModifier:
                     code = "TICKET MODIFIER";
                     break;
                 case FareFilingCauseOfError.TooManyTaxes:

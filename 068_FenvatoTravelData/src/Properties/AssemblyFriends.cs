@@ -3,3 +3,11 @@ using System.Runtime.CompilerServices;
 // The cryptic converter (part 094) fills the model through its internal setters and reads the
 // host codes with the Elsavan EnumHelper.
 [assembly: InternalsVisibleTo("Fenvato.CrypticConverter")]
+
+// The Smartpoint program (part 126) fills the host settings and access contexts through their
+// internal setters and switches the travel data tracing.
+[assembly: InternalsVisibleTo("Fenvato.Smartpoint")]
+
+// The content broker client (parts 057, 084 and 091) fills fares, segments and responses through
+// the internal setters and uses the internal Elsavan helpers.
+[assembly: InternalsVisibleTo("Fenvato.TravelData.ContentBroker")]

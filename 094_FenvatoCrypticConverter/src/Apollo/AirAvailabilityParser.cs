@@ -547,7 +547,7 @@ namespace Fenvato.CrypticConverter.Apollo
                 {
                     // With a dot after the origin the origin is searched as a metropolitan area
                     // and expanded.
-                    origin = new IataLocation(match.Groups[9].ToString(), LocationType.Metropolitan);
+                    origin = new IataLocation(match.Groups[9].ToString(), LocationType.City);
                     search.ExpandOrigin = true;
                 }
                 else
@@ -595,7 +595,7 @@ namespace Fenvato.CrypticConverter.Apollo
                         //check to see if it is an expanded origin
                         if (match.Groups[8].Value == ".")
                         {
-                            origin = new IataLocation(match.Groups[7].ToString(), LocationType.Metropolitan);
+                            origin = new IataLocation(match.Groups[7].ToString(), LocationType.City);
                             search.AllowFactoryToDetermineCityOrAirportForOrigin = false;
                         }
                         else
@@ -649,7 +649,7 @@ namespace Fenvato.CrypticConverter.Apollo
                     //check to see if they want to expand or not
                     if (match.Groups[12].Value == ".")
                     {
-                        destination = new IataLocation(match.Groups[11].ToString(), LocationType.Metropolitan);
+                        destination = new IataLocation(match.Groups[11].ToString(), LocationType.City);
                         search.ExpandDestination = true;
                     }
                     else

@@ -191,10 +191,10 @@ namespace Fenvato.CrypticConverter.Apollo
                 }
 
                 string plusOrMinus = carriersMatch.Groups[1].ToString();
-                CarrierSearchType carrierSearchType = CarrierSearchType.Include;
+                CarrierSearchType carrierSearchType = CarrierSearchType.IncludeCarrier;
                 if (plusOrMinus == "-")
                 {
-                    carrierSearchType = CarrierSearchType.Exclude;
+                    carrierSearchType = CarrierSearchType.ExcludeCarrier;
                 }
 
                 string firstCarrier = carriersMatch.Groups[2].ToString();
@@ -254,7 +254,7 @@ namespace Fenvato.CrypticConverter.Apollo
                 }
                 else
                 {
-                    csi.SearchType = CarrierSearchType.Exclude;
+                    csi.SearchType = CarrierSearchType.ExcludeCarrier;
                 }
 
                 foreach (var leg in searchLegs)
@@ -498,7 +498,7 @@ namespace Fenvato.CrypticConverter.Apollo
                 {
                     foreach (var leg in searchLegs)
                     {
-                        leg.SortOrder = ResultSortOrder.DepartureTime;
+                        leg.SortOrder = ResultSortOrder.ByDepartureTime;
                     }
                     windowStartHour = hourOfDeparture;
                     // With "A", the window starts 15 minutes before the time and runs to 23:59.
@@ -745,7 +745,7 @@ namespace Fenvato.CrypticConverter.Apollo
             Match match = regex.Match(modifiers);
             if (match.Success)
             {
-                search.Origin = new IataLocation(match.Groups["city"].Value, LocationType.CityOrAirport);
+                search.Origin = new IataLocation(match.Groups["city"].Value, LocationType.AirportOrCityCityPreferred);
                 //Remove matching portion from remaining modifiers
                 modifiers = modifiers.Remove(match.Index, match.Length);
             }
@@ -1443,7 +1443,7 @@ namespace Fenvato.CrypticConverter.Apollo
                     else //A
                     {
                         depTimeOfDay = selectedSegment.EndDateTime.TimeOfDay;
-                        leg.SortOrder = ResultSortOrder.DepartureTime;
+                        leg.SortOrder = ResultSortOrder.ByDepartureTime;
                     }
 
                     // The window is the time ± hours, clamped to the day. For example, 22:00 with

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using Fenvato.CrypticConverter.Elsavan;
 using Fenvato.CrypticConverter.Search;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Search;

@@ -6,7 +6,6 @@ namespace Fenvato.CrypticConverter.Apollo
 	using System.Linq;
 	using System.Globalization;
 	using System.Text.RegularExpressions;
-	using Fenvato.CrypticConverter.Apollo.Commands;
 	using Fenvato.TravelData;
 	using Fenvato.TravelData.Search;
 

@@ -3,7 +3,6 @@
 namespace Fenvato.CrypticConverter.Apollo
 {
 	using System;
-	using Fenvato.CrypticConverter.Apollo.Commands;
 	using System.Text.RegularExpressions;
 	using Fenvato.TravelData.Search;
 

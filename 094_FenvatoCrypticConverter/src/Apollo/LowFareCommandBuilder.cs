@@ -333,7 +333,7 @@ namespace Fenvato.CrypticConverter.Apollo
                     return "INF";
 
                 // For Young passengers, the passenger's own type code is used as given.
-                case PassengerType.Young:
+                case PassengerType.PassengerTypeCode:
                     return person.SpecificPassengerTypeCode;
             }
 
@@ -484,12 +484,12 @@ namespace Fenvato.CrypticConverter.Apollo
             {
                 string classOfSevice = string.Empty;
                 int leg = search.Routing.IndexOf(routing);
-                if (routing.ClassOfService != ClassOfService.NotDefined)
+                if (routing.ClassOfService != ClassOfService.Unknown)
                 {
                     classOfSevice += GetClassOfServiceModifier(routing.ClassOfService);
                 }
                 else
-                    if (search.PreferredClassOfService!= ClassOfService.NotDefined)
+                    if (search.PreferredClassOfService!= ClassOfService.Unknown)
                     {
                         classOfSevice += GetClassOfServiceModifier(search.PreferredClassOfService);
                     }
@@ -540,7 +540,7 @@ namespace Fenvato.CrypticConverter.Apollo
                     classOfServiceModifier += "Y";
                     break;
                     
-                case ClassOfService.Premium:
+                case ClassOfService.PremiumEconomy:
                     classOfServiceModifier += "W";
                     break;
 
@@ -552,7 +552,7 @@ namespace Fenvato.CrypticConverter.Apollo
                     classOfServiceModifier += "F";
                     break;
 
-                case ClassOfService.PremiumBusiness: 
+                case ClassOfService.PremiumFirst: 
                     classOfServiceModifier += "P";
                     break;
                 
@@ -700,13 +700,13 @@ namespace Fenvato.CrypticConverter.Apollo
         {
             switch (carrierSearchType)
             {
-                case CarrierSearchType.OnlyFromThisList:
+                case CarrierSearchType.OnlySelectedCarrier:
                     return "-";
                     
-                case CarrierSearchType.IncludeThisList:
+                case CarrierSearchType.IncludeCarrier:
                     return "+";
 
-                case CarrierSearchType.IncludeOnlyThisCarrierPlusNeutralCarriersAndFilterByThisCarrier:
+                case CarrierSearchType.Preferred:
                     return "#";
                 
                 default:

@@ -411,7 +411,7 @@ namespace Fenvato.CrypticConverter.Elsavan
                         }
                         else
                         {
-                            origin = new IataLocation( match.Groups[7].ToString(), LocationType.Multi );
+                            origin = new IataLocation( match.Groups[7].ToString(), LocationType.AirportOrCityAirportPreferred );
                         }
                         break;
 
@@ -448,7 +448,7 @@ namespace Fenvato.CrypticConverter.Elsavan
                 }
                 else
                 {
-                    destination = new IataLocation( match.Groups[7].ToString(), LocationType.Multi );
+                    destination = new IataLocation( match.Groups[7].ToString(), LocationType.AirportOrCityAirportPreferred );
                     // A plain destination code is sent as Multi with expansion on. A trailing "#"
                     // pins it to a city and turns off factory lookup.
                     search.ExpandDestination = true;
@@ -626,11 +626,11 @@ namespace Fenvato.CrypticConverter.Elsavan
                         search.SortOrder = ResultSortOrder.AirlineMixed;
                         break;
                     case "D": //departuretime
-                        search.SortOrder = ResultSortOrder.DepartureTime;
+                        search.SortOrder = ResultSortOrder.ByDepartureTime;
                         break;
 
                     case "J": //total journey time
-                        search.SortOrder = ResultSortOrder.TotalJourneyTime;
+                        search.SortOrder = ResultSortOrder.ByJourneyTime;
                         break;
 
                     case "F": //elapsed flight time

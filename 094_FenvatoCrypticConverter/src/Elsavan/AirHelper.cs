@@ -87,7 +87,7 @@ namespace Fenvato.CrypticConverter.Elsavan
             search.TimeWindowEnd = new TimeSpan(23, 59, 0);
             search.IncludeDirectFlights = true;
             SetConnectionsAllowed(search, true, true, true, true, 3, false);
-            search.SortOrder = ResultSortOrder.DepartureTime;
+            search.SortOrder = ResultSortOrder.ByDepartureTime;
             search.WidenSearch = true;
         }
 
@@ -120,11 +120,11 @@ namespace Fenvato.CrypticConverter.Elsavan
                 var sentModifier = match.Groups[4].ToString();
                 if (sentModifier == String.Empty)
                 {
-                    csi.SearchType = CarrierSearchType.Include;
+                    csi.SearchType = CarrierSearchType.IncludeCarrier;
                 }
                 else if (sentModifier == "-")
                 {
-                    csi.SearchType = CarrierSearchType.Exclude;
+                    csi.SearchType = CarrierSearchType.ExcludeCarrier;
                 }
                 else if (sentModifier == "#")
                 {
@@ -183,7 +183,7 @@ namespace Fenvato.CrypticConverter.Elsavan
             if (match.Success)
             {
                 var csi = new CarrierSearchItem(match.Groups[1].ToString());
-                csi.SearchType = CarrierSearchType.Include;
+                csi.SearchType = CarrierSearchType.IncludeCarrier;
 
                 foreach (var s in searchLegs)
                 {
@@ -517,7 +517,7 @@ namespace Fenvato.CrypticConverter.Elsavan
                 // arrival, the time sets the end of the window; otherwise it sets the start, two
                 // hours earlier. For example 0800 gives a start of 0600, and 0100 is clamped to
                 // 0000.
-                if (searchLegs.Count > 0 && searchLegs[0].SortOrder == ResultSortOrder.ArrivalTime)
+                if (searchLegs.Count > 0 && searchLegs[0].SortOrder == ResultSortOrder.ByArrivalTime)
                 {
                     int arrivalHour = departureHour;
                     int arrivalMinute = departureMinute;
@@ -1562,7 +1562,7 @@ namespace Fenvato.CrypticConverter.Elsavan
                     else
                     {
                         time = selectedSeg.EndDateTime.TimeOfDay;
-                        legSearch.SortOrder = ResultSortOrder.ArrivalTime;
+                        legSearch.SortOrder = ResultSortOrder.ByArrivalTime;
                     }
 
                     // The window is the time plus or minus the given hours, clamped to the day.

@@ -6,7 +6,6 @@ namespace Fenvato.CrypticConverter.Elsavan
     using System.Collections.ObjectModel;
     using System.Globalization;
     using Fenvato.TravelData;
-    using Fenvato.TravelData.Extensions;
     using Fenvato.TravelData.Search;
     using Fenvato.Smartpoint.CommonLibrary.ExtensionMethods;
 
@@ -315,7 +314,7 @@ namespace Fenvato.CrypticConverter.Elsavan
 
                 case PassengerType.Infant:
                     return "INF";
-                case PassengerType.Other:
+                case PassengerType.PassengerTypeCode:
                     return person.SpecificPassengerTypeCode;
                 default:
                     return string.Empty;
@@ -508,11 +507,11 @@ namespace Fenvato.CrypticConverter.Elsavan
                 // Precedence per leg: the leg's own cabin, then the search-wide preferred cabin,
                 // then the per-sector preference. Sector keys are one-based, so the first leg is
                 // looked up as key 1.
-                if (route.ClassOfService != ClassOfService.Undefined)
+                if (route.ClassOfService != ClassOfService.Unknown)
                 {
                     cabinClassModifier += GetClassOfServiceModifier(route.ClassOfService);
                 }
-                else if (search.PreferredClassOfService != ClassOfService.Undefined)
+                else if (search.PreferredClassOfService != ClassOfService.Unknown)
                 {
                     cabinClassModifier += GetClassOfServiceModifier(search.PreferredClassOfService);
                 }
@@ -557,7 +556,7 @@ namespace Fenvato.CrypticConverter.Elsavan
                     return "-FIRST";
                 case ClassOfService.PremiumFirst:
                     return "-PREMF";
-                case ClassOfService.Undefined:
+                case ClassOfService.Unknown:
                 default:
                     return string.Empty;
             }
@@ -634,11 +633,11 @@ namespace Fenvato.CrypticConverter.Elsavan
         {
             switch (carrierSearchType)
             {
-                case CarrierSearchType.Exclude:
+                case CarrierSearchType.ExcludeCarrier:
                     return "-";
-                case CarrierSearchType.IncludeFirst:
+                case CarrierSearchType.Preferred:
                     return "#";
-                case CarrierSearchType.Include:
+                case CarrierSearchType.IncludeCarrier:
                 default:
                     return string.Empty;
             }

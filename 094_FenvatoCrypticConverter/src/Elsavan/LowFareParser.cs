@@ -5,7 +5,6 @@ namespace Fenvato.CrypticConverter.Elsavan
     using System.Linq;
     using System.Text.RegularExpressions;
     using Fenvato.CrypticConverter.Search;
-    using Fenvato.CrypticConverter.Validation;
     using Fenvato.TravelData;
     using Fenvato.TravelData.Search;
     
@@ -459,7 +458,7 @@ namespace Fenvato.CrypticConverter.Elsavan
 
             // If no leg asked for a cabin, no preference is set at either the search or the sector
             // level.
-            if (!lowFareSearch.Routing.Any(i => i.ClassOfService != ClassOfService.None))
+            if (!lowFareSearch.Routing.Any(i => i.ClassOfService != ClassOfService.Unknown))
             {
                 return;
             }
@@ -493,7 +492,7 @@ namespace Fenvato.CrypticConverter.Elsavan
                 lowFareSearch.PreferredClassOfService = firstFlightClass;
                 foreach (AirAvailabilitySearch search in lowFareSearch.Routing)
                 {
-                    search.ClassOfService = ClassOfService.None;
+                    search.ClassOfService = ClassOfService.Unknown;
                 }
             }
             else
@@ -504,10 +503,10 @@ namespace Fenvato.CrypticConverter.Elsavan
                 {
                     // Sector numbers start at 1 and count every leg, including legs that are
                     // skipped, so sector keys match leg positions.
-                    if (search.ClassOfService != ClassOfService.None && search.AllowCabinDowngradeForLowCostFareSearch)
+                    if (search.ClassOfService != ClassOfService.Unknown && search.AllowCabinDowngradeForLowCostFareSearch)
                     {
                         lowFareSearch.PreferredClassOfServicePerSector.Add(currentSector, search.ClassOfService);
-                        search.ClassOfService = ClassOfService.None;
+                        search.ClassOfService = ClassOfService.Unknown;
                     }
 
                     currentSector++;

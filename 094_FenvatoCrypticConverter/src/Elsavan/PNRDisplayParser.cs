@@ -2,10 +2,7 @@ namespace Fenvato.CrypticConverter.Elsavan
 {
     using System;
     using System.Text.RegularExpressions;
-    using Fenvato.CrypticConverter.Location;
-    using Fenvato.CrypticConverter.Retrieve;
     using Fenvato.CrypticConverter.Search;
-    using Fenvato.CrypticConverter.Validation;
     using Fenvato.TravelData;
 
     /// <summary>

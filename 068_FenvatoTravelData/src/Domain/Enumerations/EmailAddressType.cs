@@ -9,6 +9,15 @@ namespace Fenvato.TravelData.Domain.Enumerations
 
         Additional,
 
-        MessageToTraveler
+        MessageToTraveler,
+
+        /// <summary>No address type given.</summary>
+        None,
+
+        /// <summary>An e-mail address.</summary>
+        Mail,
+
+        /// <summary>A mobile number for text messages.</summary>
+        Sms
     }
 }

@@ -13,6 +13,11 @@ namespace Fenvato.TravelData.Domain.Enumerations
         /// <summary>
         /// Automated communication and communication.
         /// </summary>
-        ACH
+        ACH,
+
+        /// <summary>
+        /// The airline (an optional service the carrier itself offers).
+        /// </summary>
+        AIR
     }
 }

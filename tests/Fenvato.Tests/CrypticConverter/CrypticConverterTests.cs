@@ -1,0 +1,56 @@
+using System;
+using System.Collections.ObjectModel;
+using Fenvato.CrypticConverter;
+using Fenvato.TravelData;
+using Fenvato.TravelData.Search;
+using Xunit;
+
+namespace Fenvato.Tests.CrypticConverter
+{
+    public class CrypticConverterTests
+    {
+        [Fact]
+        public void A_fare_display_entry_of_either_host_is_read_into_the_same_search()
+        {
+            AirfareSearch elsavan = ConversionFactory.CreateFactory("1G").GetFareDisplaySearch("fd15marlonnyc", null, null);
+            AirfareSearch apollo = ConversionFactory.CreateFactory("1V").GetFareDisplaySearch("$D15MARLONNYC", null, null);
+
+            foreach (AirfareSearch search in new[] { elsavan, apollo })
+            {
+                Assert.Equal("LON", search.Origin.Code);
+                Assert.Equal("NYC", search.Destination.Code);
+                Assert.Equal(15, search.OutboundDate.Day);
+                Assert.Equal(3, search.OutboundDate.Month);
+            }
+        }
+
+        [Fact]
+        public void A_low_fare_entry_is_read_into_a_search_and_written_back_as_the_same_entry()
+        {
+            ConversionFactory factory = ConversionFactory.CreateFactory("1G");
+            Collection<AirSegment> selected;
+
+            LowCostFareSearch search = factory.GetLowFareSearch("FSLON15MARNYC", null, out selected);
+
+            Assert.Single(search.Routing);
+            Assert.Equal("LON", search.Routing[0].Origin.Code);
+            Assert.Equal("FSLON15MARNYC", factory.GetLowFareSearchCrypticCommand(search));
+            Assert.Equal("FSLON15MARNYC", ConversionFactory.CreateFactory("1V").GetLowFareSearchCrypticCommand(search));
+        }
+
+        [Fact]
+        public void A_fare_display_with_a_modifier_the_converter_does_not_know_is_refused()
+        {
+            var error = Assert.Throws<UnsupportedCrypticEntryException>(() =>
+                ConversionFactory.CreateFactory("1G").GetFareDisplaySearch("FD15MARLONNYC/ZZ9Q", null, null));
+
+            Assert.StartsWith("INVALID OR UNSUPPORTED FORMAT", error.Message);
+        }
+
+        [Fact]
+        public void A_host_without_a_converter_is_refused()
+        {
+            Assert.Throws<NotImplementedException>(() => ConversionFactory.CreateFactory("1S"));
+        }
+    }
+}
