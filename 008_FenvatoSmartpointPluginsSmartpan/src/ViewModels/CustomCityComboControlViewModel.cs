@@ -402,7 +402,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.ViewModels
                     // A match on the leading part wins over a match on the trailing part; only
                     // when the leading part finds nothing is the trailing part tried against the
                     // same collection.
-                    var resultLocation = Common.FindLocation(nameText, this.LocationsCollection) ?? Common.FindLocation(cityText, this.LocationsCollection);
+                    var resultLocation = CommonLibrary.Helpers.Common.FindLocation(nameText, this.LocationsCollection) ?? CommonLibrary.Helpers.Common.FindLocation(cityText, this.LocationsCollection);
                     if (resultLocation != null)
                     {
                         this.SelectedCity = resultLocation;

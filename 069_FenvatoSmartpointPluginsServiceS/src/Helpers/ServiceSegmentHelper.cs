@@ -68,7 +68,7 @@ namespace Fenvato.Smartpoint.Plugins.ServiceSegments.Helpers
             // for "LHR".
             if (!string.IsNullOrEmpty(selectedCity) && selectedCity.Length >= 3)
             {
-                cityLocationModel = Common.FindLocation(selectedCity.Substring(0, 3), citiesList);
+                cityLocationModel = CommonLibrary.Helpers.Common.FindLocation(selectedCity.Substring(0, 3), citiesList);
             }
             // Returns null when no city was found, whether or not one was already set, since both
             // branches return the lookup result.

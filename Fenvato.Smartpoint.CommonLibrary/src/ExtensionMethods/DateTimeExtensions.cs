@@ -33,6 +33,18 @@ namespace Fenvato.Smartpoint.CommonLibrary.ExtensionMethods
             return date.ToString("HHmm", CultureInfo.InvariantCulture);
         }
 
+        /// <summary>0930 (24-hour clock), as <see cref="ToHHMMFormatString(DateTime)"/>.</summary>
+        public static string TOHHMMFormatString(this DateTime date)
+        {
+            return date.ToHHMMFormatString();
+        }
+
+        /// <summary>The day of the week in three upper-case letters: MON.</summary>
+        public static string ToDDDFormatString(this DateTime date)
+        {
+            return date.ToString("ddd", CultureInfo.InvariantCulture).ToUpperInvariant();
+        }
+
         /// <summary>A duration as whole hours and minutes: 2 h 5 min gives 0205, 27 h gives 2700.</summary>
         public static string ToHHMMFormatString(this TimeSpan duration)
         {

@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.Views
+{
+    /// <summary>The car direct sell and modify form (its DataContext is the view model; the window closes when the view model asks).</summary>
+    public partial class CarDirectSellModifyView : UserControl
+    {
+        public CarDirectSellModifyView()
+        {
+            this.InitializeComponent();
+            DialogCloser.Attach(this);
+        }
+    }
+}
