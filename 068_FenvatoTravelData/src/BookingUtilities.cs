@@ -101,6 +101,11 @@ namespace Fenvato.TravelData
         /// </summary>
         [Description("ITX")]
         InclusiveTourType,
+        /// <summary>
+        /// A rail twin passenger whose type comes from the specific passenger type code (content
+        /// broker, part 057).
+        /// </summary>
+        BBPTwin,
     }
 
     /// <summary>

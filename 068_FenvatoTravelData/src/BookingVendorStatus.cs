@@ -427,7 +427,12 @@ namespace Fenvato.TravelData
         /// <summary>
         /// Airport or City, city preferred.
         /// </summary>
-        AirportOrCityCityPreferred
+        AirportOrCityCityPreferred,
+
+        /// <summary>
+        /// Airports and cities alike (no filter on the location type).
+        /// </summary>
+        All
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ namespace Fenvato.TravelData
     /// and the host's warning, with the result messages of <see cref="BaseResponse"/> and the host
     /// tokens the priced itineraries refer to.
     /// </summary>
-    public class LowCostFareResponse : BaseResponse
+    public class LowCostFareResponse : Response.BaseResponse
     {
         private readonly List<HostToken> hostTokens = new List<HostToken>();
 

@@ -22,6 +22,8 @@ namespace Fenvato.TravelData
 
         public string SegmentStatusCode { get; internal set; }
 
+        public int NumberOfPersons { get; internal set; }
+
         public IataLocation StartLocation { get; internal set; }
 
         /// <summary>The free text of the segment.</summary>

@@ -103,7 +103,16 @@ namespace Fenvato.TravelData
         /// 
         ///  
         /// </summary>
-        GroundTransportation
+        GroundTransportation,
+
+        /// <summary>
+        /// The values the content broker's OTM adapters (part 091) read and write: the default
+        /// (nothing asked), only ground included, and ground or air.
+        /// </summary>
+        Default,
+        OnlyIncludeGround,
+        Ground,
+        Air
     }
 
     /// <summary>
@@ -540,7 +549,14 @@ namespace Fenvato.TravelData
         /// <summary>
         /// Pegasse.
         /// </summary>
-        Pegasse
+        Pegasse,
+
+        /// <summary>
+        /// The Elsavan Universal connection and the GLG host, as the content broker (parts 057 and
+        /// 084) names them when it maps a booking's host.
+        /// </summary>
+        ELSAVAN_UNIVERSAL,
+        GLG
     }
 
     /// <summary>

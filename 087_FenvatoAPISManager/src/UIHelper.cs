@@ -12,7 +12,7 @@ namespace Fenvato.APISManager
     public static class UIHelper
     {
         #region Class Static Constants and Varibales
-        private static HostAccess.TerminalEmulation terminalEmulation = new HostAccess.TerminalEmulation();
+        private static DravaLin.TerminalEmulation terminalEmulation = new DravaLin.TerminalEmulation();
         private static string currentCarrier = string.Empty;
         /// <summary>
         /// The window size is fixed once, from the primary screen, when the class is first used. It

@@ -9,7 +9,7 @@ using System.Configuration;
 using Fenvato.TravelData;
 using System.Diagnostics;
 using Fenvato.EMDGenerator.Properties;
-using Logging;
+using Fenvato.Logging;
 using System.IO;
 using System.Xml;
 using System.Data;
@@ -38,7 +38,7 @@ namespace Fenvato.EMDGenerator
         private static List<string> fops = null;
         private static List<string> sVCScreenLines = new List<string>();
         private static List<Person> selectedPeople;
-        private static HostAccess.TerminalEmulation terminalEmulation = new HostAccess.TerminalEmulation();
+        private static DravaLin.TerminalEmulation terminalEmulation = new DravaLin.TerminalEmulation();
         private static double screenWidth = SystemParameters.PrimaryScreenWidth - 150.0;
         private static double screenHeight = SystemParameters.PrimaryScreenHeight - 100.0;
         public static List<string> tempSVCScreenLines = null;
@@ -970,7 +970,7 @@ namespace Fenvato.EMDGenerator
                                                         Carrier = "CB";
                                                         break;
 
-                                                    case CreditCardIssuer.Diners:
+                                                    case CreditCardIssuer.DinersClub:
                                                         Carrier = "DC";
                                                         break;
 
@@ -978,19 +978,19 @@ namespace Fenvato.EMDGenerator
                                                         Carrier = "DS";
                                                         break;
 
-                                                    case CreditCardIssuer.JCB:
+                                                    case CreditCardIssuer.Jcb:
                                                         Carrier = "JC";
                                                         break;
 
-                                                    case CreditCardIssuer.Mastercard:
+                                                    case CreditCardIssuer.MasterCard:
                                                         Carrier = "CA";
                                                         break;
 
-                                                    case CreditCardIssuer.Fenvato:
+                                                    case CreditCardIssuer.AirPlus:
                                                         Carrier = "TP";
                                                         break;
 
-                                                    case CreditCardIssuer.Visa:
+                                                    case CreditCardIssuer.VisaCard:
                                                         Carrier = "VI";
                                                         break;
 
@@ -1701,7 +1701,7 @@ namespace Fenvato.EMDGenerator
             currentBooking = null;
         }
 
-        public static object GetEMDData()
+        public static List<EMDCarrierData> GetEMDData()
         {
             //Read from XML file here
             string xmlPath = Settings.Default.XmlRFIFileLocation + "\\" + "CarriersAndRFIInfo.xml";

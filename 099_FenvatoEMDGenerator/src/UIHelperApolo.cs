@@ -67,7 +67,7 @@ namespace Fenvato.EMDGenerator
         private static List<TicketPassengerPair> ticketsAndPaxNames = null;
         private static List<String> fops = null;
         private static List<string> sVCScreenLines = new List<string>();
-        private static HostAccess.TerminalEmulation terminalEmulation = new HostAccess.TerminalEmulation();
+        private static DravaLin.TerminalEmulation terminalEmulation = new DravaLin.TerminalEmulation();
 
         /// <summary>
         /// The working area is 150 px narrower and 100 px shorter than the primary screen.
@@ -977,28 +977,28 @@ namespace Fenvato.EMDGenerator
 
                                                     switch (cc.Issuer)
                                                     {
-                                                        case CreditCardIssuer.UATP:
+                                                        case CreditCardIssuer.AirPlus:
                                                         ccCode = "TP";
                                                         break;
-                                                        case CreditCardIssuer.Amex:
+                                                        case CreditCardIssuer.AmericanExpress:
                                                         ccCode = "AX";
                                                         break;
                                                         case CreditCardIssuer.CarteBlanche:
                                                         ccCode = "CB";
                                                         break;
-                                                        case CreditCardIssuer.Diners:
+                                                        case CreditCardIssuer.DinersClub:
                                                         ccCode = "DC";
                                                         break;
-                                                        case CreditCardIssuer.Discovery:
+                                                        case CreditCardIssuer.Discover:
                                                         ccCode = "DS";
                                                         break;
-                                                        case CreditCardIssuer.JCB:
+                                                        case CreditCardIssuer.Jcb:
                                                         ccCode = "JC";
                                                         break;
                                                         case CreditCardIssuer.MasterCard:
                                                         ccCode = "CA";
                                                         break;
-                                                        case CreditCardIssuer.Visa:
+                                                        case CreditCardIssuer.VisaCard:
                                                         ccCode = "VI";
                                                         break;
                                                         default:
@@ -1711,7 +1711,7 @@ namespace Fenvato.EMDGenerator
             currentBooking = null;
         }
 
-        public static object GetEMDData()
+        public static List<EMDCarrierData> GetEMDData()
         {
             string xmlPath = Properties.Settings.Default.XmlRFIFileLocation + @"\CarriersAndRFIInfo.xml";
             XmlDocument xmlDoc = new XmlDocument();

@@ -23,7 +23,7 @@ namespace Fenvato.TravelData.Search
         }
 
         /// <summary>The legs of the journey, each an availability search.</summary>
-        public Collection<AirAvailabilitySearch> Routing { get; private set; }
+        public Collection<AirAvailabilitySearch> Routing { get; internal set; }
 
         /// <summary>Which content to search: "H" host only, "L" low cost only, "B" both.</summary>
         public string SearchType { get; set; }
@@ -48,6 +48,8 @@ namespace Fenvato.TravelData.Search
         /// <summary>The fare basis the fares must have, when one is wanted.</summary>
         public string FareBasis { get; set; }
 
+        public bool SolutionResults { get; set; }
+
         /// <summary>The provider's key to order the results by.</summary>
         public string OrderByKey { get; set; }
 
@@ -63,7 +65,7 @@ namespace Fenvato.TravelData.Search
         public ClassOfService PreferredClassOfService { get; set; }
 
         /// <summary>Cabin per journey sector (origin-destination number).</summary>
-        public Dictionary<int, ClassOfService> PreferredClassOfServicePerSector { get; private set; }
+        public Dictionary<int, ClassOfService> PreferredClassOfServicePerSector { get; internal set; }
 
         /// <summary>Longest connection in minutes, when restricted.</summary>
         public int? RestrictConnectionTime { get; set; }
@@ -81,6 +83,11 @@ namespace Fenvato.TravelData.Search
         public void AddPointOfSale(PointOfSale pointOfSale)
         {
             pointOfSales.Add(pointOfSale);
+        }
+
+        public void AddPointOfSale(IEnumerable<PointOfSale> pointOfSalesToAdd)
+        {
+            pointOfSales.AddRange(pointOfSalesToAdd);
         }
 
         /// <summary>

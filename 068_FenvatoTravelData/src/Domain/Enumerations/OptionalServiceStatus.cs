@@ -65,6 +65,11 @@ namespace Fenvato.TravelData.Domain.Enumerations
         /// <summary>
         /// The service is in progress of being completed with the Supplier or TP.  The most common use of this state will be for an ActionType of “Fulfill”.  The final status will occur when the State of the request is returned Complete or Error and the Action may be reissued.
         /// </summary>
-        Fulfilled
+        Fulfilled,
+
+        /// <summary>
+        /// Held (a seat kept for the passenger, to be paid later).
+        /// </summary>
+        Held
     }
 }

@@ -23,6 +23,16 @@ namespace Fenvato.TravelData.Domain.Enumerations
         /// <summary>
         /// Ticket made is a ticketless ticket (TKLS).
         /// </summary>
-        Ticketless
+        Ticketless,
+
+        /// <summary>
+        /// The e-ticketing choices of a low fare search as the content broker's OTM adapters
+        /// (part 091) name them.
+        /// </summary>
+        Electronic,
+        None,
+        Required,
+        Eticket,
+        ConditionalEticket
     }
 }
