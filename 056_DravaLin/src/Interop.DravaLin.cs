@@ -107,12 +107,15 @@ namespace DravaLin
 	public class TerminalEmulationClass : ITerminalEmulation2, TerminalEmulation, _ITerminalEmulationEvents_Event
 	{
 		/// <summary>
-		/// These DispIds (1, 5, 7, 8, 9) must match those on ITerminalEmulation and
+		/// These DispIds (1, 2, 5, 7, 8, 9) must match those on ITerminalEmulation and
 		/// ITerminalEmulation2, because calls through either interface reach the same slots.
 		/// </summary>
 		[DispId(1)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void MakeEntry([In][MarshalAs(UnmanagedType.BStr)] string bstrXmlFormat);
+
+		[DispId(2)]
+		public virtual extern string ResponseXML { [DispId(2)][MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.BStr)] get; }
 
 		[DispId(5)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
@@ -146,6 +149,9 @@ namespace DravaLin
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		new void MakeEntry([In][MarshalAs(UnmanagedType.BStr)] string bstrXmlFormat);
 
+		[DispId(2)]
+		new string ResponseXML { [DispId(2)][MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.BStr)] get; }
+
 		[DispId(5)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		new void Notify([In][MarshalAs(UnmanagedType.BStr)] string bstr1, [In][MarshalAs(UnmanagedType.BStr)] string bstr2, [In] int l);
@@ -169,6 +175,9 @@ namespace DravaLin
 		[DispId(1)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		void MakeEntry([In][MarshalAs(UnmanagedType.BStr)] string bstrXmlFormat);
+
+		[DispId(2)]
+		string ResponseXML { [DispId(2)][MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.BStr)] get; }
 
 		[DispId(5)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
