@@ -60,6 +60,11 @@ namespace Fenvato.TravelData
 
         public string FirstName { get; set; }
 
+        /// <summary>
+        /// Gets the name as the booking shows it: LASTNAME/FIRSTNAME.
+        /// </summary>
+        public string FullName { get { return LastName + "/" + FirstName; } }
+
         public string MiddleName { get; set; }
 
         /// <summary>The name suffix (for example JR).</summary>

@@ -57,6 +57,12 @@ namespace Fenvato.TravelData.Factory
         /// <summary>Whether the terminal entries are sent as emulated (formatted) entries.</summary>
         public bool Emulation { get; private set; }
 
+        /// <summary>
+        /// The line of the desktop's terminal screen the last answer starts at ("A" is the top);
+        /// empty while none is known.
+        /// </summary>
+        public string LineAddress { get; internal set; }
+
         /// <summary>The host access connection the factory uses.</summary>
         public string ConnectionName
         {

@@ -18,6 +18,12 @@ namespace Fenvato.Smartpoint.Enterprise.Utilities.Enums.NonHostContent
         /// AIR
         /// </summary>
         [Description("nonhostcontentair")]
-        AIR = 2
+        AIR = 2,
+
+        /// <summary>
+        /// Low-cost ticket content, whose refunds and retrievals go to the rail service of the
+        /// content broker (part 057).
+        /// </summary>
+        eLowCostTicket = 3
     }
 }
