@@ -20,6 +20,14 @@ namespace Fenvato.DesktopHelper
         /// The string representation of the Gds
         /// </summary>
         public string GDS { get; internal set; }
+
+        /// <summary>
+        /// The host of the connection (<see cref="GDS"/> as a host).
+        /// </summary>
+        public Fenvato.TravelData.Gds Gds
+        {
+            get { return Fenvato.TravelData.Helpers.Extensions.ToGds(this.GDS); }
+        }
         /// <summary>
         /// Boolean indicating if the connection supports SpecialCharacters
         /// </summary>

@@ -20,6 +20,15 @@ namespace Fenvato.DesktopHelper
 			InitializeComponent();
 		}
 
+		private static ElsavanDesktop instance;
+
+		/// <summary>
+		/// The desktop helper the program shares.
+		/// </summary>
+		public static ElsavanDesktop Instance{
+			get { return instance ?? (instance = new ElsavanDesktop()); }
+		}
+
 		public int GetMainHandle(){
 			Windows windows = new Windows();            
 			foreach (WindowInfo window in windows.Collection){	            

@@ -7,7 +7,13 @@ namespace Fenvato.DesktopHelper
     {
         Production,
         Copy,
-        Test
+        Test,
+
+        /// <summary>The host web services (GWS).</summary>
+        GWS,
+
+        /// <summary>A satellite of the host web services.</summary>
+        GWS_SATELLITE
     }
 
     /// <summary>

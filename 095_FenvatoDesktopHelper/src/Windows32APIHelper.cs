@@ -208,6 +208,21 @@ namespace Fenvato.DesktopHelper
             Win32API.SendMessage(Handle.ToInt32(), WM_CLOSE, 0, 0);
         }
 
+        /// <summary>
+        /// Sends the close message to the child windows of this window that have the title
+        /// <paramref name="windowTitle"/> and the window class <paramref name="className"/>.
+        /// </summary>
+        public void CloseWindow(string windowTitle, string className)
+        {
+            foreach (WindowInfo window in new ChildWindows(Handle.ToInt32()).Collection)
+            {
+                if (window.Title == windowTitle && window.ClassName == className)
+                {
+                    Win32API.SendMessage(window.Handle, WM_CLOSE, 0, 0);
+                }
+            }
+        }
+
 
 
 

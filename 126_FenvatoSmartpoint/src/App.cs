@@ -985,7 +985,7 @@ namespace Fenvato.Smartpoint
 
                 if (string.IsNullOrEmpty(smartpointWindow.TEConfiguration.PrimaryCrypticLanguage))
                 {
-                    smartpointWindow.TEConfiguration.PrimaryCrypticLanguage = newConnection.ConnectionType.Gds;
+                    smartpointWindow.TEConfiguration.PrimaryCrypticLanguage = TravelData.Helpers.Extensions.ToCode(newConnection.ConnectionType.Gds);
                 }
             }
 

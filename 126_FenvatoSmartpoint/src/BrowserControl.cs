@@ -17,8 +17,6 @@ using System.Windows.Interop;
 using Fenvato.Smartpoint.Properties;
 using Fenvato.Smartpoint.Marketplace.Core;
 using Fenvato.Smartpoint.Marketplace.Core.Interfaces;
-using Fenvato.Marketplace.Plugin.UI;
-using Fenvato.TravelData.Constants;
 using Txd = Fenvato.TravelData;
 
 namespace Fenvato.Smartpoint

@@ -14,7 +14,6 @@ using System.Windows.Markup;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Properties;
-using Fenvato.Data;
 
 
 namespace Fenvato.Smartpoint

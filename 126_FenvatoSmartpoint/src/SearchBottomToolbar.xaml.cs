@@ -9,7 +9,6 @@ using System.Windows.Media.Animation;
 using Fenvato.Smartpoint.Common;
 
 using Fenvato.TravelData.Search;
-using Fenvato.TravelData.Common;
 using System.Globalization;
 
 namespace Fenvato.Smartpoint

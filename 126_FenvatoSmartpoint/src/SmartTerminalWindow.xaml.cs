@@ -6,11 +6,10 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.ConnectionManager;
 
 namespace Fenvato.Smartpoint
 {
-    public sealed class SmartTerminalWindow : SmartpointWindow
+    public sealed class SmartTerminalWindow : SmartpointWindow, ISmartTerminalWindow
     {
         /// <summary>
         /// This class has a type-specific configuration object

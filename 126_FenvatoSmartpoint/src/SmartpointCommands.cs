@@ -157,6 +157,11 @@ namespace Fenvato.Smartpoint
                                                            new InputGestureCollection(new InputGesture[] { new KeyGesture(Key.C, ModifierKeys.Alt) }));
 
         /// <summary>
+        /// Copies the selected text of the current terminal (the menu's and content window's Copy As Text).
+        /// </summary>
+        public static RoutedCommand CopyAsText = new RoutedCommand("CopyAsText", typeof(TEControl));
+
+        /// <summary>
         /// Sets the focus on the new empthy tab.
         /// </summary>
         public static RoutedCommand NewTerminalTab = new RoutedCommand("NewTerminalTab", typeof(TEControl), new InputGestureCollection(

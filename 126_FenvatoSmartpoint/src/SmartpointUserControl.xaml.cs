@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using WPF = System.Windows.Controls;
 
 using Fenvato.DesktopHelper;
-using Fenvato.Smartpoint.Services;
 using Fenvato.Smartpoint.Helpers;
 
 using SP = Fenvato.Smartpoint;

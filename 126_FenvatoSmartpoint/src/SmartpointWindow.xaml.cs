@@ -17,11 +17,8 @@ using Fenvato.Smartpoint.Animations;
 using Fenvato.DesktopHelper;
 using Fenvato.Smartpoint.Common;
 using Microsoft.Win32;
-using Fenvato.Smartpoint.ConfigurationAndAccess;
-using Fenvato.Smartpoint.Constants;
 using Fenvato.Smartpoint.Helpers;
 using System.Windows.Media.Imaging;
-using ConMan=Fenvato.Smartpoint.ConnectionManager;
 using System.Drawing;
 
 namespace Fenvato.Smartpoint

@@ -135,7 +135,7 @@ namespace Fenvato.Smartpoint.Common
 
             if (carAvailabilitySearch.Location != null)
             {
-                carSearchViewModel.CityComboControlVMOrigin.SelectedCity = Common.FindLocation(carAvailabilitySearch.Location.Code, carSearchViewModel.CityComboControlVMOrigin.LocationsCollection);
+                carSearchViewModel.CityComboControlVMOrigin.SelectedCity = CommonLibrary.Helpers.Common.FindLocation(carAvailabilitySearch.Location.Code, carSearchViewModel.CityComboControlVMOrigin.LocationsCollection);
             }
 
             // With no separate drop-off location, the car is returned to the pickup city.
@@ -144,7 +144,7 @@ namespace Fenvato.Smartpoint.Common
             // The drop-off city is handled first, and its combo selection is then looked up in the
             // destination list.
             carSearchViewModel.DropOffCityLostFocus(dropOffCitycode);
-            carSearchViewModel.CityComboControlVMDestination.SelectedCity = Common.FindLocation(dropOffCitycode, carSearchViewModel.CityComboControlVMDestination.LocationsCollection);
+            carSearchViewModel.CityComboControlVMDestination.SelectedCity = CommonLibrary.Helpers.Common.FindLocation(dropOffCitycode, carSearchViewModel.CityComboControlVMDestination.LocationsCollection);
 
             PopulatePickupAndDropOffDateTime(carSearchViewModel, carAvailabilitySearch);
             PopulatePickupAndDropOffLocation(carSearchViewModel, carAvailabilitySearch);

@@ -12,7 +12,7 @@ using Fenvato.TravelData;
 using Fenvato.Smartpoint.Properties;
 using System.Configuration;
 using System.Reflection;
-using Fenvato.Smartpoint.Classes;
+using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Common;
 #endregion
 

@@ -3,20 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Fenvato.CrypticConverter;
-using Fenvato.SmartPoint.Common;
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.Common.CommonViewModels;
-using Fenvato.Smartpoint.Common.Controls.PNR;
-using Fenvato.Smartpoint.Common.Helpers;
-using Fenvato.Smartpoint.Common.Helpers.Commands;
-using Fenvato.Smartpoint.Common.UI;
 using Fenvato.Smartpoint.CommonLibrary.Controls.ViewModels;
-using Fenvato.Smartpoint.CommonLibrary.Controls.Views;
 using Fenvato.Smartpoint.CommonLibrary.Helpers;
 using Fenvato.Smartpoint.CommonLibrary.Model;
 using Fenvato.Smartpoint.Controls;
-using Fenvato.Smartpoint.Model.ResponseModels;
-using Fenvato.Smartpoint.Views;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Helpers;
 using Fenvato.TravelData.Search;
@@ -24,10 +15,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Fenvato.Smartpoint.Helpers.PNR;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Model;
-using Fenvato.Smartpoint.Model.InstantMessenger;
-using Fenvato.Smartpoint.WebControls;
-using Fenvato.Smartpoint.Model.Utility;
 
 namespace Fenvato.Smartpoint.Common
 {
@@ -166,7 +153,7 @@ namespace Fenvato.Smartpoint.Common
             hotelSearchViewModel.Distance = hotelSearch.DistanceSearch != null ? Convert.ToString(hotelSearch.DistanceSearch.MaximumDistance) : null;
             // Without a distance search the unit defaults to kilometres, and the distance is
             // cleared.
-            hotelSearchViewModel.SelectedMeasurementUnit = hotelSearch.DistanceSearch != null ? Convert.ToString(hotelSearch.DistanceSearch.Unit) : Convert.ToString(DistanceUnit.KM);
+            hotelSearchViewModel.SelectedMeasurementUnit = hotelSearch.DistanceSearch != null ? Convert.ToString(hotelSearch.DistanceSearch.Unit) : Convert.ToString(DistanceUnit.Kilometers);
             hotelSearchViewModel.PostalCode = hotelSearch.HotelAddress != null ? hotelSearch.HotelAddress.PostalCode : null;
             if (hotelSearch.HotelLocations != null) if(hotelSearch.HotelLocations.Any())
             {

@@ -13,35 +13,18 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
 using Fenvato.HostAccess;
-using Fenvato.MarketplaceV2.Common;
-using Fenvato.MarketplaceV2.Common.UI.Configuration;
-using Fenvato.Smartpoint.Application.CommonControls;
-using Fenvato.Smartpoint.Application.Controls.Configuration;
-using Fenvato.Smartpoint.Application.Controls.SharedServices;
-using Fenvato.Smartpoint.Application.Windows;
-using Fenvato.Smartpoint.Application.Windows.ConnectionSelectorIntegration;
 using Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels;
 using Fenvato.Smartpoint.CommonLibrary.Controls.Sell.Views;
 using Fenvato.Smartpoint.CommonLibrary.Interfaces;
 using Fenvato.Smartpoint.Common.CustomSpecialEntries;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers;
-using Fenvato.Smartpoint.Helpers.Agent;
 using Fenvato.Smartpoint.Helpers.AgentAlerts;
-using Fenvato.Smartpoint.Helpers.Install;
 using Fenvato.Smartpoint.Helpers.SmartAlerts;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.Properties;
-using Fenvato.Smartpoint.Sandbox.Helpers.Configuration;
-using Fenvato.Smartpoint.Sandbox.PluginEventAggregator;
-using Fenvato.Smartpoint.Sandbox.Properties;
-using Fenvato.Smartpoint.SkinHelper;
-using Fenvato.SmartPoint.SharedServices;
-using Fenvato.TravelData.Configuration;
 using Fenvato.TravelData.Factory;
 using Fenvato.TravelData.SharedServices.Common;
-using Fenvato.Utilities;
-using Fenvato.Utilities.Configuration;
 
 namespace Fenvato.Smartpoint.Common
 {

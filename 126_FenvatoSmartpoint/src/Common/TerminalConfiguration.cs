@@ -9,11 +9,12 @@ using System.Windows.Threading;
 
 namespace Fenvato.Smartpoint.Common
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     /// Plain settings holder for one terminal window; no property raises change notification except
     /// KeyboardMapping, which fires its own event.
     /// </summary>
-    public class TerminalConfiguration
+    public partial class TerminalConfiguration
     {
         public SmartpointUserControl SmartpointUserControl;
         public TerminalConfiguration()

@@ -3,7 +3,6 @@ using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.Controls.AgentAlerts;
 using Fenvato.Smartpoint.Controls.Pnr;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.Smartpoint.Helpers.Logging;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.InstallationData;
 using Fenvato.Smartpoint.Properties;

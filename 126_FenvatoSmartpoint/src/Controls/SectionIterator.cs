@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using System.Windows.Documents;
-using Fenvato.MvvmHelper.Collections;
 using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.MvvmHelper.Views;
 using Fenvato.Smartpoint.Common;

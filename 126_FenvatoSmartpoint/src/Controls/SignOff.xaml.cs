@@ -3,13 +3,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Input;
 
-using Fenvato.MD.Utilities;
-using Fenvato.Smartpoint.Business_Layer.Common;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.Smartpoint.Helpers.PowerScript;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Plugins.UserShellPlugin;
 using Fenvato.Smartpoint.Properties;
 using TravelData = Fenvato.TravelData;
 using System.Collections.ObjectModel;
@@ -43,7 +39,7 @@ namespace Fenvato.Smartpoint.Controls
             if (ownerWindow == null)
             {
                 // The owner window found here is not kept or used after this line.
-                ownerWindow = Fenvato.Smartpoint.Common.ExtensionMethods.GetParentWindow(UIHelper.Instance.CurrentTEControl);
+                ownerWindow = Fenvato.Smartpoint.ExtensionMethods.GetParentWindow(UIHelper.Instance.CurrentTEControl);
             }
 
             UIHelper.Instance.CurrentTEControl.SmartTerminalWindow.ShowReady();
@@ -164,7 +160,7 @@ namespace Fenvato.Smartpoint.Controls
                 ResponseText.StartsWith(TerminalCommands.SignOffTransactionCompleted) ||
                 ResponseText.Contains(TerminalCommands.SignOffTransactionCompletedInfiniSource))
             {
-                var dismiss = Resources.SON_WRONG;
+                var dismiss = Properties.Resources.SON_WRONG;
                 response = response + Environment.NewLine + dismiss;
             }
 
@@ -189,14 +185,14 @@ namespace Fenvato.Smartpoint.Controls
             // prefix is added when it is sent.
             if (string.IsNullOrEmpty(signoff) || signoff.StartsWith(TerminalCommands.SignOff))
             {
-                UIHelper.Instance.ShowMessageBox(Resources.SOF_TOOLTIP, MessageBoxImage.Exclamation);
+                UIHelper.Instance.ShowMessageBox(Properties.Resources.SOF_TOOLTIP, MessageBoxImage.Exclamation);
                 this.SOF.Focus();
                 validationResult = false;
             }
 
             if (string.IsNullOrEmpty(password))
             {
-                UIHelper.Instance.ShowMessageBox(Resources.SOF_MISSING_PASSWORD, MessageBoxImage.Exclamation);
+                UIHelper.Instance.ShowMessageBox(Properties.Resources.SOF_MISSING_PASSWORD, MessageBoxImage.Exclamation);
                 this.PASSWORD.Focus();
                 validationResult = false;
             }
@@ -205,14 +201,14 @@ namespace Fenvato.Smartpoint.Controls
             // Focus call wins; an ID over 9 or a password over 10 characters fails.
             if (signoff.Length > 9)
             {
-                UIHelper.Instance.ShowMessageBox(Resources.SOF_TOO_LONG, MessageBoxImage.Exclamation);
+                UIHelper.Instance.ShowMessageBox(Properties.Resources.SOF_TOO_LONG, MessageBoxImage.Exclamation);
                 this.SOF.Focus();
                 validationResult = false;
             }
 
             if (password.Length > 10)
             {
-                UIHelper.Instance.ShowMessageBox(Resources.PASSWORD_TOO_LONG, MessageBoxImage.Exclamation);
+                UIHelper.Instance.ShowMessageBox(Properties.Resources.PASSWORD_TOO_LONG, MessageBoxImage.Exclamation);
                 this.PASSWORD.Focus();
                 validationResult = false;
             }

@@ -4,14 +4,10 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Collections.Generic;
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.Common.Views;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Helpers.ViewModel;
-using Fenvato.Smartpoint.Helpers.Views;
 using Fenvato.Smartpoint.InstallationData;
-using Fenvato.Smartpoint.InstallationData.Pipes;
 using System;
 using Fenvato.Smartpoint.Properties;
 
@@ -251,7 +247,7 @@ namespace Fenvato.Smartpoint.Controls
         }
 
         /// <summary>
-        /// Executes the ENettUserGuideMenuClickExecute method in the Terminal Tab control that contains the 
+        /// Executes the LorriTixUserGuideMenuClickExecute (E-Nett user guide) method in the Terminal Tab control that contains the 
         /// command executed. 
         /// </summary>
         /// <param name="sender"></param>
@@ -259,7 +255,7 @@ namespace Fenvato.Smartpoint.Controls
         private void ENettUserGuideMenuClick(object sender, RoutedEventArgs e)
         {
             TETabControl teTabControl = UIHelper.Instance.GetTeTabControl(UIHelper.Instance.CurrentTEControl);
-            teTabControl.ENettUserGuideMenuClickExecute();
+            teTabControl.LorriTixUserGuideMenuClickExecute();
         }
 
         private void TCPIPConnectionWindowMenuClick(object sender, RoutedEventArgs e)

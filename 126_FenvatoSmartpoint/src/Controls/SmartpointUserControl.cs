@@ -25,7 +25,6 @@ using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls.Calendar;
 using Fenvato.Smartpoint.Controls.Enumerators;
 using Fenvato.Smartpoint.Controls.Pnr.Views;
-using Fenvato.Smartpoint.Controls.Views;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Helpers.AreaSwitcher;
 using Fenvato.Smartpoint.Helpers.Core;

@@ -36,6 +36,7 @@ namespace Fenvato.Smartpoint.Controls
 
     using AppResources = Fenvato.Smartpoint.Properties.Resources;
     using Settings = Fenvato.Smartpoint.Properties.Settings;
+    using Tracing = Fenvato.Smartpoint.Helpers.Tracing;
 
     /// <summary>
     /// Terminal emulation control hosting a rich text box for host entries and responses.
@@ -44,7 +45,7 @@ namespace Fenvato.Smartpoint.Controls
     [TemplatePart(Name = "PART_SmartDialogPanel", Type = typeof(SmartDialogPanel))]
     [ContentProperty("TerminalRTB")]
     [TemplatePart(Name = "PART_CaretCanvas", Type = typeof(Canvas))]
-    public class TEControl : UserControl, INotifyPropertyChanged
+    public partial class TEControl : UserControl, INotifyPropertyChanged
     {
         #region Fields
 
@@ -324,6 +325,11 @@ namespace Fenvato.Smartpoint.Controls
                 // Throws if DoubleTEControl or its tab chain is not set yet, for example on a
                 // control built with the parameterless constructor.
                 return this.SmartpointUserControl.Connection;
+            }
+
+            set
+            {
+                this.SmartpointUserControl.Connection = value;
             }
         }
 

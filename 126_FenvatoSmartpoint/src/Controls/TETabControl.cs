@@ -229,7 +229,7 @@ namespace Fenvato.Smartpoint.Controls
         {
             if (Properties.Settings.Default.ShowNewCIScreen)
             {
-                CreateCustomerInformationWindow.CustomerInformationWindow(TravelData.Helpers.CustomerInformationTabs.CustomerInformation);
+                CreateCustomerInformationWindow.CustomerInformationWindow(TravelData.Helpers.CustomerInformationTabs.Name);
             }
             else
             {

@@ -39,7 +39,7 @@ namespace Fenvato.Smartpoint.Helpers
 		/// Does nothing when there is no current booking file. The title shows direct sell or
 		/// modify depending on isDirectSell.
 		/// </summary>
-		public static void CarDirectSellModifyWindow(int tabIndex, bool isDirectSell, int? segmentId)
+		public static void CarDirectSellModifyWindow(int tabIndex = 0, bool isDirectSell = true, int? segmentId = null)
 		{
 			BookingFile bookingFile = GetBookingFile();
 

@@ -13,10 +13,6 @@ using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.PNR;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.Properties;
-using Fenvato.Smartpoint.Views;
-using Fenvato.Smartpoint.Views.CustomerInfo.Views;
-using Fenvato.Smartpoint.Views.CustomerInfo.ViewModels;
-using Fenvato.Smartpoint.Views.CustomerInfo.ViewModels.Factories;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 using Fenvato.TravelData.Helpers;
@@ -249,7 +245,7 @@ namespace Fenvato.Smartpoint.Helpers
         private static void AddNotePadRemarks(string remark)
         {
             BookingFileRemark remarkObject = new BookingFileRemark();
-            remarkObject.RemarkType = RemarkType.Standard;
+            remarkObject.RemarkType = RemarkType.General;
             remarkObject.Text = remark;
             ElsavanDesktopFactory factry = (ElsavanDesktopFactory)UIHelper.Instance.CurrentTEControl.Connection.CommunicationFactory;
             if (factry != null)
@@ -274,7 +270,7 @@ namespace Fenvato.Smartpoint.Helpers
 
                 switch (bookingFileChangeResult.CustomerInformationTabInError)
                 {
-                    case CustomerInformationTabs.Passengers:
+                    case CustomerInformationTabs.Name:
                         // When no view model matches the ID, FirstOrDefault gives null and
                         // SetHasHostError ignores it.
                         SetHasHostError(customerInfoViewModel.Passengers.FirstOrDefault(p => p.ID == bookingFileChangeResult.ViewModelInErrorIdentifier));
@@ -290,7 +286,7 @@ namespace Fenvato.Smartpoint.Helpers
                         SetHasHostError(customerInfoViewModel.EmailAddresses.FirstOrDefault(p => p.ID == bookingFileChangeResult.ViewModelInErrorIdentifier));
                         SetHasHostError(customerInfoViewModel.PhoneNumbers.FirstOrDefault(p => p.ID == bookingFileChangeResult.ViewModelInErrorIdentifier));
                         break;
-                    case CustomerInformationTabs.AddressNotes:
+                    case CustomerInformationTabs.Address:
                         SetHasHostError(customerInfoViewModel.Addresses.FirstOrDefault(p => p.ID == bookingFileChangeResult.ViewModelInErrorIdentifier));
                         break;
                     case CustomerInformationTabs.Ticketing:
@@ -391,7 +387,7 @@ namespace Fenvato.Smartpoint.Helpers
             if (bookingFileChangeResult.HasFormOfPaymentChanges &&
                 editedBookingFile.FormOfPayment != null &&
                 (editedBookingFile.FormOfPayment.TypeOfPayment == TypeOfPayment.Ach ||
-                (editedBookingFile.FormOfPayment.TypeOfPayment == TypeOfPayment.Agency && !string.IsNullOrEmpty(editedBookingFile.FormOfPayment.AgencyBillingIdentifier))))
+                (editedBookingFile.FormOfPayment.TypeOfPayment == TypeOfPayment.Agent && !string.IsNullOrEmpty(editedBookingFile.FormOfPayment.AgencyBillingIdentifier))))
             {
                 // Retrieve the FOP details command
                 string fopCommand = GetFOPCommand(editedBookingFile);
@@ -502,7 +498,7 @@ namespace Fenvato.Smartpoint.Helpers
                 case TypeOfPayment.Ach:
                     return "AX";
 
-                case TypeOfPayment.Agency:
+                case TypeOfPayment.Agent:
                     // Agency payment without a billing identifier falls through and yields an
                     // empty code. In that case GetFOPCommand returns an empty command.
                     if (!string.IsNullOrEmpty(fop.AgencyBillingIdentifier))
@@ -541,7 +537,7 @@ namespace Fenvato.Smartpoint.Helpers
             // Get the FOP command
             commandText = "F1|{0}{1}{2}{3}{4}";
 
-            if (bookingFile.FormOfPayment.TypeOfPayment == TypeOfPayment.Agency && !string.IsNullOrEmpty(bookingFile.FormOfPayment.AgencyBillingIdentifier))
+            if (bookingFile.FormOfPayment.TypeOfPayment == TypeOfPayment.Agent && !string.IsNullOrEmpty(bookingFile.FormOfPayment.AgencyBillingIdentifier))
             {
                 // Only the first three placeholders are used for agency billing. For identifier
                 // "ABC" with no password, the result is "F1|IM/ABC".

@@ -53,7 +53,7 @@ namespace Fenvato.Smartpoint.Helpers
         /// <param name="tabIndex">The Tab index of the selected UIElement.</param>
         /// <param name="isDirectSell">if set to <c>true</c> [is direct sell].</param>
         /// <param name="segmentId">The segment identifier.</param>
-        public static void HotelDirectSellModifyWindow(int tabIndex, bool isDirectSell, int? segmentId)
+        public static void HotelDirectSellModifyWindow(int tabIndex = 0, bool isDirectSell = true, int? segmentId = null)
         {
             string hotelFrequentTravelerApolloNumberPattern = Settings.Default.HotelFrequentTravellerApolloNumberPattern;
             string hotelFrequentTravelerApolloPnrField = Settings.Default.HotelFrequentTravellerApolloPnrField;

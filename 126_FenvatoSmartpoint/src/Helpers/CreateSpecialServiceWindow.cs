@@ -38,7 +38,7 @@ namespace Fenvato.Smartpoint.Helpers
         /// <param name="selectedOsi">The selected osi.</param>
         /// <param name="currentPersons">The current persons.</param>
         /// <param name="currentSegment">The current segment.</param>
-        public static void SpecialServiceWindow(int tabIndex, BookingFileProgrammaticSsr selectedProgrammaticSsr, BookingFileManualSsr selectedManualSsr, BookingFileOtherSupplementaryInformation selectedOsi, ReadOnlyCollection<Person> currentPersons, AirSegment currentSegment)
+        public static void SpecialServiceWindow(int tabIndex, BookingFileProgrammaticSsr selectedProgrammaticSsr = null, BookingFileManualSsr selectedManualSsr = null, BookingFileOtherSupplementaryInformation selectedOsi = null, ReadOnlyCollection<Person> currentPersons = null, AirSegment currentSegment = null)
         {
             if (UIHelper.Instance.CurrentTEControl.Connection.CommunicationFactory is ElsavanDesktopFactory)
             {

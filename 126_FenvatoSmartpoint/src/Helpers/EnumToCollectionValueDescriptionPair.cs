@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Fenvato.Smartpoint.Controls.Entensions;
 
 namespace Fenvato.Smartpoint.Helpers
 {

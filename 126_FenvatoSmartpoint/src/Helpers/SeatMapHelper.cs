@@ -10,6 +10,8 @@ using Fenvato.TravelData.Response;
 
 namespace Fenvato.Smartpoint.Helpers
 {
+    using OptionalServiceStatus = Fenvato.TravelData.Domain.Enumerations.OptionalServiceStatus;
+    using Resources = Fenvato.Smartpoint.Helpers.SeatMapResources;
     /// <summary>
     /// Helper for Add Seat Map
     /// </summary>

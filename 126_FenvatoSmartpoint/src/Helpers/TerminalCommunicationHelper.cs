@@ -29,7 +29,6 @@ using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.Properties;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Helpers;
-using Fenvato.SmartPoint.SharedServices;
 
 
 
@@ -37,10 +36,11 @@ using Fenvato.SmartPoint.SharedServices;
 
 namespace Fenvato.Smartpoint.Helpers
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     /// Helper that handles the communication between Smartpoint and terminal
     /// </summary>
-    public class TerminalCommunicationHelper
+    public partial class TerminalCommunicationHelper
     {
         /// <summary>
         /// Indicates whether a single session is used
@@ -239,7 +239,7 @@ namespace Fenvato.Smartpoint.Helpers
                             }
                             else
                             {
-                                Tracing.LogWarning(Resources.XML_CONNECTION_UNMATCHED_SYSTEM + connection.ConnectionName.ClientId);
+                                Tracing.LogWarning(Resources.XML_CONNECTION_UNMATCHED_SYSTEM + connection.ConnectionName.ClientID);
                                 continue;
                             }
 
@@ -257,7 +257,7 @@ namespace Fenvato.Smartpoint.Helpers
                             }
                             else
                             {
-                                Tracing.LogWarning(Resources.XML_CONNECTION_UNMATCHED_SYSTEM + connection.ConnectionName.ClientId);
+                                Tracing.LogWarning(Resources.XML_CONNECTION_UNMATCHED_SYSTEM + connection.ConnectionName.ClientID);
                                 continue;
                             }
 
@@ -265,7 +265,7 @@ namespace Fenvato.Smartpoint.Helpers
                         }
                         else
                         {
-                            Tracing.LogWarning(String.Format(Resources.XML_CONNECTION_UNMATCHED_CONNECTION_ID, connection.ConnectionName.ClientId));
+                            Tracing.LogWarning(String.Format(Resources.XML_CONNECTION_UNMATCHED_CONNECTION_ID, connection.ConnectionName.ClientID));
                             continue;
                         }
 
@@ -285,7 +285,7 @@ namespace Fenvato.Smartpoint.Helpers
                         }
 
                         Tracing.LogInformation(Resources.GD_LOADING_CONNECTION_TEMPLATE);
-                        Tracing.LogInformation(connection.ConnectionName.Name + " (" + connection.ConnectionName.ClientId);
+                        Tracing.LogInformation(connection.ConnectionName.Name + " (" + connection.ConnectionName.ClientID);
                         Tracing.LogInformation(Resources.GD_LOADING_CONNECTION_COMPLETE);
 
                         index++;
@@ -676,7 +676,7 @@ namespace Fenvato.Smartpoint.Helpers
 
             object o = System.Windows.Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, (ThreadStart)delegate()
             {
-                TEControl teControl = e.TEControl.TEControlType == TEControlType.Top ? UIHelper.Instance.GetTopTEControl(UIHelper.Instance.CurrentTEControl, true) : UIHelper.Instance.GetBottomTEControl(UIHelper.Instance.CurrentTEControl, true);
+                TEControl teControl = e.TEControl.TEControlType == Controls.Enumerators.TEControlTypes.Top ? UIHelper.Instance.GetTopTEControl(UIHelper.Instance.CurrentTEControl, true) : UIHelper.Instance.GetBottomTEControl(UIHelper.Instance.CurrentTEControl, true);
                 UIHelper.Instance.SetFocusToTEControl(teControl);
                 UIHelper.Instance.SetFocusToCurrentTEControl();
             });

@@ -104,7 +104,7 @@ namespace Fenvato.Smartpoint.Instrumentation
                     GdConnection gdConnection = connection as GdConnection;
                     if (gdConnection != null)
                     {
-                        return gdConnection.ConnectionName.ClientId;
+                        return gdConnection.ConnectionName.ClientID;
                     }
                     else return string.Empty;
                 });

@@ -8,7 +8,7 @@ namespace Fenvato.Smartpoint.Properties {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    public class NonLocalizableResources {
+    public partial class NonLocalizableResources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

@@ -49,6 +49,11 @@ namespace Fenvato.MvvmHelper.Validations
             Add(ErrorMessages, new NotificationMessage(NotificationKind.Error, message, key, false, null));
         }
 
+        public void AddWarningMessage(string message)
+        {
+            AddWarningMessage(message, string.Empty, true);
+        }
+
         public void AddWarningMessage(string message, string key, bool isDismissable)
         {
             Add(WarningMessages, new NotificationMessage(NotificationKind.Warning, message, key, isDismissable, null));

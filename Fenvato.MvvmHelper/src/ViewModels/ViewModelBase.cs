@@ -16,6 +16,14 @@ namespace Fenvato.MvvmHelper.ViewModels
             get { return GetType().Name; }
         }
 
+        /// <summary>
+        /// Releases what the view model holds when its view closes; the base holds nothing to
+        /// release.
+        /// </summary>
+        public virtual void Dispose()
+        {
+        }
+
         /// <summary>True when the view model runs inside a XAML designer.</summary>
         public bool IsInDesignMode
         {

@@ -2,11 +2,12 @@ using System;
 using System.Globalization;
 using System.IO;
 
-using Fenvato.MvvmHelper.Localizations;
 using Fenvato.Smartpoint.Helpers.UI;
 
 namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
 {
+    using DoubleTEControl = Fenvato.Smartpoint.Controls.DoubleTEControl;
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     /// This is just an example of a very simple special entry.
     /// Shows the given side panel with the name of the side in it.

@@ -4,7 +4,6 @@ using Fenvato.Smartpoint.Controls;
 using Microsoft.Win32;
 using System.Reflection;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.MarketplaceV2.Common.Containers;
 using Fenvato.Smartpoint.Helpers.UI;
 
 namespace Fenvato.Smartpoint.Common.CustomSpecialEntries

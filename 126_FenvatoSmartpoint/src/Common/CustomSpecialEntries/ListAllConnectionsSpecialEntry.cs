@@ -9,6 +9,7 @@ using System.Globalization;
 
 namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     /// Lists every pane of every Smart Terminal window, with extra Elsavan Desktop details.
     /// </summary>
@@ -37,7 +38,7 @@ namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
                     {
                         strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.SpecialEntryListGDConnectionname, ((GdConnection)te.Connection.ConnectionType).ConnectionName.Name));
                         strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorConnectionID, te.Connection.Guid.ToString()));
-                        strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.SpecialEntryListGDClientid, ((GdConnection)te.Connection.ConnectionType).ConnectionName.ClientId));
+                        strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.SpecialEntryListGDClientid, ((GdConnection)te.Connection.ConnectionType).ConnectionName.ClientID));
                         strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.SpecialEntryListGDIsApollo, ((GdConnection)te.Connection.ConnectionType).ConnectionName.ApolloElsavanMode.ToString(System.Globalization.CultureInfo.InvariantCulture)));
                         var sourceId = ((GdConnection)te.Connection.ConnectionType).SourceId;
                         // Only the last two characters of the source ID are printed; the ID must

@@ -9,6 +9,7 @@ using Fenvato.Smartpoint.Helpers.UI;
 
 namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     /// Numbers the connection types available to the current terminal, starting at 1.
     /// </summary>

@@ -8,6 +8,7 @@ using Fenvato.Smartpoint.Helpers.UI;
 
 namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     /// Lists every pane of every Smart Terminal window with its connection details, without Elsavan
     /// Desktop fields.

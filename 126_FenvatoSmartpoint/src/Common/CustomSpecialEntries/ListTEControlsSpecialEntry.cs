@@ -6,6 +6,9 @@ using Fenvato.Smartpoint.Helpers;
 
 namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
 {
+    using DoubleTEControl = Fenvato.Smartpoint.Controls.DoubleTEControl;
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
+    using TETabControl = Fenvato.Smartpoint.Controls.TETabControl;
     /// <summary>
     /// Terminal command that dumps the panes of the current window and each open tab's top and
     /// bottom pane GUIDs.

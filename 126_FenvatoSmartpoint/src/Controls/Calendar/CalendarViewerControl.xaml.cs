@@ -240,7 +240,7 @@ namespace Fenvato.Smartpoint.Controls.Calendar
                     this.EndDate,
                     AirAvailabilityAndFsSearchHelper.AirAvailabilitySearch);
 
-            SearchHelper.OpenSearchWindow(airAvabilitySearch, Resources.AIR_AVAILABILITY_SEARCH_TITLE);
+            SearchHelper.OpenSearchWindow(airAvabilitySearch, Properties.Resources.AIR_AVAILABILITY_SEARCH_TITLE);
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace Fenvato.Smartpoint.Controls.Calendar
                     this.EndDate,
                     AirAvailabilityAndFsSearchHelper.FocalpointShoppingSearch);
 
-            SearchHelper.OpenSearchWindow(airShoppingSearch, Resources.FOCALPOINT_SHOPPING_SEARCH_TITLE);
+            SearchHelper.OpenSearchWindow(airShoppingSearch, Properties.Resources.FOCALPOINT_SHOPPING_SEARCH_TITLE);
         }
 
         /// <summary>
@@ -273,7 +273,7 @@ namespace Fenvato.Smartpoint.Controls.Calendar
                 this.EndDate,
                 HotelSearchHelper.DoHotelSearchFunc);
 
-            SearchHelper.OpenSearchWindow(hotelAvailability, Resources.HOTEL_AVAILABILITY_SEARCH_TITLE);
+            SearchHelper.OpenSearchWindow(hotelAvailability, Properties.Resources.HOTEL_AVAILABILITY_SEARCH_TITLE);
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace Fenvato.Smartpoint.Controls.Calendar
                 this.EndDate,
                 CarSearchHelper.DoCarSearchFunc);
 
-            SearchHelper.OpenSearchWindow(carAvailability, Resources.CAR_AVAILABILITY_SEARCH_TITLE);
+            SearchHelper.OpenSearchWindow(carAvailability, Properties.Resources.CAR_AVAILABILITY_SEARCH_TITLE);
         }
 
         /// <summary>
@@ -305,7 +305,7 @@ namespace Fenvato.Smartpoint.Controls.Calendar
                 this.EndDate,
                 FsAndHotelSearchHelper.Instance.DoSearchFsAndHotel);
 
-            SearchHelper.OpenSearchWindow(shoppingAndHotelSearch, Resources.FS_AND_HOTEL_SEARCH_TITLE);
+            SearchHelper.OpenSearchWindow(shoppingAndHotelSearch, Properties.Resources.FS_AND_HOTEL_SEARCH_TITLE);
         }
 
         /// <summary>

@@ -20,6 +20,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr
     using Fenvato.TravelData;
     using Fenvato.TravelData.Factory;
     using Fenvato.TravelData.Helpers;
+    using Tracing = Fenvato.Smartpoint.Helpers.Tracing;
 
     /// <summary>
     /// Logic for PnrSectionButtonControl
@@ -370,12 +371,12 @@ namespace Fenvato.Smartpoint.Controls.Pnr
                     case TypeOfPayment.Cheque:
                         formOfP = NonLocalizableResources.TYPEOFPAYMENT_CHEQUE;
                         break;
-                    case TypeOfPayment.NonRefundable:
+                    case TypeOfPayment.NonRef:
                     case TypeOfPayment.Miscellaneous:
                     case TypeOfPayment.Invoice:
                         // These three types share the free-text remark suffix. Only the first part
                         // of the text differs between them.
-                        if (bookingFileProperty.FormOfPayment.TypeOfPayment.Equals(TypeOfPayment.NonRefundable))
+                        if (bookingFileProperty.FormOfPayment.TypeOfPayment.Equals(TypeOfPayment.NonRef))
                         {
                             formOfP = NonLocalizableResources.TYPEOFPAYMENT_NONREF;
                         }

@@ -8,7 +8,6 @@ namespace Fenvato.Smartpoint.Controls.Pnr
     using Fenvato.MvvmHelper.ViewModels;
     using Fenvato.Smartpoint.Controls.Pnr.ViewModels;
     using Fenvato.Smartpoint.Helpers.PNR;
-    using Fenvato.Smartpoint.ViewModels;
     using Fenvato.TravelData;
 
     /// <summary>

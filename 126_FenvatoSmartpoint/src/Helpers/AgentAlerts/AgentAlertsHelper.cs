@@ -10,8 +10,6 @@ using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.CommonLibrary.Interfaces;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Controls.AgentAlerts;
-using Fenvato.Smartpoint.Controls.CommonTasks;
-using Fenvato.Smartpoint.Controls.PnrViewer;
 using Fenvato.Smartpoint.Helpers.PNR;
 using Fenvato.Smartpoint.Helpers.SmartAlerts;
 using Fenvato.Smartpoint.Helpers.UI;
@@ -21,6 +19,7 @@ using Fenvato.Smartpoint.Properties;
 
 namespace Fenvato.Smartpoint.Helpers.AgentAlerts
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     public class AgentAlertsHelper : SimpleViewModelBase
     {
         private ObservableCollection<AgentAlertMessage> messagesCollection = new ObservableCollection<AgentAlertMessage>();
@@ -152,7 +151,7 @@ namespace Fenvato.Smartpoint.Helpers.AgentAlerts
             }
         }
 
-        public void PushMessage(IMessage message, bool clearMessagesBefore, bool showPopup)
+        public void PushMessage(IMessage message, bool clearMessagesBefore, bool showPopup = false)
         {
             if (message != null)
             {

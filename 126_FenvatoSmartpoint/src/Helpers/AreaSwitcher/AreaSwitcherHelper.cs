@@ -1,5 +1,6 @@
 namespace Fenvato.Smartpoint.Helpers.AreaSwitcher
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     using System;
     using System.Collections.ObjectModel;
     using System.Linq;
@@ -14,11 +15,7 @@ namespace Fenvato.Smartpoint.Helpers.AreaSwitcher
     using Fenvato.Smartpoint.Properties;
     using Fenvato.TravelData;
     using Fenvato.TravelData.Factory;
-    using Fenvato.Smartpoint.Controls.Effects;
     using System.Windows.Controls;
-    using Fenvato.Smartpoint.Common.PluginModel;
-    using Fenvato.Smartpoint.Helpers.WorkAreaEvaluator;
-    using Fenvato.Smartpoint.Models;
 
     /// <summary>
     /// This class serves as a singleton to define helper methods to manage the availability of the areas switcher plugin to the user

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows;
 using Fenvato.Marketplace.Common;
-using Fenvato.Marketplace.Common.UI;
 
 namespace Fenvato.Smartpoint.Helpers.Core
 {

@@ -3,6 +3,7 @@ using System.Windows;
 
 using Fenvato.Smartpoint.Helpers.DragDrop.Utilities;
 
+
 namespace Fenvato.Smartpoint.Helpers.DragDrop
 {
     /// <summary>

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using Fenvato.Smartpoint.Common.PluginModel;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Controls.Enumerators;
-using Fenvato.Smartpoint.Controls.ViewModels.Filters;
-using Fenvato.Smartpoint.Controls.Views.Filters;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
 

@@ -6,8 +6,6 @@ namespace Fenvato.Smartpoint.Helpers.Maps
 
     using Fenvato.Smartpoint.Common;
     using Fenvato.Smartpoint.Controls.Enumerators;
-    using Fenvato.Smartpoint.Controls.ViewModels.Maps;
-    using Fenvato.Smartpoint.Controls.Views.Maps;
     using Fenvato.Smartpoint.Helpers.Core;
     using Fenvato.Smartpoint.Helpers.UI;
     using Fenvato.Smartpoint.Properties;    

@@ -17,6 +17,7 @@ using Fenvato.TravelData.Factory;
 
 namespace Fenvato.Smartpoint.Helpers.PNR
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     /// Holds the booking record retrieval and display logic shared by the record viewer and the
     /// terminal, and keeps the view model of the record last shown in CurrentPnr.
@@ -422,7 +423,7 @@ namespace Fenvato.Smartpoint.Helpers.PNR
         /// Lists the number not exist control.
         /// </summary>
         /// <param name="spanError">The span error.</param>        
-        internal void ListNumberNotExistControl(SmartParagraph spanError, TEControl terminalControl)
+        internal void ListNumberNotExistControl(SmartParagraph spanError, TEControl terminalControl = null)
         {
             // A null terminal means the current one is cleared. The message itself is always
             // written to the current terminal.

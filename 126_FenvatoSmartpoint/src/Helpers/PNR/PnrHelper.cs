@@ -11,15 +11,12 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Xml.Linq;
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.Context.UI;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Controls.Pnr;
 using Fenvato.Smartpoint.Controls.Pnr.ViewModels;
 using Fenvato.Smartpoint.Controls.Pnr.Views;
 using Fenvato.Smartpoint.Helpers.AreaSwitcher;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.Smartpoint.Helpers.Entry;
-using Fenvato.Smartpoint.Helpers.PNR.Extensions;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.Properties;
 using Fenvato.TravelData;
@@ -28,6 +25,7 @@ using Fenvato.TravelData;
 
 namespace Fenvato.Smartpoint.Helpers.PNR
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     /// Process-wide singleton that keeps, for each host connection, the booking file currently
     /// shown and the one shown before it. It also keeps the last booking search lists for follow-up
@@ -541,11 +539,11 @@ namespace Fenvato.Smartpoint.Helpers.PNR
         public int CountVisibleSegmentsInCurrentPnr()
         {
             var bookingFile = Instance.Core.GetCurrentBookingFile(UIHelper.Instance.CurrentTEControl.Connection);
-            int segmentsCount = bookingFile.Segments.Count(segment => segment.SegmentType == SegmentType.FlightSegment ||
-                                                                 segment.SegmentType == SegmentType.LandSegment ||
-                                                                     segment.SegmentType == SegmentType.RailSegment ||
-                                                                     segment.SegmentType == SegmentType.VehicleSegment ||
-                                                                     segment.SegmentType == SegmentType.HotelSegment);
+            int segmentsCount = bookingFile.Segments.Count(segment => segment.SegmentType == SegmentType.Air ||
+                                                                 segment.SegmentType == SegmentType.Other ||
+                                                                     segment.SegmentType == SegmentType.Train ||
+                                                                     segment.SegmentType == SegmentType.CarRental ||
+                                                                     segment.SegmentType == SegmentType.Hotel);
             return segmentsCount;
         }
 

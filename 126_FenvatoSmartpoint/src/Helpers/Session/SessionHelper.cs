@@ -4,12 +4,12 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.Smartpoint.Helpers.HostProgramming;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.TravelData.Factory;
 
 namespace Fenvato.Smartpoint.Helpers.Session
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     /// Helper class for the Smartpoint session
     /// </summary>

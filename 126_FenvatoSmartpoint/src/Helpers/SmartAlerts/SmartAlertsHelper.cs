@@ -54,7 +54,7 @@ namespace Fenvato.Smartpoint.Helpers.SmartAlerts
         }
 
         [System.Obsolete]
-        public void PushMessage(IMessage message, bool clearMessagesBefore, bool showPopup)
+        public void PushMessage(IMessage message, bool clearMessagesBefore, bool showPopup = false)
         {
             AgentAlertsHelper.Instance.PushMessage(message, clearMessagesBefore, showPopup);
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Fenvato.Smartpoint.Helpers.Logging;
 
 namespace Fenvato.Smartpoint.Helpers.SystemWindows
 {

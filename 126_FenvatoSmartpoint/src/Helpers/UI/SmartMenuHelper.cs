@@ -7,6 +7,7 @@ using Fenvato.Smartpoint.Helpers.Exceptions;
 
 namespace Fenvato.Smartpoint.Helpers.UI
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     /// <para>
     /// The SmartMenuHelper handles adding, removing, and disabling of specific custom Menu Items from the Smartpoint Menu.  

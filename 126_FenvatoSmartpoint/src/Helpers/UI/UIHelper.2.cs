@@ -22,6 +22,7 @@ using Application = System.Windows.Application;
 using System.Xml.Serialization;
 
 namespace Fenvato.Smartpoint.Helpers.UI {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     public partial class UIHelper {
 
         public const string ReportEntry = "#NOTIFYENTRY";

@@ -16,9 +16,8 @@ using Fenvato.MvvmHelper;
 using Fenvato.Smartpoint;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
-using Fenvato.Smartpoint.Controls.CrypticSettingsConnection.Views;
 using Fenvato.Smartpoint.Controls.CrypticSettingsConnection.ViewModels;
-using Fenvato.Smartpoint.Controls.Disabler.Views;
+using Fenvato.Smartpoint.Controls.CrypticSettingsConnection.Views;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.InstallationData;
 using Fenvato.Smartpoint.Logging;
@@ -27,6 +26,8 @@ using Fenvato.TravelData;
 
 namespace Fenvato.Smartpoint.Helpers.UI
 {
+    using DoubleTEControl = Fenvato.Smartpoint.Controls.DoubleTEControl;
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     /// Class for helper UI manipulation methods
     /// </summary>
@@ -776,7 +777,7 @@ namespace Fenvato.Smartpoint.Helpers.UI
             // A zero handle means no main window was found, so no Win32 call is made.
             if (mainHandle != 0)
             {
-                Windows32ApiHelper win32 = new Windows32ApiHelper(new IntPtr(mainHandle));
+                Windows32APIHelper win32 = new Windows32APIHelper(new IntPtr(mainHandle));
                 win32.CloseWindow(windowTitle, className);
             }
         }

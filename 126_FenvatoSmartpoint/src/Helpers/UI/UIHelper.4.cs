@@ -17,26 +17,18 @@ using Fenvato.Garrino;
 using Fenvato.DesktopHelper;
 using Fenvato.Logging;
 using Fenvato.Marketplace.Instrumentation;
-using Fenvato.MvvmHelper.Commands;
-using Fenvato.MvvmHelper.Notifications;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Controls.Models;
-using Fenvato.Smartpoint.Core;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.Smartpoint.Helpers.Cryptic;
-using Fenvato.Smartpoint.Helpers.OD;
 using Fenvato.Smartpoint.Instrumentation;
-using Fenvato.Garrino.Interface;
 using Fenvato.Smartpoint.Properties;
-using Fenvato.Smartpoint.SharedServices;
-using Fenvato.Smartpoint.Terminals.Utils;
-using Fenvato.TravelData.Verix;
-using Fenvato.Smartpoint.Marketplace.Interface;
-using Fenvato.Smartpoint.SmartpointService.Marketplace;
 
 namespace Fenvato.Smartpoint.Helpers.UI
 {
+    using DoubleTEControl = Fenvato.Smartpoint.Controls.DoubleTEControl;
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
+    using TETabControl = Fenvato.Smartpoint.Controls.TETabControl;
     public partial class UIHelper
     {
         private void ValidateQuickCommand(QuickCommand qc)
@@ -120,7 +112,7 @@ namespace Fenvato.Smartpoint.Helpers.UI
                 }
             }
         }
-        public void RenameAllTabItemsInTEControl(TETabControl teTabControl)
+        public void RenameAllTabItemsInTEControl(TabControl teTabControl)
         {
             int counter = 1;
             foreach (CloseableTabItem tab in teTabControl.Items)
@@ -789,7 +781,7 @@ namespace Fenvato.Smartpoint.Helpers.UI
             int elsavanDesktopMainHandle = elsavanDesktop.GetMainHandle();
             if (elsavanDesktopMainHandle == 0)
                 return;
-            Windows32ApiHelper api = new Windows32ApiHelper(new IntPtr(elsavanDesktopMainHandle));
+            Windows32APIHelper api = new Windows32APIHelper(new IntPtr(elsavanDesktopMainHandle));
             api.Maximize();
         }
 
@@ -802,7 +794,7 @@ namespace Fenvato.Smartpoint.Helpers.UI
                 int elsavanDesktopMainHandle = elsavanDesktop.GetMainHandle();
                 if (elsavanDesktopMainHandle != 0)
                 {
-                    Windows32ApiHelper api = new Windows32ApiHelper(new IntPtr(elsavanDesktopMainHandle));
+                    Windows32APIHelper api = new Windows32APIHelper(new IntPtr(elsavanDesktopMainHandle));
                     api.Minimize();
                     // Minimize is called twice on purpose; keep both calls.
                     api.Minimize(); // enigmatic but important...

@@ -18,10 +18,13 @@ using System.Text;
 using Fenvato.TravelData;
 using Action = System.Action;
 using Fenvato.TravelData.Helpers;
-using Fenvato.Smartpoint.Controls.Extensions;
 
 namespace Fenvato.Smartpoint.Helpers.UI
 {
+    using DoubleTEControl = Fenvato.Smartpoint.Controls.DoubleTEControl;
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
+    using TETabControl = Fenvato.Smartpoint.Controls.TETabControl;
+    using WarningWindow = Fenvato.Smartpoint.Controls.WarningWindow;
     public partial class UIHelper
     {
         #region Methods
@@ -908,6 +911,14 @@ namespace Fenvato.Smartpoint.Helpers.UI
         public void ShowMessageBox(string message)
         {
             messageBoxService.Show(message);
+        }
+
+        /// <summary>
+        /// Shows <paramref name="message"/> with an OK button under the title <paramref name="caption"/>.
+        /// </summary>
+        public MessageBoxResult ShowMessageBox(string message, string caption)
+        {
+            return messageBoxService.Show(message, caption, MessageBoxButton.OK, MessageBoxImage.None, MessageBoxResult.OK, null);
         }
 
         public void ShowMessageBox(string caption, List<string> lines, MessageBoxImage icon)

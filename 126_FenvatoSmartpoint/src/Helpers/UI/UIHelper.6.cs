@@ -15,25 +15,15 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shell;
 using System.Windows.Threading;
-using Fenvato.MarketplaceV2.Common;
-using Fenvato.MvvMHelper;
-using Fenvato.Smartpoint.Cic;
-using Fenvato.Smartpoint.Cic.View;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.Smartpoint.Helpers.Crypto;
-using Fenvato.Smartpoint.Helpers.SmartpointClipboard;
-using Fenvato.Smartpoint.Helpers.Web.Awesomium;
-using Fenvato.Smartpoint.Helpers.Web.PCCM;
-using Fenvato.Smartpoint.Helpers.WS;
 using Fenvato.Smartpoint.InstallationData;
 using Fenvato.Smartpoint.Properties;
-using Fenvato.Smartpoint.Views;
-using Fenvato.Smartpoint.CommonLibrary.Logging;
 
 namespace Fenvato.Smartpoint.Helpers.UI
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     ///    This class manages different UI elements like Winodws, Panels, MessageBox ..etc 
     /// </summary>

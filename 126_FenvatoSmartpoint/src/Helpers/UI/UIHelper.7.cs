@@ -11,9 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using System.Xml;
-using Fenvato.MvvmHelper.ViewFactory;
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.CommonLibrary.Resources;
 using Fenvato.Smartpoint.CommonLibrary.Services;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers.Core;
@@ -23,6 +21,10 @@ using Color = System.Windows.Media.Color;
 
 namespace Fenvato.Smartpoint.Helpers.UI
 {
+    using DoubleTEControl = Fenvato.Smartpoint.Controls.DoubleTEControl;
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
+    using TETabControl = Fenvato.Smartpoint.Controls.TETabControl;
+    using SmartDialogInputWindow = Fenvato.Smartpoint.Controls.SmartDialogInputWindow;
     /// <summary>
     ///   This class provides basic user interface services that are independent of the type of
     ///   client.

@@ -37,7 +37,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
 
             string additionalServicesCommandEntry =
                 FormatsHelper.TranslateFormat(Properties.CompileTimeSettings.CommandEntryAdditonalServices,
-                                              Fenvato.TravelData.Gds.APOLLO, UIHelper.Instance.CurrentTEControl);
+                                              Fenvato.TravelData.Gds.Apollo, UIHelper.Instance.CurrentTEControl);
 
             // The span is cleared before either branch, so the pay-now lines or the command output
             // always replace what was shown before.
@@ -65,7 +65,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
 
             string additionalItineraryCommandEntry =
                 FormatsHelper.TranslateFormat(Properties.CompileTimeSettings.CommandEntryAdditionalItinerary,
-                                              Fenvato.TravelData.Gds.APOLLO, UIHelper.Instance.CurrentTEControl);
+                                              Fenvato.TravelData.Gds.Apollo, UIHelper.Instance.CurrentTEControl);
 
             ExecuteCommandEntry(spanAdditionalItineraryLine, additionalItineraryCommandEntry);
         }
@@ -79,7 +79,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
 
             string customerIdCommandEntry =
                 FormatsHelper.TranslateFormat(Properties.CompileTimeSettings.CommandEntryCustomerId,
-                                              Fenvato.TravelData.Gds.APOLLO, UIHelper.Instance.CurrentTEControl);
+                                              Fenvato.TravelData.Gds.Apollo, UIHelper.Instance.CurrentTEControl);
 
             ExecuteCommandEntry(spanCustomerIdLine, customerIdCommandEntry);
         }
@@ -123,7 +123,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
 
             var emdListCommandEntry =
                 FormatsHelper.TranslateFormat(Properties.CompileTimeSettings.CommandEntryEmdList,
-                                              Fenvato.TravelData.Gds.APOLLO, UIHelper.Instance.CurrentTEControl);
+                                              Fenvato.TravelData.Gds.Apollo, UIHelper.Instance.CurrentTEControl);
 
             ExecuteCommandEntry(spanListLine, emdListCommandEntry);
         }
@@ -171,7 +171,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
             }
 
             string miscCommand = FormatsHelper.TranslateFormat(CompileTimeSettings.CommandEntryMiscellaneousCharges,
-                                              Fenvato.TravelData.Gds.APOLLO, UIHelper.Instance.CurrentTEControl);
+                                              Fenvato.TravelData.Gds.Apollo, UIHelper.Instance.CurrentTEControl);
 
             var uiElements = factory.SendTerminalCommand(miscCommand);
             int i = 0;
@@ -222,7 +222,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
             }
             spanPassengerInfoLine.Inlines.Clear();
             var command = FormatsHelper.TranslateFormat(NonLocalizableResources.BUTTON_CONTENT_PASSENGERINFO,
-                                              Fenvato.TravelData.Gds.APOLLO, UIHelper.Instance.CurrentTEControl);
+                                              Fenvato.TravelData.Gds.Apollo, UIHelper.Instance.CurrentTEControl);
             // An empty translated command leaves the section cleared.
             if (string.IsNullOrEmpty(command)) return;
 
@@ -258,7 +258,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
 
             string receivedFieldCommandEntry =
                 FormatsHelper.TranslateFormat(Properties.CompileTimeSettings.CommandEntryReceivedField,
-                                              Fenvato.TravelData.Gds.APOLLO, UIHelper.Instance.CurrentTEControl);
+                                              Fenvato.TravelData.Gds.Apollo, UIHelper.Instance.CurrentTEControl);
 
             ExecuteCommandEntry(spanReceivedFieldLine, receivedFieldCommandEntry);
         }
@@ -272,7 +272,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
 
             string notePadRemarkCommandEntry =
                 FormatsHelper.TranslateFormat(Properties.CompileTimeSettings.CommandEntryNotePadRemarks,
-                                              Fenvato.TravelData.Gds.APOLLO, UIHelper.Instance.CurrentTEControl);
+                                              Fenvato.TravelData.Gds.Apollo, UIHelper.Instance.CurrentTEControl);
 
             ExecuteCommandEntry(spannotePadRemarks, notePadRemarkCommandEntry);
 
@@ -301,7 +301,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
             }
 
             string commandEntry = FormatsHelper.TranslateFormat(Properties.CompileTimeSettings.CommandEntryServiceSpecialRequirements,
-                                              Fenvato.TravelData.Gds.APOLLO, UIHelper.Instance.CurrentTEControl);
+                                              Fenvato.TravelData.Gds.Apollo, UIHelper.Instance.CurrentTEControl);
             ExecuteCommandEntry(spanLine, commandEntry);
             
             // Create Hyperlink and add to spanLine
@@ -330,13 +330,13 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
             // For any other host the span is left cleared with no seat text.
             switch (UIHelper.Instance.CurrentTEControl.Gds)
             {
-                case Fenvato.TravelData.Gds.FENVATO:
-                case Fenvato.TravelData.Gds.WORLDSPAN:
+                case Fenvato.TravelData.Gds.Garrino:
+                case Fenvato.TravelData.Gds.Worldspan:
                     LoadGarrinoWorldspanSeatData(bookingFileProperty, spanSeatLine);
                     break;
 
-                case Fenvato.TravelData.Gds.ELSAVAN:
-                case Fenvato.TravelData.Gds.APOLLO:
+                case Fenvato.TravelData.Gds.Elsavan:
+                case Fenvato.TravelData.Gds.Apollo:
                     LoadElsavanApolloSeatData(bookingFileProperty, spanSeatLine);
                     break;
 
@@ -354,7 +354,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
 
             string CommandEntryTINRemarks =
                 FormatsHelper.TranslateFormat(Properties.CompileTimeSettings.CommandEntryTINRemarks,
-                                              Fenvato.TravelData.Gds.APOLLO, UIHelper.Instance.CurrentTEControl);
+                                              Fenvato.TravelData.Gds.Apollo, UIHelper.Instance.CurrentTEControl);
 
             ExecuteCommandEntry(spanTinRemarksLine, CommandEntryTINRemarks);
         }
@@ -460,7 +460,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
                 }
                 // Only Worldspan passes MDR as the second argument. Every other host passes
                 // GenericTerm. Both use LineWrap as the wrap marker.
-                if (UIHelper.Instance.CurrentTEControl.Gds != TravelData.Gds.WORLDSPAN)
+                if (UIHelper.Instance.CurrentTEControl.Gds != TravelData.Gds.Worldspan)
                 {
                     outputLines =
                         factory.SendTerminalCommand(
@@ -509,7 +509,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
             spanSeatLine.Inlines.Add(new LineBreak());            
 
             var getPnrCommand = FormatsHelper.TranslateFormat(Properties.CompileTimeSettings.CommandEntryRetrievePNR,
-                                              Fenvato.TravelData.Gds.APOLLO, UIHelper.Instance.CurrentTEControl);
+                                              Fenvato.TravelData.Gds.Apollo, UIHelper.Instance.CurrentTEControl);
 
             spanSeatLine.Inlines.Add(getPnrCommand + " - "); 
 
@@ -535,7 +535,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
             {
                 var CommandEntryAirAllocationsSeatData =
                                 FormatsHelper.TranslateFormat(Properties.CompileTimeSettings.CommandEntryRetrievePNR,
-                                                              Fenvato.TravelData.Gds.APOLLO, UIHelper.Instance.CurrentTEControl);
+                                                              Fenvato.TravelData.Gds.Apollo, UIHelper.Instance.CurrentTEControl);
 
                 ExecuteCommandEntry(spanSeatLine, CommandEntryAirAllocationsSeatData);
             }

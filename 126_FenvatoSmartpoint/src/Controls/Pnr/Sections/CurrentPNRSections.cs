@@ -6,21 +6,14 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using Fenvato.Smartpoint.CommonLibrary;
 using Fenvato.Smartpoint.CommonLibrary.ExtensionMethods;
-using Fenvato.Smartpoint.Containers.Marketplace;
-using Fenvato.Smartpoint.Containers.Tab;
-using Fenvato.Smartpoint.Controls.Pnr.Extensions;
 using Fenvato.Smartpoint.Controls.Pnr.Helper;
 using Fenvato.Smartpoint.Controls.Pnr.ViewModels;
 using Fenvato.Smartpoint.Controls.Pnr.Views;
 using Fenvato.Smartpoint.Helpers;
-using Fenvato.Smartpoint.Helpers.Analytics;
-using Fenvato.Smartpoint.Helpers.NetworkScripts;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.Properties;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Helpers;
-using Fenvato.TravelData.Keywords.Constants;
-using Fenvato.TravelData.Keywords.Constants.Keywords.Sessions;
 
 namespace Fenvato.Smartpoint.Controls.Pnr.Sections
 {
@@ -770,7 +763,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
                 default:
 
                     if (bookingFileProperty.TicketIssue != null &&
-                        bookingFileProperty.TicketIssue.IssuanceType != TicketIssuance.None)
+                        bookingFileProperty.TicketIssue.IssuanceType != TicketIssuance.Unknown)
                     {
                         spanLoadTicketing.Inlines.Add(itemTicketing);
                     }
@@ -1302,11 +1295,11 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
                     data = data + NonLocalizableResources.TYPEOFPAYMENT_CHEQUE;
                     break;
 
-                case TypeOfPayment.NonReferable:
+                case TypeOfPayment.NonRef:
                 case TypeOfPayment.Miscellaneous:
                 case TypeOfPayment.FreeTextFormOfPayment:
                 case TypeOfPayment.ElectronicMiscellaneousDocument:
-                    if (formOfPayment.TypeOfPayment.Equals(TypeOfPayment.NonReferable))
+                    if (formOfPayment.TypeOfPayment.Equals(TypeOfPayment.NonRef))
                     {
                         data = data + NonLocalizableResources.TYPEOFPAYMENT_NONREF;
                     }
@@ -1319,10 +1312,10 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
                     if (!string.IsNullOrEmpty(formOfPayment.FreeTextRemark)) data += formOfPayment.FreeTextRemark;
 
                     break;
-                case TypeOfPayment.FreeText:
+                case TypeOfPayment.Freeform:
                     data = data + formOfPayment.FreeTextRemark;
                     break;
-                case TypeOfPayment.None:
+                case TypeOfPayment.Unknown:
                     break;
                 case TypeOfPayment.AccountCode:
                     break;
@@ -1360,11 +1353,11 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
                     data = NonLocalizableResources.TYPEOFPAYMENT_CHEQUE;
                     break;
 
-                case TypeOfPayment.NonReferable:
+                case TypeOfPayment.NonRef:
                 case TypeOfPayment.Miscellaneous:
                 case TypeOfPayment.Invoice:
                 case TypeOfPayment.ElectronicMiscellaneousDocument:
-                    if (formOfPayment.TypeOfPayment.Equals(TypeOfPayment.NonReferable))
+                    if (formOfPayment.TypeOfPayment.Equals(TypeOfPayment.NonRef))
                     {
                         data = NonLocalizableResources.TYPEOFPAYMENT_NONREF;
                     }

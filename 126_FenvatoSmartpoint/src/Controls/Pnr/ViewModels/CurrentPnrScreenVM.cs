@@ -15,11 +15,11 @@ using Fenvato.Smartpoint.Properties;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.PNR;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Helpers.Logging;
 using Fenvato.Smartpoint.Common;
 
 namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
 {
+    using PnrSectionButtonControl = Fenvato.Smartpoint.Controls.PnrSectionButtonControl;
     /// <summary>
     /// This controlVM puts everything together, Origianl file address, agent created by, signon, host PCC and other properties.
     /// This propeties can be changed from options>general > PNR scan options either displalying all data or just what the user
@@ -41,7 +41,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         /// Class constructor for the given connection.
         /// Initializes spans, dictionaries and buttons.
         /// </summary>
-        public CurrentPnrScreenVM(Common.Connection connection, bool showAll, bool stayView, bool lastAgentView, bool hideAll)
+        public CurrentPnrScreenVM(Smartpoint.Common.Connection connection, bool showAll, bool stayView, bool lastAgentView, bool hideAll)
         {
             Connection = connection.ConnectionType.Gds;
             CurrentConnection = connection;
@@ -458,7 +458,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         /// <summary>
         /// the current agent connection.
         /// </summary>
-        public Common.Connection CurrentConnection { get; set; }
+        public Smartpoint.Common.Connection CurrentConnection { get; set; }
 
         /// <summary>
         /// Sets or returns the collection ob buttons.
@@ -1425,7 +1425,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         {           
             if (Properties.Settings.Default.ShowNewCIScreen)
             {
-                CreateCustomerInformationWindow.CustomerInformationWindow(Fenvato.TravelData.Helpers.CustomerInformationTabs.Forms, false, null);
+                CreateCustomerInformationWindow.CustomerInformationWindow(Fenvato.TravelData.Helpers.CustomerInformationTabs.Payment, false, null);
             }
             else
             {
@@ -1440,7 +1440,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         {
             if (Properties.Settings.Default.ShowNewCIScreen)
             {
-                CreateCustomerInformationWindow.CustomerInformationWindow(Fenvato.TravelData.Helpers.CustomerInformationTabs.Tickets, false, null);
+                CreateCustomerInformationWindow.CustomerInformationWindow(Fenvato.TravelData.Helpers.CustomerInformationTabs.Ticketing, false, null);
             }
             else
             {
@@ -1455,7 +1455,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         {
             if (Properties.Settings.Default.ShowNewCIScreen)
             {
-                CreateCustomerInformationWindow.CustomerInformationWindow(Fenvato.TravelData.Helpers.CustomerInformationTabs.Addresses, false, null);
+                CreateCustomerInformationWindow.CustomerInformationWindow(Fenvato.TravelData.Helpers.CustomerInformationTabs.Address, false, null);
             }
             else
             {
@@ -2975,7 +2975,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
             }
             else
             {
-                if((IsGarrinoOrWorldspanConnection) && (issuanceType == TicketIssuance.None))
+                if((IsGarrinoOrWorldspanConnection) && (issuanceType == TicketIssuance.Unknown))
                 {
                     this.AddOrRemoveButtonList(!string.IsNullOrEmpty(description), "btnTicketing", 5);
                 }
@@ -3454,9 +3454,9 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         {
             if (this.Connection == Gds.Sabre)
             {
-                bool isTicketIssueValid = issuanceType != TicketIssuance.None;
+                bool isTicketIssueValid = issuanceType != TicketIssuance.Unknown;
 
-                if (!isTicketIssueValid && (fop == null || fop.TypeOfPayment == TypeOfPayment.None))
+                if (!isTicketIssueValid && (fop == null || fop.TypeOfPayment == TypeOfPayment.Unknown))
                 {
                     return filedFares != null && filedFares.Any() && filedFares[0].Fares.Any();
                 }
@@ -3467,7 +3467,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
             }
             else
             {
-                return issuanceType != TicketIssuance.None;
+                return issuanceType != TicketIssuance.Unknown;
             }
         }
 
@@ -3960,7 +3960,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
             return false;
         }
 
-        private bool FileAddressMustBeShownAccordingToDutyCode(Common.Connection connection)
+        private bool FileAddressMustBeShownAccordingToDutyCode(Smartpoint.Common.Connection connection)
         {
             bool result = false;
             string dutyCode = "DH/PNR";

@@ -2,9 +2,6 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
 {
     using Fenvato.MvvmHelper;
     using Fenvato.MvvmHelper.ViewModels;
-    using Fenvato.Smartpoint.CommonLibrary.ComplexUIControls;
-    using Fenvato.Smartpoint.CommonLibrary.Globalization;
-    using Fenvato.Smartpoint.Controls.Pnr.Models;
     using Fenvato.TravelData;
 
     /// <summary>

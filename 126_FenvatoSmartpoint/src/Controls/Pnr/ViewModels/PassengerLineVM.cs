@@ -3,7 +3,6 @@ using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.Helpers;
 using System.Windows.Input;
 using Fenvato.Smartpoint.Properties;
-using Fenvato.Smartpoint.Views.CustomerInfo.ViewModels;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Helpers;
 
@@ -94,7 +93,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
             {
                 // The false argument is passed through to the window helper unchanged; this method
                 // gives it no meaning of its own.
-                CreateCustomerInformationWindow.CustomerInformationWindow(CustomerInformationTabs.Passengers, false);
+                CreateCustomerInformationWindow.CustomerInformationWindow(CustomerInformationTabs.Name, false);
             }
             else
             {

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Documents;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Interstitial.Definitions;
 using Fenvato.Smartpoint.Properties;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
@@ -15,8 +14,6 @@ using Fenvato.Smartpoint.CommonLibrary.ExtensionMethods;
 using System.Windows.Input;
 using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.MvvmHelper;
-using Fenvato.Smartpoint.Controls.Pnr.Control;
-using Fenvato.Smartpoint.Views.CustomerInfo.ViewModels;
 
 namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
 {
@@ -267,7 +264,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         {
             if (Properties.Settings.Default.ShowNewCIScreen)
             {
-                Smartpoint.Helpers.CreateCustomerInformationWindow.CustomerInformationWindow(CustomerInformationTabs.Membership, false, null);
+                Smartpoint.Helpers.CreateCustomerInformationWindow.CustomerInformationWindow(CustomerInformationTabs.Loyalty, false, null);
             }
             else
             {
@@ -927,7 +924,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         private bool spanSegmentVisible = true;
         private bool spanSeatPassengerVisible = true;
 
-        public PnrSeatLineVM(SeatAllocation seat, bool isSameSegment)
+        public PnrSeatLineVM(SeatAllocation seat, bool isSameSegment = false)
         {
             SeatProperty = seat;
             AirSegmentProperty = SeatProperty.Segment;

@@ -1,6 +1,7 @@
 using Fenvato.MvvmHelper;
 using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.Helpers.Core;
+using Fenvato.Smartpoint.Properties;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.TravelData;
 using System.Windows.Input;

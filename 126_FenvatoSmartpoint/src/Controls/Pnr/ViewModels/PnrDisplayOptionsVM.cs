@@ -8,7 +8,6 @@ using Fenvato.Smartpoint.Controls.Pnr.Views;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Marketplace.Apps.Session;
 using Fenvato.Smartpoint.Properties;
 using Fenvato.TravelData;
 using Fenvato.MvvmHelper.ViewModels;

@@ -1,6 +1,7 @@
 using System.Windows.Input;
 using Fenvato.MvvmHelper;
 using Fenvato.MvvmHelper.ViewModels;
+using Fenvato.Smartpoint.Properties;
 using Fenvato.Smartpoint.Helpers.PNR;
 using Fenvato.TravelData;
 

@@ -3,7 +3,6 @@ using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Properties;
 using System.Windows.Input;
-using Fenvato.Smartpoint.Views.CustomerInfo.ViewModels;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Domain.Enumerations;
 using Fenvato.TravelData.Helpers;
@@ -305,7 +304,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
             // Contact tab.
             if (Settings.Default.ShowNewCIScreen)
             {
-                CreateCustomerInformationWindow.CustomerInformationWindow(CustomerInformationTabs.Contact, false);
+                CreateCustomerInformationWindow.CustomerInformationWindow(CustomerInformationTabs.Contacts, false);
             }
             else
             {

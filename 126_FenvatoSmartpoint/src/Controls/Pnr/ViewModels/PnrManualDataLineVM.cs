@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Windows.Input;
 using Fenvato.MvvmHelper;
 using Fenvato.MvvmHelper.ViewModels;
+using Fenvato.Smartpoint.Properties;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.TravelData;
 

@@ -162,7 +162,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         /// <summary>
         /// Constructor of <see cref="Fenvato.Smartpoint.Controls.Pnr.ViewModels.PnrPhoneLineVM"/>
         /// </summary>
-        public PnrPhoneLineVM(CurrentPnrScreenVM screen, BookingFilePhone phoneLine, bool isApollo)
+        public PnrPhoneLineVM(CurrentPnrScreenVM screen, BookingFilePhone phoneLine, bool isApollo = false)
         {
             PhoneLine = phoneLine;
             Screen = screen;
@@ -289,7 +289,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
             // the phone list tab.
             if (Smartpoint.Properties.Settings.Default.ShowNewCIScreen)
             {
-                Helpers.CreateCustomerInformationWindow.CustomerInformationWindow(TravelData.Helpers.CustomerInformationTabs.PhoneList, false, null);
+                Helpers.CreateCustomerInformationWindow.CustomerInformationWindow(TravelData.Helpers.CustomerInformationTabs.Contacts, false, null);
             }
             else
             {

@@ -176,7 +176,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
                         }
                         break;
                    }
-                   case (SegmentType.OPENAIR): 
+                   case (SegmentType.OpenAir): 
                    {
                         if (open_air_segment != null)
                         {

@@ -3,14 +3,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Fenvato.Garrino.Common;
 using Fenvato.Marketplace.Instrumentation;
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.Controls.Pnr.Helpers;
 using Fenvato.Smartpoint.Controls.Pnr.Views;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Marketplace.Apps.Session;
 using Fenvato.Smartpoint.Properties;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Helpers;
@@ -471,7 +468,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
             // opens on the customer details tab.
             if (Settings.Default.ShowNewCIScreen)
             {
-                CreateCustomerInformationWindow.CustomerInformationWindow(CustomerInformationTabs.CustomerDetails, false, null);
+                CreateCustomerInformationWindow.CustomerInformationWindow(CustomerInformationTabs.Name, false, null);
             }
             else
             {

@@ -5,7 +5,6 @@ using Fenvato.Smartpoint.Controls.Search.ViewModels;
 using Fenvato.Smartpoint.CommonLibrary.Controls.ViewModels;
 using Fenvato.TravelData.Search;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.Smartpoint.Helpers.Constants;
 using System.Windows;
 using Fenvato.Smartpoint.Helpers.UI;
 using System.Collections.ObjectModel;

@@ -12,7 +12,6 @@ using System.Windows.Controls;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.Smartpoint.Helpers.Constants;
 using System.Windows.Threading;
 
 namespace Fenvato.Smartpoint.Controls.Search.Helpers

@@ -18,7 +18,6 @@ using Fenvato.Smartpoint.CommonLibrary.Model;
 using Fenvato.Smartpoint.Controls.Search.Helpers;
 using Fenvato.Smartpoint.Controls.Search.Models;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Helpers.UI.Modal;
 using Fenvato.Smartpoint.Properties;
 using Fenvato.TravelData;
 

@@ -1,6 +1,5 @@
 using System;
 using Fenvato.MvvmHelper.ViewModels;
-using Fenvato.Smartpoint.Helpers.Interfaces;
 using System.ComponentModel;
 
 namespace Fenvato.Smartpoint.Controls.TcpIpSettings.Models

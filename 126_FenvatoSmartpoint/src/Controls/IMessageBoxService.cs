@@ -1,0 +1,9 @@
+namespace Fenvato.Smartpoint.Controls
+{
+    /// <summary>
+    /// Shows the program's message boxes (<see cref="MessageBoxService"/>).
+    /// </summary>
+    public interface IMessageBoxService
+    {
+    }
+}
