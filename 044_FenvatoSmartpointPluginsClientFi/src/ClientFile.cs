@@ -58,7 +58,7 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
         var factory = (ElsavanFactory)App.UIHelper.CurrentTEControl.Connection.CommunicationFactory;
         // The Travelocity flag is derived from the Host parameter here, whereas typed commands
         // compare the connection's GDS code with "1V".
-        var response = factory.RetrieveAgencyClientFile(host == Gds.Travelocity, pcc);
+        var response = factory.RetrieveAgencyClientFile(host == Gds.Apollo, pcc);
         if (response.AgencyFile != null)
         {
           ClientFileDisplay cfDisplay = new ClientFileDisplay(response.AgencyFile, pcc);
@@ -133,7 +133,7 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
         var teControl = (TEControl)parameters["Terminal"];
 
         var factory = (ElsavanFactory)App.UIHelper.CurrentTEControl.Connection.CommunicationFactory;
-        var response = factory.RetrieveBusinessClientFiles(host == Gds.Travelocity, pcc, businessFileTitle, false);
+        var response = factory.RetrieveBusinessClientFiles(host == Gds.Apollo, pcc, businessFileTitle, false);
         if (response.BusinessFile != null)
         {
           ClientFileDisplay cfDisplay = new ClientFileDisplay(response.BusinessFile, pcc);
@@ -205,7 +205,7 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
         var teControl = (TEControl)parameters["Terminal"];
 
         var factory = (ElsavanFactory)App.UIHelper.CurrentTEControl.Connection.CommunicationFactory;
-        var response = factory.RetrievePersonalClientFiles(host == Gds.Travelocity, pcc, businessFileTitle, personalFileTitle, false);
+        var response = factory.RetrievePersonalClientFiles(host == Gds.Apollo, pcc, businessFileTitle, personalFileTitle, false);
         if (response.PersonalFile != null)
         {
           ClientFileDisplay cfDisplay = new ClientFileDisplay(response.PersonalFile, pcc);
@@ -287,7 +287,7 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
 
       var factory = (ElsavanFactory)App.UIHelper.CurrentTEControl.Connection.CommunicationFactory;
 
-      var isTravelocity = App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds.Equals("1V", StringComparison.OrdinalIgnoreCase);
+      var isTravelocity = App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds == Gds.Apollo;
 
       // PCC comes from whichever alternative matched (group 2, 5 or 9); when the command names
       // none, the signed-on user's current PCC is used.
@@ -317,8 +317,8 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
           cfDisplay = new ClientFileDisplay(response.BusinessFile, pcc);
         else if(response.SearchResults != null && response.SearchResults.Count > 0)
         {
-          var listItems = GetClientFileListItems(ClientFileType.Business, response, businessFileName);
-          cfDisplay = new ClientFileList(ClientFileType.Business, listItems, pcc, true, false);
+          var listItems = GetClientFileListItems(ClientFileType.BusinessFile, response, businessFileName);
+          cfDisplay = new ClientFileList(ClientFileType.BusinessFile, listItems, pcc, true, false);
         }
         else
           error = "UNABLE TO RETRIEVE BUSINESS FILE";
@@ -333,8 +333,8 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
           cfDisplay = new ClientFileDisplay(response.PersonalFile, pcc);
         else if(response.SearchResults != null && response.SearchResults.Count > 0)
         {
-          var listItems = GetClientFileListItems(ClientFileType.Personal, response, businessFileTitle);
-          cfDisplay = new ClientFileList(ClientFileType.Personal, listItems, pcc, true, true);
+          var listItems = GetClientFileListItems(ClientFileType.PersonalFile, response, businessFileTitle);
+          cfDisplay = new ClientFileList(ClientFileType.PersonalFile, listItems, pcc, true, true);
         }
         else
           error = "UNABLE TO RETRIEVE PERSONAL FILE";
@@ -369,7 +369,7 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
 
       var factory = (ElsavanFactory)App.UIHelper.CurrentTEControl.Connection.CommunicationFactory;
 
-      var isTravelocity = App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds.Equals("1V", StringComparison.OrdinalIgnoreCase);
+      var isTravelocity = App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds == Gds.Apollo;
 
       var pcc = string.Empty;
       if(m.Groups[2].Captures.Count > 0)
@@ -399,12 +399,12 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
       ClientFileListItem item;
       foreach(string fileName in personalFileNames)
       {
-        item = new ClientFileListItem(ClientFileType.Personal, fileName, namePrefix, false);
+        item = new ClientFileListItem(ClientFileType.PersonalFile, fileName, namePrefix, false);
         listItems.Add(item);
       }
 
       if(personalFileNames.Count > 0)
-        cfDisplay = new ClientFileList(ClientFileType.Personal, listItems, pcc, false, false);
+        cfDisplay = new ClientFileList(ClientFileType.PersonalFile, listItems, pcc, false, false);
       else
         error = response.Errors.Aggregate((a, b) =>
         {
@@ -432,7 +432,7 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
         parentTitle = string.Empty;
         displayParentTitle = false;
 
-        if(fileType == ClientFileType.Personal)
+        if(fileType == ClientFileType.PersonalFile)
         {
           title = cf.PersonalTitle;
           // A search result without its own business title falls back to the business title typed
@@ -440,7 +440,7 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
           parentTitle = !string.IsNullOrEmpty(cf.BusinessTitle) ? cf.BusinessTitle : parentFileTitle;
           displayParentTitle = true;
         }
-        else if(fileType == ClientFileType.Business)
+        else if(fileType == ClientFileType.BusinessFile)
           title = cf.BusinessTitle;
 
         item = new ClientFileListItem(fileType, title, parentTitle, displayParentTitle);

@@ -50,7 +50,7 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
             if (clientFile != null)
             {
                 // Remove the personal title remark in case the client file is public
-                if (clientFile.FileType == TravelData.ClientFileType.PublicFile)
+                if (clientFile.FileType == TravelData.ClientFileType.PersonalFile)
                 {
                     this.Inlines.Remove(this.AgencyTitle);
                 }
@@ -119,7 +119,7 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
             get
             {
                 string personalTitle = string.Empty;
-                if (this.ClientFile.FileType != TravelData.ClientFileType.PublicFile)
+                if (this.ClientFile.FileType != TravelData.ClientFileType.PersonalFile)
                 {
                     personalTitle = string.Empty;
                 }

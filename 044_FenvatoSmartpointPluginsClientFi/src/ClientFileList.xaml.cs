@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using Fenvato.Smartpoint.Common.Themes.MoreInfo;
 using Fenvato.TravelData;
 
 namespace Fenvato.Smartpoint.Plugins.ClientFile
@@ -96,7 +95,7 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
                 {
                     heading = "BUSINESS FILE LISTING";
                 }
-                else if (this.FileType == TravelData.ClientFileType.PublicFile)
+                else if (this.FileType == TravelData.ClientFileType.PersonalFile)
                 {
                     heading = "PERSONAL FILE LISTING";
                 }
@@ -118,7 +117,7 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
             // close it.
             int lineNumber = 1;
 
-            foreach (TravelData.ClientFileListItem item in this.ClientFileItems)
+            foreach (ClientFileListItem item in this.ClientFileItems)
             {
                 // Add separator and place holder
                 if (this.IsSingleItemPerLine || lineNumber%2 != 0)

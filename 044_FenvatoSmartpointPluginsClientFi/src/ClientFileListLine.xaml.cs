@@ -90,9 +90,9 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
                 // The cast throws for any other factory type. That exception is caught below and
                 // shown as a message.
                 ElsavanFactory factory = (ElsavanFactory)App.UIHelper.CurrentTEControl.Connection.CommunicationFactory;
-                // The GDS code "1V" is compared case-insensitively. The resulting flag is passed
+                // The connection host is compared with Apollo (GDS code "1V"). The resulting flag is passed
                 // to both retrievals.
-                bool IsSingleSignOut = (App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds).Equals("1V", StringComparison.OrdinalIgnoreCase);
+                bool IsSingleSignOut = App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds == Gds.Apollo;
                 ClientFileResponse clientFileResponse = null;
                 ClientFileDisplay clientFileDisplay = null;
 
@@ -107,7 +107,7 @@ namespace Fenvato.Smartpoint.Plugins.ClientFile
                     // parent title.
                     clientFileDisplay = new ClientFileDisplay(clientFileResponse.BusinessFile, this.PCC, previousScreen);
                 }
-                else if (this.ClientFileItem.FileType == TravelData.ClientFileType.PublicFile)
+                else if (this.ClientFileItem.FileType == TravelData.ClientFileType.PersonalFile)
                 {
                     clientFileResponse = factory.RetrievePersonalClientFiles(IsSingleSignOut, this.PCC, this.ClientFileItem.ParentTitle, this.ClientFileItem.Title, false);
 

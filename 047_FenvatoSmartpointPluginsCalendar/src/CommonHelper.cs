@@ -6,11 +6,7 @@ namespace Fenvato.Smartpoint.Plugins.CalendarViewer
     using System.Globalization;
     using System.Linq;
     using System.Windows.Controls;
-    using Fenvato.Smartpoint.Actions.Pnr.Rebook;
     using Fenvato.Smartpoint.Plugins.CalendarViewer.Controls;
-    using Fenvato.Smartpoint.SDK.EntryBar;
-    using Fenvato.Smartpoint.SDK.Pnr;
-    using Fenvato.Smartpoint.SDK.SmartAssist.Calendar;
     using Fenvato.TravelData;
     using Fenvato.TravelData.Search;
 

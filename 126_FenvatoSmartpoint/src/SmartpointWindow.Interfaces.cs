@@ -50,6 +50,17 @@ namespace Fenvato.Smartpoint
 
         public bool IsNativeMode { get; set; }
 
+        /// <summary>
+        /// Gets or sets the short name the window goes by.
+        /// </summary>
+        public string Alias { get; set; }
+
+        bool ISmartpointWindow.NoClose
+        {
+            get { return this.NoClose; }
+            set { this.NoClose = value; }
+        }
+
         public IInterstitial Interstitial
         {
             get { return this.interstitial ?? (this.interstitial = new WindowInterstitial(this)); }

@@ -81,6 +81,21 @@ namespace Fenvato.Smartpoint.Common
     /// </summary>
     public class PositionedFlowDocument
     {
+        public PositionedFlowDocument()
+        {
+        }
+
+        /// <summary>
+        /// Keeps the screen that <paramref name="terminal"/> shows now, with its scroll offset and
+        /// caret, so that it can be put back later.
+        /// </summary>
+        public PositionedFlowDocument(System.Windows.Controls.RichTextBox terminal)
+        {
+            this.Document = terminal.Document;
+            this.VerticalScrollOffset = terminal.VerticalOffset;
+            this.CaretPosition = terminal.CaretPosition;
+        }
+
         public FlowDocument Document { get; set; }
 
         public double VerticalScrollOffset { get; set; }
@@ -92,28 +107,70 @@ namespace Fenvato.Smartpoint.Common
 namespace Fenvato.Smartpoint.Controls
 {
     using System;
+    using System.Windows;
     using System.Windows.Controls;
+    using CefSharp.Wpf;
 
     /// <summary>
-    /// The content of a browser window: a web browser that shows the address it is given.
+    /// The content of a browser window: a Chromium web browser (<see cref="WebBrowserControl"/>)
+    /// that shows the address it is given, under a bar of Back, Forward and Reload buttons.
     /// </summary>
     public class SmartBrowserControl : UserControl
     {
-        private readonly WebBrowser browser = new WebBrowser();
+        private readonly StackPanel navigationButtons = new StackPanel { Orientation = Orientation.Horizontal };
 
         public SmartBrowserControl()
         {
-            this.Content = this.browser;
+            this.WebBrowserControl = new ChromiumWebBrowser();
+            this.navigationButtons.Children.Add(this.CreateButton("Back", () => this.WebBrowserControl.Back()));
+            this.navigationButtons.Children.Add(this.CreateButton("Forward", () => this.WebBrowserControl.Forward()));
+            this.navigationButtons.Children.Add(this.CreateButton("Reload", () => this.WebBrowserControl.Reload()));
+            var panel = new DockPanel();
+            DockPanel.SetDock(this.navigationButtons, Dock.Top);
+            panel.Children.Add(this.navigationButtons);
+            panel.Children.Add(this.WebBrowserControl);
+            this.Content = panel;
+        }
+
+        /// <summary>
+        /// Gets the browser that shows the pages; plug-ins bind their objects to its scripts and
+        /// hand it their download handler.
+        /// </summary>
+        public ChromiumWebBrowser WebBrowserControl { get; private set; }
+
+        /// <summary>
+        /// Gets or sets whether the Back, Forward and Reload buttons are shown.
+        /// </summary>
+        public bool ShowNavigationButtons
+        {
+            get { return this.navigationButtons.Visibility == Visibility.Visible; }
+            set { this.navigationButtons.Visibility = value ? Visibility.Visible : Visibility.Collapsed; }
         }
 
         public void NavigateTo(string url)
         {
-            this.browser.Navigate(new Uri(url, UriKind.RelativeOrAbsolute));
+            this.WebBrowserControl.Load(url);
         }
 
         public void NavigateTo(Uri url)
         {
-            this.browser.Navigate(url);
+            this.WebBrowserControl.Load(url.ToString());
+        }
+
+        /// <summary>
+        /// Stops the page loading and leaves it, when the window that shows the browser closes.
+        /// </summary>
+        public void Close()
+        {
+            this.WebBrowserControl.Stop();
+            this.WebBrowserControl.Load("about:blank");
+        }
+
+        private Button CreateButton(string text, Action action)
+        {
+            var button = new Button { Content = text, Margin = new Thickness(2) };
+            button.Click += (sender, e) => action();
+            return button;
         }
     }
 }

@@ -6,7 +6,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using Fenvato.Smartpoint.Plugins.CalendarViewer.Properties;
-using Fenvato.TravelData.ErrorHandling;
+using Fenvato.Smartpoint.Common;
+using Fenvato.Smartpoint.Controls.Calendar;
 using Fenvato.TravelData.Search;
 
 namespace Fenvato.Smartpoint.Plugins.CalendarViewer.Controls

@@ -59,10 +59,18 @@ namespace Fenvato.Smartpoint.Animations
             this.Animation.To = this.To;
             this.Animation.Duration = new Duration(this.Duration);
             Storyboard.SetTarget(this.Animation, this.TargetElement);
-            Storyboard.SetTargetProperty(this.Animation, new PropertyPath(Window.LeftProperty));
+            Storyboard.SetTargetProperty(this.Animation, new PropertyPath(this.AnimatedProperty));
             this.StoryBoard.Children.Clear();
             this.StoryBoard.Children.Add(this.Animation);
             this.StoryBoard.Begin();
+        }
+
+        /// <summary>
+        /// Gets the property that goes from From to To (the window's Left).
+        /// </summary>
+        protected virtual DependencyProperty AnimatedProperty
+        {
+            get { return Window.LeftProperty; }
         }
     }
 
@@ -99,7 +107,8 @@ namespace Fenvato.Smartpoint.Animations
         {
             Generic,
             Shift,
-            FadeIn
+            FadeIn,
+            GrowIn
         }
 
         public static SmartAnimation GetAnimation(AnimationType type)
@@ -110,6 +119,8 @@ namespace Fenvato.Smartpoint.Animations
                     return new ShiftAnimation();
                 case AnimationType.FadeIn:
                     return new FadeInAnimation();
+                case AnimationType.GrowIn:
+                    return new GrowInAnimation();
                 default:
                     return new GeneralAnimation();
             }

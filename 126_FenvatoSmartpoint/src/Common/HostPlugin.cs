@@ -45,6 +45,23 @@ namespace Fenvato.Smartpoint.Common
         public HostPlugin() { }
 
         /// <summary>
+        /// Gets the program's UI helper (the one <c>App.UIHelper</c> is), through which the plug-in
+        /// reaches the terminals and windows.
+        /// </summary>
+        public UIHelper UIHelper
+        {
+            get { return Fenvato.Smartpoint.Helpers.UI.UIHelper.Instance; }
+        }
+
+        /// <summary>
+        /// Gets the host container (the one <c>App.HostContainer</c> is).
+        /// </summary>
+        public Fenvato.Smartpoint.Helpers.HostContainerClass HostContainer
+        {
+            get { return (Fenvato.Smartpoint.Helpers.HostContainerClass)CoreHelper.Instance; }
+        }
+
+        /// <summary>
         /// Gets if the plugin is enabled or not.
         /// false if the plugin is disabled otherwize true
         /// </summary>

@@ -65,6 +65,11 @@ namespace Fenvato.Smartpoint.Common
         /// </summary>
         bool AutosaveOnWindowClosing { get; set; }
 
+        /// <summary>
+        /// Gets or sets whether the window has no close button.
+        /// </summary>
+        bool NoClose { get; set; }
+
         object FindResource(object resourceKey);
 
         void UpdateLayout();
@@ -86,6 +91,8 @@ namespace Fenvato.Smartpoint.Common
         event System.ComponentModel.CancelEventHandler Closing;
 
         event RoutedEventHandler Loaded;
+
+        event RoutedEventHandler Unloaded;
 
         event RoutedEventHandler GotFocus;
     }
@@ -184,6 +191,15 @@ namespace Fenvato.Smartpoint.Common
         double MinWidth { get; set; }
 
         double MinHeight { get; set; }
+
+        double MaxWidth { get; set; }
+
+        double MaxHeight { get; set; }
+
+        /// <summary>
+        /// Gets or sets the short name the window goes by.
+        /// </summary>
+        string Alias { get; set; }
 
         /// <summary>
         /// Gets or sets whether the window has no close button.

@@ -51,5 +51,16 @@ namespace Fenvato.Smartpoint.Controls
         /// has its search expander instead.
         /// </summary>
         public TEButtonBar ButtonBar { get; set; }
+
+        /// <summary>
+        /// Empties the button bar under the terminal, when it has one.
+        /// </summary>
+        public void ClearButtonBar()
+        {
+            if (this.ButtonBar != null)
+            {
+                this.ButtonBar.Clear();
+            }
+        }
     }
 }

@@ -38,7 +38,94 @@ namespace Fenvato.Smartpoint.Controls
 
         private static void OnBoundTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((SmartRun)d).Text = (string)e.NewValue;
+            ((SmartRun)d).SetPaddedText((string)e.NewValue);
+        }
+
+        public static readonly DependencyProperty DefaultTextProperty =
+            DependencyProperty.Register("DefaultText", typeof(string), typeof(SmartRun), new PropertyMetadata(null, OnDefaultTextChanged));
+
+        private string firstText;
+
+        /// <summary>
+        /// Gets or sets the text the run shows after <see cref="FirstText"/> (bindable, as
+        /// <see cref="BoundText"/>).
+        /// </summary>
+        public string DefaultText
+        {
+            get { return (string)this.GetValue(DefaultTextProperty); }
+            set { this.SetValue(DefaultTextProperty, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the fixed text put in front of <see cref="DefaultText"/>.
+        /// </summary>
+        public string FirstText
+        {
+            get { return this.firstText; }
+            set { this.firstText = value; this.SetPaddedText(value + this.DefaultText); }
+        }
+
+        private static void OnDefaultTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var run = (SmartRun)d;
+            run.SetPaddedText(run.firstText + (string)e.NewValue);
+        }
+
+        private int padLeft;
+
+        private int padRight;
+
+        private int truncateAt;
+
+        /// <summary>
+        /// Gets or sets the length the text is cut to before it is padded; kept when the text
+        /// changes. 0 cuts nothing.
+        /// </summary>
+        public int TruncateAt
+        {
+            get { return this.truncateAt; }
+            set { this.truncateAt = value; this.SetPaddedText(this.Text); }
+        }
+
+        /// <summary>
+        /// Gets or sets the width the text is right-aligned to with leading spaces (as
+        /// <see cref="string.PadLeft(int)"/>); kept when the text changes. 0 pads nothing.
+        /// </summary>
+        public int PadLeft
+        {
+            get { return this.padLeft; }
+            set { this.padLeft = value; this.SetPaddedText(this.Text); }
+        }
+
+        /// <summary>
+        /// Gets or sets the width the text is filled to with trailing spaces (as
+        /// <see cref="string.PadRight(int)"/>); kept when the text changes. 0 pads nothing.
+        /// </summary>
+        public int PadRight
+        {
+            get { return this.padRight; }
+            set { this.padRight = value; this.SetPaddedText(this.Text); }
+        }
+
+        private void SetPaddedText(string text)
+        {
+            text = text ?? string.Empty;
+            if (this.truncateAt > 0 && text.Length > this.truncateAt)
+            {
+                text = text.Substring(0, this.truncateAt);
+            }
+
+            if (this.padLeft > 0)
+            {
+                text = text.PadLeft(this.padLeft);
+            }
+
+            if (this.padRight > 0)
+            {
+                text = text.PadRight(this.padRight);
+            }
+
+            this.Text = text;
         }
     }
 

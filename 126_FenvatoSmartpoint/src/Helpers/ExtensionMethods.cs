@@ -57,6 +57,22 @@ namespace Fenvato.Smartpoint
         }
 
         /// <summary>
+        /// Every element inside <paramref name="element"/> (its visual and logical descendants).
+        /// </summary>
+        public static IEnumerable<DependencyObject> Descendants(this DependencyObject element)
+        {
+            return element.FindChildren<DependencyObject>();
+        }
+
+        /// <summary>
+        /// The elements of type <typeparamref name="T"/> inside <paramref name="element"/>.
+        /// </summary>
+        public static IEnumerable<T> Descendants<T>(this DependencyObject element) where T : DependencyObject
+        {
+            return element.FindChildren<T>();
+        }
+
+        /// <summary>
         /// The logical children of type <typeparamref name="T"/> of <paramref name="element"/>;
         /// all its descendants when <paramref name="recursive"/>.
         /// </summary>

@@ -12,6 +12,33 @@ namespace Fenvato.Smartpoint.Helpers
         }
 
         /// <summary>
+        /// Raised when a program window is created (the older name of OnCreateSmartpointWindow).
+        /// </summary>
+        public event System.EventHandler<System.EventArgs> CreateSmartpointWindow
+        {
+            add { this.OnCreateSmartpointWindow += value; }
+            remove { this.OnCreateSmartpointWindow -= value; }
+        }
+
+        /// <summary>
+        /// Raised when a terminal window changes its connection (the older name of
+        /// OnTerminalConnectionChanged).
+        /// </summary>
+        public event System.EventHandler<Common.TerminalConnectionChangedArgs> TerminalConnectionChanged
+        {
+            add { this.OnTerminalConnectionChanged += value; }
+            remove { this.OnTerminalConnectionChanged -= value; }
+        }
+
+        /// <summary>
+        /// The menu bar of the terminal window that holds <paramref name="terminal"/>.
+        /// </summary>
+        public System.Windows.Controls.Menu GetMenuInContentWindow(Controls.TEControl terminal)
+        {
+            return terminal == null || terminal.SmartpointUserControl == null ? null : terminal.SmartpointUserControl.SmartTerminalMenu;
+        }
+
+        /// <summary>
         /// Adds a tab with a split screen (two terminals) to <paramref name="tabControl"/> of an
         /// older terminal window and numbers the tabs again.
         /// </summary>
@@ -46,6 +73,14 @@ namespace Fenvato.Smartpoint.Helpers
                     this.RestoreWindowLocations(window);
                 }
             }
+        }
+
+        /// <summary>
+        /// Shows an error message in the current terminal, without going to the host.
+        /// </summary>
+        public void ShowErrorMessageInTerminal(string message)
+        {
+            this.ShowMessageInTerminal(message, this.CurrentTEControl);
         }
     }
 }

@@ -896,5 +896,38 @@ namespace Fenvato.Smartpoint.Properties
             get { return ((bool)(this["ShowPromptForMultiPtcFareFiling"])); }
             set { this["ShowPromptForMultiPtcFareFiling"] = value; }
         }
+
+        /// <summary>
+        /// Shows the host replies of an air sell in the PNR viewer instead of the terminal.
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool ShowAirSellResponsesInPnrViewer
+        {
+            get { return ((bool)(this["ShowAirSellResponsesInPnrViewer"])); }
+            set { this["ShowAirSellResponsesInPnrViewer"] = value; }
+        }
+
+        /// <summary>
+        /// Asks the best buy fare quotes for branded fare upsells (BFMU) instead of branded fares (BFM).
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool UseBrandedFareUpsellModifier
+        {
+            get { return ((bool)(this["UseBrandedFareUpsellModifier"])); }
+            set { this["UseBrandedFareUpsellModifier"] = value; }
+        }
+
+        /// <summary>
+        /// Lets the branded fare upsell modifier apply to Worldspan and Garrino too.
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool UseBrandedFareUpsellModifierForGarrino
+        {
+            get { return ((bool)(this["UseBrandedFareUpsellModifierForGarrino"])); }
+            set { this["UseBrandedFareUpsellModifierForGarrino"] = value; }
+        }
     }
 }

@@ -58,8 +58,7 @@ namespace Fenvato.Smartpoint.Helpers.Core
         {
             get
             {
-                return Application.Current != null
-                    && Application.Current.Windows.OfType<Window>().Any(w => w.IsVisible && w.WindowState != WindowState.Minimized);
+                return Application.Current != null && Terminals.AnyWindowShown(Application.Current.Windows);
             }
         }
 
@@ -395,6 +394,13 @@ namespace Fenvato.Smartpoint.Helpers.Core
             internal static readonly Dictionary<TEControl, int> HistoryIndex = new Dictionary<TEControl, int>();
             internal static readonly Dictionary<TEControl, List<CommandHistory>> ContentHistory = new Dictionary<TEControl, List<CommandHistory>>();
             internal static DebugWindow DebugWindow;
+
+            // Kept out of the container's own lambdas, whose shared cache class must load without
+            // WPF (the plug-in loading runs without it).
+            internal static bool AnyWindowShown(WindowCollection windows)
+            {
+                return windows.OfType<Window>().Any(w => w.IsVisible && w.WindowState != WindowState.Minimized);
+            }
         }
     }
 

@@ -463,9 +463,10 @@ namespace Fenvato.Smartpoint.Helpers.Core
 
         private static bool IsPluginType(Type type)
         {
+            // The attribute is looked at first: it needs no other type of the assembly loaded.
             return type.IsClass && type.IsPublic && !type.IsAbstract
-                && typeof(IPlugin).IsAssignableFrom(type)
-                && type.GetCustomAttributes(typeof(SmartPointPluginAttribute), false).Any();
+                && type.GetCustomAttributes(typeof(SmartPointPluginAttribute), false).Any()
+                && typeof(IPlugin).IsAssignableFrom(type);
         }
 
         /// <summary>

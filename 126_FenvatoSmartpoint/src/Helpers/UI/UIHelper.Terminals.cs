@@ -156,6 +156,14 @@ namespace Fenvato.Smartpoint.Helpers.UI
         }
 
         /// <summary>
+        /// Replaces the content of the terminal with <paramref name="paragraph"/>.
+        /// </summary>
+        public void SetTerminalContent(TEControl terminalControl, Paragraph paragraph)
+        {
+            this.SetTerminalContent(terminalControl, paragraph, true);
+        }
+
+        /// <summary>
         /// A highlighted format of the terminal was clicked: its text (kept in the link's Tag) is
         /// sent to the host from the current terminal.
         /// </summary>
@@ -350,6 +358,14 @@ namespace Fenvato.Smartpoint.Helpers.UI
         public void ShowMessageDialog(string message)
         {
             this.ShowMessageBox(message);
+        }
+
+        /// <summary>
+        /// Shows <paramref name="message"/> in a message box with <paramref name="icon"/>.
+        /// </summary>
+        public void ShowMessageDialog(string message, MessageBoxImage icon)
+        {
+            MessageBox.Show(this.GetActiveWindow(), message, "Smartpoint", MessageBoxButton.OK, icon);
         }
 
         public void ShowMessageDialog(string message, ISmartpointWindow owner)

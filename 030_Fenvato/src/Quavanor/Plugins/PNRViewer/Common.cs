@@ -3,7 +3,7 @@ using System.Reflection;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 
-namespace Fenvato.Quavanor.Plugins.PNRViewer
+namespace Fenvato.Smartpoint.Plugins.PNRViewer
 {
     /// <summary>
     /// Shared formatting helpers and desktop dialog names and viewpoint numbers for the booking
@@ -116,15 +116,15 @@ namespace Fenvato.Quavanor.Plugins.PNRViewer
             String sCardCode = "";
             switch (cardType)
             {
-                case CreditCardIssuer.American_Express: sCardCode = "AX"; break;
-                case CreditCardIssuer.Airplus: sCardCode = "TP"; break;
-                case CreditCardIssuer.Diners_Club: sCardCode = "DC"; break;
+                case CreditCardIssuer.AmericanExpress: sCardCode = "AX"; break;
+                case CreditCardIssuer.AirPlus: sCardCode = "TP"; break;
+                case CreditCardIssuer.DinersClub: sCardCode = "DC"; break;
                 case CreditCardIssuer.Discover: sCardCode = "DS"; break;
-                case CreditCardIssuer.Japanese_Credit_Bureau: sCardCode = "JC"; break;
-                case CreditCardIssuer.Master_Card: sCardCode = "MC"; break;
-                case CreditCardIssuer.Non_IATA_Card: sCardCode = "CA"; break;
-                case CreditCardIssuer.Visa: sCardCode = "VI"; break;
-                case CreditCardIssuer.Undefined: sCardCode = ""; break;
+                case CreditCardIssuer.Jcb: sCardCode = "JC"; break;
+                case CreditCardIssuer.MasterCard: sCardCode = "MC"; break;
+                case CreditCardIssuer.MasterCardAccessEuroCard: sCardCode = "CA"; break;
+                case CreditCardIssuer.VisaCard: sCardCode = "VI"; break;
+                case CreditCardIssuer.Unknown: sCardCode = ""; break;
             }
             return sCardCode;
         }

@@ -2,9 +2,9 @@ using System;
 using System.Windows.Documents;
 using Fenvato.TravelData;
 using System.Windows.Input;
-using Fenvato.Quavanor.Helpers;
+using Fenvato.Smartpoint.Helpers;
 
-namespace Fenvato.Quavanor.Plugins.PNRViewer
+namespace Fenvato.Smartpoint.Plugins.PNRViewer
 {
     public partial class PNRPhoneLine : Span
     {

@@ -3,9 +3,9 @@ using System.Windows;
 using System.Windows.Documents;
 using Fenvato.TravelData;
 using System.Windows.Input;
-using Fenvato.Quavanor.Helpers;
+using Fenvato.Smartpoint.Helpers;
 
-namespace Fenvato.Quavanor.Plugins.PNRViewer
+namespace Fenvato.Smartpoint.Plugins.PNRViewer
 {
     public partial class PNRReviewLine : Span
     {

@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Documents;
 using Fenvato.TravelData;
-using Fenvato.Quavanor.Helpers;
+using Fenvato.Smartpoint.Helpers;
 
-namespace Fenvato.Quavanor.Plugins.PNRViewer
+namespace Fenvato.Smartpoint.Plugins.PNRViewer
 {
     public partial class PNRTrainLine : Span
     {
@@ -46,7 +46,7 @@ namespace Fenvato.Quavanor.Plugins.PNRViewer
         /// </summary>
         private string FormatLinkAsterisk()
         {
-            if (this.TrainSegment.SellType == TrainSegmentSellType.Floating)
+            if (this.TrainSegment.SellType == TrainSegmentSellType.Link)
             {
                 return "*";
             }

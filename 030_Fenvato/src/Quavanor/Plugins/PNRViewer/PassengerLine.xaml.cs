@@ -3,10 +3,10 @@ using System.Windows;
 using System.Windows.Documents;
 using Fenvato.TravelData;
 using System.Windows.Input;
-using Fenvato.Quavanor.Helpers;
+using Fenvato.Smartpoint.Helpers;
 
 
-namespace Fenvato.Quavanor.Plugins.PNRViewer
+namespace Fenvato.Smartpoint.Plugins.PNRViewer
 {
     public partial class PassengerLine : Span
     {

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows;
 using System.Collections.Generic;
-using Fenvato.Smartpoint.Plugins.PNRViewer.Model;
 
 
 namespace Fenvato.Smartpoint.Plugins.PNRViewer

@@ -35,7 +35,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                         bindingString = "S";
                         break;
                     case Fenvato.TravelData.TypeOfPayment.CreditCard:
-                    case Fenvato.TravelData.TypeOfPayment.TypeB:
+                    case Fenvato.TravelData.TypeOfPayment.DebitCard:
                         bindingString = Common.getCreditsCardsCode(this.BookingFileProperty.FormOfPayment.Issuer) + this.BookingFileProperty.FormOfPayment.CreditCardNumber.Trim();
 
                         // DateTime.MinValue stands for no parsed date, so the string form is used
@@ -59,21 +59,21 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                             bindingString += "/*" + this.BookingFileProperty.FormOfPayment.CreditCardApprovalCode;
                         }
                         break;
-                    case Fenvato.TravelData.TypeOfPayment.Check:
+                    case Fenvato.TravelData.TypeOfPayment.Cheque:
                         bindingString = "CK";
                         break;
-                    case Fenvato.TravelData.TypeOfPayment.NonRefundable:
-                    case Fenvato.TravelData.TypeOfPayment.MiscellaneousCharge:
+                    case Fenvato.TravelData.TypeOfPayment.NonRef:
+                    case Fenvato.TravelData.TypeOfPayment.Miscellaneous:
                     case Fenvato.TravelData.TypeOfPayment.Invoice:
                         // These three types share one body. Exactly one of the three checks sets
                         // the prefix. Free text is then appended with no separator, so invoice
                         // "123" with remark "ABC" gives "INV123ABC".
-                        if (this.BookingFileProperty.FormOfPayment.TypeOfPayment.Equals(Fenvato.TravelData.TypeOfPayment.NonRefundable))
+                        if (this.BookingFileProperty.FormOfPayment.TypeOfPayment.Equals(Fenvato.TravelData.TypeOfPayment.NonRef))
                         {
                             bindingString = "NONREF";
                         }
 
-                        if (this.BookingFileProperty.FormOfPayment.TypeOfPayment.Equals(Fenvato.TravelData.TypeOfPayment.MiscellaneousCharge))
+                        if (this.BookingFileProperty.FormOfPayment.TypeOfPayment.Equals(Fenvato.TravelData.TypeOfPayment.Miscellaneous))
                         {
                             bindingString = "MS";
                         }
@@ -163,7 +163,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                     // The postal code format depends on the host behind the current GDS. Apollo
                     // gets "*P/" and Worldspan gets "Z/" with no leading star. Any other host
                     // leaves the postal code out of the customer line.
-                    Fenvato.TravelData.Gds cuGDS = App.UIHelper.CurrentTEControl.CurrentGds;
+                    string cuGDS = App.UIHelper.CurrentTEControl.CurrentGds;
                     Fenvato.TravelData.Gds cuHost = Fenvato.Smartpoint.Helpers.FormatsHelper.GetHost(cuGDS);
 
                     if (cuHost == Fenvato.TravelData.Gds.Apollo)
@@ -334,7 +334,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                     bindingStr += this.BookingFileProperty.TicketIssue.Text;
                 }
             }
-            else if (this.BookingFileProperty.TicketIssue.IssuanceType.Equals(Fenvato.TravelData.TicketIssuance.TicketProcessE))
+            else if (this.BookingFileProperty.TicketIssue.IssuanceType.Equals(Fenvato.TravelData.TicketIssuance.Automatic))
             {
                 bindingStr += "TAU";
                 if (this.BookingFileProperty.TicketIssue.BranchPcc != null)
@@ -351,7 +351,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                     bindingStr += "*" + this.BookingFileProperty.TicketIssue.Text;
                 }
             }
-            else if (this.BookingFileProperty.TicketIssue.IssuanceType.Equals(Fenvato.TravelData.TicketIssuance.TicketProcessQueued))
+            else if (this.BookingFileProperty.TicketIssue.IssuanceType.Equals(Fenvato.TravelData.TicketIssuance.TimeLimit))
             {
                 bindingStr += "TAW";
                 if (this.BookingFileProperty.TicketIssue.BranchPcc != null)
@@ -378,7 +378,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                     bindingStr += "*" + this.BookingFileProperty.TicketIssue.Text;
                 }
             }
-            else if (this.BookingFileProperty.TicketIssue.IssuanceType.Equals(Fenvato.TravelData.TicketIssuance.TicketProcessQueued) || this.BookingFileProperty.TicketIssue.IssuanceType.Equals(Fenvato.TravelData.TicketIssuance.ExpressTicket))
+            else if (this.BookingFileProperty.TicketIssue.IssuanceType.Equals(Fenvato.TravelData.TicketIssuance.TimeLimit) || this.BookingFileProperty.TicketIssue.IssuanceType.Equals(Fenvato.TravelData.TicketIssuance.TicketingAtAirport))
             {
                 // The entry is "TL", then the airport code, then the carrier code, then the time
                 // unless it is "0000", then "/" and the date.

@@ -36,7 +36,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             {
                 btnNotepadRemarks.Visibility = Visibility.Visible;
             }
-            if (BookingFileProperty.TicketIssue.IssuanceType != TicketIssuance.None)
+            if (BookingFileProperty.TicketIssue.IssuanceType != TicketIssuance.Unknown)
             {
                 btnTicketingArrangement.Visibility = Visibility.Visible;
             }
@@ -122,9 +122,9 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
 
             // The received field and passenger information buttons exist only on a "1G"
-            // connection, matched without regard to case; passenger information is shown there
+            // (Elsavan) connection; passenger information is shown there
             // even for an empty booking.
-            if (App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds.Equals("1G", System.StringComparison.OrdinalIgnoreCase))
+            if (App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds == Gds.Elsavan)
             {
                 if (BookingFileProperty.BookingFileHaveBeenChanged)
                 {
@@ -138,7 +138,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             // any filed fare even with no fares inside.
             if (BookingFileProperty.PhoneNumbers.Count > 0 || BookingFileProperty.FormOfPayment != null ||
                 BookingFileProperty.CustomerAddress != null || BookingFileProperty.DeliveryAddress != null ||
-                BookingFileProperty.Remarks.Count > 0 || BookingFileProperty.TicketIssue.IssuanceType != TicketIssuance.None ||
+                BookingFileProperty.Remarks.Count > 0 || BookingFileProperty.TicketIssue.IssuanceType != TicketIssuance.Unknown ||
                 BookingFileProperty.ClientFileAssociations.Count > 0 || BookingFileProperty.FiledFares.Count > 0 ||
                 BookingFileProperty.VendorLocators.Count > 0 || BookingFileProperty.VendorRemarks.Count > 0 ||
                 BookingFileProperty.ProgrammaticSsrs.Count > 0 || BookingFileProperty.OtherSupplementaryInformationRemarks.Count > 0 ||
@@ -185,7 +185,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             {
                 Viewer.ShowReviewBookingItem = true;
             }
-            if (BookingFileProperty.TicketIssue.IssuanceType != TicketIssuance.None)
+            if (BookingFileProperty.TicketIssue.IssuanceType != TicketIssuance.Unknown)
             {
                 Viewer.ShowTicket = true;
             }
@@ -246,7 +246,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                 Viewer.ShowMiscellaneous = true;
             }
 
-            if (App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds.Equals("1G", System.StringComparison.OrdinalIgnoreCase))
+            if (App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds == Gds.Elsavan)
             {
                 if (BookingFileProperty.BookingFileHaveBeenChanged)
                 {

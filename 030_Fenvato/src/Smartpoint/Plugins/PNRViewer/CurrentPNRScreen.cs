@@ -598,10 +598,10 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer {
                     passengerType = ".";
                     // Age.Value throws when a child has no age set.
                     remarkOfPax = "P-C" + passenger.Age.Value.ToString("00");
-                } else if (passenger.PassengerType.Equals(PassengerType.Other)) {
+                } else if (passenger.PassengerType.Equals(PassengerType.PassengerTypeCode)) {
                     passengerType = ".";
                     remarkOfPax = "P-" + passenger.SpecificPassengerTypeCode;
-                } else if (passenger.PassengerType.Equals(PassengerType.Unspecified)) {
+                } else if (passenger.PassengerType.Equals(PassengerType.Unknown)) {
                     passengerType = ".";
                 }
 

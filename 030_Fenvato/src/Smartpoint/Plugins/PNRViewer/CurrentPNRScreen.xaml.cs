@@ -256,10 +256,10 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                         // Within one segment, remarks are printed in Category order. Their order
                         // in the booking file is not used.
                         var filteredSegments = segmentInformation.Where(a => a.SegmentNumber == firstSegmentNumber).OrderBy(order => order.Category);
-                        // Single() throws if no segment, or more than one, has this SegmentOrder.
+                        // Single() throws if no segment, or more than one, has this SegmentNumber.
                         // Every associated remark must therefore point at exactly one existing
                         // segment.
-                        var rightSegment = this.BookingFileProperty.Segments.Where(a => a.SegmentOrder == firstSegmentNumber).Single();
+                        var rightSegment = this.BookingFileProperty.Segments.Where(a => a.SegmentNumber == firstSegmentNumber).Single();
                         var segmentLine = new PRNSegmenRemarkLine(rightSegment);
                         segmentLine.formatValues();
                         this.spnAssociatedItinerary.Inlines.Add(segmentLine);

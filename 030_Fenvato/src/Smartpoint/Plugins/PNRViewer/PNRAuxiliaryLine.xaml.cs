@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using Fenvato.Smartpoint.Module;
 using System.Windows.Media.Animation;
 using Fenvato.TravelData;
 

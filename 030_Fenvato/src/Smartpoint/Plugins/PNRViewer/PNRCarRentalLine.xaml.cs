@@ -27,8 +27,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             InitializeComponent();
 
             CarSegmentProperty = carSegment;
-            StartDate = CarSegmentProperty.StartDateTime.formatedDate();
-            EndDate = CarSegmentProperty.EndDateTime.formatedDate();
+            StartDate = Common.formatedDate(CarSegmentProperty.StartDateTime);
+            EndDate = Common.formatedDate(CarSegmentProperty.EndDateTime);
             
             FillData();
 
@@ -50,11 +50,11 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             string location = "";
 
 
-            string flightInfo = "/ARR-" + CarSegmentProperty.StartDateTime.formatedTime();
+            string flightInfo = "/ARR-" + Common.formatedTime(CarSegmentProperty.StartDateTime);
             if (CarSegmentProperty.ArrivalAirVendor != null)
                 flightInfo += "-" + CarSegmentProperty.ArrivalAirVendor.Code + " " + CarSegmentProperty.ArrivalFlightNumber.ToString("0000");
 
-            string leaveDt = "/DT-" + CarSegmentProperty.EndDateTime.formatedTime();
+            string leaveDt = "/DT-" + Common.formatedTime(CarSegmentProperty.EndDateTime);
 
             if (CarSegmentProperty.RateCode != null)
             {
@@ -156,27 +156,27 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
 
             switch (carLocation)
             {
-                case CarPickupLocation.Airport:
+                case CarPickupLocation.AirportTerminal:
                     category = "T"; break;
-                case CarPickupLocation.Bus:
+                case CarPickupLocation.City:
                     category = "C"; break;
-                case CarPickupLocation.Downtown:
+                case CarPickupLocation.DefaultForCity:
                     category = ""; break;
-                case CarPickupLocation.ExpressStation:
+                case CarPickupLocation.EastSuburban:
                     category = "ES"; break;
-                case CarPickupLocation.NotSpecified:
+                case CarPickupLocation.NorthSuburban:
                     category = "NS"; break;
-                case CarPickupLocation.Other:
+                case CarPickupLocation.OffAirport:
                     category = "O"; break;
-                case CarPickupLocation.Pier:
+                case CarPickupLocation.Port:
                     category = "P"; break;
-                case CarPickupLocation.Rail:
+                case CarPickupLocation.Resort:
                     category = "R"; break;
-                case CarPickupLocation.ShuttleStation:
+                case CarPickupLocation.SouthSuburban:
                     category = "SS"; break;
-                case CarPickupLocation.Tour:
+                case CarPickupLocation.TrainStation:
                     category = "X"; break;
-                case CarPickupLocation.WholesalerStation:
+                case CarPickupLocation.WestSuburban:
                     category = "WS"; break;
                 default:
                     category = ""; break;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using Fenvato.Smartpoint.Module;
 using Fenvato.Smartpoint.Plugins.PNRViewer.Properties;
 using Fenvato.Smartpoint.Common;
 using System.Windows.Resources;

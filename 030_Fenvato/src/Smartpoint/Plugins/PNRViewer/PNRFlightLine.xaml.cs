@@ -212,13 +212,13 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                 // For Elsavan, the sell type is checked before the low-cost carrier lookup, so a
                 // guaranteed or sold segment of a low-cost carrier still shows its sell-type
                 // letter. Every result is two characters: the letter plus "*" or a space.
-                if (AirSegmentProperty.SellType.Equals(AirSegmentSellType.Guaranteed))
+                if (AirSegmentProperty.SellType.Equals(AirSegmentSellType.GuaranteedSold))
                     glevel = "G ";
-                else if (AirSegmentProperty.SellType.Equals(AirSegmentSellType.ExternalDcx))
+                else if (AirSegmentProperty.SellType.Equals(AirSegmentSellType.Acknowledged))
                     glevel = "W" + GetVendorLocatorAsterisk();
-                else if (AirSegmentProperty.SellType.Equals(AirSegmentSellType.OptionRqOrWl))
+                else if (AirSegmentProperty.SellType.Equals(AirSegmentSellType.InteractivelyWaitlisted))
                     glevel = "O" + GetVendorLocatorAsterisk();
-                else if (AirSegmentProperty.SellType.Equals(AirSegmentSellType.Space))
+                else if (AirSegmentProperty.SellType.Equals(AirSegmentSellType.LastSeatSold))
                     glevel = "S" + GetVendorLocatorAsterisk();
                 else if (IsLowCostCarrier(AirSegmentProperty.Carrier.Code))
                     glevel = "L" + GetVendorLocatorAsterisk();
@@ -227,9 +227,9 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else if (host == Gds.Apollo)
             {
-                if (AirSegmentProperty.SellType.Equals(AirSegmentSellType.Firm))
+                if (AirSegmentProperty.SellType.Equals(AirSegmentSellType.SecureSold))
                     glevel = "* ";
-                else if (AirSegmentProperty.SellType.Equals(AirSegmentSellType.Guaranteed))
+                else if (AirSegmentProperty.SellType.Equals(AirSegmentSellType.GuaranteedSold))
                     glevel = "¤ ";
                 else
                     glevel = "  ";

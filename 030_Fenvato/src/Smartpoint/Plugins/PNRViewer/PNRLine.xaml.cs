@@ -9,7 +9,6 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
     using Fenvato.Smartpoint.Helpers;
     using Fenvato.Smartpoint.Common;
     using Fenvato.TravelData;
-    using Fenvato.Smartpoint.Helpers.ConfigurationManagement;
     
     /// <summary>
     /// Interaction logic for PNRLine.xaml

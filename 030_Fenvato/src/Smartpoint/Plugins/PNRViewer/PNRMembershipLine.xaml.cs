@@ -9,10 +9,6 @@ using Fenvato.Smartpoint;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Animations;
 using Fenvato.TravelData;
-using Fenvato.Smartpoint.Controls.Edifact;
-using Fenvato.Smartpoint.Plugins.PNRViewer.Plugin.ViewPointLibrary;
-using Fenvato.Smartpoint.Plugins.PNRViewer.Plugin.ViewPointLibrary.Variables;
-using Fenvato.Smartpoint.Plugins.PNRViewer.Plugin.ResponsePNR;
 
 namespace Fenvato.Smartpoint.Plugins.PNRViewer
 {

@@ -10,8 +10,6 @@ using Fenvato.TravelData.Factory;
 using Fenvato.Smartpoint;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Animations;
-using Fenvato.Smartpoint.Controls.Edifact;
-using Fenvato.Smartpoint.Plugins.PNRViewer.Plugin.ResponsePNR;
 
 namespace Fenvato.Smartpoint.Plugins.PNRViewer
 {

@@ -52,7 +52,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             // MinValue counts as no creation time, which gives an empty string. A set time is
             // shown with a trailing "Z".
             if (NotepadLine.CreationDateTime != System.DateTime.MinValue)
-                return " " + System.Convert.ToDateTime(NotepadLine.CreationDateTime).formatedDate() + " " + System.Convert.ToDateTime(NotepadLine.CreationDateTime).formatedTime() + "Z";
+                return " " + Common.formatedDate(System.Convert.ToDateTime(NotepadLine.CreationDateTime)) + " " + Common.formatedTime(System.Convert.ToDateTime(NotepadLine.CreationDateTime)) + "Z";
 
             return "";
 

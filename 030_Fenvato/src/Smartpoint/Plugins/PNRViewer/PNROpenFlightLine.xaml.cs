@@ -55,7 +55,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
 
             this.BookingFileProperty = bookingFile;
 
-            this.FirstSegmentDate = this.OpenAirSegmentProperty.StartDateTime.ToTimeString();
+            this.FirstSegmentDate = DateTimeHelper.ToTimeString(this.OpenAirSegmentProperty.StartDateTime);
 
             this.Status = Common.getStatusCode(this.OpenAirSegmentProperty.SegmentStatusCode);
 

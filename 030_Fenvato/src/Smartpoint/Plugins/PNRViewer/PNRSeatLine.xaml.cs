@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 
-using Fenvato.Smartpoint.Plugins.Utilities.Helpers;
-using Fenvato.CrypticDecom;
 using Fenvato.TravelData;
 using Fenvato.CrypticConverter;
 

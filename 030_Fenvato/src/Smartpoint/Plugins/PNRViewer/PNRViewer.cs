@@ -477,7 +477,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
 
             // Picking a line from the last names list keeps the list on screen and clears only the
             // text after the active start marker. Every other request clears the whole terminal.
-            if(pnrSearch.Action != PnrDisplayAction.RedisplayLastNamesListReceived)
+            if(pnrSearch.Action != PnrDisplayAction.SelectFromList)
                 App.UIHelper.ClearContent(e.TEControl);
             else
                 App.UIHelper.ClearTextAfterActiveSOM(e.TEControl);
@@ -487,9 +487,9 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             // changes. Displays of the current record are still allowed.
             if (BookingFileProperty != null && this.BookingFileProperty.BookingFileHaveBeenChanged)
             {
-                if (pnrSearch.Action == PnrDisplayAction.NamesSearchReceived ||
-                    pnrSearch.Action == PnrDisplayAction.RecordLocatorReceived ||
-                    pnrSearch.Action == PnrDisplayAction.RedisplayLastNamesListReceived)
+                if (pnrSearch.Action == PnrDisplayAction.SearchByName ||
+                    pnrSearch.Action == PnrDisplayAction.SearchByRecordLocator ||
+                    pnrSearch.Action == PnrDisplayAction.SelectFromList)
                 {
                     App.UIHelper.ShowMessageInTerminal("FINISH OR IGNORE", e.TEControl, true);
                     return;
@@ -498,7 +498,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             
             switch (pnrSearch.Action)
             {
-                case PnrDisplayAction.PnrRequested:
+                case PnrDisplayAction.Redisplay:
 
                     // When this setting is on, the host's own record display is also sent to the
                     // terminal, alongside the formatted view.
@@ -510,35 +510,35 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                     this.SetVariablesToFalse();
                     this.RenderResults(null, false, false, false);
                     break;
-                case PnrDisplayAction.NamesSearchReceived:
+                case PnrDisplayAction.SearchByName:
                     this.ListBookingFiles(pnrSearch);
                     break;
-                case PnrDisplayAction.RecordLocatorReceived:
+                case PnrDisplayAction.SearchByRecordLocator:
                     this.SetVariablesToFalse();
                     // The last argument, lastAgentView, is true only for retrievals of another
                     // record: by locator, by list line, or by a single name match.
                     this.RenderResults(pnrSearch.RecordLocator, false, false, true);
                     break;
-                case PnrDisplayAction.DisplayNotepadReceived:                    
+                case PnrDisplayAction.ShowNotepadRemarks:                    
                     // RemarksQualifier is appended to "NP". For example a qualifier "H" gives
                     // "NPH", which DisplayRemarks filters as category "*H".
                     this.DisplayRemarks("NP" + pnrSearch.RemarksQualifier);
                     break;
-                case PnrDisplayAction.DisplayInvoiceReceived:
+                case PnrDisplayAction.ShowInvoiceRemarks:
                     this.DisplayRemarks("DI");
                     break;
-                case PnrDisplayAction.DisplayItineraryReceived:
+                case PnrDisplayAction.ShowItineraryRemarks:
                     this.DisplayRemarks("RI");
                     break;
-                case PnrDisplayAction.AllPnrReceived:
+                case PnrDisplayAction.ShowAll:
                     this.SetVariablesToFalse();
                     this.RenderResults(null, true, false, false);
                     break;
-                case PnrDisplayAction.RedisplayLastNamesListReceived:
+                case PnrDisplayAction.SelectFromList:
                     // PnrListNumber is the line number the agent picked from the last names list.
                     this.BookingFileByLineNumber(pnrSearch.PnrListNumber);
                     break;
-                case PnrDisplayAction.RedisplayBookingFilesFoundList:
+                case PnrDisplayAction.RedisplayList:
                     //When the entry R is received, this method loads list of booking file
                     //that was found.
                     this.RedisplayBookingFilesList();
@@ -993,7 +993,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             try
             {
                 // The current connection's factory must be a ElsavanFactory.
-                ElsavanFactory factory = App.UIHelper.CurrentTEControl.Connection.CommunicationFactory as ElsavanFactory;
+                Fenvato.TravelData.Factory.ElsavanFactory factory = App.UIHelper.CurrentTEControl.Connection.CommunicationFactory as Fenvato.TravelData.Factory.ElsavanFactory;
 
                 // The web services factory is told to send all requests in one session, so the
                 // multi-part retrieval uses the same host context.
@@ -1046,7 +1046,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             BookingFile pNRBookingFile = null;
             try
             {
-                ElsavanFactory factory = App.UIHelper.CurrentTEControl.Connection.CommunicationFactory as ElsavanFactory;
+                Fenvato.TravelData.Factory.ElsavanFactory factory = App.UIHelper.CurrentTEControl.Connection.CommunicationFactory as Fenvato.TravelData.Factory.ElsavanFactory;
 
                 if (factory is ElsavanWebServicesFactory)
                     ((ElsavanWebServicesFactory)factory).SendAllRequestsInASession = true;

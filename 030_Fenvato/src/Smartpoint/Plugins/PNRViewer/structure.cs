@@ -9,9 +9,7 @@ using System.Windows.Threading;
 using Fenvato.Smartpoint.Common;
 using Fenvato.TravelData;
 using Fenvato.Smartpoint.Helpers;
-using Fenvato.Smartpoint.Client.Controls;
 using Fenvato.TravelData.Factory;
-using Fenvato.Smartpoint.ExceptionManager;
 
 namespace Fenvato.Smartpoint.Plugins.PNRViewer
 {    
@@ -631,10 +629,10 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             DueOrPaidRelatedSegmentType tempType = type;
             switch (tempType)
             {
-                case DueOrPaidRelatedSegmentType.None:
+                case DueOrPaidRelatedSegmentType.Surface:
                     date = "S";
                     break;
-                case DueOrPaidRelatedSegmentType.Air:
+                case DueOrPaidRelatedSegmentType.AirTaxi:
                     date = "X";
                     break;
                 case DueOrPaidRelatedSegmentType.Car:
@@ -643,7 +641,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                 case DueOrPaidRelatedSegmentType.Hotel:
                     date = "H";
                     break;
-                case DueOrPaidRelatedSegmentType.Invoice:
+                case DueOrPaidRelatedSegmentType.Tour:
                     date = "C";
                     break;
                 default:

@@ -1,0 +1,5 @@
+// The plug-in names the program's terminal parts without their namespace (Fenvato.Smartpoint.Controls).
+global using TEControl = Fenvato.Smartpoint.Controls.TEControl;
+global using SmartRun = Fenvato.Smartpoint.Controls.SmartRun;
+// The program's translations, named without their namespace (Fenvato.Smartpoint.Common).
+global using TranslationManager = Fenvato.Smartpoint.Common.TranslationManager;
