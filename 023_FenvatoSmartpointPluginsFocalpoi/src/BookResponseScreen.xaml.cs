@@ -2,19 +2,8 @@ using System.Media;
 using System.Windows;
 using System.Windows.Controls;
 using Fenvato.CrypticConverter;
-using Fenvato.CrypticConverter.Commands.DataStructures;
-using Fenvato.CrypticConverter.Commands.DataStructures.Air;
-using Fenvato.CrypticConverter.Interfaces;
-using Fenvato.CrypticConverter.FareModel;
-using Fenvato.CrypticConverter.Vpc;
-using Fenvato.DesktopHelper.Entity;
-using Fenvato.DesktopHelper.Services;
 using Fenvato.Smartpoint.Controls;
-using Fenvato.Smartpoint.Entity;
-using Fenvato.Smartpoint.Infrastructure;
-using Fenvato.Smartpoint.Interface;
 using Fenvato.TravelData;
-using Fenvato.TravelData.Builtins.SinglePcc.Air;
 
 
 namespace Fenvato.Smartpoint.Plugins.FocalpointShopping

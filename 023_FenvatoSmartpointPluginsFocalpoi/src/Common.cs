@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Fenvato.Host;
 
 namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
 {

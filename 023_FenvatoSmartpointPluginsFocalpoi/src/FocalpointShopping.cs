@@ -8,12 +8,15 @@ using System.Xml.XPath;
 using Fenvato.CrypticConverter;
 using Fenvato.DesktopHelper;
 using Fenvato.Smartpoint.Common;
+using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 using Fenvato.TravelData.Search;
 using BothShoppingScreen = Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost.BothShoppingScreen;
+using ElsavanFactory = Fenvato.TravelData.Factory.ElsavanFactory;
+using HostUserSettings = Fenvato.Smartpoint.Common.HostUserSettings;
 using ShoppingScreen = Fenvato.Smartpoint.Plugins.FocalpointShopping.ShoppingScreen;
 
 namespace Fenvato.Smartpoint.Plugins.FocalpointShopping

@@ -8,8 +8,6 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
     using System.Windows.Input;
 
     using Fenvato.Smartpoint.Helpers;
-    using Fenvato.Smartpoint.CommonTravel;
-    using Fenvato.Smartpoint.Plugins.FocalpointShopping.Helpers;
 
     using Fenvato.Smartpoint.Common;
 

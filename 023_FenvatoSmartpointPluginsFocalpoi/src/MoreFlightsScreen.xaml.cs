@@ -37,7 +37,7 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
         {            
             int optionCount = 0;
 
-            foreach (Fenvato.TravelData.FlightGroupCollection histoGroupCollection in ShopOption.ItineraryOptions)
+            foreach (FlightGroupCollection histoGroupCollection in ShopOption.ItineraryOptions)
             {
                 if (optionCount == 0)
                 {

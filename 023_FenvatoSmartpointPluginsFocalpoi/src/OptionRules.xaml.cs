@@ -5,7 +5,6 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
         using System.Windows.Documents;
         using Fenvato.TravelData;
         using Fenvato.TravelData.Search;
-        using Fenvato.Smartpoint.CommonTravel;
         using Fenvato.Smartpoint.Common;
         using System.Collections.ObjectModel;
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using Fenvato.Host;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers;
 

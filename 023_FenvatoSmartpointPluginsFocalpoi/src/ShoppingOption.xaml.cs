@@ -15,6 +15,7 @@ using Fenvato.TravelData.Search;
 using Fenvato.TravelData.Factory;
 using Fenvato.DesktopHelper;
 using Fenvato.CrypticConverter;
+using ElsavanFactory = Fenvato.TravelData.Factory.ElsavanFactory;
 
 namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
 {
@@ -128,6 +129,14 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
         public int ItineraryIndex { get; private set; }
 
         public FlightShopOption ShopOption { get; private set; }
+
+        /// <summary>
+        /// Gets the segment lines of the option, in the order shown.
+        /// </summary>
+        public IList<ShoppingSegment> SegmentList
+        {
+            get { return this.SegmentsSpan.Inlines.OfType<ShoppingSegment>().ToList(); }
+        }
 
         public string MoreLinkText
         {

@@ -7,7 +7,6 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
     using System.Windows;
     using System.Windows.Documents;
     using System.Windows.Input;
-    using Fenvato.DesktopHelper.UIControls;
     using Fenvato.Smartpoint.Animations;
     using Fenvato.Smartpoint.Common;
     using Fenvato.Smartpoint.Controls;
@@ -617,7 +616,7 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
         /// <param name="shopResponse">Response to the low cost fare request.</param>
         internal void AddWarningMessagesToTerminal(LowCostFareResponse shopResponse)
         {
-            if (shopResponse.WarningMessage != WarningMessage.None)
+            if (shopResponse.WarningMessage != WarningMessage.NoWarningOrError)
             {
                 switch (shopResponse.WarningMessage)
                 {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using Fenvato.Smartpoint;
 using Fenvato.Smartpoint.Common;
 using System.Windows.Controls;
-using Fenvato.TravelData.Booking;
 using System.Windows;
-using Fenvato.Smartpoint.Plugins.Search;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Search;
 

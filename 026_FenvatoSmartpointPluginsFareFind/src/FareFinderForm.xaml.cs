@@ -5,7 +5,6 @@ using Fenvato.Smartpoint.Common;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using Fenvato.Smartpoint.Plugins.Search;
 using Fenvato.TravelData;
 using System.Text.RegularExpressions;
 using System.Globalization;

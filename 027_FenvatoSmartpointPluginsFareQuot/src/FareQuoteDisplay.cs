@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.Terminal;
 using Fenvato.TravelData.Factory;
 
 namespace Fenvato.Smartpoint.Plugins.FareQuoteDisplay

@@ -5,6 +5,7 @@ using System.Windows.Media;
 using System.Windows.Input;
 using System.Windows;
 using Fenvato.Smartpoint.Common;
+using Fenvato.Smartpoint.Controls;
 using System.Text.RegularExpressions;
 using System.Collections.ObjectModel;
 

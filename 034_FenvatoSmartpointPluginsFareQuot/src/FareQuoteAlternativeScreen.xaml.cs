@@ -7,6 +7,7 @@ namespace Fenvato.Smartpoint.Plugins.FareQuoteAlternative {
     using System.Windows.Media.Animation;
     using System.Collections.ObjectModel;
     using Fenvato.TravelData.Factory;
+    using Fenvato.Smartpoint.Common;
     using System.Text.RegularExpressions;
 
     /// <summary>

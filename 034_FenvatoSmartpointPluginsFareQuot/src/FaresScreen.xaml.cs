@@ -7,6 +7,8 @@ namespace Fenvato.Smartpoint.Plugins.FareQuoteAlternative {
     using System.Windows.Media.Animation;
     using System.Collections.ObjectModel;
     using Fenvato.TravelData.Factory;
+    using Fenvato.Smartpoint.Common;
+    using Fenvato.Smartpoint.Controls;
 
     /// <summary>
     /// Interaction logic for FaresScreen.xaml

@@ -210,6 +210,28 @@ namespace Fenvato.TravelData
         public AirSegment ConnectingToSegment { get; internal set; }
 
         /// <summary>
+        /// Gets the connection this segment belongs to, in travel order: from the first segment of
+        /// the chain (following <see cref="ConnectingFromSegment"/> back) to the last (following
+        /// <see cref="ConnectingToSegment"/>). A segment without connections is a group of one.
+        /// </summary>
+        public Collection<AirSegment> GetConnectionGroup()
+        {
+            AirSegment first = this;
+            while (first.ConnectingFromSegment != null)
+            {
+                first = first.ConnectingFromSegment;
+            }
+
+            var group = new Collection<AirSegment>();
+            for (AirSegment segment = first; segment != null; segment = segment.ConnectingToSegment)
+            {
+                group.Add(segment);
+            }
+
+            return group;
+        }
+
+        /// <summary>
         /// Connecting Connection property of AirSegment class.
         /// </summary>
         public bool Connection { get; internal set; }

@@ -18,6 +18,8 @@ namespace Fenvato.TravelData
         ///<summary>Passive, confirmed.</summary>
         PassiveOK,
         ///<summary>Confirmed.</summary>
-        OK
+        OK,
+        ///<summary>Sold if seats are available.</summary>
+        RequestAvailable
     }
 }

@@ -414,7 +414,37 @@ namespace Fenvato.TravelData
         /// <summary>
         /// Credit card on file (EMD generator, 099).
         /// </summary>
-        CreditOnFile
+        CreditOnFile,
+
+        /// <summary>
+        /// Electronically authorized payment (filed fare display, 016).
+        /// </summary>
+        ElectronicallyAuthorized,
+
+        /// <summary>
+        /// Paid online (filed fare display, 016).
+        /// </summary>
+        Online,
+
+        /// <summary>
+        /// Billed to the traveller's personal account (filed fare display, 016).
+        /// </summary>
+        BilledToPersonalAccount,
+
+        /// <summary>
+        /// Billed directly to the customer (filed fare display, 016).
+        /// </summary>
+        DirectBill,
+
+        /// <summary>
+        /// Billed directly to a third party (filed fare display, 016).
+        /// </summary>
+        ThirdPartyDirectBilled,
+
+        /// <summary>
+        /// Invoiced to a third party (filed fare display, 016).
+        /// </summary>
+        ThirdPartyInvoice
     }
 
 

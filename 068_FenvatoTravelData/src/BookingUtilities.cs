@@ -106,6 +106,10 @@ namespace Fenvato.TravelData
         /// broker, part 057).
         /// </summary>
         BBPTwin,
+        /// <summary>
+        /// Any other passenger type; its own passenger type code tells which.
+        /// </summary>
+        Other,
     }
 
     /// <summary>

@@ -157,7 +157,15 @@ namespace Fenvato.TravelData
         //
         // Summary:
         //     The client file is of personal profile type and contains profile data.
-        PersonalFile = 4
+        PersonalFile = 4,
+        //
+        // Summary:
+        //     A booking file's association to a client file by its client file ID.
+        ClientFileID = 5,
+        //
+        // Summary:
+        //     A booking file's association to a client file by its account code.
+        AccountCode = 6
     }
     //
     // Summary:

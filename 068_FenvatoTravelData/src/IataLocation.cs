@@ -49,6 +49,14 @@ namespace Fenvato.TravelData {
         }
 
         /// <summary>
+        /// Initializes a new instance of the IataLocation class for the airport <paramref name="code"/>.
+        /// </summary>
+        /// <param name="code">IATA code.</param>
+        public IataLocation(String code)
+            : this(code, LocationType.Airport) {
+        }
+
+        /// <summary>
         /// Rail stations are looked up by carrier and code joined with "=", so carrier "XX" and
         /// code "ABC" match "XX=ABC".
         /// </summary>

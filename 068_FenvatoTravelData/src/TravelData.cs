@@ -2570,7 +2570,18 @@ namespace Fenvato.TravelData
         /// 
         ///  
         /// </summary>
-        TotalAmount
+        TotalAmount,
+        /// <summary>
+        /// The categories the hotel rate rules screen also sorts rules into (currency, penalty,
+        /// no-show and base amount regulations, average, minimum and maximum rates).
+        /// </summary>
+        Currency,
+        PenaltyRegulations,
+        NoShowRegulations,
+        BaseAmount,
+        AverageRate,
+        MinimumRate,
+        MaximumRate
     }
 
     /// <summary>

@@ -7,7 +7,8 @@
 //           request's root element name and one of the values in the request (for example a
 //           record locator), then the one held for the root element name alone; with none held,
 //           an ErrText "NO DATA" answer
-//   SubmitTerminalTransaction   the entry itself, as the screen shows it
+//   SubmitTerminalTransaction   the next screen held for the entry (HoldScreen), else the entry
+//           itself, as the screen shows it
 // Answers are set by code (Hold). A fault text, when set, is answered to every XML request as a
 // SOAP fault instead.
 using System;
@@ -30,6 +31,7 @@ namespace XmlSelectService
         private readonly HttpListener listener = new HttpListener();
         private readonly Dictionary<string, string> answers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private readonly List<string> requests = new List<string>();
+        private readonly Dictionary<string, Queue<string>> screens = new Dictionary<string, Queue<string>>(StringComparer.OrdinalIgnoreCase);
         private readonly Thread thread;
         private int sessions;
 
@@ -67,6 +69,21 @@ namespace XmlSelectService
             lock (answers)
             {
                 answers[string.IsNullOrEmpty(value) ? rootName : rootName + "_" + value] = answerXml;
+            }
+        }
+
+        /// <summary>Holds a screen (lines separated by "\n") to answer the next time this entry is sent.</summary>
+        public void HoldScreen(string entry, string screen)
+        {
+            lock (screens)
+            {
+                Queue<string> held;
+                if (!screens.TryGetValue(entry, out held))
+                {
+                    screens[entry] = held = new Queue<string>();
+                }
+
+                held.Enqueue(screen);
             }
         }
 
@@ -126,7 +143,7 @@ namespace XmlSelectService
                     Write(context, 200, Result(name, null));
                     break;
                 case "SubmitTerminalTransaction":
-                    Write(context, 200, Result(name, new XText(">" + (string)operation.Element(Service + "Request"))));
+                    Write(context, 200, Result(name, new XText(Screen((string)operation.Element(Service + "Request")))));
                     break;
                 case "SubmitXml":
                 case "SubmitXmlOnSession":
@@ -148,6 +165,20 @@ namespace XmlSelectService
                     Write(context, 500, Fault("Unknown operation " + name));
                     break;
             }
+        }
+
+        private string Screen(string entry)
+        {
+            lock (screens)
+            {
+                Queue<string> held;
+                if (screens.TryGetValue(entry, out held) && held.Count > 0)
+                {
+                    return held.Dequeue();
+                }
+            }
+
+            return ">" + entry;
         }
 
         private string Find(XElement request)

@@ -8,13 +8,11 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost
     using System.Windows.Documents;
     using Fenvato.DesktopHelper;
     using Fenvato.Smartpoint.Common;
-    using Fenvato.Smartpoint.Controls.PaperTicket.Wpf.PaperTicket.Controls;
     using Fenvato.Smartpoint.Helpers;
     using Fenvato.Smartpoint.Plugins.FocalpointShopping.Properties;
     using Fenvato.TravelData;
     using Fenvato.TravelData.Factory;
     using Fenvato.TravelData.Search;
-    using Fenvato.TravelData.Utils;
 
     /// <summary>
     /// Screen that merges host fares (ShopOptions) with web-service trip solutions (LccShopOptions)

@@ -10,15 +10,11 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost
        using System.Windows.Input;
        using System.Diagnostics;
 
-       using Fenvato.DesktopHelper.CalsCommand;
        using Fenvato.Smartpoint.Common;
        using Fenvato.Smartpoint.Helpers;
        using Fenvato.TravelData;
-       using Fenvato.TravelData.CalsCommand;
        using Fenvato.TravelData.Search;
        using Fenvato.CrypticConverter;
-       using Fenvato.Smartpoint.Plugins.FocalpointShopping.Helpers;
-       using Fenvato.Smartpoint.CommonTravel;
 
        /// <summary>
        /// Interaction logic for LccShoppingOption.xaml

@@ -11,3 +11,12 @@ using System.Runtime.CompilerServices;
 // The content broker client (parts 057, 084 and 091) fills fares, segments and responses through
 // the internal setters and uses the internal Elsavan helpers.
 [assembly: InternalsVisibleTo("Fenvato.TravelData.ContentBroker")]
+
+// The calculator (part 128) groups the segments of a fare line with the Elsavan connection
+// reviewer.
+[assembly: InternalsVisibleTo("Fenvato.Smartpoint.Calculator")]
+
+// The hotel and car sell plug-ins (parts 032 and 039) build the frequent flyer of a sell from the
+// agent's entry through its internal setters.
+[assembly: InternalsVisibleTo("Fenvato.Smartpoint.Plugins.HotelSell")]
+[assembly: InternalsVisibleTo("Fenvato.Smartpoint.Plugins.CarSell")]

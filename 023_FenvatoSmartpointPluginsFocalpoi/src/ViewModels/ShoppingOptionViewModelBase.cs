@@ -1,0 +1,28 @@
+using System.Collections.ObjectModel;
+using Fenvato.MvvmHelper.ViewModels;
+using Fenvato.Smartpoint.CommonLibrary.Shopping;
+
+namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.ViewModels
+{
+    /// <summary>
+    /// One option line of a shopping result: the priced option it shows and the action links that
+    /// the shopping extensions add to its toolbar.
+    /// </summary>
+    public abstract class ShoppingOptionViewModelBase : SimpleViewModelBase
+    {
+        protected ShoppingOptionViewModelBase()
+        {
+            this.CustomActionToolbar = new ObservableCollection<CustomActionViewModelBase>();
+        }
+
+        /// <summary>
+        /// Gets or sets the priced flight option shown by the line.
+        /// </summary>
+        public FlightShopOption ShopOption { get; set; }
+
+        /// <summary>
+        /// Gets the action links shown in the option's toolbar, in the order they were added.
+        /// </summary>
+        public ObservableCollection<CustomActionViewModelBase> CustomActionToolbar { get; private set; }
+    }
+}
