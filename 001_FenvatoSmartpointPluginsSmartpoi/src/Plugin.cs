@@ -263,7 +263,7 @@ namespace Fenvato.Smartpoint.Plugins.SmartpointUpdates
                         SmartpointUserInfo = new SmartpointUserInfo
                         {
                             SignOn = this.EncodeSignOnToASCII(UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentSession.ActiveArea.SignOnIdentifier),
-                            ClientId = connection.ConnectionName.ClientId,
+                            ClientId = connection.ConnectionName.ClientID,
                             CountryCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.LocalCity.CountryCode,
                             CityCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.LocalCity.CityCode,
                             Pcc = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentPcc,
@@ -407,7 +407,7 @@ namespace Fenvato.Smartpoint.Plugins.SmartpointUpdates
                                     // Restart the GetUpdates cycle
                                     if (getUpdatesDispatcher != null)
                                     {
-                                        getUpdatesDispatcher.Restart();
+                                        getUpdatesDispatcher.Restart(null);
                                     }
                                 }
                                 else

@@ -4,7 +4,7 @@ using System.Security.Cryptography;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.Smartpoint.Helpers.Tracing;
+using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.Plugins.ReferenceDataUpdater.Model;
 using Fenvato.Smartpoint.Plugins.ReferenceDataUpdater.Properties;

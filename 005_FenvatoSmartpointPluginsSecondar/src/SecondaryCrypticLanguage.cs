@@ -20,8 +20,8 @@ namespace Fenvato.Smartpoint.Plugins.SecondaryCrypticLanguage
 
         private void TerminalCommunication_TerminalPreSend(object sender, TerminalEventArgs e)
         {
-            var hostFromTag = Gds.NotSet;
-            var hostToTag = Gds.NotSet;
+            var hostFromTag = Gds.None;
+            var hostToTag = Gds.None;
             var tagged = false;
 
             // if the entry is tagged #1G: bla bla bla
@@ -67,9 +67,9 @@ namespace Fenvato.Smartpoint.Plugins.SecondaryCrypticLanguage
             {
                 if (currentHost == Gds.Elsavan)
                 {
-                    currentHost = Gds.WorldSpan;
+                    currentHost = Gds.Worldspan;
                 }
-                else if (currentHost == Gds.WorldSpan)
+                else if (currentHost == Gds.Worldspan)
                 {
                     currentHost = Gds.Elsavan;
                 }

@@ -5,7 +5,6 @@ using System.Xml;
 
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers;
-using Fenvato.Smartpoint.Interfaces;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Fenvato.Smartpoint.Common;
+using Fenvato.Smartpoint.Controls;
 using System.Windows;
 using Fenvato.Smartpoint.Helpers;
 using System.Windows.Controls;
@@ -55,7 +56,7 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
                 {
                     // The office code is written to the current terminal's connection, which need
                     // not be the connection that was queried.
-                    App.UIHelper.CurrentTEControl.Connection.HostUserSettings.CurrentPcc = pcc;
+                    App.UIHelper.CurrentTEControl.Connection.HostUserSettings.RefreshCurrentPcc();
                 }
             }
 
@@ -290,7 +291,7 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
                 App.UIHelper.RegisterUIElement(wnd);
             }
             wnd.ResizeMode = ResizeMode.NoResize;
-            wnd.Title = TranslationManager.Instance.Translate("EMULATION_DIALOG_WINDOW_TITLE");
+            wnd.Title = TranslationManager.Instance.Translate("EMULATION_DIALOG_WINDOW_TITLE").ToString();
 
             wnd.Content = emulationDialog;
             wnd.Width = emulationDialog.Width;
@@ -322,7 +323,7 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
                 if (panel != null)
                 {
                     panel.Children.Add(areaSwitcherControl);
-                    Common.ExtensionMethods.Refresh(terminalWindow);
+                    ExtensionMethods.Refresh(terminalWindow);
                 }
             }
 
@@ -399,9 +400,9 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
                         }
                         else
                         {
-                            // An empty office code is still written here when the auto-display
-                            // setting is off.
-                            App.UIHelper.CurrentTEControl.Connection.HostUserSettings.CurrentPcc = pcc;
+                            // The host reads the office code again here, also when none was
+                            // found and the auto-display setting is off.
+                            App.UIHelper.CurrentTEControl.Connection.HostUserSettings.RefreshCurrentPcc();
                         }
                     }
                    

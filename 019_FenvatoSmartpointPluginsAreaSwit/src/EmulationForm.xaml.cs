@@ -62,7 +62,7 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
             if (!Regex.IsMatch(pcc, @"^[a-z0-9]{3,4}$", RegexOptions.IgnoreCase))
             {
                 var translatedMsg = TranslationManager.Instance.Translate("GLOBALEMULATION_PCC_FORMAT_MESSAGE");
-                App.UIHelper.ShowMessageDialog(translatedMsg);
+                App.UIHelper.ShowMessageDialog(translatedMsg.ToString());
                 PccBox.Focus();
             }
             else
@@ -103,7 +103,7 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
                 }
                 else
                 {
-                    App.UIHelper.ShowMessageDialog(errorMessage, parentWindow);
+                    App.UIHelper.ShowMessageDialog(errorMessage, parentWindow as ISmartpointWindow);
                     this.PccBox.Text = string.Empty;
                     this.PccBox.Focus();
                     // On error the dialog stays open with the box cleared, and the settings are
@@ -127,15 +127,15 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
 
                 parentWindow.Close();
 
-                // Outside switchable access the host is asked for the office code again; inside
-                // it, the code is parsed from the emulation response itself.
+                // The host is asked for the office code again, in or out of switchable access (the
+                // program's host settings take the office code only from the session).
                 if (!App.UIHelper.IsInSwitchableAccess(App.UIHelper.CurrentTEControl))
                 {
                     this.HostConnection.HostUserSettings.RefreshCurrentPcc();
                 }
                 else
                 {
-                    this.HostConnection.HostUserSettings.CurrentPcc = AreaSwitcher.GetCurrentPcc(responseLines.ToList ());   
+                    this.HostConnection.HostUserSettings.RefreshCurrentPcc();   
                 }
 
                 App.UIHelper.GoToLastSOM(App.UIHelper.CurrentTEControl);

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Fenvato.DesktopHelper;
-using Fenvato.DesktopHelper.Controls;
+using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Common;
 
 namespace Fenvato.Smartpoint.Plugins.AreaSwitcher

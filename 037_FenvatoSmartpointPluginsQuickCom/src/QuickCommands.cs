@@ -6,7 +6,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint;
-using Fenvato.Smartpoint.Windows;
 using System.Windows.Input;
 using Fenvato.Smartpoint.Collections;
 using Fenvato.DesktopHelper;

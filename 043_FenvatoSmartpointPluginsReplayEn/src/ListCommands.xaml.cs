@@ -10,6 +10,7 @@ using System.Windows.Input;
 
 namespace Fenvato.Smartpoint.Plugins.ReplayEntries
 {
+    using Constants = Fenvato.Smartpoint.Plugins.ReplayEntries.Common.Constants;
     /// <summary>
     /// Interaction logic for ListCommands.xaml
     /// </summary>

@@ -6,11 +6,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Fenvato.Smartpoint.Common;
+using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.TravelData;
 
 namespace Fenvato.Smartpoint.Plugins.ReplayEntries
 {
+    using Constants = Fenvato.Smartpoint.Plugins.ReplayEntries.Common.Constants;
     #region Plugin initialization & attributes
 
     [SmartPointPlugin(

@@ -4,7 +4,7 @@ namespace ViewtripPlugin
     using System.Linq;
     using Fenvato.Smartpoint;
     using Fenvato.Smartpoint.Common;
-    using Fenvato.Smartpoint.App;
+    using Fenvato.Smartpoint.Controls;
     using Fenvato.TravelData;
     using Fenvato.TravelData.Factory;
     using System.Diagnostics;

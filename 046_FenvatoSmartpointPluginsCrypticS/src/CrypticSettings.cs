@@ -2,6 +2,8 @@ using Fenvato.Smartpoint.Common;
 using System.Windows;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.TravelData;
+using Fenvato.TravelData.Helpers;
+using Fenvato.Smartpoint.Controls;
 using System;
 using System.Collections.Generic; 
 
@@ -36,7 +38,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
             ConnectionType ct = window.TEConfiguration.ConnectionType;
             if (ct == null) return availableKeyboardMappings;
 
-            Gds gds = FormatsHelper.GetHost(ct.Gds);
+            Gds gds = ct.Gds;
             GdConnection gdc = window.TEConfiguration.ConnectionType as GdConnection;
             // Only GdConnection carries the mode flag; any other connection uses WsApsCryptic
             // here, but line 159 then rejects every mapping because gdc is null.
@@ -101,7 +103,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
             // current one.
             if (activeMapping != null && !applicableKeyboardMappings.Contains(activeMapping))
             {
-                App.UIHelper.SetKeyboardMapping(window, null);
+                App.UIHelper.SetKeyboardMapping(window.SmartpointUserControl, null);
                 activeMapping = null;
             }
 
@@ -114,7 +116,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
                 {
                     if (km.ApplyAsDefault)
                     {
-                        App.UIHelper.SetKeyboardMapping(window, km);
+                        App.UIHelper.SetKeyboardMapping(window.SmartpointUserControl, km);
                     }
                 }
             }
@@ -187,13 +189,13 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
                 {
                     // Compares the raw GDS code with the language code exactly, so case
                     // differences pass.
-                    string hostCode = te.TEConfiguration.ConnectionType.Gds;
+                    string hostCode = te.TEConfiguration.ConnectionType.Gds.ToCode();
                     if (secondaryLanguage == hostCode)
                     {
                         string message = TranslationManager.Instance.Translate("SECONDARY_CRYPTIC_LANGUAGE_CANNOT_BE_THE_SAME_AS_HOST_CONNECTION").ToString();
                         App.UIHelper.ShowMessageDialog(message);
                         // Clears the secondary language and then shows the message.
-                        App.UIHelper.SetSecondaryCrypticLanguage(te, String.Empty);
+                        te.TEConfiguration.SecondaryCrypticLanguage = String.Empty;
                     }
                 }
 

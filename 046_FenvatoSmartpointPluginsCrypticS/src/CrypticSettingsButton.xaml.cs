@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using Fenvato.Smartpoint.Common;
  
 namespace Fenvato.Smartpoint.Plugins.CrypticSettings
 {

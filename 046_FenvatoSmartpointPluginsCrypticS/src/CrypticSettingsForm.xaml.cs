@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Fenvato.Smartpoint.Common;
+using Fenvato.TravelData.Helpers;
 using System;
  
 namespace Fenvato.Smartpoint.Plugins.CrypticSettings
@@ -147,7 +148,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
             {
                 // The primary language is stored before the host check. If the host check then
                 // fails, the save is partial and the dialog stays open.
-                App.UIHelper.SetPrimaryCrypticLanguage(TerminalWindow, primaryLanguage);
+                TerminalWindow.TEConfiguration.PrimaryCrypticLanguage = primaryLanguage;
             }
 
             // The secondary cryptic language must not be the same as the host connection.
@@ -155,7 +156,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
             {
                 // Same rule as on a connection change, but here the save stops instead of clearing
                 // the value.
-                string hostCode = TerminalWindow.TEConfiguration.ConnectionType.Gds;
+                string hostCode = TerminalWindow.TEConfiguration.ConnectionType.Gds.ToCode();
                 if (secondaryLanguage == hostCode)
                 {
                     string message = TranslationManager.Instance.Translate("SECONDARY_CRYPTIC_LANGUAGE_CANNOT_BE_THE_SAME_AS_HOST_CONNECTION").ToString();
@@ -164,7 +165,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
                 }
 
                 // An empty key is stored as it is, which clears the secondary language.
-                App.UIHelper.SetSecondaryCrypticLanguage(TerminalWindow, secondaryLanguage);
+                TerminalWindow.TEConfiguration.SecondaryCrypticLanguage = secondaryLanguage;
             }
             
             KeyboardMapping km = null;
@@ -172,7 +173,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
             {
                 km = ((KeyValuePair<KeyboardMapping, string>)KeyboardMappingCombo.SelectedItem).Key;
             }
-            App.UIHelper.SetKeyboardMapping(TerminalWindow, km);
+            App.UIHelper.SetKeyboardMapping(TerminalWindow.SmartpointUserControl, km);
 
             // Read back from the helper rather than taken from the combo box, so the button shows
             // what was actually stored.

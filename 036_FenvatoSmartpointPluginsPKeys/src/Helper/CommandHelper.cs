@@ -29,7 +29,7 @@ namespace Fenvato.Smartpoint.Plugins.PKeys.Helper
     /// <summary>
     /// Provides common methods that can be used to work with input commands.
     /// </summary>
-    internal static class CommandHelper
+    internal static partial class CommandHelper
     {
         #region Fields
 

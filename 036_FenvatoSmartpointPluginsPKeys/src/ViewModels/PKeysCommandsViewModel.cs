@@ -124,7 +124,7 @@ namespace Fenvato.Smartpoint.Plugins.PKeys.ViewModels
             string gds = String.Empty;
             // Any GDS other than Focalpoint or Garrino leaves gds empty, so only entries without
             // attributes pass the filter below.
-            if (UIHelper.Instance.CurrentTEControl.Gds == Gds.Focalpoint)
+            if (UIHelper.Instance.CurrentTEControl.Gds == Gds.Elsavan)
             {
                 gds = "PCC";
             }

@@ -15,7 +15,6 @@ using Microsoft.Win32;
 using Telerik.Windows.Controls;
 using Fenvato.MvvmHelper;
 using Fenvato.MvvmHelper.ViewModels;
-using Fenvato.Smartpoint.CommandLib.Factories;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.InstallationData;
