@@ -14,6 +14,8 @@ using Fenvato.TravelData;
 using Fenvato.TravelData.Air.Shopping;
 using Fenvato.TravelData.Domain.Common;
 using Fenvato.TravelData.Search;
+using FlightGroupCollection = Fenvato.TravelData.Air.Shopping.FlightGroupCollection;
+using FlightShopOption = Fenvato.Smartpoint.CommonLibrary.Shopping.FlightShopOption;
 
 namespace Fenvato.Smartpoint.Plugins.MenuItemInjector
 {

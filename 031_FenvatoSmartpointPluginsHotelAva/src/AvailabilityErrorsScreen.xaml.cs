@@ -9,7 +9,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
     /// <summary>
     /// Interaction logic for AvailabilityErrorsScreen.xaml
     /// </summary>
-    public partial class AvailabilityErrorsScreen : Fenvato.Smartpoint.Common.SmartParagraph
+    public partial class AvailabilityErrorsScreen : Fenvato.Smartpoint.SmartParagraph
     {
         public AvailabilityErrorsScreen(HotelResponse response)
         {

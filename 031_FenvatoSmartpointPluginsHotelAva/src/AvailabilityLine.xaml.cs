@@ -201,7 +201,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
         {
             // A positive minimum rate shows prices even when the status is not Available or
             // Outstanding.
-            if (Property.MinimumRate > 0 || Property.Availability == Fenvato.TravelData.HotelAvailability.Available || Property.Availability == Fenvato.TravelData.HotelAvailability.Outstanding) {
+            if (Property.MinimumRate > 0 || Property.Availability == Fenvato.TravelData.HotelAvailability.PropertyIsAvailable || Property.Availability == Fenvato.TravelData.HotelAvailability.PropertyIsAvailableOnRequest) {
                 Inlines.Remove(UnavailabilityFooter);
             } else {
                 // The unavailable footer shows the search error text in place of prices.
@@ -241,10 +241,10 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
             string result = String.Empty;
             switch (Property.Availability)
             {
-                case Fenvato.TravelData.HotelAvailability.Available:
+                case Fenvato.TravelData.HotelAvailability.PropertyIsAvailable:
                     result = "A";
                     break;
-                case Fenvato.TravelData.HotelAvailability.NotAvailable:
+                case Fenvato.TravelData.HotelAvailability.PropertyIsNotAvailable:
                     if (!String.IsNullOrEmpty(ErrorMessage))
                     {
                         // These two messages turn the unavailable footer into a link to the rates
@@ -273,7 +273,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                         result = " ";
                     }
                     break;
-                case Fenvato.TravelData.HotelAvailability.Outstanding:
+                case Fenvato.TravelData.HotelAvailability.PropertyIsAvailableOnRequest:
                     result = "O";
                     break;
                 default:

@@ -14,8 +14,6 @@ using Fenvato.Smartpoint.Helpers;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 
-using Fenvato.TravelData.AirTicket;
-using Fenvato.Smartpoint.Cryptic;
 using Fenvato.TravelData.Request;
 using Fenvato.TravelData.Search;
 
@@ -212,7 +210,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
 
                 //If the hotel is not available then get the error mesaage from the error messages always are the same order
 
-                if (property.Availability.Equals(Fenvato.TravelData.HotelAvailability.NotAvailable) && property.MinimumRate <= 0 && hotelResponse.ErrorMessages != null && hotelResponse.ErrorMessages.Count > countproptoose)
+                if (property.Availability.Equals(Fenvato.TravelData.HotelAvailability.PropertyIsNotAvailable) && property.MinimumRate <= 0 && hotelResponse.ErrorMessages != null && hotelResponse.ErrorMessages.Count > countproptoose)
                 {
                     // Error messages are consumed in order, one per unavailable property with no
                     // rate; once they run out the remaining such hotels get an empty message.

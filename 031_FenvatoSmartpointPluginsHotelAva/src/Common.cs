@@ -16,28 +16,28 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
             string compassPoint = string.Empty;
             switch (heading)
             {
-                case CompassHeading.N:
+                case CompassHeading.North:
                     compassPoint = "N";
                     break;
-                case CompassHeading.NE:
+                case CompassHeading.Northeast:
                     compassPoint = "NE";
                     break;
-                case CompassHeading.E:
+                case CompassHeading.East:
                     compassPoint = "E";
                     break;
-                case CompassHeading.SE:
+                case CompassHeading.Southeast:
                     compassPoint = "SE";
                     break;
-                case CompassHeading.S:
+                case CompassHeading.South:
                     compassPoint = "S";
                     break;
-                case CompassHeading.SW:
+                case CompassHeading.Southwest:
                     compassPoint = "SW";
                     break;
-                case CompassHeading.W:
+                case CompassHeading.West:
                     compassPoint = "W";
                     break;
-                case CompassHeading.NW:
+                case CompassHeading.Northwest:
                     compassPoint = "NW";
                     break;
             }
@@ -55,7 +55,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                 case DistanceUnit.Kilometers:
                     unit = "K";
                     break;
-                case DistanceUnit.Undefined:
+                case DistanceUnit.Unknown:
                 case DistanceUnit.Miles:
                 default:
                     unit = "M";
@@ -75,7 +75,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                 case DistanceUnit.Kilometers:
                     unit = "KM";
                     break;
-                case DistanceUnit.Undefined:
+                case DistanceUnit.Unknown:
                 case DistanceUnit.Miles:
                 default:
                     unit = "ML";
@@ -96,7 +96,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                 case CreditCardIssuer.AmericanExpress:
                     code = "AX";
                     break;
-                case CreditCardIssuer.TravelPlan:
+                case CreditCardIssuer.AirPlus:
                     code = "TP";
                     break;
                 case CreditCardIssuer.DinersClub:
@@ -105,19 +105,19 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                 case CreditCardIssuer.Discover:
                     code = "DS";
                     break;
-                case CreditCardIssuer.JCB:
+                case CreditCardIssuer.Jcb:
                     code = "JC";
                     break;
                 case CreditCardIssuer.MasterCard:
                     code = "MC";
                     break;
-                case CreditCardIssuer.MasterCard1:
+                case CreditCardIssuer.MasterCardAccessEuroCard:
                         code = "CA";
                         break;
-                case CreditCardIssuer.Visa:
+                case CreditCardIssuer.VisaCard:
                     code = "VI";
                     break;
-                case CreditCardIssuer.Undefined:
+                case CreditCardIssuer.Unknown:
                     code = "";
                     break;
             }
@@ -150,7 +150,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
             string mealPlanDescription;
             switch (mealPlan)
             {
-                case HotelMealPlan.Undefined:
+                case HotelMealPlan.Unknown:
                     mealPlanDescription = string.Empty;
                     break;
                 case HotelMealPlan.AllInclusive:
@@ -234,13 +234,13 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
 
             switch (type)
             {
-                case BestAvailableRateParticipantType.InProperty:
+                case BestAvailableRateParticipantType.Participant:
                     initialParticipant = "!";
                     break;
-                case BestAvailableRateParticipantType.Web:
+                case BestAvailableRateParticipantType.EnhancedParticipant:
                     initialParticipant = "#";
                     break;
-                case BestAvailableRateParticipantType.Ignored:
+                case BestAvailableRateParticipantType.NonParticipant:
                 default:
                     initialParticipant = " ";
                     break;

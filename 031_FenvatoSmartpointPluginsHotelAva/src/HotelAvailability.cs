@@ -47,8 +47,8 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
             BrowserWindow.Width = System.Windows.SystemParameters.FullPrimaryScreenWidth;
             BrowserWindow.Closing += new System.ComponentModel.CancelEventHandler(BrowserWindow_Closing);
             BrowserWindow.ContentRendered += BrowserWindow_ContentRendered;
-            HotelAvailability.App.UIHelper.RegisterUIElement(BrowserWindow);
-            HotelAvailability.App.UIHelper.EmbedInDesktop(BrowserWindow);
+            App.UIHelper.RegisterUIElement(BrowserWindow);
+            App.UIHelper.EmbedInDesktop(BrowserWindow);
             LastSeachDictionary = new Dictionary<TEControl, HotelSearch>();
             // Only entries that start with HOA, HOC, HOD, HOI, HOU or HOV are matched for handling
             // by this plugin.
@@ -161,7 +161,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
             catch (Exception ex)
             {
                 Tracing.LogError(ex, ex.ToString());
-                HotelAvailability.App.UIHelper.ShowMessageDialog(ex.Message);
+                App.UIHelper.ShowMessageDialog(ex.Message);
             }
 
             return returns;
@@ -184,7 +184,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
 
                     var terminalHotelDescription = new HotelDescriptionScreen(hotelId, checkInDate, checkOutDate);
 
-                    HotelAvailability.App.UIHelper.SetTerminalContent(HotelAvailability.App.UIHelper.CurrentTEControl, terminalHotelDescription);
+                    App.UIHelper.SetTerminalContent(App.UIHelper.CurrentTEControl, terminalHotelDescription);
                 }
             }
             catch (DesktopUserNotSignedOnException)
@@ -215,7 +215,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
             catch (Exception ex)
             {
                 Tracing.LogError(ex, ex.ToString());
-                HotelAvailability.App.UIHelper.ShowMessageDialog(ex.Message);
+                App.UIHelper.ShowMessageDialog(ex.Message);
             }
 
             return returns;
@@ -711,7 +711,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
             string galCryptics = base.UIHelper.GetPrimaryCrypticLanguage(base.UIHelper.CurrentTEControl);
             ConversionFactory conversionFactory = ConversionFactory.CreateFactory(galCryptics);
 
-            HostUserSettings hotelUserSettings = App.UIHelper.CurrentTEControl.Connection.HostUserSettings;
+            var hotelUserSettings = App.UIHelper.CurrentTEControl.Connection.HostUserSettings;
 
             HotelSearch hotelSearch = null;
 
@@ -1001,7 +1001,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                         }
                         else
                         {
-                            HotelAvailability.App.UIHelper.ShowMessageInTerminal("NO VALID ACTIVE DISPLAY", e.TEControl, true);
+                            App.UIHelper.ShowMessageInTerminal("NO VALID ACTIVE DISPLAY", e.TEControl, true);
                         }
                     }
                     else if (regexMatchAnyClassCode.IsMatch(capital))
@@ -1065,7 +1065,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                         int lineNumber;
                         // If the converter rejects the entry, Handled stays false and the entry
                         // goes to the host unchanged.
-                        if (conversionFactory.CheckHODcommand(capital, out lineNumber))
+                        if (conversionFactory.CheckHODcommand(capital, out string hodNumber, out _) && int.TryParse(hodNumber, out lineNumber))
                         {
                             e.TerminalEntry = "";
                             e.Handled = true;
@@ -1075,7 +1075,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                     else if (e.TerminalEntry.ToUpper().StartsWith("HOD"))
                     {
                         int lineNumber;
-                        if (conversionFactory.CheckHODcommand(capital, out lineNumber))
+                        if (conversionFactory.CheckHODcommand(capital, out string hodNumber, out _) && int.TryParse(hodNumber, out lineNumber))
                         {
                             e.TerminalEntry = "";
                             e.Handled = true;
@@ -1193,7 +1193,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                 //ORIGINAL IMPLEMENTATION - CONTINUE TO USE - CONTINUATION METHOD.
                 try
                 {
-                    ElsavanFactory elsavanFactory = App.UIHelper.CurrentTEControl.Connection.CommunicationFactory as ElsavanFactory;
+                    var elsavanFactory = App.UIHelper.CurrentTEControl.Connection.CommunicationFactory as Fenvato.TravelData.Factory.ElsavanFactory;
                     // For the web-services factory, requests are sent in a single session before
                     // the file is retrieved.
                     if (elsavanFactory is ElsavanWebServicesFactory)

@@ -13,20 +13,13 @@ using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Plugins;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
-using Fenvato.Smartpoint.Cryptic;
 using Fenvato.TravelData.Request;
 
 
 using Fenvato.TravelData;
-using Fenvato.TravelData.AirTicket;
-using Fenvato.Smartpoint.Cryptic;
 using Fenvato.TravelData.Request;
 using Fenvato.TravelData.Search;
 
-using Fenvato.Smartpoint.Interpreter.QsiInterpreter;
-using Fenvato.Design.Base;
-using Fenvato.Design.Base.Controls;
-using Fenvato.Design;
 namespace Fenvato.Smartpoint.Plugins.HotelAvailability
 {
     /// <summary>
@@ -217,7 +210,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                 // The header is filled only after this call returns, so a failure leaves the
                 // address and time runs blank.
                 ReadOnlyCollection<Keyword> keywords =
-                    factory.GetHotelDescriptionCategories(this.Hotel);
+                    factory.GetHotelDescriptionCategories(this.Hotel).Keywords.AsReadOnly();
 
                 // Configure the layout of the screen
                 this.AddHeaderInformation();
@@ -304,7 +297,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                 // This path needs the factory to be a ElsavanFactory; any other type fails the
                 // cast and ends in the general catch, which shows the message.
                 ReadOnlyCollection<Keyword> keywords =
-                    (factory as CommunicationFactory).GetHotelDescriptionCategories(availObject);
+                    (factory as CommunicationFactory).GetHotelDescriptionCategories(availObject).Keywords.AsReadOnly();
 
                 // Assigned only after the categories call succeeds, because the header and keyword
                 // lines read from it.

@@ -9,8 +9,6 @@ using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.TravelData;
-using Fenvato.TravelData.AirTicket;
-using Fenvato.Smartpoint.Cryptic;
 using Fenvato.TravelData.Request;
 using Fenvato.TravelData.Search;
 

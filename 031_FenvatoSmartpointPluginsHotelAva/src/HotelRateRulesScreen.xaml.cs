@@ -8,11 +8,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Fenvato.Smartpoint.Common;
-using Fenvato.TravelData.Framework;
 using Fenvato.TravelData.Factory;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Search;
-using Fenvato.TravelData.Queries.Hotel;
 using System.Globalization;
 using Fenvato.Smartpoint.Helpers;
 
@@ -47,7 +45,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                                     HotelRoom room,
                                     HotelRoomRatesScreen parentScreen,
                                     PositionedFlowDocument previousScreen,
-                                    int? insertAfter)
+                                    int? insertAfter = null)
         {
             InitializeComponent();
             SearchParameters = searchParameters;
@@ -118,7 +116,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                             }
                             hasAddressRule = true;
                             break;
-                        case HotelTextRulesCategory.Telephone:
+                        case HotelTextRulesCategory.Phone:
                             PhoneLine.Text = rule.Rule;
                             hasAddressRule = true;
                             break;
@@ -131,25 +129,25 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                             PromotionalDataSpan.Inlines.Add(new LineBreak());
                             lineCount++;
                             break;
-                        case HotelTextRulesCategory.RoomTextFront:
+                        case HotelTextRulesCategory.RateText:
                             RateTextSpan.Inlines.Add(ruleRun);
                             RateTextSpan.Inlines.Add(new LineBreak());
                             lineCount++;
                             hasRateTextRule = true;
                             break;
-                        case HotelTextRulesCategory.PackageQualification:
+                        case HotelTextRulesCategory.Packages:
                             PackageSpan.Inlines.Add(ruleRun);
                             PackageSpan.Inlines.Add(new LineBreak());
                             lineCount++;
                             hasPackageRule = true;
                             break;
-                        case HotelTextRulesCategory.PropertyDescription:
+                        case HotelTextRulesCategory.Property:
                             PropertyDescriptionSpan.Inlines.Add(ruleRun );
                             PropertyDescriptionSpan.Inlines.Add(new LineBreak());
                             lineCount++;
                             hasPropertyRule = true;
                             break;
-                        case HotelTextRulesCategory.RatePlanDescription:
+                        case HotelTextRulesCategory.RateDescription:
                             RDSpan.Inlines.Add(ruleRun);
                             RDSpan.Inlines.Add(new LineBreak());
                             lineCount++;
@@ -159,22 +157,22 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                             CurrencySpan.Inlines.Add(new LineBreak());
                             lineCount++;
                             break;
-                        case HotelTextRulesCategory.DepositRules:
+                        case HotelTextRulesCategory.Deposit:
                         case HotelTextRulesCategory.PenaltyRegulations:
-                        case HotelTextRulesCategory.CancelRegulations:
+                        case HotelTextRulesCategory.Cancellation:
                         case HotelTextRulesCategory.NoShowRegulations:
                         case HotelTextRulesCategory.BaseAmount:
                             RulesSpan.Inlines.Add(ruleRun);
                             RulesSpan.Inlines.Add(new LineBreak());
                             lineCount++;
                             break;
-                        case HotelTextRulesCategory.GuaranteeRequirementsF7:
+                        case HotelTextRulesCategory.Guarantee:
                             hasF7Rule = true;
                             RulesSpanF7.Inlines.Add(ruleRun);
                             RulesSpanF7.Inlines.Add(new LineBreak());
                             lineCount++;
                             break;
-                        case HotelTextRulesCategory.GuaranteeRequirementsG0:
+                        case HotelTextRulesCategory.Location:
                             hasG0Rule = true;
                             RulesSpanG0.Inlines.Add(ruleRun);
                             RulesSpanG0.Inlines.Add(new LineBreak());
@@ -277,7 +275,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
         private void LoadCurrencySpan(ReadOnlyCollection<HotelTextRule> rules)
         {
             //Currency rates
-            IEnumerable<HotelTextRule> cuRulesAvg = from r in rules where r.Category == HotelTextRulesCategory.AverageRate || r.Category == HotelTextRulesCategory.Total select r;
+            IEnumerable<HotelTextRule> cuRulesAvg = from r in rules where r.Category == HotelTextRulesCategory.AverageRate || r.Category == HotelTextRulesCategory.TotalAmount select r;
             List<HotelTextRule> curListAvg = new List<HotelTextRule>();
             curListAvg.AddRange(cuRulesAvg);
 
@@ -396,7 +394,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
 
             // Only a DepositRequired guarantee adds a line; other guarantee values add nothing
             // here.
-            if (rules.Guarantee == HotelRoomGuarantee.DepositRequired && rules.Guarantee != null)
+            if (rules.Guarantee == HotelRoomGuarantee.Deposit && rules.Guarantee != null)
             {
                 Rule = "DEPOSIT REQUIRED";
                 RuleSpan.Inlines.Add(new Run(Rule));

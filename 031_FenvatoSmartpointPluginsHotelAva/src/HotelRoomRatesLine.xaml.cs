@@ -83,14 +83,14 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
             // Pricing wins.
             foreach (HotelRoomPricing pricing in Room.Pricing)
             {
-                if (pricing.RateType == HotelRateType.PrimaryApproximate    ||
-                    pricing.RateType == HotelRateType.PrimaryActual         ||
-                    pricing.RateType == HotelRateType.PrimaryLocalCurrency)
+                if (pricing.RateType == HotelRateType.ApproximateTotalExcludingTaxes    ||
+                    pricing.RateType == HotelRateType.ApproximateTotalIncludingTaxes         ||
+                    pricing.RateType == HotelRateType.ApproximateTotalIncludingTaxesAndSurcharges)
                 {
                     // For example 1234.5 in USD with a PrimaryActual rate gives "1234.50 USD AP".
                     approximateTotal = pricing.Amount.ToString("#########.00", CultureInfo.GetCultureInfo("en-US"));
                     approximateTotal += " " + pricing.Currency.Code;
-                    if (pricing.RateType == HotelRateType.PrimaryActual)
+                    if (pricing.RateType == HotelRateType.ApproximateTotalIncludingTaxes)
                     {
                         approximateTotal += " AP";
                     }
@@ -105,16 +105,16 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
             string roomGuarantee = string.Empty;
             switch (Room.Guarantee)
             {
-                case HotelRoomGuarantee.None:
+                case HotelRoomGuarantee.Unspecified:
                     roomGuarantee = "";
                     break;
-                case HotelRoomGuarantee.Guaranteed:
+                case HotelRoomGuarantee.Guarantee:
                     roomGuarantee = "G";
                     break;
                 case HotelRoomGuarantee.Deposit:
                     roomGuarantee = "D";
                     break;
-                case HotelRoomGuarantee.Prepay:
+                case HotelRoomGuarantee.Prepayment:
                     roomGuarantee = "P";
                     break;
                 default:
@@ -127,13 +127,13 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
         private void ShowCompletePricePlusMatches()
         {
             string matches = string.Empty;
-            if (Room.MatchChildCount == MatchType.Got)
+            if (Room.MatchChildCount == MatchType.Match)
                 matches += "CH/";
-            if (Room.MatchCribs == MatchType.Got)
+            if (Room.MatchCribs == MatchType.Match)
                 matches += "CR/";
-            if (Room.MatchAdultRollaways == MatchType.Got)
+            if (Room.MatchAdultRollaways == MatchType.Match)
                 matches += "RA/";
-            if (Room.MatchChildRollaways == MatchType.Got)
+            if (Room.MatchChildRollaways == MatchType.Match)
                 matches += "RC/";
             if (matches != string.Empty)
             {

@@ -5,10 +5,7 @@ using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.Factory;
 using Fenvato.Smartpoint.Helpers;
-using Fenvato.Smartpoint.PluginsCommon;
-using Fenvato.Smartpoint.PluginsCommon.Common;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 using Fenvato.TravelData.Search;
@@ -24,7 +21,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
     /// </summary>
     public partial class HotelRoomRatesScreen: SmartParagraph
     {
-        public HotelRoomRatesScreen(HotelProperty property, HotelSearch searchParameters, AvailabilityScreen parentScreen, PositionedFlowDocument previousScreen, int? insertAfter)
+        public HotelRoomRatesScreen(HotelProperty property, HotelSearch searchParameters, AvailabilityScreen parentScreen, PositionedFlowDocument previousScreen, int? insertAfter = null)
         {
             this.InitializeComponent();
             

@@ -11,12 +11,9 @@ using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
-using Fenvato.TravelData.AirTicket;
-using Fenvato.Smartpoint.Cryptic;
 using Fenvato.TravelData.Request;
 using Fenvato.TravelData.Search;
 
-using Fenvato.Smartpoint.Interpreter.QsiInterpreter;
 
 namespace Fenvato.Smartpoint.Plugins.HotelAvailability
 {

@@ -15,7 +15,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
         /// The lines are built at once from the response. InsertAfter and the availability flag are
         /// passed to every line unchanged.
         /// </summary>
-        public SimilarNamesScreen(HotelSearch hotelSearch, HotelResponse response, bool availabilityCall, int? insertAfter)
+        public SimilarNamesScreen(HotelSearch hotelSearch, HotelResponse response, bool availabilityCall, int? insertAfter = null)
         {
             InitializeComponent();
             Search = hotelSearch;

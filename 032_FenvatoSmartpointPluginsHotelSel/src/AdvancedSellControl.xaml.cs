@@ -280,7 +280,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelSell
             // Only the first message is shown. Validation stops at the first failure anyway, so at
             // most one message is collected.
             Window window = Window.GetWindow(this);
-            App.UIHelper.ShowMessageDialog(this.ErrorMessages.First(), window);
+            App.UIHelper.ShowMessageDialog(this.ErrorMessages.First(), window as Fenvato.Smartpoint.Common.ISmartpointWindow);
         }
 
         /// <summary>
@@ -305,7 +305,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelSell
                     }
                     else
                     {
-                        serverResponse = elsavan.BookHotelSegment(this.Room, bookingParameters, (int)this.InsertAfter);
+                        serverResponse = elsavan.BookHotelSegment(this.Room, bookingParameters, (int)this.InsertAfter, false, null);
                     }
 
                     // The response screen replaces the terminal content and keeps PreviousScreen
@@ -621,15 +621,15 @@ namespace Fenvato.Smartpoint.Plugins.HotelSell
                 case "MC":
                     return CreditCardIssuer.MasterCard;
                 case "VI":
-                    return CreditCardIssuer.Visa;
+                    return CreditCardIssuer.VisaCard;
                 case "JC":
-                    return CreditCardIssuer.JCB;
+                    return CreditCardIssuer.Jcb;
                 case "TP":
-                    return CreditCardIssuer.TravelpPlus;
+                    return CreditCardIssuer.AirPlus;
                 case "CA":
-                    return CreditCardIssuer.CarteBleue;
+                    return CreditCardIssuer.MasterCardAccessEuroCard;
                 default:
-                    return CreditCardIssuer.Other;
+                    return CreditCardIssuer.OtherIssuer;
             }
         }
 

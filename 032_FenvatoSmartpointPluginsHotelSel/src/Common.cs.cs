@@ -159,19 +159,19 @@ namespace Fenvato.Smartpoint.Plugins.HotelSell
             string cardTypeCode = string.Empty;
             switch (cardType)
             {
-                case CreditCardIssuer.AmericanAirlines:
+                case CreditCardIssuer.AmericanExpress:
                     cardTypeCode = "AX";
                     break;
-                case CreditCardIssuer.TravelParticipant:
+                case CreditCardIssuer.AirPlus:
                     cardTypeCode = "TP";
                     break;
-                case CreditCardIssuer.Diners:
+                case CreditCardIssuer.DinersClub:
                     cardTypeCode = "DC";
                     break;
                 case CreditCardIssuer.Discover:
                     cardTypeCode = "DS";
                     break;
-                case CreditCardIssuer.JapanCredit:
+                case CreditCardIssuer.Jcb:
                     cardTypeCode = "JC";
                     break;
                 case CreditCardIssuer.MasterCard:
@@ -180,7 +180,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelSell
                 case CreditCardIssuer.CarteBlanche:
                     cardTypeCode = "CA";
                     break;
-                case CreditCardIssuer.Visa:
+                case CreditCardIssuer.VisaCard:
                     cardTypeCode = "VI";
                     break;
                 default:

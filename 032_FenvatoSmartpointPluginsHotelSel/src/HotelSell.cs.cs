@@ -5,7 +5,6 @@ namespace Fenvato.Smartpoint.Plugins.HotelSell
     using System.Windows;
     using System.Windows.Controls;
     using Fenvato.Smartpoint.Common;
-    using Fenvato.Smartpoint.Themes;
     using Fenvato.TravelData.Search;
     using Fenvato.TravelData;
     using Fenvato.TravelData.Factory;
@@ -165,7 +164,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelSell
                 BookingFileResponse bookingFileResponse = null;
                 if (pos.HasValue)
                 {
-                    bookingFileResponse = factory.BookHotelSegment(hotelRoom, hotelParameters, pos.Value);
+                    bookingFileResponse = factory.BookHotelSegment(hotelRoom, hotelParameters, pos.Value, false, null);
                 }
                 else
                 {

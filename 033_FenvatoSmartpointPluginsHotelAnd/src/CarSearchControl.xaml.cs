@@ -5,6 +5,7 @@ using System.Windows.Input;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 using Fenvato.TravelData.Search;
+using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers;
 using System.Text.RegularExpressions;
 using System.Linq;
@@ -485,7 +486,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                 ElsavanFactory gf = (ElsavanFactory)App.UIHelper.CurrentTEControl.Connection.CommunicationFactory;
 
                 //load the city/airport box -- draws from SearchManager
-                IataLocation iataLocation = new IataLocation(locationCode.ToUpper(), LocationType.CityOrAirport);
+                IataLocation iataLocation = new IataLocation(locationCode.ToUpper(), LocationType.AirportOrCityAirportPreferred);
                 // This exception is caught by the general handler below and shown to the agent.
                 // The list is left holding only "Any".
                 if (iataLocation.CityCode == null)
@@ -592,18 +593,18 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
         {
             switch (location)
             {
-                case CarPickupLocation.Undefined:
+                case CarPickupLocation.DefaultForCity:
                     return string.Empty;
 
                 // Airport malls and airport terminals share headings and are told apart only by
                 // the prime-location flag.
-                case CarPickupLocation.AirportMalls:
+                case CarPickupLocation.OffAirport:
                     if (isPrimeLocation)
                         return "AIRPORT MAIN LOCATIONS";
                     else
                         return "AIRPORT SECONDARY LOCATIONS";
 
-                case CarPickupLocation.AirportTerminals:
+                case CarPickupLocation.AirportTerminal:
                     if (isPrimeLocation)
                         return "AIRPORT MAIN LOCATIONS";
                     else
@@ -615,19 +616,19 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                 case CarPickupLocation.Port:
                     return "PORT LOCATIONS";
 
-                case CarPickupLocation.Rail:
+                case CarPickupLocation.TrainStation:
                     return "RAIL LOCATIONS";
 
-                case CarPickupLocation.SuburbanNorth:
+                case CarPickupLocation.NorthSuburban:
                     return "NORTH SUBURBAN LOCATIONS";
 
-                case CarPickupLocation.SuburbanEast:
+                case CarPickupLocation.EastSuburban:
                     return "EAST SUBURBAN LOCATIONS";
 
-                case CarPickupLocation.SuburbanSouth:
+                case CarPickupLocation.SouthSuburban:
                     return "SOUTH SUBURBAN LOCATIONS";
 
-                case CarPickupLocation.SuburbanWest:
+                case CarPickupLocation.WestSuburban:
                     return "WEST SUBURBAN LOCATIONS";
 
                 case CarPickupLocation.Resort:
@@ -643,23 +644,23 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
             // Always returns two characters so the distance column stays aligned in the list.
             switch (compassHeading)
             {
-                case CompassHeading.Unknown:
+                case CompassHeading.AnyDirection:
                     return "  ";
                 case CompassHeading.North:
                     return "N ";
-                case CompassHeading.NorthEast:
+                case CompassHeading.Northeast:
                     return "NE";
                 case CompassHeading.East:
                     return "E ";
-                case CompassHeading.SouthEast:
+                case CompassHeading.Southeast:
                     return "SE";
                 case CompassHeading.South:
                     return "S ";
-                case CompassHeading.SouthWest:
+                case CompassHeading.Southwest:
                     return "SW";
                 case CompassHeading.West:
                     return "W ";
-                case CompassHeading.NorthWest:
+                case CompassHeading.Northwest:
                     return "NW";
                 default:
                     return "  ";

@@ -4,19 +4,14 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Fenvato.Smartpoint.Common;
 using Fenvato.TravelData;
-using Fenvato.TravelData.Accounting;
 using Fenvato.TravelData.Factory;
 using System.Globalization;
-using Fenvato.TravelData.Factory.ElsavanVersions;
 using Fenvato.CrypticConverter;
-using Fenvato.TravelData.Model.MiscellaneousNotes;
 using System.IO.IsolatedStorage;
-using Fenvato.TravelData.Pricing;
 using Fenvato.TravelData.Search;
 using System.Windows;
 using System.Windows.Threading;
 using System.Runtime.Remoting.Messaging;
-using Fenvato.TravelData.Model.BookingFileModel.Commands;
 using System.Windows.Controls;
 
 namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
@@ -112,7 +107,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
         /// <returns></returns>
         internal BookingFile GetCurrentBookingFile()
         {
-            ElsavanFactory elsavanFactory = (App.UIHelper.CurrentTEControl.Connection.CommunicationFactory as ElsavanFactory);
+            var elsavanFactory = (App.UIHelper.CurrentTEControl.Connection.CommunicationFactory as Fenvato.TravelData.Factory.ElsavanFactory);
             return elsavanFactory.RetrieveCurrentBookingFile();
         }
 
@@ -214,7 +209,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                     return;
                 }
 
-                carSearch.SortOrder = CarAvailabilitySortOrder.SortByPrice;
+                carSearch.SortOrder = CarAvailabilitySortOrder.ApproximateTotal;
 
                 // With no flight before the entered number, the entry itself must supply a
                 // location or a reference point.

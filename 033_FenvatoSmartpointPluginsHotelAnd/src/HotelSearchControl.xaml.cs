@@ -8,6 +8,7 @@ using Fenvato.TravelData;
 using System.Text.RegularExpressions;
 using Fenvato.TravelData.Factory;
 using Fenvato.TravelData.Search;
+using Fenvato.Smartpoint.Common;
 
 namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
 {
@@ -201,21 +202,21 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
         /// <returns>Enum object of the hotel location.</returns>
         private HotelLocation DecodeHotelLocation(string code)
         {
-            HotelLocation hotelLocation = HotelLocation.None;
+            HotelLocation hotelLocation = HotelLocation.Unknown;
 
             switch (code)
             {
                 case "A":
-                    hotelLocation = HotelLocation.AirportZone;
+                    hotelLocation = HotelLocation.Airport;
                     break;
                 case "BE":
                     hotelLocation = HotelLocation.Beach;
                     break;
                 case "BU":
-                    hotelLocation = HotelLocation.BusinessArea;
+                    hotelLocation = HotelLocation.Business;
                     break;
                 case "C":
-                    hotelLocation = HotelLocation.Capital;
+                    hotelLocation = HotelLocation.City;
                     break;
                 case "CO":
                     hotelLocation = HotelLocation.Country;
@@ -224,16 +225,16 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                     hotelLocation = HotelLocation.Downtown;
                     break;
                 case "EN":
-                    hotelLocation = HotelLocation.EntertainmentDistrict;
+                    hotelLocation = HotelLocation.Entertainment;
                     break;
                 case "FI":
-                    hotelLocation = HotelLocation.FinancialArea;
+                    hotelLocation = HotelLocation.Financial;
                     break;
                 case "HI":
-                    hotelLocation = HotelLocation.HighwayArea;
+                    hotelLocation = HotelLocation.Highway;
                     break;
                 case "LA":
-                    hotelLocation = HotelLocation.Lakes;
+                    hotelLocation = HotelLocation.Lake;
                     break;
                 case "MO":
                     hotelLocation = HotelLocation.Mountains;
@@ -242,25 +243,25 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                     hotelLocation = HotelLocation.Resort;
                     break;
                 case "S":
-                    hotelLocation = HotelLocation.Suburban;
+                    hotelLocation = HotelLocation.Suburb;
                     break;
                 case "ES":
-                    hotelLocation = HotelLocation.SuburbanEast;
+                    hotelLocation = HotelLocation.EastSuburb;
                     break;
                 case "NS":
-                    hotelLocation = HotelLocation.SuburbanNorth;
+                    hotelLocation = HotelLocation.NorthSuburb;
                     break;
                 case "SS":
-                    hotelLocation = HotelLocation.SuburbanSouth;
+                    hotelLocation = HotelLocation.SouthSuburb;
                     break;
                 case "WS":
-                    hotelLocation = HotelLocation.SuburbanWest;
+                    hotelLocation = HotelLocation.WestSuburb;
                     break;
                 case "SH":
-                    hotelLocation = HotelLocation.ShoppingArea;
+                    hotelLocation = HotelLocation.Shopping;
                     break;
                 case "TH":
-                    hotelLocation = HotelLocation.TheatreDistrict;
+                    hotelLocation = HotelLocation.Theatre;
                     break;
                 default:
                     throw new ArgumentException("Unhandled Hotel location argument.");

@@ -5,7 +5,6 @@ using Fenvato.Smartpoint;
 using System.Windows.Documents;
 using System.Windows.Controls;
 using Fenvato.DesktopHelper;
-using Fenvato.Smartpoint.WPFBaseControls;
 using Fenvato.Smartpoint.Common;
 using System.Windows.Input;
 

@@ -288,13 +288,13 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
 
             switch (this.Segment.AvailabilityStatus)
             {
-                case CarAvailabilityStatus.Sufficient:
+                case CarAvailabilityStatus.Available:
                     s = "S";
                     break;
-                case CarAvailabilityStatus.None:
+                case CarAvailabilityStatus.OnRequest:
                     s = "N";
                     break;
-                case CarAvailabilityStatus.Confirmed:
+                case CarAvailabilityStatus.Unavailable:
                     s = "C";
                     break;
                 default:

@@ -11,8 +11,6 @@ using Fenvato.Smartpoint.Helpers;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 using Fenvato.TravelData.Search;
-using Fenvato.TravelData.Sell;
-using Fenvato.CrypticConverter.Formatters;
 
 namespace Fenvato.Smartpoint.Plugins.CarAvailability
 {

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using Fenvato.TravelData;
 using Fenvato.CrypticConverter;
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.Entities;
 using Fenvato.DesktopHelper;
 
 namespace Fenvato.Smartpoint.Plugins.CarAvailability

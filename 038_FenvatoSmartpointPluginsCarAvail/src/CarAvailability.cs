@@ -9,7 +9,6 @@ using Fenvato.CrypticConverter;
 using Fenvato.Smartpoint;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers;
-using Fenvato.Smartpoint.Profile;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 using Fenvato.TravelData.Search;
@@ -593,7 +592,7 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
                 carSearch.Location = lastCarSearch.Location;
             }
 
-            if (carSearch.LocationType == CarPickupLocation.Unknown)
+            if (carSearch.LocationType == CarPickupLocation.DefaultForCity)
             {
                 carSearch.LocationType = lastCarSearch.LocationType;
             }
@@ -603,12 +602,12 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
                 carSearch.LowestRate = lastCarSearch.LowestRate;
             }
 
-            if (carSearch.RateCategory == CarRateCategory.Unknown)
+            if (string.IsNullOrEmpty(carSearch.RateCategory))
             {
                 carSearch.RateCategory = lastCarSearch.RateCategory;
             }
 
-            if (carSearch.RateType == CarRateType.Unknown)
+            if (carSearch.RateType == CarRateType.NotSet)
             {
                 carSearch.RateType = lastCarSearch.RateType;
             }

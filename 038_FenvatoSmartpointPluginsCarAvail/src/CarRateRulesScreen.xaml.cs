@@ -23,7 +23,7 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
         /// Rules are fetched right in the constructor, so building the screen blocks until the host
         /// answers.
         /// </summary>
-        public CarRateRulesScreen(CarRentalSegment carSegment, AvailabilityScreen previousScreen, PositionedFlowDocument parentScreen, string dropOffLocationNumber, int? insertAfter)
+        public CarRateRulesScreen(CarRentalSegment carSegment, AvailabilityScreen previousScreen, PositionedFlowDocument parentScreen, string dropOffLocationNumber, int? insertAfter = null)
         {
             InitializeComponent();
 
@@ -61,7 +61,7 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
                 // and a return summary.
                 if (String.IsNullOrEmpty(this.DropOffLocationNumber))
                 {
-                    carRulesResult = cl.GetCarRules(this.CarSegment);
+                    carRulesResult = cl.GetCarRules(this.CarSegment, null);
                 }
                 else
                 {
@@ -158,7 +158,7 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
 
                     if (carRulesResult.MaximumDaysCarCanBeKept > 0)
                     {
-                        this.MaximunDaysCarCanBeKeept.BoundText = carRulesResult.MaximumDaysCarCanBeKept + " " + GetDurationMeasureDescription(DurationMeasure.Day).PadLeft(6);
+                        this.MaximunDaysCarCanBeKeept.BoundText = carRulesResult.MaximumDaysCarCanBeKept + " " + GetDurationMeasureDescription(DurationMeasure.Days).PadLeft(6);
                     }
                     else
                     {
@@ -557,37 +557,37 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
 
             switch (pickupLocation)
             {
-                case CarPickupLocation.Blank:
+                case CarPickupLocation.DefaultForCity:
                     result = string.Empty;
                     break;
-                case CarPickupLocation.Terminal:
+                case CarPickupLocation.AirportTerminal:
                     result = "T";
                     break;
-                case CarPickupLocation.OffsiteFree:
+                case CarPickupLocation.OffAirport:
                     result = "O";
                     break;
-                case CarPickupLocation.OffsitePaid:
+                case CarPickupLocation.City:
                     result = "C";
                     break;
-                case CarPickupLocation.OffsiteRequiresCabShuttle:
+                case CarPickupLocation.Port:
                     result = "P";
                     break;
-                case CarPickupLocation.DowntownFree:
+                case CarPickupLocation.TrainStation:
                     result = "X";
                     break;
-                case CarPickupLocation.OffsiteNorth:
+                case CarPickupLocation.NorthSuburban:
                     result = "NS";
                     break;
-                case CarPickupLocation.OffsiteEast:
+                case CarPickupLocation.EastSuburban:
                     result = "ES";
                     break;
-                case CarPickupLocation.OffsiteSouth:
+                case CarPickupLocation.SouthSuburban:
                     result = "SS";
                     break;
-                case CarPickupLocation.OffsiteWest:
+                case CarPickupLocation.WestSuburban:
                     result = "WS";
                     break;
-                case CarPickupLocation.Ramp:
+                case CarPickupLocation.Resort:
                     result = "R";
                     break;
                 default:
@@ -607,7 +607,7 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
                 case CreditCardIssuer.AmericanExpress:
                     result = "AX";
                     break;
-                case CreditCardIssuer.CarteBlancheDiners:
+                case CreditCardIssuer.DinersClub:
                     result = "DC";
                     break;
                 case CreditCardIssuer.Discover:
@@ -616,16 +616,16 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
                 case CreditCardIssuer.MasterCard:
                     result = "MC";
                     break;
-                case CreditCardIssuer.Visa:
+                case CreditCardIssuer.VisaCard:
                     result = "VI";
                     break;
-                case CreditCardIssuer.JCB:
+                case CreditCardIssuer.Jcb:
                     result = "JC";
                     break;
-                case CreditCardIssuer.TP:
+                case CreditCardIssuer.AirPlus:
                     result = "TP";
                     break;
-                case CreditCardIssuer.CA:
+                case CreditCardIssuer.MasterCardAccessEuroCard:
                     result = "CA";
                     break;
                 case CreditCardIssuer.NotSpecified:
@@ -642,13 +642,13 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
 
             switch (duration)
             {
-                case DurationMeasure.NotSpecified:
+                case DurationMeasure.Unknown:
                     result = string.Empty;
                     break;
-                case DurationMeasure.Day:
+                case DurationMeasure.Days:
                     result = "DAYS/S";
                     break;
-                case DurationMeasure.Hour:
+                case DurationMeasure.Hours:
                     result = "HOUR/S";
                     break;
                 default:
@@ -665,13 +665,13 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
 
             switch (surchargeIncludedType)
             {
-                case CarRentalSurchargeIncludedType.NotInculded:
+                case CarRentalSurchargeIncludedType.NotIncluded:
                     result = "NOT INCLUDED";
                     break;
                 case CarRentalSurchargeIncludedType.IncludedInBaseRate:
                     result = "INCLUDED IN BASE RATE";
                     break;
-                case CarRentalSurchargeIncludedType.IncludedInAproxTotal:
+                case CarRentalSurchargeIncludedType.IncludedInTotalRate:
                     result = "INCLUDED IN APROX TTL";
                     break;
                 default:
@@ -688,10 +688,10 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
 
             switch (chargeType)
             {
-                case CarRentalChargeType.NoChargeAmount:
+                case CarRentalChargeType.NoCharge:
                     result = "NO CHARGE";
                     break;
-                case CarRentalChargeType.Percent:
+                case CarRentalChargeType.Percentage:
                     result = "PERCENT";
                     break;
                 case CarRentalChargeType.PerRental:
@@ -739,22 +739,22 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
 
             switch (dateCode)
             {
-                case CarRateType.DailyRate:
+                case CarRateType.Daily:
                     result = "DY";
                     break;
-                case CarRateType.WeeklyRate:
+                case CarRateType.Weekly:
                     result = "WE";
                     break;
-                case CarRateType.WeekendRate:
+                case CarRateType.Weekend:
                     result = "WK";
                     break;
-                case CarRateType.MonthlyRate:
+                case CarRateType.Monthly:
                     result = "MO";
                     break;
-                case CarRateType.HourlyRate:
+                case CarRateType.Hourly:
                     result = "HR";
                     break;
-                case CarRateType.PaKiloPlusRate:
+                case CarRateType.Package:
                     result = "PK";
                     break;
             }

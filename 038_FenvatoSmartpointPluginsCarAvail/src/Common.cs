@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Fenvato.Smartpoint.Helpers;
-using Fenvato.Smartpoint.Views;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 
@@ -23,23 +22,23 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
         {
             switch (compassHeading)
             {
-                case CompassHeading.Undefined:
+                case CompassHeading.AnyDirection:
                     return "  ";
                 case CompassHeading.North:
                     return "N ";
-                case CompassHeading.NorthEast:
+                case CompassHeading.Northeast:
                     return "NE";
                 case CompassHeading.East:
                     return "E ";
-                case CompassHeading.SouthEast:
+                case CompassHeading.Southeast:
                     return "SE";
                 case CompassHeading.South:
                     return "S ";
-                case CompassHeading.SouthWest:
+                case CompassHeading.Southwest:
                     return "SW";
                 case CompassHeading.West:
                     return "W ";
-                case CompassHeading.NorthWest:
+                case CompassHeading.Northwest:
                     return "NW";
                 default:
                     return "  ";
@@ -54,25 +53,25 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
         {
             switch (location)
             {
-                case CarPickupLocation.Undefined:
+                case CarPickupLocation.DefaultForCity:
                     return string.Empty;
-                case CarPickupLocation.Terminal:
+                case CarPickupLocation.AirportTerminal:
                     return "T";
-                case CarPickupLocation.Offsite:
+                case CarPickupLocation.OffAirport:
                     return "O";
                 case CarPickupLocation.City:
                     return "C";
                 case CarPickupLocation.Port:
                     return "P";
-                case CarPickupLocation.Rail:
+                case CarPickupLocation.TrainStation:
                     return "X";
-                case CarPickupLocation.NorthSuburb:
+                case CarPickupLocation.NorthSuburban:
                     return "NS";
-                case CarPickupLocation.EastSuburb:
+                case CarPickupLocation.EastSuburban:
                     return "ES";
-                case CarPickupLocation.SouthSuburb:
+                case CarPickupLocation.SouthSuburban:
                     return "SS";
-                case CarPickupLocation.WestSuburb:
+                case CarPickupLocation.WestSuburban:
                     return "WS";
                 case CarPickupLocation.Resort:
                     return "R";
@@ -89,25 +88,25 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
         {
             switch (location)
             {
-                case CarPickupLocation.Undefined:
+                case CarPickupLocation.DefaultForCity:
                     return string.Empty;
-                case CarPickupLocation.Terminal:
+                case CarPickupLocation.AirportTerminal:
                     return "T";
-                case CarPickupLocation.Offsite:
+                case CarPickupLocation.OffAirport:
                     return "O";
                 case CarPickupLocation.City:
                     return "C";
                 case CarPickupLocation.Port:
                     return "P";
-                case CarPickupLocation.Rail:
+                case CarPickupLocation.TrainStation:
                     return "X";
-                case CarPickupLocation.NorthSuburb:
+                case CarPickupLocation.NorthSuburban:
                     return "N";
-                case CarPickupLocation.EastSuburb:
+                case CarPickupLocation.EastSuburban:
                     return "E";
-                case CarPickupLocation.SouthSuburb:
+                case CarPickupLocation.SouthSuburban:
                     return "S";
-                case CarPickupLocation.WestSuburb:
+                case CarPickupLocation.WestSuburban:
                     return "W";
                 case CarPickupLocation.Resort:
                     return "R";
@@ -120,7 +119,7 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
         {
             switch (unit)
             {
-                case DistanceUnit.None:
+                case DistanceUnit.Unknown:
                     return "";
                 case DistanceUnit.Miles:
                     return "MI";
@@ -140,25 +139,25 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
         {
             switch (location)
             {
-                case CarPickupLocation.Undefined:
+                case CarPickupLocation.DefaultForCity:
                     return string.Empty;
-                case CarPickupLocation.Terminal:
+                case CarPickupLocation.AirportTerminal:
                     return isPrimeLocation ? "AIRPORT MAIN LOCATIONS" : "AIRPORT SECONDARY LOCATIONS";
-                case CarPickupLocation.Offsite:
+                case CarPickupLocation.OffAirport:
                     return isPrimeLocation ? "AIRPORT MAIN LOCATIONS" : "AIRPORT SECONDARY LOCATIONS";
                 case CarPickupLocation.City:
                     return "CITY LOCATIONS";
                 case CarPickupLocation.Port:
                     return "PORT LOCATIONS";
-                case CarPickupLocation.Rail:
+                case CarPickupLocation.TrainStation:
                     return "RAIL LOCATIONS";
-                case CarPickupLocation.NorthSuburb:
+                case CarPickupLocation.NorthSuburban:
                     return "NORTH SUBURBAN LOCATIONS";
-                case CarPickupLocation.EastSuburb:
+                case CarPickupLocation.EastSuburban:
                     return "EAST SUBURBAN LOCATIONS";
-                case CarPickupLocation.SouthSuburb:
+                case CarPickupLocation.SouthSuburban:
                     return "SOUTH SUBURBAN LOCATIONS";
-                case CarPickupLocation.WestSuburb:
+                case CarPickupLocation.WestSuburban:
                     return "WEST SUBURBAN LOCATIONS";
                 case CarPickupLocation.Resort:
                     return "RESORT LOCATIONS";
@@ -175,23 +174,23 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
         {
             switch (allowedDropLocation)
             {
-                case AllowedDropLocation.Unspecified:
+                case AllowedDropLocation.Unknown:
                     return "";
-                case AllowedDropLocation.NotAllowed:
+                case AllowedDropLocation.ReturnToRentalLocation:
                     return "ONE-WAY RENTAL: NOT ALLOWED - RETURN TO PICKUP LOCATION ONLY";
-                case AllowedDropLocation.Allowed:
+                case AllowedDropLocation.CanBeDroppedOff:
                     return "ONE-WAY RENTAL: ALLOWED";
-                case AllowedDropLocation.AllowedForAdditionalCharge:
+                case AllowedDropLocation.CanBeDroppedOffWithRestrictions:
                     return "ONE-WAY RENTAL: ALLOWED WITH RESTRICTIONS";
-                case AllowedDropLocation.ReturnToSpecifiedLocationsOnly:
+                case AllowedDropLocation.ReturnToSpecifiedLocationOnly:
                     return "ONE-WAY RENTAL: ALLOWED – RETURN TO SPECIFIED LOCATIONS ONLY";
-                case AllowedDropLocation.ReturnToSameStateOnly:
+                case AllowedDropLocation.ReturnToSameState:
                     return "ONE-WAY RENTAL: ALLOWED – RETURN TO SAME STATE ONLY";
-                case AllowedDropLocation.ReturnToSameStateOnlyForAdditionalCharge:
+                case AllowedDropLocation.ReturnToSameStateWithPossibleFee:
                     return "ONE-WAY RENTAL: ALLOWED – RETURN TO SAME STATE ONLY WITH FEE";
-                case AllowedDropLocation.ReturnToSameCityOnly:
+                case AllowedDropLocation.ReturnToSameCity:
                     return "ONE-WAY RENTAL: ALLOWED – RETURN TO SAME CITY ONLY";
-                case AllowedDropLocation.ReturnToSameCityOnlyForAdditionalCharge:
+                case AllowedDropLocation.ReturnToSameCityWithPossibleFee:
                     return "ONE-WAY RENTAL: ALLOWED – RETURN TO SAME CITY ONLY WITH FEE";
                 default:
                     return "";
@@ -228,7 +227,7 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
         {
             switch (rateType)
             {
-                case CarRateType.Undefined:
+                case CarRateType.NotSet:
                     return string.Empty;
                 case CarRateType.Daily:
                     return "D - DAILY";
@@ -251,7 +250,7 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
         {
             switch (rateType)
             {
-                case CarRateType.Undefined:
+                case CarRateType.NotSet:
                     return string.Empty;
                 case CarRateType.Daily:
                     return "D";

@@ -6,7 +6,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 
 using Fenvato.Smartpoint.Helpers;
-using Fenvato.Smartpoint.Views;
+using Fenvato.Smartpoint.Controls;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 using System.Text.RegularExpressions;

@@ -7,10 +7,8 @@ namespace Fenvato.Smartpoint.Plugins.CarSell
     using System.Windows;
 
     using Fenvato.Smartpoint.Common;
-    using Fenvato.Smartpoint.Common.SmartBooking.Frames.ExceptionMessages;
     using Fenvato.Smartpoint.Helpers;
     using Fenvato.TravelData;
-    using Fenvato.TravelData.Constants;
     using Fenvato.TravelData.Factory;
     using Fenvato.TravelData.Search;
 

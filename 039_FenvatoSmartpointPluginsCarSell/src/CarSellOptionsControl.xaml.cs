@@ -6,13 +6,10 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
-using Fenvato.Common.UI;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers;
-using Fenvato.Smartpoint.ViewModel;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Car;
-using Fenvato.TravelData.Car.Impl;
 using Fenvato.TravelData.Factory;
 using Fenvato.TravelData.Search;
 
@@ -264,15 +261,15 @@ namespace Fenvato.Smartpoint.Plugins.CarSell
                 // plus an amount, such as "USD125.50".
                 if (voucher.Equals("FC"))
                 {
-                    param.ElectronicVoucherType = CarElectronicVoucherType.VoucherTypeFullyComped;
+                    param.ElectronicVoucherType = CarElectronicVoucherType.FullCredit;
                 }
                 else if (voucher.Equals("GDA"))
                 {
-                    param.ElectronicVoucherType = CarElectronicVoucherType.VoucherTypeGlobalDiscountCurrencyAmount;
+                    param.ElectronicVoucherType = CarElectronicVoucherType.GroupOrDay;
                 }
                 else if (IsValidSpecifiedValueVoucher(voucher))
                 {
-                    param.ElectronicVoucherType = CarElectronicVoucherType.VoucherTypeSpecifiedValue;
+                    param.ElectronicVoucherType = CarElectronicVoucherType.SpecifiedValueVoucher;
                     Dictionary<string, string> electronicVoucherValues = new Dictionary<string, string>();
                     // Parses the untrimmed, non-upper-cased text, while the type check used the
                     // trimmed upper-case form.

@@ -37,59 +37,59 @@ namespace Fenvato.Smartpoint.Plugins.CarSell
             string categoryLetter;
             switch (PickupLocation)
             {
-                case Fenvato.TravelData.CarPickupLocation.None:
+                case Fenvato.TravelData.CarPickupLocation.DefaultForCity:
                     {
                         // None yields an empty string, the same as any value the switch does not
                         // list.
                         categoryLetter = string.Empty;
                         break;
                     }
-                case Fenvato.TravelData.CarPickupLocation.Terminal:
+                case Fenvato.TravelData.CarPickupLocation.AirportTerminal:
                     {
                         categoryLetter = "T";
                         break;
                     }
-                case Fenvato.TravelData.CarPickupLocation.Off:
+                case Fenvato.TravelData.CarPickupLocation.OffAirport:
                     {
                         categoryLetter = "O";
                         break;
                     }
-                case Fenvato.TravelData.CarPickupLocation.Car:
+                case Fenvato.TravelData.CarPickupLocation.City:
                     {
                         categoryLetter = "C";
                         break;
                     }
-                case Fenvato.TravelData.CarPickupLocation.Platform:
+                case Fenvato.TravelData.CarPickupLocation.Port:
                     {
                         categoryLetter = "P";
                         break;
                     }
-                case Fenvato.TravelData.CarPickupLocation.Fixed:
+                case Fenvato.TravelData.CarPickupLocation.TrainStation:
                     {
                         categoryLetter = "X";
                         break;
                     }
-                case Fenvato.TravelData.CarPickupLocation.Bus_North:
+                case Fenvato.TravelData.CarPickupLocation.NorthSuburban:
                     {
                         categoryLetter = "NS";
                         break;
                     }
-                case Fenvato.TravelData.CarPickupLocation.Bus_East:
+                case Fenvato.TravelData.CarPickupLocation.EastSuburban:
                     {
                         categoryLetter = "ES";
                         break;
                     }
-                case Fenvato.TravelData.CarPickupLocation.Bus_South:
+                case Fenvato.TravelData.CarPickupLocation.SouthSuburban:
                     {
                         categoryLetter = "SS";
                         break;
                     }
-                case Fenvato.TravelData.CarPickupLocation.Bus_West:
+                case Fenvato.TravelData.CarPickupLocation.WestSuburban:
                     {
                         categoryLetter = "WS";
                         break;
                     }
-                case Fenvato.TravelData.CarPickupLocation.City:
+                case Fenvato.TravelData.CarPickupLocation.Resort:
                     {
                         categoryLetter = "R";
                         break;

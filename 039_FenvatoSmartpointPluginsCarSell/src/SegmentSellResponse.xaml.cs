@@ -8,11 +8,8 @@ namespace Fenvato.Smartpoint.Plugins.CarSell
     using System.Windows.Input;
 
     using Fenvato.Smartpoint.Common;
-    using Fenvato.Smartpoint.Common.SmartBooking.Frames.ExceptionMessages;
-    using Fenvato.Smartpoint.Common.Utils;
     using Fenvato.Smartpoint.Plugins.CarSell.Properties;
     using Fenvato.TravelData;
-    using Fenvato.TravelData.Constants;
     using Fenvato.TravelData.Factory;
 
     /// <summary>
