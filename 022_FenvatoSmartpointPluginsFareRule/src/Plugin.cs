@@ -98,7 +98,7 @@ namespace Fenvato.Smartpoint.Plugins.FareRules
 
 			// request is used here without a null check; a parse returning null ends in an
 			// exception on this line.
-			if (lastCommandForFareRule == LastCommandForFareRule.Shopping && !string.IsNullOrEmpty(request.LineNumber) && UIHelper.Instance.CurrentTEControl.Gds == Gds.Elsavan)
+			if (lastCommandForFareRule == LastCommandForFareRule.FareAndScheduleDisplay && !string.IsNullOrEmpty(request.LineNumber) && UIHelper.Instance.CurrentTEControl.Gds == Gds.Elsavan)
 			{
 				var fareRulesHelper = new FareScheduleRulesHelper();
 				if (!fareRulesHelper.SetFareScheduleSegementInfoForFQRD(request))
@@ -161,7 +161,7 @@ namespace Fenvato.Smartpoint.Plugins.FareRules
 			}
 			else
 			{
-				floDoc = UIHelper.Instance.CreateFlowDocumentWithContent(UIHelper.Instance.CurrentTEControl, fareRuleLines, GetPreviousDisplayCommand(), lastCommandForFareRule == LastCommandForFareRule.Shopping ? NonLocalizableResources.BACK_TO_FARE_AND_SCHEDULE_DISPLAY : NonLocalizableResources.BACK_TO_FARE_DISPLAY_LINK);
+				floDoc = UIHelper.Instance.CreateFlowDocumentWithContent(UIHelper.Instance.CurrentTEControl, fareRuleLines, GetPreviousDisplayCommand(), lastCommandForFareRule == LastCommandForFareRule.FareAndScheduleDisplay ? NonLocalizableResources.BACK_TO_FARE_AND_SCHEDULE_DISPLAY : NonLocalizableResources.BACK_TO_FARE_DISPLAY_LINK);
 			}
 			UIHelper.Instance.SetTerminalContent(UIHelper.Instance.CurrentTEControl, floDoc);
 			// Highlighting is applied after the content is set, because it works on the document
@@ -218,7 +218,7 @@ namespace Fenvato.Smartpoint.Plugins.FareRules
 		/// </summary>
 		private ICommand GetPreviousDisplayCommand()
 		{
-			if (lastCommandForFareRule == LastCommandForFareRule.Shopping)
+			if (lastCommandForFareRule == LastCommandForFareRule.FareAndScheduleDisplay)
 				return new RelayCommand(x =>
 				{
 					var parameters = new Dictionary<string, object>(1);

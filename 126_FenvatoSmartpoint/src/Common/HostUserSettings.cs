@@ -164,6 +164,19 @@ namespace Fenvato.Smartpoint.Common
         }
 
         /// <summary>
+        /// Gets whether the agency information is not loaded yet or was loaded for another PCC, so
+        /// that reading <see cref="CurrentAgencyInformation"/> would query the host.
+        /// </summary>
+        public bool IsAgencyInformationStale
+        {
+            get
+            {
+                return this.currentAgencyInformation == null
+                    || (this.currentAgencyInformation.Identifier != this.CurrentPcc && !string.IsNullOrWhiteSpace(this.CurrentPcc));
+            }
+        }
+
+        /// <summary>
         /// Gets the current pcc.
         /// </summary>
         /// <value>The current pcc.</value>

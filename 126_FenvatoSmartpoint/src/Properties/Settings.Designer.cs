@@ -249,6 +249,24 @@ namespace Fenvato.Smartpoint.Properties
             set { this["EnableApplicationInsights"] = value; }
         }
 
+        /// <summary>The user opted in to send usage data (read by the Application Insights trace listener, 145).</summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool EnableAnalytics
+        {
+            get { return ((bool)(this["EnableAnalytics"])); }
+            set { this["EnableAnalytics"] = value; }
+        }
+
+        /// <summary>The user opted in to send only session start and login data (145).</summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool EnableMinimalAnalytics
+        {
+            get { return ((bool)(this["EnableMinimalAnalytics"])); }
+            set { this["EnableMinimalAnalytics"] = value; }
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool EnableGridView
