@@ -22,6 +22,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
     /// and the last search, both overall and per terminal, in static state shared by every
     /// instance.
     /// </summary>
+    [SmartPointPlugin(Description = "Captures air availability entries and displays the availability screen")]
     public class AirAvailability : HostPlugin
     {
 
@@ -373,7 +374,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
                 return;
             }
 
-            if (request.SearchRequest.SortOrder == ResultSortOrder.ShortestConnections)
+            if (request.SearchRequest.SortOrder == ResultSortOrder.ByJourneyTime)
             {
                 try
                 {
@@ -748,7 +749,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
 
             // When the action is NotDefined and there is no entry error, EntryError is null and
             // the branch below reads its Message.
-            if (request.EntryError != null || request.Action == AirAvailabilityAction.NotDefined)
+            if (request.EntryError != null || request.Action == AirAvailabilityAction.Unknown)
             {
                 if (request.EntryError is InvalidCrypticEntryException)
                 {
@@ -766,16 +767,16 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
 
             switch (request.Action)
             {
-                case AirAvailabilityAction.Update:
+                case AirAvailabilityAction.MoreAvailability:
                     this.ProcessMoreAvailability();
                     break;
-                case AirAvailabilityAction.Cancel:
+                case AirAvailabilityAction.CancelPreviousRequest:
                     this.CancelPreviousAvailability(e.TEControl);
                     break;
-                case AirAvailabilityAction.ReDisplay:
+                case AirAvailabilityAction.RedisplayAvailability:
                     this.RedisplayAvailability(e.TEControl);
                     break;
-                case AirAvailabilityAction.Execute:
+                case AirAvailabilityAction.AvailabilityRequest:
                     this.ExecuteAvailability(e.TEControl, request);
                     break;
             }

@@ -1,5 +1,4 @@
 using Fenvato.TravelData;
-using Fenvato.TravelData.Exceptions;
 using Fenvato.TravelData.Factory;
 using Fenvato.TravelData.Search;
 using Fenvato.DesktopHelper;

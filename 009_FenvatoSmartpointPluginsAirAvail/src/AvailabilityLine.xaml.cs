@@ -6,7 +6,6 @@ using System.Windows.Documents;
 using System.Windows;
 
 using Fenvato.TravelData;
-using Fenvato.Smartpoint.Configuration;
 using Fenvato.TravelData.Factory;
 
 //The TravelData namespace includes all the classes needed to make an availability search and fetch results
@@ -75,7 +74,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
             int runningTimeSpace = 0;
             // Running time is shown only for schedule-sorted results and costs two classes per
             // group.
-            if (this.Screen.SearchParameters.SortOrder == ResultSortOrder.Schedule)
+            if (this.Screen.SearchParameters.SortOrder == ResultSortOrder.ByDepartureTime)
             {
                 runningTimeSpace = -2;
                 runningTimeRequested = true;
@@ -88,7 +87,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
             availabilityLineMaxLength = availabilityLineMaxLength + needDepartureDateSpan + runningTimeSpace;
 
             //If flight is not Sold Out, Cancelled or Past Depart
-            if (seg.FlightStatus == FlightStatus.OpenForSale)
+            if (seg.FlightStatus == FlightStatus.OperationalOrUnknown)
             {
                 //set the booking class
                 SetBookingClassGroups(availabilityLineMaxLength, runningTimeRequested);
@@ -228,7 +227,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
                         break;
                     case 1:
                         // The symbol depends on the host system code of the current connection.
-                        if (App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds == "1V")
+                        if (App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds == Gds.Apollo)
                         {
                             signChange = "+";
                         }
@@ -238,7 +237,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
                         }
                         break;
                     case 2:
-                        if (App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds == "1V")
+                        if (App.UIHelper.CurrentTEControl.Connection.ConnectionType.Gds == Gds.Apollo)
                         {
                             signChange = "2";
                         }
@@ -410,7 +409,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
         {
             get
             {
-                if (Segment.AvailabilitySource != AvailabilitySource.InSpace)
+                if (Segment.AvailabilitySource != AvailabilitySource.Direct)
                 {
                     return " ";
                 }
@@ -715,16 +714,16 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
             string statusDescription;
             switch (Segment.FlightStatus)
             {
-                case FlightStatus.Cancelled:
+                case FlightStatus.Canceled:
                     statusDescription = "FLIGHT CANCELLED";
                     break;
                 case FlightStatus.Departed:
                     statusDescription = "FLIGHT DEPARTED"; ;
                     break;
-                case FlightStatus.PastDepart:
+                case FlightStatus.PastScheduledDeparture:
                     statusDescription = "PAST SCHED DEPARTURE";
                     break;
-                case FlightStatus.SoldOut:
+                case FlightStatus.NoClassesReturned:
                     statusDescription = "NO CLASSES RETURNED";
                     break;
                 case FlightStatus.Boarding:

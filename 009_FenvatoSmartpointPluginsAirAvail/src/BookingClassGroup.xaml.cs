@@ -620,7 +620,7 @@ public partial class BookingClassGroup
     #region ContextMenu Events
     private void MenuItemActive_0_Click(Object sender, RoutedEventArgs e)
     {
-        this.ProcessContextMenuAction(0, AirSegmentRequestStatus.Active);
+        this.ProcessContextMenuAction(0, AirSegmentRequestStatus.NormalSell);
     }
 
     private void MenuItemPassive_0_Click(Object sender, RoutedEventArgs e)
@@ -630,7 +630,7 @@ public partial class BookingClassGroup
 
     private void MenuItemActive_1_Click(Object sender, RoutedEventArgs e)
     {
-        this.ProcessContextMenuAction(1, AirSegmentRequestStatus.Active);
+        this.ProcessContextMenuAction(1, AirSegmentRequestStatus.NormalSell);
     }
 
     private void MenuItemPassive_1_Click(Object sender, RoutedEventArgs e)
@@ -640,7 +640,7 @@ public partial class BookingClassGroup
 
     private void MenuItemActive_2_Click(Object sender, RoutedEventArgs e)
     {
-        this.ProcessContextMenuAction(2, AirSegmentRequestStatus.Active);
+        this.ProcessContextMenuAction(2, AirSegmentRequestStatus.NormalSell);
     }
 
     private void MenuItemPassive_2_Click(Object sender, RoutedEventArgs e)
@@ -650,7 +650,7 @@ public partial class BookingClassGroup
 
     private void MenuItemActive_3_Click(Object sender, RoutedEventArgs e)
     {
-        this.ProcessContextMenuAction(3, AirSegmentRequestStatus.Active);
+        this.ProcessContextMenuAction(3, AirSegmentRequestStatus.NormalSell);
     }
 
     private void MenuItemPassive_3_Click(Object sender, RoutedEventArgs e)
@@ -660,7 +660,7 @@ public partial class BookingClassGroup
 
     private void MenuItemActive_4_Click(Object sender, RoutedEventArgs e)
     {
-        this.ProcessContextMenuAction(4, AirSegmentRequestStatus.Active);
+        this.ProcessContextMenuAction(4, AirSegmentRequestStatus.NormalSell);
     }
 
     private void MenuItemPassive_4_Click(Object sender, RoutedEventArgs e)
@@ -670,7 +670,7 @@ public partial class BookingClassGroup
 
     private void MenuItemActive_5_Click(Object sender, RoutedEventArgs e)
     {
-        this.ProcessContextMenuAction(5, AirSegmentRequestStatus.Active);
+        this.ProcessContextMenuAction(5, AirSegmentRequestStatus.NormalSell);
     }
 
     private void MenuItemPassive_5_Click(Object sender, RoutedEventArgs e)
@@ -680,7 +680,7 @@ public partial class BookingClassGroup
 
     private void MenuItemActive_6_Click(Object sender, RoutedEventArgs e)
     {
-        this.ProcessContextMenuAction(6, AirSegmentRequestStatus.Active);
+        this.ProcessContextMenuAction(6, AirSegmentRequestStatus.NormalSell);
     }
 
     private void MenuItemPassive_6_Click(Object sender, RoutedEventArgs e)
@@ -690,7 +690,7 @@ public partial class BookingClassGroup
 
     private void MenuItemActive_7_Click(Object sender, RoutedEventArgs e)
     {
-        this.ProcessContextMenuAction(7, AirSegmentRequestStatus.Active);
+        this.ProcessContextMenuAction(7, AirSegmentRequestStatus.NormalSell);
     }
 
     private void MenuItemPassive_7_Click(Object sender, RoutedEventArgs e)
@@ -700,7 +700,7 @@ public partial class BookingClassGroup
 
     private void MenuItemActive_8_Click(Object sender, RoutedEventArgs e)
     {
-        this.ProcessContextMenuAction(8, AirSegmentRequestStatus.Active);
+        this.ProcessContextMenuAction(8, AirSegmentRequestStatus.NormalSell);
     }
 
     private void MenuItemPassive_8_Click(Object sender, RoutedEventArgs e)
@@ -710,7 +710,7 @@ public partial class BookingClassGroup
 
     private void MenuItemActive_9_Click(Object sender, RoutedEventArgs e)
     {
-        this.ProcessContextMenuAction(9, AirSegmentRequestStatus.Active);
+        this.ProcessContextMenuAction(9, AirSegmentRequestStatus.NormalSell);
     }
 
     private void MenuItemPassive_9_Click(Object sender, RoutedEventArgs e)

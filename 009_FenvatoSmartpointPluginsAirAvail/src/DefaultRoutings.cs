@@ -5,12 +5,10 @@ using Fenvato.CrypticConverter;
 using Fenvato.DesktopHelper;
 using Fenvato.TravelData.Search;
 using Fenvato.TravelData;
-using Fenvato.Smartpoint.Configuration;
 using Fenvato.Smartpoint.Plugins.AirAvailability.Properties;
 using System.Collections.ObjectModel;
 using System.Xml;
 using System.IO;
-using Fenvato.Smartpoint.ScriptGenerator;
 
 namespace Fenvato.Smartpoint.Plugins.AirAvailability
 {
@@ -345,7 +343,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
             {
                 // Display type, so the carrier is added to the search and not excluded.
                 CarrierSearchItem carrierSearchItem = new CarrierSearchItem(routing.Carrier);
-                carrierSearchItem.SearchType = CarrierSearchType.Display;
+                carrierSearchItem.SearchType = CarrierSearchType.IncludeCarrier;
                 search.CarrierSearchItems.Add(carrierSearchItem);
             }
 

@@ -86,7 +86,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability {
             this.AddWarningMessagesToTerminal(airResponse);
 
             //Configure links for further searching
-            if (!string.IsNullOrEmpty(airResponse.MoreAvailabilityToken) && airResponse.WarningMessage == WarningMessage.None) {
+            if (!string.IsNullOrEmpty(airResponse.MoreAvailabilityToken) && airResponse.WarningMessage == WarningMessage.NoWarningOrError) {
                 this.MoreLink.MouseLeftButtonDown += new MouseButtonEventHandler(MoreLink_MouseLeftButtonDown);
             } else {
                 this.Inlines.Remove(this.MoreLink);
@@ -457,9 +457,9 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability {
                 }
             }
 
-            if (airResponse.WarningMessage != WarningMessage.None) {
+            if (airResponse.WarningMessage != WarningMessage.NoWarningOrError) {
                 switch (airResponse.WarningMessage) {
-                    case WarningMessage.DirectAccessCarrierNotParticipating:
+                    case WarningMessage.InvalidCarrier:
                         string wrongCarrierCode = this.GetCarrierIntoSearch();
                         this.WarningLines.Inlines.Add(wrongCarrierCode + "  IS A NON-PARTICIPANT - ENTRY IS INVALID");
                         this.BottomToolbar.Content = null;
@@ -473,15 +473,15 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability {
                     case WarningMessage.NoMoreEarlierFlights:
                         this.WarningLines.Inlines.Add("NO MORE EARLIER FLIGHTS");
                         break;
-                    case WarningMessage.NoDirectAccessCarrierCapability:
+                    case WarningMessage.NoCarrierSpecificAvailabilityForThisCarrier:
                         this.WarningLines.Inlines.Add("NO CARRIER SPECIFIC CAPABILITY FOR THIS CARRIER");
                         this.BottomToolbar.Content = null;
                         break;
-                    case WarningMessage.AccessLinkUnavailable:
+                    case WarningMessage.CarrierLinkUnavailable:
                         this.WarningLines.Inlines.Add("CARRIER LINK UNAVAILABLE");
                         this.BottomToolbar.Content = null;
                         break;
-                    case WarningMessage.OutSideSchedulingWindow:
+                    case WarningMessage.DateOutsideSystemRange:
                         this.WarningLines.Inlines.Add("REQUESTED DATE OUTSIDE SYSTEM RANGE");
                         this.BottomToolbar.Content = null;
                         break;
@@ -518,13 +518,13 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability {
             string prefType = string.Empty;
 
             switch (preferences.PreferenceType) {
-                case TravelScreenPreferenceType.Connecting:
+                case TravelScreenPreferenceType.Personal:
                     prefType += "PER";
                     break;
                 case TravelScreenPreferenceType.Business:
                     prefType += "BUS";
                     break;
-                case TravelScreenPreferenceType.Direct:
+                case TravelScreenPreferenceType.Merged:
                     prefType += "MER";
                     break;
                 default:
@@ -550,13 +550,13 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability {
             }
 
             switch (preferences.CarrierPreferenceType) {
-                case TravelScreenCarrierPreferenceType.ExcludePreferred:
+                case TravelScreenCarrierPreferenceType.ExcludeCarriers:
                     time += "+";
                     break;
-                case TravelScreenCarrierPreferenceType.LimitToPreferred:
+                case TravelScreenCarrierPreferenceType.IncludeCarriers:
                     time += "-";
                     break;
-                case TravelScreenCarrierPreferenceType.None:
+                case TravelScreenCarrierPreferenceType.NoPreference:
                     time += " ";
                     break;
                 default:
@@ -690,7 +690,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability {
             this.AddLines(airResponse);
             this.AddWarningMessagesToTerminal(airResponse);
 
-            if (string.IsNullOrEmpty(airResponse.MoreAvailabilityToken) || airResponse.WarningMessage != WarningMessage.None) {
+            if (string.IsNullOrEmpty(airResponse.MoreAvailabilityToken) || airResponse.WarningMessage != WarningMessage.NoWarningOrError) {
                 this.Inlines.Remove(this.MoreLink);
                 this.MoreFlightsToken = null;
             } else {
@@ -764,7 +764,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability {
                 this.WarningLines = ((System.Windows.Documents.Span)(target));
                 return;
             case 14:
-                this.MoreLink = ((Fenvato.Smartpoint.Plugins.AirAvailability.SmartMoreResultsLink)(target));
+                this.MoreLink = ((Fenvato.Smartpoint.SmartMoreResultsLink)(target));
                 return;
             case 15:
                 this.TravelScreenToggleSpan = ((System.Windows.Documents.Span)(target));
@@ -780,7 +780,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability {
                 this.BottomLinksLineBreak = ((System.Windows.Documents.LineBreak)(target));
                 return;
             case 19:
-                this.BottomToolbar = ((Fenvato.Smartpoint.Plugins.AirAvailability.SearchBottomToolbar)(target));
+                this.BottomToolbar = ((Fenvato.Smartpoint.SearchBottomToolbar)(target));
                 return;
             }
             this._contentLoaded = true;

@@ -6,7 +6,6 @@ using Fenvato.Smartpoint.Common;
 using Fenvato.TravelData;
 using System.Collections.ObjectModel;
 using System.Collections.ObjectModel;
-using Fenvato.Smartpoint.Controls.TravelEditor;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.TravelData.Factory;
 

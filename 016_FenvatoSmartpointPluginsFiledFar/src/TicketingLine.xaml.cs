@@ -417,7 +417,7 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
                 case TypeOfPayment.Cash:
                     fopString += "FS";
                     break;
-                case TypeOfPayment.Check:
+                case TypeOfPayment.Cheque:
                     fopString += "FCK";
                     break;
                 case TypeOfPayment.CreditCard:
@@ -444,24 +444,24 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
                 case TypeOfPayment.ElectronicallyAuthorized:
                     fopString += "FMR";
                     break;
-                case TypeOfPayment.FreeText:
+                case TypeOfPayment.Freeform:
                     fopString += "FMS" + formOfPayment.FreeTextRemark;    
                     break;
-                case TypeOfPayment.NonRefundable:
+                case TypeOfPayment.NonRef:
                     fopString += "FNONREF" + formOfPayment.FreeTextRemark;
                     break;
                 case TypeOfPayment.Online:
                     fopString += "FINV" + formOfPayment.FreeTextRemark;   
                     break;
-                case TypeOfPayment.ExchangeOrder:
+                case TypeOfPayment.Exchange:
                     fopString += "FEX";
                     break;
-                case TypeOfPayment.AccountReceivable:
+                case TypeOfPayment.AccountsReceivable:
                 case TypeOfPayment.BilledToPersonalAccount:
                 case TypeOfPayment.DebitCard:
                 case TypeOfPayment.DirectBill:
                 case TypeOfPayment.Invoice:
-                case TypeOfPayment.None:
+                case TypeOfPayment.Unknown:
                 case TypeOfPayment.ThirdPartyDirectBilled:
                 case TypeOfPayment.ThirdPartyInvoice:
 
@@ -514,7 +514,7 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
         {
             // Runs on every Loaded event; fexLinkAdded stops the exchange order link from being
             // wrapped a second time.
-            if (FiledFare.FormOfPayments != null && FiledFare.FormOfPayments.ToList<FormOfPayment>().Exists(i => i.TypeOfPayment == TypeOfPayment.ExchangeOrder))
+            if (FiledFare.FormOfPayments != null && FiledFare.FormOfPayments.ToList<FormOfPayment>().Exists(i => i.TypeOfPayment == TypeOfPayment.Exchange))
             {
                 if (fexLinkAdded) { return; }
                 AddFexLink();

@@ -271,19 +271,19 @@ namespace _0150._00.AirSell
         #region -Sell-
 
         /// <summary>
-        /// AK and GK map to Confirm and LL to Waitlist. Any other code, or none, leaves every
-        /// segment Undefined, which overwrites any status the segment had before.
+        /// AK and GK map to PassiveOK and LL to Waitlist. Any other code, or none, leaves every
+        /// segment NormalSell, which overwrites any status the segment had before.
         /// </summary>
         private void SetRequestStatus(ref Collection<AirSegment> segments, String requestCode)
         {
-            AirSegmentRequestStatus status = AirSegmentRequestStatus.Undefined;
+            AirSegmentRequestStatus status = AirSegmentRequestStatus.NormalSell;
 
             if (!String.IsNullOrEmpty(requestCode))
             {
                 if (requestCode.Equals("AK", StringComparison.OrdinalIgnoreCase) ||
                    requestCode.Equals("GK", StringComparison.OrdinalIgnoreCase))
                 {
-                    status = AirSegmentRequestStatus.Confirm;
+                    status = AirSegmentRequestStatus.PassiveOK;
                 }
                 else if (requestCode.Equals("LL", StringComparison.OrdinalIgnoreCase))
                 {
@@ -618,7 +618,7 @@ namespace _0150._00.AirSell
                 {
                     if (IsShuttleSegment(segment))
                     {
-                        segment.RequestStatus = AirSegmentRequestStatus.OpenStatus;
+                        segment.RequestStatus = AirSegmentRequestStatus.Open;
                     }
                 }
 

@@ -4,12 +4,8 @@ using System.Linq;
 using Fenvato.TravelData;
 using System.Collections.ObjectModel;
 using Fenvato.Smartpoint;
-using Fenvato.Smartpoint.Data.BookingFile;
-using Fenvato.Smartpoint.App;
 using Fenvato.Smartpoint.Common;
 using System.Windows;
-using Fenvato.Smartpoint.BookingFile;
-using Fenvato.Smartpoint.UI.Helpers;
 using Fenvato.Smartpoint.Helpers;
 
 namespace _0150._00.AirSell

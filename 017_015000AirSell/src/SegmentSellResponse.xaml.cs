@@ -5,11 +5,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Fenvato.Smartpoint;
-using Fenvato.Smartpoint.App;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.TravelData;
-using Fenvato.Smartpoint.UI.Helpers;
 
 namespace _0150._00.AirSell
 {

@@ -12,7 +12,6 @@ using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
-using Fenvato.TravelData.Interpreters;
 using Fenvato.TravelData.Search;
 
 namespace Fenvato.Smartpoint.Plugins.FareDisplay

@@ -111,14 +111,14 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
     {
       get
       {
-        if (string.IsNullOrEmpty(Tariff.TextData))
+        if (string.IsNullOrEmpty(string.Join(" ", Tariff.FreeFormTextData)))
           return string.Empty;
 
         // Text that begins with "PTC", ignoring case and leading spaces, is hidden. Other text is
         // shown in upper case with its leading spaces kept.
-        var text = Tariff.TextData.TrimStart().ToUpper();
+        var text = string.Join(" ", Tariff.FreeFormTextData).TrimStart().ToUpper();
 
-        return text.StartsWith("PTC") ? string.Empty : Tariff.TextData.ToUpper();
+        return text.StartsWith("PTC") ? string.Empty : string.Join(" ", Tariff.FreeFormTextData).ToUpper();
       }
     }
 
@@ -478,7 +478,7 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
       }
 
       avSearch.DirectAccessCarrier = Tariff.Carrier;
-      avSearch.SortOrder = ResultSortOrder.SortByClassOfService;
+      avSearch.SortOrder = ResultSortOrder.FareAccordingToClassOfServiceRequested;
 
       return avSearch;
     }
@@ -694,7 +694,7 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
         {
           string errorMsg = TranslationManager.Instance.Translate("CARRIER_CODE_MESSAGE").ToString();
           Window parentWindow = Window.GetWindow(this);
-          App.UIHelper.ShowMessageDialog(errorMsg, parentWindow);
+          App.UIHelper.ShowMessageDialog(errorMsg, parentWindow as ISmartpointWindow);
         }
       }
     }
@@ -762,7 +762,7 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
 
     private void GlobalIndicatorLink_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
     {
-      string giDescription = TravelCodeTranslator.GetGlobalIndicatorDescription(Tariff.GlobalIndicator);
+      string giDescription = TravelCodeTranslator.GetGlobalIndicatorDescription(Fenvato.TravelData.Helpers.Extensions.ToCode(Tariff.GlobalIndicator));
 
       Span desriptionSpan = new Span(new Run("        " + giDescription));
 

@@ -122,7 +122,7 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
 			string startSeason = string.Empty;
 			string endSeason = string.Empty;
 			// Text after a second dash is ignored; "JAN01-MAR31" gives "JAN01 -MAR31 ".
-			string[] seasons = Tariff.SeasonsRule.EmptyIfNull().Split(new char[]{'-'});
+			string[] seasons = (Tariff.SeasonsRules.Count > 0 ? Tariff.SeasonsRules[0] : null).EmptyIfNull().Split(new char[]{'-'});
 			if (seasons.Length > 0)
 			{
 				startSeason = seasons[0].Trim();

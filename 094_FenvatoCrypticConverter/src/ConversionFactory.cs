@@ -198,6 +198,14 @@ namespace Fenvato.CrypticConverter
         public abstract FareScheduleDisplayCrypticRequest ParseFsdCrypticCommand(string command, FareScheduleSearch previousSearch);
 
         /// <summary>
+        /// Translates a fare rules entry (the line number of a fare, with the rule categories, ALL
+        /// paragraphs or the summary asked for) into a fare rules request.
+        /// </summary>
+        /// <param name="command">The command entry.</param>
+        /// <returns>The request; null when the command is not a fare rules entry of this host.</returns>
+        public abstract FareRulesRequest ParseFareRulesCrypticRequest(string command);
+
+        /// <summary>
         /// Populates the given HotelBookingParameters object from the given cryptic command
         /// </summary>
         /// <param name="command">The sell segment command</param>

@@ -144,6 +144,14 @@ namespace Fenvato.CrypticConverter
         }
 
         /// <summary>
+        /// Translates a fare rules entry (FN*) into a fare rules request.
+        /// </summary>
+        public override FareRulesRequest ParseFareRulesCrypticRequest(string command)
+        {
+            return new Common.FareRulesParser("FN*").GetRequest(command);
+        }
+
+        /// <summary>
         /// The earlier car availability search and the chosen rental segment both feed the booking
         /// parameters, so callers pass the search the agent is selling from.
         /// </summary>

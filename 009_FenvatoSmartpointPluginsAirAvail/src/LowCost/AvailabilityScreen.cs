@@ -369,7 +369,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability.LowCost
                 for (int i = 0; i < SearchParameters.NumberOfPassengers; i++)
                 {
                     // Every passenger is sent as an adult, whatever the original search asked for.
-                    lowCostFareSearch.Passengers.Add(new Person { PassengerType = PassengerType.ADT });
+                    lowCostFareSearch.Passengers.Add(new Person { PassengerType = PassengerType.Adult });
                 }
                 lowCostFareSearch.Routing.Add(SearchParameters);
                 var lowCostSellResponse = universalApiFactory.GetLowCostFares(lowCostFareSearch);

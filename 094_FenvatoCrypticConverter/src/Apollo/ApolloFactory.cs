@@ -257,6 +257,14 @@ namespace Fenvato.CrypticConverter.Apollo
         }
 
         /// <summary>
+        /// Translates a fare rules entry ($V) into a fare rules request.
+        /// </summary>
+        public override FareRulesRequest ParseFareRulesCrypticRequest(string command)
+        {
+            return new Common.FareRulesParser("$V").GetRequest(command);
+        }
+
+        /// <summary>
         /// Parse a cryptic command for car bookings
         /// </summary>
         /// <param name="command">The command entry.</param>
