@@ -7,9 +7,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using Fenvato.Smartpoint;
-using Fenvato.Smartpoint.App;
+using static Fenvato.Smartpoint.App;
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.Documents;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
@@ -131,7 +130,7 @@ namespace Fenvato.Plugins.QueueCount
             }
         }
 
-        internal static void LoadQueueCountScreen(Fenvato.Smartpoint.TEControl terminal)
+        internal static void LoadQueueCountScreen(Fenvato.Smartpoint.Controls.TEControl terminal)
         {
             // The Desktop exceptions are logged and rethrown to the caller. Anything else,
             // including a failed cast of the factory to ElsavanFactory, is only shown in the
@@ -141,7 +140,7 @@ namespace Fenvato.Plugins.QueueCount
             {
                 ElsavanFactory hostFactory = (ElsavanFactory)terminal.Connection.CommunicationFactory;
                 
-                QueueListResponse queuesResponse = hostFactory.ListQueues();
+                QueueListResponse queuesResponse = hostFactory.ListQueues(hostFactory.GetCurrentPcc());
                 // The cache is replaced on every load, so later lookups use the newest list.
                 QueueList = queuesResponse.Items;
                 QueueCountScreen queueCountScreen = new QueueCountScreen(QueueList);
@@ -202,7 +201,7 @@ namespace Fenvato.Plugins.QueueCount
                 // belongs to.
                 ElsavanFactory hostFactory = (ElsavanFactory)UIHelper.CurrentTEControl.Connection.CommunicationFactory;
                 
-                ReadOnlyCollection<QueueBookingFile> queueBookingFileList = hostFactory.ListBookingFilesOnQueue(pcc, queueNumber, queueCategoryCode);
+                ReadOnlyCollection<QueueBookingFile> queueBookingFileList = hostFactory.ListBookingFilesOnQueue(pcc, queueNumber, queueCategoryCode, 0, out bool areMoreBookingFiles);
                 QueueItem queueItem = GetQueueItem(queueNumber);
                 string queueName = string.Empty;
                 if (queueItem != null)
@@ -297,7 +296,7 @@ namespace Fenvato.Plugins.QueueCount
             {
                 ElsavanFactory hostFactory = (ElsavanFactory)UIHelper.CurrentTEControl.Connection.CommunicationFactory;
                 
-                ReadOnlyCollection<QueueBookingFile> queueBookingFileList = hostFactory.ListBookingFilesOnQueue(queueNumber);
+                ReadOnlyCollection<QueueBookingFile> queueBookingFileList = hostFactory.ListBookingFilesOnQueue(hostFactory.GetCurrentPcc(), queueNumber, string.Empty, 0, out bool areMoreBookingFiles);
 
                 return queueBookingFileList;
             }
@@ -771,7 +770,7 @@ namespace Fenvato.Plugins.QueueCount
             return dateTime;
         }
 
-        internal static void LoadDataQueues(QueuesConnectionTypeDictionary connectionDictionary, Fenvato.Smartpoint.TEControl terminal)
+        internal static void LoadDataQueues(QueuesConnectionTypeDictionary connectionDictionary, Fenvato.Smartpoint.Controls.TEControl terminal)
         {
             Settings userSettings = GetUserSettings();
             QueueItem queue1 = null;
@@ -852,8 +851,8 @@ namespace Fenvato.Plugins.QueueCount
         internal static Fenvato.Smartpoint.Common.Connection GetWindowConnection(SmartTerminalWindow window)
         {
             // Uses the first TEControl found in the window. First throws if the window has none.
-            var control = window.Descendants().Where(descendant => descendant is Fenvato.Smartpoint.TEControl).First();
-            return ((Fenvato.Smartpoint.TEControl)control).Connection;
+            var control = window.Descendants().Where(descendant => descendant is Fenvato.Smartpoint.Controls.TEControl).First();
+            return ((Fenvato.Smartpoint.Controls.TEControl)control).Connection;
         }
 
         private static MessageBoxResult ShowFinishOrIgnoreMessageBox()

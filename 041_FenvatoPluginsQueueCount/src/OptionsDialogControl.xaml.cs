@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 
-using Fenvato.Smartpoint.App;
+using static Fenvato.Smartpoint.App;
 using Fenvato.Smartpoint;
 
 

@@ -6,7 +6,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 
 using Fenvato.TravelData;
-using Fenvato.Smartpoint.App;
+using static Fenvato.Smartpoint.App;
 using Fenvato.Smartpoint;
 
 namespace Fenvato.Plugins.QueueCount

@@ -7,7 +7,7 @@ using Fenvato.Smartpoint;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers;
 using System.Windows.Controls;
-using Fenvato.Smartpoint.Converters;
+using Fenvato.Smartpoint.Controls;
 using System.Collections.ObjectModel;
 using System.Windows.Threading;
 
@@ -138,7 +138,7 @@ namespace Fenvato.Plugins.QueueCount
             }
             else
             {
-                terminalControl = base.UIHelper.CurrentTEControl;
+                terminalControl = App.UIHelper.CurrentTEControl;
             }
 
             Helper.LoadQueueCountScreen(terminalControl);
@@ -516,7 +516,7 @@ namespace Fenvato.Plugins.QueueCount
             // is only replaced when the plugin handles it.
             string command = e.TerminalEntry.ToUpper();
 
-            if (this.CheckQCACommand(command, e.Connection.ConnectionType.Gds))
+            if (this.CheckQCACommand(command, Fenvato.TravelData.Helpers.Extensions.ToCode(e.Connection.ConnectionType.Gds)))
             {
                 // Clearing the entry and setting Handled keeps the host from sending it to the
                 // host system. The plugin answers it on screen instead.
@@ -540,7 +540,7 @@ namespace Fenvato.Plugins.QueueCount
                     // Cannot fail, because the pattern guarantees one or two digits (0 to 99).
                     int queue = int.Parse(queueNumber);
                     string pcc = Helper.GetCurrentPCCName();
-                    QueueListScreen queueListScreen = Helper.GetQueueListScreen(queue, pcc);
+                    QueueListScreen queueListScreen = Helper.GetQueueListScreen(queue, pcc, null, true);
                     App.UIHelper.SetTerminalContent(App.UIHelper.CurrentTEControl, queueListScreen, true);
                 }
             }

@@ -3,7 +3,8 @@ using System.Linq;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Fenvato.Smartpoint;
-using Fenvato.Smartpoint.App;
+using Fenvato.Smartpoint.Common;
+using static Fenvato.Smartpoint.App;
 using Fenvato.TravelData;
 
 namespace Fenvato.Plugins.QueueCount

@@ -6,7 +6,7 @@ namespace Fenvato.Plugins.QueueCount {
     using System.Windows.Documents;
     using System.Windows.Input;
     using Fenvato.Smartpoint;
-    using Fenvato.Smartpoint.App;
+    using static Fenvato.Smartpoint.App;
     using Fenvato.Smartpoint.Common;
     using Fenvato.TravelData;
 

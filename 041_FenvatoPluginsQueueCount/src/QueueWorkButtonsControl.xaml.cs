@@ -1,5 +1,5 @@
 using Fenvato.Smartpoint;
-using Fenvato.Smartpoint.App;
+using static Fenvato.Smartpoint.App;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Plugins.QueueCount.Properties;
 using System.Windows;
@@ -35,7 +35,7 @@ namespace Fenvato.Plugins.QueueCount {
 
       // Once asking is off, RemoveFromQueue alone decides, and with both settings false Remove
       // does nothing without showing a dialog.
-      if (Settings.Default.AskBeforeRemoveFromQueue == true) {
+      if (Properties.Settings.Default.AskBeforeRemoveFromQueue == true) {
         QueueDeletionDialogControl qdd = new QueueDeletionDialogControl();
         var askingWindow = SmartpointWindow.CreateControl("AskingControl");
         askingWindow.Title = "Smartpoint";
@@ -57,14 +57,14 @@ namespace Fenvato.Plugins.QueueCount {
         // ticked No changes no setting, so the dialog appears again next time.
         if (qdd.chkShowAgain.IsChecked == true) {
           if (delete) {
-            Settings.Default.AskBeforeRemoveFromQueue = false;
-            Settings.Default.RemoveFromQueue = true;
-            Settings.Default.Save();
-            Settings.Default.Reload();
+            Properties.Settings.Default.AskBeforeRemoveFromQueue = false;
+            Properties.Settings.Default.RemoveFromQueue = true;
+            Properties.Settings.Default.Save();
+            Properties.Settings.Default.Reload();
           }
         }
       }
-      else if (Settings.Default.RemoveFromQueue) {
+      else if (Properties.Settings.Default.RemoveFromQueue) {
         delete = true;
       }
 

@@ -3,7 +3,7 @@ namespace Fenvato.Plugins.QueueCount {
     using System.Collections.Generic;
     using System.IO;
     using System.Xml;
-    using Fenvato.Smartpoint.App;
+    using static Fenvato.Smartpoint.App;
 
     public sealed class Settings {
         /// <summary>

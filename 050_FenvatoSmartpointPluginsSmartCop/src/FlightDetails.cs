@@ -1,5 +1,6 @@
 using System;
 using Fenvato.TravelData;
+using Fenvato.Smartpoint.Plugins.SmartCopy.Common;
 
 namespace Fenvato.Smartpoint.Plugins.SmartCopy
 {

@@ -1,9 +1,7 @@
 using System;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Properties;
-using Fenvato.Smartpoint.Controls.Interfaces;
 using Fenvato.TravelData;
-using Fenvato.Smartpoint.Plugins.SmartCopy.Helpers.TE7;
 
 namespace Fenvato.Smartpoint.Plugins.SmartCopy
 {

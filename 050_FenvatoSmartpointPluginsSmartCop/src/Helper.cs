@@ -2,7 +2,6 @@ using System;
 
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.Smartpoint.Helpers.Utils;
 using Fenvato.Logging;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.TravelData;

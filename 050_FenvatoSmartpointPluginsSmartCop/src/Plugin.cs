@@ -7,9 +7,6 @@ using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Plugins.AirAvailability.Views;
-using Fenvato.Smartpoint.Plugins.FocalpointShopping.Views;
-using Fenvato.Smartpoint.Plugins.HotelAvailability.Views;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Common;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Properties;
 using Fenvato.Smartpoint.Plugins.SmartCopy.ViewModels;
@@ -64,11 +61,11 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy
         /// These fields hold the latest displayed results. A field is only replaced when a new
         /// matching view is found, and the main fields are reset at sign-on and sign-off.
         /// </summary>
-        private Common.Handler handler;
-        private FocalpointShopping.ViewModels.ShoppingScreenViewModel shoppingViewModel;
-        private AirAvailability.ViewModels.AvailabilityScreenViewModel availViewModel;
-        private AirAvailability.ViewModels.AvailabilityScreenViewModel availViewModelInbound;
-        private HotelAvailability.ViewModels.AvailabilityScreenViewModel hotelViewModel;
+        private Handler handler;
+        private FocalpointShopping.ShoppingScreen shoppingViewModel;
+        private AirAvailability.AvailabilityScreen availViewModel;
+        private AirAvailability.AvailabilityScreen availViewModelInbound;
+        private HotelAvailability.AvailabilityScreen hotelViewModel;
         /// <summary>
         /// Timetable data is kept as the raw response lines rather than as a view model.
         /// </summary>
@@ -80,10 +77,10 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy
         /// Set for every response, including empty entries, before the empty check below.
         /// </summary>
         public string LastEntry { get; set; }
-        public FocalpointShopping.ViewModels.ShoppingScreenViewModel ShoppingScreenViewModel { get { return shoppingViewModel; } }
-        public AirAvailability.ViewModels.AvailabilityScreenViewModel AvailabilityScreenViewModel { get { return availViewModel; } }
-        public AirAvailability.ViewModels.AvailabilityScreenViewModel AvailabilityScreenViewModelInbound { get { return availViewModelInbound; } }
-        public HotelAvailability.ViewModels.AvailabilityScreenViewModel HotelViewModel { get { return hotelViewModel; } }
+        public FocalpointShopping.ShoppingScreen ShoppingScreenViewModel { get { return shoppingViewModel; } }
+        public AirAvailability.AvailabilityScreen AvailabilityScreenViewModel { get { return availViewModel; } }
+        public AirAvailability.AvailabilityScreen AvailabilityScreenViewModelInbound { get { return availViewModelInbound; } }
+        public HotelAvailability.AvailabilityScreen HotelViewModel { get { return hotelViewModel; } }
         public ReadOnlyCollection<string> TTViewModel { get { return ttViewModel; } }
         #endregion
 
@@ -113,7 +110,7 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy
             if (string.IsNullOrEmpty(e.TerminalEntry))
                 return;
 
-            if (MyHelper.GetGDS() == SmartpointGDS.Amadeus)
+            if (MyHelper.GetGDS() == GDS.Amadeus)
             {
                 if (e.TerminalEntry.StartsWith("TT"))
                 {
@@ -148,38 +145,38 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy
             {
                 // Only the first shopping view in the document is used. If none is found, the
                 // previous view model stays in place.
-                var flowData = ((RichTextBox)control.TerminalRTB).Document.Blocks.FirstOrDefault(b => (b is ShoppingScreenView)) as ShoppingScreenView;
+                var flowData = ((RichTextBox)control.TerminalRTB).Document.Blocks.FirstOrDefault(b => (b is FocalpointShopping.ShoppingScreen)) as FocalpointShopping.ShoppingScreen;
 
                 if (flowData != null)
-                    shoppingViewModel = flowData.DataContext as FocalpointShopping.ViewModels.ShoppingScreenViewModel;
+                    shoppingViewModel = flowData;
             }
             else if (teResponse.StartsWith("A"))
             {
                 // In a split screen, outbound availability is read from the top pane. Otherwise it
                 // comes from the single terminal.
-                var flowData = ((RichTextBox)(control.TopTEControl != null ? control.TopTEControl.TerminalRTB : control.TerminalRTB)).Document.Blocks.FirstOrDefault(b => (b is AirAvailability.Views.AvailabilityScreenView)) as AirAvailability.Views.AvailabilityScreenView;
+                var flowData = ((RichTextBox)(control.TopTEControl != null ? control.TopTEControl.TerminalRTB : control.TerminalRTB)).Document.Blocks.FirstOrDefault(b => (b is AirAvailability.AvailabilityScreen)) as AirAvailability.AvailabilityScreen;
                 if (flowData != null)
                 {
-                    availViewModel = flowData.DataContext as AirAvailability.ViewModels.AvailabilityScreenViewModel;
+                    availViewModel = flowData.DataContext as AirAvailability.AvailabilityScreen;
                 }
                 // Reset on every availability entry so that a return leg from an earlier split
                 // screen is not kept once the bottom pane is gone.
                 availViewModelInbound = null;
                 if (control.BottomTEControl != null)
                 {
-                    flowData = ((RichTextBox)control.BottomTEControl.TerminalRTB).Document.Blocks.FirstOrDefault(b => (b is AirAvailability.Views.AvailabilityScreenView)) as AirAvailability.Views.AvailabilityScreenView;
+                    flowData = ((RichTextBox)control.BottomTEControl.TerminalRTB).Document.Blocks.FirstOrDefault(b => (b is AirAvailability.AvailabilityScreen)) as AirAvailability.AvailabilityScreen;
 
                     if (flowData != null)
-                        availViewModelInbound = flowData.DataContext as AirAvailability.ViewModels.AvailabilityScreenViewModel;
+                        availViewModelInbound = flowData.DataContext as AirAvailability.AvailabilityScreen;
                 }
             }
             else if (teResponse.Contains("HOA"))
             {
                 //Get the HotelView from Terminal
-                var flowData = ((RichTextBox)control.TerminalRTB).Document.Blocks.FirstOrDefault(b => (b is HotelAvailability.Views.AvailabilityScreenView)) as HotelAvailability.Views.AvailabilityScreenView;
+                var flowData = ((RichTextBox)control.TerminalRTB).Document.Blocks.FirstOrDefault(b => (b is HotelAvailability.AvailabilityScreen)) as HotelAvailability.AvailabilityScreen;
 
                 if (flowData != null)
-                    hotelViewModel = flowData.DataContext as HotelAvailability.ViewModels.AvailabilityScreenViewModel;
+                    hotelViewModel = flowData.DataContext as HotelAvailability.AvailabilityScreen;
 
             }
         }

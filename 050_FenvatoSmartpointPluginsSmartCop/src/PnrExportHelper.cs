@@ -6,8 +6,8 @@ using System.Collections.ObjectModel;
 using System.Net;
 using System.Text.RegularExpressions;
 
+using Fenvato.Smartpoint.Plugins.SmartCopy.Common;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Model;
-using Fenvato.Smartpoint.Plugins.SmartCopy.Helpers;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Properties;
 using Fenvato.Smartpoint.Plugins.SmartCopy;
 
@@ -39,7 +39,7 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy
             }
         }
 
-        public String GetHotelHtml(ObservableCollection<HotelSegment> hotels)
+        public String GetHotelHtml(ObservableCollection<Model.HotelSegment> hotels)
         {
             // Hotels have only one layout, so every setting value gives Layout1.
             var layout = Settings.Default.Layout;
@@ -333,7 +333,7 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy
         /// An empty collection still produces the heading and an empty table; dates and night
         /// counts use their default string form in the current culture.
         /// </summary>
-        private string GetHotelHtmlLayout1(ObservableCollection<HotelSegment> hotels)
+        private string GetHotelHtmlLayout1(ObservableCollection<Model.HotelSegment> hotels)
         {
             StringBuilder sbCustomer = new StringBuilder();
 

@@ -1,5 +1,4 @@
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.CommonLibrary.Controls.SmartTerminal;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.Plugins.ServiceSegments.Controller;

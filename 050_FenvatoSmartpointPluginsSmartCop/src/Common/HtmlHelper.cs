@@ -7,7 +7,6 @@ using System.Text;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.MvvmHelper.Telerik;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Interface;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Model;
 using Telerik.Windows.Controls;

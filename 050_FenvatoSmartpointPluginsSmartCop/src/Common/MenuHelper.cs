@@ -3,14 +3,12 @@ using Fenvato.Logging;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Plugin;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Properties;
 using Fenvato.Smartpoint.Plugins.SmartCopy.ViewModels;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Views;
 using System;
 using System.ComponentModel;
 using System.Linq;
-using Fenvato.Travelsky;
 
 namespace Fenvato.Smartpoint.Plugins.SmartCopy.Common
 {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Fenvato.Smartpoint.Plugins.AirAvailability.ViewModels;
-using Fenvato.Smartpoint.Plugins.FocalpointShopping.ViewModels;
+using AvailabilityScreenViewModel = Fenvato.Smartpoint.Plugins.AirAvailability.AvailabilityScreen;
+using ShoppingScreenViewModel = Fenvato.Smartpoint.Plugins.FocalpointShopping.ShoppingScreen;
 using Fenvato.TravelData;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Interface;
 
@@ -29,7 +29,7 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.Common
             // A null view model still produces an empty table with headers rather than throwing.
             if (viewModel != null)
             {
-                var shoppingOptions = viewModel.GetShoppingOption;
+                var shoppingOptions = viewModel.OptionControls.Values;
                 foreach (var shopOption in shoppingOptions)
                 {
                     // First() throws on a fare quote with no origin-destinations; the value is

@@ -1,4 +1,3 @@
-using Fenvato.Smartpoint.Plugins.SmartCopy.Utils;
 
 namespace Fenvato.Smartpoint.Plugins.SmartCopy.Model
 {

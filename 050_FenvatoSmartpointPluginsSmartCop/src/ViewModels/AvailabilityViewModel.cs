@@ -10,11 +10,10 @@ using Fenvato.Logging;
 using Fenvato.MvvmHelper;
 using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Plugins.AirAvailability.ViewModels;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Common;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Model;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Properties;
-using AirAvail = Fenvato.Smartpoint.Plugins.AirAvailability.ViewModels.AvailabilityScreenViewModel;
+using AirAvail = Fenvato.Smartpoint.Plugins.AirAvailability.AvailabilityScreen;
 using AirSegment = Fenvato.TravelData.AirSegment;
 
 namespace Fenvato.Smartpoint.Plugins.SmartCopy.ViewModels

@@ -8,11 +8,10 @@ using Fenvato.Logging;
 using Fenvato.MvvmHelper;
 using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Plugins.HotelAvailability.ViewModels;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Common;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Model;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Properties;
-using HotelAvail = Fenvato.Smartpoint.Plugins.HotelAvailability.ViewModels.AvailabilityScreenViewModel;
+using HotelAvail = Fenvato.Smartpoint.Plugins.HotelAvailability.AvailabilityScreen;
 
 namespace Fenvato.Smartpoint.Plugins.SmartCopy.ViewModels
 {
@@ -75,11 +74,9 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.ViewModels
                 foreach (var viewModelLine in hotelViewModel.Lines)
                 {
                     var line = viewModelLine.Value;
-                    var hotelProperty = line.HotelProperty;
-                    // The line is assumed to be the standard module's line type; any other type
-                    // throws here. Hotels added so far are kept, and the rest of the list is
-                    // abandoned.
-                    var line2 = (global::HotelAvailability.Module.Std.ViewModels.AvailabilityLineViewModel)line;
+                    var hotelProperty = line.Property;
+                    // The line carries the availability and BAR participation texts shown on it.
+                    var line2 = line;
                     Hotels.Add(new Hotel()
                     {
                         HotelId = hotelProperty.PropertyIdentifier,

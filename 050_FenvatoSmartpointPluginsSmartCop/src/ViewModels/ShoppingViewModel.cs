@@ -8,13 +8,12 @@ using Telerik.Windows.Controls.GridView;
 using Fenvato.Logging;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Plugins.FocalpointShopping.Helpers;
-using Fenvato.Smartpoint.Plugins.FocalpointShopping.ViewModels;
+using ShoppingSegmentHelper = Fenvato.Smartpoint.Plugins.FocalpointShopping.ShoppingSegment;
+using ShoppingScreenViewModel = Fenvato.Smartpoint.Plugins.FocalpointShopping.ShoppingScreen;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Common;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Model;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Properties;
 using Fenvato.TravelData;
-using Fenvato.TravelData.Domain.Shopping;
 
 namespace Fenvato.Smartpoint.Plugins.SmartCopy.ViewModels
 {
@@ -121,7 +120,7 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.ViewModels
         {
             var list = new ObservableCollection<AirAvailModel>();
 
-            var options = _vm.GetShoppingOption;
+            var options = _vm.OptionControls.Values;
 
             foreach (var item in options)
             {

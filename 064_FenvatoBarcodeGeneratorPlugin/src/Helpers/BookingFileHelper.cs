@@ -35,11 +35,11 @@ namespace Fenvato.Barcode.Generator.Plugin.Helpers
                 specificTimeTableNode.AddNode("OpSuf");
             }
 
-            string responseString = elsavanDesktopFactory.SendNativeXmlRequestOnSession(rootNode).CreateNavigator().OuterXml;
+            string responseString = elsavanDesktopFactory.SendNativeXmlRequestOnSession(rootNode, null).CreateNavigator().OuterXml;
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.LoadXml(responseString);
             // Parsing assumes the response has an AirAvail element.
-            AirAvailabilityResponse airAvailabilityResponse = xmlDocument.SelectSingleNode("//AirAvail").ParseAvailabilityResponse();
+            Model.AirAvailabilityResponse airAvailabilityResponse = xmlDocument.SelectSingleNode("//AirAvail").ParseAvailabilityResponse();
             // A warning already found by the parser is kept; the document-level warning only fills
             // an empty one.
             if (airAvailabilityResponse.WarningMessage == WarningMessage.None)
@@ -88,7 +88,7 @@ namespace Fenvato.Barcode.Generator.Plugin.Helpers
                     specificTimeTableNode.AddNode("FltNum", airSegment.FlightNumber.ToString());
                     specificTimeTableNode.AddNode("OpSuf");
 
-                    responseString = elsavanDesktopFactory.SendNativeXmlRequestOnSession(rootNode).CreateNavigator().OuterXml;
+                    responseString = elsavanDesktopFactory.SendNativeXmlRequestOnSession(rootNode, null).CreateNavigator().OuterXml;
                     xmlDocument.LoadXml(responseString);
                     airAvailabilityResponse = xmlDocument.SelectSingleNode("//AirAvail").ParseAvailabilityResponse();
                     if (airAvailabilityResponse.WarningMessage == WarningMessage.None)

@@ -6,7 +6,7 @@ using Fenvato.TravelData;
 
 namespace Fenvato.Barcode.Generator.Plugin.Model
 {
-    class GeneralHelper
+    static class GeneralHelper
     {
         internal static XmlNode CreateRootNode(string transactionName, string transactionVersion)
         {
@@ -25,7 +25,7 @@ namespace Fenvato.Barcode.Generator.Plugin.Model
         /// Maps a host error code to a WarningMessage; a transaction-specific ErrorCode takes
         /// precedence over the ARS TransactionErrorCode.
         /// </summary>
-        internal static WarningMessage GetWarningMessage(XmlNode response, string transactionSpecificNodeName)
+        internal static WarningMessage GetWarningMessage(this XmlNode response, string transactionSpecificNodeName)
         {
             // ARS transactions
             XmlNode arsxml = response.SelectSingleNode("//TransactionErrorCode/Code");
@@ -129,7 +129,7 @@ namespace Fenvato.Barcode.Generator.Plugin.Model
             return airSegment;
         }
 
-        internal static AirAvailabilityResponse ParseAvailabilityResponse(XmlNode airAvailNode)
+        internal static AirAvailabilityResponse ParseAvailabilityResponse(this XmlNode airAvailNode)
         {
             AirAvailabilityResponse response = new AirAvailabilityResponse();
             if (airAvailNode == null)

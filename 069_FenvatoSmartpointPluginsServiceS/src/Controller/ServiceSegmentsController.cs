@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using Fenvato.MvvmHelper;
-using Fenvato.Smartpoint.CommonLibrary.Controls.SmartTerminal.Model;
 using Fenvato.Smartpoint.CommonLibrary.Helpers;
 using Fenvato.Smartpoint.Helpers.PNR;
 using Fenvato.Smartpoint.Helpers.UI;

@@ -36,12 +36,12 @@ namespace Fenvato.DocumentationLibrary
                     if (match.Success)
                     {
                         remark = new BookingFileRemark(match.Groups[1].Value + "*>" + string.Format(Properties.Resources.DELETE_GROUP_FORMAT, group) + "·");
-                        remark.RemarkType = RemarkType.DodGeneral;
+                        remark.RemarkType = RemarkType.General;
                     }
                     else
                     {
                         remark = new BookingFileRemark(">" + string.Format(Properties.Resources.DELETE_GROUP_FORMAT, group) + "·");
-                        remark.RemarkType = RemarkType.DodGeneral;
+                        remark.RemarkType = RemarkType.General;
                     }
                 }
 
@@ -66,12 +66,12 @@ namespace Fenvato.DocumentationLibrary
                     if (match.Success)
                     {
                         remark = new BookingFileRemark(match.Groups[2].Value + "/>" + string.Format(Properties.Resources.DELETE_GROUP_FORMAT, group) + "?");
-                        remark.RemarkType = RemarkType.DodGeneral;
+                        remark.RemarkType = RemarkType.General;
                     }
                     else
                     {
                         remark = new BookingFileRemark(">" + string.Format(Properties.Resources.DELETE_GROUP_FORMAT, group) + "?");
-                        remark.RemarkType = RemarkType.DodGeneral;
+                        remark.RemarkType = RemarkType.General;
                     }
                 }
 
@@ -94,7 +94,7 @@ namespace Fenvato.DocumentationLibrary
                     // Clears the transaction first so no nodes left over from earlier entries go
                     // out with this remark.
                     communicationFactory.ClearTransaction();
-                    communicationFactory.AddNodeToTransaction<BookingFileRemark>(remark, TransactionAction.Default);
+                    communicationFactory.AddNodeToTransaction<BookingFileRemark>(remark, TransactionAction.Add);
                     communicationFactory.SendTransactionRequest();
                 }
             }

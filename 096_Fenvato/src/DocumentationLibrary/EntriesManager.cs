@@ -10,7 +10,6 @@ namespace Fenvato.DocumentationLibrary
     using Fenvato.Smartpoint.Helpers.PNR;
     using Fenvato.Smartpoint.Helpers.UI;
     using Fenvato.TravelData;
-    using Fenvato.TravelData.Airport;
     using Fenvato.TravelData.Factory;
 
     /// <summary>
