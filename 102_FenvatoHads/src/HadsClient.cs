@@ -18,7 +18,7 @@ using Fenvato.Core.Settings.Interfaces;
 using Fenvato.Core.Tracking;
 using Fenvato.Hads.Helpers;
 using Fenvato.Hads.Interfaces;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.Hads
 {
@@ -323,7 +323,7 @@ namespace Fenvato.Hads
                     statKey = $"{correlationId}:{statKey}";
                     ZToken actualZtoken = null;
                     // As in the batched path, a missing token makes this method return null.
-                    if (settingsManager.SmartpointEnvironment != SmartpointEnvironmentType.NotSet)
+                    if (settingsManager.SmartpointEnvironment != SmartpointEnvironmentType.Unknown)
                     {
                         actualZtoken = GetZToken();
                         if (actualZtoken == null)
@@ -496,7 +496,7 @@ namespace Fenvato.Hads
                     ZToken actualZtoken = null;
                     // A token is only fetched when an environment is set. When none can be
                     // obtained, the method returns null instead of a task list.
-                    if (settingsManager.SmartpointEnvironment != SmartpointEnvironmentType.NotSet)
+                    if (settingsManager.SmartpointEnvironment != SmartpointEnvironmentType.Unknown)
                     {
                         actualZtoken = GetZToken();
                         if (actualZtoken == null)

@@ -13,7 +13,7 @@ using Fenvato.Core.Services;
 using Fenvato.Core.Services.Interfaces;
 using Fenvato.Core.Tracking;
 using Fenvato.Hcp.ApiClientEnhanced.Services.Interfaces;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.Hcp.ApiClientEnhanced
 {
@@ -49,7 +49,7 @@ namespace Fenvato.Hcp.ApiClientEnhanced
         {
             // Logging happens before the guard, so a null list is still logged once before the
             // argument check throws.
-            loggingService.LogInfo(hotelIdentifiers: hotelIdentifiers);
+            loggingService.LogInfo(obj: hotelIdentifiers);
             try
             {
                 Guard.ArgumentNull(hotelIdentifiers, nameof(hotelIdentifiers));
@@ -79,7 +79,7 @@ namespace Fenvato.Hcp.ApiClientEnhanced
         {
             // The null-conditional keeps this log call from throwing before the guard can report a
             // null argument.
-            loggingService.LogInfo(hotelIdentifiers: searchParameters?.DistanceParameters);
+            loggingService.LogInfo(obj: searchParameters?.DistanceParameters);
             try
             {
                 Guard.ArgumentNull(searchParameters, nameof(searchParameters));

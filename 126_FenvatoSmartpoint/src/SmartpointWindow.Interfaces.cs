@@ -19,6 +19,7 @@ namespace Fenvato.Smartpoint
         private readonly ObservableCollection<SmartContextualToolbarButton> contextualToolbar = new ObservableCollection<SmartContextualToolbarButton>();
         private readonly ObservableCollection<SmartCustomToolbarButton> customToolbar = new ObservableCollection<SmartCustomToolbarButton>();
         private readonly ObservableCollection<SmartPnrCustomToolbarButton> pnrCustomToolbar = new ObservableCollection<SmartPnrCustomToolbarButton>();
+        private readonly ObservableCollection<SmartToolbarButtonBase> leftToolbar = new ObservableCollection<SmartToolbarButtonBase>();
         private readonly ObservableCollection<SmartCustomToolbarButton> draggableToolbarVisible = new ObservableCollection<SmartCustomToolbarButton>();
         private readonly ObservableCollection<SmartCustomToolbarButton> draggableToolbarHidden = new ObservableCollection<SmartCustomToolbarButton>();
         private readonly ObservableCollection<UIElement> headerToolbar = new ObservableCollection<UIElement>();
@@ -73,6 +74,8 @@ namespace Fenvato.Smartpoint
         public ObservableCollection<SmartCustomToolbarButton> CustomToolbar => this.customToolbar;
 
         public ObservableCollection<SmartPnrCustomToolbarButton> PnrCustomToolbar => this.pnrCustomToolbar;
+
+        public ObservableCollection<SmartToolbarButtonBase> LeftToolbar => this.leftToolbar;
 
         public ObservableCollection<SmartCustomToolbarButton> DraggableToolbarVisible => this.draggableToolbarVisible;
 

@@ -324,6 +324,16 @@ namespace Fenvato.Tracing.ApplicationInsightsListener
 
         #endregion Constructor
 
+        /// <summary>
+        /// The instrumentation key this listener sends with (the environment's decrypted app setting),
+        /// for other telemetry clients of the program (Fenvato.Tracking) to send to the same resource.
+        /// </summary>
+        /// <returns>The instrumentation key</returns>
+        public static string GetConnectionString()
+        {
+            return Client.InstrumentationKey;
+        }
+
         #region Methods
 
         #region Overridden methods

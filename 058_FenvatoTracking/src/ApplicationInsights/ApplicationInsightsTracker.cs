@@ -8,6 +8,7 @@ using Microsoft.ApplicationInsights.Extensibility;
 using Microsoft.ApplicationInsights.Extensibility.Implementation;
 using Fenvato.Tracing.ApplicationInsightsListener;
 using Fenvato.Tracking.Classes;
+using TelemetryContext = Fenvato.Tracking.Classes.TelemetryContext;
 using Fenvato.Tracking.Helper;
 using Fenvato.Tracking.Interfaces;
 

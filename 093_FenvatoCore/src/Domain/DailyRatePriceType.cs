@@ -6,6 +6,13 @@ namespace Fenvato.Core.Domain
     public enum DailyRatePriceType
     {
         Regular,
-        Average
+        Average,
+        PerDay,
+        BeforeStay,
+        PerStayAveraged,
+        Stored,
+        Displayed,
+        SellingPrice,
+        Total
     }
 }

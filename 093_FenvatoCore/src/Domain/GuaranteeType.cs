@@ -21,6 +21,18 @@ namespace Fenvato.Core.Domain
         [Description("Guarantee Required")]
         GuaranteeRequired,
         [Description("Pre Payment Required")]
-        PrePay
+        PrePay,
+        [Description("No Guarantee Required")]
+        Free,
+        [Description("Credit Card Guarantee Required")]
+        CreditCard,
+        [Description("None")]
+        None,
+        [Description("Deposit Honoured")]
+        HonouredDeposit,
+        [Description("Guaranteed By Hotel")]
+        GuaranteedByHotel,
+        [Description("Credit Card Guaranteed")]
+        CreditCardGuaranteed
     }
 }

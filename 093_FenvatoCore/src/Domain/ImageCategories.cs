@@ -84,5 +84,10 @@ namespace Fenvato.Core.Domain
         /// Unspecified category
         /// </summary>
         Unknown = 999,
+
+        /// <summary>
+        /// The same unspecified category, under the name the content mappers use.
+        /// </summary>
+        NoCategorySpecified = Unknown,
     }
 }

@@ -16,6 +16,9 @@ namespace Fenvato.Core.Domain
 
         [Description("DPST")]
         Deposit = 1,
+        CreditCard = 2,
+        DepositCreditCard = 3,
+        DepolySecurityCard = 4,
 
     }
 }

@@ -59,6 +59,18 @@ namespace Fenvato.Core.Domain
         /// Other fax phone
         /// </summary>
         [Description("Other fax")]
-        OtherFax
+        OtherFax,
+
+        [Description("Home phone")]
+        HomePhone,
+
+        [Description("Alternate phone")]
+        AlternatePhone,
+
+        [Description("Home fax")]
+        HomeFax,
+
+        [Description("Alternate fax")]
+        AlternateFax
     }
 }

@@ -18,6 +18,13 @@ namespace Fenvato.Core.Domain
         /// <summary>
         /// Hotel Smartpoint was being toggled off and on
         /// </summary>
-        Other = 2
+        Other = 2,
+
+        BusinessFile = 3,
+        ClientFile = 4,
+        Negotiated = 5,
+        MultiLevelRate = 6,
+        Sell = 7,
+        ConfigurableFareDisplay = 8
     }
 }

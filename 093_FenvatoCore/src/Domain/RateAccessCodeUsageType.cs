@@ -18,6 +18,11 @@ namespace Fenvato.Core.Domain
         /// <summary>
         /// Code is set just for #HRA (and hotel detail requests that trigger internal HRA)
         /// </summary>
-        GetRatesOnly = 2
+        GetRatesOnly = 2,
+
+        ConsortiaRate = 3,
+        IndustryRate = 4,
+        OffersOnly = 5,
+        TryLowestWhenChoosedDoesNotExist = 6
     }
 }

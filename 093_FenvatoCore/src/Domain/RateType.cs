@@ -20,6 +20,9 @@ namespace Fenvato.Core.Domain
         Exclusive = 3,
 
         [Description("Frequent Guest Rate")]
-        FrequentGuest = 4
+        FrequentGuest = 4,
+
+        [Description("Segment Rate")]
+        RateSegment = 5
     }
 }

@@ -10,6 +10,7 @@ namespace Fenvato.Core.Domain
         ByCoordinates,
         ByAdvertisement,
         ByRateCodesSelection,
-        ByTravelScreenPreferences
+        ByTravelScreenPreferences,
+        Hotel
     }
 }

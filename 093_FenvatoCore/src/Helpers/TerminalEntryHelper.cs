@@ -163,7 +163,7 @@ namespace Fenvato.Core.Helpers
             }
 
             // The prefix test is case-sensitive, and a null entry counts as not HOU.
-            return searchParameters.SearchType == Domain.SearchType.Hotel &&
+            return searchParameters.SearchType == Domain.SearchTypes.Hotel &&
                    searchParameters.TerminalEntry?.StartsWith("HOU") == true;
         }
     }

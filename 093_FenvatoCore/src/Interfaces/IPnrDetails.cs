@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Fenvato.Core.Domain;
 using Fenvato.Core.Domain.Pnr;
 
 namespace Fenvato.Core.Interfaces

@@ -223,7 +223,7 @@ namespace Fenvato.Core.Services
                         WindowIsMaximized = helpDocShouldShowWarningPopup
                     };
 
-                loggingService.LogInfo("Hotel retail state *Attached", data: hotelRetailState);
+                loggingService.LogInfo("Hotel retail state *Attached", obj: hotelRetailState);
 
                 return hotelRetailState;
             }

@@ -12,6 +12,8 @@ namespace Fenvato.Core.Settings
 
         Prod,
 
-        QA
+        QA,
+
+        UT
     }
 }

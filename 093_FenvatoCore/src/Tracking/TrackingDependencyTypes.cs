@@ -14,6 +14,8 @@ namespace Fenvato.Core.Tracking
         Bing,
         Google,
         GUI,
-        BackendService
+        BackendService,
+        HTTPData,
+        RestApi
     }
 }

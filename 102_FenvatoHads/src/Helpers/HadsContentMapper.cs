@@ -12,7 +12,7 @@ using Fenvato.Core.Interfaces;
 using Fenvato.Core.Services;
 using Fenvato.Hads.Interfaces;
 using Fenvato.Hads.Models;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.Hads.Helpers
 {

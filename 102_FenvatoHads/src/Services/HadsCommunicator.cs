@@ -35,15 +35,15 @@ namespace Fenvato.Hads.Services
                 string apiPath = null;
                 switch (this.settingsManager.SmartpointEnvironment)
                 {
-                    // Production and Certification share the main endpoint, while Copy and QA
+                    // Prod and PreProd share the main endpoint, while UT and QA
                     // share the copy endpoint.
-                    case Core.Settings.SmartpointEnvironmentType.Production:
-                    case Core.Settings.SmartpointEnvironmentType.Certification:
+                    case Core.Settings.SmartpointEnvironmentType.Prod:
+                    case Core.Settings.SmartpointEnvironmentType.PreProd:
                         endpoint = this.settingsManager.HadsClientSettings.Endpoint;
                         apiPath = this.settingsManager.HadsClientSettings.ApiPath;
                         break;
 
-                    case Core.Settings.SmartpointEnvironmentType.Copy:
+                    case Core.Settings.SmartpointEnvironmentType.UT:
                     case Core.Settings.SmartpointEnvironmentType.QA:
                         endpoint = this.settingsManager.HadsClientSettings.CopyEndpoint;
                         apiPath = this.settingsManager.HadsClientSettings.CopyApiPath;

@@ -44,7 +44,14 @@ namespace Fenvato.Smartpoint.Controls
         None,
         SignOnSucceeded,
         SignOnFailed,
-        OperationWasCanceled
+        OperationWasCanceled,
+
+        // The names a plug-in's own sign-on window (OnSignOnWindowOpening) gives its results.
+        SignedIn = SignOnSucceeded,
+        Canceled = OperationWasCanceled,
+        Cancel = OperationWasCanceled,
+        Closed,
+        Disabled
     }
 
     /// <summary>

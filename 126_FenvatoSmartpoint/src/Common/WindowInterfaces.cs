@@ -135,6 +135,11 @@ namespace Fenvato.Smartpoint.Common
 
         ObservableCollection<SmartPnrCustomToolbarButton> PnrCustomToolbar { get; }
 
+        /// <summary>
+        /// Gets the buttons of the window's left (navigation) toolbar of the flexible theme.
+        /// </summary>
+        ObservableCollection<SmartToolbarButtonBase> LeftToolbar { get; }
+
         ObservableCollection<SmartCustomToolbarButton> DraggableToolbarVisible { get; }
 
         ObservableCollection<SmartCustomToolbarButton> DraggableToolbarHidden { get; }
@@ -167,6 +172,11 @@ namespace Fenvato.Smartpoint.Common
         System.Windows.Forms.Screen Monitor();
 
         void Refresh();
+
+        /// <summary>
+        /// Gets the dispatcher of the window's thread, for work a timer or another thread hands it.
+        /// </summary>
+        System.Windows.Threading.Dispatcher Dispatcher { get; }
     }
 
     /// <summary>
@@ -210,6 +220,11 @@ namespace Fenvato.Smartpoint.Common
         /// Gets or sets whether the window is shown only once its content has loaded.
         /// </summary>
         bool IsDeferredShowWindow { get; set; }
+
+        /// <summary>
+        /// Raised once the window's content has first been drawn.
+        /// </summary>
+        event EventHandler ContentRendered;
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ namespace Fenvato.Core.Tracking.Events
     /// </summary>
     public class DynamicTelemetryData
     {
-        public DynamicTelemetryData(ICustomDimentions customDimensions, ICustomMeasurements customMeasurements)
+        public DynamicTelemetryData(ICustomDimentions customDimensions, ICustomMeasurements customMeasurements = null)
         {
             CustomDimensions = customDimensions;
             CustomMeasurements = customMeasurements;

@@ -42,7 +42,7 @@ namespace Fenvato.Core.Tracking.Events
         {
             var dimension = new HotelDetailsLoadingDimentions
             {
-                ProviderType = ((Enum)ProviderType).ToDescriptionString(useInvariant:false, useTrimming:false),
+                ProviderType = ((Enum)ProviderType).ToDescriptionString(useOriginalCase: true),
 
                 Title = $"Download hotel details for {ProceedItemsAmount} hotel{(ProceedItemsAmount > 1 ? "s" : string.Empty)}",
 

@@ -37,7 +37,7 @@ namespace Fenvato.Core.Tracking.Events
             {
                 GdsProvider = ProviderType.ToString(),
                 PluginEnabled = pluginEnabled,
-                PluginSwitchMethod = pluginSwitchMethod.ToDescriptionString(useInvariant:false, useTrimming:true)
+                PluginSwitchMethod = pluginSwitchMethod.ToDescriptionString(useOriginalCase: true).Trim()
             };
 
             return new DynamicTelemetryData(dimension, null);

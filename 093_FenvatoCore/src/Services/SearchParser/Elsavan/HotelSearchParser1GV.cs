@@ -2,7 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using Fenvato.Core.Domain;
 using Fenvato.Core.Interfaces;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.Core.Services.SearchParser.Elsavan
 {

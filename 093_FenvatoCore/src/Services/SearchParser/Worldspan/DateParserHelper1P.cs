@@ -1,6 +1,6 @@
 namespace Fenvato.Core.Services.SearchParser.Worldspan
 {
-    using Interfaces;
+    using Fenvato.Core.Interfaces;
     using System;
     using System.Text.RegularExpressions;
     using Fenvato.Core.Services.SearchParser.Exceptions;

@@ -2,7 +2,7 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
 {
     using System;
     using System.Text.RegularExpressions;
-    using Interfaces;
+    using Fenvato.Core.Interfaces;
 
     /// <summary>
     /// The parser for the HA command.
@@ -36,7 +36,7 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
         /// </summary>
         /// <param name="searchParametersPopulator">The search parameters populator.</param>
         /// <param name="worldspanModifiersMapper">The worldspan modifiers mapper.</param>
-        public WorldspanHaParser(Interfaces.ISearchParametersPopulator searchParametersPopulator, Interfaces.IWorldspanModifiersMapper worldspanModifiersMapper)
+        public WorldspanHaParser(ISearchParametersPopulator searchParametersPopulator, IWorldspanModifiersMapper worldspanModifiersMapper)
         {
             searchParser = new HotelSearchParser1P(searchParametersPopulator, worldspanModifiersMapper, null);
         }
