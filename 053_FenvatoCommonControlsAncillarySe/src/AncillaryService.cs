@@ -10,7 +10,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Collections;
 
-using Fenvato.MvvmHelper.Commands;
 using Fenvato.MvvmHelper.Validations;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Helpers.UI;

@@ -18,7 +18,7 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.ViewModels
         /// <summary>
         /// Gets or sets the priced flight option shown by the line.
         /// </summary>
-        public FlightShopOption ShopOption { get; set; }
+        public CommonLibrary.Shopping.FlightShopOption ShopOption { get; set; }
 
         /// <summary>
         /// Gets the action links shown in the option's toolbar, in the order they were added.
