@@ -156,7 +156,17 @@ namespace Fenvato.TravelData
         /// <summary>
         /// Manual, not ticketing.
         /// </summary>
-        ManualNotTicketing
+        ManualNotTicketing,
+
+        /// <summary>
+        /// No ticket issuance given.
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// The ticket is to be finalized.
+        /// </summary>
+        FinalizeTicket
     }
 
     /// <summary>
@@ -444,7 +454,47 @@ namespace Fenvato.TravelData
         /// <summary>
         /// Invoiced to a third party (filed fare display, 016).
         /// </summary>
-        ThirdPartyInvoice
+        ThirdPartyInvoice,
+
+        /// <summary>
+        /// Extra tickets (the GallaDor PNR builder writes it as cash).
+        /// </summary>
+        ExtraTickets,
+
+        /// <summary>
+        /// Security (form of payment X).
+        /// </summary>
+        Security,
+
+        /// <summary>
+        /// A credit card as guarantee.
+        /// </summary>
+        GuaranteeCreditCard,
+
+        /// <summary>
+        /// A specific credit card.
+        /// </summary>
+        SpecificCreditCard,
+
+        /// <summary>
+        /// A check with authorization.
+        /// </summary>
+        CheckAuthorization,
+
+        /// <summary>
+        /// A granted travel request.
+        /// </summary>
+        GrantedTravelRequest,
+
+        /// <summary>
+        /// An invoice payment.
+        /// </summary>
+        InvoicePayment,
+
+        /// <summary>
+        /// A merchandise or service order.
+        /// </summary>
+        MerchandiseService
     }
 
 

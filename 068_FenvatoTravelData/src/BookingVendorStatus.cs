@@ -432,7 +432,12 @@ namespace Fenvato.TravelData
         /// <summary>
         /// Airports and cities alike (no filter on the location type).
         /// </summary>
-        All
+        All,
+
+        /// <summary>
+        /// An airport or city code whose kind is not given.
+        /// </summary>
+        AirportCityNotSpecified
     }
 
     /// <summary>

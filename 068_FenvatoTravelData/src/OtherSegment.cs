@@ -28,5 +28,11 @@ namespace Fenvato.TravelData
 
         /// <summary>The free text of the segment.</summary>
         public string Description { get; internal set; }
+
+        /// <summary>Where the passive segment ends (a tour's or a stay's end point).</summary>
+        public IataLocation EndLocation { get; internal set; }
+
+        /// <summary>The number of nights of a passive stay.</summary>
+        public int NumberOfNights { get; internal set; }
     }
 }

@@ -556,7 +556,12 @@ namespace Fenvato.TravelData
         /// 084) names them when it maps a booking's host.
         /// </summary>
         ELSAVAN_UNIVERSAL,
-        GLG
+        GLG,
+
+        /// <summary>
+        /// An Elsavan Pro connection (the GallaDor framework rewrites some characters of its entries).
+        /// </summary>
+        ElsavanPro
     }
 
     /// <summary>

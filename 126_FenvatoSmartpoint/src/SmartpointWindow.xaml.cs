@@ -240,6 +240,10 @@ namespace Fenvato.Smartpoint
             HostContainerClass.CurrentSmartpointWindow = this;
             IntPtr windowHandle = new WindowInteropHelper(this).Handle;
             HostContainerClass.CurrentWindowHandle = windowHandle;
+            if (this is ISmartTerminalWindow terminalWindow)
+            {
+                Helpers.UI.UIHelper.Instance.TerminalWindowActivated(terminalWindow);
+            }
         }
 
         /// <summary>

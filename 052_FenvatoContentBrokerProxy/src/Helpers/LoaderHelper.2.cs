@@ -5,17 +5,13 @@ using System.Xml.Linq;
 using Fenvato.ContentBrokerProxy.Models;
 using Fenvato.Smartpoint.Enterprise.Utilities;
 using Fenvato.Smartpanel.Enumerations;
-using Fenvato.ContentBrokerProxy.Helpers.ViewModel;
 using System.Globalization;
-using Fenvato.TravelData.ContentBroker.VendorSpecificData;
 using Fenvato.Smartpoint.Enterprise;
 using Fenvato.Smartpoint.Enterprise.LocalModels;
-using Fenvato.SeatMap;
 using System.Windows;
 using Fenvato.ContentBrokerProxy.Models.VSD;
 using Newtonsoft.Json;
 using Fenvato.TravelData.ContentBroker;
-using Fenvato.Smartpoint.Helpers.ContentBroker;
 
 namespace Fenvato.ContentBrokerProxy.Helpers
 {

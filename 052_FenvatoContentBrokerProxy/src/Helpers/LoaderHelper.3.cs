@@ -25,7 +25,7 @@ namespace Fenvato.ContentBrokerProxy.Helpers
                  .Select(a => new { Key = a.a.a.p.PassengerNumber.ToString(CultureInfo.InvariantCulture),
                      Value = new List<List<RequiredControlModel>>()
                      {
-                         FillPassengerValues(a.a.passengerReqControls.Concat(a.a.passengerExtrasReqControls).Concat(a.passengerUnknownReqControls).ToList(), 
+                         FillPassengerValues(a.a.a.passengerReqControls.Concat(a.a.passengerExtrasReqControls).Concat(a.passengerUnknownReqControls).ToList(), 
                          a.a.a.p)
                      }
                  }).ToDictionary(k => k.Key, v => v.Value);

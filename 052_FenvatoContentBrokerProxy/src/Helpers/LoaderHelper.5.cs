@@ -9,7 +9,6 @@ using System.Globalization;
 using System.Security.Cryptography;
 using Fenvato.Smartpanel.Enumerations;
 using Fenvato.ContentBrokerProxy.Models;
-using Fenvato.ContentBrokerProxy.Interfaces;
 
 namespace Fenvato.ContentBrokerProxy.Helpers
 {

@@ -1,4 +1,3 @@
-using Fenvato.ContentBrokerProxy.Models.VSD.BookingApi;
 
 namespace Fenvato.ContentBrokerProxy.Models
 {

@@ -4,8 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
-using Fenvato.ContentBrokerProxy.Models.ErrorManagement;
-using Fenvato.SeatMap.ViewModels;
+using Currency = Fenvato.TravelData.Currency;
 
 namespace Fenvato.ContentBrokerProxy.Models
 {

@@ -12,16 +12,11 @@ using System.Xml.Linq;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using Newtonsoft.Json.Linq;
-using Fenvato.ContentBrokerProxy.Models.CatalogManager;
-using Fenvato.ContentBrokerProxy.Models.Rail;
 using Fenvato.ContentBrokerProxy.Models.VSD;
 using Fenvato.ContentBrokerProxy.Models.VSD.Modify;
-using Fenvato.ContentBrokerProxy.Models.VSD.SeatMaps;
 using Fenvato.Smartpoint.Enterprise;
-using Fenvato.Smartpoint.Enterprise.Interfaces;
 using Fenvato.Smartpoint.Enterprise.Utilities.Enums.NonHostContent;
 using Fenvato.TravelData;
-using Fenvato.TravelData.Air.FareModifiers;
 using Fenvato.TravelData.ContentBroker.Models;
 using Fenvato.TravelData.Helpers;
 using Fenvato.Smartpoint.Enterprise.Helpers;
@@ -486,7 +481,7 @@ namespace Fenvato.ContentBrokerProxy.Services
                     return "CHD";
                 case PassengerType.Infant:
                     return "INF";
-                case PassengerType.Other:
+                case PassengerType.PassengerTypeCode:
                     return specificPassengerTypeCode;
                 default:
                     return specificPassengerTypeCode;
@@ -637,7 +632,7 @@ namespace Fenvato.ContentBrokerProxy.Services
                     else
                     {
                         person.PassengerNumber = pax.PassengerNumber;
-                        if (pax.PassengerType == PassengerType.Other)
+                        if (pax.PassengerType == PassengerType.PassengerTypeCode)
                         {
                             person.PassengerTypeCode = !string.IsNullOrEmpty(pax.SpecificPassengerTypeCode) ? pax.SpecificPassengerTypeCode : "ADT";
                         }
@@ -730,7 +725,7 @@ namespace Fenvato.ContentBrokerProxy.Services
                         seg.OriginCityName = segmentElem.Origin.CityName;
                         // A segment is seat-assignable when it has exactly one seat, or always for
                         // Rail.
-                        seg.SeatsAssignable = (segmentElem.NumberOfSeats == 1 || contentType == eNonHostContentType.Rail);  // Rail always needs a seat
+                        seg.SeatsAssignable = (segmentElem.NumberOfSeats == 1 || contentType == eNonHostContentType.RAIL);  // Rail always needs a seat
                         seg.DestinationCityName = segmentElem.Destination.CityName;
                         seg.ConnectingFromSegment = segmentElem.ConnectingFromSegment != null;
                         seg.ConnectingToSegment = segmentElem.ConnectingToSegment != null;

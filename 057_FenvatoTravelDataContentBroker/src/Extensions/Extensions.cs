@@ -17,6 +17,8 @@ using Fenvato.TravelData.ContentBroker.Helpers;
 using Fenvato.TravelData.ContentBroker.Models;
 using Fenvato.TravelData.Factory.Elsavan;
 using Fenvato.TravelData.Search;
+using Markup = Fenvato.TravelData.ShoppingBroker.Models.Markup;
+using MarkupTax = Fenvato.TravelData.ShoppingBroker.Models.MarkupTax;
 
 namespace Fenvato.TravelData.ContentBroker.Extensions
 {
@@ -41,7 +43,7 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
             }
         }
 
-        public static bool IsBase64Encoded(string value) /*http://stackoverflow.com/questions/6309379/how-to-check-for-a-valid-base64-encoded-string*/
+        public static bool IsBase64Encoded(this string value) /*http://stackoverflow.com/questions/6309379/how-to-check-for-a-valid-base64-encoded-string*/
         {
             try
             {
@@ -841,7 +843,7 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
                 // equal to the fare's PTC. The fare's PTC comes from DeterminePtc and is
                 // upper-cased. The passenger code is compared case-sensitively, so a lower-case
                 // passenger code never matches.
-                List<Person> passengersWithinPtc = passengers.Where(p => p.PassengerType == fare.PassengerType || (!string.IsNullOrEmpty(p.SpecificPassengerTypeCode) && p.PassengerType.Equals(PassengerType.SpecificPassengerTypeCode) && p.SpecificPassengerTypeCode.Equals(fare.DeterminePtc()))).ToList();
+                List<Person> passengersWithinPtc = passengers.Where(p => p.PassengerType == fare.PassengerType || (!string.IsNullOrEmpty(p.SpecificPassengerTypeCode) && p.PassengerType.Equals(PassengerType.PassengerTypeCode) && p.SpecificPassengerTypeCode.Equals(fare.DeterminePtc()))).ToList();
                 int numberOfPassengers = passengersWithinPtc.Count;
 
                 Airfare newFare = new Airfare
@@ -935,22 +937,22 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
             string retval = "ADT"; /*Lets assume is the most common type, if there is another type then we will be able to recover from it*/
             switch (passenger.PassengerType)
             {
-                case PassengerType.CHILD:
+                case PassengerType.Child:
                     {
                         retval = "CNN";
                         break;
                     }
-                case PassengerType.INFANT:
+                case PassengerType.Infant:
                     {
                         retval = "INF";
                         break;
                     }
-                case PassengerType.SENIOR:
+                case PassengerType.Senior:
                     {
                         retval = "SRC";
                         break;
                     }
-                case PassengerType.SpecificPassengerTypeCode:
+                case PassengerType.PassengerTypeCode:
                     {
                         retval = string.IsNullOrEmpty(passenger.SpecificPassengerTypeCode) ? "ADT" : passenger.SpecificPassengerTypeCode;
                         break;
@@ -964,18 +966,18 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
             // Codes other than ADT, CNN and INF keep SpecificPassengerTypeCode, so the caller must
             // still keep the code text. SRC is not mapped back to SENIOR. A null ptc throws
             // NullReferenceException.
-            PassengerType retval = PassengerType.SpecificPassengerTypeCode; //We are assuming it comes from dictionary and some new type might be coming on it
+            PassengerType retval = PassengerType.PassengerTypeCode; //We are assuming it comes from dictionary and some new type might be coming on it
             if (ptc.Equals("ADT", StringComparison.InvariantCultureIgnoreCase))
             {
-                retval = PassengerType.ADULT;
+                retval = PassengerType.Adult;
             }
             else if (ptc.Equals("CNN", StringComparison.InvariantCultureIgnoreCase))
             {
-                retval = PassengerType.CHILD;
+                retval = PassengerType.Child;
             }
             else if (ptc.Equals("INF", StringComparison.InvariantCultureIgnoreCase))
             {
-                retval = PassengerType.INFANT;
+                retval = PassengerType.Infant;
             }
             return retval;
         }

@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Text;
 using System.Xml.Linq;
 using GallaDor.Environment;
-using GallaDor.Environment.Models;
 using System.Collections.Generic;
 using System.Net;
 

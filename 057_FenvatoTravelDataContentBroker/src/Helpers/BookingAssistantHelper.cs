@@ -51,7 +51,7 @@ namespace Fenvato.TravelData.ContentBroker.Helpers
             };
 
             // Renovar Token.
-            ShoppingHelper.RefreshTokenInfo(factory as Fenvato.TravelData.Factory.ElsavanFactory, forceRefresh: true);
+            ShoppingHelper.RefreshTokenInfo(factory as Fenvato.TravelData.Factory.ElsavanFactory, forceTokenRefresh: true);
 
             // headers
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Fenvato.Smartpoint.Enterprise.LocalModels;
-using Fenvato.Smartpoint.Enterprise.LocalModels.Enums;
+using static Fenvato.Smartpoint.Enterprise.LocalModels.Enums;
 using Fenvato.Smartpoint.Enterprise.Models;
 using Fenvato.TravelData.ContentBroker.Models;
 using Fenvato.TravelData.ContentBroker.Models.Rail;

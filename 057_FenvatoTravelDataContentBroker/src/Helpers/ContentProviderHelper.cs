@@ -5,7 +5,6 @@ using System.Reflection;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using Fenvato.TravelData.ContentBroker.Interfaces;
-using Fenvato.TravelData.ContentBroker.Constants;
 
 namespace Fenvato.TravelData.ContentBroker.Helpers
 {

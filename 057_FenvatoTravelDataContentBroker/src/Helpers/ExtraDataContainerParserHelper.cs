@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Fenvato.TravelData.ContentBroker.Extensions;
 using Fenvato.TravelData.ContentBroker.Models;
+using Markup = Fenvato.TravelData.ShoppingBroker.Models.Markup;
 
 namespace Fenvato.TravelData.ContentBroker.Helpers
 {

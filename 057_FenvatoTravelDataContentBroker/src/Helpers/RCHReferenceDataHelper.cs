@@ -14,17 +14,11 @@ using Fenvato.Smartpanel.Enumerations;
 using Fenvato.Smartpoint;
 using Fenvato.Smartpoint.Enterprise.Helpers;
 using Fenvato.Smartpoint.Helpers;
-using Fenvato.Smartpoint.Models;
 using Fenvato.Smartpoint.Properties;
-using Fenvato.Smartpoint.Shell;
-using Fenvato.Smartpoint.Utilities;
 using Fenvato.TravelData.ContentBroker.Exceptions;
 using Fenvato.TravelData.ContentBroker.Extensions;
 using Fenvato.TravelData.ContentBroker.Models;
 using Fenvato.TravelData.Factory;
-using CononicalModels = Fenvato.BusinessEntities.RCS;
-using CononicalReq = Fenvato.BusinessEntities.RCH.Catalog_References.Catalog_v1_3;
-using Fenvato.TravelData.External;
 namespace Fenvato.TravelData.ContentBroker.Helpers
 {
     public class RCHReferenceDataHelper

@@ -1,5 +1,5 @@
 using ModelRail = Fenvato.TravelData.ContentBroker.Models.Rail;
-using LccProxy = Fenvato.TravelData.ContentBroker.LowCostAirfareService;
+using LccProxy = Fenvato.TravelData;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

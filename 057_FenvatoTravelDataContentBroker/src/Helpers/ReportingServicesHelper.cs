@@ -4,9 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.ServiceModel;
 using System.Xml.Linq;
-using Fenvato.Smartpoint.Enterprise.Configuration;
 using Fenvato.Smartpoint.Enterprise.Helpers;
-using Fenvato.Smartpoint.Enterprise.Localization;
 using Fenvato.TravelData.ContentBroker.Models.Rail;
 using Fenvato.TravelData.ContentBroker.Properties;
 

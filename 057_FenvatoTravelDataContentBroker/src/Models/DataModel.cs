@@ -3,13 +3,7 @@ using Fenvato.Smartpoint.Enterprise;
 using Fenvato.Smartpanel.Enumerations;
 using Fenvato.TravelData.ContentBroker.Enums;
 using Fenvato.Smartpoint.Enterprise.Models;
-using PaymentTransaction = Fenvato.TravelData.ContentBroker.Models.PaymentTransaction;
 using System.ComponentModel.DataAnnotations;
-using Fenvato.Business.ContentBroker;
-using Fenvato.Smartpoint.Enterprise.Models.Budget;
-using Fenvato.Smartpoint.Enterprise.Models.ContentBroker;
-using Fenvato.Smartpanel.CacheService;
-using Fenvato.SmartPoint.CacheProvider;
 using ContentProvider = Fenvato.TravelData.ContentBroker.Models.ContentProvider;
 
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Vendor = Fenvato.TravelData.ContentBroker.Models.Rail.Request.Vendor;
 
 namespace Fenvato.TravelData.ContentBroker.Models
 {

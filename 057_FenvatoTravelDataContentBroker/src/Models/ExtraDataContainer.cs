@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Fenvato.TravelData.ContentBroker.Models.Rail;
+using Markup = Fenvato.TravelData.ShoppingBroker.Models.Markup;
 
 namespace Fenvato.TravelData.ContentBroker.Models
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ManualFaresTax = Fenvato.TravelData.ShoppingBroker.Models.ManualFaresTax;
 
 namespace Fenvato.TravelData.ContentBroker.Models
 {

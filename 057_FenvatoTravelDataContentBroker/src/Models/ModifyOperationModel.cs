@@ -3,6 +3,7 @@ namespace Fenvato.TravelData.ContentBroker.Models
     using System.Collections.Generic;
 
     using Fenvato.TravelData.ContentBroker.Models.Rail;
+    using ModifyOperationDetailModel = Fenvato.TravelData.ShoppingBroker.Models.ModifyOperationDetailModel;
 
     /// <summary>
     /// A modify operation on an existing booking.

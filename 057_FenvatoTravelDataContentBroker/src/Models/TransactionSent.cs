@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PtcMapping = Fenvato.TravelData.ShoppingBroker.Models.PtcMapping;
 
 namespace Fenvato.TravelData.ContentBroker.Models
 {

@@ -20,3 +20,7 @@ using System.Runtime.CompilerServices;
 // agent's entry through its internal setters.
 [assembly: InternalsVisibleTo("Fenvato.Smartpoint.Plugins.HotelSell")]
 [assembly: InternalsVisibleTo("Fenvato.Smartpoint.Plugins.CarSell")]
+
+// The demo recent trip provider (part 065) builds its sample booking segments through the
+// internal setters.
+[assembly: InternalsVisibleTo("Fenvato.RecentTripsProvider.Demo")]

@@ -10,17 +10,19 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using Fenvato.Smartpoint.Enterprise.Helpers;
-using Fenvato.Smartpoint.Enterprise.LocalModels.Shopping.Models;
-using Fenvato.Smartpoint.Enterprise.LocalModels.UDID80;
-using Fenvato.Smartpoint.Enterprise.LocalModels.UDID94;
 using Fenvato.Smartpoint.Enterprise.Models;
-using Fenvato.Smartpoint.Enterprise.Models.ItinerarySummary;
-using Fenvato.Smartpoint.Enterprise.Models.Low_Cost_Fare.Booking_Response;
-using Fenvato.Smartpoint.Enterprise.Models.Shopping;
 using Fenvato.TravelData.Factory.Elsavan;
 using Fenvato.TravelData.Search;
 using Fenvato.TravelData.ShoppingBroker.Helpers;
 using Fenvato.TravelData.ShoppingBroker.Models;
+using ContentProviderCarrier = Fenvato.TravelData.ContentBroker.Models.ContentProviderCarrier;
+using ExtraDataContainer = Fenvato.TravelData.ContentBroker.Models.ExtraDataContainer;
+using FareRemark = Fenvato.TravelData.ContentBroker.Models.FareRemark;
+using TokenAry = Fenvato.TravelData.ContentBroker.Models.TokenAry;
+using LowCostProviderToken = Fenvato.TravelData.ContentBroker.Models.LowCostProviderToken;
+using LowCostSegmentTokens = Fenvato.TravelData.ContentBroker.Models.LowCostSegmentTokens;
+using ExtraDataContainerParserHelper = Fenvato.TravelData.ContentBroker.Helpers.ExtraDataContainerParserHelper;
+using RailStationsHelper = Fenvato.TravelData.ContentBroker.Helpers.RailStationsHelper;
 
 
 namespace Fenvato.TravelData.ShoppingBroker.Extensions
@@ -759,7 +761,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Extensions
                     {
                         routing.CarrierSearchItems.ToList()
                                 .ForEach(searchItem => {
-                                    if (searchItem.SearchType == CarrierSearchType.ExcludeCarriers)
+                                    if (searchItem.SearchType == CarrierSearchType.ExcludeCarrier)
                                     {
                                         searchItem.Carriers.Add(new AirVendor(carrier.IataCode));
                                     }
@@ -773,7 +775,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Extensions
                         // finds the first equal entry, so a duplicate routing gets the leg number
                         // of its first copy.
                         missingCarrier.LegNumber = currentSearch.Routing.IndexOf(routing);
-                        missingCarrier.SearchType = CarrierSearchType.ExcludeCarriers;
+                        missingCarrier.SearchType = CarrierSearchType.ExcludeCarrier;
                         routing.CarrierSearchItems.Add(missingCarrier);
                     }
                 });
@@ -1122,7 +1124,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Extensions
                 // Keeps the passengers of the fare's type, plus Specific passengers whose code
                 // matches the fare's upper-cased code. NumberOfPassengers is the count of that
                 // filtered list.
-                List<Person> newpassengerList = passengers.Where(p => p.PassengerType == fare.PassengerType || (!string.IsNullOrEmpty(p.SpecificPassengerTypeCode) && p.PassengerType == PassengerType.Specific && p.SpecificPassengerTypeCode.Equals(fare.DeterminePtc()))).ToList();
+                List<Person> newpassengerList = passengers.Where(p => p.PassengerType == fare.PassengerType || (!string.IsNullOrEmpty(p.SpecificPassengerTypeCode) && p.PassengerType == PassengerType.PassengerTypeCode && p.SpecificPassengerTypeCode.Equals(fare.DeterminePtc()))).ToList();
 
                 var newFare = new Airfare
                 {
@@ -1228,7 +1230,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Extensions
                     passType = "SRC";
                     break;
 
-                case PassengerType.Specific:
+                case PassengerType.PassengerTypeCode:
                     passType = String.IsNullOrEmpty(passenger.SpecificPassengerTypeCode) ? "ADT" : passenger.SpecificPassengerTypeCode;
                     break;
             }
@@ -1241,7 +1243,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Extensions
         /// </summary>
         internal static PassengerType GetPassengerTypeUsingSpecificPassengerTypeCode(this string ptc)
         {
-            var result = PassengerType.Specific;
+            var result = PassengerType.PassengerTypeCode;
             if (ptc.Equals("ADT", StringComparison.InvariantCultureIgnoreCase))
             {
                 result = PassengerType.Adult;

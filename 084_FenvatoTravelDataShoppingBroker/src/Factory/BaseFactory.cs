@@ -9,6 +9,7 @@ using Fenvato.TravelData.ShoppingBroker.Enums;
 using Fenvato.TravelData.ShoppingBroker.Interfaces;
 using Fenvato.TravelData.ShoppingBroker.Models.Rail;
 using GallaDor.Environment;
+using TokenRequest = Fenvato.TravelData.ContentBroker.Models.Rail.TokenRequest;
 
 namespace Fenvato.TravelData.ShoppingBroker.Factory
 {
@@ -28,7 +29,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Factory
 
             // The key is checked before the indexer is used, so a missing service name becomes an
             // error entry instead of an exception.
-            if (!GallaDor.Environment.EnvironmentHelper.Instance.Endpoints.ContainsKey(serviceName) ||
+            if (!global::GallaDor.Environment.EnvironmentHelper.Instance.Endpoints.ContainsKey(serviceName) ||
                     string.IsNullOrEmpty(EnvironmentHelper.Instance.Endpoints[serviceName]))
             {
                 errors.Add(string.Format("Error calling service {0}: Service URL not informed", serviceName));

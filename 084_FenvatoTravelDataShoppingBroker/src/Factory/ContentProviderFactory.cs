@@ -10,6 +10,10 @@ namespace Fenvato.TravelData.ShoppingBroker.Factory
     using Fenvato.TravelData.ShoppingBroker.Helpers;
     using Fenvato.TravelData.ShoppingBroker.Interfaces;
     using Fenvato.TravelData.ShoppingBroker.Models;
+    using ContentProvider = Fenvato.TravelData.ContentBroker.Models.ContentProvider;
+    using ContentProviderHelper = Fenvato.TravelData.ContentBroker.Helpers.ContentProviderHelper;
+    using SearchParams = Fenvato.TravelData.ContentBroker.Models.SearchParams;
+    using Transaction = Fenvato.TravelData.ContentBroker.Models.Transaction;
 
     #endregion
 

@@ -26,6 +26,7 @@ using Fenvato.TravelData.ShoppingBroker.NhcCancelRefundService;
 using Fenvato.TravelData.ShoppingBroker.NhcModifyService;
 using System.IO;
 using Fenvato.TravelData.ShoppingBroker.Models;
+using RailExtraDataContainer = Fenvato.TravelData.ContentBroker.Models.Rail.RailExtraDataContainer;
 
 namespace Fenvato.TravelData.ShoppingBroker.Helpers
 {

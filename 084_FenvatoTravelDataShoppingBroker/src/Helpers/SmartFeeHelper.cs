@@ -6,11 +6,10 @@ using Fenvato.Smartpoint.Enterprise.Properties;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.TravelData.Extensions;
 using Fenvato.TravelData.Factory;
-using Fenvato.TravelData.Models;
 using Fenvato.TravelData.ShoppingBroker.Extensions;
 using Fenvato.TravelData.ShoppingBroker.Models;
+using ExtraDataContainer = Fenvato.TravelData.ContentBroker.Models.ExtraDataContainer;
 
 namespace Fenvato.TravelData.ShoppingBroker.Helpers
 {

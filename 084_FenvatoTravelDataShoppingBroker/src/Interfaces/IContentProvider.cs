@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
 using Fenvato.TravelData.ShoppingBroker.Models;
+using ContentProvider = Fenvato.TravelData.ContentBroker.Models.ContentProvider;
+using SearchParams = Fenvato.TravelData.ContentBroker.Models.SearchParams;
+using Transaction = Fenvato.TravelData.ContentBroker.Models.Transaction;
 
 namespace Fenvato.TravelData.ShoppingBroker.Interfaces
 {

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Fenvato.TravelData.ShoppingBroker.Enums;
 using Fenvato.TravelData.ShoppingBroker.Models;
-using Fenvato.TravelData.ShoppingBroker.Models.Rail.Request;
+using Fenvato.TravelData.ContentBroker.Models.Rail.Request;
+using GWSCredentials = Fenvato.TravelData.ContentBroker.Models.GWSCredentials;
+using RCSCredentials = Fenvato.TravelData.ContentBroker.Interfaces.RCSCredentials;
 
 namespace Fenvato.TravelData.ShoppingBroker.Interfaces
 {

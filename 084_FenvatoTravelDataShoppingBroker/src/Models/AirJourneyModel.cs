@@ -1,5 +1,6 @@
 using Fenvato.TravelData.ShoppingBroker.Models.Rail;
 using System.Collections.Generic;
+using Fenvato.TravelData.ContentBroker.Models.Rail;
 
 namespace Fenvato.TravelData.ShoppingBroker.Models {
     /// <summary>

@@ -1,6 +1,7 @@
 using Fenvato.TravelData.ShoppingBroker.Models.Rail;
 using System;
 using System.Collections.Generic;
+using Fenvato.TravelData.ContentBroker.Models.Rail;
 
 namespace Fenvato.TravelData.ShoppingBroker.Models {
     /// <summary>

@@ -76,8 +76,8 @@ namespace Fenvato.TravelData.ShoppingBroker.Models
         {
             SessionToken = string.Empty;
             SecurityContextToken = string.Empty;
-            this.GWSCredentials = new GWSCredentials();
-            RCSCredentials = new Interfaces.RCSCredentials();
+            this.GWSCredentials = new ContentBroker.Models.GWSCredentials();
+            RCSCredentials = new ContentBroker.Interfaces.RCSCredentials();
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Models
         /// <value>
         /// The providers.
         /// </value>
-        public System.Collections.Generic.List<Rail.Request.Provider> Providers { get; set; }
+        public System.Collections.Generic.List<ContentBroker.Models.Rail.Request.Provider> Providers { get; set; }
 
         /// <summary>
         /// Gets or sets the GDS pseudo city code.
@@ -112,9 +112,9 @@ namespace Fenvato.TravelData.ShoppingBroker.Models
         /// </value>
         public string GDSPseudoCityCode { get; set; }
 
-        public Models.GWSCredentials GWSCredentials { get; set; }
+        public ContentBroker.Models.GWSCredentials GWSCredentials { get; set; }
 
-        public Fenvato.TravelData.ShoppingBroker.Interfaces.RCSCredentials RCSCredentials { get; set; }
+        public Fenvato.TravelData.ContentBroker.Interfaces.RCSCredentials RCSCredentials { get; set; }
 
         public string LanguageID { get; set; }
     }

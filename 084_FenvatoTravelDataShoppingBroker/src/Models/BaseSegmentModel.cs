@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
+using Fenvato.TravelData.ContentBroker.Models.Rail;
 
 namespace Fenvato.TravelData.ShoppingBroker.Models
 {

@@ -3,6 +3,7 @@ using Fenvato.TravelData.ShoppingBroker.Models.Rail;
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
+using Fenvato.TravelData.ContentBroker.Models.Rail;
 
 namespace Fenvato.TravelData.ShoppingBroker.Models
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Fenvato.TravelData.ContentBroker.Models;
 
 namespace Fenvato.TravelData.ShoppingBroker.Models 
 {

@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using Fenvato.Smartpoint.Enterprise.Utilities;
 using Fenvato.TravelData.ShoppingBroker.Helpers;
+using ContentConfigurationHelper = Fenvato.TravelData.ContentBroker.Helpers.ContentConfigurationHelper;
 
 #endregion
 

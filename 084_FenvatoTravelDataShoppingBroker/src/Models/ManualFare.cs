@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Fenvato.TravelData.ContentBroker.Models;
 
 namespace Fenvato.TravelData.ShoppingBroker.Models
 {

@@ -1,5 +1,6 @@
 using System;
 using Newtonsoft.Json;
+using Fenvato.TravelData.ContentBroker.Models;
 
 namespace Fenvato.TravelData.ShoppingBroker.Models
 {

@@ -15,6 +15,16 @@ namespace Fenvato.Smartpoint.Common
     {
         string Name { get; set; }
 
+        /// <summary>
+        /// Gets a value indicating whether the window is the active window.
+        /// </summary>
+        bool IsActive { get; }
+
+        /// <summary>
+        /// Gets or sets the window's greatest height.
+        /// </summary>
+        double MaxHeight { get; set; }
+
         string Title { get; set; }
 
         object Content { get; set; }

@@ -93,7 +93,7 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
             // The "*T" display lists the ATFQ lines of the booking; the host can split one ATFQ
             // line over several lines, so they are joined first, or the patterns anchored with ^
             // and $ would miss the ending modifiers.
-            List<string> filedFareInformationLines = new List<string>(currentFactory.SendTerminalCommand("*T", activator: "MD", recordOperator: string.Empty, prompt: ")>", promptOperator: string.Empty, filterResultMessages: true));
+            List<string> filedFareInformationLines = new List<string>(currentFactory.SendTerminalCommand("*T", moveDownCharacters: "MD", stopAtThisValue: string.Empty, moreIndicator: ")>", sessionToken: string.Empty, removeDuplicateLines: true));
             filedFareInformationLines = this.EnsureAtfqLinesIntegrity(filedFareInformationLines);
 
             filedFareInformationLines.ForEach(r =>
@@ -174,7 +174,7 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
         {
             NameValueCollection originalPriceEntries = new NameValueCollection();
             List<int> filedFares = currentSegmentsAssigned.Keys.Select(c => c.Number).ToList();
-            List<string> filedFareInformationLines = new List<string>(currentFactory.SendTerminalCommand("*T", activator: "MD", recordOperator: string.Empty, prompt: ")>", promptOperator: string.Empty, filterResultMessages: true));
+            List<string> filedFareInformationLines = new List<string>(currentFactory.SendTerminalCommand("*T", moveDownCharacters: "MD", stopAtThisValue: string.Empty, moreIndicator: ")>", sessionToken: string.Empty, removeDuplicateLines: true));
             filedFareInformationLines = this.EnsureAtfqLinesIntegrity(filedFareInformationLines);
 
             filedFareInformationLines.ForEach(r =>

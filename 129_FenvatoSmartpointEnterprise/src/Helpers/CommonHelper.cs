@@ -8,17 +8,10 @@ using System.Windows.Controls;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Controls.Pnr.Views;
-using Fenvato.Smartpoint.Enterprise.Controls;
 using Fenvato.Smartpoint.Enterprise.Models;
 using Fenvato.Smartpoint.Enterprise.Properties;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Models;
-using Fenvato.Smartpoint.Models.Framework;
-using Fenvato.Smartpoint.Models.Framework.LocalModels;
-using Fenvato.Smartpoint.Models.Framework.Pnr;
-using Fenvato.Smartpoint.Views;
-using Fenvato.Smartpoint.Views.Framework.IconsHandling;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 

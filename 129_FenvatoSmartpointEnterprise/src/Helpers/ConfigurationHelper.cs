@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.Data.Entities;
-using Fenvato.Smartpoint.Data.Interfaces;
 using Fenvato.Smartpoint.Enterprise.Properties;
 using Fenvato.Smartpoint.Enterprise.Utilities.Helpers;
 using Fenvato.Smartpoint.Helpers;
-using Fenvato.Smartpoint.Models.Framework.LocalModels;
 
 namespace Fenvato.Smartpoint.Enterprise.Helpers
 {

@@ -8,28 +8,14 @@ using System.Windows;
 using System.Data;
 using System.Xml.Serialization;
 using Fenvato.TravelData;
-using MarkupConverter.MarkupStructureXSD;
 using Fenvato.Smartpoint.Enterprise.LocalModels;
 using Fenvato.Smartpoint.Enterprise.Properties;
-using Fenvato.Controls;
-using Fenvato.ReflectionHelper;
 using Fenvato.Smartpoint.Enterprise.Model;
-using Fenvato.Smartpoint.Enterprise.SignInScreenForms;
-using Fenvato.Smartpoint.Enterprise.Pav3;
-using Fenvato.Services;
-using Fenvato.Smartpoint.CommonLibrary.Models;
 using Fenvato.Smartpoint.Enterprise.Extensions;
-using Fenvato.Utilities;
-using Fenvato.Smartpoint.Enterprise.MessageForms;
-using Fenvato.Smartpoint.Enterprise.ViewModel;
 using Fenvato.Smartpoint.Enterprise.Utilities;
 using System.IO.IsolatedStorage;
-using Fenvato.Media;
 using Fenvato.MvvmHelper;
-using Image = Fenvato.Media.Image;
 using Fenvato.Smartpoint;
-using Fenvato.Smartpoint.Plugins.MarkupHelper;
-using Fenvato.Smartpoint.Plugins.MarkupHelper.Pav3Objects;
 
 namespace Fenvato.Smartpoint.Enterprise.Helpers
 {
@@ -59,7 +45,14 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
             ItineraryRemarks = 0,
             Notepads = 1,
             TicketRemarksApollo = 2,
-            NotepadRemarksApollo = 3
+            NotepadRemarksApollo = 3,
+
+            // The names the rail plug-in (APIRailPNRManager) uses: notepads, the remarks of a rail
+            // key (notepads), and the MIR/mandatory remarks (the invoice remarks ItineraryRemarks reads).
+            Notepad = Notepads,
+            ByKeyword = Notepads,
+            Mir = ItineraryRemarks,
+            Mandatory = ItineraryRemarks
         };
         #endregion
 

@@ -7,7 +7,7 @@ namespace Fenvato.Smartpoint.Enterprise.Models
     using System.Xml.Linq;
     using Fenvato.Smartpoint.Enterprise.Helpers;
     using Fenvato.Smartpoint.Enterprise.LocalModels;
-    using Fenvato.Smartpoint.Enterprise.LocalModels.Enums;
+    using static Fenvato.Smartpoint.Enterprise.LocalModels.Enums;
     using Fenvato.Smartpoint.Helpers.PNR;
     using Fenvato.Smartpoint.Helpers.UI;
     using Fenvato.GallaDor.Data.Interfaces;

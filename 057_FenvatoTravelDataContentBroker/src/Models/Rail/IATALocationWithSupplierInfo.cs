@@ -1,7 +1,6 @@
 namespace Fenvato.TravelData.ContentBroker.Models.Rail
 {
 	using System;
-    using Location.Validation;
     /// <summary>
     /// Model for representing rail and air IATA locations.
     /// </summary>

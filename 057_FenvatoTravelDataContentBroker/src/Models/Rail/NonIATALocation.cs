@@ -1,7 +1,6 @@
 namespace Fenvato.TravelData.ContentBroker.Models.Rail
 {
     using System;
-    using Location.Validation;
     /// <summary>
     /// A non IATA location class. Contains an IATA code padded on the left
     /// </summary>

@@ -3,7 +3,6 @@ namespace Fenvato.TravelData.ContentBroker.Models.Rail
 	using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Location.Validation;
     using Fenvato.Smartpoint.Enterprise.Utilities.Extensions;
     using Fenvato.TravelData.ContentBroker.Enums;
 	

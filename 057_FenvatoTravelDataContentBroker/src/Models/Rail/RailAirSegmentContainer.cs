@@ -1,4 +1,3 @@
-using Fenvato.TravelData.Model;
 
 namespace Fenvato.TravelData.ContentBroker.Models.Rail
 {

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.Linq;
+using Amount = Fenvato.TravelData.Domain.Common.Amount;
 
 namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Extensions
 {
@@ -429,7 +430,7 @@ namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Extensions
             return airSegment;
         }
 
-        internal static string GetSegmentKeyFromUK(string uniqueKey)
+        internal static string GetSegmentKeyFromUK(this string uniqueKey)
         {
             string returnString = null;
             if (!string.IsNullOrEmpty(uniqueKey))

@@ -15,7 +15,6 @@ using System.Threading;
 using System.Web.Script.Serialization;
 using System.Xml.Linq;
 using Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response;
-using Fenvato.Contentbroker.OTM.Adapter.Extensions;
 using Fenvato.Contentbroker.OTM.Adapter.Models.OTM;
 using Fenvato.Smartpanel.Enumerations;
 using Fenvato.Smartpoint.Enterprise.Helpers;
@@ -28,7 +27,6 @@ using Fenvato.TravelData.ContentBroker.Extensions;
 using Fenvato.TravelData.ContentBroker.Helpers;
 using Fenvato.TravelData.ContentBroker.Helpers.Serialization;
 using Fenvato.TravelData.ContentBroker.LccShopService;
-using Fenvato.TravelData.ContentBroker.LccShopService.Utils;
 using Fenvato.TravelData.ContentBroker.Models;
 using Fenvato.TravelData.ContentBroker.Models.Rail;
 using Fenvato.TravelData.ContentBroker.Models.Rail.Request;
@@ -41,6 +39,9 @@ using Fenvato.TravelData.SharedServices;
 using CatalogOffersModels = CatalogOfferingsResource400.Models;
 using RailRequest = Fenvato.TravelData.ContentBroker.Models.Rail.Request;
 using RcsRequest = Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Request;
+using RailLoyaltyPassenger = Fenvato.TravelData.ShoppingBroker.Models.RailLoyaltyPassenger;
+using Settings = Fenvato.Smartpoint.Properties.Settings;
+using NonLocalizableResources = Fenvato.TravelData.ContentBroker.Properties.NonLocalizableResources;
 
 namespace Fenvato.TravelData.Factory
 
@@ -499,7 +500,7 @@ namespace Fenvato.TravelData.Factory
         {
             foreach (LowCostProviderToken token in lowCostFareResponse.FareQuotes
                                                         .SelectMany(fq => fq.Fares
-                                                                            .SelectMany(f => f.ExtraDataContainer.TokenAry.LowCostTokens))
+                                                                            .SelectMany(f => ((ExtraDataContainer)f.ExtraDataContainer).TokenAry.LowCostTokens))
                                                         .Where(t => t.LccTokenValue != null && (t.LccTokenName.StartsWith("OfferRCS_")
                                                                                                                         || t.LccTokenName.StartsWith("FareRCS_")
                                                                                                                         || t.LccTokenName.StartsWith("JRef_")
@@ -992,19 +993,20 @@ namespace Fenvato.TravelData.Factory
                         }
 
                         // The flexibility code is a single value, so when several segments select
-                        // flexibility, the last segment's choice is the one sent. Exchange gives
-                        // "3.FLE", refund "1.FLE", and both give "2.FLE".
+                        // flexibility, the last segment's choice is the one sent. Neither exchange
+                        // nor refund gives "3.FLE", exchangeable and refundable "1.FLE", and
+                        // exchangeable "2.FLE".
                         if (selectedStation.IsFlexibilitySelected)
                         {
                             switch (selectedStation.FlexibilityType)
                             {
-                                case FlexibilityType.Exchange:
+                                case FlexibilityType.NotExchangeableAndNotRefundable:
                                     flexibilityCriteria = "3.FLE";
                                     break;
-                                case FlexibilityType.Refund:
+                                case FlexibilityType.ExchangeableAndRefundable:
                                     flexibilityCriteria = "1.FLE";
                                     break;
-                                case FlexibilityType.RefundAndExchange:
+                                case FlexibilityType.Exchangeable:
                                     flexibilityCriteria = "2.FLE";
                                     break;
                             }
@@ -1102,7 +1104,7 @@ namespace Fenvato.TravelData.Factory
 
                 foreach (var fq in response.FareQuotes.Where(fq => fq.Fares != null && fq.Fares.Any(fare => fare.ExtraDataContainer != null)))
                 {
-                    (fq.Fares.First(f => f.ExtraDataContainer != null).ExtraDataContainer).PassengerAndCardsList = passengerAndCardsList;
+                    ((ExtraDataContainer)fq.Fares.First(f => f.ExtraDataContainer != null).ExtraDataContainer).PassengerAndCardsList = passengerAndCardsList;
                 }
             }
         }

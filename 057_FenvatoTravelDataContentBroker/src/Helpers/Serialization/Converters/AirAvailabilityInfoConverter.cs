@@ -1,4 +1,3 @@
-using ContentBrokerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -50,7 +49,7 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
             JObject item = JObject.Load(reader);
 
             // Default value for ClassOfServiceAvailabilityInfo.
-            AirAvailabilityInfo availInfo = new ClassOfServiceAvailabilityInfo(string.Empty);
+            ClassOfServiceAvailabilityInfo availInfo = new ClassOfServiceAvailabilityInfo(string.Empty);
 
             object res = Activator.CreateInstance(objectType, availInfo);
             serializer.Populate(item.CreateReader(), res);

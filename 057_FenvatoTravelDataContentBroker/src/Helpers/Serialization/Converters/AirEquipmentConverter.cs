@@ -1,9 +1,7 @@
-using ContentBrokerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using Fenvato.TravelData.Domain.Air;
-using Fenvato.TravelData.Domain.Pricing;
 using Fenvato.TravelData.ContentBroker;
 
 namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters

@@ -1,4 +1,3 @@
-using ContentBrokerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,9 +1,7 @@
-using ContentBrokerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
-using Fenvato.TravelData.Domain.Pricing;
 
 namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
 {

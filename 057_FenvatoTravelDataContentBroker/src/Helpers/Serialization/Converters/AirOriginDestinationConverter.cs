@@ -1,4 +1,3 @@
-using ContentBrokerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -6,7 +5,6 @@ using System.Reflection;
 using Fenvato.TravelData.ContentBroker;
 using Fenvato.TravelData.Domain.Air;
 using Fenvato.TravelData.Domain.Common;
-using Fenvato.TravelData.Domain.Pricing;
 
 namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
 {

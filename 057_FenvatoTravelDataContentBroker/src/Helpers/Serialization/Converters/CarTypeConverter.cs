@@ -1,8 +1,6 @@
-using ContentBrokerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
-using Fenvato.TravelData.Domain.Car;
 
 namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
 {

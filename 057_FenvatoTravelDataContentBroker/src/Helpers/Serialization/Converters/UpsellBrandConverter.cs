@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
-using Fenvato.TravelData.ContentBroker.Models.Air;
 
 namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
 {

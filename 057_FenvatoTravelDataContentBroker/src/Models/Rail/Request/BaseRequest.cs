@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using Fenvato.Contentbroker.OTM.Adapter.Utils;
 
 namespace Fenvato.TravelData.ContentBroker.Models.Rail.Request
 {

@@ -15,9 +15,7 @@ using System.Xml.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response;
-using Fenvato.Contentbroker.OTM.Adapter.Helpers;
 using Fenvato.Contentbroker.OTM.Adapter.Models.OTM;
-using Fenvato.Smartpoint.Enterprise.LocalModels.UI;
 using Fenvato.Smartpoint.Enterprise.Utilities.Enums.NonHostContent;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
@@ -27,19 +25,34 @@ using Fenvato.TravelData.Search;
 using Fenvato.TravelData.SharedServices;
 using Fenvato.TravelData.ShoppingBroker.Extensions;
 using Fenvato.TravelData.ShoppingBroker.Helpers;
-using Fenvato.TravelData.ShoppingBroker.Helpers.Serialization;
+using Fenvato.TravelData.ContentBroker.Helpers.Serialization;
 using Fenvato.TravelData.ShoppingBroker.LccPriceBookService;
 using Fenvato.TravelData.ShoppingBroker.LccPrePayService;
 using Fenvato.TravelData.ShoppingBroker.LccReportingService;
 using Fenvato.TravelData.ShoppingBroker.LccShopService;
 using Fenvato.TravelData.ShoppingBroker.Models;
 using Fenvato.TravelData.ShoppingBroker.Models.Rail;
-using Fenvato.TravelData.ShoppingBroker.Models.Rail.Request.Booking;
-using Fenvato.TravelData.ShoppingBroker.Models.Rail.Request.Reporting;
+using Fenvato.TravelData.ContentBroker.Models.Rail.Request.Booking;
+using Fenvato.TravelData.ContentBroker.Models.Rail.Request.Reporting;
 using Fenvato.TravelData.ShoppingBroker.NhcCancelRefundService;
 using Fenvato.TravelData.ShoppingBroker.NhcModifyService;
 using Fenvato.TravelData.ShoppingBroker.Properties;
 using eNonHostContentType = Fenvato.Smartpoint.Enterprise.Utilities.Enums.NonHostContent.eNonHostContentType;
+using AdditionalRailModifiersModel = Fenvato.TravelData.ContentBroker.Models.Rail.AdditionalRailModifiersModel;
+using DiscountLoyaltyCardModel = Fenvato.TravelData.ContentBroker.Models.DiscountLoyaltyCardModel;
+using OperationModel = Fenvato.TravelData.ContentBroker.Models.OperationModel;
+using OperationType = Fenvato.TravelData.ContentBroker.Models.OperationType;
+using RailLoyaltyPassengerByVendor = Fenvato.TravelData.ContentBroker.Models.RailLoyaltyPassengerByVendor;
+using SelectedCards = Fenvato.TravelData.ContentBroker.Models.SelectedCards;
+using RequestReportingLowcostBookings = Fenvato.TravelData.ContentBroker.Models.Rail.Request.Reporting.RequestReporting;
+using BaseRequest = Fenvato.TravelData.Request.BaseRequest;
+using LowCostProviderToken = Fenvato.TravelData.ContentBroker.Models.LowCostProviderToken;
+using NonIATALocation = Fenvato.TravelData.ContentBroker.Models.Rail.NonIATALocation;
+using RailModifiersModel = Fenvato.TravelData.ContentBroker.Models.Rail.RailModifiersModel;
+using ExtraDataContainerParserHelper = Fenvato.TravelData.ContentBroker.Helpers.ExtraDataContainerParserHelper;
+using GroupingHelper = Fenvato.TravelData.ContentBroker.Helpers.GroupingHelper;
+using ShoppingHelper = Fenvato.TravelData.ContentBroker.Helpers.ShoppingHelper;
+using FlexibilityType = Fenvato.Smartpanel.Enumerations.FlexibilityType;
 
 #endregion
 
@@ -362,9 +375,9 @@ namespace Fenvato.TravelData.Factory
         {
             // Only tokens whose names start with OfferRCS_, FareRCS_, JRef_ or JourneyRCS_ and
             // whose value is not null are re-encoded. Every other token keeps its raw value. The
-            // cast assumes every fare's ExtraDataContainer is the ShoppingBroker model type with a
+            // cast assumes every fare's ExtraDataContainer is the content broker model type with a
             // TokenAry.
-            foreach (LowCostProviderToken token in lowCostFareResponse.FareQuotes.SelectMany(fq => fq.Fares.SelectMany(f => ((Fenvato.TravelData.ShoppingBroker.Models.ExtraDataContainer)f.ExtraDataContainer).TokenAry.LowCostTokens)).Where(t => (t.LccTokenValue != null && (t.LccTokenName.StartsWith("OfferRCS_") || t.LccTokenName.StartsWith("FareRCS_") || t.LccTokenName.StartsWith("JRef_") || t.LccTokenName.StartsWith("JourneyRCS_")))))
+            foreach (LowCostProviderToken token in lowCostFareResponse.FareQuotes.SelectMany(fq => fq.Fares.SelectMany(f => ((Fenvato.TravelData.ContentBroker.Models.ExtraDataContainer)f.ExtraDataContainer).TokenAry.LowCostTokens)).Where(t => (t.LccTokenValue != null && (t.LccTokenName.StartsWith("OfferRCS_") || t.LccTokenName.StartsWith("FareRCS_") || t.LccTokenName.StartsWith("JRef_") || t.LccTokenName.StartsWith("JourneyRCS_")))))
             {
                 // Each matching value is replaced by the Base64 of its UTF-8 bytes, so the raw RCS
                 // value is no longer kept. For example "ab" becomes "YWI=". Running this twice
@@ -707,14 +720,14 @@ namespace Fenvato.TravelData.Factory
             request.EmailAddress = mail;
             request.SecurityContextToken = TokenInfo.Instance.SecurityContextToken;
             request.SessionToken = TokenInfo.Instance.SessionToken;
-            request.Providers = new List<Fenvato.TravelData.ShoppingBroker.Models.Rail.Request.Provider>()
+            request.Providers = new List<Fenvato.TravelData.ContentBroker.Models.Rail.Request.Provider>()
             {
-                 new Fenvato.TravelData.ShoppingBroker.Models.Rail.Request.Provider()
+                 new Fenvato.TravelData.ContentBroker.Models.Rail.Request.Provider()
                  {
                      Code = providerCode,
-                     Vendors = new List<Fenvato.TravelData.ShoppingBroker.Models.Rail.Request.Vendor>()
+                     Vendors = new List<Fenvato.TravelData.ContentBroker.Models.Rail.Request.Vendor>()
                      {
-                         new Fenvato.TravelData.ShoppingBroker.Models.Rail.Request.Vendor()
+                         new Fenvato.TravelData.ContentBroker.Models.Rail.Request.Vendor()
                          {
                              VendorCode= carrierCode,
                              SupplierCode = carrierCode,
@@ -1303,7 +1316,7 @@ namespace Fenvato.TravelData.Factory
             throw new NotImplementedException();
         }
 
-        public override SeatMapResponse GetAggregatedSeatMaps(SeatMapRequest seatMapRequest)
+        public override Response.SeatMapResponse GetAggregatedSeatMaps(SeatMapRequest seatMapRequest)
         {
             throw new NotImplementedException();
         }
@@ -1745,7 +1758,7 @@ namespace Fenvato.TravelData.Factory
 
                 foreach (Person pax in ((AirfareSearchCriteria)request).Passengers)
                 {
-                    if (pax.PassengerType == PassengerType.Specific)
+                    if (pax.PassengerType == PassengerType.PassengerTypeCode)
                     {
                         // A Specific passenger type is mapped to a general type from its specific
                         // code before the request is serialized.
@@ -1826,7 +1839,7 @@ namespace Fenvato.TravelData.Factory
 
                 foreach (AirfareQuote fq in response.FareQuotes.Where(fq => fq.Fares != null && fq.Fares.Any(fare => fare.ExtraDataContainer != null)))
                 {
-                    ((Fenvato.TravelData.ShoppingBroker.Models.ExtraDataContainer)fq.Fares.First(f => f.ExtraDataContainer != null).ExtraDataContainer).PassengerAndCardsList = discCardComboPerVendorList;
+                    ((Fenvato.TravelData.ContentBroker.Models.ExtraDataContainer)fq.Fares.First(f => f.ExtraDataContainer != null).ExtraDataContainer).PassengerAndCardsList = discCardComboPerVendorList;
                 }
             }
         }

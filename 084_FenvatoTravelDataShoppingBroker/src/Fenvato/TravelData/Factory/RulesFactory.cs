@@ -8,8 +8,6 @@ using System.ServiceModel;
 using Fenvato.TravelData.ShoppingBroker.Extensions;
 
 using Fenvato.TravelData.ShoppingBroker.Helpers;
-using Fenvato.TravelData.ShoppingBroker.MarketDataServices;
-using Fenvato.TravelData.ShoppingBroker.TerminalService;
 using Fenvato.TravelData.Response;
 using Fenvato.TravelData.Factory.Elsavan;
 using System.Diagnostics;

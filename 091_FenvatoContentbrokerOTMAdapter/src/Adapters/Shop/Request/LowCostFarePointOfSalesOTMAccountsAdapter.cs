@@ -2,6 +2,7 @@ using Fenvato.Contentbroker.OTM.Adapter.Models.OTM;
 using Fenvato.TravelData.Domain.Common;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
+using PointOfSale = Fenvato.TravelData.Domain.Common.PointOfSale;
 namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Request
 { 
 	/// <summary>

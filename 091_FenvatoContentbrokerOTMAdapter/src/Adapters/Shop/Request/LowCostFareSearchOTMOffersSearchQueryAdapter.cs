@@ -4,13 +4,15 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
-using Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Helpers;
 using Fenvato.Contentbroker.OTM.Adapter.Models.OTM;
 using Fenvato.TravelData;
 using Fenvato.TravelData.ContentBroker.Extensions;
 using Fenvato.TravelData.Domain.Common;
 using Fenvato.TravelData.Domain.Enumerations;
 using Fenvato.TravelData.Search;
+using Code = Fenvato.TravelData.Domain.Common.Code;
+using Person = Fenvato.TravelData.Person;
+using TicketType = Fenvato.TravelData.Domain.Enumerations.TicketType;
 
 namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Request
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Fenvato.Contentbroker.OTM.Adapter.Models.OTM;
 using Fenvato.TravelData.Domain.Common;
 using Fenvato.TravelData.Search;
+using PointOfSale = Fenvato.TravelData.Domain.Common.PointOfSale;
 
 namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Request
 {

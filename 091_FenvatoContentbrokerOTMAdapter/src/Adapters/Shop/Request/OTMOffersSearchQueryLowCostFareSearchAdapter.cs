@@ -15,6 +15,8 @@ using Currency = Fenvato.TravelData.Currency;
 using Eticketability_Enum = Fenvato.Contentbroker.OTM.Adapter.Models.OTM.Eticketability_Enum;
 using PromotionalCode = Fenvato.TravelData.Domain.Common.PromotionalCode;
 using TicketType = Fenvato.TravelData.Domain.Enumerations.TicketType;
+using Person = Fenvato.TravelData.Person;
+using TicketingInfo = Fenvato.Contentbroker.OTM.Adapter.Models.OTM.TicketingInfo;
 
 namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Request
 {

@@ -10,12 +10,15 @@ namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response
     using Extensions;
     using Models.OTM;
     using Fenvato.TravelData;
-    using Fenvato.TravelData.ContentBroker.Enumerations;
     using Fenvato.TravelData.ContentBroker.Extensions;
     using Fenvato.TravelData.ContentBroker.Models;
     using Fenvato.TravelData.Domain.Air;
     using Fenvato.TravelData.Domain.Common;
     using Fenvato.TravelData.Domain.Enumerations;
+    using FareRemark = Fenvato.TravelData.ContentBroker.Models.FareRemark;
+    using Markup = Fenvato.TravelData.ShoppingBroker.Models.Markup;
+    using MarkupTax = Fenvato.TravelData.ShoppingBroker.Models.MarkupTax;
+    using CabinClass = Fenvato.Contentbroker.OTM.Adapter.Models.OTM.CabinClass;
 
     /// <summary>
     /// Provides methods to convert TravelData airfare quotes to OTM offers.
@@ -453,7 +456,7 @@ namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response
                             maxPieces = fareComponent.FareInfo?.BaggageAllowance?.NumberOfPieces?.ToString(),
                             weightLimit = (decimal)(fareComponent.FareInfo?.BaggageAllowance?.MaxWeight?.Value ?? 0),
                             unitOfWeightSpecified = fareComponent.FareInfo?.BaggageAllowance?.MaxWeight?.Unit != WeightUnitType.Unknown,
-                            unitOfWeight = fareComponent.FareInfo?.BaggageAllowance?.MaxWeight?.Unit == WeightUnitType.Pound ? UnitOfWeight.lb : UnitOfWeight.Kg,
+                            unitOfWeight = fareComponent.FareInfo?.BaggageAllowance?.MaxWeight?.Unit == WeightUnitType.Pounds ? UnitOfWeight.lb : UnitOfWeight.Kg,
                             ExtensionPoint = new ExtensionPoint
                             {
                                 Any = new[]

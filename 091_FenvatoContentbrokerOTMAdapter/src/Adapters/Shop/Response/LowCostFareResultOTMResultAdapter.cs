@@ -3,7 +3,6 @@ using System.Linq;
 using Fenvato.Contentbroker.OTM.Adapter.Models.OTM;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Domain.Common;
-using Fenvato.TravelData.Domain.LowFare;
 
 namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response
 {

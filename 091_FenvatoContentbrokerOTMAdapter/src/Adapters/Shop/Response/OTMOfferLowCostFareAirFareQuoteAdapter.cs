@@ -13,6 +13,11 @@ using Fenvato.TravelData.ContentBroker.Models;
 using Fenvato.TravelData.ContentBroker.Models.Rail;
 using FareInfo = Fenvato.TravelData.Domain.Air.FareInfo;
 using FareRuleKey = Fenvato.TravelData.Domain.Air.FareRuleKey;
+using Markup = Fenvato.TravelData.ShoppingBroker.Models.Markup;
+using MarkupTax = Fenvato.TravelData.ShoppingBroker.Models.MarkupTax;
+using Amount = Fenvato.TravelData.Domain.Common.Amount;
+using FareRemark = Fenvato.TravelData.ContentBroker.Models.FareRemark;
+using Segment = Fenvato.Contentbroker.OTM.Adapter.Models.OTM.Segment;
 
 namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response
 {
@@ -749,7 +754,7 @@ namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response
 									NumberOfPieces = piece,
 									MaxWeight = new Weight((float)baggageAllowance.weightLimit,
 										baggageAllowance.unitOfWeightSpecified
-											? baggageAllowance.unitOfWeight == BaggageAllowanceUnitOfWeight.K
+											? baggageAllowance.unitOfWeight == UnitOfWeight.Kg
 												? WeightUnitType.Kilograms
 												: WeightUnitType.Pounds
 											: WeightUnitType.Unknown)

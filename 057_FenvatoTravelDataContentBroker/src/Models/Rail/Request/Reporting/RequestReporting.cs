@@ -1,4 +1,3 @@
-using Fenvato.Contentbroker.OTM.Adapter.Utils;
 using Newtonsoft.Json;
 using Fenvato.TravelData.ContentBroker.Models.Rail.Request;
 

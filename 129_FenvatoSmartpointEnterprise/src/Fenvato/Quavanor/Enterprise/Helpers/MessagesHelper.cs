@@ -4,10 +4,10 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
-using Fenvato.Quavanor.CommonLibrary.Interfaces;
-using Fenvato.Quavanor.Enterprise.Models;
-using Fenvato.Quavanor.Helpers.AgentAlerts;
-using Fenvato.Quavanor.Helpers.UI;
+using Fenvato.Smartpoint.CommonLibrary.Interfaces;
+using Fenvato.Smartpoint.Enterprise.Models;
+using Fenvato.Smartpoint.Helpers.AgentAlerts;
+using Fenvato.Smartpoint.Helpers.UI;
 
 namespace Fenvato.Quavanor.Enterprise.Helpers
 {

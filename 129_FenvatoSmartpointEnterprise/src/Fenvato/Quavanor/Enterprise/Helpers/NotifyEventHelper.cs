@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Fenvato.Quavanor.Common;
-using Fenvato.Quavanor.Helpers.Core;
+using Fenvato.Smartpoint.Common;
+using Fenvato.Smartpoint.Helpers.Core;
 using System.Globalization;
 
-namespace Fenvato.Quavanor.Enterprise.Helpers
+namespace Fenvato.Smartpoint.Enterprise.Helpers
 {
     public class NotifyEventHelper
     {

@@ -1,0 +1,13 @@
+// Fault detail type of the NhcCancelRefundService reference.
+namespace Fenvato.TravelData.ContentBroker.NhcCancelRefundService
+{
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Detail of the fault the non-host-content integrator service returns.
+    /// </summary>
+    [DataContract(Name = "LccFaultException", Namespace = "http://schemas.datacontract.org/2004/07/Fenvato.NHCIntegrator.Service")]
+    public class LccFaultException
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using Fenvato.Smartpoint.Enterprise.Model;
+
+namespace Fenvato.GallaDor.Data.Interfaces
+{
+    /// <summary>The data access of the MenuFlowRepository (implemented in Fenvato.GallaDor.Data.Repositories).</summary>
+    public interface IMenuFlowRepository
+    {
+        List<MenuFlow> GetMenuFlows();
+        MenuFlow GetMenuFlowByFlow(CorporateAccount flow);
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using Fenvato.Smartpoint.Enterprise.Model;
+
+namespace Fenvato.GallaDor.Data.Interfaces
+{
+    /// <summary>The data access of the TqEmailRepository (implemented in Fenvato.GallaDor.Data.Repositories).</summary>
+    public interface ITqEmailRepository
+    {
+        List<TqEmail> GetTqEmails(Tenant tenant);
+    }
+}
