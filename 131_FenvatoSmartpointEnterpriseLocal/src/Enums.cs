@@ -29,14 +29,16 @@ namespace Fenvato.Smartpoint.Enterprise.LocalModels
         {
             Air,
             Rail,
-            Unknown
+            Unknown,
+            Booking
         }
 
         public enum NHCProviderContentType
         {
             Air,
             Rail,
-            Unknown
+            Unknown,
+            TravelogueContent
         }
 
         /// <summary>
