@@ -182,7 +182,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel
                         this.EnableTabItems(tabIds);
                         break;
                     // Select uses only the first id. An empty list selects nothing.
-                    case ModifyTabAction.Select:
+                    case ModifyTabAction.Focus:
                         this.SelectTabItem(tabIds);
                         break;
                     // An unknown action is ignored and still returns an empty result.

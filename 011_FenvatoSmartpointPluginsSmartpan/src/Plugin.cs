@@ -16,7 +16,6 @@ using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls.Pnr;
 using Fenvato.Smartpoint.Enterprise.Extensions;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.Smartpoint.Helpers.EventArguments;
 using Fenvato.Smartpoint.Logging;
 using Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.Properties;
 using Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels;
@@ -242,7 +241,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing
             // Focus to the Air Pricing tab
             if (focusPricingTab)
             {
-                ModifyAirPriceTab(ModifyTabAction.Select);
+                ModifyAirPriceTab(ModifyTabAction.Focus);
                 // Pumps pending UI messages so the tab selection is applied before the method
                 // returns.
                 CoreHelper.Instance.DoEvents();

@@ -82,6 +82,14 @@ namespace Fenvato.Smartpoint.Enterprise.Context
 
 		public IDbSet<TqStorageOption> TqStorageOption { get; set; }
 
+		public IDbSet<ClientAppSettings> ClientAppSettings { get; set; }
+
+		public IDbSet<MasterClientAppSettings> MasterClientAppSettings { get; set; }
+
+		public IDbSet<EmailFieldsMapping> EmailFieldsMapping { get; set; }
+
+		public IDbSet<GlobalValuesActivation> GlobalValuesActivation { get; set; }
+
 		public IDbSet<CarTypes> CarTypes { get; set; }
 
 		public IDbSet<CarVendors> CarVendors { get; set; }

@@ -494,7 +494,8 @@ namespace Fenvato.TravelData
         /// <summary>
         /// A merchandise or service order.
         /// </summary>
-        MerchandiseService
+        MerchandiseService,
+        NonRefundableDepositCash
     }
 
 

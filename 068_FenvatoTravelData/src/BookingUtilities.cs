@@ -310,7 +310,11 @@ namespace Fenvato.TravelData
         /// <summary>
         /// Merged business and personal travel agency preference
         /// </summary>
-        Merged
+        Merged,
+        Automatic,
+        Full,
+        HardStop,
+        None
     }
 
     /// <summary>

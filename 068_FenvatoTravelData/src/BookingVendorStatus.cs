@@ -437,7 +437,9 @@ namespace Fenvato.TravelData
         /// <summary>
         /// An airport or city code whose kind is not given.
         /// </summary>
-        AirportCityNotSpecified
+        AirportCityNotSpecified,
+        IataAirport,
+        Unknown
     }
 
     /// <summary>

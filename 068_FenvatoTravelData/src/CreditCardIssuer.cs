@@ -30,6 +30,7 @@ namespace Fenvato.TravelData
         VisaDelta,
         VisaElectron,
         NotSpecified,
-        OtherIssuer
+        OtherIssuer,
+        Invoice
     }
 }

@@ -127,7 +127,12 @@ namespace Fenvato.TravelData
         // Summary:
         //     Trailing blank line after price entry command indicates that client file is not
         //     expected to move.
-        BlankLine = 4
+        BlankLine = 4,
+        MoveUp,
+        MoveDown,
+        Mark,
+        Block,
+        None
     }
     //
     // Summary:

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace Fenvato.TravelData
 {
@@ -15,6 +17,26 @@ namespace Fenvato.TravelData
         public string Code { get; internal set; }
 
         public string Name { get; set; }
+
+        /// <summary>
+        /// The chain's short name where one is known; Name is the full one.
+        /// </summary>
+        public string ShortName { get; set; }
+
+        /// <summary>
+        /// Every hotel chain the brand associations name, once each.
+        /// </summary>
+        public static ReadOnlyCollection<HotelVendor> AllHotelVendors
+        {
+            get
+            {
+                return new ReadOnlyCollection<HotelVendor>(HotelBrand.HotellAllBrands
+                    .Where(b => !string.IsNullOrEmpty(b.ChainCode))
+                    .Select(b => new HotelVendor(b.ChainCode))
+                    .Distinct()
+                    .ToList());
+            }
+        }
 
         public string Description
         {

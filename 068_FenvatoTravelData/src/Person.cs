@@ -65,6 +65,11 @@ namespace Fenvato.TravelData
         /// </summary>
         public string FullName { get { return LastName + "/" + FirstName; } }
 
+        /// <summary>
+        /// The first name followed by the prefix (title), as the terminal writes it: "JOHN MR".
+        /// </summary>
+        public string FirstNameAndPrefix { get { return string.IsNullOrEmpty(Prefix) ? FirstName : FirstName + " " + Prefix; } }
+
         public string MiddleName { get; set; }
 
         /// <summary>The name suffix (for example JR).</summary>

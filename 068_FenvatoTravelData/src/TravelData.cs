@@ -1635,7 +1635,8 @@ namespace Fenvato.TravelData
         /// 
         ///  
         /// </summary>
-        ConventionCenter
+        ConventionCenter,
+        WithinMiles
     }
 
     /// <summary>
@@ -1886,7 +1887,10 @@ namespace Fenvato.TravelData
         /// 
         ///  
         /// </summary>
-        Unknown
+        Unknown,
+        ResortHotel,
+        Inn,
+        AllPropertyTypes
     }
 
     /// <summary>
@@ -2126,7 +2130,9 @@ namespace Fenvato.TravelData
         ///  
         /// </summary>
         [DescriptionAttribute("P")]
-        Prepayment
+        Prepayment,
+        DepositRequiredHonored,
+        GuaranteedHonored
     }
 
     /// <summary>
@@ -2183,7 +2189,13 @@ namespace Fenvato.TravelData
         /// 
         ///  
         /// </summary>
-        Suite
+        Suite,
+        All,
+        Handicapped,
+        Suites,
+        Studio,
+        View,
+        NonSmoking
     }
 
     /// <summary>
@@ -2664,6 +2676,16 @@ namespace Fenvato.TravelData
         /// 
         ///  
         /// </summary>
-        RentalCar
+        RentalCar,
+        All,
+        FreePkgAirportShuttle,
+        FreePkgLimoAside,
+        OrganizedSportServices,
+        RentalCarsOnSite,
+        ShuttleToConcert,
+        ShuttleToMall,
+        ArrangeTransportation,
+        NoTransportation,
+        AirportShuttle
     }
 }

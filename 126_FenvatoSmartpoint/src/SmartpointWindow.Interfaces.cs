@@ -29,6 +29,23 @@ namespace Fenvato.Smartpoint
         /// <summary>Whether the window's size and place are saved when it closes.</summary>
         public bool AutosaveOnWindowClosing { get; set; } = true;
 
+        /// <summary>Whether the window is shown as a dialog (<see cref="ShowDialog"/>), until it closes.</summary>
+        public bool IsModal { get; private set; }
+
+        /// <summary>Shows the window as a dialog; <see cref="IsModal"/> is true until it closes.</summary>
+        public new bool? ShowDialog()
+        {
+            this.IsModal = true;
+            try
+            {
+                return base.ShowDialog();
+            }
+            finally
+            {
+                this.IsModal = false;
+            }
+        }
+
         private Controls.SmartpointUserControl smartpointUserControl;
 
         /// <summary>

@@ -17,6 +17,7 @@ using Fenvato.Smartpoint.Enterprise.Model.Core;
 using Fenvato.Smartpoint.Enterprise.ViewModels;
 using Fenvato.Smartpoint.Enterprise.Views;
 using Fenvato.Smartpoint.Enterprise.Models;
+using Fenvato.Smartpoint;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers.Core;

@@ -10,7 +10,6 @@ using System.Windows.Threading;
 
 using Fenvato.Smartpoint.CommonLibrary;
 using Fenvato.Smartpoint.Enterprise.Model;
-using Fenvato.Smartpoint.Enterprise.Utilities.Helper;
 using Fenvato.GallaDor.Business.Interfaces;
 using Fenvato.GallaDor.Data.Interfaces;
 using Fenvato.GallaDor.Framework.Interfaces;

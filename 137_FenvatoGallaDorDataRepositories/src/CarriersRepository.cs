@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Fenvato.Smartpoint.Enterprise.LocalModels;
-using Fenvato.Smartpoint.Enterprise.LocalModels.Enums;
+using NHCCarrierContentType = Fenvato.Smartpoint.Enterprise.LocalModels.Enums.NHCCarrierContentType;
 using Fenvato.Smartpoint.Enterprise.Model;
 using Fenvato.Smartpoint.Enterprise.Model.Model.NonHostContent;
 using Fenvato.Smartpoint.Helpers;

@@ -3,7 +3,7 @@ using Fenvato.Smartpoint.Enterprise.Context;
 using System.Collections.Generic;
 using System.Linq;
 using Fenvato.Smartpoint.Enterprise.LocalModels;
-using Fenvato.Smartpoint.Enterprise.LocalModels.Enums;
+using static Fenvato.Smartpoint.Enterprise.LocalModels.Enums;
 using Fenvato.Smartpoint.Enterprise.Model;
 using Fenvato.GallaDor.Data.Interfaces;
 

@@ -101,7 +101,7 @@ namespace Fenvato.GallaDor.Framework
         public List<string> GetClientFileNames(string barName, string parName, string pcc)
         {
             bool inProduction = false;
-            if (this.traveldataService.CurrentGds == TravelData.Gds.APOLLO_PRODUCTION)
+            if (this.traveldataService.CurrentGds == TravelData.Gds.Apollo)
                 inProduction = true;
 
             var factory = this.traveldataService.CurrentFactory;
@@ -132,7 +132,7 @@ namespace Fenvato.GallaDor.Framework
         {
             if (!string.IsNullOrEmpty(pcc) && !string.IsNullOrEmpty(businessFileName))
                 return ( (Fenvato.TravelData.Factory.ElsavanFactory)this.traveldataService.CurrentFactory).RetrieveBusinessClientFiles(
-                                this.traveldataService.CurrentGds == TravelData.Gds.APOLLO_PRODUCTION,
+                                this.traveldataService.CurrentGds == TravelData.Gds.Apollo,
                                 pcc, businessFileName, false);
             // A missing office code or file name gives null, not an empty response.
             return null;
@@ -149,7 +149,7 @@ namespace Fenvato.GallaDor.Framework
         {
             var factory = this.traveldataService.CurrentFactory;
             return ((Fenvato.TravelData.Factory.ElsavanFactory)factory).RetrievePersonalClientFiles(
-                     this.traveldataService.CurrentGds == TravelData.Gds.APOLLO_PRODUCTION,
+                     this.traveldataService.CurrentGds == TravelData.Gds.Apollo,
                 pcc, businessFile, personalFile, false);
         }
 
@@ -166,7 +166,7 @@ namespace Fenvato.GallaDor.Framework
             var factory = traveldataService.CurrentFactory;
 
             return ((Fenvato.TravelData.Factory.ElsavanFactory)factory).MoveClientFileLinesToBookingFile(
-                traveldataService.CurrentGds == TravelData.Gds.APOLLO_PRODUCTION,
+                traveldataService.CurrentGds == TravelData.Gds.Apollo,
                 pccOfBar,
                 findFileName,
                 personalFile,
@@ -185,7 +185,7 @@ namespace Fenvato.GallaDor.Framework
             var factory = this.traveldataService.CurrentFactory;
 
             return ((Fenvato.TravelData.Factory.ElsavanFactory)factory).ListPersonalClientFiles(
-                this.traveldataService.CurrentGds == TravelData.Gds.APOLLO_PRODUCTION,
+                this.traveldataService.CurrentGds == TravelData.Gds.Apollo,
                 pcc,
                 businessFile,
                 personalFile).ClientFileNames.ToList();

@@ -2,14 +2,13 @@ using System;
 using System.Windows.Controls;
 using System.IO;
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.Common.Interfaces;
 using Fenvato.Smartpoint.Controls;
+using Fenvato.TravelData.HostAccess;
 using Fenvato.Smartpoint.Enterprise.Helpers;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.PNR;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Model;
 using Fenvato.GallaDor.Framework.Interfaces;
 using Fenvato.GallaDor.Utils.Events;
 using Fenvato.TravelData;
@@ -853,6 +852,11 @@ namespace Fenvato.GallaDor.Framework
         /// <param name="commandName">the command to invoke</param>
         /// <param name="parameters">a key/value pair for the command</param>
         /// <param name="hostPlugin">the <see cref="HostPlugin"/> calling the command</param>
+        public void InvokePluginCommand(string commandName)
+        {
+            this.InvokePluginCommand(commandName, new Dictionary<string, object>(), null);
+        }
+
         public void InvokePluginCommand(string commandName, Dictionary<string, Object> parameters, HostPlugin hostPlugin)
         {
             CurrentCoreHelper.InvokePluginCommand(commandName, parameters, hostPlugin);

@@ -242,6 +242,11 @@ namespace Fenvato.Smartpoint.WindowsManager.Default
             return window != null && window.SmartWindowID != null && this.savedLocations.ContainsKey(window.SmartWindowID);
         }
 
+        public IEnumerable<IWindowsSetting> WindowsSettings
+        {
+            get { return this.savedLocations.Select(saved => (IWindowsSetting)new WindowsSetting(saved.Key, saved.Value)).ToList(); }
+        }
+
         private static bool TryRead(XmlElement element, string attribute, out double value)
         {
             return double.TryParse(element.GetAttribute(attribute), NumberStyles.Float, CultureInfo.InvariantCulture, out value) && !double.IsNaN(value);
@@ -259,6 +264,35 @@ namespace Fenvato.Smartpoint.WindowsManager.Default
                 }
             };
             return window;
+        }
+    }
+
+    /// <summary>The saved location of one window (a SmartpointWindow element of the window settings file).</summary>
+    internal sealed class WindowsSetting : IWindowsSetting
+    {
+        internal WindowsSetting(string id, XmlElement saved)
+        {
+            this.Id = id;
+            this.Left = Read(saved, "LocationX");
+            this.Top = Read(saved, "LocationY");
+            this.Width = Read(saved, "Width");
+            this.Height = Read(saved, "Height");
+        }
+
+        public string Id { get; }
+
+        public double Left { get; }
+
+        public double Top { get; }
+
+        public double Width { get; }
+
+        public double Height { get; }
+
+        private static double Read(XmlElement saved, string attribute)
+        {
+            double value;
+            return double.TryParse(saved.GetAttribute(attribute), NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : double.NaN;
         }
     }
 }

@@ -42,8 +42,10 @@ namespace Caliburn.Micro
 
     /// <summary>
     /// A trigger action that calls the method named <see cref="MethodName"/>, with
-    /// <see cref="Parameters"/>, on the data context of the element it is attached to.
+    /// <see cref="Parameters"/>, on the data context of the element it is attached to (or, where that has
+    /// no such method, of the nearest element around it whose data context has).
     /// </summary>
+    [System.Windows.Markup.ContentProperty("Parameters")]
     public class ActionMessage : TriggerAction
     {
         public static readonly DependencyProperty MethodNameProperty = DependencyProperty.Register(
@@ -78,13 +80,16 @@ namespace Caliburn.Micro
 
         protected override void Invoke(object eventArgs)
         {
-            var context = new ActionExecutionContext
-            {
-                Message = this,
-                Target = (AssociatedObject as FrameworkElement)?.DataContext ?? (AssociatedObject as FrameworkContentElement)?.DataContext
-            };
+            var context = new ActionExecutionContext { Message = this };
 
-            SetMethodBinding(context);
+            // The data context of the element is tried first; where it has no such method, the
+            // data contexts of the elements around it are tried, up the tree (so an action in an
+            // item of a list reaches the list's view model).
+            for (DependencyObject element = AssociatedObject; element != null && context.Method == null; element = ParentOf(element))
+            {
+                context.Target = (element as FrameworkElement)?.DataContext ?? (element as FrameworkContentElement)?.DataContext;
+                SetMethodBinding(context);
+            }
 
             if (context.Method == null)
             {
@@ -93,7 +98,7 @@ namespace Caliburn.Micro
 
             ParameterInfo[] parameterInfos = context.Method.GetParameters();
             object[] values = Parameters
-                .Select((parameter, index) => Coerce(parameter.Value, parameterInfos[index].ParameterType))
+                .Select((parameter, index) => Coerce(SpecialValue(parameter.Value, eventArgs), parameterInfos[index].ParameterType))
                 .ToArray();
 
             context.Method.Invoke(context.Target, values);
@@ -102,6 +107,26 @@ namespace Caliburn.Micro
         protected override Freezable CreateInstanceCore()
         {
             return new ActionMessage();
+        }
+
+        private static DependencyObject ParentOf(DependencyObject element)
+        {
+            DependencyObject parent = element is System.Windows.Media.Visual ? System.Windows.Media.VisualTreeHelper.GetParent(element) : null;
+            return parent ?? LogicalTreeHelper.GetParent(element);
+        }
+
+        /// <summary>"$eventArgs" stands for the data of the event, "$source" for the element the action is attached to.</summary>
+        private object SpecialValue(object value, object eventArgs)
+        {
+            switch (value as string)
+            {
+                case "$eventArgs":
+                    return eventArgs;
+                case "$source":
+                    return AssociatedObject;
+                default:
+                    return value;
+            }
         }
 
         private static object Coerce(object value, Type type)

@@ -132,8 +132,13 @@ namespace Caliburn.Micro
 
                     try
                     {
-                        // An IHandleWithTask handler's task runs on by itself; it is not awaited.
-                        pair.Value.Invoke(target, new[] { message });
+                        // An IHandleWithTask handler's task runs on by itself; PublishOnUIThreadAsync
+                        // waits for it.
+                        object returned = pair.Value.Invoke(target, new[] { message });
+                        if (returned is Task task)
+                        {
+                            HandlerTasks.Add(task);
+                        }
                     }
                     catch (TargetInvocationException ex) when (ex.InnerException != null)
                     {
@@ -168,12 +173,43 @@ namespace Caliburn.Micro
             eventAggregator.Publish(message, Execute.BeginOnUIThread);
         }
 
-        /// <summary>Publishes on the UI thread; the task ends once every handler has been called.</summary>
-        public static Task PublishOnUIThreadAsync(this IEventAggregator eventAggregator, object message)
+        /// <summary>
+        /// Publishes on the UI thread; the task ends once every handler has been called and the
+        /// tasks of the IHandleWithTask handlers have ended.
+        /// </summary>
+        public static async Task PublishOnUIThreadAsync(this IEventAggregator eventAggregator, object message)
         {
             Task task = null;
-            eventAggregator.Publish(message, action => task = action.OnUIThreadAsync());
-            return task;
+            var handlerTasks = new List<Task>();
+            eventAggregator.Publish(message, action => task = new Action(() => HandlerTasks.Collect(action, handlerTasks)).OnUIThreadAsync());
+            await task;
+            await Task.WhenAll(handlerTasks);
+        }
+    }
+
+    /// <summary>Gathers the tasks the IHandleWithTask handlers return while a message is delivered.</summary>
+    internal static class HandlerTasks
+    {
+        [ThreadStatic]
+        private static List<Task> collector;
+
+        public static void Collect(Action deliver, List<Task> tasks)
+        {
+            List<Task> previous = collector;
+            collector = tasks;
+            try
+            {
+                deliver();
+            }
+            finally
+            {
+                collector = previous;
+            }
+        }
+
+        public static void Add(Task task)
+        {
+            collector?.Add(task);
         }
     }
 }

@@ -51,6 +51,7 @@ namespace Caliburn.Micro
             UIElement view = IoC.GetAllInstances(viewType).FirstOrDefault() as UIElement;
             if (view != null)
             {
+                InitializeComponent(view);
                 return view;
             }
 
@@ -59,7 +60,20 @@ namespace Caliburn.Micro
                 return new TextBlock { Text = "Cannot create " + viewType.FullName + "." };
             }
 
-            return (UIElement)Activator.CreateInstance(viewType);
+            view = (UIElement)Activator.CreateInstance(viewType);
+            InitializeComponent(view);
+            return view;
+        }
+
+        /// <summary>
+        /// Loads the markup of a view whose constructor does not: calls its InitializeComponent,
+        /// which loads the markup only once.
+        /// </summary>
+        private static void InitializeComponent(object view)
+        {
+            view.GetType()
+                .GetMethod("InitializeComponent", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null)
+                ?.Invoke(view, null);
         }
     }
 

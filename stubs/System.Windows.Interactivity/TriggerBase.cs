@@ -8,6 +8,7 @@ namespace System.Windows.Interactivity
     /// Something that, once attached to an element, runs its <see cref="Actions"/> when it fires.
     /// The actions are attached to the same element as the trigger.
     /// </summary>
+    [System.Windows.Markup.ContentProperty("Actions")]
     public abstract class TriggerBase : Animatable, IAttachedObject
     {
         private readonly TriggerActionCollection actions = new TriggerActionCollection();

@@ -27,6 +27,9 @@ using Segment = Fenvato.TravelData.Segment;
 
 namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
 {
+    using DoubleTEControl = Fenvato.Smartpoint.Controls.DoubleTEControl;
+    using TETabControl = Fenvato.Smartpoint.Controls.TETabControl;
+
     /// <summary>
     /// Class containing helper methods for UI controls.
     /// </summary>
@@ -472,7 +475,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
         /// <returns>The cities followed by the airports whose code is not a city code.</returns>
         public static List<IataLocation> GetIataLocations()
         {
-            List<IataLocation> iataCities = IataLocation.Search(LocationType.Location).ToList();
+            List<IataLocation> iataCities = IataLocation.Search(LocationType.City).ToList();
             // When an airport shares its code with a city, only the city is kept, so each code
             // appears once, with cities listed first.
             List<IataLocation> iataAirport = IataLocation.Search(LocationType.Airport).Where(a => iataCities.Find(c => c.Code == a.Code) == null).ToList();

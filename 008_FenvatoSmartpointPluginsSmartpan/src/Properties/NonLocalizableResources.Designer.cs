@@ -9,7 +9,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class NonLocalizableResources {
+    public partial class NonLocalizableResources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

@@ -46,7 +46,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
 
             var currentBookingFile = Plugin.CachedBookingFile;
 
-            var groups = airSearchParameters.Where(g => g.SearchGroup != SearchGroup.EMPTY).Select(p => p.SearchGroup)
+            var groups = airSearchParameters.Where(g => g.SearchGroup != SearchGroup.SearchGroupExcluded).Select(p => p.SearchGroup)
                                                     .Distinct()
                                                     .ToList();
 
@@ -157,8 +157,8 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
             for (var i = 0; i < segmentsSearch.Count; i++)
             {
                 var segment = segmentsSearch[i];
-                var segmentDepartureLocation = new IataLocation(segment.From, LocationType.AirportItemCode);
-                var segmentArrivalLocation = new IataLocation(segment.To, LocationType.AirportItemCode);
+                var segmentDepartureLocation = new IataLocation(segment.From, LocationType.AirportCityNotSpecified);
+                var segmentArrivalLocation = new IataLocation(segment.To, LocationType.AirportCityNotSpecified);
 
                 foreach (var currentSegment in currentBookingFile.AirSegments)
                 {
@@ -375,7 +375,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
         private static void SetPricingModifiers(string privateFaresPcc, LowCostFareSearch lowCostFareSearch, IAirLegModel currentAirLeg)
         {
             // The private fare PCC and the account code apply only to non-general fares.
-            if (currentAirLeg.FareType != FareType.GENERAL)
+            if (currentAirLeg.FareType != FareType.PublishedOnly)
             {
                 lowCostFareSearch.PrivateFarePcc = privateFaresPcc;
                 if (!string.IsNullOrEmpty(currentAirLeg.SelectedAccountCode))
@@ -386,14 +386,14 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
             }
             switch (currentAirLeg.FareType)
             {
-                case FareType.GENERAL:
+                case FareType.PublishedOnly:
                     lowCostFareSearch.IncludePublishedFares = true;
                     lowCostFareSearch.IncludeNetFaresOnly = false;
                     lowCostFareSearch.IncludeAgencyPrivateFares = false;
                     lowCostFareSearch.IncludeAirlinePrivateFares = false;
                     lowCostFareSearch.IncludeAllFaresInclusiveNetFares = false;
                     break;
-                case FareType.PRIVATE:
+                case FareType.PrivateOnly:
                     lowCostFareSearch.IncludePublishedFares = false;
                     lowCostFareSearch.IncludeNetFaresOnly = false;
                     lowCostFareSearch.IncludeAllFaresInclusiveNetFares = false;
@@ -412,7 +412,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
                     }
 
                     break;
-                case FareType.NET:
+                case FareType.NetOnly:
                     lowCostFareSearch.IncludePublishedFares = false;
                     lowCostFareSearch.IncludeNetFaresOnly = true;
                     lowCostFareSearch.IncludeAgencyPrivateFares = true;
@@ -420,7 +420,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
                     lowCostFareSearch.IncludeAllFaresInclusiveNetFares = false;
                     break;
 
-                case FareType.PRIVATE_AND_GENERAL:
+                case FareType.PublishedAndPrivate:
                     lowCostFareSearch.IncludeAgencyPrivateFares = true;
                     lowCostFareSearch.IncludeAirlinePrivateFares = true;
                     lowCostFareSearch.IncludePublishedFares = true;
@@ -428,7 +428,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
                     lowCostFareSearch.IncludeNetFaresOnly = false;
                     break;
 
-                case FareType.NET_NET:
+                case FareType.PublishedAndPrivateAndNet:
                     lowCostFareSearch.IncludePublishedFares = true;
                     lowCostFareSearch.IncludeAllFaresInclusiveNetFares = true;
                     lowCostFareSearch.IncludeAgencyPrivateFares = true;
@@ -466,7 +466,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
             if (!string.IsNullOrEmpty(airLeg.SelectedViaIncludeExcludeValue) && !string.IsNullOrEmpty(airLeg.AirAvailabilityModifiers.SingleViaLocation))
             {
                 var connectionPointItem = new ConnectionPointSearchItem();
-                var connectionPointLocation = new IataLocation(airLeg.AirAvailabilityModifiers.SingleViaLocation.Trim(), LocationType.AirportItemCode);
+                var connectionPointLocation = new IataLocation(airLeg.AirAvailabilityModifiers.SingleViaLocation.Trim(), LocationType.AirportCityNotSpecified);
                 connectionPointItem.Location = connectionPointLocation;
                 // Via codes: "I" allows this point as the first connection, "E" excludes it at
                 // every connection position, and "S" routes only through it.
@@ -496,7 +496,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
             if (!string.IsNullOrEmpty(airLeg.SelectedViaIncludeExcludeValue) && !string.IsNullOrEmpty(airLeg.AirAvailabilityModifiers.DoubleViaLocation))
             {
                 var connectionPointItem = new ConnectionPointSearchItem();
-                var connectionPointLocation = new IataLocation(airLeg.AirAvailabilityModifiers.DoubleViaLocation.Trim(), LocationType.AirportItemCode);
+                var connectionPointLocation = new IataLocation(airLeg.AirAvailabilityModifiers.DoubleViaLocation.Trim(), LocationType.AirportCityNotSpecified);
                 connectionPointItem.Location = connectionPointLocation;
                 // The second via point works like the first but at the second connection position,
                 // enabling two connections.
@@ -759,7 +759,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
 
                     default:
                         person.SpecificPassengerTypeCode = passenger.SelectedPassengerTypeValue;
-                        person.PassengerType = PassengerType.SpecificPassengerCode;
+                        person.PassengerType = PassengerType.PassengerTypeCode;
                         break;
                 }
             }
@@ -768,21 +768,21 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
         private void SetCarrierModifiers(AirAvailabilitySearch airSearch, IAirLegModel air)
         {
             // Include is the default when no carrier mode, or an unknown mode, is selected.
-            var searchType = CarrierSearchType.Include;
+            var searchType = CarrierSearchType.IncludeCarrier;
 
             if (!string.IsNullOrEmpty(air.SelectedCarrierValue))
             {
                 if (air.SelectedCarrierValue.ToUpper(CultureInfo.InvariantCulture) == "I")
                 {
-                    searchType = CarrierSearchType.Include;
+                    searchType = CarrierSearchType.IncludeCarrier;
                 }
                 if (air.SelectedCarrierValue.ToUpper(CultureInfo.InvariantCulture) == "E")
                 {
-                    searchType = CarrierSearchType.Exclude;
+                    searchType = CarrierSearchType.ExcludeCarrier;
                 }
                 if (air.SelectedCarrierValue.ToUpper(CultureInfo.InvariantCulture) == "O")
                 {
-                    searchType = CarrierSearchType.Only;
+                    searchType = CarrierSearchType.OnlySelectedCarrier;
                 }
             }
 

@@ -6,7 +6,6 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Fenvato.Logging.BusinessLayer.Constants;
 using Fenvato.MvvmHelper;
 using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.CommonLibrary.Helpers;

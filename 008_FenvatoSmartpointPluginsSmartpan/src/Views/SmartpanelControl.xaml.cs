@@ -1,10 +1,7 @@
 using System.Windows;
 using Fenvato.MvvmHelper;
-using Fenvato.Smartpoint.Container;
 using Fenvato.Smartpoint.Plugins.Smartpanel.Properties;
-using Fenvato.Smartpoint.Plugins.Smartpanel.Views.Controls;
 using Fenvato.Smartpoint.Plugins.Smartpanel.ViewModels;
-using Fenvato.Smartpoint.Plugins.Smartpanel.ViewModels.Interfaces;
 using Fenvato.GallaDor.Container;
 using Fenvato.GallaDor.Models.Interfaces;
 

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Fenvato.Smartpoint.Plugins.Smartpanel.ViewModels;
-using Fenvato.Smartpoint.Container;
 using Fenvato.GallaDor.Models.Interfaces;
 
 namespace Fenvato.Smartpoint.Plugins.Smartpanel.Views

@@ -26,6 +26,7 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Data;
 using Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.Views;
+using CommonHelper = Fenvato.Smartpanel.Core.Helpers.CommonHelper;
 
 namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
 {
@@ -72,7 +73,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
             // loaded.
             this.AirPricingParametersList = new ObservableCollection<IAirLegModel> { ResolveIAirLegModel() };
             this.crypticFactory = PnrAssistContainer.Instance.Resolve<ICrypticfactory>();
-            this.CurrentPricingMode = CrypticEntryType.AirPricing;
+            this.CurrentPricingMode = CrypticEntryType.QuoteOnly;
             // The handler stays subscribed to the shared UIHelper instance and is never removed
             // here, so this view model lives as long as the helper does.
             UIHelper.Instance.OnTerminalConnectionChanged += this.OnTerminalConnectionChanged;
@@ -354,7 +355,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
         public void LoadData(ITemplateModel template, bool updateLegsAndPassengers)
         {
             this.SelectedSegments = string.Empty;
-            this.AirPricingColumnsVisibility = PnrAssistContainer.Instance.Resolve<IColumnsVisibilityModel>(new NamedParameter("visibilityModality", ColumnsVisibilityModality.AirPricing));
+            this.AirPricingColumnsVisibility = PnrAssistContainer.Instance.Resolve<IColumnsVisibilityModel>(new NamedParameter("visibilityModality", ColumnsVisibilityModality.AirPricingVisibilityMode));
 
            
 
@@ -403,7 +404,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
             // rather than the model's default.
             if (Plugin.CachedBookingFile != null && Plugin.CachedBookingFile.AirSegments.Any())
             {
-                legModel.SelectedClassServiceValue = ClassOfService.NotSpecified;
+                legModel.SelectedClassServiceValue = ClassOfService.Unknown;
             }
             return legModel;
         }
@@ -449,7 +450,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
                 {
                     // Every leg taken from the template starts in group One, so by default the
                     // whole itinerary prices as one entry.
-                    a.SearchGroup = SearchGroup.One;
+                    a.SearchGroup = SearchGroup.SearchGroup1;
                 });
             }
 
@@ -526,7 +527,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
                 CommonHelper.SetLocationsToAirlegCloned(currentAirLegs[bookingFileIndex], a);
                 // A cabin that is not specified, or any cabin when policy cabins are turned off,
                 // falls back to Economy.
-                if (a.SelectedClassServiceValue.Equals(ClassOfService.NotSpecified) || !Settings.Default.ApplyCabinFromPoliciesInAirPricing)
+                if (a.SelectedClassServiceValue.Equals(ClassOfService.Unknown) || !Settings.Default.ApplyCabinFromPoliciesInAirPricing)
                 {
                     a.SelectedClassServiceValue = ClassOfService.Economy;
                 }
@@ -564,7 +565,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
                 }
 
                 airModifiersWindow.Title = Resources.AIRMODIFIERS_HEADER_PRICING;
-                ((AirModifiersViewModel)((AirModifiersView)airModifiersWindow.Content).DataContext).LoadData(currentAirLeg, AirModifiersDisplayMode.Pricing, false);
+                ((AirModifiersViewModel)((AirModifiersView)airModifiersWindow.Content).DataContext).LoadData(currentAirLeg, AirModifiersDisplayMode.AirPricingMode, false);
 
                 bool? result = airModifiersWindow.ShowDialog();
                 // ShowDialog returns null or false when the dialog is cancelled; only OK applies
@@ -588,7 +589,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
             {
                 airModifiersViewModel.CurrentPricingModifiers.ApplyModifiersToLegs(AirPricingParametersList);
                 // Availability modifiers are only spread to all legs in the calendar search mode.
-                if (this.currentPricingMode == CrypticEntryType.AirAvailabilityDatesCalendarSearch)
+                if (this.currentPricingMode == CrypticEntryType.AirAvailability)
                 {
                     airModifiersViewModel.CurrentAvailabilityModifiers.ApplyModifiersToLegs(AirPricingParametersList);
                 }
@@ -669,7 +670,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
             var passengers = this.PassengerParametersList.Where(p => p.IsSelected).OfType<IBasePassengerModel>().ToList();
 
             // group by search group
-            var airLegsGroupedBySearchGroups = this.AirPricingParametersList.Where(a => a.SearchGroup != SearchGroup.None).GroupBy(a => a.SearchGroup);
+            var airLegsGroupedBySearchGroups = this.AirPricingParametersList.Where(a => a.SearchGroup != SearchGroup.SearchGroupExcluded).GroupBy(a => a.SearchGroup);
 
             // A typed segment list takes over from the search groups: one entry is built from the
             // listed segments, and inclusion and groups are then ignored.
@@ -1080,7 +1081,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
                 {
                     // An included leg goes back to group One and loses any other group it had; an
                     // excluded leg goes to None so SendPricingEntries skips it.
-                    currentAirleg.SearchGroup = currentAirleg.IsIncluded ? SearchGroup.One : SearchGroup.None;
+                    currentAirleg.SearchGroup = currentAirleg.IsIncluded ? SearchGroup.SearchGroup1 : SearchGroup.SearchGroupExcluded;
 
                     BookingFile bookingFile = Plugin.CachedBookingFile;
                     if (bookingFile == null)

@@ -68,5 +68,13 @@ namespace Fenvato.Smartpoint.Enterprise.Context.Core
 		IDbSet<TqRuleFormat> TqRuleFormat { get; set; }
 
 		IDbSet<TqStorageOption> TqStorageOption { get; set; }
+
+		IDbSet<ClientAppSettings> ClientAppSettings { get; set; }
+
+		IDbSet<MasterClientAppSettings> MasterClientAppSettings { get; set; }
+
+		IDbSet<EmailFieldsMapping> EmailFieldsMapping { get; set; }
+
+		IDbSet<GlobalValuesActivation> GlobalValuesActivation { get; set; }
 	}
 }

@@ -19,6 +19,9 @@ namespace Fenvato.TravelData.Factory
 
         private readonly string connectionName;
 
+        /// <summary>Whether an entry or a structured request is waiting for the host's answer.</summary>
+        private volatile bool isTransactionInProgress;
+
         /// <summary>Initializes a factory on the default connection of the desktop.</summary>
         /// <param name="sourceId">The source (client) id the desktop knows this program by.</param>
         public ElsavanDesktopFactory(string sourceId)
@@ -53,6 +56,12 @@ namespace Fenvato.TravelData.Factory
 
         /// <summary>The source (client) id the desktop knows this program by.</summary>
         public string SourceId { get; private set; }
+
+        /// <summary>Whether an entry or a structured request of this factory is waiting for the host's answer.</summary>
+        public bool IsTransactionInProgress
+        {
+            get { return this.isTransactionInProgress; }
+        }
 
         /// <summary>Whether the terminal entries are sent as emulated (formatted) entries.</summary>
         public bool Emulation { get; private set; }
@@ -147,13 +156,21 @@ namespace Fenvato.TravelData.Factory
         private List<string> SendEntry(string entry)
         {
             string request = "<entry>" + SecurityElement.Escape(entry) + "</entry>";
-            if (this.Emulation)
+            this.isTransactionInProgress = true;
+            try
             {
-                HostAccessConnection.MakeEntryFmtOn(this.ConnectionName, request, EntryTimeoutInSeconds);
+                if (this.Emulation)
+                {
+                    HostAccessConnection.MakeEntryFmtOn(this.ConnectionName, request, EntryTimeoutInSeconds);
+                }
+                else
+                {
+                    HostAccessConnection.MakeEntryOn(this.ConnectionName, request, EntryTimeoutInSeconds);
+                }
             }
-            else
+            finally
             {
-                HostAccessConnection.MakeEntryOn(this.ConnectionName, request, EntryTimeoutInSeconds);
+                this.isTransactionInProgress = false;
             }
 
             var lines = new List<string>();
@@ -181,7 +198,17 @@ namespace Fenvato.TravelData.Factory
 
             OnSendingXmlRequest(new SendingXmlRequestEventArgs(null, request));
             Stopwatch time = Stopwatch.StartNew();
-            string answer = HostAccessConnection.ExecuteXMLQueryOn(this.ConnectionName, request.OuterXml, this.Identity);
+            string answer;
+            this.isTransactionInProgress = true;
+            try
+            {
+                answer = HostAccessConnection.ExecuteXMLQueryOn(this.ConnectionName, request.OuterXml, this.Identity);
+            }
+            finally
+            {
+                this.isTransactionInProgress = false;
+            }
+
             time.Stop();
             if (string.IsNullOrEmpty(answer))
             {

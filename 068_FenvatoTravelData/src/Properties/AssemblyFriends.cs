@@ -24,3 +24,7 @@ using System.Runtime.CompilerServices;
 // The demo recent trip provider (part 065) builds its sample booking segments through the
 // internal setters.
 [assembly: InternalsVisibleTo("Fenvato.RecentTripsProvider.Demo")]
+
+// The smart panel core (part 121) builds the air segments of a search itinerary through the
+// internal constructor and setters.
+[assembly: InternalsVisibleTo("0098.00.Smartpanel.Core")]

@@ -7,6 +7,11 @@ namespace Fenvato.PolicyGateway.Models
     {
         Enabled,
         Disabled,
-        Error
+        Error,
+        Ok,
+        Completed,
+        NotAvailable,
+        Blocked,
+        ServiceDisabled
     }
 }

@@ -41,7 +41,7 @@ namespace Fenvato.Smartpanel.Core.Behaviours
                 // Every item must implement IFareTypeModel; any other item makes the cast throw
                 // when the setting is off.
                 var fareType = ((IFareTypeModel)incomingValue).FareType;
-                isProperFareType = fareType != FareType.NE && fareType != FareType.BT;
+                isProperFareType = fareType != FareType.NetOnly && fareType != FareType.PublishedAndPrivateAndNet;
             }
             return isProperFareType;
         }

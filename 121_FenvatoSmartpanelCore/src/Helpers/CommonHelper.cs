@@ -24,6 +24,7 @@ namespace Fenvato.Smartpanel.Core.Helpers
     using Fenvato.Smartpoint.Helpers.UI;
     using Fenvato.TravelData;
     using Fenvato.TravelData.Search;
+    using DoubleTEControl = Fenvato.Smartpoint.Controls.DoubleTEControl;
 
     #endregion
     public static class CommonHelper
@@ -197,7 +198,7 @@ namespace Fenvato.Smartpanel.Core.Helpers
 
             if (UIHelper.Instance.IsMultiWindowLayout)
             {
-                CommandHelper.HandleCommandInFlexMode(crypticEntries, false);
+                PanelCoreHelper.SendCrypticEntriesToTerminal(crypticEntries, false);
             }
             else if (crypticEntries.Count > 1) 
             {
@@ -206,7 +207,7 @@ namespace Fenvato.Smartpanel.Core.Helpers
             else 
             {
                 var currentTEControl = UIHelper.Instance.CurrentTEControl;
-                CommandHelper.SendHostCommandWrapper(crypticEntries.First(), currentTEControl, true);
+                PanelCoreHelper.SendHostCommandWrapper(crypticEntries.First(), currentTEControl, true);
             }
 
             UIHelper.Instance.CurrentTEControl.SmartTerminalWindow.ShowReady();
@@ -222,7 +223,7 @@ namespace Fenvato.Smartpanel.Core.Helpers
                 // new double-terminal tab.
                 if (i == 0)
                 {
-                    CommandHelper.SendHostCommandWrapper(crypticEntries[i], UIHelper.Instance.GetTopTEControl(), true);
+                    PanelCoreHelper.SendHostCommandWrapper(crypticEntries[i], UIHelper.Instance.GetTopTEControl(), true);
                 }
                 else
                 {
@@ -240,7 +241,7 @@ namespace Fenvato.Smartpanel.Core.Helpers
                     // Invoke at ApplicationIdle blocks until pending layout work has run, so focus
                     // lands on the new tab's terminal before GetTopTEControl is called.
                     newItem.Dispatcher.Invoke(DispatcherPriority.ApplicationIdle, new System.Action(() => UIHelper.Instance.SetFocusToTopTEControl(newItem.DoubleTEControl)));
-                    CommandHelper.SendHostCommandWrapper(crypticEntries[i], UIHelper.Instance.GetTopTEControl(), true);
+                    PanelCoreHelper.SendHostCommandWrapper(crypticEntries[i], UIHelper.Instance.GetTopTEControl(), true);
                 }
             }
         }

@@ -66,7 +66,7 @@ namespace Fenvato.Smartpanel.Core.Helpers
                     cabinCode = ClassOfService.PremiumFirst;
                     break;
                 case "U":
-                    cabinCode = ClassOfService.BusinessOrFirst;
+                    cabinCode = ClassOfService.Upper;
                     break;
             }
             return cabinCode;
@@ -92,10 +92,10 @@ namespace Fenvato.Smartpanel.Core.Helpers
                 case ClassOfService.PremiumFirst:
                     return "P";
 
-                case ClassOfService.Premier:
+                case ClassOfService.Premium:
                     return "AB";
 
-                case ClassOfService.BusinessOrFirst:
+                case ClassOfService.Upper:
                     return "U";
 
                 // Unknown and any unmapped value give "NO".
@@ -108,16 +108,16 @@ namespace Fenvato.Smartpanel.Core.Helpers
         {
             switch (value)
             {
-                case FareType.Net:
+                case FareType.NetOnly:
                     return "NET";
 
-                case FareType.Pub:
+                case FareType.PublishedOnly:
                     return "PUB";
 
-                case FareType.Pf:
+                case FareType.PrivateOnly:
                     return "PF";
 
-                case FareType.Ppn:
+                case FareType.PublishedAndPrivate:
                     return "PPN";
 
                 // Any other fare type, such as an "all" value, falls back to "ALL".

@@ -256,14 +256,14 @@ namespace Fenvato.Smartpanel.Core.Helpers
                     switch (rateCategoryCount)
                     {
                         case 1:
-                            RateCategory1 = Converters.GetRateCategoryCode(r);
+                            RateCategory1 = Fenvato.TravelData.Helpers.Converters.GetRateCategoryCode(r);
                             break;
                         case 2:
-                            RateCategory2 = Converters.GetRateCategoryCode(r);
+                            RateCategory2 = Fenvato.TravelData.Helpers.Converters.GetRateCategoryCode(r);
                             break;
 
                         case 3:
-                            RateCategory3 = Converters.GetRateCategoryCode(r);
+                            RateCategory3 = Fenvato.TravelData.Helpers.Converters.GetRateCategoryCode(r);
                             break;
                     }
                 });

@@ -7,6 +7,7 @@ using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Controls.MultiWindow;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
+using DoubleTEControl = Fenvato.Smartpoint.Controls.DoubleTEControl;
 
 namespace Fenvato.Smartpanel.Core.Helpers
 {
@@ -200,7 +201,7 @@ namespace Fenvato.Smartpanel.Core.Helpers
         /// Marks the command as launched from the panel, clears the screen and sends the command.
         /// Exceptions are logged and shown in the terminal, not rethrown.
         /// </summary>
-        public static void SendHostCommandWrapper(string hostCommand, TEControl teControl, bool showInTe)
+        public static void SendHostCommandWrapper(string hostCommand, TEControl teControl, bool showInTe = true)
         {
             try
             {

@@ -98,11 +98,11 @@ namespace Fenvato.Smartpanel.Core.Helpers
         /// </summary>
         public void SetCarPolicies(string pickUpCity, out List<DiscountNumber> defaultDiscountNumbers)
         {
-            // The caller always gets a non-null list, even with no bridge; the bridge receives it
-            // by ref and may fill or replace it.
+            // The caller always gets a non-null list, even with no bridge; a bridge gives its own
+            // list through the out parameter.
             defaultDiscountNumbers = new List<DiscountNumber>();
             var currentPolicyBridge = this.GetCurrentPolicyBridge();
-            currentPolicyBridge?.SetCarPreferencing(pickUpCity, ref defaultDiscountNumbers);
+            currentPolicyBridge?.SetCarPreferencing(pickUpCity, out defaultDiscountNumbers);
         }
 
         /// <summary>

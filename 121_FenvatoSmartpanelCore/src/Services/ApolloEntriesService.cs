@@ -10,9 +10,6 @@ using Fenvato.Smartpanel.Enumerations;
 using Fenvato.Smartpanel.Interfaces.Models.Air;
 using Fenvato.Smartpanel.Interfaces.Models.Passenger;
 using Fenvato.Smartpoint.CommonLibrary.ExtensionMethods;
-using Fenvato.Smartpoint.CommonLibrary.Logging;
-using Fenvato.Smartpoint.CommonLibrary.Logging.Messages;
-using Fenvato.Smartpoint.CommonLibrary.Resources;
 using Fenvato.GallaDor.Framework.Interfaces;
 using Fenvato.TravelData;
 using Fenvato.Smartpanel.Core.Interfaces;
@@ -55,7 +52,7 @@ namespace Fenvato.Smartpanel.Core.Services
                 case CrypticEntryType.LowFareShop:
                     requestedAirEntry = CreateLowFareShopEntry(airLegs, passengers, false);
                     break;
-                case CrypticEntryType.LowFareShopWithItinerary:
+                case CrypticEntryType.LowFareShopWithBooking:
                     requestedAirEntry = CreateLowFareShopEntry(airLegs, passengers, true);
                     break;
                 case CrypticEntryType.QuoteOnly:
@@ -194,7 +191,7 @@ namespace Fenvato.Smartpanel.Core.Services
             var airSegments = GetPricingSegments(airLegs);
             var discountModifier = GetDiscountModifier(airLegs.First().AirPricingModifiers);
             var pricingEntry = BuildPricingModifiers(airLegs.First(), new List<IBasePassengerModel>(),
-                CrypticEntryType.LowFareShopWithItinerary, true);
+                CrypticEntryType.LowFareShopWithBooking, true);
             // This uses the single-leg overload, so only the first leg's modifiers are used, and
             // it is built as a booked itinerary.
             var availabilityEntry = BuildAvailabilityModifiers(airLegs.First(), false);
@@ -902,7 +899,7 @@ namespace Fenvato.Smartpanel.Core.Services
                 case ClassOfService.PremiumFirst:
                     classOfServiceModifiers += "AB";
                     break;
-                case ClassOfService.Unspecified:
+                case ClassOfService.Upper:
                     classOfServiceModifiers += "U";
                     break;
                 default:

@@ -10,7 +10,6 @@ namespace Fenvato.Smartpanel.Core.Services
     using Fenvato.Smartpanel.Enumerations;
     using Fenvato.Smartpanel.Interfaces.Models.Air;
     using Fenvato.Smartpanel.Interfaces.Models.Passenger;
-    using Fenvato.Smartpanel.Interfaces.Services;
     using Fenvato.Smartpoint.Common;
     using Fenvato.Smartpoint.CommonLibrary.ExtensionMethods;
     using Fenvato.Smartpoint.Enterprise.Helpers;
@@ -18,11 +17,12 @@ namespace Fenvato.Smartpanel.Core.Services
     using Fenvato.Smartpoint.Helpers.UI;
     using Fenvato.GallaDor.Framework.Interfaces;
     using Fenvato.TravelData;
+    using CommonHelper = Fenvato.Smartpanel.Core.Helpers.CommonHelper;
 
     /// <summary>
     /// Entries Service class
     /// </summary>
-    public class BaseEntriesService
+    public abstract class BaseEntriesService
     {
         /// <summary>
         /// The booking file service
@@ -41,6 +41,18 @@ namespace Fenvato.Smartpanel.Core.Services
         {
             this.bookingFileService = bookingFileService;
         }
+
+        public abstract string CreateAirAvailabilityEntry(IAirLegModel airLeg, IList<IBasePassengerModel> passengers);
+
+        public abstract string CreateLowFareShopEntry(IList<IAirLegModel> airLegs, IList<IBasePassengerModel> passengers, bool isBookedItinerary);
+
+        public abstract string CreateLowFareShopWithItineraryEntry(IList<IAirLegModel> airLegs, IList<IBasePassengerModel> passengers);
+
+        public abstract string CreateQuoteOnlyEntry(IList<IAirLegModel> airLegs, IList<IBasePassengerModel> passengers);
+
+        public abstract string CreateQuoteAndStoreEntry(IList<IAirLegModel> airLegs, IList<IBasePassengerModel> passengers);
+
+        public abstract string CreateBestBuyEntry(IList<IAirLegModel> airLegs, IList<IBasePassengerModel> passengers);
 
         /// <summary>
         /// Gets the private fare PCC
@@ -399,7 +411,7 @@ namespace Fenvato.Smartpanel.Core.Services
 
             // Airline- or agency-private-only flags apply only to non-negotiated fare types. For
             // negotiated fares the fare type decides the code instead.
-            bool isNegotiated = currentAirLeg.FareType.Equals(FareType.Private) || currentAirLeg.FareType.Equals(FareType.SpecialNegotiated) || currentAirLeg.FareType.Equals(FareType.Negotiated);
+            bool isNegotiated = currentAirLeg.FareType.Equals(FareType.PrivateOnly) || currentAirLeg.FareType.Equals(FareType.PublishedAndPrivateAndNet) || currentAirLeg.FareType.Equals(FareType.NetOnly);
 
             // If both private-only flags are set, neither :A nor :G is chosen and the fare type
             // below decides.
@@ -411,19 +423,19 @@ namespace Fenvato.Smartpanel.Core.Services
             {
                 fareTypeInclusionModifer = ":G";
             }
-            else if (currentAirLeg.FareType.Equals(FareType.Private))
+            else if (currentAirLeg.FareType.Equals(FareType.PrivateOnly))
             {
                 fareTypeInclusionModifer = ":N";
             }
-            else if (currentAirLeg.FareType.Equals(FareType.Corporate))
+            else if (currentAirLeg.FareType.Equals(FareType.PublishedAndPrivate))
             {
                 fareTypeInclusionModifer = ":C";
             }
-            else if (currentAirLeg.FareType.Equals(FareType.Published))
+            else if (currentAirLeg.FareType.Equals(FareType.PublishedOnly))
             {
                 fareTypeInclusionModifer = ":P";
             }
-            else if (currentAirLeg.FareType.Equals(FareType.Negotiated))
+            else if (currentAirLeg.FareType.Equals(FareType.NetOnly))
             {
                 fareTypeInclusionModifer = ":E";
             }
@@ -797,8 +809,8 @@ namespace Fenvato.Smartpanel.Core.Services
                     {
                         AirSegment s = new AirSegment()
                         {
-                            Origin = new IataLocation(l.From, LocationType.AirportCity),
-                            Destination = new IataLocation(l.To, LocationType.AirportCity),
+                            Origin = new IataLocation(l.From, LocationType.AirportCityNotSpecified),
+                            Destination = new IataLocation(l.To, LocationType.AirportCityNotSpecified),
                         };
 
                         s.StartDateTime = l.DepartureDate;

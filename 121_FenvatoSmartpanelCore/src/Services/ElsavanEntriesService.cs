@@ -46,13 +46,13 @@ namespace Fenvato.Smartpanel.Core.Services
             var entry = string.Empty;
             switch (typeRequested)
             {
-                case CrypticEntryType.Availability:
+                case CrypticEntryType.AirAvailability:
                     entry = CreateAirAvailabilityEntry(airLegs.First(), passengers);
                     break;
-                case CrypticEntryType.LowFareSearch:
+                case CrypticEntryType.LowFareShop:
                     entry = CreateLowFareShopEntry(airLegs, passengers, false);
                     break;
-                case CrypticEntryType.LowFareSearchWithItinerary:
+                case CrypticEntryType.LowFareShopWithBooking:
                     entry = CreateLowFareShopEntry(airLegs, passengers, true);
                     break;
                 case CrypticEntryType.QuoteOnly:
@@ -289,7 +289,7 @@ namespace Fenvato.Smartpanel.Core.Services
             pricingModifiers.Append(GetCrypticPassengerTypeModifiers(passengers));
             pricingModifiers.Append(GetTaxExemptCode(currentAirLeg.AirPricingModifiers));
 
-            if (currentAirLeg.FareType != FareType.Public)
+            if (currentAirLeg.FareType != FareType.PublishedOnly)
             {
                 pricingModifiers.Append(GetPrivateFareAccountCode(currentAirLeg));
             }
@@ -867,10 +867,10 @@ namespace Fenvato.Smartpanel.Core.Services
                     textClass = "-PREMF";
                     break;
 
-                case ClassOfService.Accelerator:
+                case ClassOfService.Premium:
                     textClass = "-AB";
                     break;
-                case ClassOfService.AirBusUpperDeck:
+                case ClassOfService.Upper:
                     textClass = "-UPPER";
                     break;
                 default:

@@ -210,7 +210,7 @@ namespace Fenvato.Smartpanel.Core.Services
         public ITemplateModel GetCurrentBookingFileTemplate(ITemplateModel selectedTemplate, BookingFile currentBookingFile)
         {
             var templateFromBookingFile = new TemplateModel(
-                    new ColumnsVisibilityModel(ColumnsVisibilityModality.TemplateManagement),
+                    new ColumnsVisibilityModel(ColumnsVisibilityModality.AirSearchVisibilityMode),
                     new AirPricingModifiersModel()
                     );
 
@@ -515,7 +515,7 @@ namespace Fenvato.Smartpanel.Core.Services
                 this.bookingFileService.CurrentBookingFile.AirSegments != null &&
                 this.bookingFileService.CurrentBookingFile.AirSegments.Any())
             {
-                airLegItem.SelectedClassServiceValue = ClassOfService.Undefined;
+                airLegItem.SelectedClassServiceValue = ClassOfService.Unknown;
             }
 
             return airLegItem;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Fenvato.TravelData.ContentBroker.Models;
+using RailLoyaltyPassenger = Fenvato.TravelData.ShoppingBroker.Models.RailLoyaltyPassenger;
 
 namespace Fenvato.Smartpanel.Interfaces.Models.Passenger
 {

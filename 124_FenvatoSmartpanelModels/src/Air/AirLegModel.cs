@@ -784,7 +784,7 @@ namespace Fenvato.Smartpanel.Models.Air
             {
                 // AirPricingModifiers must be non-null here. Private fields are enabled only for
                 // FareType.Private.
-                this.AirPricingModifiers.PrivateFieldsEnabled = (value == FareType.Private);
+                this.AirPricingModifiers.PrivateFieldsEnabled = (value == FareType.PrivateOnly);
 
                 this.fareType = value;
 

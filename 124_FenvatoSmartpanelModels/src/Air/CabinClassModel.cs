@@ -47,7 +47,7 @@ namespace Fenvato.Smartpanel.Models.Air
             string description = string.Empty;
             var cos = EnumerableDescriptionHelper.GetValues(typeof(ClassOfService)).FirstOrDefault(x => x.Key.ToString() == this.ClassOfService.ToString());
             description = cos.Value;
-            if ((ClassOfService)cos.Key == ClassOfService.BookedCabin)
+            if ((ClassOfService)cos.Key == ClassOfService.AsBooked)
             {
                 description = "As Booked";
             }

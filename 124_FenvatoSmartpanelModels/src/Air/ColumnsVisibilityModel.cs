@@ -31,10 +31,10 @@ namespace Fenvato.Smartpanel.Models.Air
         {
             switch (visibilityModality)
             {
-                case ColumnsVisibilityModality.AirSearch:
+                case ColumnsVisibilityModality.AirSearchVisibilityMode:
                     this.SetAirSearchDefaultVisibility();
                     break;
-                case ColumnsVisibilityModality.AirPricing:
+                case ColumnsVisibilityModality.AirPricingVisibilityMode:
                     this.SetAirPricingDefaultVisibility();
                     break;
                 default:

@@ -203,7 +203,7 @@ namespace Fenvato.Smartpanel.Models.Air
             {
                 if (this.cabinCode != value)
                 {
-                    this.FieldsToUpdate.Add(EditLegUpdateField.CabinClass);
+                    this.FieldsToUpdate.Add(EditLegUpdateField.CabinCode);
                     this.cabinCode = value;
                     this.OnPropertyChanged("CabinCode");
                 }
@@ -229,7 +229,7 @@ namespace Fenvato.Smartpanel.Models.Air
                     // FieldsToUpdate.
                     if (this.selectedSegmentStatusValue != null)
                     {
-                        this.FieldsToUpdate.Add(EditLegUpdateField.SegmentStatusCode);
+                        this.FieldsToUpdate.Add(EditLegUpdateField.SegmentStatus);
                     }
 
                     this.selectedSegmentStatusValue = value;

@@ -271,7 +271,7 @@ namespace Fenvato.Smartpanel.Models.Rail
                     if (RailModifiersModel != null && !string.IsNullOrEmpty(value) &&
                         !value.Equals("Y", StringComparison.OrdinalIgnoreCase) &&
                         RailModifiersModel.IsConnectionsSelected &&
-                        RailModifiersModel.MaximunConnectionsCode == ConnectionType.None)
+                        RailModifiersModel.MaximunConnectionsCode == ConnectionType.CeroConnections)
                     {
                         RailModifiersModel.IsConnectionsSelected = false;
                     }
@@ -280,7 +280,7 @@ namespace Fenvato.Smartpanel.Models.Rail
                         value.Equals("Y", StringComparison.OrdinalIgnoreCase))
                     {
                         RailModifiersModel.IsConnectionsSelected = true;
-                        RailModifiersModel.MaximunConnectionsCode = ConnectionType.None;
+                        RailModifiersModel.MaximunConnectionsCode = ConnectionType.CeroConnections;
                     }
                 }
 
@@ -565,7 +565,7 @@ namespace Fenvato.Smartpanel.Models.Rail
             {
                 ArrivalStation = new RailStationModel(arrivalStation, SelectedRailRealCarrierCode);
             }
-            Direction = direction.Equals("S") || direction.Equals("O") ? JourneyType.OneWay : JourneyType.RoundTrip;
+            Direction = direction.Equals("S") || direction.Equals("O") ? JourneyType.Single : JourneyType.Inbound;
             // This matches on the two-digit 24-hour prefix, so 14:35 gives "14" and selects
             // "1400". The four-digit entries are listed before the lettered ones, which makes "10"
             // hit "1000" rather than "10A". Every hour 00 to 23 has an entry, so First finds one.
@@ -689,18 +689,18 @@ namespace Fenvato.Smartpanel.Models.Rail
             string key = GetClassOfServiceKeyByValue(currentRailClassOfService);
             switch ((RailClassOfService)Enum.Parse(typeof(RailClassOfService), key))
             {
-                case RailClassOfService.Business:
+                case RailClassOfService.BUSINESS:
                     cabinClass = ClassOfService.Business;
                     break;
-                case RailClassOfService.First:
+                case RailClassOfService.FIRST:
                     cabinClass = ClassOfService.First;
                     break;
                 // Second class is sent as Coach. Any other RailClassOfService member becomes None.
-                case RailClassOfService.Second:
-                    cabinClass = ClassOfService.Coach;
+                case RailClassOfService.SECOND:
+                    cabinClass = ClassOfService.Economy;
                     break;
                 default:
-                    cabinClass = ClassOfService.None;
+                    cabinClass = ClassOfService.Unknown;
                     break;
             }
 

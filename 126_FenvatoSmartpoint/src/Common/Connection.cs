@@ -106,7 +106,7 @@ namespace Fenvato.Smartpoint.Common
     /// A configured connection to a reservation host (from the connections file, or a connection
     /// of the Elsavan desktop).
     /// </summary>
-    public abstract class ConnectionType
+    public class ConnectionType
     {
         public string Id { get; set; }
 
@@ -142,9 +142,13 @@ namespace Fenvato.Smartpoint.Common
         }
 
         /// <summary>
-        /// Creates the factory that talks to the host of this connection.
+        /// Creates the factory that talks to the host of this connection; none for a connection
+        /// type that names no host connection (a plain one).
         /// </summary>
-        internal abstract SessionedCommunicationFactory CreateCommunicationFactory();
+        internal virtual SessionedCommunicationFactory CreateCommunicationFactory()
+        {
+            return null;
+        }
 
         public override string ToString()
         {

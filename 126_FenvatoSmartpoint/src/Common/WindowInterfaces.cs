@@ -25,6 +25,17 @@ namespace Fenvato.Smartpoint.Common
         /// </summary>
         double MaxHeight { get; set; }
 
+        double MaxWidth { get; set; }
+
+        double MinHeight { get; set; }
+
+        double MinWidth { get; set; }
+
+        /// <summary>
+        /// Whether the window's footer (status bar) shows.
+        /// </summary>
+        Visibility FooterVisibility { get; set; }
+
         string Title { get; set; }
 
         object Content { get; set; }
@@ -105,6 +116,24 @@ namespace Fenvato.Smartpoint.Common
         event RoutedEventHandler Unloaded;
 
         event RoutedEventHandler GotFocus;
+
+        WindowStyle WindowStyle { get; set; }
+
+        Style Style { get; set; }
+
+        /// <summary>
+        /// Gets whether the window is shown as a dialog (ShowDialog), until it closes.
+        /// </summary>
+        bool IsModal { get; }
+
+        event SizeChangedEventHandler SizeChanged;
+
+        event KeyEventHandler KeyDown;
+
+        /// <summary>
+        /// Raised once the window's content has first been drawn.
+        /// </summary>
+        event EventHandler ContentRendered;
     }
 
     /// <summary>
@@ -169,6 +198,8 @@ namespace Fenvato.Smartpoint.Common
 
         void ShowReady();
 
+        void ShowSpinner();
+
         void HideSpinner();
 
         /// <summary>
@@ -230,11 +261,6 @@ namespace Fenvato.Smartpoint.Common
         /// Gets or sets whether the window is shown only once its content has loaded.
         /// </summary>
         bool IsDeferredShowWindow { get; set; }
-
-        /// <summary>
-        /// Raised once the window's content has first been drawn.
-        /// </summary>
-        event EventHandler ContentRendered;
     }
 
     /// <summary>
@@ -360,5 +386,26 @@ namespace Fenvato.Smartpoint.Common
         bool LoadWindowLocationsSettings(bool restoreFactoryDefaults);
 
         bool AreWindowPositionsSaved(ISmartpointWindow window);
+
+        /// <summary>
+        /// Gets the saved window locations (read by LoadWindowLocationsSettings), one per window id.
+        /// </summary>
+        IEnumerable<IWindowsSetting> WindowsSettings { get; }
+    }
+
+    /// <summary>
+    /// The saved location and size of one window.
+    /// </summary>
+    public interface IWindowsSetting
+    {
+        string Id { get; }
+
+        double Left { get; }
+
+        double Top { get; }
+
+        double Width { get; }
+
+        double Height { get; }
     }
 }

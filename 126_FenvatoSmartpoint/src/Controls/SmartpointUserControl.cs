@@ -686,6 +686,12 @@ namespace Fenvato.Smartpoint.Controls
 		public TETabControl TETabControl { get; set; }
 
 		/// <summary>
+		/// The control holding the windows of a multi-window layout; null in the classic layout,
+		/// the only one of this program.
+		/// </summary>
+		public MultiWindow.MultiTerminalControl MultiTerminalControl { get; set; }
+
+		/// <summary>
 		/// Gets a value that represents the visibility of the terminal toolbars
 		/// </summary>
 		public Visibility TerminalToolbarsVisibility

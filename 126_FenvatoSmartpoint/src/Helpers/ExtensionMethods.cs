@@ -30,6 +30,14 @@ namespace Fenvato.Smartpoint
         }
 
         /// <summary>
+        /// The terminals inside the terminal window <paramref name="window"/>.
+        /// </summary>
+        public static IEnumerable<TEControl> GetTEControls(this Common.ISmartTerminalWindow window)
+        {
+            return window is DependencyObject element ? element.FindChildren<TEControl>() : Enumerable.Empty<TEControl>();
+        }
+
+        /// <summary>
         /// The elements of type <typeparamref name="T"/> inside <paramref name="element"/> (its
         /// visual and logical descendants).
         /// </summary>

@@ -73,7 +73,7 @@ namespace Fenvato.Smartpoint.Helpers
         /// <summary>
         /// A Garrino (PARS) connection through the CDS concentrator.
         /// </summary>
-        internal class GarrinoConnection : ConnectionType
+        public class GarrinoConnection : ConnectionType
         {
             public string CDSVIP { get; set; }
 
@@ -90,7 +90,7 @@ namespace Fenvato.Smartpoint.Helpers
         /// <summary>
         /// A Worldspan connection through the CDS concentrator (same PARS session as Garrino).
         /// </summary>
-        internal class WorldspanConnection : GarrinoConnection
+        public class WorldspanConnection : GarrinoConnection
         {
         }
     }

@@ -517,6 +517,8 @@ namespace Fenvato.Smartpoint.Properties
 
         public static string ToSmartRunVisibleProperty => ResourceManager.GetString("ToSmartRunVisibleProperty", resourceCulture);
 
+        public static string WEBVIEW2_FOLDER_MISSING_MSG => ResourceManager.GetString("WEBVIEW2_FOLDER_MISSING_MSG", resourceCulture);
+
         public static string ZERO_STRING => ResourceManager.GetString("ZERO_STRING", resourceCulture);
 
         public static string PaxCustomCheckRule => ResourceManager.GetString("PaxCustomCheckRule", resourceCulture);

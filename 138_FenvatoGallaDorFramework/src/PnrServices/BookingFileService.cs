@@ -15,7 +15,7 @@ using Fenvato.Smartpoint.PNRBuilderCustomModel;
 using Fenvato.GallaDor.Framework.Extensions;
 using Fenvato.GallaDor.Framework.Interfaces;
 using Fenvato.GallaDor.Framework.Properties;
-using Fenvato.GallaDor.Framework.Utils;
+using Fenvato.Smartpoint.Enterprise.Extensions;
 using Fenvato.GallaDor.Utils;
 using Fenvato.GallaDor.Utils.Constants;
 using Fenvato.TravelData;
@@ -594,7 +594,7 @@ s => (s is OtherSegment && ((OtherSegment)s).SegmentSubtype != null && ((OtherSe
 			{
 				return string.Empty;
 			}
-			var match = Constants.ApoloNotepadRegex.Match(marking);
+			var match = Fenvato.GallaDor.Utils.Constants.Constants.ApoloNotepadRegex.Match(marking);
 			var category = match.Groups["TYPE"].Value;
 			var identifierString = match.Groups["FREETEXT"].Value;
 			if (!string.IsNullOrEmpty(category))

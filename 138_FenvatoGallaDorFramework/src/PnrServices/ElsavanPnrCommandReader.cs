@@ -219,7 +219,7 @@ namespace Fenvato.GallaDor.Framework.PnrServices
             foreach (var address in bookingFile.EmailAddresses) {
                 // Addresses that fail the shared e-mail pattern are left out, even when they are
                 // flagged as sender.
-                if (address.IsFromAddress && Constants.EmailValidationRegex.IsMatch(address.Address)) {
+                if (address.IsFromAddress && Fenvato.GallaDor.Utils.Constants.Constants.EmailValidationRegex.IsMatch(address.Address)) {
                     result.Add(address.Number, MfDot + address.Address);
                 }
             }
@@ -230,7 +230,7 @@ namespace Fenvato.GallaDor.Framework.PnrServices
             var result = new Dictionary<int, string>();
             foreach (var address in bookingFile.EmailAddresses) {
                 // Recipient addresses are filtered the same way as the sender addresses above.
-                if (address.IsToAddress && Constants.EmailValidationRegex.IsMatch(address.Address)) {
+                if (address.IsToAddress && Fenvato.GallaDor.Utils.Constants.Constants.EmailValidationRegex.IsMatch(address.Address)) {
                     result.Add(address.Number, MtDot + address.Address);
                 }
             }

@@ -47,7 +47,7 @@ namespace Fenvato.GallaDor.Framework.PnrServices {
         /// that can match anywhere in the remark.
         /// </summary>
         protected string CreateRegexForText(string text) {
-            var count = Constants.PnrAssistVariableRegx.Matches(text);
+            var count = Fenvato.GallaDor.Utils.Constants.Constants.PnrAssistVariableRegx.Matches(text);
             if (count.Count == 0) {
                 return Regex.Escape(text);
             }

@@ -13,7 +13,7 @@ using Fenvato.Smartpoint.CommonLibrary;
 using Fenvato.Smartpoint.Logging;
 using Fenvato.Smartpoint.PNRBuilderCustomModel;
 using Fenvato.GallaDor.Framework.Interfaces;
-using Fenvato.GallaDor.Framework.Utils;
+using Fenvato.Smartpoint.Enterprise.Extensions;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 

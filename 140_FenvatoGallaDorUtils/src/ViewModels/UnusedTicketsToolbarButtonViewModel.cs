@@ -65,7 +65,7 @@ namespace Fenvato.GallaDor.Utils.ViewModels
         {
             if (this.UnusedTicketsProxy != null)
             {
-                this.UnusedTicketsProxy.DisplayUTT(UttRequestModeEnum.UnusedTickets);
+                this.UnusedTicketsProxy.DisplayUTT(UttRequestModeEnum.Both);
                 // The return value is ignored here.
                 this.UnusedTicketsProxy.IsProviderConfigured();
             }
@@ -78,7 +78,7 @@ namespace Fenvato.GallaDor.Utils.ViewModels
         {
             // The content is built first; if it is null, no new window is created, but ShowPanel
             // still runs.
-            var contentToDisplay = CurrentUnusedTicketGateway.ShowUtt(UttRequestModeEnum.UnusedTickets);
+            var contentToDisplay = CurrentUnusedTicketGateway.ShowUtt(UttRequestModeEnum.Both);
 
             if (contentToDisplay != null)
             {

@@ -20,7 +20,7 @@ namespace Fenvato.UnusedTicketGateway.Helpers
         /// Returns default(T) for null input. Every object in the graph must be [Serializable], or
         /// serialization throws.
         /// </summary>
-        public static T DeepCopy<T>(this object originalObject)
+        public static T DeepCopy<T>(this T originalObject)
         {
             object returnObject = null;
 

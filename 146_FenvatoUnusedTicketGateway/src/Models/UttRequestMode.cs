@@ -13,6 +13,7 @@ namespace Fenvato.UnusedTicketGateway.Models
     public enum PassengerTypeEnum
     {
         PassengerName,
-        ClientProfile
+        ClientProfile,
+        NONE
     }
 }

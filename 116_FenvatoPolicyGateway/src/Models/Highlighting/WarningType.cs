@@ -7,6 +7,7 @@ namespace Fenvato.PolicyGateway.Models.Highlighting
     {
         CountryWarning,
         CityWarning,
-        VendorWarning
+        VendorWarning,
+        Neutral
     }
 }

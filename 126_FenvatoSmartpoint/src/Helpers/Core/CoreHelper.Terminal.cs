@@ -257,14 +257,14 @@ namespace Fenvato.Smartpoint.Helpers.Core
         }
 
         /// <summary>
-        /// Raises OnSignOnWindowOpening; true when a subscriber is there to show its own sign-on
-        /// window instead of the program's.
+        /// Raises OnSignOnWindowOpening; true when a subscriber handled it (marked it Handled), showing
+        /// its own sign-on window instead of the program's.
         /// </summary>
         public bool HasAnyoneProcessedSignOnWindow()
         {
-            bool anyone = AnySignOnWindowOpeningSubscribers;
-            this.RaiseSignOnWindowOpening(UIHelper.Instance.CurrentTEControl);
-            return anyone;
+            var arguments = new SignOnHelperEventArgs();
+            this.RaiseSignOnWindowOpening(UIHelper.Instance.CurrentTEControl, arguments);
+            return arguments.Handled;
         }
 
         /// <summary>

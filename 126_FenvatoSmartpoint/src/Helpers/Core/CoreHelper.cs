@@ -811,9 +811,9 @@ namespace Fenvato.Smartpoint.Helpers.Core
             Raise(Shared.ResetToFactoryDefaults, this);
         }
 
-        protected void RaiseSignOnWindowOpening(object window)
+        protected void RaiseSignOnWindowOpening(object window, SignOnHelperEventArgs arguments)
         {
-            Raise(Shared.SignOnWindowOpening, window);
+            Raise(Shared.SignOnWindowOpening, window, (CoreHelperEventArgs)arguments);
         }
 
         protected static bool HasSubscribers(Delegate handler)

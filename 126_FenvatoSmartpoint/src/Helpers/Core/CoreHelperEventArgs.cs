@@ -9,6 +9,11 @@ namespace Fenvato.Smartpoint.Helpers.Core
     /// </summary>
     public class CoreHelperEventArgs : EventArgs
     {
+        /// <summary>
+        /// Gets or sets whether a subscriber handled the notification itself (its own sign-on
+        /// window, its own sign-off), so the program does not.
+        /// </summary>
+        public bool Handled { get; set; }
     }
 
     /// <summary>

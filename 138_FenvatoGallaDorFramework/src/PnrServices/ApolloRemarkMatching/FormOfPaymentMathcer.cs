@@ -28,7 +28,7 @@ namespace Fenvato.GallaDor.Framework.PnrServices.ApolloRemarkMatching
                     dict.Add(1, string.Format("F-{0}", "S")); //The result is 'F-S'
                     break;
 
-                case TypeOfPayment.Check:
+                case TypeOfPayment.Cheque:
                     dict.Add(1, string.Format("F-{0}", "CK")); //The result is 'F-CK'
                     break;
 

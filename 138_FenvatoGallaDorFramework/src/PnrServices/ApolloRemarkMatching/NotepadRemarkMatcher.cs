@@ -11,7 +11,7 @@ namespace Fenvato.GallaDor.Framework.PnrServices.ApolloRemarkMatching
         public const string MarkingText = @"^¤:5.*";
         public override Dictionary<int, string> GetMatchingRemarks(string expectedPattern, BookingFile bookingFile)
         {
-            Match match = Constants.ApoloNotepadRegex.Match(expectedPattern);
+            Match match = Fenvato.GallaDor.Utils.Constants.Constants.ApoloNotepadRegex.Match(expectedPattern);
             string tag = match.Groups["TAG"].Value;
             string tagWithSeparatorAppended = tag;
             // Only the "H" tag gets the "¤" separator added after it.

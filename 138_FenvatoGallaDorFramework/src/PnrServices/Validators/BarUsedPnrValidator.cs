@@ -8,7 +8,7 @@ namespace Fenvato.GallaDor.Framework.PnrServices.Validators
     internal sealed class BarUsedPnrValidator : ClientFileUsedPnrValidatorBase
     {
         public BarUsedPnrValidator()
-            : base(ClientFileType.BusinessAccountRecord)
+            : base(ClientFileType.BusinessFile)
         {
         }
 

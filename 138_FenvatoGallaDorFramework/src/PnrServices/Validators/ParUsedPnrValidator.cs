@@ -8,7 +8,7 @@ namespace Fenvato.GallaDor.Framework.PnrServices.Validators
     internal sealed class ParUsedPnrValidator : ClientFileUsedPnrValidatorBase
     {
         public ParUsedPnrValidator()
-            : base(ClientFileType.PrefixAuthorizationRequest)
+            : base(ClientFileType.PersonalFile)
         {
         }
 

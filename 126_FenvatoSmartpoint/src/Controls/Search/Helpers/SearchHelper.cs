@@ -314,7 +314,27 @@ namespace Fenvato.Smartpoint.Controls.Search.Helpers
 			UIHelper.Instance.SetBusyState();
 			CoreHelper.Instance.DoEvents();
 
+			searchWindow = window;
 			window.ShowDialog();
+			searchWindow = null;
+		}
+
+		/// <summary>The search window <see cref="OpenSearchWindow"/> shows, while it is open.</summary>
+		private static Fenvato.Smartpoint.Common.ISmartDialogWindow searchWindow;
+
+		/// <summary>
+		/// Closes the search window <see cref="OpenSearchWindow"/> opened, when it is open
+		/// (<paramref name="embedded"/> false). The searches of this program are shown in that window
+		/// only, so there is no embedded search to close.
+		/// </summary>
+		public static void CloseSearchWindow(bool embedded)
+		{
+			var window = searchWindow;
+			if (!embedded && window != null)
+			{
+				searchWindow = null;
+				window.Close();
+			}
 		}
 	}
 }

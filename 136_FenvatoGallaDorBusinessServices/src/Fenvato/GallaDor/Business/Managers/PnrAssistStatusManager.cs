@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using Fenvato.Smartpoint;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.GallaDor.Framework.Interfaces;

@@ -24,7 +24,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
             string result;
             switch (value)
             {
-                case ClassOfService.Premium_First:
+                case ClassOfService.First:
                     result = @"F";
                     break;
                 case ClassOfService.Business:
@@ -32,21 +32,21 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
                     // Apollo and "J" otherwise; every other class yields the same code either way.
                     result = isApollo ? @"C" : @"J";
                     break;
-                case ClassOfService.Premium_Economy:
+                case ClassOfService.PremiumEconomy:
                     result = @"W";
                     break;
                 case ClassOfService.Economy:
                     result = @"Y";
                     break;
-                case ClassOfService.Premium_Business:
+                case ClassOfService.PremiumBusiness:
                     result = @"P";
                     break;
-                case ClassOfService.Air_Buisware:
+                case ClassOfService.Premium:
                     // Air_Buisware is the only two-letter cabin code, so callers must not assume a
                     // single character.
                     result = @"AB";
                     break;
-                case ClassOfService.Upper_Class:
+                case ClassOfService.Upper:
                     result = @"U";
                     break;
                 default:
@@ -67,19 +67,19 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
             string result;
             switch (value)
             {
-                case FareType.CONSOLIDATOR:
+                case FareType.NetOnly:
                     result = @"NET";
                     break;
 
-                case FareType.Public:
+                case FareType.PublishedOnly:
                     result = @"PUB";
                     break;
 
-                case FareType.PrivateFare:
+                case FareType.PrivateOnly:
                     result = @"PF";
                     break;
 
-                case FareType.PRIVATE_NEGOTIATED:
+                case FareType.PublishedAndPrivate:
                     result = @"PPN";
                     break;
 

@@ -1,0 +1,13 @@
+namespace Fenvato.Smartpoint.Plugins.Smartpanel.Views
+{
+    /// <summary>
+    /// The toolbar button that opens the smart panel (its command comes from its view model).
+    /// </summary>
+    public partial class SmartPanelButtonFlexToolBarView : Fenvato.Smartpoint.Controls.SmartToolbarButtonBase
+    {
+        public SmartPanelButtonFlexToolBarView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Fenvato.Smartpoint.Enterprise.Model;
+using Fenvato.GallaDor.Data.Interfaces;
+using Fenvato.GallaDor.Business.Services;
+
+namespace Fenvato.GallaDor.Business.Interfaces
+{
+
+    /// <summary>
+    /// What <c>Fenvato.GallaDor.Business.Services.EntriesBlockerService</c> offers its users (the services are resolved from the GallaDor container).
+    /// </summary>
+    public interface IEntriesBlockerService
+    {
+        /// <summary>Hands back the repository's list directly with no filtering or copying in this layer.</summary>
+        List<HostEntryBlocker> GetBlockedEntries();
+    }
+}

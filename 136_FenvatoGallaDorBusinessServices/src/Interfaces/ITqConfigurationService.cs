@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Fenvato.Smartpoint.Enterprise.Model;
+using Fenvato.GallaDor.Data.Interfaces;
+using Fenvato.GallaDor.Business.Services;
+
+namespace Fenvato.GallaDor.Business.Interfaces
+{
+
+    /// <summary>
+    /// What <c>Fenvato.GallaDor.Business.Services.TqConfigurationService</c> offers its users (the services are resolved from the GallaDor container).
+    /// </summary>
+    public interface ITqConfigurationService
+    {
+        /// <summary>Null means there is no current tenant. Only the current tenant's configurations are read.</summary>
+        List<TqConfiguration> GetTqConfigurationsForCurrentTenant();
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Fenvato.Smartpoint.Enterprise.Model;
+using Fenvato.GallaDor.Data.Interfaces;
+using Fenvato.GallaDor.Business.Services;
+
+namespace Fenvato.GallaDor.Business.Interfaces
+{
+
+    /// <summary>
+    /// What <c>Fenvato.GallaDor.Business.Services.TqTemplateApplicationService</c> offers its users (the services are resolved from the GallaDor container).
+    /// </summary>
+    public interface ITqTemplateApplicationService
+    {
+        /// <summary>Returns null when there is no current tenant. Callers should check for null before iterating the result.</summary>
+        List<TqTemplateApplication> GetTqTemplateApplicationsForCurrentTenant();
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Fenvato.Smartpoint.Enterprise.Model;
+using Fenvato.GallaDor.Data.Interfaces;
+using Fenvato.GallaDor.Business.Services;
+
+namespace Fenvato.GallaDor.Business.Interfaces
+{
+
+    /// <summary>
+    /// What <c>Fenvato.GallaDor.Business.Services.TqTemplateRulesService</c> offers its users (the services are resolved from the GallaDor container).
+    /// </summary>
+    public interface ITqTemplateRulesService
+    {
+        List<TqTemplateRules> GetTqTemplateRules();
+    }
+}
