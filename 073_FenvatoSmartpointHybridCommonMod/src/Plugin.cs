@@ -5,7 +5,7 @@ namespace Fenvato.Smartpoint.HybridCommonModule
 	using Interfaces;
 	using Properties;
 	using System;
-	using Common;
+	using Fenvato.Smartpoint.Common;
     using Container;
 
     [Fenvato.Smartpoint.Common.SmartPointPlugin(Id = "99821a98-7da5-49dc-9704-80694cc97926", Description = "Hybrid Common Module", Version = "1.0.0.0", Developer = "Smartpoint Desktop Team", Company = "Fenvato")]

@@ -7,7 +7,6 @@ using System.Security.Cryptography.X509Certificates;
 namespace Fenvato.Smartpoint.HybridCommonModule.Common
 {
     using static System.Environment;
-    using Fenvato.Smartpoint.CommonLibrary.Common;
     using Fenvato.Smartpoint.HybridCommonModule.Properties;
 
     internal static class PathLocation

@@ -2,8 +2,6 @@ using System;
 
 using Fenvato.Smartpoint.CommonLibrary.Interfaces;
 using Fenvato.Smartpoint.Helpers.Core;
-using Fenvato.Smartpoint.Helpers.TravelData;
-using Fenvato.Smartpoint.TDXTerminalService.Commands;
 
 namespace Fenvato.Smartpoint.HybridCommonModule.Common
 {

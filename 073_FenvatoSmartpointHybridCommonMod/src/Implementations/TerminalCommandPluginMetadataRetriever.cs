@@ -40,7 +40,7 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Implementations
                   .CurrentTEControl?
                   .Connection?
                   .CommunicationFactory?
-                  .SendTerminalCommand(command, page, pcc);
+                  .SendTerminalCommand(command, page, pcc, string.Empty, string.Empty, false);
             
             var plugins = TryParsePluginModels(response);
 

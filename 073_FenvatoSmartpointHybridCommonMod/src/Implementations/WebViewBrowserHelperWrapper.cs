@@ -12,7 +12,6 @@ using Fenvato.Smartpoint.HybridCommonModule.Common;
 using Fenvato.Smartpoint.HybridCommonModule.Controls;
 using Fenvato.Smartpoint.HybridCommonModule.Enums;
 using Fenvato.Smartpoint.HybridCommonModule.Implementations.WebView;
-using Fenvato.Smartpoint.HybridCommonModule.Infrastructure;
 using Fenvato.Smartpoint.HybridCommonModule.Interfaces;
 using Fenvato.Smartpoint.HybridCommonModule.Models;
 using Fenvato.Smartpoint.HybridCommonModule.Properties;

@@ -38,8 +38,8 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Implementations
         }
         /// <summary>
         /// Returns the current mode unchanged for a null URL or when the mode is AlwaysFixed.
-        /// Otherwise the mode becomes Hidden if the query contains "app=companion" in any letter
-        /// case, and Visible if it does not. The result is stored, so later controls built by this
+        /// Otherwise the mode becomes AlwaysBlank if the query contains "app=companion" in any letter
+        /// case, and Normal if it does not. The result is stored, so later controls built by this
         /// helper use it too.
         /// </summary>
         public BrowserTitleMode UpdateBrowserTitleMode(Uri url)
@@ -59,8 +59,8 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Implementations
             // A plain substring test, so "?x=1&APP=Companion" counts as a match, and so does a
             // longer value that starts with "companion".
             this.browserTitleMode = query.IndexOf("app=companion", StringComparison.OrdinalIgnoreCase) >= 0
-                                        ? BrowserTitleMode.Hidden
-                                        : BrowserTitleMode.Visible;
+                                        ? BrowserTitleMode.AlwaysBlank
+                                        : BrowserTitleMode.Normal;
             return browserTitleMode;
         }
 
@@ -156,9 +156,9 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Implementations
             // already has.
             UpdateBrowserTitleMode(url);
             window.WindowStyle = WindowStyle.None;
-            // Hidden mode leaves the title empty. AlwaysFixed overrides the title below with the
+            // AlwaysBlank mode leaves the title empty. AlwaysFixed overrides the title below with the
             // configured fixed text.
-            window.Title = this.browserTitleMode == BrowserTitleMode.Visible ? title : string.Empty;
+            window.Title = this.browserTitleMode == BrowserTitleMode.Normal ? title : string.Empty;
             if (this.browserTitleMode == BrowserTitleMode.AlwaysFixed)
             {
                 window.Title = Settings.Default.FixedBrowserTitle;

@@ -13,6 +13,7 @@ using Fenvato.TravelData.Factory;
 
 namespace Fenvato.Smartpoint.HybridCommonModule.Interfaces
 {
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
     /// <summary>
     /// Contract for reaching host windows, terminal, menus, agency data and message boxes from
     /// browser code.

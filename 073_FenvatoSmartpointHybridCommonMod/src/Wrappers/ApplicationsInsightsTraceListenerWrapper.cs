@@ -1,10 +1,11 @@
+extern alias ApplicationInsightsListener;
 namespace Fenvato.Smartpoint.HybridCommonModule.Wrappers
 {
 	using System;
 	using System.Collections.Generic;
 	using System.Reflection;
 	using Fenvato.Logging;
-    using Fenvato.Tracing.ApplicationInsightsListener;
+    using ApplicationInsightsListener::Fenvato.Tracing.ApplicationInsightsListener;
 
     public static class ApplicationsInsightsTraceListenerWrapper
 	{
@@ -33,7 +34,7 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Wrappers
 		{
 			string sessionId = string.Empty;
 
-			var applicationInsightsTraceListenerType = typeof(global::Fenvato.Tracing.ApplicationInsightsListener.ApplicationsInsightsTraceListener);
+			var applicationInsightsTraceListenerType = typeof(ApplicationInsightsListener::Fenvato.Tracing.ApplicationInsightsListener.ApplicationsInsightsTraceListener);
 
 			// Client is a non-public static field, so it is read by reflection; if it is renamed
 			// or missing, clientField is null and the session id stays empty.

@@ -7,14 +7,13 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Windows;
 using System.Windows.Input;
-using Fenvato.MvvmHelper.Contracts;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Container;
 using Fenvato.Smartpoint.Controls;
-using Fenvato.Smartpoint.CommonLibrary.Envelopes.Command.CommandRT;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.HybridCommonModule.Common;
+using Fenvato.Smartpoint.HybridCommonModule.Controls;
 using Fenvato.Smartpoint.HybridCommonModule.Implementations;
 using Fenvato.Smartpoint.HybridCommonModule.Implementations.Common;
 using Fenvato.Smartpoint.HybridCommonModule.Interfaces;
@@ -26,7 +25,6 @@ using Fenvato.Smartpoint.HybridCommonModule.ViewModels;
 using System.ComponentModel;
 using Fenvato.Logging;
 using UnlocalizableResources = Fenvato.Smartpoint.HybridCommonModule.Properties.UnlocalizableResources;
-using Fenvato.Smartpoint.HybridCommonModule.Exceptions;
 
 namespace Fenvato.Smartpoint.HybridCommonModule.Wrappers
 {

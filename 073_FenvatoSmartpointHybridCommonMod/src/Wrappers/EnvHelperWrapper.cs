@@ -8,7 +8,6 @@ using Fenvato.Logging;
 using Fenvato.Smartpoint.CommonLibrary;
 using Fenvato.Smartpoint.Container;
 using Fenvato.Smartpoint.Common;
-using Fenvato.Smartpoint.Connectivity.Common;
 using Fenvato.Smartpoint.HybridCommonModule.Enums;
 using Fenvato.Smartpoint.HybridCommonModule.Properties;
 using Fenvato.Smartpoint.HybridCommonModule.Views;

@@ -29,7 +29,7 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Wrappers
         public string GetSmartpointTheme()
         {
             var appSettingsVm = new AppSettingsViewModel();
-            return appSettingsVm?.ThemeSelected?.Description;
+            return appSettingsVm?.TemplateSelected?.Description;
         }
 
         public void SetBrowserTitle(string title)

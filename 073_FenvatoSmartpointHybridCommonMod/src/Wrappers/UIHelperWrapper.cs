@@ -9,7 +9,6 @@ using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Controls.Search;
 using Fenvato.Smartpoint.Controls.Search.Helpers;
-using Fenvato.Smartpoint.Core.WindowsManagement;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.HybridCommonModule.Common;
@@ -24,6 +23,9 @@ using Fenvato.Smartpoint.HybridCommonModule.Properties;
 
 namespace Fenvato.Smartpoint.HybridCommonModule.Wrappers
 {
+    using GarrinoConnection = Fenvato.Smartpoint.Helpers.TerminalCommunicationHelper.GarrinoConnection;
+    using SmartpointUserControl = Fenvato.Smartpoint.Controls.SmartpointUserControl;
+    using WorldspanConnection = Fenvato.Smartpoint.Helpers.TerminalCommunicationHelper.WorldspanConnection;
     /// <summary>
     /// Gives add-on modules access to the current terminal, session and agency details and to the
     /// browser window tied to WindowId; most getters return null rather than throw when no terminal
