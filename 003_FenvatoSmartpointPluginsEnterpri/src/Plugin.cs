@@ -160,7 +160,7 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp
             // returns the control of the tab that should receive the command.
             UIHelper.Instance.CurrentTEControl.Dispatcher.Invoke(DispatcherPriority.ApplicationIdle, (Action)(() =>
             {
-                UIHelper.Instance.SetFocusToTopTEControl(UIHelper.Instance.CurrentTEControl.CloseableTabItem.DoubleTEControl, isFlyoutPanelOpen: false);
+                UIHelper.Instance.SetFocusToTopTEControl(UIHelper.Instance.CurrentTEControl.CloseableTabItem.DoubleTEControl, expand: false);
             }));
 
 
@@ -179,7 +179,7 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp
             theNewTab.UpdateLayout();
             theNewTab.Dispatcher.Invoke(DispatcherPriority.ApplicationIdle, (Action)(() =>
             {
-                UIHelper.Instance.SetFocusToTopTEControl(theNewTab.DoubleTEControl, isFlyoutPanelOpen: false);
+                UIHelper.Instance.SetFocusToTopTEControl(theNewTab.DoubleTEControl, expand: false);
             }));
 
             CoreHelper.Instance.SendHostCommand(entryToSend, UIHelper.Instance.GetTopTEControl(), true);
@@ -370,7 +370,7 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp
                 {
                     e.TerminalEntry = string.Empty;
                     this.CleanTEControl(e, this.GetNHRServicesMessage(entry));
-                    UIHelper.Instance.AddMessageInTerminal(Environment.NewLine, UIHelper.Instance.CurrentTEControl, isInformationEntry: true);
+                    UIHelper.Instance.AddMessageInTerminal(Environment.NewLine, UIHelper.Instance.CurrentTEControl, AddSOM: true);
                     return;
                 }
 
@@ -378,7 +378,7 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp
                 {
                     e.TerminalEntry = string.Empty;
                     this.CleanTEControl(e, this.GetCDCurrentMessage(entry));
-                    UIHelper.Instance.AddMessageInTerminal(Environment.NewLine, UIHelper.Instance.CurrentTEControl, isInformationEntry: true);
+                    UIHelper.Instance.AddMessageInTerminal(Environment.NewLine, UIHelper.Instance.CurrentTEControl, AddSOM: true);
                     return;
                 }
 

@@ -13,7 +13,7 @@ namespace Fenvato.GallaDor.Container
     /// <summary>
     /// The container the PNR Assist framework and the enterprise plug-ins resolve their services
     /// and models from. Initialized once the plug-ins are loaded, it holds every class of the
-    /// GallaDor assemblies and of the loaded Fenvato assemblies that implements the interface of
+    /// GallaDor assemblies and of the loaded Fenvato assemblies built on them that implements the interface of
     /// its own name (FlowService as IFlowService, TenantRepository as ITenantRepository, ...):
     /// services, repositories, managers and helpers are shared (one instance), models are new at
     /// each resolution.
@@ -42,7 +42,7 @@ namespace Fenvato.GallaDor.Container
         public static ContainerBuilder Builder { get; } = new ContainerBuilder();
 
         /// <summary>
-        /// Builds the container from the GallaDor assemblies and the Fenvato assemblies loaded now
+        /// Builds the container from the GallaDor assemblies and the loaded Fenvato assemblies built on them
         /// (the plug-ins'); a second call keeps the container already built.
         /// </summary>
         public static void Initialize()
@@ -61,7 +61,7 @@ namespace Fenvato.GallaDor.Container
                     typeof(TenantRepository).Assembly,
                     typeof(LoggingHandler).Assembly
                 };
-                assemblies.AddRange(AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.GetName().Name.StartsWith("Fenvato.", StringComparison.Ordinal)));
+                assemblies.AddRange(AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && IsFrameworkBased(a)));
 
                 var builder = Builder;
                 foreach (var assembly in assemblies.Distinct())
@@ -82,6 +82,19 @@ namespace Fenvato.GallaDor.Container
 
                 Instance = builder.Build();
             }
+        }
+
+        /// <summary>
+        /// Whether <paramref name="assembly"/> is a Fenvato assembly of the PNR Assist or smart panel
+        /// framework or built on it (it references one of their assemblies): only those hold
+        /// classes implementing the framework's interfaces.
+        /// </summary>
+        private static bool IsFrameworkBased(Assembly assembly)
+        {
+            bool IsFramework(string name) => name.StartsWith("Fenvato.GallaDor.", StringComparison.Ordinal) || name.StartsWith("Fenvato.Smartpanel.", StringComparison.Ordinal);
+            var assemblyName = assembly.GetName().Name;
+            return assemblyName.StartsWith("Fenvato.", StringComparison.Ordinal)
+                && (IsFramework(assemblyName) || assembly.GetReferencedAssemblies().Any(reference => IsFramework(reference.Name)));
         }
 
         private static bool IsComponent(Type type)

@@ -3,7 +3,6 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Helpers
     using System;
     using System.Collections.Generic;
     using System.IO;
-    using Fenvato.Smartpoint.Enterprise.Helpers.Core;
     using Fenvato.Smartpoint.Helpers.Core;
     using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Models;
     using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Properties;

@@ -182,7 +182,7 @@ namespace Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Services
             {
                 // Only a successful host reply matters here; the location is just a fixed value
                 // the local time request needs.
-                var iataLocation = new IataLocation(NonLocalizableResources.GETLOCALTIME_LOCATION, LocationType.AirportCode);
+                var iataLocation = new IataLocation(NonLocalizableResources.GETLOCALTIME_LOCATION, LocationType.Airport);
           
                 ((CommunicationFactory)connection.CommunicationFactory).GetLocalDateTime(iataLocation);
                 // Reached only when the call returns without throwing; a not signed on or busy

@@ -4,18 +4,18 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.XPath;
+using Fenvato.CommonLibrary.Helpers;
 using Fenvato.Logging;
 using Fenvato.Smartpoint.CommonLibrary.Interfaces;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Enterprise.Helpers;
-using Fenvato.Smartpoint.Enterprise.Platform;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Interfaces;
 using Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Models;
 using Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Properties;
-using Fenvato.Smartpoint.Properties;
+using Settings = Fenvato.Smartpoint.Properties.Settings;
 using Fenvato.GallaDor.Framework.Interfaces;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
@@ -69,7 +69,7 @@ namespace Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Services
                             this.smartpointCoreService.PushAgentAlertMessage(
                                 NonLocalizableResources.AGENT_ALERT_CATEGORY,
                                 string.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.AGENT_ALERT_PASSWORD_CHANGED, connection.Connection.Description),
-                                MessageTypeEnum.Status);
+                                MessageTypeEnum.Status, false);
                         }
 
                         // This runs for every connection that did not throw, including ones that
@@ -351,7 +351,7 @@ namespace Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Services
                     this.smartpointCoreService.PushAgentAlertMessage(
                         NonLocalizableResources.AGENT_ALERT_CATEGORY,
                         string.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.ERR_TRANSACTIONERRORCODE, multiGdsConnectionType.Connection.Description),
-                        MessageTypeEnum.Status);
+                        MessageTypeEnum.Status, false);
                 }
                 else
                 {

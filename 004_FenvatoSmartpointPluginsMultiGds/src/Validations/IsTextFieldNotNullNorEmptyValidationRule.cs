@@ -2,7 +2,7 @@ using System.Globalization;
 using System.Windows.Controls;
 using Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.ViewModels;
 using Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Views;
-using static Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Models.Enumerator;
+using Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Models.Enumerator;
 
 namespace Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Validations
 {

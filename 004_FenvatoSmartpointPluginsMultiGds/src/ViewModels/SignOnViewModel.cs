@@ -294,15 +294,15 @@ namespace Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.ViewModels
         {
             new TraceCustomEvent(NonLocalizableResources.EVENT_SIGNON_MYFENVATO_CLICKED, TraceCustomEvent.EventType.Click, NonLocalizableResources.EVENT_SIGNON_MYFENVATO_CLICKED).Execute();
 
-            if (sender.Equals(DesktopHelper.HostSystem.APO.ToString()))
+            if (sender.Equals(DesktopHelper.HostSystem.Production.ToString()))
             {
                 Process.Start(NonLocalizableResources.MYFENVATO_URL);
             }
-            else if (sender.Equals(DesktopHelper.HostSystem.CRE.ToString()))
+            else if (sender.Equals(DesktopHelper.HostSystem.Copy.ToString()))
             {
                 Process.Start(NonLocalizableResources.MYFENVATO_URL_CRE);
             }
-            else if (sender.Equals(DesktopHelper.HostSystem.TRE.ToString()))
+            else if (sender.Equals(DesktopHelper.HostSystem.Test.ToString()))
             {
                 Process.Start(NonLocalizableResources.MYFENVATO_URL_TRE);
             }
@@ -351,11 +351,11 @@ namespace Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.ViewModels
                 {
                     if (conn.Connection is GdConnection gdConnection)
                     {
-                        if (gdConnection.Gds == TravelData.Gds.ELSAVAN_LEVEL_1S)
+                        if (gdConnection.Gds == TravelData.Gds.Elsavan)
                         {
                             galSystem = gdConnection.ConnectionName.System.ToString();
                         }
-                        else if (gdConnection.Gds == TravelData.Gds.APOLLO)
+                        else if (gdConnection.Gds == TravelData.Gds.Apollo)
                         {
                             apoSystem = gdConnection.ConnectionName.System.ToString();
                         }

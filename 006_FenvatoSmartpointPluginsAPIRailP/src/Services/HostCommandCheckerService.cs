@@ -1,4 +1,3 @@
-using Fenvato.Sirk.ClientHelper.Helpers;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 using System;
@@ -301,7 +300,7 @@ namespace Fenvato.Smartpoint.Plugins.APIRailPNRManager.Services
 
         private void ShowWarningInTerminal(string warningMessage)
         {
-            smartpointCoreService.SetMessageInCurrentTerminal(warningMessage, showMessage: true);
+            smartpointCoreService.SetMessageInCurrentTerminal(warningMessage, addSOM: true);
         }
 
         private bool BookingHasActiveRailSegments(ElsavanFactory factory, bool isApollo)

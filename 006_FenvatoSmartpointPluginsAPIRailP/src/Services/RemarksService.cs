@@ -173,10 +173,10 @@ namespace Fenvato.Smartpoint.Plugins.APIRailPNRManager.Services
         private CurrentPnrScreenVM GetCurrentPnrScreenVM()
         {
             // A standalone view model, used only to build the notepad line controls.
-            return new CurrentPnrScreenVM(isPanelPNRVisible: true,
-                                          isPanelAdvanceRTFVisible: true,
-                                          isPanelModifyPNRVisible: true,
-                                          isRtfModifyRecord: false);
+            return new CurrentPnrScreenVM(showAll: true,
+                                          stayView: true,
+                                          lastAgentView: true,
+                                          hideAll: false);
         }
 
         private PnrNotepadLine GetPnrNotepadLine(CurrentPnrScreenVM currentPnrViewModel, BookingFileRemark item)
