@@ -9,7 +9,6 @@ using Fenvato.Core.Helpers;
 using Fenvato.Core.Interfaces;
 using Fenvato.Core.Interfaces.Clients;
 using Fenvato.Core.Interfaces.Models;
-using Fenvato.Core.Interfaces.Searchers;
 using Fenvato.Core.Services;
 using Fenvato.Core.Services.Interfaces;
 using Fenvato.Core.Services.SearchParser;
@@ -87,6 +86,23 @@ namespace Fenvato.Uapi
         {
             loggingService.LogInfo();
             parser.UpdateParameters(parameters, terminalEntry);
+        }
+
+        public bool ValidateParameters(string terminalEntry, out string validationMessage)
+        {
+            loggingService.LogInfo();
+            // An entry is valid when it parses; the parser's error is the validation message.
+            try
+            {
+                parser.ParseCommand(terminalEntry);
+                validationMessage = string.Empty;
+                return true;
+            }
+            catch (Exception ex)
+            {
+                validationMessage = ex.Message;
+                return false;
+            }
         }
 
         /// <summary>

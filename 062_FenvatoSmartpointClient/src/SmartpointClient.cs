@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Fenvato.Core.Configuration;
 using Fenvato.Core.Domain;
 using Fenvato.Core.Events;
 using Fenvato.Core.Exceptions;

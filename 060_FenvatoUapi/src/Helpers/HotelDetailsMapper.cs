@@ -1,5 +1,4 @@
 using Fenvato.Core.Domain;
-using Fenvato.Core.ExceptionsHandling;
 using Fenvato.Core.Interfaces;
 using Fenvato.Uapi.HotelService;
 using Fenvato.Uapi.Interfaces;

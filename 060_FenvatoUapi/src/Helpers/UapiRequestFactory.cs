@@ -1,6 +1,5 @@
 using Fenvato.Core.Interfaces;
 using Fenvato.Core.Interfaces.Models;
-using Fenvato.Core.LaunchParameters;
 using Fenvato.Core.Services.Interfaces;
 using Fenvato.Core.Settings.Interfaces;
 using Fenvato.Uapi.HotelService;
@@ -10,6 +9,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using DistanceUnits = Fenvato.Uapi.HotelService.DistanceUnits;
 
 namespace Fenvato.Uapi.Helpers
 {
@@ -419,8 +419,8 @@ namespace Fenvato.Uapi.Helpers
                                                                               Value = searchParameters.DistanceParameters.MaxDistance.ToString(),
                                                                               Units =
                                                                                   searchParameters.DistanceParameters.UseKilometers
-                                                                                      ? DistanceUnits.Kilometers
-                                                                                      : DistanceUnits.Miles
+                                                                                      ? DistanceUnits.KM
+                                                                                      : DistanceUnits.MI
                                                                           };
                                                                       }
 

@@ -13,6 +13,8 @@ using Fenvato.Core.Services.Interfaces;
 using Fenvato.Uapi.HotelService;
 using Fenvato.Uapi.Interfaces;
 using BedType = Fenvato.Core.Domain.BedType;
+using DistanceUnits = Fenvato.Core.Domain.DistanceUnits;
+using GuaranteeType = Fenvato.Core.Domain.GuaranteeType;
 using HotelChain = Fenvato.Uapi.HotelService.HotelChain;
 using ResponseMessage = Fenvato.Uapi.HotelService.ResponseMessage;
 using ResponseMessageType = Fenvato.Uapi.HotelService.ResponseMessageType;
@@ -90,7 +92,7 @@ namespace Fenvato.Uapi.Helpers
                 .Where(m => Enum.IsDefined(typeof(HotelAmenityType), Convert.ToInt32(m.Code)))
                 .Select(amen => new HotelAmenityInfo(
                     (HotelAmenityType)Enum.Parse(typeof(HotelAmenityType), amen.Code, true),
-                    ProviderType.Uapi
+                    ProviderType.UniversalApi
                 ))
                 .ToList();
         }
@@ -355,7 +357,7 @@ namespace Fenvato.Uapi.Helpers
             {
                 LocationCode = hotelProperty.HotelLocation,
                 Distance = (decimal)(hotelProperty.Distance != null ? int.Parse(hotelProperty.Distance.Value) : 0),
-                DistanceUnit = hotelProperty.Distance?.Units.ToString() == DistanceUnitsConstants.Miles ? DistanceUnits.Miles : DistanceUnits.Kilometers,
+                DistanceUnit = string.Equals(hotelProperty.Distance?.Units.ToString(), DistanceUnitsConstants.Miles, StringComparison.OrdinalIgnoreCase) ? DistanceUnits.Miles : DistanceUnits.Kilometers,
                 Latitude = hotelProperty.CoordinateLocation?.latitude == null ? (double?)null : hotelProperty.CoordinateLocation.latitude,
                 Longitude = hotelProperty.CoordinateLocation?.longitude == null ? (double?)null : hotelProperty.CoordinateLocation.longitude
             };
@@ -589,7 +591,7 @@ namespace Fenvato.Uapi.Helpers
             {
                 CheckinDate = checkinDate,
                 CheckoutDate = checkoutDate,
-                SearchProvider = ProviderType.Uapi
+                SearchProvider = ProviderType.UniversalApi
             };
         }
 
@@ -608,7 +610,7 @@ namespace Fenvato.Uapi.Helpers
             {
                 var pcc = rateDetail.RatePlanType.Substring(Math.Max(0, rateDetail.RatePlanType.Length - 3));
                 // The plan suffix is stored only when the rate is typed or the suffix is "AAA".
-                if ((rateType != RateType.None) || pcc == "AAA")
+                if ((rateType != RateType.Other) || pcc == "AAA")
                 {
                     rate.RateAccessCode = pcc;
                 }
@@ -729,7 +731,7 @@ namespace Fenvato.Uapi.Helpers
                 );
             }
             
-            return RateType.None;
+            return RateType.Other;
         }
 
         /// <summary>
@@ -742,12 +744,12 @@ namespace Fenvato.Uapi.Helpers
         {
             if (corporateDiscountIds.Any(x => x.NegotiatedRateCode && otherCodes.Contains(x.Value)))
             {
-                return RateType.None;
+                return RateType.Other;
             }
 
             if (corporateDiscountIds.Any(x => x.NegotiatedRateCode && fenvatoExclusiveCodes.Contains(x.Value)))
             {
-                return RateType.FenvatoExclusive;
+                return RateType.Exclusive;
             }
 
             if (corporateDiscountIds.Any(x => x.NegotiatedRateCode && consortiumCodes.Contains(x.Value)))
@@ -765,7 +767,7 @@ namespace Fenvato.Uapi.Helpers
                 return RateType.Negotiated;
             }
 
-            return RateType.None;
+            return RateType.Other;
         }
 
         /// <summary>
@@ -782,12 +784,12 @@ namespace Fenvato.Uapi.Helpers
 
             if (otherCodes.Contains(pcc))
             {
-                return RateType.None;
+                return RateType.Other;
             }
 
             if (fenvatoExclusiveCodes.Contains(pcc))
             {
-                return RateType.FenvatoExclusive;
+                return RateType.Exclusive;
             }
 
             if (consortiumCodes.Contains(pcc))
@@ -809,7 +811,7 @@ namespace Fenvato.Uapi.Helpers
             var allRateRoomDescriptions = rateDetail.RoomRateDescription?.SelectMany(rrd => rrd.Text).ToList();
             if (allRateRoomDescriptions == null)
             {
-                return RateType.None;
+                return RateType.Other;
             }
 
             if (IsFrequentGuestDescription(frequentGuestDescriptions, allRateRoomDescriptions))
@@ -822,7 +824,7 @@ namespace Fenvato.Uapi.Helpers
                 return GetRateType(rateDetail, negotiatedCodes, fenvatoExclusiveCodes, consortiumCodes, otherCodes, frequentGuestCodes, frequentGuestDescriptions);
             }
 
-            return RateType.None;
+            return RateType.Other;
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace Fenvato.SmartpointClient.Factories
                     TripAdvisorRating = property.TripAdvisorScore,
                     TripAdvisorReviews = property.TripAdvisorNumberOfReview
                 },
-                IsAvailable = (property.Availability == HotelAvailability.Available),
+                IsAvailable = (property.Availability == HotelAvailability.PropertyIsAvailable),
                 ShortName = GetHotelShortName(property),
                 HotelId = property.PropertyIdentifier,
                 Location = CreateLocationInfo(property),
@@ -114,25 +114,25 @@ namespace Fenvato.SmartpointClient.Factories
                 case CompassHeading.North:
                     locationInfo.Direction = "N";
                     break;
-                case CompassHeading.NorthEast:
+                case CompassHeading.Northeast:
                     locationInfo.Direction = "NE";
                     break;
                 case CompassHeading.East:
                     locationInfo.Direction = "E";
                     break;
-                case CompassHeading.SouthEast:
+                case CompassHeading.Southeast:
                     locationInfo.Direction = "SE";
                     break;
                 case CompassHeading.South:
                     locationInfo.Direction = "S";
                     break;
-                case CompassHeading.SouthWest:
+                case CompassHeading.Southwest:
                     locationInfo.Direction = "SW";
                     break;
                 case CompassHeading.West:
                     locationInfo.Direction = "W";
                     break;
-                case CompassHeading.NorthWest:
+                case CompassHeading.Northwest:
                     locationInfo.Direction = "NW";
                     break;
                 // Headings not listed leave the direction null rather than empty.

@@ -44,8 +44,8 @@ namespace Fenvato.SmartpointClient.Factories
                 Commission = new RateCommission { IsCommissionable = rules?.Commission == true || rules?.HotelRateIncludeCommission == "D" },
                 GuaranteeType = GetGuaranteeType(room.Guarantee),
                 RefundableIndicator = rules?.Nonrefundable != true,
-                Total = pricing.Any(p => p.RateType == HotelRateType.Rate) ? GetRate(pricing, HotelRateType.Rate) : GetRate(pricing, HotelRateType.Total),
-                DailyRate = GetRate(pricing, HotelRateType.Night),
+                Total = pricing.Any(p => p.RateType == HotelRateType.ApproximateTotalIncludingTaxesAndSurcharges) ? GetRate(pricing, HotelRateType.ApproximateTotalIncludingTaxesAndSurcharges) : GetRate(pricing, HotelRateType.ApproximateTotalIncludingTaxes),
+                DailyRate = GetRate(pricing, HotelRateType.PerNight),
                 RateType = rateType,
                 BedType = GetBedTypes(room.BedType),
                 RateName = rateDescriptions != null ? string.Join(", ", rateDescriptions) : string.Empty,
@@ -82,11 +82,11 @@ namespace Fenvato.SmartpointClient.Factories
         {
             switch (guarantee)
             {
-                case HotelRoomGuarantee.DepositRequired:
+                case HotelRoomGuarantee.Deposit:
                     return GuaranteeType.None;
                 case HotelRoomGuarantee.DepositRequiredHonored:
                     return GuaranteeType.HonouredDeposit;
-                case HotelRoomGuarantee.Guarenteed:
+                case HotelRoomGuarantee.Guarantee:
                     return GuaranteeType.GuaranteedByHotel;
                 case HotelRoomGuarantee.GuaranteedHonored:
                     return GuaranteeType.CreditCardGuaranteed;
@@ -136,14 +136,14 @@ namespace Fenvato.SmartpointClient.Factories
                     bedTypeEnum = BedType.Double;
                     break;
                 case 'S':
-                    bedTypeEnum = BedType.Sofa;
+                    bedTypeEnum = BedType.SofaBed;
                     break;
                 default:
-                    bedTypeEnum = BedType.NotSpecified;
+                    bedTypeEnum = BedType.Unknown;
                     break;
             }
 
-            if (bedTypeEnum == BedType.NotSpecified)
+            if (bedTypeEnum == BedType.Unknown)
             {
                 return null;
             }

@@ -4,6 +4,7 @@ using Fenvato.Core.Helpers;
 using Fenvato.Core.Interfaces;
 using Fenvato.Core.Services;
 using Fenvato.CrypticConverter;
+using Fenvato.CrypticConverter.Apollo;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.SmartpointClient.Factories.Interfaces;
 using Fenvato.SmartpointClient.Helpers;

@@ -12,7 +12,7 @@ using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Tracking;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 using Fenvato.TravelData.Search;
@@ -125,7 +125,7 @@ namespace Fenvato.SmartpointClient.Factories
 			this.loggingService.LogInfo();
 
 			return RunWithDependencyTracking(() => DesktopFactory
-																				 .GetHotelDescription(propertyIdentifier, checkInDate, keyword), "Get Hotel Description");
+																				 .GetHotelDescription(propertyIdentifier, checkInDate, keyword, null, null, null), "Get Hotel Description");
 		}
 
 		public ReadOnlyCollection<Description> GetHotelDescription(HotelProperty hotelProperty, string keyword)

@@ -122,7 +122,7 @@ namespace Fenvato.SmartpointClient.Helpers
                 return;
             }
 
-            searchParameters.DistanceParameters.UseKilometers = search.DistanceSearch.Unit == DistanceUnit.Kilometer;
+            searchParameters.DistanceParameters.UseKilometers = search.DistanceSearch.Unit == DistanceUnit.Kilometers;
 
             // "Farther than the maximum" turns the maximum into the lower bound, with no upper
             // limit. Example: a maximum of 10 becomes the range 10 to int.MaxValue.

@@ -13,7 +13,7 @@ using Fenvato.SmartpointClient.Helpers.Interfaces;
 using Fenvato.Smartpoint.Common;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Search;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.SmartpointClient.Helpers
 {

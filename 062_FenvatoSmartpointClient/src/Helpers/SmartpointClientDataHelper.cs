@@ -8,7 +8,7 @@ using Fenvato.Smartpoint;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers.PNR;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 using Fenvato.TravelData;
 
 namespace Fenvato.SmartpointClient.Helpers

@@ -4,7 +4,6 @@ using System.Linq;
 using Fenvato.Core.Domain.ClientFile;
 using Fenvato.Core.Domain.TravelScreen;
 using Fenvato.Core.Interfaces;
-using Fenvato.Smartpoint.SiteManagement;
 using Fenvato.SmartpointClient.Factories.Interfaces;
 using Fenvato.TravelData;
 using ClientFile = Fenvato.Core.Domain.ClientFile.ClientFile;

@@ -8,6 +8,8 @@ using Fenvato.Core.Interfaces;
 using Fenvato.SmartpointClient.Models.Wrappers;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Converters;
+using FormOfPayment = Fenvato.TravelData.FormOfPayment;
+using TicketingType = Fenvato.TravelData.TicketingType;
 
 namespace Fenvato.SmartpointClient.Parsers
 {
@@ -171,7 +173,7 @@ namespace Fenvato.SmartpointClient.Parsers
             string formOfPaymentData = ObjectHelper.GetValue<string>(formOfPayment, "FormOfPaymentData");
             string paymentData = null;
             // Starts from the booking's own type; only the invoice card branch replaces it.
-            PaymentType paymentType = formOfPayment.TypeOfPayment;
+            PaymentType paymentType = (PaymentType)formOfPayment.TypeOfPayment;
             CreditCardDetails creditCard = null;
 
             // For cash, non-refundable deposit cash and check, a stored payment string wins, else
@@ -184,7 +186,7 @@ namespace Fenvato.SmartpointClient.Parsers
                 case TypeOfPayment.NonRefundableDepositCash:
                     paymentData = formOfPaymentData ?? "X";
                     break;
-                case TypeOfPayment.Check:
+                case TypeOfPayment.Cheque:
                     paymentData = formOfPaymentData ?? "CK";
                     break;
                 case TypeOfPayment.CreditCard:
@@ -242,7 +244,7 @@ namespace Fenvato.SmartpointClient.Parsers
                 BranchPcc = ticketIssue.BranchPcc,
                 ActionDateTime = ticketIssue.ActionDateTime,
                 InternatinalAccountNumber = ticketIssue.InternalAccountNumber,
-                TicketingType = ticketingType,
+                TicketingType = (Fenvato.Core.Domain.Pnr.TicketingType)System.Enum.Parse(typeof(Fenvato.Core.Domain.Pnr.TicketingType), ticketingType.ToString()),
                 ActionDateTimeIsDateOnly = ticketIssue.ActionDateTimeIsDateOnly,
                 AirportCode = ticketIssue.TicketAtAirport?.Code,
                 CarrierCode = ticketIssue.TicketByCarrier?.Code

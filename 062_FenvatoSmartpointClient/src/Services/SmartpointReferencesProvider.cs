@@ -63,7 +63,7 @@ namespace Fenvato.SmartpointClient.Services
 
                 this.allBrands = uniqueBrands.ToDictionary(
                     x => x.Key,
-                    grouping => grouping.Select(
+                    grouping => grouping.Value.Select(
                         x =>
                         {
                             var chainName = VendorInfoHelper.GetBrandNameByCode(x.BrandCode);

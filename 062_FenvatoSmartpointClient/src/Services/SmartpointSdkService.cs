@@ -23,7 +23,7 @@ using Fenvato.SmartpointClient.Helpers.Interfaces;
 using Fenvato.SmartpointClient.Models.Wrappers;
 using Fenvato.SmartpointClient.Parsers;
 using Fenvato.SmartpointClient.Services.Interfaces;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Search;
 
@@ -460,14 +460,14 @@ namespace Fenvato.SmartpointClient.Services
                         ClientFileResponse clientFile = null;
                         switch (association.FileType)
                         {
-                            case ClientFileType.Agency:
+                            case ClientFileType.AgencyFile:
                                 clientFile = desktopFactory.RetrieveAgencyClientFile(association.AgencyTitle);
                                 break;
-                            case ClientFileType.Business:
+                            case ClientFileType.BusinessFile:
                                 clientFile = desktopFactory.RetrieveBusinessClientFiles(
                                     association.AgencyTitle, association.BusinessTitle, true);
                                 break;
-                            case ClientFileType.Personal:
+                            case ClientFileType.PersonalFile:
                                 clientFile = desktopFactory.RetrievePersonalClientFiles(
                                     association.AgencyTitle,
                                     association.BusinessTitle,

@@ -21,7 +21,7 @@ using Fenvato.SmartpointClient.Models.Wrappers;
 using Fenvato.SmartpointClient.Services.Interfaces;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Search;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.SmartpointClient.Services
 {
@@ -1058,7 +1058,7 @@ namespace Fenvato.SmartpointClient.Services
 
             if (hotelSearch.PropertyTypes != null)
             {
-                searchParameters.PropertyTypeParameters?.PropertyTypes?.ForEach(pt => hotelSearch.PropertyTypes.Add(pt));
+                searchParameters.PropertyTypeParameters?.PropertyTypes?.ForEach(pt => hotelSearch.PropertyTypes.Add((HotelPropertyType)Enum.Parse(typeof(HotelPropertyType), pt.ToString())));
                 // The priority order is read even when PropertyTypeParameters is null; only the
                 // list copy above is null-guarded.
                 hotelSearch.PropertyTypePriorityOrder = searchParameters.PropertyTypeParameters.PropertyTypesPriorityOrder;
@@ -1066,12 +1066,12 @@ namespace Fenvato.SmartpointClient.Services
 
             if (hotelSearch.RoomTypes != null)
             {
-                searchParameters.RoomTypesForSearch?.ForEach(pt => hotelSearch.RoomTypes.Add(pt));
+                searchParameters.RoomTypesForSearch?.ForEach(pt => hotelSearch.RoomTypes.Add((HotelRoomType)Enum.Parse(typeof(HotelRoomType), pt.ToString())));
             }
 
             if (hotelSearch.TransportationOptions != null)
             {
-                searchParameters.TransportationParameters?.TransportationOptions?.ForEach(pt => hotelSearch.TransportationOptions.Add(pt));
+                searchParameters.TransportationParameters?.TransportationOptions?.ForEach(pt => hotelSearch.TransportationOptions.Add((HotelTransportation)Enum.Parse(typeof(HotelTransportation), pt.ToString())));
                 hotelSearch.TransportationTypePriorityOrder = searchParameters.TransportationParameters.TransportationPriorityOrder;
             }
 
@@ -1173,7 +1173,7 @@ namespace Fenvato.SmartpointClient.Services
                 State = t.Location?.StateCode
             }).ToList();
 
-            var hasNoReferencePoint = string.IsNullOrEmpty(hotelSearch.ReferencePoint),
+            bool hasNoReferencePoint = string.IsNullOrEmpty(hotelSearch.ReferencePoint),
                 hasNoProperties = !hotelResponse.Properties.Any(),
                 hasErrors = hotelResponse.ErrorMessages.Any();
 

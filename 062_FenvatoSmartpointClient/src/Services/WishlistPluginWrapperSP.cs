@@ -10,9 +10,7 @@ using Fenvato.Core.Interfaces;
 using Fenvato.Core.Services;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Tracking;
-using Fenvato.Tracking.Extensions;
 using Fenvato.TravelData.Search;
-using Fenvato.TripAdvisor.JsonClient.Model;
 using Fenvato.TripAdvisor.JsonClient;
 
 namespace Fenvato.SmartpointClient.Services
@@ -21,7 +19,7 @@ namespace Fenvato.SmartpointClient.Services
     /// Base for the wishlist plugin wrappers; the subclass supplies how the trip quote basket is
     /// rebuilt when the terminal environment changes.
     /// </summary>
-    public abstract class WishlistPluginWrapperSP
+    public abstract partial class WishlistPluginWrapperSP
     {
         protected const string TripQuoteError = "TRIP QUOTE PLUGIN DOES NOT WORK";
 

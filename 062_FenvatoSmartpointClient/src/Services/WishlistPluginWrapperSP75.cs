@@ -108,7 +108,7 @@ namespace Fenvato.SmartpointClient.Services
                 {
                     collectionChanged?.Invoke(new TripQuoteChangedArgs
                     {
-                        Action = action,
+                        Action = (TripQuoteAction)action,
                         NewItems = newItems,
                         OldItems = oldItems,
                         Count = count

@@ -21,7 +21,7 @@ namespace Fenvato.SmartpointClient.Services
     /// <summary>
     /// Provides a wrapper for all Wishlist plugin Smartpoint 8.0 Specific calls
     /// </summary>
-    public class WishlistPluginWrapperSP80 : WishlistPluginWrapperSP, IWishlistPluginWrapper
+    public partial class WishlistPluginWrapperSP80 : WishlistPluginWrapperSP, IWishlistPluginWrapper
     {
         #region Fields
         /// <summary>
@@ -154,7 +154,7 @@ namespace Fenvato.SmartpointClient.Services
 
                 TripQuoteChangedArgs args = new TripQuoteChangedArgs
                 {
-                    Action = action,
+                    Action = (TripQuoteAction)action,
                     NewItems = newItems,
                     OldItems = oldItems,
                     Count = count,

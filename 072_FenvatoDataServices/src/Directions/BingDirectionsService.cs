@@ -13,7 +13,7 @@ using Fenvato.Core.Services;
 using Fenvato.Core.Settings.Interfaces;
 using Fenvato.Core.Tracking;
 using Fenvato.DataServices.GeoLocation;
-using Fenvato.Tracking.Telemetry;
+using Fenvato.Tracking;
 
 namespace Fenvato.DataServices.Directions
 {

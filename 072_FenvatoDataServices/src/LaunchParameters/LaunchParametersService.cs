@@ -27,10 +27,10 @@ namespace Fenvato.DataServices.LaunchParameters
     }
 
     /// <summary>
-    /// Reads Clear until a launch point is set, and again after a reset.
+    /// Reads Unknown until a launch point is set, and again after a reset.
     /// </summary>
     public SearchLaunchPoint SearchLaunchPoint => 
-      this.searchLaunchPoint ?? SearchLaunchPoint.Clear;
+      this.searchLaunchPoint ?? SearchLaunchPoint.Unknown;
 
     public void ResetCurrentSearchLaunchPoint()
     {

@@ -10,6 +10,9 @@ namespace Fenvato.Core.Domain
         Smartpoint,
         Elsavan,
         Worldspan,
-        Tests
+        Tests,
+        TmcGui,
+        SellConnect,
+        TerminalEntry
     }
 }

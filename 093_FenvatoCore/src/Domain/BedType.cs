@@ -46,6 +46,10 @@ namespace Fenvato.Core.Domain
         [Description("Accessible Room")]
         AccessibleRoomToo = 221,
         [Description("Bedding type unknown or unspecified")]
-        Unknown = 248
+        Unknown = 248,
+        SingleSofa = 204,
+        TwinSofa = 205,
+        DoubleSofa = 206,
+        QueenDouble
     }
 }

@@ -41,6 +41,14 @@ namespace Fenvato.Core.Domain
         [Description("Visa Delta")]
         DL = 14,
         [Description("Visa Electron")]
-        EV = 15
+        EV = 15,
+        [Description("Antilles")]
+        Antilles = 16,
+        [Description("Red Carpet Club")]
+        RedCarpetClub = 17,
+        [Description("Starwood Club")]
+        StarwoodClub = 18,
+        [Description("EnRoute")]
+        EnRoute = 19
     }
 }

@@ -37,6 +37,12 @@ namespace Fenvato.Core.Domain
         [Description("Conferma - Add Deployed Card")]
         ConfermaAlreadyDeployedCard,
         [Description("Other Form of Payment")]
-        Other
+        Other,
+        CCFreeText,
+        Confermadirect,
+        Confermatext,
+        DefaultTableData,
+        DirectBill,
+        InvoicePaymentServices
     }
 }

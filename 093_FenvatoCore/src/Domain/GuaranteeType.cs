@@ -33,6 +33,14 @@ namespace Fenvato.Core.Domain
         [Description("Guaranteed By Hotel")]
         GuaranteedByHotel,
         [Description("Credit Card Guaranteed")]
-        CreditCardGuaranteed
+        CreditCardGuaranteed,
+        [Description("Hold")]
+        Hold,
+        [Description("Declinable")]
+        Declinable,
+        [Description("Fenvato Defined Payment")]
+        FenvatoDefinedPayment,
+        [Description("Always Hold Until Arrival Day, Prepay Required")]
+        AlwaysHoldUntilArrivalDayPrepayRequired
     }
 }

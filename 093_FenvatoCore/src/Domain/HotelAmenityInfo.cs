@@ -8,6 +8,11 @@ namespace Fenvato.Core.Domain
     /// </summary>
     public class HotelAmenityInfo
     {
+        /// <summary>An amenity known only by its text, such as "Total rooms - 120".</summary>
+        public HotelAmenityInfo()
+        {
+        }
+
         public HotelAmenityInfo(HotelAmenityType type, ProviderType provider = default(ProviderType))
         {
             Type = type;
@@ -24,7 +29,7 @@ namespace Fenvato.Core.Domain
         public HotelAmenityType? Type { get; }
         public BusinessServiceType? BusinessType { get; }
         public ProviderType Provider { get; }
-        public string Description { get; }
+        public string Description { get; set; }
         public bool? Included { get; set; }
         public ProximityType? Proximity { get; set; }
     }

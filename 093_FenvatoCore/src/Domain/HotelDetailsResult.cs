@@ -8,14 +8,14 @@ namespace Fenvato.Core.Domain.HotelDetails
     /// </summary>
     public class HotelDetailsResult
     {
-        public HotelDetailsResult(Dictionary<IHotelIdentifier, HotelInfo> details, bool success, string failureMessage = null)
+        public HotelDetailsResult(IDictionary<IHotelIdentifier, HotelInfo> details, bool success, string failureMessage = null)
         {
             Details = details;
             Success = success;
             FailureMessage = failureMessage;
         }
 
-        public Dictionary<IHotelIdentifier, HotelInfo> Details { get; }
+        public IDictionary<IHotelIdentifier, HotelInfo> Details { get; }
         public bool Success { get; }
         public string FailureMessage { get; }
     }

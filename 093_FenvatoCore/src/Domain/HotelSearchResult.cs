@@ -44,6 +44,11 @@ namespace Fenvato.Core.Domain
 		/// </summary>
 		public TravelScreenPreferencesType? TravelScreenPreferenceType { get; set; }
 
+		/// <summary>
+		/// Advertising headlines the search provider returned with the hotels
+		/// </summary>
+		public List<string> AdvertisingHeadlines { get; set; }
+
 
 		/// <summary>
 		/// Creates the list the first time it is needed, so WarningMessages stays null until a

@@ -71,6 +71,34 @@ namespace Fenvato.Core.Domain
         HomeFax,
 
         [Description("Alternate fax")]
-        AlternateFax
+        AlternateFax,
+
+        // The phone codes of the hotel property descriptions, as the details screen ranks them.
+        [Description("HOT")]
+        HOT,
+
+        [Description("URL")]
+        URL,
+
+        [Description("BOO")]
+        BOO,
+
+        [Description("FAX")]
+        FAX,
+
+        [Description("IN")]
+        IN,
+
+        [Description("OUT")]
+        OUT,
+
+        [Description("TEL")]
+        TEL,
+
+        [Description("Local in room")]
+        LocalInRoom,
+
+        [Description("Unknown")]
+        Unknown
     }
 }

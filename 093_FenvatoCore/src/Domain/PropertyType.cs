@@ -28,6 +28,9 @@ namespace Fenvato.Core.Domain
         /// <summary>
         /// Resort
         /// </summary>
-        Resort = 4
+        Resort = 4,
+        ResortHotel,
+        Inn,
+        AllPropertyTypes
     }
 }

@@ -60,6 +60,16 @@ namespace Fenvato.Core.Domain
         /// </summary>
         BackendService = 10,
 
+        /// <summary>
+        /// Smartpoint plugin, Canada
+        /// </summary>
+        Smartpoint_CA = 11,
+
+        /// <summary>
+        /// TripAdvisor reviews service
+        /// </summary>
+        TripAdvisor = 12,
+
 
 
     }

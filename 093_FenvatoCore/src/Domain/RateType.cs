@@ -23,6 +23,10 @@ namespace Fenvato.Core.Domain
         FrequentGuest = 4,
 
         [Description("Segment Rate")]
-        RateSegment = 5
+        RateSegment = 5,
+        [Description("Wholesale Package Tour Rate")]
+        WholesalePackageTour = 6,
+        [Description("Unknown")]
+        Unknown = 7
     }
 }

@@ -10,5 +10,22 @@ namespace Fenvato.Core.Domain
         public string TripAdvisorId { get; set; }
         public double? TripAdvisorRating { get; set; }
         public int? TripAdvisorReviews { get; set; }
+
+        /// <summary>
+        /// Takes from the other rating each value this one lacks.
+        /// </summary>
+        public void Merge(RatingInfo other)
+        {
+            if (other == null)
+            {
+                return;
+            }
+
+            NtmRating = NtmRating != 0 ? NtmRating : other.NtmRating;
+            AaaRating = AaaRating != 0 ? AaaRating : other.AaaRating;
+            TripAdvisorId = TripAdvisorId ?? other.TripAdvisorId;
+            TripAdvisorRating = TripAdvisorRating ?? other.TripAdvisorRating;
+            TripAdvisorReviews = TripAdvisorReviews ?? other.TripAdvisorReviews;
+        }
     }
 }

@@ -11,6 +11,12 @@ namespace Fenvato.Core.Domain
         Superior,
         Moderate,
         NonsmokingRoom,
-        Suite
+        Suite,
+        All,
+        Handicapped,
+        Suites,
+        Studio,
+        View,
+        NonSmoking
     }
 }

@@ -11,6 +11,13 @@ namespace Fenvato.Core.Domain
         ViewpointTerminal,
         HotelRetailMap,
         HotelRetailMapSearchBar,
-        HotelRetailAdvertisement 
+        HotelRetailAdvertisement,
+        Flight,
+        Car,
+        Hotel,
+        Rail,
+        TmcGui,
+        SellConnect,
+        Other
     }
 }

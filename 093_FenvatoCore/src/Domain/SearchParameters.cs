@@ -60,8 +60,8 @@ namespace Fenvato.Core.Domain
         /// <summary>Identifies this search; a shallow copy keeps it.</summary>
         public Guid UniqueKey { get; } = Guid.NewGuid();
 
-        /// <summary>True when no currency was asked for, so rates come in the default currency.</summary>
-        public bool IsDefaultCurrency => string.IsNullOrEmpty(Currency);
+        /// <summary>True when no currency was asked for (none, or "Default"), so rates come in the default currency.</summary>
+        public bool IsDefaultCurrency => string.IsNullOrEmpty(Currency) || Currency == "Default";
 
         /// <summary>A copy of the values; lists and parameter objects are shared with this one.</summary>
         public ISearchParameters GetShallowCopy()

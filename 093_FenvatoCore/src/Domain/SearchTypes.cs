@@ -11,6 +11,27 @@ namespace Fenvato.Core.Domain
         ByAdvertisement,
         ByRateCodesSelection,
         ByTravelScreenPreferences,
-        Hotel
+        Hotel,
+        Air,
+        Car,
+        Rail,
+        SimpleHotelSearch,
+        SearchByCity,
+        SearchByCoordinates,
+        WithRateCodes,
+        WithTravelscreenPreferences,
+        CityCode,
+        Geocode,
+        CheapestRate,
+        ShortestDriveByAirItinerary,
+        Quote,
+        MultiProperty,
+        TscSearch,
+        TdoSearch,
+        StaticSearch,
+        SpecialProgramSearch,
+        HousekeepingQuickSearch,
+        CityQuickSearch,
+        Location
     }
 }

@@ -14,6 +14,16 @@ namespace Fenvato.Core.Domain
         SubwayUnderground,
         Bus,
         Taxi,
-        RentalCar
+        RentalCar,
+        All,
+        FreePkgAirportShuttle,
+        FreePkgLimoAside,
+        OrganizedSportServices,
+        RentalCarsOnSite,
+        ShuttleToConcert,
+        ShuttleToMall,
+        ArrangeTransportation,
+        NoTransportation,
+        AirportShuttle
     }
 }

@@ -8,6 +8,13 @@ namespace Fenvato.Core.Domain
         NotAvailable,
         Personal,
         Business,
-        Merged
+        Merged,
+        Client,
+        Agency,
+        None,
+        PersonalAndBusiness,
+        Automatic,
+        Full,
+        HardStop
     }
 }

@@ -10,6 +10,7 @@ namespace Fenvato.Core.Events
         Replace,
         Move,
         Reset,
-        Count
+        Count,
+        Update
     }
 }

@@ -11,6 +11,12 @@ namespace Fenvato.Core.Exceptions
         RefineSearchInput,
         NoPropertiesMeetingCriteria,
         SimilarNamesExist,
-        PostalCodeWithTravelScreenPrefs
+        PostalCodeWithTravelScreenPrefs,
+        DataError,
+        SessionError,
+        ValidationError,
+        ValidityError,
+        RateNotAvailable,
+        NoRateForGuarantee
     }
 }

@@ -119,6 +119,19 @@ namespace Fenvato.Core.Helpers
             return null == cardNumber ? null : cardNumber.ToSecureString();
         }
 
+        /// <summary>
+        /// The card number of a travel screen card line such as "VI4111111111111111 EXP 12/27":
+        /// the first run of 12 to 19 digits on the line; null when there is none.
+        /// </summary>
+        public static SecureString ParseTravelScreenCardNumber(string line)
+        {
+            var number = string.IsNullOrEmpty(line) ? null : TravelScreenCardNumberRegex.Match(line).Value;
+            return CheckLength(number) ? number.ToSecureString() : null;
+        }
+
+        private static readonly System.Text.RegularExpressions.Regex TravelScreenCardNumberRegex =
+            new System.Text.RegularExpressions.Regex(@"\d{12,19}");
+
         public static bool AreCardsEqual(ICreditCardDetails firstCard, ICreditCardDetails secondCard)
         {
             // Also true when both numbers are null.

@@ -16,6 +16,7 @@ namespace Fenvato.Core.Interfaces
         ProviderType ReferencesProviderType { get; set; }
         ProviderType SearchParametersProviderType { get; set; }
         ProviderType GeoSearchProviderType { get; set; }
+        ProviderType HotelAdvertisementDetailsProviderType { get; set; }
         ProviderType LoyaltyDataProviderType { get; set; }
         ProviderType UserSettingsProviderType { get; set; }
         string GdsProvider { get; set; }

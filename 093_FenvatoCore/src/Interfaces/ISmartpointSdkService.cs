@@ -39,7 +39,7 @@ namespace Fenvato.Core.Interfaces
         /// <summary>
         /// Sends raw command text to the terminal.
         /// </summary>
-        void SendTerminalCommand(string command);
+        System.Collections.ObjectModel.ReadOnlyCollection<string> SendTerminalCommand(string command);
         List<ITripAdvisorReview> GetReviewsTripAdvisorByLocation(string location);
         List<string> GetHotelDescription(string hotelIdentifier, string hotelDescriptionKeyword, System.DateTime checkInDate);
         /// <summary>

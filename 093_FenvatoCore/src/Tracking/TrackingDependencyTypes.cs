@@ -16,6 +16,13 @@ namespace Fenvato.Core.Tracking
         GUI,
         BackendService,
         HTTPData,
-        RestApi
+        RestApi,
+        Http,
+        HttpAsync,
+        UI,
+        SmartpointSDKCall,
+        IO,
+        Smartpoint,
+        HttpGet
     }
 }

@@ -43,6 +43,7 @@ namespace Fenvato.Tests.HotelRetailClients
         public ProviderType ReferencesProviderType { get; set; }
         public ProviderType SearchParametersProviderType { get; set; }
         public ProviderType GeoSearchProviderType { get; set; }
+        public ProviderType HotelAdvertisementDetailsProviderType { get; set; }
         public ProviderType LoyaltyDataProviderType { get; set; }
         public ProviderType UserSettingsProviderType { get; set; }
         public string GdsProvider { get; set; }

@@ -36,8 +36,8 @@ namespace Fenvato.SmartpointClient.Factories.Interfaces
     BookingFileResponse BookHotelSegment(HotelRoom hotelRoom,
                                              HotelBookingParameters bookingParameters,
                                              int segmentPosition,
-                                             bool isPassive,
-                                             bool? isApolloMode);
+                                             bool isPassive = false,
+                                             bool? isApolloMode = null);
 
     IHotelResponse GetHotelAvailability(HotelSearch hotelSearch);
 

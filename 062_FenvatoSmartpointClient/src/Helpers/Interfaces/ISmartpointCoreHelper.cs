@@ -29,6 +29,6 @@ namespace Fenvato.SmartpointClient.Helpers.Interfaces
 		/// </summary>
 		Dictionary<string, object> InvokePluginCommand(string command,
 																									 Dictionary<string, object> param,
-																									 IPlugin sender);
+																									 IPlugin sender = null);
 	}
 }

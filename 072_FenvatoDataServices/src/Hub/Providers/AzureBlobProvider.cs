@@ -12,13 +12,12 @@ using Microsoft.WindowsAzure.Storage.Blob;
 
 using Fenvato.Core.Domain;
 using Fenvato.Core.Exceptions;
-using Fenvato.Core.Extensions;
 using Fenvato.Core.Helpers;
 using Fenvato.Core.Interfaces.Hub;
 using Fenvato.Core.Settings.Interfaces;
 using Fenvato.Core.Tracking;
 using Fenvato.Tracking;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 using Fenvato.Utility;
 
 namespace Fenvato.DataServices.Hub.Providers
@@ -78,7 +77,7 @@ namespace Fenvato.DataServices.Hub.Providers
 
         public ProviderType ProviderType
         {
-            get { return ProviderType.LoyaltyData_Azure; }
+            get { return ProviderType.Azure; }
         }
 
         /// <summary>

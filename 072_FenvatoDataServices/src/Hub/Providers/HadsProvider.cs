@@ -13,7 +13,7 @@ using Fenvato.Core.Tracking;
 using Fenvato.Core.Tracking.Events;
 using Fenvato.Core.Interfaces.Hub;
 using Fenvato.Hads;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.DataServices.Hub.Providers
 {
@@ -36,7 +36,7 @@ namespace Fenvato.DataServices.Hub.Providers
 
         public event ProgressChangedEvent RateLoadProgressChanged;
 
-        public ProviderType ProviderType => ProviderType.HotelsAndRatesService;
+        public ProviderType ProviderType => ProviderType.HotelAvailabilityDomainService;
 
        
 

@@ -10,8 +10,7 @@ using Fenvato.Core.Interfaces.Clients;
 using Fenvato.Core.Services;
 using Fenvato.Core.Tracking;
 using Fenvato.Core.Tracking.Events;
-using Fenvato.Core.Extensions;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 using Fenvato.Core.Interfaces.Hub;
 using Fenvato.Core.Interfaces.Models;
 using Fenvato.Core.Domain.HotelDetails;
@@ -52,7 +51,7 @@ namespace Fenvato.DataServices.Hub.Providers
             remove { }
         }
 
-        public ProviderType ProviderType => ProviderType.HotelDetailsService;
+        public ProviderType ProviderType => ProviderType.HotelContentPlus;
 
         public async Task<HotelDetailsResult> GetHotelDetails(IEnumerable<IHotelIdentifier> hotelIdentifiers, ISearchParameters searchParameters, CancellationToken token)
         {

@@ -49,7 +49,7 @@ namespace Fenvato.DataServices.Hub.Providers
 
             switch (provider)
             {
-                case ProviderType.Uapi:
+                case ProviderType.UniversalApi:
                     result = uapiProvider;
                     break;
                 case ProviderType.Smartpoint:
@@ -72,10 +72,10 @@ namespace Fenvato.DataServices.Hub.Providers
 
             switch (provider)
             {
-                case ProviderType.Uapi:
+                case ProviderType.UniversalApi:
                     result = uapiProvider;
                     break;
-                case ProviderType.HotelDetails:
+                case ProviderType.HotelContentPlus:
                     result = hotelDetailsProvider;
                     break;
                 default:
@@ -112,10 +112,10 @@ namespace Fenvato.DataServices.Hub.Providers
 
             switch (provider)
             {
-                case ProviderType.Uapi:
+                case ProviderType.UniversalApi:
                     result = uapiProvider;
                     break;
-                case ProviderType.HotelRates:
+                case ProviderType.HotelAvailabilityDomainService:
                     result = hotelRatesProvider;
                     break;
                 default:
@@ -148,7 +148,7 @@ namespace Fenvato.DataServices.Hub.Providers
                 case ProviderType.Smartpoint_CA:
                     result = gallaDorvider;
                     break;
-                case ProviderType.GdsDirect:
+                case ProviderType.Worldspan:
                     result = GetWorldspanProvider();
                     break;
                 default:
@@ -173,7 +173,7 @@ namespace Fenvato.DataServices.Hub.Providers
 
             switch (provider)
             {
-                case ProviderType.Uapi:
+                case ProviderType.UniversalApi:
                     result = uapiProvider;
                     break;
                 case ProviderType.Smartpoint:
@@ -190,19 +190,19 @@ namespace Fenvato.DataServices.Hub.Providers
         public IWorldSpanCommandProvider CreateDirectCommandProvider()
         {
             var provider = this.LaunchParameters.BookingProviderType;
-            return provider == ProviderType.GdsDirect ? GetWorldspanProvider() : null;
+            return provider == ProviderType.Worldspan ? GetWorldspanProvider() : null;
         }
 
         public ICurrencyConvertionProvider CreateCurrencyConvertionProvider()
         {
             var provider = this.LaunchParameters.BookingProviderType;
-            return provider == ProviderType.GdsDirect ? GetWorldspanProvider() : null;
+            return provider == ProviderType.Worldspan ? GetWorldspanProvider() : null;
         }
 
         public IBookingModifiersStorageProvider CreateBookingModifiersStorageProvider()
         {
             var provider = this.LaunchParameters.BookingProviderType;
-            return provider == ProviderType.GdsDirect ? GetWorldspanProvider() : null;
+            return provider == ProviderType.Worldspan ? GetWorldspanProvider() : null;
         }
 
         public IReferencesProvider CreateReferencesProvider()
@@ -213,7 +213,7 @@ namespace Fenvato.DataServices.Hub.Providers
                 case ProviderType.Smartpoint:
                     return gallaDorvider;
 
-                case ProviderType.GdsDirect:
+                case ProviderType.Worldspan:
                     return GetWorldspanProvider();
 
                 default:
@@ -237,7 +237,7 @@ namespace Fenvato.DataServices.Hub.Providers
                 case ProviderType.Smartpoint:
                     return gallaDorvider;
 
-                case ProviderType.GdsDirect:
+                case ProviderType.Worldspan:
                     // The cast throws InvalidCastException if the injected details provider is not
                     // an HcpProvider.
                     return (HcpProvider)hotelDetailsProvider;
@@ -268,7 +268,7 @@ namespace Fenvato.DataServices.Hub.Providers
             var provider = this.LaunchParameters.LoyaltyDataProviderType;
             switch (provider)
             {
-                case ProviderType.LoyaltyData_Azure:
+                case ProviderType.Azure:
                     // One instance per factory, so repeated calls share one loyalty cache and load
                     // state.
                     return GetAzureBlobProvider();
@@ -285,7 +285,7 @@ namespace Fenvato.DataServices.Hub.Providers
                 case ProviderType.Smartpoint:
                     return gallaDorvider;
 
-                case ProviderType.GdsDirect:
+                case ProviderType.Worldspan:
                     return GetWorldspanProvider();
 
                 default:

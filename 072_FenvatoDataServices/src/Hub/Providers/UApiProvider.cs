@@ -48,7 +48,7 @@ namespace Fenvato.DataServices.Hub.Providers
         /// <inheritdoc />
         public event ProgressChangedEvent DetailsLoadProgressChangedEvent;
 
-        public ProviderType ProviderType => ProviderType.Default;
+        public ProviderType ProviderType => ProviderType.UniversalApi;
 
         /// <summary>
         /// The number of rate access codes is not limited by this provider.

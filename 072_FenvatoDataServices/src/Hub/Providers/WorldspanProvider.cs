@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Fenvato.Core.Configuration;
 using Fenvato.Core.Domain;
 using Fenvato.Core.Domain.Booking;
 using Fenvato.Core.Exceptions;
@@ -71,7 +70,7 @@ namespace Fenvato.DataServices.Hub.Providers
             this.bookingTrackHelperService = bookingTrackHelperService;
             this.settingsManager = settingsManager;
 
-            tcpMbus = TcpSocketMessageBusFactory.GetInstance(MessageBusHost.Common, MessageBusHost.MessageSender, null);
+            tcpMbus = TcpSocketMessageBusFactory.GetInstance(MessageBusHost.TmcGuiWorldSpan, MessageBusHost.WorldSpan, null);
             // The message bus may be null, in which case no subscriptions exist and every wait
             // below simply runs to its timeout.
             tcpMbus?.Subscribe<WsBookingResponseMessage>(response =>
@@ -160,7 +159,7 @@ namespace Fenvato.DataServices.Hub.Providers
             DateTimeOffset now = DateTimeOffset.Now;
             string corporateCode = bookingParameters.CorporateDiscountNumber?.Trim();
             string vendorCode = bookingParameters?.HotelIdentifier?.HotelChain;
-            bookingParameters.Modifiers.TryGetValue(ModifierType.CorporateCode, out var val);
+            bookingParameters.Modifiers.TryGetValue(ModifierType.CorporateDiscountId, out var val);
             string corporateCodeFromModifiers = (val as string) ?? string.Empty;
 
             // The corporate code from the booking is copied into the modifiers only when none is
@@ -179,7 +178,7 @@ namespace Fenvato.DataServices.Hub.Providers
 
                 if (settingsManager.GeneralApplicationSettings.BrandsRequireCorporateDiscountWhenRacSetWorldspan.Contains(hotelBrand.ToUpperInvariant()))
                 {
-                    bookingParameters.Modifiers[ModifierType.CorporateCode] = corporateCode;
+                    bookingParameters.Modifiers[ModifierType.CorporateDiscountId] = corporateCode;
                 }
             }
 

@@ -3,7 +3,6 @@ using Fenvato.Core.Interfaces.Models;
 using Fenvato.MessageExchange;
 using Fenvato.MessageExchange.MessageTypes;
 using Fenvato.Core.Services;
-using Fenvato.MessageExchange.BusMessagesProcessing;
 
 namespace Fenvato.DataServices.NewSearchBookService.Book
 {
@@ -24,7 +23,7 @@ namespace Fenvato.DataServices.NewSearchBookService.Book
 			{
 				// Bus failures, including a cast to MessageBus that fails, are logged and
 				// swallowed so a succeeded booking is never reported as failed.
-				var messageBus = (MessageBus)TcpSocketMessageBusFactory.GetInstance(MessageBusHost.Client, MessageBusHost.Server, loggingService);
+				var messageBus = (MessageBus)TcpSocketMessageBusFactory.GetInstance(MessageBusHost.TmcGui, MessageBusHost.GdListener, loggingService);
 				messageBus?.Notify(new TmcGuiBookingMessage
 				{
 					SuccessMessage = bookingResult.SuccessMessage

@@ -25,7 +25,6 @@ namespace Fenvato.DataServices.NewSearchBookService.Book
     using global::Fenvato.Core.Interfaces.Models;
     using global::Fenvato.Core.Services;
     using global::Fenvato.Core.Tracking;
-    using global::Fenvato.Hcp.ApiClientEnhanced.Extensions;
     using global::Fenvato.DataServices.NewSearchBookService.Search;
 
     #endregion

@@ -1,6 +1,4 @@
 using Fenvato.Core.Domain;
-using Fenvato.Core.Domain.HotelContent;
-using Fenvato.Core.Domain.Segments;
 using Fenvato.Core.Helpers;
 using Fenvato.Core.Interfaces;
 using Fenvato.Core.Interfaces.Hub;
@@ -10,7 +8,6 @@ using Fenvato.Core.Services.Interfaces;
 using Fenvato.Core.Tracking;
 using Fenvato.Core.Tracking.Events;
 using Fenvato.DataServices.NewSearchBookService.Exceptions;
-using Fenvato.DataServices.NewSearchBookService.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -18,7 +18,6 @@ using Fenvato.Core.Services;
 using Fenvato.Core.Services.Interfaces;
 using Fenvato.Core.Services.SearchParser.Worldspan;
 using Fenvato.Core.Services.TestDataProvider;
-using Fenvato.Core.Services.TripAdvisor.Models;
 using Fenvato.Core.Tracking;
 using Fenvato.Core.Tracking.Events;
 
@@ -957,7 +956,7 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
             // In file-read test mode the saved result is returned as is, and no provider, event or
             // merge runs.
             if (launchParameters != null
-                && launchParameters.TestProviderMode == TestProviderMode.ReadDataFromFile)
+                && launchParameters.TestProviderMode == TestProviderMode.Load)
             {
                 var hotelSearchResult = TestProviderHandler.ReadHotelsSearchResult();
 
@@ -1100,7 +1099,7 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
 
             if (launchParametersService.LaunchParameters.TestProviderMode != null
                 && launchParametersService.LaunchParameters.TestProviderMode
-                == TestProviderMode.WriteDataToFile)
+                == TestProviderMode.Save)
             {
                 TestProviderHandler.WriteHotelsSearchResult(result);
             }

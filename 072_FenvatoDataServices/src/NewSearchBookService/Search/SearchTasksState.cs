@@ -1,4 +1,3 @@
-using Fenvato.DataServices.Hotel.Models;
 
 namespace Fenvato.DataServices.NewSearchBookService.Search
 {

@@ -13,6 +13,8 @@ using Fenvato.DataServices.Location;
 
 namespace Fenvato.DataServices.NewSearchBookService.Search
 {
+    using SearchParameters = Fenvato.Core.Domain.SearchParameters;
+
     internal class WorldspanSearchParametersPopulator : ISearchParametersPopulator
     {
         private const string WorldfileEditingIwfModeSign = "FINISH OR IGNORE WORLD FILE";

@@ -34,6 +34,10 @@ namespace Fenvato.Core.Domain.Booking
         /// card are distinct entries.
         /// </summary>
         ConfermaNewDeployment,
-        ConfermaAlreadyDeployedCard
+        ConfermaAlreadyDeployedCard,
+        AgencyEmail,
+        TravellerEmail,
+        ConfermaStoreLocation,
+        ConfermaPaymentMethodInstructions
     }
 }

@@ -11,5 +11,12 @@ namespace Fenvato.Core.Domain.Pnr
         TL,
         OtherManual,
         None,
+        XXX,
+        PPPP,
+        ADV,
+        TAX,
+        TRL,
+        TRH,
+        TAS
     }
 }

@@ -12,6 +12,7 @@ namespace Fenvato.Core.Interfaces.Hub
         IHotelSearchProvider CreateHotelSearchProvider();
 
         IHotelDetailsProvider CreateHotelDetailsProvider();
+        IHotelAdvertisementDetailsProvider CreateHotelAdvertisementDetailsProvider();
 
         IHotelRatesProvider CreateRatesProvider();
 

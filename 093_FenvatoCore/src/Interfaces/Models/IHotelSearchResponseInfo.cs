@@ -38,5 +38,10 @@ namespace Fenvato.Core.Interfaces.Models
         /// Type of search screen to use
         /// </summary>
         TravelScreenPreferencesType? TravelScreenPreferenceType { get; set; }
+
+        /// <summary>
+        /// Advertising headlines returned with the hotels
+        /// </summary>
+        List<string> AdvertisingHeadlines { get; set; }
     }
 }

@@ -63,5 +63,10 @@ namespace Fenvato.Core.Services.Interfaces
         IHotelSearchResponseInfo SearchHotelsByCoordinate(ISearchParameters searchParameters, INextResultReferenceInfo nextResultsReference = null);
 
         List<string> GetHotelDescription(string hotelIdentifier, string hotelDescriptionKeyword, DateTime checkInDate);
+
+        /// <summary>
+        /// The terminal's reply lines to the given advertisement command.
+        /// </summary>
+        System.Collections.ObjectModel.ReadOnlyCollection<string> GetHotelAdvertisementDetails(string command);
     }
 }

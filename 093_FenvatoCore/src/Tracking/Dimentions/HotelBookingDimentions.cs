@@ -131,5 +131,15 @@ namespace Fenvato.Core.Tracking.Dimentions
         /// Gets or sets PassengerName
         /// </summary>
         public string PassengerName { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsAgencyEmailUsed
+        /// </summary>
+        public string IsAgencyEmailUsed { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsTravellerEmailUsed
+        /// </summary>
+        public string IsTravellerEmailUsed { get; set; }
     }
 }

@@ -9,6 +9,7 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
         GoToBeginning,
         NewSearch,
         UpdateModifiers,
-        CurrencyChange
+        CurrencyChange,
+        FullListDisplay
     }
 }
