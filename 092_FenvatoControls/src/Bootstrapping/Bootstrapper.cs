@@ -12,6 +12,7 @@ using Fenvato.Controls.ViewModels;
 using Fenvato.Core.Domain;
 using Fenvato.Core.Logging;
 using SimpleInjector;
+using Container = SimpleInjector.Container;
 
 namespace Fenvato.Controls.Bootstrapping
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Caliburn.Micro;
 using SimpleInjector;
+using Container = SimpleInjector.Container;
 using Fenvato.AdvertisementClient;
 using Fenvato.AdvertisementClient.Services;
 using Fenvato.AdvertisementClient.Services.Interfaces;
@@ -24,6 +25,7 @@ using Fenvato.Controls.Services.Data.RateData.Interfaces;
 using Fenvato.Controls.Services.HotelState;
 using Fenvato.Controls.Services.MessageExchange;
 using Fenvato.Controls.Services.ScreenParameters;
+using Fenvato.Controls.Services.ErrorHandling;
 using Fenvato.Controls.ViewModels;
 using Fenvato.Controls.Views;
 using Fenvato.Core;
@@ -170,7 +172,7 @@ namespace Fenvato.Controls.Bootstrapping
 
             // Only a terminal launch gets the terminal-backed card provider. Every other startup
             // source falls back to the generic provider.
-            if (appStartupSource == ApplicationStartupSource.Terminal)
+            if (appStartupSource == ApplicationStartupSource.TerminalEntry)
             {
                 container.RegisterSingleton<ICreditCardsProvider, SmartpointCreditCardsProvider>();
             }

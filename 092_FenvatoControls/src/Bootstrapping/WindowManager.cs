@@ -237,7 +237,7 @@ namespace Fenvato.Controls.Bootstrapping
                 {
                     (window.DataContext as ShellViewModel)?
                         .TerminalViewModel
-                        .InsertEnteredLine(launchParameters.TerminalEntry, executeEntry: true);
+                        .InsertEnteredLine(launchParameters.TerminalEntry, isCommand: true);
                 }
                 
                 // Restores the last non-minimized state so that a window minimized earlier, for

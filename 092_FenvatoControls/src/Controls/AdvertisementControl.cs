@@ -44,7 +44,7 @@ namespace Fenvato.Controls.Controls
             // Re-anchors the popup whenever its content resizes, so it stays in the bottom-right
             // corner.
             this.AdsPopUp.AdsDockPanel.SizeChanged += (sender, args) => { this.AdsPopUpOpened(null, null); };
-            this.AdvertisementListView.Items.CollectionChanged += (s, args) => this.ProcessPaging();
+            ((System.Collections.Specialized.INotifyCollectionChanged)this.AdvertisementListView.Items).CollectionChanged += (s, args) => this.ProcessPaging();
             this.AdvertisementListView.Loaded += (sender, args) => this.ProcessPaging();
         }
 

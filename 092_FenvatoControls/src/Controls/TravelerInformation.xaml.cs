@@ -602,7 +602,7 @@ namespace Fenvato.Controls.Controls
 						return sb.ToString();
 					}
 
-				case TicketingType.TKTL:
+				case TicketingType.TL:
 					{
 						// TKTL shows only the date, with the branch PCC and text appended when
 						// they are present.

@@ -51,7 +51,7 @@ namespace Fenvato.Controls.Factories
 
             // The card security code is also sent under the CardholderCode modifier, apart from
             // the CvvCode in the payment details.
-            bookingInfo.Modifiers.Add(ModifierType.CardholderCode, model.CreditCardDetails.CardSecurityCode);
+            bookingInfo.Modifiers.Add(ModifierType.CardSecurityCode, model.CreditCardDetails.CardSecurityCode);
 
             bookingInfo.Modifiers.Add(ModifierType.FrequentGuestId, model.FrequentGuestId);
 
@@ -76,7 +76,7 @@ namespace Fenvato.Controls.Factories
             switch (model.SelectedFormOfPayment.FormOfPayment)
 	        {
                 case FormOfPayment.CreditCard:
-                    bookingInfo.Modifiers.Add(ModifierType.PaymentDetails, new CreditCardDetails
+                    bookingInfo.Modifiers.Add(ModifierType.CreditCard, new CreditCardDetails
                     {
                         ExpirationDate = model.CreditCardDetails.ExpirationDate,
                         CardNumber = GetUnmaskedCardNumber(model),
@@ -86,18 +86,18 @@ namespace Fenvato.Controls.Factories
                     });
                     break;
 
-                case FormOfPayment.Iata:
+                case FormOfPayment.AgencyGuarantee:
                     // IataDetails is read without a null check, unlike ConfermaDetails.
-                    bookingInfo.Modifiers.Add(ModifierType.IataCode, model.IataDetails.Iata);
+                    bookingInfo.Modifiers.Add(ModifierType.AgencyGuarantee, model.IataDetails.Iata);
                     break;
 
-                case FormOfPayment.Conferma:
+                case FormOfPayment.ConfermaNewDeployment:
                     // An amount that does not parse becomes 0. Invariant culture is used, so
                     // "1,234.50" reads as 1234.50 whatever the machine locale.
                     var amount = decimal.TryParse(model.ConfermaDetails?.TotalAmount, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var parsedAmount) ? parsedAmount : 0m;
-                    bookingInfo.Modifiers.Add(ModifierType.ConfermaDetails, new ConfermaDetails
+                    bookingInfo.Modifiers.Add(ModifierType.ConfermaNewDeployment, new ConfermaDetails
                     {
-                        ConfermaType = ConfermaType.Paperless,
+                        ConfermaType = ConfermaType.ConfermaVan,
                         AccountId = model.ConfermaDetails?.AccountIdOrName,
                         EmailAddress = model.ConfermaDetails?.AlternativeEmail,
                         HotelFaxNumber = model.ConfermaDetails?.HotelFaxNumber,
@@ -112,10 +112,10 @@ namespace Fenvato.Controls.Factories
                     });
                     break;
 
-                case FormOfPayment.CreditCardSnapPay:
-                    bookingInfo.Modifiers.Add(ModifierType.SnapPayDetails, new ConfermaDetails
+                case FormOfPayment.ConfermaAlreadyDeployedCard:
+                    bookingInfo.Modifiers.Add(ModifierType.ConfermaAlreadyDeployedCard, new ConfermaDetails
                     {
-                        ConfermaType = ConfermaType.CreditCardSnapPay,
+                        ConfermaType = ConfermaType.ConfermaCreditCard,
                         DeploymentId = model.ConfermaDetails?.DeploymentId,
                         AccountId = model.ConfermaDetails?.AccountIdOrName,
                         EmailAddress = model.ConfermaDetails?.AlternativeEmail,

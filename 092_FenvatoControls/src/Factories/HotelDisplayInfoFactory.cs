@@ -61,10 +61,10 @@ namespace Fenvato.Controls.Factories
                 displayInfo.ConsortiumBestRate = GetRateOfType(rateList, RateType.Consortium);
                 displayInfo.ConsortiumRate = displayInfo.ConsortiumBestRate?.DailyRate.FormatPrice();
                 
-                displayInfo.CorporateNegotiatedBestRate = GetRateOfType(rateList, RateType.CorporateNegotiated);
+                displayInfo.CorporateNegotiatedBestRate = GetRateOfType(rateList, RateType.Negotiated);
                 displayInfo.CorporateNegotiatedRate = displayInfo.CorporateNegotiatedBestRate?.DailyRate.FormatPrice();
                 
-                displayInfo.FenvatoExclusiveBestRate = GetRateOfType(rateList, RateType.FenvatoExclusive);
+                displayInfo.FenvatoExclusiveBestRate = GetRateOfType(rateList, RateType.Exclusive);
                 displayInfo.FenvatoExclusiveRate = displayInfo.FenvatoExclusiveBestRate?.DailyRate.FormatPrice();
                 
                 // Other and wholesale/package-tour rates share one column showing the cheaper of
@@ -91,8 +91,8 @@ namespace Fenvato.Controls.Factories
 
             // The indexer throws if GetTopAmenities omits a key, so it must return every
             // TopAmenityType used here and in GetTopAmenitiesDescription.
-            var breakfastAmenity = amenities[Core.Domain.TopAmenityType.Breakfast];
-            var wiFiAmenity = amenities[Core.Domain.TopAmenityType.WiFi];
+            var breakfastAmenity = amenities[Core.Domain.TopAmenityType.BreakfastIncluded];
+            var wiFiAmenity = amenities[Core.Domain.TopAmenityType.Wifi];
             var airportShuttleAmenity = amenities[Core.Domain.TopAmenityType.AirportShuttle];
 
             displayInfo.IsBreakfastIncluded = breakfastAmenity.HasAmenity;
@@ -115,10 +115,10 @@ namespace Fenvato.Controls.Factories
         {
             return (rateInfo.RefundableIndicator == true &&
                      (rateInfo.GuaranteeType == GuaranteeType.AlwaysHoldUntilArrivalDayPrepayRequired ||
-                      rateInfo.GuaranteeType == GuaranteeType.PrepayRequired ||
+                      rateInfo.GuaranteeType == GuaranteeType.PrePay ||
                       rateInfo.GuaranteeType == GuaranteeType.FenvatoDefinedPayment) ||
                     (rateInfo.GuaranteeType == GuaranteeType.Declinable ||
-                     rateInfo.GuaranteeType == GuaranteeType.CardGuaranteeRequired));
+                     rateInfo.GuaranteeType == GuaranteeType.CreditCard));
         }
 
         public void UpdateHotelRates(HotelInfoDisplayModel hotelModel, HotelInfo hotelInfo)
@@ -139,10 +139,10 @@ namespace Fenvato.Controls.Factories
                 hotelModel.ConsortiumBestRate = GetRateOfType(rateList, RateType.Consortium);
                 hotelModel.ConsortiumRate = hotelModel.ConsortiumBestRate?.DailyRate.FormatPrice();
 
-                hotelModel.CorporateNegotiatedBestRate = GetRateOfType(rateList, RateType.CorporateNegotiated);
+                hotelModel.CorporateNegotiatedBestRate = GetRateOfType(rateList, RateType.Negotiated);
                 hotelModel.CorporateNegotiatedRate = hotelModel.CorporateNegotiatedBestRate?.DailyRate.FormatPrice();
 
-                hotelModel.FenvatoExclusiveBestRate = GetRateOfType(rateList, RateType.FenvatoExclusive);
+                hotelModel.FenvatoExclusiveBestRate = GetRateOfType(rateList, RateType.Exclusive);
                 hotelModel.FenvatoExclusiveRate = hotelModel.FenvatoExclusiveBestRate?.DailyRate.FormatPrice();
 
                 hotelModel.OtherBestRate = GetMinPrice(GetRateOfType(rateList, RateType.Other),
@@ -170,7 +170,7 @@ namespace Fenvato.Controls.Factories
                 result.Add("Parking");
             }
 
-            if (amenities[Core.Domain.TopAmenityType.Fitness].HasAmenity)
+            if (amenities[Core.Domain.TopAmenityType.FitnessCenter].HasAmenity)
             {
                 result.Add("Fitness Center");
             }
@@ -185,12 +185,12 @@ namespace Fenvato.Controls.Factories
                 result.Add("Airport Shuttle");
             }
 
-            if (amenities[Core.Domain.TopAmenityType.Breakfast].HasAmenity)
+            if (amenities[Core.Domain.TopAmenityType.BreakfastIncluded].HasAmenity)
             {
                 result.Add("Breakfast");
             }
 
-            if (amenities[Core.Domain.TopAmenityType.WiFi].HasAmenity)
+            if (amenities[Core.Domain.TopAmenityType.Wifi].HasAmenity)
             {
                 result.Add("Free WiFi");
             }

@@ -58,7 +58,7 @@ namespace Fenvato.Controls.Factories
                 HotelAmenities = hotel.HotelAmenities,
                 HotelRecreations = hotel.HotelRecreations,
                 BreakfastIncludedInRates = hotel.RatesByCurrency?.Values.SelectMany(l => (IEnumerable<RateInfo>)l).Any(r => r.BreakfastIncluded) == true,
-                Images = new ObservableCollection<MediaInfo>(SortMediaItemsByCategory(hotel.Images, true, new List<ImageCategories>{ ImageCategories.Exterior, ImageCategories.Lobby, ImageCategories.LobbyBar, ImageCategories.Room })),
+                Images = new ObservableCollection<MediaInfo>(SortMediaItemsByCategory(hotel.Images, true, new List<ImageCategories>{ ImageCategories.ExteriorView, ImageCategories.LobbyView, ImageCategories.BarLounge, ImageCategories.GuestRoom })),
                 TotalFloorsCount = hotel.FloorsCount,
                 TotalGuestRoomsCount = hotel.RoomsCount,
                 TotalMeetingRoomsCount = hotel.MeetingRoomsCount,

@@ -48,7 +48,7 @@ namespace Fenvato.Controls.Factories
                 HasRemarks = pnrDetails.Remarks != null && pnrDetails.Remarks.Any(),
                 HasPaymentInfo = pnrDetails.PaymentInfo != null,
                 HasPhoneNumbers = pnrDetails.PhoneNumbers != null && pnrDetails.PhoneNumbers.Any(),
-                HasTicketingIssue = pnrDetails.TicketingIssue != null && pnrDetails.TicketingIssue?.TicketingType != TicketingType.NotSpecified,
+                HasTicketingIssue = pnrDetails.TicketingIssue != null && pnrDetails.TicketingIssue?.TicketingType != TicketingType.None,
                 HasItineraryData = pnrDetails.ItineraryData?.Any() == true
             };
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Text;
 using Fenvato.Controls.Models.Interfaces;
-using Fenvato.Controls.Utilities;
 using Fenvato.Core;
 using Fenvato.Core.Domain;
 

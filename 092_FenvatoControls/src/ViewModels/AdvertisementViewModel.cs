@@ -21,7 +21,7 @@ namespace Fenvato.Controls.ViewModels
     using Events;
     using Events.ViewModelEvents;
     using Services.ApplicationDispatcher;
-    using Fenvato.Tracking.Telemetry;
+    using static Fenvato.Tracking.Telemetry;
 
     public class AdvertisementViewModel :
         IHandle<HotelsSearchParametersParsedEvent>,

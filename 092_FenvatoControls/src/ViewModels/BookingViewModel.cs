@@ -37,7 +37,7 @@ namespace Fenvato.Controls.ViewModels
     using DataServices.NewSearchBookService.Search;
     using Factories.Interfaces;
     using global::Fenvato.Tracking.Interfaces;
-    using global::Fenvato.Tracking.Telemetry;
+    using static global::Fenvato.Tracking.Telemetry;
     
     
     public class BookingViewModel : PropertyChangedBase, IHandle<BookingWindowOpenEvent>, IHandle, IHandleWithTask<BookingWindowOpenExtendedEvent>, IHandle<BookingWindowCloseEvent>, IHandle<HotelSelectedEvent>, IHandle<RateSelectedEvent>, IHandle<HotelGridStateChangedEvent>, IHandle<HotelsLoadMoreRequestedEvent>, IHandle<TravelerInfoCopyEvent>, IHandle<HotelUnselectedEvent>, IHandle<ShowAverageRatesChangedEvent>, IDisposable
@@ -582,7 +582,7 @@ namespace Fenvato.Controls.ViewModels
                     this.UpdateCreditCardModel(cardType?.ToString());
                     break;
                 case TravelerInfoCommand.SendCorpDiscount:
-                    if (!this.IsEnabled(ModifierType.TourCode))
+                    if (!this.IsEnabled(ModifierType.CorporateDiscountId))
                     {
                         break;
                     }
@@ -603,7 +603,7 @@ namespace Fenvato.Controls.ViewModels
                     details.FrequentFlyerId = message.TextToBeAdded;
                     break;
                 case TravelerInfoCommand.SendFrequentGuest:
-                    if (!this.IsEnabled(ModifierType.FrequentGuest))
+                    if (!this.IsEnabled(ModifierType.FrequentGuestId))
                     {
                         break;
                     }
@@ -957,7 +957,7 @@ namespace Fenvato.Controls.ViewModels
                 // The selected corporate discount is stored even when it is null. The restore
                 // branch reads this key with the indexer, so this branch must run before the
                 // restore branch, as Book does.
-                this.maskedFormValues[ModifierType.TourCode] = details.SelectedCorporateDiscountCode;
+                this.maskedFormValues[ModifierType.CorporateDiscountId] = details.SelectedCorporateDiscountCode;
                 if (details.SelectedCorporateDiscountCode != null)
                 {
                     details.CorporateDiscountId =
@@ -968,7 +968,7 @@ namespace Fenvato.Controls.ViewModels
             {
                 // The indexer needs the TourCode entry written by the unmask branch. Calling this
                 // branch first would throw KeyNotFoundException.
-                details.SelectedCorporateDiscountCode = this.maskedFormValues[ModifierType.TourCode];
+                details.SelectedCorporateDiscountCode = this.maskedFormValues[ModifierType.CorporateDiscountId];
                 if (details.SelectedCorporateDiscountCode != null)
                 {
                     details.CorporateDiscountId = details.SelectedCorporateDiscountCode.Text;
@@ -1060,7 +1060,7 @@ namespace Fenvato.Controls.ViewModels
             // whatever the indicator says.
             details.IsRefundable =
                 rateInfo.GuaranteeType == GuaranteeType.Unknown ||
-                rateInfo.GuaranteeType == GuaranteeType.DepositRequired
+                rateInfo.GuaranteeType == GuaranteeType.Deposit
                     ? null
                     : rateInfo.RefundableIndicator;
             this.SetRatesForBookingDetails(rateInfo, hotelCurrency);
@@ -1082,7 +1082,7 @@ namespace Fenvato.Controls.ViewModels
             // above 1. Each bed type takes its own line, for example "1 …" and "2 …".
             var bedTypes = rateInfo
                 .BedType
-                ?.Where(t => t.Key != BedType.NoBedType && t.Value > 0)
+                ?.Where(t => t.Key != BedType.None && t.Value > 0)
                 .Select(t => $"{t.Value} {t.Key.ToDescriptionString(t.Value > 1)}")
                 .ToList();
             if (bedTypes != null && bedTypes.Any())
@@ -1097,14 +1097,14 @@ namespace Fenvato.Controls.ViewModels
             // This reads currentRateInfo instead of the parameter, so HandleOpening must assign
             // the field before calling this.
             if (this.currentRateInfo.GuaranteeType == GuaranteeType.Hold ||
-                this.currentRateInfo.GuaranteeType == GuaranteeType.PrepaymentRequired ||
-                this.currentRateInfo.GuaranteeType == GuaranteeType.DepositRequired)
+                this.currentRateInfo.GuaranteeType == GuaranteeType.Prepayment ||
+                this.currentRateInfo.GuaranteeType == GuaranteeType.Deposit)
             {
                 details.PaymentType = PaymentCommandType.Deposit;
             }
             else
             {
-                details.PaymentType = PaymentCommandType.Guaranteed;
+                details.PaymentType = PaymentCommandType.Guarantee;
             }
 
             details.AdultsAmount = searchParameters.NumberOfAdults;
@@ -1186,7 +1186,7 @@ namespace Fenvato.Controls.ViewModels
             }
 
             string corporateDiscountNumber = bookingPreferences?.CorporateDiscountNumber?.ToUpper();
-            if (!string.IsNullOrWhiteSpace(corporateDiscountNumber) && this.IsEnabled(ModifierType.TourCode))
+            if (!string.IsNullOrWhiteSpace(corporateDiscountNumber) && this.IsEnabled(ModifierType.CorporateDiscountId))
             {
                 // Corporate discount masking applies only to Worldspan and follows the default
                 // table flag. When no default table data is present, the value is not masked.
@@ -1204,7 +1204,7 @@ namespace Fenvato.Controls.ViewModels
             }
 
             string frequentGuestNumber = bookingPreferences?.FrequentGuestNumber?.ToUpper();
-            if (!string.IsNullOrWhiteSpace(frequentGuestNumber) && this.IsEnabled(ModifierType.FrequentGuest))
+            if (!string.IsNullOrWhiteSpace(frequentGuestNumber) && this.IsEnabled(ModifierType.FrequentGuestId))
             {
                 details.FrequentGuestId = frequentGuestNumber;
                 details.SelectedFrequentGuestNumber = this.UpdateDetailsWithBookingPreference(
@@ -1290,7 +1290,7 @@ namespace Fenvato.Controls.ViewModels
                     .ToList());
             // The first reservation remark code is selected only when the profile did not already
             // select one. Command modifiers applied later can still replace it.
-            if (details.SelectedCorporateDiscountCode == null && this.IsEnabled(ModifierType.TourCode))
+            if (details.SelectedCorporateDiscountCode == null && this.IsEnabled(ModifierType.CorporateDiscountId))
             {
                 details.SelectedCorporateDiscountCode = details.CorporateDiscountCodes.FirstOrDefault();
             }
@@ -1309,7 +1309,7 @@ namespace Fenvato.Controls.ViewModels
                     .ToList());
             // The same rule applies to frequent guest numbers: a remark value is chosen only when
             // nothing is selected yet.
-            if (details.SelectedFrequentGuestNumber == null && this.IsEnabled(ModifierType.FrequentGuest))
+            if (details.SelectedFrequentGuestNumber == null && this.IsEnabled(ModifierType.FrequentGuestId))
             {
                 details.SelectedFrequentGuestNumber = details.FrequentGuestNumbers.FirstOrDefault();
             }
@@ -1454,8 +1454,8 @@ namespace Fenvato.Controls.ViewModels
                 }
 
 
-                string corpDisc = GetBookingModifierValue(ModifierType.TourCode);
-                if (!string.IsNullOrWhiteSpace(corpDisc) && this.IsEnabled(ModifierType.TourCode))
+                string corpDisc = GetBookingModifierValue(ModifierType.CorporateDiscountId);
+                if (!string.IsNullOrWhiteSpace(corpDisc) && this.IsEnabled(ModifierType.CorporateDiscountId))
                 {
                     details.CorporateDiscountId = corpDisc;
                     details.SelectedCorporateDiscountCode =
@@ -1464,8 +1464,8 @@ namespace Fenvato.Controls.ViewModels
 
 
 
-                string frequentGuestNumber = GetBookingModifierValue(ModifierType.FrequentGuest);
-                if (!string.IsNullOrWhiteSpace(frequentGuestNumber) && this.IsEnabled(ModifierType.FrequentGuest))
+                string frequentGuestNumber = GetBookingModifierValue(ModifierType.FrequentGuestId);
+                if (!string.IsNullOrWhiteSpace(frequentGuestNumber) && this.IsEnabled(ModifierType.FrequentGuestId))
                 {
                     details.FrequentGuestId = frequentGuestNumber;
                     details.SelectedFrequentGuestNumber =
@@ -1473,12 +1473,12 @@ namespace Fenvato.Controls.ViewModels
                 }
 
 
-                bool containsCardDetails = bookingModifiers.ContainsKey(ModifierType.CreditCardType);
-                if (containsCardDetails && this.IsEnabled(ModifierType.CreditCardType))
+                bool containsCardDetails = bookingModifiers.ContainsKey(ModifierType.CreditCard);
+                if (containsCardDetails && this.IsEnabled(ModifierType.CreditCard))
                 {
                     // Only an ICreditCardDetails value is used. Any other object under
                     // CreditCardType is ignored.
-                    var cardDetails = bookingModifiers[ModifierType.CreditCardType] as ICreditCardDetails;
+                    var cardDetails = bookingModifiers[ModifierType.CreditCard] as ICreditCardDetails;
                     if (cardDetails != null)
                     {
                         PrefillCreditCardDisplayModel cardFromCard = this.GetCreditCardFromCardDetailsModifier(cardDetails);
@@ -1619,7 +1619,7 @@ namespace Fenvato.Controls.ViewModels
                     break;
                 }
 
-                case FormOfPayment.Iata:
+                case FormOfPayment.AgencyGuarantee:
                 {
                     if (!details.IsIataValid)
                     {
@@ -1888,7 +1888,7 @@ namespace Fenvato.Controls.ViewModels
 
                     break;
                 }
-                case FormOfPayment.Iata:
+                case FormOfPayment.AgencyGuarantee:
                 {
                     if (bookingDetails.IsIataValid)
                     {

@@ -9,6 +9,7 @@ using Fenvato.Core.Services.Interfaces;
 using Fenvato.Core.Settings.Interfaces;
 using Fenvato.Controls.Events.Args;
 using Fenvato.Controls.Events.ViewModelEvents;
+using ShellStateEvents = Fenvato.Controls.Events.ViewModelEvents.ShellStateEvents;
 using Application = System.Windows.Application;
 
 namespace Fenvato.Controls.ViewModels

@@ -30,7 +30,7 @@ using Fenvato.Core.Tracking;
 using Fenvato.Core.Tracking.Events;
 using Fenvato.DataServices.Helper;
 using Fenvato.DataServices.NewSearchBookService.Search;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.Controls.ViewModels
 {
@@ -695,7 +695,7 @@ namespace Fenvato.Controls.ViewModels
                 // In Read test mode, rules come from stored test data instead of the service, and
                 // a missing entry shows "no rules".
                 if (launchParametersService.LaunchParameters.TestProviderMode != null &&
-                    launchParametersService.LaunchParameters.TestProviderMode == TestProviderMode.Read)
+                    launchParametersService.LaunchParameters.TestProviderMode == TestProviderMode.Load)
                 {
                     rate = TestProviderHandler.LoadRateRules(hotel.HotelIdentifier, message.RatePlan);
                     if (rate == null)
@@ -711,7 +711,7 @@ namespace Fenvato.Controls.ViewModels
                 // In Write test mode, the loaded result is stored so a later Read run can replay
                 // it.
                 if (launchParametersService.LaunchParameters.TestProviderMode != null &&
-                    launchParametersService.LaunchParameters.TestProviderMode == TestProviderMode.Write)
+                    launchParametersService.LaunchParameters.TestProviderMode == TestProviderMode.Save)
                 {
                     TestProviderHandler.WriteRateRules(hotel.HotelIdentifier, rate);
                 }

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Caliburn.Micro;
-using Fenvato.BackendService.Responses;
+using Fenvato.BackendService.Models.Response;
 using Fenvato.Controls.Common;
 using Fenvato.Controls.Controls.Models;
 using Fenvato.Controls.Enums;
@@ -25,6 +25,7 @@ using Fenvato.Controls.Services.Data.HotelData.Interfaces;
 using Fenvato.Controls.Services.MessageExchange;
 using Fenvato.Core.Domain;
 using Fenvato.Core.Events;
+using TripQuoteChangedEvent = Fenvato.Controls.Events.ViewModelEvents.TripQuoteChangedEvent;
 using Fenvato.Core.Exceptions;
 using Fenvato.Core.Helpers;
 using Fenvato.Core.Interfaces;
@@ -35,11 +36,10 @@ using Fenvato.Core.Tracking;
 using Fenvato.Core.Tracking.Events;
 using Fenvato.DataServices.GeoLocation;
 using Fenvato.DataServices.Helper;
-using Fenvato.DataServices.NewSearchBookService.Models.GeoLocation;
 using Fenvato.DataServices.NewSearchBookService.Search;
 using Fenvato.Tracking;
 using Fenvato.Tracking.Interfaces;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.Controls.ViewModels
 {
@@ -839,8 +839,8 @@ namespace Fenvato.Controls.ViewModels
         {
             loggingService.LogInfo($"{nameof(HotelsSearchResetEvent)}. UpcomingSearchType: {message.UpcomingSearchType}");
 
-            var showHotelsListLoading = message.UpcomingSearchType == SearchTypes.Terminal
-                                        || message.UpcomingSearchType == SearchTypes.HotelAds
+            var showHotelsListLoading = message.UpcomingSearchType == SearchTypes.FromTerminal
+                                        || message.UpcomingSearchType == SearchTypes.ByAdvertisement
                                         || message.NearbySearchHotel != null;
 
             ClearSearchResultData(resetMap: showHotelsListLoading, resetHotelsList: showHotelsListLoading, resetSelectedHotel: false);
@@ -862,7 +862,7 @@ namespace Fenvato.Controls.ViewModels
                 OnHotelsLoadingStart(requestType);
                 try
                 {
-                    var result = await hotelDataService.LoadHotels(message.CommandText, SearchTypes.Terminal);
+                    var result = await hotelDataService.LoadHotels(message.CommandText, SearchTypes.FromTerminal);
                     await ProcessHotelsLoadResult(result, operation);
                 }
                 finally
@@ -1084,7 +1084,7 @@ namespace Fenvato.Controls.ViewModels
 
         public void Handle(TripQuoteChangedEvent message)
         {
-            if (message.Action == TripQuoteAction.TripQuotesCount)
+            if (message.Action == TripQuoteAction.Count)
             {
                 loggingService.LogInfo($"{nameof(TripQuoteChangedEvent)}. TripQuotesCount: {message.Count}");
                 TripQuotesCount = message.Count;
@@ -1102,7 +1102,7 @@ namespace Fenvato.Controls.ViewModels
 
             // The reset is posted without waiting, so it runs on the UI thread after this method
             // yields at the first await. An empty terminal entry skips loading entirely.
-            eventAggregator.BeginPublishOnUIThread(new HotelsSearchResetEvent(SearchTypes.Terminal));
+            eventAggregator.BeginPublishOnUIThread(new HotelsSearchResetEvent(SearchTypes.FromTerminal));
             loggingService.LogInfo(nameof(HotelsSearchResetEvent) + " has been BeginPublishOnUIThread");
 
             using (var operation = Tracker.StartOperation<IRequestTelemetryData>("Initial hotels loading"))

@@ -9,14 +9,11 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Caliburn.Micro;
-using Fenvato.Controls.Annotations;
-using Fenvato.Controls.Enums.Terminal;
 using Fenvato.Controls.Events;
 using Fenvato.Controls.Events.Args;
 using Fenvato.Controls.Events.ViewModelEvents;
 using Fenvato.Controls.Events.ViewModelEvents.ShellStateEvents;
 using Fenvato.Controls.Models;
-using Fenvato.Controls.Properties;
 using Fenvato.Controls.Services.ApplicationDispatcher;
 using Fenvato.Controls.Services.Data.HotelData.Interfaces;
 using Fenvato.Controls.Enums;
@@ -30,8 +27,7 @@ using Fenvato.Core.Tracking;
 using Fenvato.Core.Tracking.Events;
 using Fenvato.DataServices.GeoLocation;
 using Fenvato.DataServices.Helper;
-using Fenvato.DataServices.NewSearchBookService.Search.Interfaces;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.Controls.ViewModels
 {
@@ -762,7 +758,7 @@ namespace Fenvato.Controls.ViewModels
                     preventChangingLocationText = true;
                     eventAggregator.PublishOnUIThread(new HotelsSearchByLocationRequestedEvent(
                         searchedLocation,
-                        SearchTypes.ByCity,
+                        SearchTypes.SearchByCity,
                         IsSimilarNamesSearch));
                     preventIsSimilarNamesSearchChanging = false;
                     break;
@@ -951,7 +947,7 @@ namespace Fenvato.Controls.ViewModels
                 preventChangingLocationText = true;
                 loggingService.LogInfo($"{nameof(HotelsSearchByLocationRequestedEvent)} has been PublishOnUIThread. " +
                                        $"{nameof(LocationText)}: {LocationText.ToUpper()}. {nameof(SearchTypes.FromTerminal)}");
-                eventAggregator.PublishOnUIThread(new HotelsSearchByLocationRequestedEvent(searchedLocation, SearchTypes.ByCity, false));
+                eventAggregator.PublishOnUIThread(new HotelsSearchByLocationRequestedEvent(searchedLocation, SearchTypes.SearchByCity, false));
                 LocationText = mapPlaceItem1.Address;
             }
             else if (!string.IsNullOrEmpty(mapPlaceItem1?.Address))
@@ -1114,7 +1110,7 @@ namespace Fenvato.Controls.ViewModels
 
             // The map is reset only when the next search comes from the terminal, is a nearby
             // search, or is centred on a hotel. Other searches keep the current map state.
-            if (message?.UpcomingSearchType == SearchTypes.FromTerminal || message?.UpcomingSearchType == SearchTypes.Nearby || message?.NearbySearchHotel != null)
+            if (message?.UpcomingSearchType == SearchTypes.FromTerminal || message?.UpcomingSearchType == SearchTypes.SearchByCoordinates || message?.NearbySearchHotel != null)
             {
                 CloseDirectionsSection();
                 ResetStates();

@@ -25,7 +25,7 @@ using Fenvato.Core.Services.Interfaces;
 using Fenvato.Core.Tracking;
 using Fenvato.DataServices.Helper;
 using Fenvato.Tracking.Interfaces;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.Controls.ViewModels
 {
@@ -1447,7 +1447,7 @@ namespace Fenvato.Controls.ViewModels
         {
             this.loggingService.LogInfo();
 
-            await Tracker.TrackAsyncDependency(TrackingDependencyTypes.Gui.ToString(), "GUI: Intentional UI operation delay", async () =>
+            await Tracker.TrackAsyncDependency(TrackingDependencyTypes.GUI.ToString(), "GUI: Intentional UI operation delay", async () =>
             {
                 await Task.Delay(SearchKeystrokeTimeoutMilliseconds);
             });

@@ -35,7 +35,7 @@ using Fenvato.Core;
 using Fenvato.DataServices.Helper;
 using Fenvato.DataServices.NewSearchBookService.Book;
 using Fenvato.DataServices.NewSearchBookService.Search;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 using Fenvato.Core.Domain.Pnr;
 using Fenvato.Core.Domain;
 using Caliburn.Micro;

@@ -18,7 +18,7 @@ using Fenvato.DataServices.NewSearchBookService.Book;
 using Fenvato.Core.Exceptions;
 using Fenvato.Core.Helpers;
 using Fenvato.Tracking.Interfaces;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.Controls.ViewModels
 {

@@ -6,10 +6,8 @@ using Caliburn.Micro;
 using Fenvato.Controls.Events;
 using Fenvato.Controls.Events.ViewModelEvents;
 using Fenvato.Controls.Factories;
-using Fenvato.Controls.Interfaces;
 using Fenvato.Controls.Models;
 using Fenvato.Controls.Services.Data.HotelData.Interfaces;
-using Fenvato.Core.Extensions;
 using Fenvato.Core.Interfaces;
 using Fenvato.Core.Services;
 

@@ -6,7 +6,7 @@ namespace Fenvato.Controls.ViewModels {
   using Fenvato.Controls.Services.ApplicationDispatcher;
   using Fenvato.Core.Domain;
   using Fenvato.Core.Events;
-  using Fenvato.Core.Extensions;
+  using TripQuoteChangedEvent = Fenvato.Controls.Events.ViewModelEvents.TripQuoteChangedEvent;
   using Fenvato.Core.Services;
   using Fenvato.DataServices.NewSearchBookService.Search;
 

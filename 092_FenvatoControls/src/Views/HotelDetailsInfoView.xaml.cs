@@ -35,22 +35,22 @@ public partial class HotelDetailsInfoView : UserControl
 
         _amenitiesText = new Dictionary<TopAmenityType, Paragraph>
         {
-            { TopAmenityType.ShuttleBus, AirportShuttleText },
-            { TopAmenityType.TopAmenityBreakFastInclude, BreakfastIncludedText },
+            { TopAmenityType.AirportShuttle, AirportShuttleText },
+            { TopAmenityType.BreakfastIncluded, BreakfastIncludedText },
             { TopAmenityType.FitnessCenter, FitnessCenterText },
-            { TopAmenityType.FreeParking, FreeParkingText },
+            { TopAmenityType.Parking, FreeParkingText },
             { TopAmenityType.Pool, PoolText },
-            { TopAmenityType.Wireless, FreeWifiText }
+            { TopAmenityType.Wifi, FreeWifiText }
         };
 
         _amenitiesTextOffsets = new Dictionary<TopAmenityType, FrameworkElement>
         {
-            { TopAmenityType.ShuttleBus, AirportShuttleTextOffset },
-            { TopAmenityType.TopAmenityBreakFastInclude, BreakfastTextOffset },
+            { TopAmenityType.AirportShuttle, AirportShuttleTextOffset },
+            { TopAmenityType.BreakfastIncluded, BreakfastTextOffset },
             { TopAmenityType.FitnessCenter, FitnessCenterTextOffset },
-            { TopAmenityType.FreeParking, ParkingTextOffset },
+            { TopAmenityType.Parking, ParkingTextOffset },
             { TopAmenityType.Pool, PoolTextOffset },
-            { TopAmenityType.Wireless, WifiTextOffset }
+            { TopAmenityType.Wifi, WifiTextOffset }
         };
     }
 
@@ -247,16 +247,16 @@ public partial class HotelDetailsInfoView : UserControl
             MarkupFillCell(PoolImages, PoolImagesHiddenYes, PoolImagesHiddenNo,
                 topAmenities[TopAmenityType.Pool], TopAmenityType.Pool);
             MarkupFillCell(BreakfastIncludedImages, BreakfastIncludedImagesHiddenYes, BreakfastIncludedImagesHiddenNo,
-                topAmenities[TopAmenityType.TopAmenityBreakFastInclude], TopAmenityType.TopAmenityBreakFastInclude);
+                topAmenities[TopAmenityType.BreakfastIncluded], TopAmenityType.BreakfastIncluded);
             MarkupFillCell(FitnessCenterImages, FitnessCenterImagesHiddenYes, FitnessCenterImagesHiddenNo,
                 topAmenities[TopAmenityType.FitnessCenter], TopAmenityType.FitnessCenter);
             MarkupFillCell(FreeWifiImages, FreeWifiImagesHiddenYes, FreeWifiImagesHiddenNo,
-                topAmenities[TopAmenityType.Wireless], TopAmenityType.Wireless);
+                topAmenities[TopAmenityType.Wifi], TopAmenityType.Wifi);
             MarkupFillCell(FreeParkingImages, FreeParkingImagesHiddenYes, FreeParkingImagesHiddenNo,
-                topAmenities[TopAmenityType.FreeParking], TopAmenityType.FreeParking);
+                topAmenities[TopAmenityType.Parking], TopAmenityType.Parking);
             MarkupFillCell(FreeAirportShuttleImages, FreeAirportShuttleImagesHiddenYes,
-                FreeAirportShuttleImagesHiddenNo, topAmenities[TopAmenityType.ShuttleBus],
-                TopAmenityType.ShuttleBus);
+                FreeAirportShuttleImagesHiddenNo, topAmenities[TopAmenityType.AirportShuttle],
+                TopAmenityType.AirportShuttle);
 
             if (Tabs.ActualWidth > NormaSizeWidth)
             {
@@ -781,7 +781,7 @@ public partial class HotelDetailsInfoView : UserControl
     {
         var inlines = _amenitiesText[type].Inlines;
 
-        if (type == TopAmenityType.FreeParking ||
+        if (type == TopAmenityType.Parking ||
             type == TopAmenityType.FitnessCenter ||
             type == TopAmenityType.Pool)
         {

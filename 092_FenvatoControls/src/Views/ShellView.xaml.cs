@@ -9,7 +9,6 @@ using System.Windows.Interactivity;
 using System.Windows.Interop;
 using Fenvato.Controls.Behaviors;
 using Fenvato.Controls.Bootstrapping;
-using Fenvato.Controls.Eventing;
 using Fenvato.Controls.Extensions;
 using Fenvato.Controls.ViewModels;
 using Fenvato.Core.Domain;

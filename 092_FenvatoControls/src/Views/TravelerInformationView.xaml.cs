@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Fenvato.Controls.Eventing;
 
 namespace Fenvato.Controls.Views
 {

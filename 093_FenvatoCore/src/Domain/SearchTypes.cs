@@ -17,9 +17,6 @@ namespace Fenvato.Core.Domain
         Rail,
         SimpleHotelSearch,
         SearchByCity,
-        SearchByCoordinates,
-        WithRateCodes,
-        WithTravelscreenPreferences,
         CityCode,
         Geocode,
         CheapestRate,
@@ -32,6 +29,10 @@ namespace Fenvato.Core.Domain
         SpecialProgramSearch,
         HousekeepingQuickSearch,
         CityQuickSearch,
-        Location
+        Location,
+        // The names the search services use for the three kinds above.
+        SearchByCoordinates = ByCoordinates,
+        WithRateCodes = ByRateCodesSelection,
+        WithTravelscreenPreferences = ByTravelScreenPreferences
     }
 }

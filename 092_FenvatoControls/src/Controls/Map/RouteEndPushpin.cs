@@ -1,5 +1,4 @@
 using Fenvato.Core.Domain;
-using Fenvato.Core.Surrogates;
 
 namespace Fenvato.Controls.Controls.Map
 {

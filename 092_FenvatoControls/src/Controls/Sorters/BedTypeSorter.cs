@@ -51,7 +51,7 @@ namespace Fenvato.Controls.Controls.Sorters
                 new BedTypeOrderItem(7, BedType.Double, true),
                 new BedTypeOrderItem(8, BedType.Twin, true),
 
-                new BedTypeOrderItem(9, BedType.Sofa, null),
+                new BedTypeOrderItem(9, BedType.SofaBed, null),
                 new BedTypeOrderItem(10, BedType.SingleSofa, null),
                 new BedTypeOrderItem(11, BedType.TwinSofa, null),
                 new BedTypeOrderItem(12, BedType.DoubleSofa, null),
@@ -113,8 +113,8 @@ namespace Fenvato.Controls.Controls.Sorters
 
             // Accessible is read as a separate key in the same map; it selects the accessible King
             // to Twin ranks. For example, King plus Accessible gives 5 and plain King gives 1.
-            var isFirstAccessible = firstRateBedTypes.Keys.Contains(BedType.Accessible);
-            var isSecondAccessible = secondRateBedTypes.Keys.Contains(BedType.Accessible);
+            var isFirstAccessible = firstRateBedTypes.Keys.Contains(BedType.AccessibleRoom);
+            var isSecondAccessible = secondRateBedTypes.Keys.Contains(BedType.AccessibleRoom);
 
             var firstOrder =
                 BedTypesAscending.FirstOrDefault(x => x.IsMatch(firstRateBedType, isFirstAccessible));

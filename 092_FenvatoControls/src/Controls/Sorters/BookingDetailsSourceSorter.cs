@@ -1,6 +1,6 @@
 namespace Fenvato.Controls.Controls.Sorters
 {
-    using Models.Booking;
+    using Fenvato.Controls.Models.Booking;
 
     using System.Collections;
     using System.Collections.Generic;

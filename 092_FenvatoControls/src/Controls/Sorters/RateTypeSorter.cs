@@ -35,10 +35,10 @@ namespace Fenvato.Controls.Controls.Sorters
 
         private static readonly List<RateType> CustomOrderAscending = new List<RateType>
         {
-            RateType.Corporate,
-            RateType.Consortia,
+            RateType.Negotiated,
+            RateType.Consortium,
             RateType.Other,
-            RateType.FenvaTo,
+            RateType.Exclusive,
             RateType.Unknown
         };
 

@@ -6,17 +6,16 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using Fenvato.Controls.Controls.Terminal.CommandFilter;
 using Fenvato.Controls.Controls.Terminal.KeyProcessing;
 using Fenvato.Controls.Events.Args;
 using Fenvato.Controls.Extensions;
 using Fenvato.Controls.Models.Terminal.AbstractCommands;
 using Fenvato.Controls.Models.Terminal.Commands1GV;
-using Fenvato.Controls.Tools;
 using Fenvato.Controls.Views;
 using Fenvato.Core.Tracking;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 using CommandEventArgs = Fenvato.Controls.Models.Terminal.CommandEventArgs;
+using CommandPrefixEventArgs = Fenvato.Controls.Models.Terminal.CommandPrefixEventArgs;
 
 namespace Fenvato.Controls.Controls.Terminal
 {

@@ -10,7 +10,7 @@ using Fenvato.Controls.Controls.Terminal.Paragraphs;
 using Fenvato.Controls.Events.Args;
 using Fenvato.Controls.Extensions;
 using Fenvato.Core.Tracking;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.Controls.Controls.Terminal
 {
@@ -219,12 +219,31 @@ namespace Fenvato.Controls.Controls.Terminal
             MoveCaret();
         }
 
-        public void Clear(bool needPrompt = true)
+        public void Clear(bool needPrompt = true, bool raiseTextChanged = true)
         {
-            doc.ClearBlocks();
-            if (needPrompt)
+            // Without raiseTextChanged, the clearing raises no TextChanged.
+            suppressTextChanged = !raiseTextChanged;
+            try
             {
-                doc.AddPrompt();
+                doc.ClearBlocks();
+                if (needPrompt)
+                {
+                    doc.AddPrompt();
+                }
+            }
+            finally
+            {
+                suppressTextChanged = false;
+            }
+        }
+
+        private bool suppressTextChanged;
+
+        protected override void OnTextChanged(TextChangedEventArgs e)
+        {
+            if (!suppressTextChanged)
+            {
+                base.OnTextChanged(e);
             }
         }
 

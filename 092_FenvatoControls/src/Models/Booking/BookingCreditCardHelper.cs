@@ -26,47 +26,47 @@ namespace Fenvato.Controls.Models.Booking
 
             if (IsAmericanExpress(cardNumber))
             {
-                return CreditCardCommandType.AmericanExpress;
+                return CreditCardCommandType.AX;
             }
 
             // Must come before Maestro: 5610 and 56022x also start with 56, which Maestro claims.
             if (IsBankcard(cardNumber))
             {
-                return CreditCardCommandType.Bankcard;
+                return CreditCardCommandType.BC;
             }
 
             // Must also come before Maestro: 6011, 622126-622925 and 644-649 fall inside Maestro's
             // 60-64 range.
             if (IsDiscover(cardNumber))
             {
-                return CreditCardCommandType.Discover;
+                return CreditCardCommandType.DS;
             }
 
             if (IsJcb(cardNumber))
             {
-                return CreditCardCommandType.Jcb;
+                return CreditCardCommandType.JC;
             }
 
             if (IsMaestro(cardNumber))
             {
-                return CreditCardCommandType.Maestro;
+                return CreditCardCommandType.MA;
             }
 
             if (IsMastercard(cardNumber))
             {
-                return CreditCardCommandType.Mastercard;
+                return CreditCardCommandType.MC;
             }
 
             // Must come before Visa, since every Visa Electron prefix starts with 4 and would
             // otherwise be reported as Visa.
             if (IsVisaElectron(cardNumber))
             {
-                return CreditCardCommandType.VisaElectron;
+                return CreditCardCommandType.EV;
             }
 
             if (IsVisa(cardNumber))
             {
-                return CreditCardCommandType.Visa;
+                return CreditCardCommandType.VI;
             }
 
             return null;
@@ -196,31 +196,31 @@ namespace Fenvato.Controls.Models.Booking
             bool validNumber = false;
             // Equals on the nullable compares the wrapped value, so a null cardType matches no
             // brand here.
-            if (cardType.Equals(CreditCardCommandType.Bankcard))
+            if (cardType.Equals(CreditCardCommandType.BC))
             {
                 validNumber = (cardNumber.Length == 16);
             }
-            else if (cardType.Equals(CreditCardCommandType.Discover))
+            else if (cardType.Equals(CreditCardCommandType.DS))
             {
                 validNumber = (cardNumber.Length == 16);
             }
-            else if (cardType.Equals(CreditCardCommandType.Jcb))
+            else if (cardType.Equals(CreditCardCommandType.JC))
             {
                 validNumber = (cardNumber.Length >= 15 && cardNumber.Length <= 19);
             }
-            else if (cardType.Equals(CreditCardCommandType.Maestro))
+            else if (cardType.Equals(CreditCardCommandType.MA))
             {
                 validNumber = (cardNumber.Length > 12 && cardNumber.Length <= 19);
             }
-            else if (cardType.Equals(CreditCardCommandType.Mastercard))
+            else if (cardType.Equals(CreditCardCommandType.MC))
             {
                 validNumber = (cardNumber.Length == 16);
             }
-            else if (cardType.Equals(CreditCardCommandType.Visa))
+            else if (cardType.Equals(CreditCardCommandType.VI))
             {
                 validNumber = (cardNumber.Length > 12 && cardNumber.Length <= 19);
             }
-            else if (cardType.Equals(CreditCardCommandType.AmericanExpress))
+            else if (cardType.Equals(CreditCardCommandType.AX))
             {
                 validNumber = (cardNumber.Length == 15);
             }
@@ -228,11 +228,11 @@ namespace Fenvato.Controls.Models.Booking
             {
                 validNumber = (cardNumber.Length == 15);
             }
-            else if (cardType.Equals(CreditCardCommandType.CarteBlanche))
+            else if (cardType.Equals(CreditCardCommandType.BL))
             {
                 validNumber = (cardNumber.Length == 14);
             }
-            else if (cardType.Equals(CreditCardCommandType.DinersClub))
+            else if (cardType.Equals(CreditCardCommandType.DC))
             {
                 validNumber = (cardNumber.Length == 14);
             }
@@ -244,7 +244,7 @@ namespace Fenvato.Controls.Models.Booking
             {
                 validNumber = (cardNumber.Length == 16);
             }
-            else if (cardType.Equals(CreditCardCommandType.VisaElectron))
+            else if (cardType.Equals(CreditCardCommandType.EV))
             {
                 validNumber = (cardNumber.Length > 12 && cardNumber.Length <= 19);
             }

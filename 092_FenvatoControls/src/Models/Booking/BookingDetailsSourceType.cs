@@ -13,5 +13,7 @@ namespace Fenvato.Controls.Models.Booking
         DefaultTableData,
 
         Unknown,
+        IssuingAgent,
+        Profile
     }
 }

@@ -171,7 +171,7 @@ namespace Fenvato.Controls.Models.Hotels
 		public void ShowTravelScreenPreferencesPopup(TravelScreenPreferencesType? tscType, SearchTypes? searchType)
 		{
 			var searchPerformedWithMessage = string.Empty;
-			if (tscType.HasValue && tscType != TravelScreenPreferencesType.None)
+			if (tscType.HasValue && tscType != TravelScreenPreferencesType.NotAvailable)
 			{
 				this.IsTravelScreenPrefsVisible = true;
 				this.TravelScreenPrefsNotAllowed = false;
@@ -221,7 +221,7 @@ namespace Fenvato.Controls.Models.Hotels
 			this.IsTravelScreenPrefsVisible = true;
 			this.TravelScreenPrefsNotAllowed = true;
 			// None is stored here, so a later Off state shows no type name.
-			this.lastTravelScreenPreferencesType = TravelScreenPreferencesType.None;
+			this.lastTravelScreenPreferencesType = TravelScreenPreferencesType.NotAvailable;
 			this.CurrentState = StateOn;
 			this.SuggestedState = StateOff;
 			this.SearchPerformedWithText = SearchPerformedWith;
@@ -236,7 +236,7 @@ namespace Fenvato.Controls.Models.Hotels
 		}
 
 		private static string TscPrefTypeString(TravelScreenPreferencesType tscType) =>
-			tscType == TravelScreenPreferencesType.None ? string.Empty : tscType.ToString();
+			tscType == TravelScreenPreferencesType.NotAvailable ? string.Empty : tscType.ToString();
 
 		[field: NonSerialized]
 		public event PropertyChangedEventHandler PropertyChanged;

@@ -68,6 +68,24 @@ namespace Fenvato.Controls.Models.Terminal
         /// constant.
         /// </summary>
         [Description(PredefinedMessages.InvalidHovContext)]
-        InvalidRateSelectionContext
+        InvalidRateSelectionContext,
+
+        [Description("No hotel selected")]
+        HotelRetailNoSelectedHotel,
+
+        [Description("Hotel details not loaded")]
+        RetailHotelNotLoaded,
+
+        [Description(PredefinedMessages.EnteredValueIsOutOfScope)]
+        InvalidMessageFormat,
+
+        [Description(PredefinedMessages.InvalidCurrencyCode)]
+        RequestedCurrencyIsInvalidValue,
+
+        /// <summary>
+        /// The command ran but reports a warning; the text is the result's own message.
+        /// </summary>
+        [Description("")]
+        WarningMessage
     }
 }

@@ -1,4 +1,3 @@
-using Fenvato.DataServices.NewSearchBookService.Entities;
 
 namespace Fenvato.Controls.Models.Terminal
 {

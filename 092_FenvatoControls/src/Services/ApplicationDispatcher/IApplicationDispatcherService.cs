@@ -24,6 +24,6 @@ namespace Fenvato.Controls.Services.ApplicationDispatcher
         /// <summary>
         /// waitForResult chooses between the blocking and the non-blocking path.
         /// </summary>
-        void ExecuteOnUiThread(Action action, bool waitForResult);
+        void ExecuteOnUiThread(Action action, bool waitForResult = true);
     }
 }

@@ -56,7 +56,7 @@ namespace Fenvato.Controls.Services.MessageExchange
         private void Init1PMessageProcessing()
         {
             loggingService.LogInfo();
-            tcpMbus = TcpSocketMessageBusFactory.GetInstance(MessageBusHost.NonWorldspan, MessageBusHost.Worldspan);
+            tcpMbus = TcpSocketMessageBusFactory.GetInstance(MessageBusHost.TmcGuiWorldSpan, MessageBusHost.WorldSpan);
             // An incoming search message raises ActivateWindowEvent on the UI thread, because the
             // bus callback may arrive on another thread and window activation must run on the
             // dispatcher.

@@ -10,5 +10,9 @@ namespace Fenvato.Controls.Controls.Terminal.Paragraphs
         public CustomTagMessageParagraph()
         {
         }
+
+        internal CustomTagMessageParagraph(string text) : base(text)
+        {
+        }
     }
 }

@@ -54,7 +54,7 @@ namespace Fenvato.Controls.Models.Terminal.Commands1GV
         {
             get
             {
-                return ClientFileType.ClientBusiness;
+                return ClientFileType.Business;
             }
         }
 

@@ -27,7 +27,7 @@ namespace Fenvato.Controls.Models.Terminal.Commands1P
             // constructor, so the parameterless one leaves it false.
             this.NeedSelectHotel =
                 parser.GetPreliminaryHaCommandType(commandText) != 
-                HaCommandParsedType.HaGeneral;
+                HaCommandParsedType.LongSearch;
         }
         #endregion Constructors
 

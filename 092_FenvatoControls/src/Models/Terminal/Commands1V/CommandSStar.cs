@@ -127,23 +127,23 @@ namespace Fenvato.Controls.Models.Terminal.Commands1V
             {
                 if (!this.IsValid)
                 {
-                    return ClientFileType.None;
+                    return ClientFileType.Unknown;
                 }
 
                 if (!string.IsNullOrEmpty(this.BusinessTitle))
                 {
                     if (!string.IsNullOrEmpty(this.PersonalTitle))
                     {
-                        return ClientFileType.ClientPersonal;
+                        return ClientFileType.Personal;
                     }
                     else
                     {
-                        return ClientFileType.ClientBusiness;
+                        return ClientFileType.Business;
                     }
                 }
                 else
                 {
-                    return ClientFileType.AgencyScreen;
+                    return ClientFileType.Agency;
                 }
             }
         }

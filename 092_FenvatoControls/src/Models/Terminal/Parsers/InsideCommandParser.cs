@@ -297,6 +297,37 @@ namespace Fenvato.Controls.Models.Terminal.Parsers
             return bookingInfo;
         }
 
+        /// <summary>
+        /// Parses the entry as ParseCommand does; what the entry leaves out (the card, the
+        /// frequent guest number, the corporate discount number) is taken from the preferences.
+        /// </summary>
+        public IBookingInfo ParseCommandWithBookingPreferences(string command, IBookingPreferences preferences, Dictionary<ModifierType, object> bookingModifiers = null)
+        {
+            var bookingInfo = ParseCommand(command, bookingModifiers);
+            if (bookingInfo == null || preferences == null)
+            {
+                return bookingInfo;
+            }
+
+            if (bookingInfo.FormOfPayment != FormOfPayment.CreditCard && preferences.CreditCard != null)
+            {
+                bookingInfo.CreditCardDetails = preferences.CreditCard;
+                bookingInfo.FormOfPayment = FormOfPayment.CreditCard;
+            }
+
+            if (string.IsNullOrEmpty(bookingInfo.FrequentGuestNumber))
+            {
+                bookingInfo.FrequentGuestNumber = preferences.FrequentGuestNumber;
+            }
+
+            if (string.IsNullOrEmpty(bookingInfo.CorporateDiscountNumber))
+            {
+                bookingInfo.CorporateDiscountNumber = preferences.CorporateDiscountNumber;
+            }
+
+            return bookingInfo;
+        }
+
         #region Private members
         /// <summary>
         /// A card takes priority over an agency number; null when neither option is present.
@@ -306,7 +337,7 @@ namespace Fenvato.Controls.Models.Terminal.Parsers
             if (PaymentDetailsRegex.IsMatch(command))
                 return FormOfPayment.CreditCard;
 
-            return PaymentIataNumber.IsMatch(command) ? FormOfPayment.Iata : (FormOfPayment?)null;
+            return PaymentIataNumber.IsMatch(command) ? FormOfPayment.AgencyGuarantee : (FormOfPayment?)null;
         }
 
         /// <summary>

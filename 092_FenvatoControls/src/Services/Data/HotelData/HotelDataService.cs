@@ -3,17 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Caliburn.Micro;
-using Fenvato.Controls.Attributes;
 using Fenvato.Controls.Enums;
 using Fenvato.Controls.Events;
-using Fenvato.Controls.Events.CommandHandling;
 using Fenvato.Controls.Events.ViewModelEvents;
+using Fenvato.Core.Events;
 using Fenvato.Controls.Factories.Interfaces;
 using Fenvato.Controls.Models;
 using Fenvato.Controls.Models.Entities;
 using Fenvato.Controls.Services.CommandHandling.Common;
 using Fenvato.Controls.Services.Data.HotelData.Interfaces;
-using Fenvato.Core.Constants;
 using Fenvato.Core.Domain;
 using Fenvato.Core.Exceptions;
 using Fenvato.Core.Helpers;
@@ -24,7 +22,7 @@ using Fenvato.Core.Services.SearchParser.Exceptions;
 using Fenvato.Core.Settings.Interfaces;
 using Fenvato.DataServices.NewSearchBookService.Exceptions;
 using Fenvato.DataServices.NewSearchBookService.Search;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 
 namespace Fenvato.Controls.Services.Data.HotelData
 {
@@ -504,7 +502,7 @@ namespace Fenvato.Controls.Services.Data.HotelData
             var filteredHotels = hotelFilteringStrategy.FilterHotels(currentHotels, hotelFilteringParameters).ToList();
             var sortType = hotelSortingStrategy.SelectSortType(currentHotels, hotelSortingParameters.SelectedSortType);
             // An unspecified order sorts ascending.
-            var sortOrder = hotelSortingParameters.SelectedSortOrder == SortOrder.Unspecified ? SortOrder.Ascending : hotelSortingParameters.SelectedSortOrder;
+            var sortOrder = hotelSortingParameters.SelectedSortOrder == SortOrder.None ? SortOrder.Ascending : hotelSortingParameters.SelectedSortOrder;
 
             if (!string.IsNullOrEmpty(CurrentAddressParameters?.PostalCode))
             {
@@ -736,7 +734,7 @@ namespace Fenvato.Controls.Services.Data.HotelData
                     var currentSearchParameters = searchService.CurrentSearchParameters;
                     // For a rate-code search, every requested code is recorded as having no
                     // hotels, so RateCodesWithoutHotelsUsedForCurrentSearch lists them all.
-                    if (currentSearchParameters.SearchType == SearchTypes.RateCode)
+                    if (currentSearchParameters.SearchType == SearchTypes.WithRateCodes)
                     {
                         var allRates = currentSearchParameters.RateCodeChunksForSearch?.SelectMany(chunk => chunk.Select(code => code.Code)).ToList() ?? new List<string>();
                         previousSearchResult = new HotelSearchResult
@@ -755,14 +753,14 @@ namespace Fenvato.Controls.Services.Data.HotelData
                 {
                     // The empty value only acts as a marker for the error event to offer similar
                     // places.
-                    exception.Messages.Add(SmartpointExceptionType.SimilarPlaces, string.Empty);
+                    exception.Messages.Add(SmartpointExceptionType.SimilarNamesExist, string.Empty);
                 }
 
                 eventAggregator.PublishOnUIThread(new HostErrorEvent(notFoundExceptionMessages, exception));
 
-                if (exception.Messages.ContainsKey(SmartpointExceptionType.TravelScreenPreferencesException))
+                if (exception.Messages.ContainsKey(SmartpointExceptionType.PostalCodeWithTravelScreenPrefs))
                 {
-                    var message = exception.Messages[SmartpointExceptionType.TravelScreenPreferencesException];
+                    var message = exception.Messages[SmartpointExceptionType.PostalCodeWithTravelScreenPrefs];
                     eventAggregator.PublishOnUIThread(new TravelscreenPreferencesUsageNotification(message));
                 }
 
@@ -1011,7 +1009,7 @@ namespace Fenvato.Controls.Services.Data.HotelData
             eventAggregator.PublishOnUIThread(new HotelsSearchParametersParsedEvent());
 
             // Rate-code and nearby searches do not queue the "codes included" message.
-            if (searchType != SearchTypes.RateCode && searchType != SearchTypes.NearbyHotels)
+            if (searchType != SearchTypes.WithRateCodes && searchType != SearchTypes.SearchByCoordinates)
             {
                 SendSearchInformationalMessage();
             }

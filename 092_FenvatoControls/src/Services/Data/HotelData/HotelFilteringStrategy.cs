@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Fenvato.Controls.Extentions;
 using Fenvato.Controls.Models;
 using Fenvato.Controls.Models.Entities;
 using Fenvato.Controls.Services.Data.HotelData.Interfaces;

@@ -78,7 +78,7 @@ namespace Fenvato.Controls.Services.Data.HotelData
         public IEnumerable<HotelInfoDisplayModel> SortHotels(IEnumerable<HotelInfoDisplayModel> hotels, HotelSortType sortType, SortOrder sortOrder)
         {
             // Unsorted returns the input sequence as given, not a copy.
-            if (sortOrder == SortOrder.Unsorted)
+            if (sortOrder == SortOrder.None)
             {
                 return hotels;
             }

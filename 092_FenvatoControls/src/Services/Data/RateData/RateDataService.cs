@@ -14,7 +14,7 @@ using Fenvato.Core.Events;
 using Fenvato.Core.Interfaces;
 using Fenvato.Core.Interfaces.Models;
 using Fenvato.DataServices.NewSearchBookService.Search;
-using Fenvato.Tracking.Telemetry;
+using static Fenvato.Tracking.Telemetry;
 using TripQuoteChangedEvent = Fenvato.Controls.Events.ViewModelEvents.TripQuoteChangedEvent;
 
 namespace Fenvato.Controls.Services.Data.RateData
@@ -324,17 +324,17 @@ namespace Fenvato.Controls.Services.Data.RateData
 		{
 			switch (args.Action)
 			{
-				case TripQuoteAction.Added:
+				case TripQuoteAction.Add:
 					// Only additions and removals change a rate's quoted mark. The other known
 					// actions just fall through to the republish below.
 					args.NewItems?.ToList().ForEach(UpdateTripQuoteAddedRate);
 					break;
-				case TripQuoteAction.Removed:
+				case TripQuoteAction.Remove:
 					args.OldItems?.ToList().ForEach(UpdateTripQuoteAddedRate);
 					break;
-				case TripQuoteAction.Replaced:
-				case TripQuoteAction.Moved:
-				case TripQuoteAction.Updated:
+				case TripQuoteAction.Replace:
+				case TripQuoteAction.Move:
+				case TripQuoteAction.Update:
 				case TripQuoteAction.Reset:
 					break;
 				default:

@@ -37,7 +37,7 @@ namespace Fenvato.Controls.Services.CommandHandling.OneGV.CommandHandlers.Handle
                 // Success requires a parsed command of type Logging that succeeded; anything else,
                 // including a null parse, gives a warning.
                 var response = hotelRetailCommand != null && 
-                               hotelRetailCommand.CommandType == HotelRetailCommandType.Logging &&
+                               hotelRetailCommand.CommandType == HotelRetailCommandType.HotelRetailLogging &&
                                hotelRetailCommand.IsSuccess ?
                         CommandResponse.Success : CommandResponse.WarningMessage;
 
@@ -58,7 +58,7 @@ namespace Fenvato.Controls.Services.CommandHandling.OneGV.CommandHandlers.Handle
 
             switch (command.State)
             {
-                case HotelRetailCommandState.Enable:
+                case HotelRetailCommandState.On:
                     // The Seq modifier selects the Seq logger; without it enabling falls back to
                     // the file logger.
                     if (command.Modifiers.Contains(HotelRetailCommandModifier.SeqLoggingModifier))
@@ -70,7 +70,7 @@ namespace Fenvato.Controls.Services.CommandHandling.OneGV.CommandHandlers.Handle
                         loggingService.EnableFileLogger();
                     }
                     break;
-                case HotelRetailCommandState.Disable:
+                case HotelRetailCommandState.Off:
                     loggingService.DisableLogger();
                     break;
                 default:

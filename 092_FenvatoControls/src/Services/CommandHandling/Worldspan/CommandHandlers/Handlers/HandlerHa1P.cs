@@ -55,13 +55,13 @@ namespace Fenvato.Controls.Services.CommandHandling.Worldspan.CommandHandlers.Ha
 
             switch (type)
             {
-                case HaCommandParsedType.SelectLine:
+                case HaCommandParsedType.LineSelect:
                     return await SelectLine(command.CommandText);
-                case HaCommandParsedType.UpdateSearch:
+                case HaCommandParsedType.ShortSearch:
                     return await UpdateSearchWithNewData(command.CommandText);
-                case HaCommandParsedType.NewSearch:
+                case HaCommandParsedType.LongSearch:
                     return NewSearch(command.CommandText);
-                case HaCommandParsedType.ChangeCurrency:
+                case HaCommandParsedType.CurrencyChange:
                     return await ChangeCurrency(command.CommandText);
                 default:
                     // Any classification not listed here is rejected with an ArgumentException

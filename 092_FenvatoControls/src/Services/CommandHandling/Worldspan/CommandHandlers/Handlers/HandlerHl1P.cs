@@ -42,13 +42,13 @@ namespace Fenvato.Controls.Services.CommandHandling.Worldspan.CommandHandlers.Ha
 					StatisticTrackingService.AppSearchLifetimeEventTrackingDependency.Restart();
 					this.eventAggregator.PublishOnUIThread(new TerminalHotelsLoadRequestedEvent { CommandText = command.CommandText });
 					break;
-				case HlCommandType.UpdateSearch:
+				case HlCommandType.UpdateModifiers:
 					this.eventAggregator.PublishOnUIThread(new UpdateHotelSearchEvent(command.CommandText));
 					break;
-				case HlCommandType.PagedDisplay:
+				case HlCommandType.GoToBeginning:
 					this.eventAggregator.PublishOnUIThread(new HotelsGridNavigationEvent(NavigationDirection.PageHome));
 					break;
-                case HlCommandType.ChangeCurrency:
+                case HlCommandType.CurrencyChange:
                     // An empty capture falls back to the agency currency, and to USD when no
                     // agency info is loaded.
                     string currency = this.currencyChangePattern.Match(command.CommandText).Groups["currency"]?.Value;
@@ -71,14 +71,14 @@ namespace Fenvato.Controls.Services.CommandHandling.Worldspan.CommandHandlers.Ha
             // a search.
             if (this.currencyChangePattern.IsMatch(command.CommandText))
             {
-                return HlCommandType.ChangeCurrency;
+                return HlCommandType.CurrencyChange;
             }
 
 			switch (command.Parameters?.Trim())
 			{
 				case null:
 				case "":
-					return HlCommandType.PagedDisplay;
+					return HlCommandType.GoToBeginning;
 				case "*":
 					// FullListDisplay has no case in HandleAsync and simply returns Success.
 					return HlCommandType.FullListDisplay;
@@ -88,7 +88,7 @@ namespace Fenvato.Controls.Services.CommandHandling.Worldspan.CommandHandlers.Ha
 			// refined instead of a new one being started.
 			if (string.IsNullOrWhiteSpace(CommandTokenizer1P.TokenizeCommand(command.CommandText).MainPart))
 			{
-				return HlCommandType.UpdateSearch;
+				return HlCommandType.UpdateModifiers;
 			}
 
 			return HlCommandType.NewSearch;

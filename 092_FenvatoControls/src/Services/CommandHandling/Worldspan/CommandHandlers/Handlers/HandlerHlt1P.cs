@@ -7,7 +7,6 @@ namespace Fenvato.Controls.Services.CommandHandling.Worldspan.CommandHandlers.Ha
 	using Fenvato.Controls.Events.ViewModelEvents.EventExtensions;
 	using Fenvato.Controls.Models.Terminal;
 	using Fenvato.Controls.Models.Terminal.Commands1P;
-	using Fenvato.Controls.Models.Terminal.Responses;
 	using Fenvato.Controls.Services.CommandHandling.Common;
 
 	using global::Caliburn.Micro;

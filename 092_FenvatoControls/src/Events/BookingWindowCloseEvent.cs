@@ -1,0 +1,9 @@
+namespace Fenvato.Controls.Events
+{
+    /// <summary>
+    /// The booking window is to close.
+    /// </summary>
+    public class BookingWindowCloseEvent : IControlEvent
+    {
+    }
+}

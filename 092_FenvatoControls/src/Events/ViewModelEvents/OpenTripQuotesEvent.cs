@@ -1,0 +1,9 @@
+namespace Fenvato.Controls.Events.ViewModelEvents
+{
+    /// <summary>
+    /// The trip quotes window is to open.
+    /// </summary>
+    public class OpenTripQuotesEvent : IControlEvent
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fenvato.Controls.Events.ViewModelEvents
+{
+    /// <summary>
+    /// The progress of the hotel search has changed.
+    /// </summary>
+    public class UpdateHotelsLoadingStatusEvent : IControlEvent
+    {
+    }
+}
