@@ -388,12 +388,12 @@ namespace Fenvato.PolicyProvider.Demo
                 }
                 else
                 {
-                    // When a vendor is marked both banned and risky, the Banned status takes
+                    // When a vendor is marked both banned and risky, the Prohibited status takes
                     // precedence.
                     airPolicies.Add(new HighlightingWarningRuleModel
                     {
                         WarningType = WarningType.Neutral,
-                        Status = isBanned ? WarningStatus.Banned : WarningStatus.Risky,
+                        Status = isBanned ? WarningStatus.Prohibited : WarningStatus.Risk,
                         VendorCode = vendorCode,
                         Message = warningMessage,
                         AssociatedAirports = new List<string>()
@@ -415,11 +415,11 @@ namespace Fenvato.PolicyProvider.Demo
             // ranking rules.
             if (currentNode != null)
             {
-                // A missing isPreferred attribute gives NotSet. For example, "true" gives
-                // Preferred and "false" gives NotPreferred.
+                // A missing isPreferred attribute gives Neutral. For example, "true" gives
+                // Preferred and "false" gives NonPreferred.
                 RankingStatus rankingStatus = (currentNode.Attributes["isPreferred"] != null) ?
-                                              ((Convert.ToBoolean(currentNode.Attributes["isPreferred"].Value)) ? RankingStatus.Preferred : RankingStatus.NotPreferred) :
-                                              RankingStatus.NotSet;
+                                              ((Convert.ToBoolean(currentNode.Attributes["isPreferred"].Value)) ? RankingStatus.Preferred : RankingStatus.NonPreferred) :
+                                              RankingStatus.Neutral;
 
                 if (airPolicies == null)
                 {

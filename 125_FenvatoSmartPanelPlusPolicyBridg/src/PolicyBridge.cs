@@ -315,7 +315,7 @@ namespace Fenvato.SmartPanelPlus.PolicyBridge
         /// <param name="displayNotifications">True to display notification, False to not</param>
         private void SetAirLegPreferences(AirPreferencingRuleModel preferencingRules, ITemplateModel currentTemplate, Gds currentGds, bool displayNotifications)
         {
-            currentTemplate.AirSearchAction = preferencingRules.SearchAction;
+            currentTemplate.AirSearchAction = preferencingRules.SearchAction as System.Action<List<IAirLegModel>>;
             SetAirLegPreferences(preferencingRules, currentTemplate.AirSearchItinerary, currentGds, displayNotifications);
         }
 
@@ -449,9 +449,9 @@ namespace Fenvato.SmartPanelPlus.PolicyBridge
         private void SetCabinClasses(IAirLegModel airLeg, AirPreferencingRuleModel preferencingRules, Gds currentGds, bool displayNotifications)
         {
             var classOfServices = new Collection<TravelData.ClassOfService>();
-            // An Undefined preferred cabin leaves the leg untouched. Additional cabins are only
+            // An Unknown (unset) preferred cabin leaves the leg untouched. Additional cabins are only
             // read alongside a defined primary.
-            if (preferencingRules.LowCostFareSearch.PreferredClassOfService != ClassOfService.Undefined)
+            if (preferencingRules.LowCostFareSearch.PreferredClassOfService != ClassOfService.Unknown)
             {
                 ClassOfService classOfService = preferencingRules.LowCostFareSearch.PreferredClassOfService;
                 classOfServices.Add(classOfService);
@@ -524,13 +524,13 @@ namespace Fenvato.SmartPanelPlus.PolicyBridge
                 if (!string.IsNullOrEmpty(airLeg.AirAvailabilityModifiers.CarrierIncludeExclude))
                     switch (lowCostFareSearch.Routing[0].CarrierSearchItems[0].SearchType)
                     {
-                        case CarrierSearchType.Exclude:
+                        case CarrierSearchType.ExcludeCarrier:
                             airLeg.AirAvailabilityModifiers.SelectedCarrierValue = "E";
                             break;
-                        case CarrierSearchType.Include:
+                        case CarrierSearchType.IncludeCarrier:
                             airLeg.AirAvailabilityModifiers.SelectedCarrierValue = "I";
                             break;
-                        case CarrierSearchType.OnlyInclude:
+                        case CarrierSearchType.OnlySelectedCarrier:
                             airLeg.AirAvailabilityModifiers.SelectedCarrierValue = "O";
                             break;
                     }

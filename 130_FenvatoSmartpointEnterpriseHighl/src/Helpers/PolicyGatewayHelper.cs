@@ -8,6 +8,7 @@ using Fenvato.PolicyGateway.Models.Preferencing;
 using Fenvato.Smartpoint.CommonLibrary.Interfaces;
 using Fenvato.Smartpoint.Enterprise.Highlighting.Properties;
 using Fenvato.Smartpoint.Helpers.UI;
+using Fenvato.TravelData;
 
 namespace Fenvato.Smartpoint.Enterprise.Highlighting.Helpers
 {
@@ -94,11 +95,11 @@ namespace Fenvato.Smartpoint.Enterprise.Highlighting.Helpers
 			{
 				if (policyResponse.PreferencingRulesCollection.First() is AirPreferencingRuleModel preferencingRule
 				&& preferencingRule.LowCostFareSearch != null
-				&& preferencingRule.LowCostFareSearch.PreferredClassOfService != ClassOfService.Any)
+				&& preferencingRule.LowCostFareSearch.PreferredClassOfService != ClassOfService.Unknown)
 				{
 					// Apollo passes false to the cabin-code parser and every other GDS passes
 					// true.
-					string cabinCode = (UIHelper.Instance.CurrentSmartpointUserControl.CurrentConnectionType.Gds == Gds.Apollo ? ExtensionMethods.ParseToSimpleCabinCode(preferencingRule.LowCostFareSearch.PreferredClassOfService, false) : ExtensionMethods.ParseToSimpleCabinCode(preferencingRule.LowCostFareSearch.PreferredClassOfService, true));
+					string cabinCode = (UIHelper.Instance.CurrentSmartpointUserControl.CurrentConnectionType.Gds == Gds.Apollo ? PolicyGateway.Helpers.ExtensionMethods.ParseToSimpleCabinCode(preferencingRule.LowCostFareSearch.PreferredClassOfService, false) : PolicyGateway.Helpers.ExtensionMethods.ParseToSimpleCabinCode(preferencingRule.LowCostFareSearch.PreferredClassOfService, true));
 					cabinCodes.Add(cabinCode);
 					if (preferencingRule.MetadataCollection.Any(m => m.FieldName.Equals("AdditionalPreferredClassOfService")))
 					{

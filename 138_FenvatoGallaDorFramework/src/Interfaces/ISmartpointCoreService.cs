@@ -226,7 +226,7 @@ namespace Fenvato.GallaDor.Framework.Interfaces
         MessageBoxResult ShowMessageBox(string message, string caption, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult);
 
         /// <summary>Invokes a plugin command. NOTE that the InvokePluginCommandEventArgs.Parameters Dictionary contains a key/value pair where the Key is "PluginName" and the Value is the plugin name. This is, basically, for information purposes.</summary>
-        void InvokePluginCommand(string commandName, Dictionary<string, Object> parameters, HostPlugin hostPlugin);
+        void InvokePluginCommand(string commandName, Dictionary<string, Object> parameters, HostPlugin hostPlugin = null);
 
         /// <summary>Invokes a plugin command without parameters.</summary>
         void InvokePluginCommand(string commandName);

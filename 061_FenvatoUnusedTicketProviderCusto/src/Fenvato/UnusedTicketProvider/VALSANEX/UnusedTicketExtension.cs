@@ -12,7 +12,6 @@ using Microsoft.Practices.EnterpriseLibrary.Common.Utility;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.PNR;
 using Fenvato.Smartpoint.Helpers.UI;
-using Fenvato.Smartpoint.Utilities.AsyncHelpers;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 using Fenvato.UnusedTicketGateway.Interfaces;
