@@ -11,7 +11,6 @@ using Fenvato.Smartpanel.Core.Helpers;
 using Fenvato.Smartpanel.Core.Interfaces;
 using Fenvato.Smartpanel.Enumerations;
 using Fenvato.Smartpanel.Interfaces.Models;
-using Fenvato.Smartpanel.Interfaces.Models.UniversalModels;
 using Fenvato.Smartpanel.Models;
 using Fenvato.Smartpanel.Interfaces.Models.Air;
 using Fenvato.Smartpoint.Controls.Pnr;

@@ -22,6 +22,8 @@ using Fenvato.GallaDor.Container;
 using Fenvato.GallaDor.Framework.Interfaces;
 using Fenvato.TravelData.ContentBroker.Helpers;
 using Fenvato.TravelData.ContentBroker.Models;
+using ModifyAction = Fenvato.TravelData.ShoppingBroker.Models.ModifyAction;
+using ModifyOperationDetailModel = Fenvato.TravelData.ShoppingBroker.Models.ModifyOperationDetailModel;
 using Fenvato.TravelData.Factory;
 using Fenvato.Smartpanel.Enumerations;
 
@@ -186,7 +188,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail
         /// </summary>
         private void SelectRailTab()
         {
-            Dictionary<string, object> parameters = new Dictionary<string, object> { { "ModifyTabAction", ModifyTabAction.Select }, { "TabIds", new List<string> { railTabItemId } } };
+            Dictionary<string, object> parameters = new Dictionary<string, object> { { "ModifyTabAction", ModifyTabAction.Focus }, { "TabIds", new List<string> { railTabItemId } } };
             CoreHelper.Instance.InvokePluginCommand("SMARTPANEL_MODIFY_TAB", parameters, null);
         }
 
@@ -291,7 +293,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail
         private OperationModel CreateOperation(RailSearchModes currentSearchType)
         {
             OperationModel operationModel;
-            if (currentSearchType == RailSearchModes.ModifyItinerary)
+            if (currentSearchType == RailSearchModes.RailModifyMode)
             {
                 operationModel = new ModifyOperationModel()
                 {
@@ -399,10 +401,10 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail
                     {
                         // Sections print in a fixed order: added, replaced, cancelled, then
                         // unmodified.
-                        CreateOperationSection(ModifyAction.SegmentAdded, modifyOperations, "SEGMENTS ADDED", terminalMessage);
-                        CreateOperationSection(ModifyAction.SegmentReplaced, modifyOperations, "SEGMENTS REPLACED", terminalMessage);
-                        CreateOperationSection(ModifyAction.SegmentCancelled, modifyOperations, "SEGMENTS CANCELLED", terminalMessage);
-                        CreateOperationSection(ModifyAction.NoModify, modifyOperations, "SEGMENTS NOT MODIFIED", terminalMessage);
+                        CreateOperationSection(ModifyAction.Add, modifyOperations, "SEGMENTS ADDED", terminalMessage);
+                        CreateOperationSection(ModifyAction.Replace, modifyOperations, "SEGMENTS REPLACED", terminalMessage);
+                        CreateOperationSection(ModifyAction.Cancel, modifyOperations, "SEGMENTS CANCELLED", terminalMessage);
+                        CreateOperationSection(ModifyAction.None, modifyOperations, "SEGMENTS NOT MODIFIED", terminalMessage);
                     }
                     else
                     {

@@ -20,7 +20,6 @@ using Fenvato.Smartpoint.Plugins.AirAvailability;
 using Fenvato.Smartpoint.Plugins.AirAvailability.Module.Highlighting.ViewModels;
 using Fenvato.Smartpoint.Plugins.AirAvailability.ViewModels;
 using Fenvato.Smartpoint.Plugins.AirAvailability.Views;
-using Fenvato.Smartpoint.Plugins.AirAvailability.Views.Baggage;
 using Fenvato.Smartpoint.Plugins.AirSell.ViewModels;
 using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Helpers;
 using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Models;
@@ -28,9 +27,7 @@ using Fenvato.Smartpoint.Plugins.FocalpointShopping.ViewModels;
 using Fenvato.Smartpoint.Plugins.FocalpointShopping.Views;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
-using Fenvato.TravelData.Highlighting.Models;
 using Fenvato.TravelData.Search;
-using AirAvailabilityResource = Fenvato.Smartpoint.AirAvailability.Module.Highlighting.Properties.Resources;
 using EnterpriseResource = Fenvato.Smartpoint.Enterprise.Highlighting.Properties.Resources;
 
 namespace Fenvato.Smartpoint.AirSell.Module.ContentBroker
@@ -319,7 +316,7 @@ namespace Fenvato.Smartpoint.AirSell.Module.ContentBroker
 
                 foreach (var segment in segments)
                 {
-                    segment.RequestStatus = AirSegmentRequestStatus.Confirmed;
+                    segment.RequestStatus = AirSegmentRequestStatus.OK;
                     segment.RequestCode = gds == Gds.Worldspan ? "GK" : "AK";
                 }
 
@@ -390,7 +387,7 @@ namespace Fenvato.Smartpoint.AirSell.Module.ContentBroker
 
         /// <summary>
         /// Asks the agent before rebooking; the default button is No, so dismissing the box leaves
-        /// the failed result untouched. On Yes, only shuttle segments switch to HaveSeats and the
+        /// the failed result untouched. On Yes, only shuttle segments switch to Open and the
         /// others keep the status set before the first attempt. The whole collection is then booked
         /// again with the same seat count.
         /// </summary>
@@ -408,7 +405,7 @@ namespace Fenvato.Smartpoint.AirSell.Module.ContentBroker
                 {
                     if (IsShuttleSegment(airSeg))
                     {
-                        airSeg.RequestStatus = AirSegmentRequestStatus.HaveSeats;
+                        airSeg.RequestStatus = AirSegmentRequestStatus.Open;
                     }
                 }
 

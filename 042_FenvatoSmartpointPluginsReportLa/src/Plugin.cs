@@ -5,7 +5,6 @@ using System.Linq;
 using Autofac;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
-using Fenvato.Smartpoint.Helpers.Analytics;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpoint.Plugins.ReportLauncher.Models;

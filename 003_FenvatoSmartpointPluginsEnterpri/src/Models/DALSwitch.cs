@@ -9,6 +9,7 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Models
         ServiceDAL = 1,
         LocalCache = 2,
         EnterpriseCache = 3,
-        LocalXML = 4
+        LocalXML = 4,
+        PNR = 5
     }
 }

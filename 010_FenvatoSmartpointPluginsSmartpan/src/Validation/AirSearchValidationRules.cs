@@ -34,7 +34,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirSearch.Validation
                         return new ValidationResult(false, Resources.FROM_AND_TO_REQUIRED);
                     }
 
-                    if (source.AirSearchParametersList != null && CommonHelper.IsApolloConnection() && source.CurrentSearchMode == AirSearchModes.Direct)
+                    if (source.AirSearchParametersList != null && CommonHelper.IsApolloConnection() && source.CurrentSearchMode == AirSearchModes.AirAvailabilityMode)
                     {
                         // All() means the carrier error fires only when every leg has more than
                         // one distinct carrier value. If any single leg has a null or single
@@ -51,7 +51,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirSearch.Validation
                     {
                         // The time-of-day comparison ignores case but would throw if
                         // SelectedTimeOfDayValue were null.
-                        if (CommonHelper.IsApolloConnection() && source.CurrentSearchMode == AirSearchModes.Shop && air.SelectedTimeOfDayValue.Equals("ANY", StringComparison.InvariantCultureIgnoreCase))
+                        if (CommonHelper.IsApolloConnection() && source.CurrentSearchMode == AirSearchModes.AirShoppingMode && air.SelectedTimeOfDayValue.Equals("ANY", StringComparison.InvariantCultureIgnoreCase))
                         {
                             if (!string.IsNullOrEmpty(air.AirAvailabilityModifiers.SingleViaLocation) || (!string.IsNullOrEmpty(air.AirAvailabilityModifiers.DoubleViaLocation)))
                             {

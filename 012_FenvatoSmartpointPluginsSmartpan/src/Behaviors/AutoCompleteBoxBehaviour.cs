@@ -7,7 +7,6 @@ using System.Windows.Interactivity;
 using System.Windows.Markup;
 using System.Windows.Media;
 using Telerik.Windows.Controls;
-using Fenvato.Smartpanel.Core.Utilities;
 using Fenvato.Smartpanel.Interfaces.Models.Rail;
 using Fenvato.Smartpanel.Models.Rail;
 using Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Services;

@@ -7,6 +7,7 @@ using Fenvato.RailService.Rest.Extensions;
 using Fenvato.Smartpanel.Core.Helpers;
 using Fenvato.Smartpanel.Models.Rail;
 using Fenvato.Smartpoint.Common;
+using Fenvato.TravelData.HostAccess;
 
 namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Behaviors
 {

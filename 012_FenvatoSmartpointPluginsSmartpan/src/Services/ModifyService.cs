@@ -14,6 +14,7 @@ using Fenvato.TravelData.ContentBroker.Helpers;
 using Fenvato.TravelData.ContentBroker.Models;
 using Fenvato.TravelData.Factory.Elsavan;
 using Fenvato.TravelData.Helpers;
+using CommonHelper = Fenvato.Smartpoint.Enterprise.Helpers.CommonHelper;
 
 namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Services
 {
@@ -164,9 +165,9 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Services
                     {
                         InfantSeatingType seatingType = EnumHelper.ConvertToInfantSeatingType(passenger.SpecificPassengerTypeCode);
 
-                        // Only NotSpecified and OnOwnSeat take a seat. Any other seating type from
+                        // Only Unknown and WithSeat take a seat. Any other seating type from
                         // the conversion is not counted.
-                        if (seatingType == InfantSeatingType.NotSpecified || seatingType == InfantSeatingType.OnOwnSeat)
+                        if (seatingType == InfantSeatingType.Unknown || seatingType == InfantSeatingType.WithSeat)
                         {
                             result++;
                         }

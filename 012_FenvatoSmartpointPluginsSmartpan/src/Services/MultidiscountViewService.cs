@@ -12,6 +12,8 @@ using Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Properties;
 using Fenvato.Smartpoint.Properties;
 using Fenvato.Smartpanel.Interfaces.Models.Rail;
 using Fenvato.GallaDor.Container;
+using Settings = Fenvato.Smartpoint.Properties.Settings;
+using Resources = Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Properties.Resources;
 
 namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Services
 {

@@ -16,6 +16,7 @@ using ICSharpCode.SharpZipLib.Core;
 using Fenvato.Smartpoint.Helpers.UI;
 using Fenvato.Smartpanel.Interfaces.Models.Rail;
 using Fenvato.Smartpoint.Common;
+using Fenvato.TravelData.HostAccess;
 
 namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Services
 {

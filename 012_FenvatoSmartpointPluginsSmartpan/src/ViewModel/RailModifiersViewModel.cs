@@ -157,7 +157,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.ViewModel
                 if (currentRailLegModel.DirectFlightsOnly != null &&
                     currentRailLegModel.DirectFlightsOnly.Equals("Y", StringComparison.OrdinalIgnoreCase))
                 {
-                    currentRailModifiersModel.MaximunConnectionsCode = ConnectionType.NoMaximunConnections;
+                    currentRailModifiersModel.MaximunConnectionsCode = ConnectionType.CeroConnections;
                     currentRailModifiersModel.IsConnectionsSelected = true;
                 }
                 // The via sets are shared with the leg, not copied, so changes to them are not

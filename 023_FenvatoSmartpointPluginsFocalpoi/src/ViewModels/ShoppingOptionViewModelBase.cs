@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.CommonLibrary.Shopping;
+using Fenvato.Smartpoint.Plugins.FocalpointShopping.Helpers;
 
 namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.ViewModels
 {
@@ -13,6 +14,7 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.ViewModels
         protected ShoppingOptionViewModelBase()
         {
             this.CustomActionToolbar = new ObservableCollection<CustomActionViewModelBase>();
+            this.SegmentList = new ObservableCollection<ShoppingSegmentHelper>();
         }
 
         /// <summary>
@@ -24,5 +26,10 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.ViewModels
         /// Gets the action links shown in the option's toolbar, in the order they were added.
         /// </summary>
         public ObservableCollection<CustomActionViewModelBase> CustomActionToolbar { get; private set; }
+
+        /// <summary>
+        /// Gets the flight lines of the option's itinerary, in the order shown.
+        /// </summary>
+        public ObservableCollection<ShoppingSegmentHelper> SegmentList { get; private set; }
     }
 }

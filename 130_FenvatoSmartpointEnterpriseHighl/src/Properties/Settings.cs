@@ -4,8 +4,8 @@ namespace Fenvato.Smartpoint.Enterprise.Highlighting.Properties
 
     /// <summary>
     /// The highlighting settings: the agency's name shown in the policy texts, the policy
-    /// provider asked through the policy gateway, and whether the policy rank is shown in the
-    /// indicators' tooltips.
+    /// provider asked through the policy gateway, whether the policy rank is shown in the
+    /// indicators' tooltips, and whether the risks of what is sold are sent as agent alerts.
     /// </summary>
     public sealed class Settings : ApplicationSettingsBase
     {
@@ -24,5 +24,9 @@ namespace Fenvato.Smartpoint.Enterprise.Highlighting.Properties
         [UserScopedSetting]
         [DefaultSettingValue("True")]
         public bool ShowRankTooltip => (bool)this["ShowRankTooltip"];
+
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool SendRiskMessages => (bool)this["SendRiskMessages"];
     }
 }

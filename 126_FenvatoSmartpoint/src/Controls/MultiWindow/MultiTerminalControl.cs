@@ -21,6 +21,16 @@ namespace Fenvato.Smartpoint.Controls.MultiWindow
     /// </summary>
     public class SmartTileViewItem
     {
+        /// <summary>
+        /// The window's number (from 1) in the layout.
+        /// </summary>
+        public int Number { get; set; }
+
+        /// <summary>
+        /// The terminal the window shows; null for a window without one.
+        /// </summary>
+        public TEControl Terminal { get; set; }
+
         public ObservableCollection<SmartToolbarButtonBase> ContextualToolbar { get; } = new ObservableCollection<SmartToolbarButtonBase>();
     }
 }

@@ -34,6 +34,28 @@ namespace Fenvato.Smartpoint.Helpers.UI
         }
 
         /// <summary>
+        /// The window of the current multi-window control that shows <paramref name="teControl"/>;
+        /// null without such a control or window.
+        /// </summary>
+        public SmartTileViewItem GetParentTileViewItem(Controls.TEControl teControl)
+        {
+            return this.CurrentSmartpointUserControl?.MultiTerminalControl?.Items.FirstOrDefault(i => i.Terminal != null && i.Terminal == teControl);
+        }
+
+        /// <summary>
+        /// Puts the focus on the terminal of the window with the given number (from 1); nothing
+        /// happens without such a window or terminal.
+        /// </summary>
+        public void SetFocusToTerminal(int windowNumber)
+        {
+            Controls.TEControl terminal = this.GetWindowFromMultiWindowControl(windowNumber)?.Terminal;
+            if (terminal != null)
+            {
+                this.SetFocusToTEControl(terminal);
+            }
+        }
+
+        /// <summary>
         /// The Search button of the multi-window layout's side bar in <paramref name="userControl"/>;
         /// null without a multi-window control (the classic layout has no side bar).
         /// </summary>

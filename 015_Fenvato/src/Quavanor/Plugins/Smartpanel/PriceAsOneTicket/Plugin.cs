@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Autofac;
 using Fenvato.CrypticConverter;
-using Fenvato.Quavanor.Common;
-using Fenvato.Quavanor.Controls;
-using Fenvato.Quavanor.Helpers.Core;
-using Fenvato.Quavanor.Helpers.UI;
-using Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket.Interfaces;
-using Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket.Properties;
-using Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket.Services;
-using Fenvato.Quavanor.Helpers;
+using Fenvato.Smartpoint.Common;
+using Fenvato.Smartpoint.Controls;
+using Fenvato.Smartpoint.Helpers.Core;
+using Fenvato.Smartpoint.Helpers.UI;
+using Fenvato.Smartpoint.Plugins.Smartpanel.PriceAsOneTicket.Interfaces;
+using Fenvato.Smartpoint.Plugins.Smartpanel.PriceAsOneTicket.Properties;
+using Fenvato.Smartpoint.Plugins.Smartpanel.PriceAsOneTicket.Services;
+using Fenvato.Smartpoint.Helpers;
 using Fenvato.GallaDor.Container;
 using Fenvato.GallaDor.Framework.Interfaces;
 
@@ -19,7 +19,7 @@ namespace Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket
     /// <summary>
     /// This is the main class for the 0107.00.Smartpanel.PriceAsOneTicket plugin.
     /// </summary>
-    [QuavaNorPlugin(
+    [SmartPointPlugin(
         Id = "{C8953ABA-F472-46BE-8E41-1F5BB9C5C513}",
         Organisation = "{0613EB37-52BB-4B9E-9F8A-1447CA70634D}",
         Developer = "Jordan Avery",
@@ -33,7 +33,7 @@ namespace Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket
         /// Resolved once all plugins are loaded; the terminal handlers dereference it without a
         /// null check, so they rely on that event having fired first.
         /// </summary>
-        private IQuavanorCoreService quavanorCoreService;
+        private ISmartpointCoreService quavanorCoreService;
         private IPriceAsOneTicketService priceAsOneTicketService;
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket
 
             // Resolved on every call instead of using the fields, so it works no matter whether
             // the plugin-loaded handler has already run.
-            var quavanorCoreSvc = PnrAssistContainer.Instance.Resolve<IQuavanorCoreService>();
+            var quavanorCoreSvc = PnrAssistContainer.Instance.Resolve<ISmartpointCoreService>();
             var priceAsOneTicketSvc = PnrAssistContainer.Instance.Resolve<IPriceAsOneTicketService>();
 
             string crypticEntry = parameter["CRYPTICENTRY"].ToString();
@@ -89,7 +89,7 @@ namespace Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket
         /// </summary>
         public override void Execute()
         {
-            Fenvato.Quavanor.Helpers.Tracing.LogInformation(NonLocalizableResources.PLUGIN_INITIALIZE);
+            Fenvato.Smartpoint.Helpers.Tracing.LogInformation(NonLocalizableResources.PLUGIN_INITIALIZE);
             CoreHelper.Instance.OnPluginsLoaded += OnPluginsLoaded;
             CoreHelper.Instance.OnQuavanorReady += OnQuavanorReady;
         }
@@ -107,7 +107,7 @@ namespace Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket
             {
                 PnrAssistContainer.Initialize();
             }
-            quavanorCoreService = PnrAssistContainer.Instance.Resolve<IQuavanorCoreService>();
+            quavanorCoreService = PnrAssistContainer.Instance.Resolve<ISmartpointCoreService>();
 
             // An existing flag is removed before it is stored again, so the flag is always set to
             // true whatever any earlier load left behind.

@@ -1,8 +1,8 @@
 using Fenvato.MvvmHelper.ViewModels;
-using Fenvato.Quavanor.Enterprise.Extensions;
+using Fenvato.Smartpoint.Enterprise.Extensions;
 using Fenvato.TravelData;
 
-namespace Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket.ViewModels
+namespace Fenvato.Smartpoint.Plugins.Smartpanel.PriceAsOneTicket.ViewModels
 {
     /// <summary>
     /// Fare view model implementation.
@@ -51,13 +51,13 @@ namespace Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket.ViewModels
         {
             switch (passengerType)
             {
-                case PassengerType.ADT:
+                case PassengerType.Adult:
                     return "ADT";
-                case PassengerType.CHD:
+                case PassengerType.Child:
                     return "CHD";
-                case PassengerType.INF:
+                case PassengerType.Infant:
                     return "INF";
-                case PassengerType.Specific:
+                case PassengerType.PassengerTypeCode:
                     return specificPassengerTypeCode;
                 default:
                     return string.Empty;

@@ -3,7 +3,7 @@ using System.Globalization;
 using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.TravelData;
 
-namespace Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket.ViewModels
+namespace Fenvato.Smartpoint.Plugins.Smartpanel.PriceAsOneTicket.ViewModels
 {
     /// <summary>
     /// Flight number range view model.

@@ -1,6 +1,6 @@
-using Fenvato.Quavanor.Controls;
+using Fenvato.Smartpoint.Controls;
 
-namespace Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket.Views
+namespace Fenvato.Smartpoint.Plugins.Smartpanel.PriceAsOneTicket.Views
 {
     /// <summary>
     /// Interaction logic for PriceAsOneTicketCommandToolbarButtonView.xaml

@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket.Views
+namespace Fenvato.Smartpoint.Plugins.Smartpanel.PriceAsOneTicket.Views
 {
     /// <summary>
     /// Interaction logic for ShopOptionView.xaml.

@@ -14,7 +14,6 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.PriceAsOneTicket.Services
     using Fenvato.Smartpoint.Controls.MultiWindow;
     using Fenvato.Smartpoint.Helpers;
     using Fenvato.Smartpoint.Helpers.UI;
-    using Fenvato.Smartpoint.Plugins.FocalpointShopping.Constants;
     using Fenvato.Smartpoint.Plugins.FocalpointShopping.ViewModels;
     using Fenvato.Smartpoint.Plugins.FocalpointShopping.Views;
     using Fenvato.Smartpoint.Plugins.Smartpanel.PriceAsOneTicket.Interfaces;
