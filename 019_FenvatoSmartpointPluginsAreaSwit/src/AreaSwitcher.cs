@@ -54,8 +54,8 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
                 
                 if (!string.IsNullOrEmpty(pcc))
                 {
-                    // The office code is written to the current terminal's connection, which need
-                    // not be the connection that was queried.
+                    // The current terminal's connection, which need not be the connection that was
+                    // queried, asks its host for the office code again.
                     App.UIHelper.CurrentTEControl.Connection.HostUserSettings.RefreshCurrentPcc();
                 }
             }

@@ -103,7 +103,7 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
                 }
                 else
                 {
-                    App.UIHelper.ShowMessageDialog(errorMessage, parentWindow as ISmartpointWindow);
+                    App.UIHelper.ShowMessageDialog(errorMessage, parentWindow);
                     this.PccBox.Text = string.Empty;
                     this.PccBox.Focus();
                     // On error the dialog stays open with the box cleared, and the settings are
@@ -129,14 +129,7 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
 
                 // The host is asked for the office code again, in or out of switchable access (the
                 // program's host settings take the office code only from the session).
-                if (!App.UIHelper.IsInSwitchableAccess(App.UIHelper.CurrentTEControl))
-                {
-                    this.HostConnection.HostUserSettings.RefreshCurrentPcc();
-                }
-                else
-                {
-                    this.HostConnection.HostUserSettings.RefreshCurrentPcc();   
-                }
+                this.HostConnection.HostUserSettings.RefreshCurrentPcc();
 
                 App.UIHelper.GoToLastSOM(App.UIHelper.CurrentTEControl);
                 }

@@ -694,7 +694,7 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
         {
           string errorMsg = TranslationManager.Instance.Translate("CARRIER_CODE_MESSAGE").ToString();
           Window parentWindow = Window.GetWindow(this);
-          App.UIHelper.ShowMessageDialog(errorMsg, parentWindow as ISmartpointWindow);
+          App.UIHelper.ShowMessageDialog(errorMsg, parentWindow);
         }
       }
     }

@@ -280,7 +280,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelSell
             // Only the first message is shown. Validation stops at the first failure anyway, so at
             // most one message is collected.
             Window window = Window.GetWindow(this);
-            App.UIHelper.ShowMessageDialog(this.ErrorMessages.First(), window as Fenvato.Smartpoint.Common.ISmartpointWindow);
+            App.UIHelper.ShowMessageDialog(this.ErrorMessages.First(), window);
         }
 
         /// <summary>
@@ -627,7 +627,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelSell
                 case "TP":
                     return CreditCardIssuer.AirPlus;
                 case "CA":
-                    return CreditCardIssuer.MasterCardAccessEuroCard;
+                    return CreditCardIssuer.CarteBlanche;
                 default:
                     return CreditCardIssuer.OtherIssuer;
             }

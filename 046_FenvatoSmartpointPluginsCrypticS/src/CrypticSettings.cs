@@ -195,7 +195,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
                         string message = TranslationManager.Instance.Translate("SECONDARY_CRYPTIC_LANGUAGE_CANNOT_BE_THE_SAME_AS_HOST_CONNECTION").ToString();
                         App.UIHelper.ShowMessageDialog(message);
                         // Clears the secondary language and then shows the message.
-                        te.TEConfiguration.SecondaryCrypticLanguage = String.Empty;
+                        App.UIHelper.SetSecondaryCrypticLanguage(te, String.Empty);
                     }
                 }
 

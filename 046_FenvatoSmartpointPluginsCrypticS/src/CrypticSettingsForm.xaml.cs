@@ -148,7 +148,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
             {
                 // The primary language is stored before the host check. If the host check then
                 // fails, the save is partial and the dialog stays open.
-                TerminalWindow.TEConfiguration.PrimaryCrypticLanguage = primaryLanguage;
+                App.UIHelper.SetPrimaryCrypticLanguage(TerminalWindow, primaryLanguage);
             }
 
             // The secondary cryptic language must not be the same as the host connection.
@@ -165,7 +165,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
                 }
 
                 // An empty key is stored as it is, which clears the secondary language.
-                TerminalWindow.TEConfiguration.SecondaryCrypticLanguage = secondaryLanguage;
+                App.UIHelper.SetSecondaryCrypticLanguage(TerminalWindow, secondaryLanguage);
             }
             
             KeyboardMapping km = null;

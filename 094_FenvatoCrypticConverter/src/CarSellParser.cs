@@ -411,7 +411,7 @@ namespace Fenvato.CrypticConverter
 			if(returnElectronicVoucherType.IsMatch)
 			{
 				carBookingParameters.ElectronicVoucherType = (CarElectronicVoucherType)returnElectronicVoucherType.ReturnObject[0];
-				if(carBookingParameters.ElectronicVoucherType == CarElectronicVoucherType.FullCredit)
+				if(carBookingParameters.ElectronicVoucherType == CarElectronicVoucherType.SpecifiedValueVoucher)
 				{
 					carBookingParameters.ElectronicVoucherCurrency = returnElectronicVoucherType.ReturnObject[1] as Currency;
 					carBookingParameters.ElectronicVoucherAmount = Convert.ToDouble(returnElectronicVoucherType.ReturnObject[2].ToString());

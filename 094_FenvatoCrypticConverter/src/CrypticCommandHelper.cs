@@ -997,7 +997,7 @@ namespace Fenvato.CrypticConverter
         public static CrypticCommandMatchResponse<List<object>> GetElectronicVoucherType(string command)
         {
             // Both EV- and EVV- are accepted. The currency and charge must appear together or not
-            // at all, and the type code is optional. Examples: "EV-USD50" gives VariableCharge
+            // at all, and the type code is optional. Examples: "EV-USD50" gives SpecifiedValueVoucher
             // with currency USD and charge 50. "EV-USD" gives no charge, so "USD" is read as a
             // two-to-three letter type code instead.
             Regex regex = new Regex(@"/?EVV?-((?<currency>[A-Z]{3})(?<charge>(\d)+(\.\d{2})?))?(?<type>[A-Z]{2,3})?", RegexOptions.Compiled);

@@ -4,6 +4,7 @@ namespace Fenvato.CrypticConverter
     using System.Linq;
     using System.Text.RegularExpressions;
     using Fenvato.TravelData;
+    using Fenvato.TravelData.Factory.Elsavan;
     using Fenvato.TravelData.Helpers;
     using Fenvato.TravelData.Search;
 
@@ -633,7 +634,7 @@ namespace Fenvato.CrypticConverter
                         for (int counter = 0; counter < arr.Length; counter++)
                         {
                             HotelRateCategory rateCategory = GetRateCategory(arr[counter]);
-                            HotelSearch.RateCategories.Add(rateCategory.ToString());
+                            HotelSearch.RateCategories.Add(rateCategory.ToCode());
                         }
                     }
                 }

@@ -108,8 +108,7 @@ namespace Fenvato.GDTools
 
     /// <summary>
     /// A structured request to the desktop: the subclass puts the request document in
-    /// CurrentRequest, Execute sends it under Identity and returns the reply document. The reply
-    /// is also kept in CurrentResponse.
+    /// CurrentRequest, Execute sends it under Identity and returns the reply document.
     /// </summary>
     internal abstract class XmlRequest
     {
@@ -121,8 +120,6 @@ namespace Fenvato.GDTools
         public XmlIdentity Identity { get; set; }
 
         public string CurrentRequest { get; set; }
-
-        public XmlDocument CurrentResponse { get; private set; }
 
         public XmlDocument Execute()
         {
@@ -137,7 +134,6 @@ namespace Fenvato.GDTools
             XmlDocument response = new XmlDocument();
             response.XmlResolver = null;
             response.LoadXml(DesktopApi.Send("XML", request.OuterXml));
-            CurrentResponse = response;
             return response;
         }
     }

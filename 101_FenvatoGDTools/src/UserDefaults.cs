@@ -54,7 +54,6 @@ namespace Fenvato.GDTools
             try
             {
                 string path = FilePath();
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
                 XmlDocument document = new XmlDocument();
                 XmlElement root = document.CreateElement("UserDefaults");
                 document.AppendChild(root);
@@ -70,8 +69,7 @@ namespace Fenvato.GDTools
 
         private static string FilePath()
         {
-            return Path.Combine(Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Fenvato"), "GDTools"),
-                Application.ProductName + ".xml");
+            return Locations.CurrentUserFolder + Application.ProductName + ".xml";
         }
     }
 }

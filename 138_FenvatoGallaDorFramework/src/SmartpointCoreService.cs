@@ -844,6 +844,11 @@ namespace Fenvato.GallaDor.Framework
             return CurrentUIHelper.ShowMessageBox(message, caption, button, icon, defaultResult);
         }
 
+        public void InvokePluginCommand(string commandName)
+        {
+            this.InvokePluginCommand(commandName, new Dictionary<string, object>(), null);
+        }
+
         /// <summary>
         /// Invokes a plugin command.
         /// NOTE that the InvokePluginCommandEventArgs.Parameters Dictionary contains a key/value pair 
@@ -852,11 +857,6 @@ namespace Fenvato.GallaDor.Framework
         /// <param name="commandName">the command to invoke</param>
         /// <param name="parameters">a key/value pair for the command</param>
         /// <param name="hostPlugin">the <see cref="HostPlugin"/> calling the command</param>
-        public void InvokePluginCommand(string commandName)
-        {
-            this.InvokePluginCommand(commandName, new Dictionary<string, object>(), null);
-        }
-
         public void InvokePluginCommand(string commandName, Dictionary<string, Object> parameters, HostPlugin hostPlugin)
         {
             CurrentCoreHelper.InvokePluginCommand(commandName, parameters, hostPlugin);

@@ -6,6 +6,5 @@ namespace Fenvato.GallaDor.Data.Interfaces
     /// <summary>The data access of the DocumentOptionsRepository (implemented in Fenvato.GallaDor.Data.Repositories).</summary>
     public interface IDocumentOptionsRepository
     {
-        List<DocumentOptionForFare> GetDocumentOptionsByFlow(CorporateAccount flow);
     }
 }

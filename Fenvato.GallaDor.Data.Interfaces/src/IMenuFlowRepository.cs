@@ -6,7 +6,6 @@ namespace Fenvato.GallaDor.Data.Interfaces
     /// <summary>The data access of the MenuFlowRepository (implemented in Fenvato.GallaDor.Data.Repositories).</summary>
     public interface IMenuFlowRepository
     {
-        List<MenuFlow> GetMenuFlows();
         MenuFlow GetMenuFlowByFlow(CorporateAccount flow);
     }
 }

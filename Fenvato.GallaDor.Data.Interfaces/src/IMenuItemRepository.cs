@@ -6,7 +6,6 @@ namespace Fenvato.GallaDor.Data.Interfaces
     /// <summary>The data access of the MenuItemRepository (implemented in Fenvato.GallaDor.Data.Repositories).</summary>
     public interface IMenuItemRepository
     {
-        List<MenuItem> GetMenuItems();
         List<MenuItem> GetMenuItemsByMenuFlow(MenuFlow menuFlow);
     }
 }

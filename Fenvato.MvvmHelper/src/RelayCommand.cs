@@ -28,8 +28,7 @@ namespace Fenvato.MvvmHelper
         }
 
         /// <summary>
-        /// Raised when WPF re-queries the commands, and when <see cref="RaiseCanExecuteChanged"/>
-        /// is called.
+        /// Raised when WPF re-queries the commands.
         /// </summary>
         public event EventHandler CanExecuteChanged
         {
@@ -47,12 +46,6 @@ namespace Fenvato.MvvmHelper
         public void Execute(object parameter)
         {
             execute(parameter);
-        }
-
-        /// <summary>Makes the bound controls ask <see cref="CanExecute"/> again.</summary>
-        public void RaiseCanExecuteChanged()
-        {
-            CommandManager.InvalidateRequerySuggested();
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Fenvato.MvvmHelper
 
         public ValidationUserControl()
         {
-            ValidationErrors = new ObservableCollection<string>();
+            ErrorCollection = new ObservableCollection<string>();
             SetBinding(ValidationErrorBridgeProperty, new Binding(nameof(ValidationErrorBridge)));
             AddHandler(Validation.ErrorEvent, new System.EventHandler<ValidationErrorEventArgs>(OnValidationError));
         }
@@ -32,38 +32,18 @@ namespace Fenvato.MvvmHelper
         }
 
         /// <summary>The messages of the errors now standing.</summary>
-        public ObservableCollection<string> ValidationErrors { get; private set; }
-
-        /// <summary>True when no error stands.</summary>
-        public bool IsValid
-        {
-            get { return ValidationErrors.Count == 0; }
-        }
-
-        /// <summary>
-        /// Validates and commits the bindings of the view's binding group, if it has one, and
-        /// tells whether the view is then free of errors.
-        /// </summary>
-        public bool Validate()
-        {
-            if (BindingGroup != null)
-            {
-                BindingGroup.CommitEdit();
-            }
-
-            return IsValid;
-        }
+        public ObservableCollection<string> ErrorCollection { get; private set; }
 
         private void OnValidationError(object sender, ValidationErrorEventArgs e)
         {
             string message = e.Error.ErrorContent == null ? string.Empty : e.Error.ErrorContent.ToString();
             if (e.Action == ValidationErrorEventAction.Added)
             {
-                ValidationErrors.Add(message);
+                ErrorCollection.Add(message);
             }
             else
             {
-                ValidationErrors.Remove(message);
+                ErrorCollection.Remove(message);
             }
         }
 
@@ -73,13 +53,13 @@ namespace Fenvato.MvvmHelper
             var old = e.OldValue as ReturnValidationResultParameters;
             if (old != null && !old.IsValid)
             {
-                control.ValidationErrors.Remove(old.ErrorMessage);
+                control.ErrorCollection.Remove(old.ErrorMessage);
             }
 
             var current = e.NewValue as ReturnValidationResultParameters;
             if (current != null && !current.IsValid)
             {
-                control.ValidationErrors.Add(current.ErrorMessage);
+                control.ErrorCollection.Add(current.ErrorMessage);
             }
         }
     }

@@ -35,9 +35,6 @@ namespace ApplicationInsightsService
         /// <summary>The address of the track call, as the channel's endpoint setting takes it.</summary>
         public string TrackEndpoint => $"http://127.0.0.1:{Port}/v2/track";
 
-        /// <summary>The ingestion endpoint, as a connection string names it.</summary>
-        public string IngestionEndpoint => $"http://127.0.0.1:{Port}/";
-
         /// <summary>Each accepted telemetry item, as sent.</summary>
         public List<JObject> Items { get; } = new List<JObject>();
 

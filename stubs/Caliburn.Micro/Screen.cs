@@ -20,23 +20,16 @@ namespace Caliburn.Micro
         void Activate();
     }
 
-    /// <summary>A view model that is deactivated when it is hidden or closed.</summary>
-    internal interface IDeactivate
-    {
-        void Deactivate(bool close);
-    }
-
     /// <summary>
-    /// A view model with a life cycle: initialized on its first activation, activated and
-    /// deactivated as it is shown and closed, and told when its view is loaded.
+    /// A view model with a life cycle: initialized on its first activation, and told when its
+    /// view is loaded.
     /// </summary>
-    public class Screen : PropertyChangedBase, IViewAware, IActivate, IDeactivate
+    public class Screen : PropertyChangedBase, IViewAware, IActivate
     {
         private static readonly object DefaultContext = new object();
 
         private readonly Dictionary<object, WeakReference> views = new Dictionary<object, WeakReference>();
         private bool isInitialized;
-        private bool isActive;
 
         /// <summary>The view attached for the context (null for the default view), if it is still alive.</summary>
         public virtual object GetView(object context = null)
@@ -53,44 +46,15 @@ namespace Caliburn.Micro
 
         void IActivate.Activate()
         {
-            if (isActive)
-            {
-                return;
-            }
-
             if (!isInitialized)
             {
                 isInitialized = true;
                 OnInitialize();
             }
-
-            isActive = true;
-            OnActivate();
-        }
-
-        void IDeactivate.Deactivate(bool close)
-        {
-            if (!isActive && !(isInitialized && close))
-            {
-                return;
-            }
-
-            isActive = false;
-            OnDeactivate(close);
         }
 
         /// <summary>Called once, on the first activation.</summary>
         protected virtual void OnInitialize()
-        {
-        }
-
-        /// <summary>Called on each activation.</summary>
-        protected virtual void OnActivate()
-        {
-        }
-
-        /// <summary>Called on deactivation; <paramref name="close"/> tells whether the screen is closing.</summary>
-        protected virtual void OnDeactivate(bool close)
         {
         }
 

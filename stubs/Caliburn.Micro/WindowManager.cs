@@ -17,7 +17,7 @@ namespace Caliburn.Micro
     /// <summary>
     /// Finds the view of a view model, puts it in a window (unless the view is a window), binds
     /// the window to the model, applies the settings (each key names a window property to set)
-    /// and activates the model when shown and deactivates it when the window closes.
+    /// and activates the model when shown.
     /// </summary>
     public class WindowManager : IWindowManager
     {
@@ -40,11 +40,6 @@ namespace Caliburn.Micro
             if (rootModel is IActivate activate)
             {
                 activate.Activate();
-            }
-
-            if (rootModel is IDeactivate deactivate)
-            {
-                window.Closed += (sender, args) => deactivate.Deactivate(true);
             }
 
             return window;

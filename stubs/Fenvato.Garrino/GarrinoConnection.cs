@@ -1,7 +1,6 @@
 // Stand-in for the partner's Garrino connection library (the CREA terminal API), which is not
-// part of this repository. It holds no host connection: a terminal entry is answered by echoing
-// it as the host's screen, and a structured (DIR) request gets an empty answer, which the
-// callers read as "no answer from the host".
+// part of this repository. It holds no host connection: a terminal entry and a structured (DIR)
+// request both get an empty answer, which the callers read as "no answer from the host".
 using System;
 
 namespace Fenvato.Garrino
@@ -72,8 +71,8 @@ namespace Fenvato.Garrino
         }
 
         /// <summary>
-        /// Sends a terminal entry (answered with the entry itself, as the screen shows it) or,
-        /// with <paramref name="isStructuredData"/>, a DIR request (answered with nothing).
+        /// Sends a terminal entry or, with <paramref name="isStructuredData"/>, a DIR request;
+        /// with no host behind it, either is answered with nothing.
         /// </summary>
         /// <exception cref="InvalidOperationException">The connection is not connected.</exception>
         public string Send(string request, bool isStructuredData)
@@ -88,14 +87,7 @@ namespace Fenvato.Garrino
                 TransactionInProgress = true;
                 try
                 {
-                    string answer = isStructuredData ? string.Empty : ">" + (request ?? string.Empty);
-                    EventHandler<ResponseEventArgs> handler = OnDisplayFujitsuResponseMessage;
-                    if (handler != null && !isStructuredData)
-                    {
-                        handler(this, new ResponseEventArgs(answer, false));
-                    }
-
-                    return answer;
+                    return string.Empty;
                 }
                 finally
                 {

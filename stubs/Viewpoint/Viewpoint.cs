@@ -93,14 +93,11 @@ namespace Viewpoint
     }
 
     /// <summary>
-    /// A screen kept as its lines of text. An entry is shown on a new line and locks the keyboard
-    /// until ResetKeyboard, as the emulator's keyboard stays locked while the host answers.
+    /// A screen kept as its lines of text. An entry is shown on a new line.
     /// </summary>
     public class ScreenBuffer : IScreenBuffer
     {
         private readonly List<string> lines = new List<string>();
-
-        public bool KeyboardLocked { get; private set; }
 
         /// <summary>The screen's lines joined by "\r".</summary>
         public string Text
@@ -113,16 +110,11 @@ namespace Viewpoint
             lock (lines)
             {
                 lines.Add(">" + entry);
-                KeyboardLocked = true;
             }
         }
 
         public void ResetKeyboard()
         {
-            lock (lines)
-            {
-                KeyboardLocked = false;
-            }
         }
 
         public void Clear()

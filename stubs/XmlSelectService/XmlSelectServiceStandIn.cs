@@ -9,8 +9,7 @@
 //           an ErrText "NO DATA" answer
 //   SubmitTerminalTransaction   the next screen held for the entry (HoldScreen), else the entry
 //           itself, as the screen shows it
-// Answers are set by code (Hold). A fault text, when set, is answered to every XML request as a
-// SOAP fault instead.
+// Answers are set by code (Hold).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,9 +52,6 @@ namespace XmlSelectService
         {
             get { return "http://127.0.0.1:" + Port + "/XmlSelect/"; }
         }
-
-        /// <summary>When set, every XML request is answered with a SOAP fault holding this text.</summary>
-        public string FaultText { get; set; }
 
         /// <summary>The XML requests received (the request element, as sent).</summary>
         public IList<string> Requests
@@ -151,12 +147,6 @@ namespace XmlSelectService
                     lock (requests)
                     {
                         requests.Add(request.ToString(SaveOptions.DisableFormatting));
-                    }
-
-                    if (!string.IsNullOrEmpty(FaultText))
-                    {
-                        Write(context, 500, Fault(FaultText));
-                        break;
                     }
 
                     Write(context, 200, Result(name, XElement.Parse(Find(request))));

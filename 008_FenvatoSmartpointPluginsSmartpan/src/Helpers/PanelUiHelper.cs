@@ -171,7 +171,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
             // Runs on the UI thread because the error list and bindings belong to the view.
             Application.Current.Dispatcher.Invoke((Action)delegate 
             {
-                SmartPanelControlView.ValidationErrors.Clear();
+                SmartPanelControlView.ErrorCollection.Clear();
 
                 // Cancel any edit on each binding group, this will remove actual binding errors. Fix ST-16809.
                 foreach (ITabItemModel tabItem in SmartPanelControlView.TabControl.Items)

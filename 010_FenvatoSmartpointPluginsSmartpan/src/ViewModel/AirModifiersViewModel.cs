@@ -1,5 +1,4 @@
 using Fenvato.MvvmHelper.ViewModels;
-using Fenvato.Smartpanel.Enumerations;
 using Fenvato.Smartpanel.Interfaces.Models.Air;
 using Fenvato.Smartpoint.Enterprise.Extensions;
 
@@ -14,7 +13,6 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirSearch.ViewModel
     {
         private IAirAvailabilityModifiersModel currentAvailabilityModifiers;
         private IAirPricingModifiersModel currentPricingModifiers;
-        private AirModifiersDisplayMode displayMode;
         private bool applyToAllSegments;
 
         /// <summary>
@@ -36,15 +34,6 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirSearch.ViewModel
         }
 
         /// <summary>
-        /// Availability or shopping, after the tab's search mode.
-        /// </summary>
-        public AirModifiersDisplayMode DisplayMode
-        {
-            get { return this.displayMode; }
-            private set { this.displayMode = value; this.OnPropertyChanged("DisplayMode"); }
-        }
-
-        /// <summary>
         /// Whether the modifiers go to every leg rather than to the leg's search group.
         /// </summary>
         public bool ApplyToAllSegments
@@ -57,11 +46,10 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirSearch.ViewModel
         /// Shows copies of the modifiers of <paramref name="airLeg"/>, so a cancelled dialog
         /// changes nothing.
         /// </summary>
-        public void LoadData(IAirLegModel airLeg, AirModifiersDisplayMode mode)
+        public void LoadData(IAirLegModel airLeg)
         {
             this.CurrentAvailabilityModifiers = airLeg.AirAvailabilityModifiers.DeepCopy();
             this.CurrentPricingModifiers = airLeg.AirPricingModifiers.DeepCopy();
-            this.DisplayMode = mode;
             this.ApplyToAllSegments = false;
         }
     }

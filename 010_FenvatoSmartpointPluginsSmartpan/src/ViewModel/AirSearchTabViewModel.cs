@@ -235,7 +235,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirSearch.ViewModel
             bool shopping = this.CurrentSearchMode == AirSearchModes.AirShoppingMode;
             AirModifiersViewModel modifiers = (AirModifiersViewModel)((AirModifiersView)window.Content).DataContext;
             window.Title = shopping ? Resources.AIRMODIFIERS_HEADER_SHOPPING : Resources.AIRMODIFIERS_HEADER_AVAILABILITY;
-            modifiers.LoadData(airLeg, shopping ? AirModifiersDisplayMode.AirShoppingMode : AirModifiersDisplayMode.AirAvailabilityMode);
+            modifiers.LoadData(airLeg);
 
             bool? result = window.ShowDialog();
             if (result.HasValue && result.Value)

@@ -12,26 +12,14 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
     /// </summary>
     public class AirModifiersViewModel : ViewModelBase
     {
-        private IAirLegModel currentAirLeg;
         private IAirPricingModifiersModel currentPricingModifiers;
         private IAirAvailabilityModifiersModel currentAvailabilityModifiers;
-        private AirModifiersDisplayMode displayMode;
         private bool applyToAllSegments;
 
         public AirModifiersViewModel(IAirLegModel airLeg, IAirPricingModifiersModel pricingModifiers, IAirAvailabilityModifiersModel availabilityModifiers)
         {
-            this.currentAirLeg = airLeg;
             this.currentPricingModifiers = pricingModifiers;
             this.currentAvailabilityModifiers = availabilityModifiers;
-        }
-
-        /// <summary>
-        /// The leg whose modifiers are edited.
-        /// </summary>
-        public IAirLegModel CurrentAirLeg
-        {
-            get { return this.currentAirLeg; }
-            private set { this.currentAirLeg = value; this.OnPropertyChanged("CurrentAirLeg"); }
         }
 
         /// <summary>
@@ -53,15 +41,6 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
         }
 
         /// <summary>
-        /// Which modifiers the dialog shows (availability, shopping or pricing).
-        /// </summary>
-        public AirModifiersDisplayMode DisplayMode
-        {
-            get { return this.displayMode; }
-            private set { this.displayMode = value; this.OnPropertyChanged("DisplayMode"); }
-        }
-
-        /// <summary>
         /// Whether the modifiers go to every leg rather than to the leg's search group only.
         /// </summary>
         public bool ApplyToAllSegments
@@ -71,15 +50,13 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
         }
 
         /// <summary>
-        /// Shows the modifiers of <paramref name="airLeg"/> in the given mode: copies of them are
-        /// edited, so that a cancelled dialog changes nothing.
+        /// Shows the modifiers of <paramref name="airLeg"/>: copies of them are edited, so that a
+        /// cancelled dialog changes nothing.
         /// </summary>
         public void LoadData(IAirLegModel airLeg, AirModifiersDisplayMode mode, bool applyToAllSegments)
         {
-            this.CurrentAirLeg = airLeg;
             this.CurrentPricingModifiers = airLeg.AirPricingModifiers.DeepCopy();
             this.CurrentAvailabilityModifiers = airLeg.AirAvailabilityModifiers.DeepCopy();
-            this.DisplayMode = mode;
             this.ApplyToAllSegments = applyToAllSegments;
         }
     }

@@ -110,7 +110,7 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.Common
                 {
                     Text = remark.Text,
                     SegmentId = !remark.SegmentNumber.HasValue ? "" : remark.SegmentNumber.ToString(),
-                    Category = !remark.SegmentNumber.HasValue ? "Unassociated" : "Associated"
+                    Category = !remark.SegmentNumber.HasValue ? "Unassociated" : "Aassociated"
                 }));
             }
             if (bf.InvoiceRemarks.Any())

@@ -135,7 +135,7 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.ViewModels
             var communicationFactory = UIHelper.Instance.CurrentTEControl.Connection.CommunicationFactory;
 
             var allPages = new List<string>();
-            var rsp = communicationFactory.SendTerminalCommand(terminalEntry, cmd, string.Empty, string.Empty, string.Empty, false);
+            var rsp = communicationFactory.SendTerminalCommand(terminalEntry, cmd, string.Empty, ")>", string.Empty, false);
             if (rsp != null && rsp.Count > 0)
             {
                 allPages.AddRange(rsp.Where(s => !s.Contains(")>")));

@@ -12,7 +12,7 @@ namespace Fenvato.BackendService.Helpers
     {
         /// <summary>
         /// The connection setting is stored encrypted; it is not decoded in this build, so this
-        /// refuses and the token request goes out without credentials.
+        /// refuses and the token request is not sent (the caller's error handling takes over).
         /// </summary>
         public static string Decrypt(string connection)
         {

@@ -47,7 +47,7 @@ namespace Fenvato.Controls.Extensions
             }
         }
 
-        private static bool AllowsInput(UIElement element)
+        internal static bool AllowsInput(object element)
         {
             if (element is TextBoxBase textBox)
             {

@@ -24,18 +24,7 @@ namespace Fenvato.Controls.Extensions
         /// <summary>True when the focused element takes typed text (an editable text, password or combo box).</summary>
         public static bool GetIfFocusedElementAllowsInput()
         {
-            object focused = Keyboard.FocusedElement;
-            if (focused is TextBoxBase textBox)
-            {
-                return !textBox.IsReadOnly;
-            }
-
-            if (focused is ComboBox comboBox)
-            {
-                return comboBox.IsEditable && !comboBox.IsReadOnly;
-            }
-
-            return focused is PasswordBox;
+            return InputElementExtensions.AllowsInput(Keyboard.FocusedElement);
         }
     }
 }

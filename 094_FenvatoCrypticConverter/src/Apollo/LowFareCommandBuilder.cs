@@ -332,7 +332,7 @@ namespace Fenvato.CrypticConverter.Apollo
                 case PassengerType.Infant:
                     return "INF";
 
-                // For Young passengers, the passenger's own type code is used as given.
+                // For a passenger type code, the passenger's own type code is used as given.
                 case PassengerType.PassengerTypeCode:
                     return person.SpecificPassengerTypeCode;
             }

@@ -108,7 +108,8 @@ namespace Fenvato.Smartpoint.Animations
             Generic,
             Shift,
             FadeIn,
-            GrowIn
+            GrowIn,
+            Slides
         }
 
         public static SmartAnimation GetAnimation(AnimationType type)
@@ -121,6 +122,8 @@ namespace Fenvato.Smartpoint.Animations
                     return new FadeInAnimation();
                 case AnimationType.GrowIn:
                     return new GrowInAnimation();
+                case AnimationType.Slides:
+                    return new SlideAnimation();
                 default:
                     return new GeneralAnimation();
             }

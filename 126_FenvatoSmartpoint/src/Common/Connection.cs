@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Runtime.InteropServices;
 using System.Security;
 using Fenvato.DesktopHelper;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
+using Fenvato.TravelData.Helpers;
 
 namespace Fenvato.Smartpoint.Common
 {
@@ -186,25 +186,7 @@ namespace Fenvato.Smartpoint.Common
 
         internal override SessionedCommunicationFactory CreateCommunicationFactory()
         {
-            return new ElsavanWebServicesFactory(this.HostAccessProfile, this.UserName, ToPlainText(this.Password), new Uri(this.Url));
-        }
-
-        private static string ToPlainText(SecureString secure)
-        {
-            if (secure == null)
-            {
-                return string.Empty;
-            }
-
-            IntPtr pointer = Marshal.SecureStringToGlobalAllocUnicode(secure);
-            try
-            {
-                return Marshal.PtrToStringUni(pointer);
-            }
-            finally
-            {
-                Marshal.ZeroFreeGlobalAllocUnicode(pointer);
-            }
+            return new ElsavanWebServicesFactory(this.HostAccessProfile, this.UserName, this.Password.ToNormalString(), new Uri(this.Url));
         }
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using Fenvato.Smartpoint.CommonLibrary.ExtensionMethods;
 
 namespace Fenvato.Smartpoint.Helpers
 {

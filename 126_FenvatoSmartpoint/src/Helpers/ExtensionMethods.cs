@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
-using System.Security;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -132,18 +129,7 @@ namespace Fenvato.Smartpoint
         /// </summary>
         public static BitmapSource ToBitmapSource(this FrameworkElement element, double scale)
         {
-            int width = Math.Max(1, (int)(element.ActualWidth * scale));
-            int height = Math.Max(1, (int)(element.ActualHeight * scale));
-            var bitmap = new RenderTargetBitmap(width, height, 96 * scale, 96 * scale, PixelFormats.Pbgra32);
-            var visual = new DrawingVisual();
-            using (DrawingContext context = visual.RenderOpen())
-            {
-                context.DrawRectangle(new VisualBrush(element), null, new Rect(0, 0, element.ActualWidth, element.ActualHeight));
-            }
-
-            bitmap.Render(visual);
-            bitmap.Freeze();
-            return bitmap;
+            return element.ToBitmapSource(scale, false);
         }
 
         /// <summary>
@@ -198,57 +184,11 @@ namespace Fenvato.Smartpoint
         }
 
         /// <summary>
-        /// The text as a read-only secure string.
-        /// </summary>
-        public static SecureString ToSecureString(this string text)
-        {
-            var secure = new SecureString();
-            foreach (char character in text ?? string.Empty)
-            {
-                secure.AppendChar(character);
-            }
-
-            secure.MakeReadOnly();
-            return secure;
-        }
-
-        /// <summary>
-        /// The text of a secure string.
-        /// </summary>
-        public static string ToNormalString(this SecureString secure)
-        {
-            if (secure == null)
-            {
-                return string.Empty;
-            }
-
-            IntPtr pointer = Marshal.SecureStringToGlobalAllocUnicode(secure);
-            try
-            {
-                return Marshal.PtrToStringUni(pointer);
-            }
-            finally
-            {
-                Marshal.ZeroFreeGlobalAllocUnicode(pointer);
-            }
-        }
-
-        /// <summary>
         /// The lines joined with line breaks.
         /// </summary>
         public static string ToStringWithLineBreaks(this IEnumerable<string> lines)
         {
             return string.Join(Environment.NewLine, lines);
-        }
-
-        /// <summary>
-        /// The description of an enumeration value (its Description attribute, else its name).
-        /// </summary>
-        public static string GetLocalizedDescription(this Enum value)
-        {
-            var field = value.GetType().GetField(value.ToString());
-            var attribute = field == null ? null : field.GetCustomAttributes(typeof(DescriptionAttribute), false).OfType<DescriptionAttribute>().FirstOrDefault();
-            return attribute == null ? value.ToString() : attribute.Description;
         }
 
         /// <summary>

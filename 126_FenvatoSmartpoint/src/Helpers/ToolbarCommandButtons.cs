@@ -23,6 +23,18 @@ namespace Fenvato.Smartpoint.Helpers
         public string Text { get; private set; }
     }
 
+    /// <summary>The commands a toolbar command button offers.</summary>
+    public class ToolbarCommandsViewModel : SimpleViewModelBase
+    {
+        public ObservableCollection<ToolbarCommandItem> Commands { get; } = new ObservableCollection<ToolbarCommandItem>();
+
+        /// <summary>Adds a command the button offers.</summary>
+        public void LoadData(ICommand command, string text)
+        {
+            this.Commands.Add(new ToolbarCommandItem(command, text));
+        }
+    }
+
     /// <summary>
     /// A contextual toolbar button that offers the commands loaded into its view model: a click
     /// runs the only one, or lists them when there are several.
@@ -58,15 +70,8 @@ namespace Fenvato.Smartpoint.Helpers
 namespace Fenvato.Smartpoint.Helpers.Filters
 {
     /// <summary>The commands of the filter button.</summary>
-    public class ButtonFiltersViewModel : SimpleViewModelBase
+    public class ButtonFiltersViewModel : ToolbarCommandsViewModel
     {
-        public ObservableCollection<ToolbarCommandItem> Commands { get; } = new ObservableCollection<ToolbarCommandItem>();
-
-        /// <summary>Adds a command the button offers.</summary>
-        public void LoadData(ICommand command, string text)
-        {
-            this.Commands.Add(new ToolbarCommandItem(command, text));
-        }
     }
 
     /// <summary>The filter button of the contextual toolbar.</summary>
@@ -89,14 +94,12 @@ namespace Fenvato.Smartpoint.Helpers.Filters
 namespace Fenvato.Smartpoint.Helpers.Maps
 {
     /// <summary>The map commands of the map button, each for the terminal mode it maps.</summary>
-    public class ButtonMapViewModel : SimpleViewModelBase
+    public class ButtonMapViewModel : ToolbarCommandsViewModel
     {
-        public ObservableCollection<ToolbarCommandItem> Commands { get; } = new ObservableCollection<ToolbarCommandItem>();
-
         /// <summary>Adds a map command the button offers.</summary>
         public void LoadData(ICommand command, string text, TerminalMode mode)
         {
-            this.Commands.Add(new ToolbarCommandItem(command, text));
+            this.LoadData(command, text);
         }
     }
 

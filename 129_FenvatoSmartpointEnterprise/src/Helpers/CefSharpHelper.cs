@@ -204,11 +204,11 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
             UIHelper.Instance.MainWindow.Dispatcher.Invoke(() =>
             {
                 var window = grid.Parent as Window;
-                var radProgress = grid.FindChildren<RadProgressBar>().FirstOrDefault();
-                var webBrowser = grid.FindChildren<CefSharp.Wpf.ChromiumWebBrowser>().FirstOrDefault();
+                var radProgress = grid.FindVisualChildren<RadProgressBar>().FirstOrDefault();
+                var webBrowser = grid.FindVisualChildren<CefSharp.Wpf.ChromiumWebBrowser>().FirstOrDefault();
                 // The first StackPanel found is taken as the timeout panel, so content holding its
                 // own StackPanel could be matched instead.
-                var timeOutMessageGroup = grid.FindChildren<StackPanel>().FirstOrDefault();
+                var timeOutMessageGroup = grid.FindVisualChildren<StackPanel>().FirstOrDefault();
                 // A collapsed progress bar means the main frame already finished loading, so no
                 // timeout message is shown.
                 if (window != null && webBrowser != null && timeOutMessageGroup != null && radProgress != null && radProgress.Visibility != Visibility.Collapsed)
@@ -224,7 +224,7 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
                     {
                         webBrowser.Visibility = System.Windows.Visibility.Collapsed;
                         radProgress.Visibility = System.Windows.Visibility.Collapsed;
-                        var timeOutMessage = timeOutMessageGroup.FindChildren<TextBlock>().FirstOrDefault();
+                        var timeOutMessage = timeOutMessageGroup.FindVisualChildren<TextBlock>().FirstOrDefault();
                         if (timeOutMessage != null)
                         {
                             // Falls back to the default caption when the window has no title, so
@@ -252,7 +252,7 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
                 timer.Stop();
                 UIHelper.Instance.MainWindow.Dispatcher.Invoke(() =>
                 {
-                    var radProgress = grid.FindChildren<RadProgressBar>().FirstOrDefault();
+                    var radProgress = grid.FindVisualChildren<RadProgressBar>().FirstOrDefault();
                     if (radProgress != null)
                     {
                         radProgress.Visibility = System.Windows.Visibility.Collapsed;

@@ -16,7 +16,5 @@ namespace Fenvato.GallaDor.Business.Interfaces
     /// </summary>
     public interface IClientProfileService
     {
-        /// <summary>Returns one entry per pseudo city: the current office plus every office listed under it as parent, each mapped to the client file names found there for the given bar and par names.</summary>
-        Dictionary<string, List<string>> GetClientFileLines(string barName, string parName);
     }
 }

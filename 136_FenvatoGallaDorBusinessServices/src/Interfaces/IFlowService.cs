@@ -27,15 +27,6 @@ namespace Fenvato.GallaDor.Business.Interfaces
         /// <summary>Gets the flow id for the bookdingfile.</summary>
         CorporateAccount GetFlowByBookingFile(BookingFile bookingFile);
 
-        /// <summary>Gets the flow id for the bookdingfile when there is an exception found valid during a commit or move.</summary>
-        CorporateAccount GetFlowByExceptionMarking(BookingFile bookingFile, Activity activity);
-
-        /// <summary>Gets the flow id from the clientfileline</summary>
-        CorporateAccount GetFlowFromClientFileLines(List<ClientFileLine> clientFileLines);
-
-        /// <summary>Returns the conflicts associated to the given flow.</summary>
-        List<ProfileMoveElement> GetClientFileOverwrites(CorporateAccount flow);
-
         /// <summary>Returns the actions to apply to the received PNR depending on the current flow.</summary>
         List<AccountActivityAction> GetFlowActions();
     }

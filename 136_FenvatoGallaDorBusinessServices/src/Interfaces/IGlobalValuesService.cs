@@ -19,8 +19,5 @@ namespace Fenvato.GallaDor.Business.Interfaces
 
         /// <summary>The injected tenant service</summary>
         ITenantService TenantService { get; set; }
-
-        /// <summary>Writes the cache to XML.</summary>
-        void WriteToXml(Dictionary<string, string> globalValues);
     }
 }

@@ -16,20 +16,8 @@ namespace Fenvato.GallaDor.Business.Interfaces
     /// </summary>
     public interface ITenantService
     {
-        /// <summary>Gets the current tenant logo. For disposing purposes the stream underlying the created image is not closed, however, it is advisable to do so when possible. WPF</summary>
-        ImageSource GetCurrentTenantImage();
-
         /// <summary>Gets the current tenant.</summary>
         Tenant GetCurrentTenant();
-
-        /// <summary>Check if the tenant is authorized for use of the Trip Quote product.</summary>
-        bool IsTripQuoteProductAuthorized();
-
-        /// <summary>Retrieves the PNR Builder setting for GVE with the specified tenant id.</summary>
-        PnrBuilderSetting GetGlobalValuesOnEmulationSetting();
-
-        /// <summary>Gets the email fields mapping for the tenant.</summary>
-        System.Collections.Generic.List<EmailFieldsMapping> GetEmailFieldsMappingsForCurrentTenant();
 
         /// <summary>Determines whether global values are displayed for the given PCC and GDS.</summary>
         bool IsGlobalValuesDisplayed(string currentPCC, int currentGds);

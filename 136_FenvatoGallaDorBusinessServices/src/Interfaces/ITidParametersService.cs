@@ -11,7 +11,5 @@ namespace Fenvato.GallaDor.Business.Interfaces
     /// </summary>
     public interface ITidParametersService
     {
-        /// <summary>Returns the repository list as is, with no filtering by tenant.</summary>
-        List<TIDCode> GetTidParameters();
     }
 }

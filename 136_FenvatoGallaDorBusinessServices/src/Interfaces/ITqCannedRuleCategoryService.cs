@@ -11,7 +11,5 @@ namespace Fenvato.GallaDor.Business.Interfaces
     /// </summary>
     public interface ITqCannedRuleCategoryService
     {
-        /// <summary>Returns null, not an empty list, when there is no current tenant. Callers must tell that case apart from a tenant with no categories.</summary>
-        List<TqCannedRuleCategory> GetTqCannedRuleCategoryForCurrentTenant();
     }
 }

@@ -11,7 +11,5 @@ namespace Fenvato.GallaDor.Business.Interfaces
     /// </summary>
     public interface ITqConfigurationService
     {
-        /// <summary>Null means there is no current tenant. Only the current tenant's configurations are read.</summary>
-        List<TqConfiguration> GetTqConfigurationsForCurrentTenant();
     }
 }

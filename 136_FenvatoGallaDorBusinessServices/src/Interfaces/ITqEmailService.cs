@@ -11,7 +11,5 @@ namespace Fenvato.GallaDor.Business.Interfaces
     /// </summary>
     public interface ITqEmailService
     {
-        /// <summary>Returns null when no tenant is current. Otherwise returns that tenant's e-mails from the repository.</summary>
-        List<TqEmail> GetTqEmailsForCurrentTenant();
     }
 }

@@ -11,7 +11,5 @@ namespace Fenvato.GallaDor.Business.Interfaces
     /// </summary>
     public interface ITqTemplateApplicationService
     {
-        /// <summary>Returns null when there is no current tenant. Callers should check for null before iterating the result.</summary>
-        List<TqTemplateApplication> GetTqTemplateApplicationsForCurrentTenant();
     }
 }

@@ -24,10 +24,6 @@ namespace Fenvato.GallaDor.Business.Interfaces
     /// </summary>
     public interface IWebServiceService
     {
-        List<WsdlConnection> GetWsdlConnectionsForCurrentTenant();
-
-        List<WsdlConnectionParameter> GetWsdlConnectionParametersForCurrentTenant(WsdlConnection wsdlConnection);
-
         /// <summary>Method for getting external web service data.</summary>
         DataTable GetWebServiceData(ExternalConnection connection, Dictionary<string, string> aditionalReplacements);
     }

@@ -21,15 +21,7 @@ namespace Fenvato.GallaDor.Business.ViewModels
             : base(isFlexibleThemeActive, isToggleButton)
         {
             this.statusManager = statusManager;
-            this.SmartpointCoreService = smartpointCoreService;
-            this.Window = window;
         }
-
-        /// <summary>Gets the core service of the terminal.</summary>
-        public ISmartpointCoreService SmartpointCoreService { get; }
-
-        /// <summary>Gets the terminal window holding the button.</summary>
-        public ISmartTerminalWindow Window { get; }
 
         public override void ClassicThemeCommand()
         {

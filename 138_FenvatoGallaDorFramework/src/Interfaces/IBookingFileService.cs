@@ -49,19 +49,11 @@ namespace Fenvato.GallaDor.Framework.Interfaces
 
         Dictionary<int, string> GetEntriesFromPattern(string pattern);
 
-        /// <summary>Each non-empty line of the template adds numbered entries. The counter j carries across all of them, but only the carrier and terminal-command branches advance it. SSR and ticket-issue output is numbered from the current j without moving it forward.</summary>
-        string GetSnapshot(string fullDefaultValue);
-
         /// <summary>Produces "TAU/" for a finalized ticket, otherwise "T/". Then comes "DDMMM/" unless the date is 01JAN01, then the free text. Example: "3. TAU/05MAR/text". Incrementing count has no effect for the caller.</summary>
         string GetTicketIssue(int count);
 
         /// <summary>An empty ssrType lists every manual SSR. Otherwise it lists those whose code contains the type as a substring.</summary>
         string GetSpecificSSR(string ssrType, int count);
-
-        /// <summary>Makes one ticket-display request per passenger. The Apollo mode adds *HTE history on top of that. The cast throws if the current factory is not a ElsavanFactory.</summary>
-        List<TicketInfo> GetTicketInfo(BookingFile bookingFile);
-
-        void IgnoreCurrentBookingFile();
 
         BookingFile RetrieveCurrentBookingFile();
 

@@ -14,9 +14,6 @@ namespace Fenvato.GallaDor.Framework.Interfaces
     {
         string GetRemoveRemarksCommand(string hostCommand, BookingFile bookingFile);
 
-        string EditCommandInCurrentBookingFile(string oldCommand,
-            string newCommand, int lineNumber = 0);
-
         /// <summary>Returns the command that applies the edit. For entry types that have no in-place change command, it sends the delete right away and returns the new entry, which the caller is expected to send next.</summary>
         string GetEditCommand(string oldCommand, string newCommand, BookingFile booking, int lineNumber = 0);
     }

@@ -12,6 +12,5 @@ namespace Fenvato.GallaDor.Framework.Interfaces
     /// </summary>
     public interface IPnrValidationService
     {
-        bool ValidateQualityChecks(string validationType);
     }
 }

@@ -115,9 +115,6 @@ namespace Fenvato.GallaDor.Framework.Interfaces
         /// <summary>Gets the current PnrViewerControl. If is opened a SmartpointWindow it returns this control, otherwise it returns the one that is on the MainForm. BEWARE: this can return NULL if you're accessing it when the SmartpointWindow has already been closed!!!!</summary>
         PnrViewerControl CurrentPnrViewerControl { get; }
 
-        /// <summary>Gets the current tenat helper.</summary>
-        TenantHelper CurrentTenantHelper { get; }
-
         /// <summary>Gets the pnr assistant menu item.</summary>
         MenuItem PnrAssistMenu { get; }
 
@@ -150,9 +147,6 @@ namespace Fenvato.GallaDor.Framework.Interfaces
 
         /// <summary>Enables the entries blocker for blockable commands</summary>
         void EnableBlockerForBlockedCommands();
-
-        /// <summary>Adds the command to the terminal command window list</summary>
-        void AddCommandToCurrentTeHistory(string command, bool addToReplayEntries);
 
         /// <summary>Sets a menu in a specified position in the terminal menu header</summary>
         void SetMenu(MenuItem menu, int position, ISmartTerminalWindow terminalWindow);
@@ -242,12 +236,6 @@ namespace Fenvato.GallaDor.Framework.Interfaces
 
         /// <summary>Removes all the messages of a specific category of the Agent Alert window</summary>
         void RemoveAgentAlertMessageOfCategory(string category);
-
-        /// <summary>Enables the Pnr auto refresh function, which attempts to keep the current PNR continously updated automatically if it changes. Not needed for SmartPoint people.</summary>
-        void EnablePnrAutoRefresh();
-
-        /// <summary>Disables the Pnr auto refresh function, which attempts to keep the current PNR continously updated automatically if it changes. Not needed for SmartPoint people.</summary>
-        void DisablePnrAutoRefresh();
 
         /// <summary>Get all messages of an instance of Exception and its inner exceptions.</summary>
         string GetExceptionMessages(Exception exception);

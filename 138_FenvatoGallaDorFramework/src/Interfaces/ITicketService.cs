@@ -24,8 +24,5 @@ namespace Fenvato.GallaDor.Framework.Interfaces
     /// </summary>
     public interface ITicketService
     {
-        List<TicketInfo> GetCurrentPnrTicketInfo();
-
-        List<TicketInfo> GetTicketInfoOld(BookingFile bookingFile);
     }
 }

@@ -11,11 +11,6 @@ namespace Fenvato.SPInterceptor.Exceptions
         {
         }
 
-        public SPInterceptorException(string message)
-            : base(message)
-        {
-        }
-
         public SPInterceptorException(string message, Exception innerException)
             : base(message, innerException)
         {

@@ -30,7 +30,7 @@ namespace Fenvato.MvvmHelper.Views
             ValidationUserControl owner = FindOwner();
             if (owner != null)
             {
-                messages.Add(new CollectionContainer { Collection = owner.ValidationErrors });
+                messages.Add(new CollectionContainer { Collection = owner.ErrorCollection });
             }
 
             var summary = DataContext as NotificationSummaryBase;

@@ -28,7 +28,7 @@ namespace Fenvato.Smartpoint.Marketplace.Core.PackageCache
             get
             {
                 string folder = Path.Combine(Folder, applicationGuid.ToString("D"));
-                return Directory.Exists(folder) ? new ApplicationCache(applicationGuid, folder) : null;
+                return Directory.Exists(folder) ? new ApplicationCache(folder) : null;
             }
         }
 
@@ -90,11 +90,8 @@ namespace Fenvato.Smartpoint.Marketplace.Core.PackageCache
         public CorePackageCache(string cacheFolder, string installFolder)
             : base(cacheFolder)
         {
-            InstallFolder = installFolder;
             SmartpointUpdateCatalogue = new SmartpointUpdateCatalogueHandler(installFolder);
         }
-
-        public string InstallFolder { get; private set; }
 
         public SmartpointUpdateCatalogueHandler SmartpointUpdateCatalogue { get; private set; }
 
@@ -109,13 +106,10 @@ namespace Fenvato.Smartpoint.Marketplace.Core.PackageCache
     /// </summary>
     public class ApplicationCache
     {
-        public ApplicationCache(Guid applicationGuid, string folder)
+        public ApplicationCache(string folder)
         {
-            ApplicationGuid = applicationGuid;
             Folder = folder;
         }
-
-        public Guid ApplicationGuid { get; private set; }
 
         public string Folder { get; private set; }
 

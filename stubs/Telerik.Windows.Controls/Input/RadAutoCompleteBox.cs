@@ -82,12 +82,6 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty FilteringBehaviorProperty =
             DependencyProperty.Register(nameof(FilteringBehavior), typeof(FilteringBehavior), typeof(RadAutoCompleteBox), new PropertyMetadata(new FilteringBehavior()));
 
-        public static readonly DependencyProperty TextSearchPathProperty =
-            DependencyProperty.Register(nameof(TextSearchPath), typeof(string), typeof(RadAutoCompleteBox));
-
-        public static readonly DependencyProperty TextSearchModeProperty =
-            DependencyProperty.Register(nameof(TextSearchMode), typeof(TextSearchMode), typeof(RadAutoCompleteBox), new PropertyMetadata(TextSearchMode.StartsWith));
-
         private Popup popup;
         private RadListBox listBox;
         private bool showingSelection;
@@ -119,18 +113,6 @@ namespace Telerik.Windows.Controls
         {
             get { return (FilteringBehavior)GetValue(FilteringBehaviorProperty); }
             set { SetValue(FilteringBehaviorProperty, value); }
-        }
-
-        public string TextSearchPath
-        {
-            get { return (string)GetValue(TextSearchPathProperty); }
-            set { SetValue(TextSearchPathProperty, value); }
-        }
-
-        public TextSearchMode TextSearchMode
-        {
-            get { return (TextSearchMode)GetValue(TextSearchModeProperty); }
-            set { SetValue(TextSearchModeProperty, value); }
         }
 
         public override void OnApplyTemplate()
@@ -196,7 +178,7 @@ namespace Telerik.Windows.Controls
             var behavior = FilteringBehavior ?? new FilteringBehavior();
             var matches = text.Length == 0
                 ? new List<object>()
-                : behavior.FindMatchingItems(text, Items, Enumerable.Empty<object>(), TextSearchPath, TextSearchMode).ToList();
+                : behavior.FindMatchingItems(text, Items, Enumerable.Empty<object>(), null, TextSearchMode.StartsWith).ToList();
             SetValue(FilteredItemsPropertyKey, matches);
             if (popup != null)
             {
@@ -225,7 +207,7 @@ namespace Telerik.Windows.Controls
             showingSelection = true;
             try
             {
-                SearchText = FilteringBehavior.ItemText(SelectedItem, TextSearchPath) ?? string.Empty;
+                SearchText = FilteringBehavior.ItemText(SelectedItem, null) ?? string.Empty;
             }
             finally
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -20,18 +19,14 @@ namespace Fenvato.Tests.BackendService
         /// <summary>Stand-in for the settings service on loopback: answers GET settings/{version}/{env}.</summary>
         private sealed class SettingsServer : IDisposable
         {
-            private readonly HttpListener listener = new HttpListener();
+            private readonly HttpListener listener;
             public readonly List<string> Requests = new List<string>();
             public int Status = 200;
 
             public SettingsServer()
             {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                listener.Prefixes.Add($"http://127.0.0.1:{Port}/");
-                listener.Start();
+                listener = Loopback.Listen("/", out string url);
+                Port = new Uri(url).Port;
                 Task.Run(Serve);
             }
 

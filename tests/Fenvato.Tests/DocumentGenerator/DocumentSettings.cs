@@ -6,12 +6,6 @@ using Xunit;
 
 namespace Fenvato.Tests.DocumentGenerator
 {
-    /// <summary>The generator keeps its settings in static fields, so its tests run one at a time.</summary>
-    [CollectionDefinition("DocumentGenerator settings", DisableParallelization = true)]
-    public class DocumentSettingsCollection
-    {
-    }
-
     /// <summary>
     /// A working folder with the shipped settings files, placed where Setting looks for them
     /// (Setting.SettingPath + "\" + name), and the folders DocSetting.xml names.

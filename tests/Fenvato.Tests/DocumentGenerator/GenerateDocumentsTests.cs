@@ -7,7 +7,6 @@ using Xunit;
 
 namespace Fenvato.Tests.DocumentGenerator
 {
-    [Collection("DocumentGenerator settings")]
     public class GenerateDocumentsTests
     {
         private const string AgentCoupon =

@@ -8,7 +8,6 @@ using EnumDocumentConverter = Enumerators.EnumDocumentConverter;
 namespace Fenvato.Tests.DocumentGenerator
 {
     /// <summary>What the converter's windows (part 097) do with the generator.</summary>
-    [Collection("DocumentGenerator settings")]
     public class UnconvertedFileTests
     {
         [Fact]

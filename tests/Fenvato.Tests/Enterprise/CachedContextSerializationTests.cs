@@ -6,13 +6,6 @@ using Xunit;
 
 namespace Fenvato.Tests.Enterprise
 {
-    // XDG_DATA_HOME is process-wide: these tests run while no other test runs.
-    [CollectionDefinition("Enterprise cache folder", DisableParallelization = true)]
-    public class EnterpriseCacheFolderCollection
-    {
-    }
-
-    [Collection("Enterprise cache folder")]
     public class CachedContextSerializationTests : IDisposable
     {
         // The cache folder is the per-user local data folder (no "cacheFolderName" setting in the

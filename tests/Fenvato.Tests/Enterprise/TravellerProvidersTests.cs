@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
-using System.IO;
 using System.Linq;
 using Fenvato.RecentTripGateway.Interfaces;
+using Fenvato.Tests.Smartpoint;
 using Fenvato.UnusedTicketGateway.Interfaces;
 using Xunit;
 
@@ -17,30 +17,14 @@ namespace Fenvato.Tests.Enterprise
     /// </summary>
     public class TravellerProvidersTests
     {
-        private static IEnumerable<string> ProviderCodes<T>(string folder)
+        [Theory]
+        [InlineData(typeof(IUnusedTicketProvider), "UTTProviders", "VALSANEX")]
+        [InlineData(typeof(IRecentTripProvider), "RecentTripProviders", "DEMO")]
+        public void A_shipped_provider_is_found_by_its_code(Type provider, string folder, string code)
         {
-            var directory = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (directory != null && !File.Exists(Path.Combine(directory.FullName, "Fenvato.sln")))
-            {
-                directory = directory.Parent;
-            }
-
-            var configuration = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\')).Name;
-            var shipped = Path.Combine(directory.FullName, "126_FenvatoSmartpoint", "bin", configuration, folder);
-            var container = new CompositionContainer(new DirectoryCatalog(shipped));
-            return container.GetExports<T, Dictionary<string, object>>().Select(p => (string)p.Metadata["ProviderCode"]).ToList();
-        }
-
-        [Fact]
-        public void The_unused_ticket_provider_is_found_by_its_code()
-        {
-            Assert.Equal(new[] { "VALSANEX" }, ProviderCodes<IUnusedTicketProvider>("UTTProviders"));
-        }
-
-        [Fact]
-        public void The_recent_trip_provider_is_found_by_its_code()
-        {
-            Assert.Equal(new[] { "DEMO" }, ProviderCodes<IRecentTripProvider>("RecentTripProviders"));
+            var container = new CompositionContainer(new DirectoryCatalog(SmartpointProgram.OutputFolder(folder)));
+            var codes = container.GetExports(provider, typeof(Dictionary<string, object>), null).Select(p => (string)((Dictionary<string, object>)p.Metadata)["ProviderCode"]);
+            Assert.Equal(new[] { code }, codes);
         }
     }
 }

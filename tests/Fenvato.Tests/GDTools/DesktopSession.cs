@@ -23,10 +23,4 @@ namespace Fenvato.Tests.GDTools
             Desktop.Dispose();
         }
     }
-
-    /// <summary>Tests that point the GD tools' shared setting at a desktop run one at a time.</summary>
-    [CollectionDefinition("Elsavan Desktop", DisableParallelization = true)]
-    public class ElsavanDesktopCollection
-    {
-    }
 }

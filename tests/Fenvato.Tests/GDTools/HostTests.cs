@@ -5,7 +5,6 @@ using Xunit;
 
 namespace Fenvato.Tests.GDTools
 {
-    [Collection("Elsavan Desktop")]
     public class HostTests : IDisposable
     {
         private readonly DesktopSession session = new DesktopSession();

@@ -6,7 +6,6 @@ using Xunit;
 
 namespace Fenvato.Tests.LimoBooking
 {
-    [Collection("Elsavan Desktop")]
     public class LimoBookingTests : IDisposable
     {
         private readonly DesktopSession session = new DesktopSession();

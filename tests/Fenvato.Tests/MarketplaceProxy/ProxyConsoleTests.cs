@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.ServiceModel;
 using System.Text;
@@ -25,7 +24,7 @@ namespace Fenvato.Tests.MarketplaceProxy
         private const string ExeName = "Fenvato.Marketplace.Proxy.ConsoleApp.exe";
 
         private readonly string folder = Path.Combine(Path.GetTempPath(), "mpproxy-" + Guid.NewGuid().ToString("N"));
-        private readonly HttpListener packageServer = new HttpListener();
+        private readonly HttpListener packageServer;
         private readonly List<string> packageRequests = new List<string>();
         private readonly StringBuilder output = new StringBuilder();
         private readonly Process proxy;
@@ -36,13 +35,11 @@ namespace Fenvato.Tests.MarketplaceProxy
             Directory.CreateDirectory(bin);
             CopyWithDependencies(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ExeName), bin);
 
-            int port = FreePort();
-            packageServer.Prefixes.Add("http://127.0.0.1:" + port + "/Package/");
-            packageServer.Start();
+            packageServer = Loopback.Listen("/Package/", out string packages);
             new Thread(ServePackages) { IsBackground = true }.Start();
 
             new XDocument(new XElement("configuration", new XElement("appSettings",
-                Setting("PackagesBaseUrl", "http://127.0.0.1:" + port + "/Package/"),
+                Setting("PackagesBaseUrl", packages),
                 Setting("ProxyCacheFolder", Path.Combine(folder, "cache"))))).Save(Path.Combine(bin, ExeName + ".config"));
 
             bool onMono = Type.GetType("Mono.Runtime") != null;
@@ -158,15 +155,6 @@ namespace Fenvato.Tests.MarketplaceProxy
         private static XElement Setting(string key, string value)
         {
             return new XElement("add", new XAttribute("key", key), new XAttribute("value", value));
-        }
-
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using Fenvato.PolicyGateway.Helpers;
 using Fenvato.PolicyGateway.Models;
 using Fenvato.PolicyGateway.Models.Highlighting;
 using Fenvato.PolicyGateway.Models.Preferencing;
+using Fenvato.Tests.Smartpoint;
 using GallaDor.Environment;
 using Xunit;
 
@@ -72,14 +73,7 @@ namespace Fenvato.Tests.Policy
         internal static GatewayDomain Create()
         {
             var baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            var root = new DirectoryInfo(baseDirectory);
-            while (root != null && !File.Exists(Path.Combine(root.FullName, "Fenvato.sln")))
-            {
-                root = root.Parent;
-            }
-
-            var configuration = new DirectoryInfo(baseDirectory.TrimEnd('/', '\\')).Name;
-            var shipped = Path.Combine(root.FullName, "126_FenvatoSmartpoint", "bin", configuration, "PolicyProviders");
+            var shipped = SmartpointProgram.OutputFolder("PolicyProviders");
             var target = Path.Combine(baseDirectory, "PolicyProviders");
             foreach (var file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Security;
 using System.Text;
 using System.Threading;
@@ -20,20 +19,15 @@ namespace Fenvato.Tests.PriveNo
         /// </summary>
         private sealed class CdsService : IDisposable
         {
-            private readonly HttpListener listener = new HttpListener();
+            private readonly HttpListener listener;
             private readonly Thread worker;
             public readonly string Address;
             public string Request;
 
             public CdsService()
             {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                Address = "127.0.0.1:" + port;
-                listener.Prefixes.Add("http://" + Address + "/cdsservice/");
-                listener.Start();
+                listener = Loopback.Listen("/cdsservice/", out string url);
+                Address = new Uri(url).Authority;
                 worker = new Thread(Serve) { IsBackground = true };
                 worker.Start();
             }

@@ -70,48 +70,51 @@ namespace Fenvato.Tests.Smartpoint
     internal static class SmartpointProgram
     {
         /// <summary>
-        /// The plug-ins folder of the program's build output, where the plug-in projects put their
-        /// assemblies (126_FenvatoSmartpoint/bin/Debug/Plugins).
+        /// The <paramref name="subfolder"/> of the program's build output in the test's own build
+        /// configuration (126_FenvatoSmartpoint/bin/Debug/<paramref name="subfolder"/>), where the
+        /// plug-in and provider projects put their assemblies.
         /// </summary>
-        internal static string PluginsFolder
+        internal static string OutputFolder(string subfolder)
         {
-            get
+            var directory = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (directory != null && !File.Exists(Path.Combine(directory.FullName, "Fenvato.sln")))
             {
-                var directory = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-                while (directory != null && !Directory.Exists(Path.Combine(directory.FullName, "126_FenvatoSmartpoint")))
-                {
-                    directory = directory.Parent;
-                }
-
-                Assert.NotNull(directory);
-                return Path.Combine(directory.FullName, "126_FenvatoSmartpoint", "bin", "Debug", "Plugins");
+                directory = directory.Parent;
             }
+
+            Assert.NotNull(directory);
+            var configuration = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\')).Name;
+            return Path.Combine(directory.FullName, "126_FenvatoSmartpoint", "bin", configuration, subfolder);
         }
 
-        /// <summary>
-        /// The general storage key of the fare rule paragraphs, from the program's non-localizable
-        /// resources. Their resource names are hidden in this tree and the program's own resource
-        /// manager cannot be made without WPF here, so a test resource manager (one value for
-        /// every name) stands in for it.
-        /// </summary>
+        /// <summary>The general storage key of the fare rule paragraphs, from the program's non-localizable resources.</summary>
         internal static string FareScheduleRulesKey
         {
             get
             {
-                FieldInfo resources = typeof(NonLocalizableResources).GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
-                if (resources.GetValue(null) == null)
-                {
-                    resources.SetValue(null, new OneValueResources());
-                }
-
+                UseOneValueResources(typeof(NonLocalizableResources));
                 return NonLocalizableResources.FARE_SCHEDULE_RULES_PARAGRAPHS_KEY;
+            }
+        }
+
+        /// <summary>
+        /// Makes a test resource manager (one value for every name) stand in for the program's
+        /// <paramref name="resources"/> manager: their resource names are hidden in this tree and the
+        /// program's own resource manager cannot be made without WPF here.
+        /// </summary>
+        internal static void UseOneValueResources(Type resources)
+        {
+            FieldInfo manager = resources.GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
+            if (manager.GetValue(null) == null)
+            {
+                manager.SetValue(null, new OneValueResources());
             }
         }
 
         /// <summary>A new plug-ins folder holding a copy of the built plug-in <paramref name="assemblyFile"/>.</summary>
         internal static string NewPluginsFolderWith(string assemblyFile)
         {
-            string source = Path.Combine(PluginsFolder, assemblyFile);
+            string source = Path.Combine(OutputFolder("Plugins"), assemblyFile);
             Assert.True(File.Exists(source), source + " is built by its plug-in project.");
             string folder = Path.Combine(Path.GetTempPath(), "SmartpointPlugins-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);

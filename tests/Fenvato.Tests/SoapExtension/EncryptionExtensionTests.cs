@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
 using System.Text;
@@ -51,19 +50,13 @@ namespace Fenvato.Tests.SoapExtension
         /// </summary>
         private sealed class EchoService : IDisposable
         {
-            private readonly HttpListener listener = new HttpListener();
+            private readonly HttpListener listener;
             public readonly string Url;
             public string RawRequest;
 
             public EchoService()
             {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                Url = "http://127.0.0.1:" + port + "/echo/";
-                listener.Prefixes.Add(Url);
-                listener.Start();
+                listener = Loopback.Listen("/echo/", out Url);
                 new Thread(Serve) { IsBackground = true }.Start();
             }
 

@@ -6,7 +6,6 @@ using Xunit;
 
 namespace Fenvato.Tests.TicketHelper
 {
-    [Collection("Elsavan Desktop")]
     public class CouponTests : IDisposable
     {
         private readonly DesktopSession session = new DesktopSession();

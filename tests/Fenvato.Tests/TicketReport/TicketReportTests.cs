@@ -7,7 +7,6 @@ using Xunit;
 
 namespace Fenvato.Tests.TicketReport
 {
-    [Collection("Elsavan Desktop")]
     public class TicketReportTests : IDisposable
     {
         private readonly DesktopSession session = new DesktopSession();

@@ -10,18 +10,8 @@ using Xunit;
 namespace Fenvato.Tests.TravelData
 {
     /// <summary>
-    /// Runs alone: under Mono the first web request of the process reads the web configuration,
-    /// which fails when another test starts its own web-service call at the same moment.
-    /// </summary>
-    [CollectionDefinition("Universal API stand-in", DisableParallelization = true)]
-    public class UniversalApiStandInCollection
-    {
-    }
-
-    /// <summary>
     /// The Universal API factory against a loopback stand-in that answers from the request it gets.
     /// </summary>
-    [Collection("Universal API stand-in")]
     public class UniversalApiFactoryTests
     {
         private static readonly XNamespace Air = "http://www.fenvato.com/schema/air_v11_0";

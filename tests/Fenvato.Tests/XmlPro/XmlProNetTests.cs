@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -44,23 +43,10 @@ namespace Fenvato.Tests.XmlPro
             });
         }
 
-        private static HttpListener Listen(out string url)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            url = "http://127.0.0.1:" + port + "/";
-            var listener = new HttpListener();
-            listener.Prefixes.Add(url);
-            listener.Start();
-            return listener;
-        }
-
         [Fact]
         public void Terminal_entry_is_sent_compressed_and_the_screen_read_back()
         {
-            using (var listener = Listen(out var url))
+            using (var listener = Loopback.Listen("/", out var url))
             {
                 var server = Serve(listener, request =>
                 {
@@ -81,7 +67,7 @@ namespace Fenvato.Tests.XmlPro
         [Fact]
         public void Expired_session_clears_the_token_and_returns_the_error()
         {
-            using (var listener = Listen(out var url))
+            using (var listener = Loopback.Listen("/", out var url))
             {
                 var server = Serve(listener, request => "<XXW><ERROR><TEXT>SESSION EXPIRED</TEXT></ERROR></XXW>");
                 var client = new XmlProNet(url, "agent", "secret", "1ABC", "P1");

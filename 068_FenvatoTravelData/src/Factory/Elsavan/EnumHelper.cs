@@ -10,7 +10,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
     /// enumeration's unknown (or default) value. The codes the Elsavan and Garrino hosts share
     /// (distance units, duration units, global indicators) are read by the Garrino converters.
     /// </summary>
-    internal static class EnumHelper
+    public static class EnumHelper
     {
         private static string Normalize(string code)
         {
@@ -145,21 +145,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
         /// <summary>The reverse of the one letter location codes sent; A is an airport terminal too.</summary>
         internal static CarPickupLocation ConvertToCarLocation(this string code)
         {
-            switch (Normalize(code))
-            {
-                case "A":
-                case "T": return CarPickupLocation.AirportTerminal;
-                case "O": return CarPickupLocation.OffAirport;
-                case "C": return CarPickupLocation.City;
-                case "P": return CarPickupLocation.Port;
-                case "X": return CarPickupLocation.TrainStation;
-                case "N": return CarPickupLocation.NorthSuburban;
-                case "E": return CarPickupLocation.EastSuburban;
-                case "S": return CarPickupLocation.SouthSuburban;
-                case "W": return CarPickupLocation.WestSuburban;
-                case "R": return CarPickupLocation.Resort;
-                default: return CarPickupLocation.DefaultForCity;
-            }
+            return GarrinoEnums.ConvertToCarLocation(Normalize(code));
         }
 
         /// <summary>The car index answer names the suburbs with two letters (NS, ES, SS, WS) and S for any suburb.</summary>
@@ -281,6 +267,17 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 case "A": return DepositCalculationRule.FixedAmount;
                 case "P": return DepositCalculationRule.PercentageOfTotalAmount;
                 default: return DepositCalculationRule.NumberOfDays;
+            }
+        }
+
+        /// <summary>INS an infant on its own seat, INF an infant on a lap; any other code is not an infant code.</summary>
+        public static InfantSeatingType ConvertToInfantSeatingType(string code)
+        {
+            switch (Normalize(code))
+            {
+                case "INS": return InfantSeatingType.WithSeat;
+                case "INF": return InfantSeatingType.WithoutSeat;
+                default: return InfantSeatingType.Unknown;
             }
         }
     }

@@ -41,11 +41,6 @@ namespace Fenvato.TravelData.Factory.Elsavan
             }
         }
 
-        public static string EmptyIfNull(this string myString)
-        {
-            return myString ?? string.Empty;
-        }
-
         /// <summary>
         /// Writes a boolean as the "Y"/"N" flag used in the messages.
         /// </summary>

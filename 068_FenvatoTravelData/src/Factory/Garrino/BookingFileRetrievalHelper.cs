@@ -87,11 +87,11 @@ namespace Fenvato.TravelData.Factory.Garrino
                     NumberOfSeats = segmentNode.ToInt("NP")
                 };
 
-                DateTime date;
-                if (DateTime.TryParseExact(segmentNode.ToString("DD"), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+                DateTime date = segmentNode.ToDate("DD");
+                if (date != DateTime.MinValue)
                 {
-                    segment.StartDateTime = date.Add(ParseTime(segmentNode.ToString("DT")));
-                    segment.EndDateTime = date.Add(ParseTime(segmentNode.ToString("AT")));
+                    segment.StartDateTime = date.Add(segmentNode.ToTimeSpan("DT"));
+                    segment.EndDateTime = date.Add(segmentNode.ToTimeSpan("AT"));
                 }
 
                 bookingFile.SegmentList.Add(segment);
@@ -100,14 +100,6 @@ namespace Fenvato.TravelData.Factory.Garrino
             bookingFile.BookingFileContainsNoData = string.IsNullOrEmpty(bookingFile.RecordLocator)
                 && bookingFile.PassengerList.Count == 0 && bookingFile.SegmentList.Count == 0;
             return bookingFile;
-        }
-
-        private static TimeSpan ParseTime(string hhmm)
-        {
-            int value;
-            return int.TryParse(hhmm, NumberStyles.Integer, CultureInfo.InvariantCulture, out value)
-                ? new TimeSpan(value / 100, value % 100, 0)
-                : TimeSpan.Zero;
         }
 
         /// <summary>
@@ -123,15 +115,13 @@ namespace Fenvato.TravelData.Factory.Garrino
             {
                 foreach (XmlNode itemNode in response.SelectNodes("//PNRL"))
                 {
-                    DateTime date;
-                    DateTime.TryParseExact(itemNode.ToString("DATE"), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
                     results.Add(new BookingFileSearchResult
                     {
                         Host = host,
                         RecordLocator = itemNode.ToString("RLOC"),
                         PassengerName = itemNode.ToString("NAME"),
                         NumberOfSeats = itemNode.ToInt("NP"),
-                        FirstSegmentDate = date
+                        FirstSegmentDate = itemNode.ToDate("DATE")
                     });
                 }
 

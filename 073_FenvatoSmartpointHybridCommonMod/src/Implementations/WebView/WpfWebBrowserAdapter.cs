@@ -6,6 +6,7 @@ using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.HybridCommonModule.Common;
 using Fenvato.Smartpoint.HybridCommonModule.Interfaces;
 using Fenvato.Smartpoint.HybridCommonModule.Models;
+using Fenvato.TravelData.HostAccess;
 
 namespace Fenvato.Smartpoint.HybridCommonModule.Implementations.WebView
 {

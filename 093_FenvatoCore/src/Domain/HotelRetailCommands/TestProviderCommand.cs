@@ -2,7 +2,8 @@ namespace Fenvato.Core.Domain.HotelRetailCommands
 {
     /// <summary>
     /// #HOTELRETAILTESTON and #HOTELRETAILTESTOFF: recognised as the test provider command; the
-    /// command only reports its state.
+    /// test provider mode comes from the launch parameters, so the command changes nothing and
+    /// does not succeed.
     /// </summary>
     public class TestProviderCommand : HotelRetailCommandBase
     {
@@ -14,8 +15,7 @@ namespace Fenvato.Core.Domain.HotelRetailCommands
 
         protected override void Execute()
         {
-            IsSuccess = true;
-            Message = State == HotelRetailCommandState.On ? "TEST PROVIDER ON" : "TEST PROVIDER OFF";
+            Message = "TEST PROVIDER SETTING NOT AVAILABLE";
         }
     }
 }

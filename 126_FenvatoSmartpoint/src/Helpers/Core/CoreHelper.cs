@@ -122,12 +122,6 @@ namespace Fenvato.Smartpoint.Helpers.Core
             remove { Shared.PluginsLoaded -= value; }
         }
 
-        public event EventHandler<CoreHelperEventArgs> OnPluginsExecuted
-        {
-            add { Shared.PluginsExecuted += value; }
-            remove { Shared.PluginsExecuted -= value; }
-        }
-
         public event EventHandler<CoreHelperEventArgs> OnQuavanorReady
         {
             add { Shared.QuavanorReady += value; }
@@ -156,12 +150,6 @@ namespace Fenvato.Smartpoint.Helpers.Core
         {
             add { Shared.ReceiveResponseInTE += value; }
             remove { Shared.ReceiveResponseInTE -= value; }
-        }
-
-        public event EventHandler<CoreHelperEventArgs> OnUserEmulating
-        {
-            add { Shared.UserEmulating += value; }
-            remove { Shared.UserEmulating -= value; }
         }
 
         public event EventHandler<CoreHelperEventArgs> OnUserEmulated
@@ -198,24 +186,6 @@ namespace Fenvato.Smartpoint.Helpers.Core
         {
             add { Shared.WorkareaChanged += value; }
             remove { Shared.WorkareaChanged -= value; }
-        }
-
-        public event EventHandler<CoreHelperEventArgs> OnCommandHistoryHasChanged
-        {
-            add { Shared.CommandHistoryHasChanged += value; }
-            remove { Shared.CommandHistoryHasChanged -= value; }
-        }
-
-        public event EventHandler<CoreHelperEventArgs> OnApplicationSettingsSaved
-        {
-            add { Shared.ApplicationSettingsSaved += value; }
-            remove { Shared.ApplicationSettingsSaved -= value; }
-        }
-
-        public event EventHandler<CoreHelperEventArgs> OnWindowsLocationsSaved
-        {
-            add { Shared.WindowsLocationsSaved += value; }
-            remove { Shared.WindowsLocationsSaved -= value; }
         }
 
         public event EventHandler<InvokePluginCommandEventArgs> OnInvokePluginCommand
@@ -737,7 +707,6 @@ namespace Fenvato.Smartpoint.Helpers.Core
 
         public void RaisePluginsExecuted(object terminal)
         {
-            Raise(Shared.PluginsExecuted, terminal);
         }
 
         public void RaiseOnUserSignedOn(object terminal)
@@ -761,11 +730,10 @@ namespace Fenvato.Smartpoint.Helpers.Core
         }
 
         /// <summary>
-        /// Tells the subscribers an emulation entry is about to run; false lets it run.
+        /// Called before an emulation entry runs; false lets it run.
         /// </summary>
         public bool RaiseOnUserEmulating(object terminal)
         {
-            Raise(Shared.UserEmulating, terminal);
             return false;
         }
 
@@ -780,17 +748,14 @@ namespace Fenvato.Smartpoint.Helpers.Core
 
         public void RaiseOnCommandHistoryHasChanged(object terminal)
         {
-            Raise(Shared.CommandHistoryHasChanged, terminal);
         }
 
         public void RaiseOnApplicationSettingsSaved()
         {
-            Raise(Shared.ApplicationSettingsSaved, this);
         }
 
         public void RaiseOnWindowsLocationsSaved()
         {
-            Raise(Shared.WindowsLocationsSaved, this);
         }
 
         /// <summary>
@@ -816,19 +781,9 @@ namespace Fenvato.Smartpoint.Helpers.Core
             Raise(Shared.SignOnWindowOpening, window, (CoreHelperEventArgs)arguments);
         }
 
-        protected static bool HasSubscribers(Delegate handler)
-        {
-            return handler != null;
-        }
-
         protected static bool AnySmartpointReadySubscribers
         {
             get { return Shared.SmartpointReady != null; }
-        }
-
-        protected static bool AnySignOnWindowOpeningSubscribers
-        {
-            get { return Shared.SignOnWindowOpening != null; }
         }
 
         private static void Raise(EventHandler<CoreHelperEventArgs> handler, object sender)
@@ -868,22 +823,17 @@ namespace Fenvato.Smartpoint.Helpers.Core
             internal EventHandler<HostContainerEventArgs> LegacySendEntryInTE;
             internal EventHandler<CoreHelperEventArgs> SmartpointReady;
             internal EventHandler<CoreHelperEventArgs> PluginsLoaded;
-            internal EventHandler<CoreHelperEventArgs> PluginsExecuted;
             internal EventHandler<CoreHelperEventArgs> QuavanorReady;
             internal EventHandler<CoreHelperEventArgs> ResetToFactoryDefaults;
             internal EventHandler<CoreHelperEventArgs> Idle;
             internal EventHandler<CoreHelperEventArgs> SendEntryInTE;
             internal EventHandler<CoreHelperEventArgs> ReceiveResponseInTE;
-            internal EventHandler<CoreHelperEventArgs> UserEmulating;
             internal EventHandler<CoreHelperEventArgs> UserEmulated;
             internal EventHandler<CoreHelperEventArgs> UserSignedOn;
             internal EventHandler<CoreHelperEventArgs> UserSignedOff;
             internal EventHandler<CoreHelperEventArgs> SignOnWindowOpening;
             internal EventHandler<CoreHelperEventArgs> WorkAreaChanging;
             internal EventHandler<CoreHelperEventArgs> WorkareaChanged;
-            internal EventHandler<CoreHelperEventArgs> CommandHistoryHasChanged;
-            internal EventHandler<CoreHelperEventArgs> ApplicationSettingsSaved;
-            internal EventHandler<CoreHelperEventArgs> WindowsLocationsSaved;
             internal EventHandler<InvokePluginCommandEventArgs> InvokePluginCommand;
         }
     }

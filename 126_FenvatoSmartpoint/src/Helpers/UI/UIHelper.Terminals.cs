@@ -368,9 +368,9 @@ namespace Fenvato.Smartpoint.Helpers.UI
             MessageBox.Show(this.GetActiveWindow(), message, "Smartpoint", MessageBoxButton.OK, icon);
         }
 
-        public void ShowMessageDialog(string message, ISmartpointWindow owner)
+        public void ShowMessageDialog(string message, Window owner)
         {
-            MessageBox.Show(owner as Window ?? this.GetActiveWindow(), message, "Smartpoint", MessageBoxButton.OK, MessageBoxImage.Information);
+            MessageBox.Show(owner ?? this.GetActiveWindow(), message, "Smartpoint", MessageBoxButton.OK, MessageBoxImage.Information);
         }
 
         public void ShowMessageDialog(string caption, List<string> lines, MessageBoxImage icon)
@@ -578,6 +578,36 @@ namespace Fenvato.Smartpoint.Helpers.UI
         public string GetSecondaryCrypticLanguage(ISmartTerminalWindow window)
         {
             return window == null || window.SmartpointUserControl == null ? null : window.SmartpointUserControl.TEConfiguration.SecondaryCrypticLanguage;
+        }
+
+        /// <summary>
+        /// Stores the host code <paramref name="language"/> (1G, 1V, ...) as it is as the primary
+        /// cryptic language of <paramref name="terminalWindow"/>.
+        /// </summary>
+        public bool SetPrimaryCrypticLanguage(ISmartTerminalWindow terminalWindow, string language)
+        {
+            if (terminalWindow == null || terminalWindow.SmartpointUserControl == null)
+            {
+                return false;
+            }
+
+            terminalWindow.SmartpointUserControl.TEConfiguration.PrimaryCrypticLanguage = language;
+            return true;
+        }
+
+        /// <summary>
+        /// Stores the host code <paramref name="language"/> as it is as the secondary cryptic
+        /// language of <paramref name="terminalWindow"/>; an empty code clears it.
+        /// </summary>
+        public bool SetSecondaryCrypticLanguage(ISmartTerminalWindow terminalWindow, string language)
+        {
+            if (terminalWindow == null || terminalWindow.SmartpointUserControl == null)
+            {
+                return false;
+            }
+
+            terminalWindow.SmartpointUserControl.TEConfiguration.SecondaryCrypticLanguage = language;
+            return true;
         }
 
         public KeyboardMapping GetKeyboardMapping(TEControl terminal)

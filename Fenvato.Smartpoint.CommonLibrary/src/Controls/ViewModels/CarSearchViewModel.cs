@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.CommonLibrary.ExtensionMethods;
 using Fenvato.Smartpoint.CommonLibrary.Helpers;
 using Fenvato.Smartpoint.CommonLibrary.Model;
@@ -20,7 +19,7 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.ViewModels
     /// car type, supplier, rate category and code, and the discount numbers to quote. It builds the
     /// car search and its host entry (CAL).
     /// </summary>
-    public class CarSearchViewModel : SimpleViewModelBase
+    public class CarSearchViewModel : StoredValuesViewModelBase
     {
         /// <summary>Host letters of the rental desk categories.</summary>
         private static readonly Dictionary<CarPickupLocation, char> CategoryLetters = new Dictionary<CarPickupLocation, char>
@@ -30,8 +29,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.ViewModels
             { CarPickupLocation.EastSuburban, 'E' }, { CarPickupLocation.SouthSuburban, 'S' }, { CarPickupLocation.WestSuburban, 'W' },
             { CarPickupLocation.Resort, 'R' }
         };
-
-        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         private ObservableCollection<CarRentalVendor> carRentalCompanies;
 
@@ -461,18 +458,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.ViewModels
                     list.Add(new CarLocationModel { Description = cityCode.ToUpperInvariant() + DeskCode(desk) + " " + desk.Address, VendorLocation = desk, TypeItem = EnumLibrary.TypeItem.Main });
                 }
             }
-        }
-
-        private T Get<T>(string name)
-        {
-            object value;
-            return this.values.TryGetValue(name, out value) && value is T ? (T)value : default(T);
-        }
-
-        private void Set(string name, object value)
-        {
-            this.values[name] = value;
-            this.OnPropertyChanged(name);
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.CommonLibrary.ExtensionMethods;
 using Fenvato.Smartpoint.CommonLibrary.Helpers;
 using Fenvato.Smartpoint.CommonLibrary.Model;
@@ -21,12 +20,10 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.ViewModels
     /// The hotel availability search form: where (a city, an address or a postal code), when, for
     /// how many, and the optional filters. It builds the hotel search and its host entry (HOA).
     /// </summary>
-    public class HotelSearchViewModel : SimpleViewModelBase
+    public class HotelSearchViewModel : StoredValuesViewModelBase
     {
         /// <summary>Host codes of the hotel areas offered by the form.</summary>
         private static readonly string[] HotelLocationCodes = { "A", "BE", "BU", "C", "CO", "D", "EN", "FI", "HI", "LA", "MO", "R", "S", "ES", "NS", "SS", "WS", "SH", "TH" };
-
-        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         private CityComboControlViewModel cityComboControlVM;
 
@@ -227,7 +224,7 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.ViewModels
         /// <summary>Empties every field and opens the form again on the parameters.</summary>
         public void ResetHotelValues(HotelSearchParameters hotelSearchParameters)
         {
-            foreach (string key in this.values.Keys.ToList())
+            foreach (string key in this.StoredNames.ToList())
             {
                 if (key != "SelectedMeasurementUnit")
                 {
@@ -536,18 +533,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.ViewModels
             this.ReferencePointComboList.Clear();
             this.ReferencePointComboList.Add(AnyReferencePoint);
             this.ReferencePointComboIndexSelected = 0;
-        }
-
-        private T Get<T>(string name)
-        {
-            object value;
-            return this.values.TryGetValue(name, out value) && value is T ? (T)value : default(T);
-        }
-
-        private void Set(string name, object value)
-        {
-            this.values[name] = value;
-            this.OnPropertyChanged(name);
         }
     }
 }

@@ -1,6 +1,3 @@
-using System.Globalization;
-using System.Reflection;
-using System.Resources;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Tests.Smartpoint;
 using Xunit;
@@ -12,24 +9,10 @@ namespace Fenvato.Tests.Plugins.Calculator
     // put its key (the program's PLUGIN_EXECUTED_CALCULATOR resource) in the general storage.
     public class CalculatorPluginTests
     {
-        // The program's own resource manager cannot be made here (its resources are hidden in
-        // this tree); this one gives every name a fixed value, as the plug-in loading tests do.
-        private sealed class KeyResources : ResourceManager
-        {
-            public override string GetString(string name, CultureInfo culture)
-            {
-                return "CalculatorExecutedKey";
-            }
-        }
-
         [Fact]
         public void Once_loaded_the_calculator_enables_the_hosts_calculator_command()
         {
-            FieldInfo resources = typeof(SmartpointResources).GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
-            if (resources.GetValue(null) == null)
-            {
-                resources.SetValue(null, new KeyResources());
-            }
+            SmartpointProgram.UseOneValueResources(typeof(SmartpointResources));
 
             string folder = SmartpointProgram.NewPluginsFolderWith("Fenvato.Smartpoint.Calculator.dll");
             var container = new HostContainerClass();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Fenvato.Marketplace.Services.Interface;
@@ -23,16 +22,13 @@ namespace Fenvato.Tests.Plugins.SmartpointUpdates
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "spupdates-" + Guid.NewGuid().ToString("N"));
         private readonly string previousDirectory = Environment.CurrentDirectory;
-        private readonly HttpListener listener = new HttpListener();
+        private readonly HttpListener listener;
         private readonly List<HttpListenerRequest> requests = new List<HttpListenerRequest>();
         private readonly string baseUri;
 
         public SmartpointUpdatesTests()
         {
-            int port = FreePort();
-            baseUri = "http://127.0.0.1:" + port + "/";
-            listener.Prefixes.Add(baseUri);
-            listener.Start();
+            listener = Loopback.Listen("/", out baseUri);
             new Thread(Serve) { IsBackground = true }.Start();
 
             // The plug-in reads its addresses from SmartpointUpdates.config in the program's folder.
@@ -124,15 +120,6 @@ namespace Fenvato.Tests.Plugins.SmartpointUpdates
             {
                 return requests.ToList();
             }
-        }
-
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
     }
 }

@@ -140,7 +140,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
         internal void GetAnimation(double from, double to)
         {
             // SCREEN TRANSITION ANIMATIONS.-
-            SmartAnimation animation = AnimationFactory.GetAnimation(AnimationFactory.AnimationType.Shift);
+            SmartAnimation animation = AnimationFactory.GetAnimation(AnimationFactory.AnimationType.Slides);
             this.grd.UpdateLayout();
             this.smartDialogPanel.UpdateLayout();
             animation.From = from;

@@ -173,9 +173,19 @@ namespace Fenvato.Controls.Models.Terminal.Parsers
             }
 
             BookingInfo bookingInfo = CreateBookingInfo(text, bookingModifiers);
+            ApplyBookingPreferences(bookingInfo, preferences);
+            return bookingInfo;
+        }
+
+        /// <summary>
+        /// Fills in from the preferences what the entry left out: the card when there is no form
+        /// of payment, and the frequent guest, corporate discount and frequent traveller numbers.
+        /// </summary>
+        internal static void ApplyBookingPreferences(IBookingInfo bookingInfo, IBookingPreferences preferences)
+        {
             if (preferences == null)
             {
-                return bookingInfo;
+                return;
             }
 
             if (bookingInfo.FormOfPayment == null && preferences.CreditCard != null)
@@ -205,8 +215,6 @@ namespace Fenvato.Controls.Models.Terminal.Parsers
             {
                 bookingInfo.Modifiers[ModifierType.FrequentFlyerId] = preferences.FrequentTravellerNumber;
             }
-
-            return bookingInfo;
         }
 
         private BookingInfo CreateBookingInfo(string command, Dictionary<ModifierType, object> bookingModifiers)

@@ -298,31 +298,15 @@ namespace Fenvato.Controls.Models.Terminal.Parsers
         }
 
         /// <summary>
-        /// Parses the entry as ParseCommand does; what the entry leaves out (the card, the
-        /// frequent guest number, the corporate discount number) is taken from the preferences.
+        /// Parses the entry as ParseCommand does; what the entry leaves out is taken from the
+        /// preferences as for the H0 entry (H0CommandParser.ApplyBookingPreferences).
         /// </summary>
         public IBookingInfo ParseCommandWithBookingPreferences(string command, IBookingPreferences preferences, Dictionary<ModifierType, object> bookingModifiers = null)
         {
             var bookingInfo = ParseCommand(command, bookingModifiers);
-            if (bookingInfo == null || preferences == null)
+            if (bookingInfo != null)
             {
-                return bookingInfo;
-            }
-
-            if (bookingInfo.FormOfPayment != FormOfPayment.CreditCard && preferences.CreditCard != null)
-            {
-                bookingInfo.CreditCardDetails = preferences.CreditCard;
-                bookingInfo.FormOfPayment = FormOfPayment.CreditCard;
-            }
-
-            if (string.IsNullOrEmpty(bookingInfo.FrequentGuestNumber))
-            {
-                bookingInfo.FrequentGuestNumber = preferences.FrequentGuestNumber;
-            }
-
-            if (string.IsNullOrEmpty(bookingInfo.CorporateDiscountNumber))
-            {
-                bookingInfo.CorporateDiscountNumber = preferences.CorporateDiscountNumber;
+                H0CommandParser.ApplyBookingPreferences(bookingInfo, preferences);
             }
 
             return bookingInfo;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using Fenvato.MvvmHelper;
 using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.CommonLibrary.Controls.BookingFileRemarks.Models;
 using Fenvato.TravelData;
@@ -18,8 +17,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.BookingFileRemarks.ViewModel
     {
         private int selectedTabIndex;
 
-        private RelayCommand saveCommand;
-
         public BookingFileRemarksViewModel()
         {
             this.BfrNotesEntryViewModel = new BfrNotesEntryViewModel();
@@ -30,10 +27,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.BookingFileRemarks.ViewModel
 
         /// <summary>The booking file transaction of the host connection.</summary>
         public ITransaction Factory { get; set; }
-
-        public BookingFile BookingFile { get; private set; }
-
-        public Gds Gds { get; private set; }
 
         public int SelectedTabIndex
         {
@@ -49,25 +42,15 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.BookingFileRemarks.ViewModel
         /// <summary>Opens the notepad history dialog.</summary>
         public ICommand NotepadHistoryShowWindowCommand { get; private set; }
 
-        public string QualifiersFile { get; private set; }
-
         /// <summary>The host's answer to the last save; null until one is sent.</summary>
         public BookingFileResponse Response { get; private set; }
-
-        public ICommand SaveCommand
-        {
-            get { return this.saveCommand ?? (this.saveCommand = new RelayCommand(a => this.Save())); }
-        }
 
         /// <summary>Opens the dialog on the booking file, on the tab given, with the note types of the qualifiers file.</summary>
         public void LoadData(BookingFile bookingFile, Gds gds, int tabIndex, ICommand notepadQualifiersShowWindowCommand, string qualifiersFile, ICommand notepadHistoryShowWindowCommand)
         {
-            this.BookingFile = bookingFile;
-            this.Gds = gds;
             this.SelectedTabIndex = Math.Max(0, tabIndex);
             this.NotepadQualifiersShowWindowCommand = notepadQualifiersShowWindowCommand;
             this.NotepadHistoryShowWindowCommand = notepadHistoryShowWindowCommand;
-            this.QualifiersFile = qualifiersFile;
             this.BfrNotesEntryViewModel.LoadNoteTypes(qualifiersFile, gds);
             this.BfrNotesEntryViewModel.LoadBookingFile(bookingFile, gds);
         }

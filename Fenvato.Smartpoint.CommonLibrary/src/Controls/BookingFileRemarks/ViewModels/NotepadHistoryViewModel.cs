@@ -16,14 +16,8 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.BookingFileRemarks.ViewModel
 
         public NotepadHistoryViewModel(string configFile, Gds gds)
         {
-            this.ConfigFile = configFile;
-            this.Gds = gds;
             this.NotesCollection = new ObservableCollection<NotesEntryModel>();
         }
-
-        public string ConfigFile { get; private set; }
-
-        public Gds Gds { get; private set; }
 
         public ObservableCollection<NotesEntryModel> NotesCollection { get; private set; }
 

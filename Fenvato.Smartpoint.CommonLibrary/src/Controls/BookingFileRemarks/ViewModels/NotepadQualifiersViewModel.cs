@@ -28,7 +28,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.BookingFileRemarks.ViewModel
         public NotepadQualifiersViewModel(string configFile, Gds gds)
         {
             this.ConfigFile = configFile;
-            this.Gds = gds;
             this.Qualifiers = new ObservableCollection<NoteQualifierModel>(ReadQualifiers(configFile));
         }
 
@@ -37,8 +36,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.BookingFileRemarks.ViewModel
 
         /// <summary>Path of the qualifiers file.</summary>
         public string ConfigFile { get; set; }
-
-        public Gds Gds { get; private set; }
 
         public ObservableCollection<NoteQualifierModel> Qualifiers { get; private set; }
 

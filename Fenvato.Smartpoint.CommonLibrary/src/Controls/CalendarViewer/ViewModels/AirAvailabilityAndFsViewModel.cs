@@ -60,8 +60,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.CalendarViewer.ViewModels
 
         private CabinModel selectedCabin;
 
-        private ObservableCollection<AirVendor> airlines;
-
         private object airAvailabilityControlsVisibility;
 
         private object focalpointShoppingControlsVisibility;
@@ -85,7 +83,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.CalendarViewer.ViewModels
             this.CityComboControlVMDestination.PropertyChanged += this.OnDestinationChanged;
             SelectCity(this.CityComboControlVmOrigin, originCode);
             SelectCity(this.CityComboControlVMDestination, destinationCode);
-            this.PassengerCollection = new ObservableCollection<int>(Enumerable.Range(1, 9));
             this.Cabins = new ObservableCollection<CabinModel>(new[] { ClassOfService.Economy, ClassOfService.PremiumEconomy, ClassOfService.Business, ClassOfService.First }
                 .Select(c => new CabinModel { Class = c, Description = c.ToString() }));
         }
@@ -126,8 +123,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.CalendarViewer.ViewModels
             set { this.oneWayIsChecked = value; this.OnPropertyChanged("OneWayIsChecked"); }
         }
 
-        public ObservableCollection<int> PassengerCollection { get; private set; }
-
         public int SelectedPassengers
         {
             get { return this.selectedPassengers; }
@@ -139,20 +134,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.CalendarViewer.ViewModels
         {
             get { return this.bookingCode; }
             set { this.bookingCode = string.IsNullOrWhiteSpace(value) ? value : value.Trim().ToUpperInvariant(); this.OnPropertyChanged("BookingCode"); }
-        }
-
-        /// <summary>The airlines of the travel data cache, read when first shown.</summary>
-        public ObservableCollection<AirVendor> Airlines
-        {
-            get
-            {
-                if (this.airlines == null)
-                {
-                    this.airlines = new ObservableCollection<AirVendor>(AirVendor.Search(string.Empty, true));
-                }
-
-                return this.airlines;
-            }
         }
 
         public AirVendor SelectedAirline

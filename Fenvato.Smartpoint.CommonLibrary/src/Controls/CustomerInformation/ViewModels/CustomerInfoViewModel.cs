@@ -269,12 +269,7 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.CustomerInformation.ViewMode
 
         public CustomerInfoViewModel(Gds gds, string currencyCode, BookingFile bookingFile, bool isEditable, IRetrieveUserInput userInput, bool hasAchFareQuote)
         {
-            this.Gds = gds;
-            this.CurrencyCode = currencyCode;
             this.BookingFile = bookingFile;
-            this.IsEditable = isEditable;
-            this.UserInput = userInput;
-            this.HasAchFareQuote = hasAchFareQuote;
             this.ValidationMessages = new ObservableCollection<ValidationMessage>();
             this.Passengers = new ObservableCollection<PassengerViewModel>();
             this.PhoneNumbers = new ObservableCollection<PhoneViewModel>();
@@ -321,19 +316,8 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.CustomerInformation.ViewMode
         /// <summary>The first entry the last validation found invalid; null when all were valid.</summary>
         public static ViewModel FirstInvalidViewModel { get; private set; }
 
-        public Gds Gds { get; private set; }
-
-        public string CurrencyCode { get; private set; }
-
         /// <summary>The booking file shown; OK writes the edits into it.</summary>
         public BookingFile BookingFile { get; private set; }
-
-        public bool IsEditable { get; private set; }
-
-        public IRetrieveUserInput UserInput { get; private set; }
-
-        /// <summary>Whether an ACH fare quote was made for the booking (payment must then be by card or ACH).</summary>
-        public bool HasAchFareQuote { get; private set; }
 
         public ObservableCollection<ValidationMessage> ValidationMessages { get; private set; }
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Windows.Input;
-using Fenvato.MvvmHelper;
 using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
@@ -60,8 +58,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.CustomerInformation.ViewMode
 
         private string enettVanEntry;
 
-        private RelayCommand saveCommand;
-
         public CustomerInformationViewModel()
         {
             this.Names = new ObservableCollection<CustomerNameModel>();
@@ -70,10 +66,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.CustomerInformation.ViewMode
         }
 
         public ITransaction Factory { get; private set; }
-
-        public BookingFile BookingFile { get; private set; }
-
-        public Gds Gds { get; private set; }
 
         public int SelectedTabIndex
         {
@@ -105,17 +97,10 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.CustomerInformation.ViewMode
         /// <summary>The host's answer to the last save; null until one is sent.</summary>
         public BookingFileResponse Response { get; private set; }
 
-        public ICommand SaveCommand
-        {
-            get { return this.saveCommand ?? (this.saveCommand = new RelayCommand(a => this.Save())); }
-        }
-
         /// <summary>Opens the dialog on the booking file's passengers, phones and e-mail addresses.</summary>
         public void LoadData(ITransaction factory, BookingFile bookingFile, int tabIndex, Gds gds)
         {
             this.Factory = factory;
-            this.BookingFile = bookingFile;
-            this.Gds = gds;
             this.SelectedTabIndex = tabIndex;
             this.Names.Clear();
             this.PhoneNumbers.Clear();

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Fenvato.Smartpoint.CommonLibrary.ExtensionMethods;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 
@@ -35,8 +36,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
         public int NumberOfCars { get { return this.Get<int>("NumberOfCars"); } set { this.Set("NumberOfCars", value); } }
 
         public string RateCode { get { return this.Get<string>("RateCode"); } set { this.Set("RateCode", value); } }
-
-        public CommunicationFactory CommunicationFactory { get; protected set; }
 
         /// <summary>Vendor, city, times (pick-up not past, drop-off after it), car type and number of cars (1 to 9).</summary>
         protected List<string> ValidateRental()
@@ -78,7 +77,7 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
         /// <summary>The dates, city and car part of a car sell: LON10MAR-12MARECAR.</summary>
         protected string RentalPart(string desk)
         {
-            return Upper(this.CityCode) + Upper(desk) + HostDate(this.PickupDateTime) + "-" + HostDate(this.DropOffDateTime) + Upper(this.CarType);
+            return Upper(this.CityCode) + Upper(desk) + this.PickupDateTime.ToDDMMMFormatString() + "-" + this.DropOffDateTime.ToDDMMMFormatString() + Upper(this.CarType);
         }
 
         /// <summary>/ARR-0900/DT-1700 (with -XX123 after the arrival time when a flight is given).</summary>
@@ -129,10 +128,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
         /// <summary>True for a direct sell, false for a modify.</summary>
         public bool IsDirectSell { get; private set; }
 
-        public Gds Gds { get; private set; }
-
-        public AgencyInformation AgencyInformation { get; private set; }
-
         /// <summary>Rental desk of the vendor in the city: category letter and two digits (T01); optional.</summary>
         public string DeskCode { get { return this.Get<string>("DeskCode"); } set { this.Set("DeskCode", value); } }
 
@@ -168,9 +163,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
         /// </summary>
         public void LoadCarDirectSellModify(BookingFile bookingFile, Gds gds, CommunicationFactory communicationFactory, AgencyInformation agencyInformation, int tabIndex, int? segmentId)
         {
-            this.Gds = gds;
-            this.CommunicationFactory = communicationFactory;
-            this.AgencyInformation = agencyInformation;
             this.SelectedTabIndex = tabIndex;
             bool apollo = gds == Gds.Apollo;
             HotelDirectSellModifyViewModel.Fill(this.GuaranteeCards, FindInRemarks(bookingFile, this.guaranteeCreditCardPattern, null));
@@ -259,7 +251,7 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
 
             var changes = new List<string>
             {
-                "D/" + HostDate(this.PickupDateTime) + "-" + HostDate(this.DropOffDateTime) + this.TimesPart(this.ArrivalFlight),
+                "D/" + this.PickupDateTime.ToDDMMMFormatString() + "-" + this.DropOffDateTime.ToDDMMMFormatString() + this.TimesPart(this.ArrivalFlight),
                 "T/" + Upper(this.CarType)
             };
             return ModifyEntry("CAM", this.SegmentNumber, changes, optional.ToString());
@@ -274,7 +266,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
     {
         public CarPassiveSellViewModel(CommunicationFactory communicationFactory)
         {
-            this.CommunicationFactory = communicationFactory;
         }
 
         public string ConfirmationNumber { get { return this.Get<string>("ConfirmationNumber"); } set { this.Set("ConfirmationNumber", value); } }

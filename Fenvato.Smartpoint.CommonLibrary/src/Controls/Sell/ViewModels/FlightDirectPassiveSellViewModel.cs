@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Fenvato.Smartpoint.CommonLibrary.ExtensionMethods;
 using Fenvato.TravelData;
 
 namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
@@ -21,10 +22,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
             this.PassiveStatusCodes = new ObservableCollection<string> { "BK", "AK", "GK" };
             this.PassiveStatus = "BK";
         }
-
-        public Gds Gds { get; private set; }
-
-        public BookingFile BookingFile { get; private set; }
 
         /// <summary>Two-character airline code.</summary>
         public string Carrier { get { return this.Get<string>("Carrier"); } set { this.Set("Carrier", value); } }
@@ -57,8 +54,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
         /// <summary>Opens the form for the booking file: as many seats as it has passengers (one when none).</summary>
         public void LoadFlightDirectPassiveSell(BookingFile bookingFile, Gds gds)
         {
-            this.BookingFile = bookingFile;
-            this.Gds = gds;
             int passengers = bookingFile == null || bookingFile.Passengers == null ? 0 : bookingFile.Passengers.Count;
             this.NumberOfSeats = Math.Max(1, Math.Min(9, passengers));
             this.HostRequest = string.Empty;
@@ -120,7 +115,7 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
         {
             var entry = new StringBuilder("0");
             entry.Append(Upper(this.Carrier)).Append(Upper(this.FlightNumber)).Append(Upper(this.BookingClass))
-                .Append(HostDate(this.DepartureDate)).Append(Upper(this.Origin)).Append(Upper(this.Destination))
+                .Append(this.DepartureDate.ToDDMMMFormatString()).Append(Upper(this.Origin)).Append(Upper(this.Destination))
                 .Append(this.IsPassive ? Upper(this.PassiveStatus) : "NN").Append(this.NumberOfSeats.ToString(CultureInfo.InvariantCulture));
             if (this.IsPassive && Upper(this.DepartureTime).Length > 0)
             {

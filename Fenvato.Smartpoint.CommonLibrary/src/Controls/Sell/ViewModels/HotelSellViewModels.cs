@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Fenvato.Smartpoint.CommonLibrary.ExtensionMethods;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 
@@ -29,8 +30,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
         public int NumberOfRooms { get { return this.Get<int>("NumberOfRooms"); } set { this.Set("NumberOfRooms", value); } }
 
         public string ConfirmationNumber { get { return this.Get<string>("ConfirmationNumber"); } set { this.Set("ConfirmationNumber", value); } }
-
-        public CommunicationFactory CommunicationFactory { get; protected set; }
 
         /// <summary>Chain, stay (check-in not past, check-out after it) and number of rooms (1 to 9).</summary>
         protected List<string> ValidateStay()
@@ -88,7 +87,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
             this.guaranteeCreditCardElsavanPattern = guaranteeCreditCardElsavanPattern;
             this.cdNumberElsavanPattern = cdNumberElsavanPattern;
             this.cdNumberApolloPattern = cdNumberApolloPattern;
-            this.CommunicationFactory = communicationFactory;
             this.NumberOfAdults = 1;
             this.GuaranteeCards = new ObservableCollection<string>();
             this.FrequentTravellerNumbers = new ObservableCollection<string>();
@@ -100,8 +98,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
         public bool IsDirectSell { get; private set; }
 
         public Gds CurrentGds { get { return this.Get<Gds>("CurrentGds"); } set { this.Set("CurrentGds", value); } }
-
-        public AgencyInformation AgencyInformation { get; private set; }
 
         /// <summary>Property identifier (4 or 5 characters).</summary>
         public string PropertyId { get { return this.Get<string>("PropertyId"); } set { this.Set("PropertyId", value); } }
@@ -140,8 +136,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
         /// </summary>
         public void LoadHotelDirectSellModify(BookingFile bookingFile, AgencyInformation agencyInformation, CommunicationFactory communicationFactory, int tabIndex, int? segmentId)
         {
-            this.AgencyInformation = agencyInformation;
-            this.CommunicationFactory = communicationFactory ?? this.CommunicationFactory;
             this.SelectedTabIndex = tabIndex;
             bool apollo = this.CurrentGds == Gds.Apollo;
             Fill(this.GuaranteeCards, FindInRemarks(bookingFile, apollo ? this.guaranteeCreditCardApolloPattern : this.guaranteeCreditCardElsavanPattern, null));
@@ -248,7 +242,7 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
             {
                 var entry = new StringBuilder("0HHL");
                 entry.Append(Upper(this.ChainCode)).Append("NN").Append(rooms)
-                    .Append(HostDate(this.CheckInDate)).Append(HostDate(this.CheckOutDate))
+                    .Append(this.CheckInDate.ToDDMMMFormatString()).Append(this.CheckOutDate.ToDDMMMFormatString())
                     .Append(Upper(this.PropertyId)).Append('+').Append(Upper(this.BookingCode)).Append('-').Append(adults);
                 if (Upper(this.RateAccessCode).Length > 0)
                 {
@@ -260,7 +254,7 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
 
             var changes = new List<string>
             {
-                "D/" + HostDate(this.CheckInDate) + "-" + HostDate(this.CheckOutDate),
+                "D/" + this.CheckInDate.ToDDMMMFormatString() + "-" + this.CheckOutDate.ToDDMMMFormatString(),
                 "R/" + rooms + Upper(this.BookingCode) + "-" + adults
             };
             return ModifyEntry("HOM", this.SegmentNumber, changes, optional.ToString());
@@ -291,10 +285,9 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
 
         public string RateCode { get { return this.Get<string>("RateCode"); } set { this.Set("RateCode", value); } }
 
-        /// <summary>Opens an empty form on the connection given.</summary>
+        /// <summary>Opens an empty form.</summary>
         public void LoadHotelPassiveSell(CommunicationFactory communicationFactory)
         {
-            this.CommunicationFactory = communicationFactory;
             this.HostRequest = string.Empty;
         }
 
@@ -319,7 +312,7 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
         {
             var entry = new StringBuilder("0HTL");
             entry.Append(Upper(this.ChainCode)).Append("BK").Append(this.NumberOfRooms.ToString(CultureInfo.InvariantCulture))
-                .Append(Upper(this.CityCode)).Append(HostDate(this.CheckInDate)).Append("-OUT").Append(HostDate(this.CheckOutDate));
+                .Append(Upper(this.CityCode)).Append(this.CheckInDate.ToDDMMMFormatString()).Append("-OUT").Append(this.CheckOutDate.ToDDMMMFormatString());
             AppendOptional(entry, "/P-", this.PropertyId);
             AppendOptional(entry, "/H-", this.HotelName);
             AppendOptional(entry, "/R-", this.RateCode);

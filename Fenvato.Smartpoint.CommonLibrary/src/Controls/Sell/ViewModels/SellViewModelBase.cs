@@ -6,7 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
 using Fenvato.MvvmHelper;
-using Fenvato.MvvmHelper.ViewModels;
+using Fenvato.Smartpoint.CommonLibrary.Controls.ViewModels;
 using Fenvato.TravelData;
 
 namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
@@ -16,10 +16,8 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
     /// form becomes the host entry (<see cref="HostRequest"/>) the caller sends once the dialog
     /// closes. Cancelling leaves the request empty, so nothing is sent.
     /// </summary>
-    public abstract class SellViewModelBase : SimpleViewModelBase
+    public abstract class SellViewModelBase : StoredValuesViewModelBase
     {
-        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
-
         private RelayCommand sellCommand;
 
         private RelayCommand cancelCommand;
@@ -81,18 +79,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
         /// <summary>The host entry of a valid form.</summary>
         protected abstract string BuildHostRequest();
 
-        protected T Get<T>(string name)
-        {
-            object value;
-            return this.values.TryGetValue(name, out value) && value is T ? (T)value : default(T);
-        }
-
-        protected void Set(string name, object value)
-        {
-            this.values[name] = value;
-            this.OnPropertyChanged(name);
-        }
-
         /// <summary>
         /// The values the pattern finds in the booking file's remarks (group 1 when the pattern has
         /// one, else the whole match), of the remark category given (any when null), without repeats.
@@ -145,12 +131,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels
             }
 
             return verb + segmentNumber.ToString(CultureInfo.InvariantCulture) + "/" + string.Join("+", changes);
-        }
-
-        /// <summary>DDMMM of a date, as host entries write dates (05MAR).</summary>
-        protected static string HostDate(DateTime date)
-        {
-            return date.ToString("ddMMM", CultureInfo.InvariantCulture).ToUpperInvariant();
         }
 
         protected static bool Matches(string value, string pattern)

@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Input;
 using Fenvato.MvvmHelper;
 using Fenvato.MvvmHelper.ViewModels;
+using Fenvato.Smartpoint.CommonLibrary.Controls.Sell.ViewModels;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
 
@@ -33,8 +34,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.SpecialServices.ViewModels
 
         private RelayCommand deleteCommand;
 
-        private RelayCommand saveCommand;
-
         public SpecialServicesViewModel()
         {
             this.ProgrammaticSSRs = new ObservableCollection<BookingFileProgrammaticSsr>();
@@ -44,11 +43,7 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.SpecialServices.ViewModels
 
         public ITransaction Factory { get; private set; }
 
-        public BookingFile BookingFile { get; private set; }
-
         public Gds Gds { get; private set; }
-
-        public AirSegment CurrentSegment { get; private set; }
 
         public int SelectedTabIndex
         {
@@ -111,24 +106,17 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.SpecialServices.ViewModels
             get { return this.deleteCommand ?? (this.deleteCommand = new RelayCommand(a => this.DeleteSelected())); }
         }
 
-        public ICommand SaveCommand
-        {
-            get { return this.saveCommand ?? (this.saveCommand = new RelayCommand(a => this.Save())); }
-        }
-
         /// <summary>Opens the dialog on the booking file's SSRs and OSIs, on the tab and items given.</summary>
         public void LoadData(ITransaction factory, BookingFile bookingFile, int tabIndex, Gds gds, BookingFileProgrammaticSsr selectedProgrammaticSsr, BookingFileManualSsr selectedManualSsr, BookingFileOtherSupplementaryInformation selectedOsi, ReadOnlyCollection<Person> currentPersons, AirSegment currentSegment)
         {
             this.Factory = factory;
-            this.BookingFile = bookingFile;
             this.Gds = gds;
-            this.CurrentSegment = currentSegment;
             this.SelectedTabIndex = tabIndex;
             this.added.Clear();
             this.deleted.Clear();
-            Fill(this.ProgrammaticSSRs, bookingFile == null || bookingFile.ProgrammaticSsrs == null ? Enumerable.Empty<BookingFileProgrammaticSsr>() : bookingFile.ProgrammaticSsrs);
-            Fill(this.OSIs, bookingFile == null || bookingFile.OtherSupplementaryInformationRemarks == null ? Enumerable.Empty<BookingFileOtherSupplementaryInformation>() : bookingFile.OtherSupplementaryInformationRemarks);
-            Fill(this.Passengers, currentPersons ?? (bookingFile == null ? Enumerable.Empty<Person>() : (IEnumerable<Person>)bookingFile.Passengers));
+            HotelDirectSellModifyViewModel.Fill(this.ProgrammaticSSRs, bookingFile == null || bookingFile.ProgrammaticSsrs == null ? Enumerable.Empty<BookingFileProgrammaticSsr>() : bookingFile.ProgrammaticSsrs);
+            HotelDirectSellModifyViewModel.Fill(this.OSIs, bookingFile == null || bookingFile.OtherSupplementaryInformationRemarks == null ? Enumerable.Empty<BookingFileOtherSupplementaryInformation>() : bookingFile.OtherSupplementaryInformationRemarks);
+            HotelDirectSellModifyViewModel.Fill(this.Passengers, currentPersons ?? (bookingFile == null ? Enumerable.Empty<Person>() : (IEnumerable<Person>)bookingFile.Passengers));
             this.ManualSSRs = bookingFile == null || bookingFile.ManualSsrs == null ? new List<BookingFileManualSsr>() : bookingFile.ManualSsrs.ToList();
             this.SelectedProgrammaticSsr = selectedProgrammaticSsr;
             this.SelectedManualSsr = selectedManualSsr;
@@ -253,15 +241,6 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.SpecialServices.ViewModels
             this.NewText = null;
             this.OnPropertyChanged("NewSsrCode");
             this.OnPropertyChanged("NewText");
-        }
-
-        private static void Fill<T>(ObservableCollection<T> target, IEnumerable<T> items)
-        {
-            target.Clear();
-            foreach (T item in items)
-            {
-                target.Add(item);
-            }
         }
     }
 }
