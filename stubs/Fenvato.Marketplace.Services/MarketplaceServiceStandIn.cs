@@ -1,7 +1,10 @@
-// Stand-in for the marketplace server's callback home service (the ICallBackHomeService contract
-// of Fenvato.Marketplace.Services.Interface, SOAP 1.1 over HTTP as basicHttpBinding speaks it), on
-// loopback. It never grants a licence: every product the request names is answered with the
-// licence status Disabled and no licence. A Smartpoint update check is answered with no update.
+// Stand-in for the marketplace server's callback home and authentication services (the
+// ICallBackHomeService and IAuthenticationService contracts of Fenvato.Marketplace.Services.Interface,
+// SOAP 1.1 over HTTP as basicHttpBinding speaks it), on loopback. It never grants a licence: every
+// product the request names is answered with the licence status Disabled and no licence. A
+// Smartpoint update check is answered with no update. A host user is known by the sign-on given:
+// it is answered as the marketplace user of that login (mode Default, no services token); no
+// sign-on is refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +17,7 @@ using System.Threading;
 using System.Xml;
 using System.Xml.Linq;
 using Fenvato.Marketplace.Services.Interface;
+using Fenvato.Marketplace.Services.Interface.Authentication;
 
 namespace Fenvato.Marketplace.Services.StandIn
 {
@@ -131,6 +135,18 @@ namespace Fenvato.Marketplace.Services.StandIn
 
                 case ServiceNamespace + "ICallBackHomeService/CheckForSmartpointUpdate":
                     Write(context.Response, 200, Envelope(Result("CheckForSmartpointUpdate", new SmartpointUpdateResponse())));
+                    break;
+
+                case ServiceNamespace + "IAuthenticationService/ValidateHostUser":
+                    string signOn = (string)operation.Element(XName.Get("signOn", ServiceNamespace));
+                    MarketplaceUserData user = string.IsNullOrEmpty(signOn) ? null : new MarketplaceUserData
+                    {
+                        UserId = signOn,
+                        MarketplaceUserInfo = new MarketplaceUserInfo { LoginName = signOn, LoginMode = LoginModes.Default }
+                    };
+                    XElement validated = Result("ValidateHostUser", user);
+                    validated.Add(new XElement(XName.Get("errorMessage", ServiceNamespace), user == null ? "No sign-on given" : string.Empty));
+                    Write(context.Response, 200, Envelope(validated));
                     break;
 
                 default:

@@ -52,12 +52,14 @@ namespace Fenvato.Marketplace.Client.App.ViewModels
                 return;
 
             var mpServices = new Models.LoginModel();
-            var user = mpServices.TryLoginOnMarketplace(null);
+            // The host user signs on with the sign-on typed as the login name.
+            var user = mpServices.TryLoginOnMarketplace(new SmartpointUserInfo { SignOn = LoginName });
 
             // A null result means sign-in failed, and the main window is not shown.
             if (user != null)
             {
                 this.user = user.MarketplaceUserInfo;
+                LoginAs = GetUserViewModel(user);
                 var app = Application.Current as App;
                 app?.ShowMainWindow();
             }
