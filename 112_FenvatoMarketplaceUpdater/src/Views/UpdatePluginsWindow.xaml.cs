@@ -5,6 +5,7 @@ namespace Fenvato.Marketplace.Updater.Views
     using System.Linq;
     using System.Runtime.InteropServices;
     using System.Windows;
+    using System.Windows.Controls;
     using System.Windows.Interop;
     using Fenvato.Marketplace.Updater.ViewModels;
 
@@ -44,11 +45,31 @@ namespace Fenvato.Marketplace.Updater.Views
             UpdatePluginsViewModel viewModel = DataContext as UpdatePluginsViewModel;
             if (viewModel != null)
             {
-                // Any non-selectable pending installation keeps the window open. CanPostpone in
-                // the view model applies the same rule.
-                if (viewModel.Helper.PendingInstallations.Any(i => !i.IsSelectable))
+                // Any non-selectable pending installation keeps the window open until the
+                // installation has run. CanPostpone in the view model applies the same rule.
+                if (viewModel.windowWorker == null && viewModel.Helper.PendingInstallations.Any(i => !i.IsSelectable))
                 {
                     e.Cancel = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Keeps the view model's selected updates in step with the updates selected in the list
+        /// </summary>
+        private void OnUpdatesSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            UpdatePluginsViewModel viewModel = DataContext as UpdatePluginsViewModel;
+            if (viewModel != null)
+            {
+                foreach (UpdateInfo update in e.RemovedItems)
+                {
+                    viewModel.UpdatesSelectedValues.Remove(update);
+                }
+
+                foreach (UpdateInfo update in e.AddedItems)
+                {
+                    viewModel.UpdatesSelectedValues.Add(update);
                 }
             }
         }
