@@ -6,14 +6,16 @@ namespace Fenvato.GallaDor.Container
     using System.Reflection;
     using Autofac;
     using Fenvato.GallaDor.Business.Services;
+    using Fenvato.GallaDor.Data.Interfaces;
     using Fenvato.GallaDor.Data.Repositories;
     using Fenvato.GallaDor.Framework;
     using Fenvato.GallaDor.Utils.Logging;
+    using Fenvato.Smartpoint.Enterprise.Helpers;
 
     /// <summary>
     /// The container the PNR Assist framework and the enterprise plug-ins resolve their services
     /// and models from. Initialized once the plug-ins are loaded, it holds every class of the
-    /// GallaDor assemblies and of the loaded Fenvato assemblies built on them that implements the interface of
+    /// GallaDor assemblies and of the loaded assemblies built on them that implements the interface of
     /// its own name (FlowService as IFlowService, TenantRepository as ITenantRepository, ...):
     /// services, repositories, managers and helpers are shared (one instance), models are new at
     /// each resolution.
@@ -42,7 +44,7 @@ namespace Fenvato.GallaDor.Container
         public static ContainerBuilder Builder { get; } = new ContainerBuilder();
 
         /// <summary>
-        /// Builds the container from the GallaDor assemblies and the loaded Fenvato assemblies built on them
+        /// Builds the container from the GallaDor assemblies and the loaded assemblies built on them
         /// (the plug-ins'); a second call keeps the container already built.
         /// </summary>
         public static void Initialize()
@@ -81,20 +83,22 @@ namespace Fenvato.GallaDor.Container
                 builder.RegisterType<Fenvato.GallaDor.Business.Managers.PnrAssistStatusManager>().AsSelf().SingleInstance();
 
                 Instance = builder.Build();
+
+                // The tenant switches (TenantHelper) are read from the enterprise data's tenant.
+                TenantHelper.Instance.TenantRepository = Instance.Resolve<ITenantRepository>();
             }
         }
 
         /// <summary>
-        /// Whether <paramref name="assembly"/> is a Fenvato assembly of the PNR Assist or smart panel
-        /// framework or built on it (it references one of their assemblies): only those hold
-        /// classes implementing the framework's interfaces.
+        /// Whether <paramref name="assembly"/> is an assembly of the PNR Assist or smart panel
+        /// framework or built on it (it references one of their assemblies), whatever its own file
+        /// name (the smart panel core is 0098.00.Smartpanel.Core, its rail tab 0105.00.Smartpanel.Rail):
+        /// only those hold classes implementing the framework's interfaces.
         /// </summary>
         private static bool IsFrameworkBased(Assembly assembly)
         {
             bool IsFramework(string name) => name.StartsWith("Fenvato.GallaDor.", StringComparison.Ordinal) || name.StartsWith("Fenvato.Smartpanel.", StringComparison.Ordinal);
-            var assemblyName = assembly.GetName().Name;
-            return assemblyName.StartsWith("Fenvato.", StringComparison.Ordinal)
-                && (IsFramework(assemblyName) || assembly.GetReferencedAssemblies().Any(reference => IsFramework(reference.Name)));
+            return IsFramework(assembly.GetName().Name) || assembly.GetReferencedAssemblies().Any(reference => IsFramework(reference.Name));
         }
 
         private static bool IsComponent(Type type)
@@ -112,10 +116,10 @@ namespace Fenvato.GallaDor.Container
             }
         }
 
-        /// <summary>The interface named after <paramref name="type"/> ("I" and its name) that it implements; null when none.</summary>
+        /// <summary>The interface named after <paramref name="type"/> ("I" and its name, in any case: CrypticFactory as ICrypticfactory) that it implements; null when none.</summary>
         private static Type OwnInterface(Type type)
         {
-            return type.GetInterfaces().FirstOrDefault(i => i.Name == "I" + type.Name);
+            return type.GetInterfaces().FirstOrDefault(i => string.Equals(i.Name, "I" + type.Name, StringComparison.OrdinalIgnoreCase));
         }
 
         private static IEnumerable<Type> LoadableTypes(Assembly assembly)

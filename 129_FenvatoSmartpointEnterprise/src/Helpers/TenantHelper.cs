@@ -4,6 +4,7 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
     using System.Collections.Generic;
     using System.Net;
 
+    using Fenvato.GallaDor.Data.Interfaces;
     using Fenvato.Smartpoint.Enterprise.Properties;
     using Fenvato.Smartpoint.Helpers.Core;
     using Fenvato.Smartpoint.Helpers.UI;
@@ -14,9 +15,10 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
 
     /// <summary>
     /// What the agency (tenant) of the current terminal is authorized for. The products'
-    /// activation tokens and the tenant's settings are kept in the program's general storage under
-    /// the pseudo city (four characters, zero-padded, upper case) followed by the product's token
-    /// key (as the smart fee token is read); a product whose token is missing is not authorized.
+    /// activation tokens are kept in the program's general storage under the pseudo city (four
+    /// characters, zero-padded, upper case) followed by the product's token key (as the smart fee
+    /// token is read); a product whose token is missing is not authorized. The tenant's own
+    /// switches are read from the tenant of the enterprise data.
     /// </summary>
     public class TenantHelper
     {
@@ -26,6 +28,12 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
         /// Gets the single instance.
         /// </summary>
         public static TenantHelper Instance => TenantHelperInstance;
+
+        /// <summary>
+        /// Gets or sets the repository of the enterprise data's current tenant (handed over when the
+        /// PNR Assist container is built); while none is set, no tenant switch is on.
+        /// </summary>
+        public ITenantRepository TenantRepository { get; set; }
 
         /// <summary>
         /// The activation token of the non-host rail content for the current pseudo city; null when none.
@@ -98,11 +106,12 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
         }
 
         /// <summary>
-        /// Whether the tenant of the current pseudo city has the automatic ZFS entry enabled.
+        /// Whether the current tenant has the automatic ZFS entry enabled.
         /// </summary>
         public bool IsAutomaticZfsEnabled()
         {
-            return CoreHelper.Instance.GetObjectFromGeneralStorage(StorageKey(NonLocalizableResources.TENANT_AUTOMATICZFSENABLED, null)) is bool enabled && enabled;
+            var tenant = this.TenantRepository?.GetCurrentTenant();
+            return tenant != null && tenant.IsAutomaticZfsEnabled;
         }
 
         private static string RetrieveToken(string tokenKey, string pcc)

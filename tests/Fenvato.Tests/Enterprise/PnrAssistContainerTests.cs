@@ -1,9 +1,14 @@
 using System.Linq;
+using System.Reflection;
 using Autofac;
+using Autofac.Core;
 using Fenvato.GallaDor.Business.Interfaces;
 using Fenvato.GallaDor.Container;
 using Fenvato.GallaDor.Data;
 using Fenvato.GallaDor.Framework.Interfaces;
+using Fenvato.Smartpanel.Core.Interfaces;
+using Fenvato.Smartpanel.Core.Services;
+using Fenvato.Smartpoint.Enterprise.Helpers;
 using Fenvato.Smartpoint.Enterprise.Model;
 using Xunit;
 
@@ -23,11 +28,19 @@ namespace Fenvato.Tests.Enterprise
             {
                 if (!PnrAssistContainer.IsInitialized)
                 {
+                    // The program loads every assembly of its plug-ins folder before the
+                    // container is built; the smart panel core is one of them.
+                    Assembly.Load("0098.00.Smartpanel.Core");
                     PnrAssistContainer.Initialize();
                 }
 
                 return PnrAssistContainer.Instance;
             }
+        }
+
+        private static System.Type Registered(System.Type service)
+        {
+            return Container.ComponentRegistry.RegistrationsFor(new TypedService(service)).Single().Activator.LimitType;
         }
 
         [Fact]
@@ -54,6 +67,26 @@ namespace Fenvato.Tests.Enterprise
             DALFactory.Initialize(string.Empty);
 
             Assert.Null(Container.Resolve<ITqTemplateService>().GetDefaultTqTemplatesForCurrentTenant());
+        }
+
+        [Fact]
+        public void The_smart_panel_core_services_are_registered_from_its_assembly()
+        {
+            Assert.Equal(typeof(TemplateManager), Registered(typeof(ITemplateManager)));
+            Assert.Equal(typeof(CrypticFactory), Registered(typeof(ICrypticfactory)));
+        }
+
+        [Fact]
+        public void Automatic_zfs_is_the_current_tenants_switch()
+        {
+            DALFactory.Initialize(string.Empty);
+            Assert.NotNull(Container);
+            var tenant = new Tenant { Id = 9, Name = "ACME TRAVEL", IsAutomaticZfsEnabled = true };
+            DALFactory.Instance.Authorization.Add(new global::Fenvato.Smartpoint.Enterprise.Model.Authorization { Customer = new Customer { Tenant = tenant } });
+
+            Assert.True(TenantHelper.Instance.IsAutomaticZfsEnabled());
+            tenant.IsAutomaticZfsEnabled = false;
+            Assert.False(TenantHelper.Instance.IsAutomaticZfsEnabled());
         }
 
         [Fact]
