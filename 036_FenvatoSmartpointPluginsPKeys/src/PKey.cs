@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using System.Windows.Input;
 
 namespace Fenvato.Smartpoint.Plugins.PKeys
@@ -14,7 +15,9 @@ namespace Fenvato.Smartpoint.Plugins.PKeys
     {
         private string _description;
 
-        private string _assignment;
+        // An unassigned key (a default key the PKeys file leaves out) holds an empty assignment,
+        // as the editor's Clear leaves it, so pressing it does nothing.
+        private string _assignment = string.Empty;
 
         public PKey()
         {
@@ -64,41 +67,60 @@ namespace Fenvato.Smartpoint.Plugins.PKeys
         }
 
         /// <summary>
-        /// Builds the shortcut from Name: the text before the first 'F' gives the modifiers, and
-        /// the number after it gives the key, so "cSF5" gives Ctrl+Shift+F5.
+        /// Builds the shortcut from Name (see <see cref="ReadKey"/>); null when Name names no key.
         /// </summary>
         internal KeyGesture GetKeyGesture()
         {
-            Key key = Key.Sleep;
-            ModifierKeys modifiers = ModifierKeys.None;
-            // Split never returns an empty array, so the length check below never returns null; a
-            // null Name throws here.
-            string[] keys = Name.Split('F');
+            Key key;
+            ModifierKeys modifiers;
+            // A KeyGesture without Ctrl or Alt is accepted only for function keys, so the Sleep
+            // fallback with no modifiers or with Shift alone may be rejected by the KeyGesture
+            // constructor.
+            return ReadKey(out key, out modifiers) ? new KeyGesture(key, modifiers) : null;
+        }
+
+        /// <summary>
+        /// Reads Name as a function key: the text before the first 'F' gives the modifiers, and
+        /// the number after it gives the key, so "cSF5" gives Ctrl+Shift+F5. The default keys
+        /// (Plugin.BuildDefaultPKeyCollection) are read the same way: "PF5" is F5, "%5"
+        /// Shift+F5, "^5" Ctrl+Shift+F5 and "#CtrlF5" Ctrl+F5. False when Name names no key.
+        /// </summary>
+        internal bool ReadKey(out Key key, out ModifierKeys modifiers)
+        {
+            key = Key.Sleep;
+            modifiers = ModifierKeys.None;
+            // Split never returns an empty array, so the length check below never returns false;
+            // a null Name throws here. A leading '%' or '^' stands before the number itself.
+            string[] keys = Regex.Split(Name, "F|(?<=^[%^])");
             if (keys.Length == 0)
             {
-                return null;
+                return false;
             }
 
             // An unknown prefix is ignored, so the modifiers stay at None.
             switch (keys[0])
             {
                 case "":
+                case "P":
                     modifiers = ModifierKeys.None;
                     break;
                 case "c":
+                case "#Ctrl":
                     modifiers = ModifierKeys.Control;
                     break;
                 case "S":
+                case "%":
                     modifiers = ModifierKeys.Shift;
                     break;
                 case "cS":
+                case "^":
                     modifiers = ModifierKeys.Control | ModifierKeys.Shift;
                     break;
             }
 
             if (keys.Length <= 1)
             {
-                return null;
+                return false;
             }
 
             // Throws if the text after 'F' is not a number, for example when Name holds a second
@@ -143,10 +165,7 @@ namespace Fenvato.Smartpoint.Plugins.PKeys
                     break;
             }
 
-            // A KeyGesture without Ctrl or Alt is accepted only for function keys, so the Sleep
-            // fallback with no modifiers or with Shift alone may be rejected by the KeyGesture
-            // constructor.
-            return new KeyGesture(key, modifiers);
+            return true;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

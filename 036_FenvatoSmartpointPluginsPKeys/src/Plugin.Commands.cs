@@ -22,7 +22,7 @@ namespace Fenvato.Smartpoint.Plugins.PKeys
 
         /// <summary>
         /// Builds a routed command, named after the key, for each loaded key that has a keyboard
-        /// gesture (keys without one are logged and skipped), and binds the commands to every
+        /// gesture (keys without one are logged and skipped), and binds the commands to every open
         /// terminal window so that pressing the key runs <see cref="Execute(object, ExecutedRoutedEventArgs)"/>.
         /// </summary>
         private void BuildRoutedCommands()
@@ -47,18 +47,27 @@ namespace Fenvato.Smartpoint.Plugins.PKeys
             boundCommands.Clear();
             foreach (ISmartTerminalWindow window in UIHelper.Instance.SmartTerminalWindows)
             {
-                UIElement element = window as UIElement;
-                if (element == null)
-                {
-                    continue;
-                }
+                BindRoutedCommands(window);
+            }
+        }
 
-                foreach (RoutedCommand routedCommand in PKeysCommands.Values)
-                {
-                    CommandBinding binding = CreateCommandBinding(routedCommand);
-                    element.CommandBindings.Add(binding);
-                    boundCommands.Add(new KeyValuePair<UIElement, CommandBinding>(element, binding));
-                }
+        /// <summary>
+        /// Binds the loaded keys' commands to <paramref name="window"/>: the terminal windows open
+        /// when the keys load, and each one created later (OnSmartPointWindowCreated).
+        /// </summary>
+        private void BindRoutedCommands(ISmartTerminalWindow window)
+        {
+            UIElement element = window as UIElement;
+            if (element == null)
+            {
+                return;
+            }
+
+            foreach (RoutedCommand routedCommand in PKeysCommands.Values)
+            {
+                CommandBinding binding = CreateCommandBinding(routedCommand);
+                element.CommandBindings.Add(binding);
+                boundCommands.Add(new KeyValuePair<UIElement, CommandBinding>(element, binding));
             }
         }
     }

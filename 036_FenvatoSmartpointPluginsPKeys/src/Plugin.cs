@@ -748,6 +748,7 @@ namespace Fenvato.Smartpoint.Plugins.PKeys
             if (null != window)
             {
                 AddPKeysEditorOptionsToSmartpointToolsMenu(window);
+                BindRoutedCommands(window);
             }
         }
         #endregion
