@@ -54,9 +54,9 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
                 
                 if (!string.IsNullOrEmpty(pcc))
                 {
-                    // The current terminal's connection, which need not be the connection that was
-                    // queried, asks its host for the office code again.
-                    App.UIHelper.CurrentTEControl.Connection.HostUserSettings.RefreshCurrentPcc();
+                    // The office code is written to the current terminal's connection, which need
+                    // not be the connection that was queried.
+                    App.UIHelper.CurrentTEControl.Connection.HostUserSettings.CurrentPcc = pcc;
                 }
             }
 
@@ -400,9 +400,9 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
                         }
                         else
                         {
-                            // The host reads the office code again here, also when none was
-                            // found and the auto-display setting is off.
-                            App.UIHelper.CurrentTEControl.Connection.HostUserSettings.RefreshCurrentPcc();
+                            // An empty office code is still written here when the auto-display
+                            // setting is off.
+                            App.UIHelper.CurrentTEControl.Connection.HostUserSettings.CurrentPcc = pcc;
                         }
                     }
                    

@@ -127,9 +127,16 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
 
                 parentWindow.Close();
 
-                // The host is asked for the office code again, in or out of switchable access (the
-                // program's host settings take the office code only from the session).
-                this.HostConnection.HostUserSettings.RefreshCurrentPcc();
+                // Outside switchable access the host is asked for the office code again; inside
+                // it, the code is parsed from the emulation response itself.
+                if (!App.UIHelper.IsInSwitchableAccess(App.UIHelper.CurrentTEControl))
+                {
+                    this.HostConnection.HostUserSettings.RefreshCurrentPcc();
+                }
+                else
+                {
+                    this.HostConnection.HostUserSettings.CurrentPcc = AreaSwitcher.GetCurrentPcc(responseLines.ToList ());   
+                }
 
                 App.UIHelper.GoToLastSOM(App.UIHelper.CurrentTEControl);
                 }

@@ -122,7 +122,7 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
             {
                 // The previous search lets the converter fill in parts a follow-up entry leaves
                 // out.
-                search = conversionFactory.GetFareDisplaySearch(command, previousSearch, null);
+                search = conversionFactory.GetFareDisplaySearch(command, previousSearch, App.UIHelper.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation);
             }
             catch (Exception ex)
             {

@@ -192,6 +192,13 @@ namespace Fenvato.Smartpoint.Common
 
                 return this.CurrentSession.ActiveArea.SignOnCity ?? string.Empty;
             }
+
+            set
+            {
+                // The office emulated in the active area becomes its agent pcc; an empty value
+                // falls back to the sign-on city.
+                this.CurrentSession.ActiveArea.AgentPcc = value;
+            }
         }
 
         /// <summary>
