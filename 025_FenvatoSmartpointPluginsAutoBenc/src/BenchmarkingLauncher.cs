@@ -253,11 +253,11 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking
 
                 if ((!xmatch.Success &&
                      UIHelper.Instance.CurrentTEControl.Connection.ConnectionType.Gds
-                         .Equals(Gds.apollo)) ||
+                         .Equals(Gds.Apollo)) ||
 
                     (!fxOneMatch.Success &&
                      UIHelper.Instance.CurrentTEControl.Connection.ConnectionType.Gds
-                         .Equals(Gds.elsavan)))
+                         .Equals(Gds.Elsavan)))
                 {
                     Dispatcher.CurrentDispatcher.BeginInvoke(new Action(
                         () => ProcessFxFqEntries(UIHelper.Instance.CurrentTEControl.Connection.CommunicationFactory.

@@ -7,7 +7,6 @@ using Autofac;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Plugins.AutoBenchmarking.Interfaces;
-using Fenvato.Smartpoint.Plugins.AutoBenchmarking.Resources;
 using Fenvato.GallaDor.Business.Interfaces;
 using Fenvato.GallaDor.Container;
 using Fenvato.TravelData;

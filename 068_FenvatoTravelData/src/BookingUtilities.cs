@@ -110,6 +110,10 @@ namespace Fenvato.TravelData
         /// Any other passenger type; its own passenger type code tells which.
         /// </summary>
         Other,
+        /// <summary>
+        /// No passenger type given; its passenger type code may still tell which.
+        /// </summary>
+        NotSpecified,
     }
 
     /// <summary>

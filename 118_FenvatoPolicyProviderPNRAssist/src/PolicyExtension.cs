@@ -48,7 +48,7 @@ namespace Fenvato.PolicyProvider.PNRAssist
                     PnrAssistPolicyRequestModel pnrAssistpolicyRequest = policyRequest as PnrAssistPolicyRequestModel;
                     // Only an explicit FareQuote modality gets fare-quote modifiers; every other
                     // modality of a PNR Assist request is treated as filed fare.
-                    if (pnrAssistpolicyRequest != null && pnrAssistpolicyRequest.AirRequestModality == AirPreferencingModality.FareQuote)
+                    if (pnrAssistpolicyRequest != null && pnrAssistpolicyRequest.AirRequestModality == AirPreferencingModality.BenchmarkingFareQuoteModifiers)
                         policyResponse = preferencingHelper.GetFareQuotationModifiers(pnrAssistpolicyRequest);
                     else
                         policyResponse = preferencingHelper.GetFiledFareModifiers(pnrAssistpolicyRequest);

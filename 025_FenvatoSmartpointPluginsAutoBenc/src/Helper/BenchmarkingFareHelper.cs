@@ -41,6 +41,8 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
     using global::Fenvato.TravelData.Search;
 
     using Model = global::Fenvato.Smartpoint.Enterprise.Model;
+    using ElsavanFactory = global::Fenvato.TravelData.Factory.ElsavanFactory;
+    using Gds = global::Fenvato.TravelData.Gds;
     using global::Fenvato.Smartpoint.Plugins.AutoBenchmarking.Properties;
     using global::Fenvato.Smartpoint.Plugins.FocalpointShopping;
 
@@ -422,7 +424,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                 PrivateFarePcc = GetPrivatePCC(),
                 PrivateFareAccountCode = GeneralHelper.PrivateFareAccountCode,
                 AirSegments = airSegments,
-                AirRequestModality = AirPreferencingModality.Apollo,
+                AirRequestModality = AirPreferencingModality.BenchmarkingFareQuoteModifiers,
                 Carrier = CurrentFareQuote.PlatingCarrier != null ? CurrentFareQuote.PlatingCarrier.Code : string.Empty
             };
 
@@ -470,7 +472,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                 // for all remaining policies.
                 switch ((eCommandType)int.Parse(commandType))
                 {
-                    case eCommandType.ApolloFareSearch:
+                    case eCommandType.NewLowFareshop:
                         // Passengers are appended without clearing first, so running a policy
                         // object through here twice would duplicate them.
                         GetPassengers().ToList().ForEach(policy.LowCostFareSearch.Passengers.Add);
@@ -511,11 +513,11 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                         BestBuyAsBooked(policy, segments, finalFares);
                         break;
 
-                    case eCommandType.ElsavanAirAvailability:
+                    case eCommandType.FareDisplay:
                         GetATFromFDBasedOnModifiers(policy, airSegments, CurrentBookingFile, pricePoints);
                         break;
 
-                    case eCommandType.BestOption:
+                    case eCommandType.FareQuote:
                         policy.AirfareSearchCriteria.Passengers.Clear();
                         GetPassengers().ToList().ForEach(policy.AirfareSearchCriteria.Passengers.Add);
                         policy.AirfareSearchCriteria.PrivateFarePcc = GetPrivatePCC();
@@ -526,7 +528,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                         OriginalSearch = policy.AirfareSearchCriteria;
                         break;
 
-                    case eCommandType.FileFare:
+                    case eCommandType.CurrentFiledFare:
                         // FileFare adds the filed quote itself as an option and skips the
                         // empty-result placeholder below.
                         var option = new OptionModel(CurrentFareQuote, string.Empty, null, policy);
@@ -540,7 +542,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                 // When a command other than FileFare or ApolloFareSearch finds nothing, a
                 // placeholder option with no quote is still added so the policy shows up.
                 // Returning early here keeps description handling from running on an empty list.
-                if (!finalFares.Any() && !commandType.Equals(((int)eCommandType.FileFare).ToString(), StringComparison.InvariantCultureIgnoreCase) && !commandType.Equals(((int)eCommandType.ApolloFareSearch).ToString(), StringComparison.InvariantCultureIgnoreCase))
+                if (!finalFares.Any() && !commandType.Equals(((int)eCommandType.CurrentFiledFare).ToString(), StringComparison.InvariantCultureIgnoreCase) && !commandType.Equals(((int)eCommandType.NewLowFareshop).ToString(), StringComparison.InvariantCultureIgnoreCase))
                 {
                     options.Add(new OptionModel(null, string.Empty, OriginalSearch, policy, segments, CurrentFareQuote));
                     continue;
@@ -648,7 +650,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
         /// <param name="fareQuotes">Fare quotes.</param>
         private static void GetLowestItineraryFareAndAddToFareQuotesAndCabinClassInfo(PnrAssistAirPreferencingRuleModel policy, Collection<AirSegment> quotedSegments, Collection<AirfareQuote> fareQuotes)
         {
-            var response = ((ElsavanFactory)Factory).GetFareQuoteBasedOnItinerary(policy.AirfareSearchCriteria, quotedSegments, ClassOfService.None);
+            var response = ((ElsavanFactory)Factory).GetFareQuoteBasedOnItinerary(policy.AirfareSearchCriteria, quotedSegments, ClassOfService.Unknown);
             UpdateCabineClassInfo(response, quotedSegments);
             fareQuotes.Add(response);
         }
@@ -1218,7 +1220,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                 item.Carriers.Add(carrier);
             }
 
-            item.SearchType = CarrierSearchType.Exclude;
+            item.SearchType = CarrierSearchType.ExcludeCarrier;
             // The filtered result is not kept, so afqs is left unchanged.
             ProcessCarriers(afqs, item);
         }
@@ -1247,7 +1249,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                 item.Carriers.Add(new AirVendor(carrier.Replace(",", string.Empty).Trim()));
             }
 
-            item.SearchType = CarrierSearchType.Include;
+            item.SearchType = CarrierSearchType.IncludeCarrier;
             ProcessCarriers(afqs, item);
         }
 
@@ -1399,7 +1401,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
         {
             LowCostFareSearch lowCostFareSearch = policy.LowCostFareSearch;
             OriginalSearch = lowCostFareSearch;
-            if (lowCostFareSearch.PreferredClassOfService == ClassOfService.OriginalBooking)
+            if (lowCostFareSearch.PreferredClassOfService == ClassOfService.AsBooked)
             {
                 var cp = new Collection<AirSegment>();
                 // The quote's segments are cloned so that the best-price call can change them
@@ -1409,7 +1411,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                     cp.Add(airSegment.Clone() as AirSegment);
                 }
 
-                ((ElsavanFactory)Factory).GetBestPriceForBookedItinerary(lowCostFareSearch, cp, ClassOfService.OriginalBooking);
+                ((ElsavanFactory)Factory).GetBestPriceForBookedItinerary(lowCostFareSearch, cp, ClassOfService.AsBooked);
                 // This runs only after the booked-itinerary pricing. It moves the highest
                 // per-route cabin into PreferredClassOfService.
                 SetCabinPreference(lowCostFareSearch);
@@ -1440,7 +1442,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
             List<ClassOfService> cabins = fareSearch.Routing.Select(s => s.ClassOfService).ToList();
             // A cabin is lifted only when at least one route has one. Max takes the highest enum
             // value among the routes, then every route's own cabin is cleared.
-            if (cabins.Any() && cabins.Max() != ClassOfService.None)
+            if (cabins.Any() && cabins.Max() != ClassOfService.Unknown)
             {
                 // The value is set through reflection, so renaming PreferredClassOfService would
                 // fail at run time, not at compile time.
@@ -1449,7 +1451,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                 {
                     // Per-route cabins are cleared once the overall preference holds the highest
                     // one.
-                    routing.ClassOfService = ClassOfService.None;
+                    routing.ClassOfService = ClassOfService.Unknown;
                 }
             }
         }
@@ -1465,7 +1467,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
         {
             var cabinMd = policy.MetadataCollection.Find(s => s.FieldName.Equals("PREFERREDCLASSOFSERVICE", StringComparison.InvariantCultureIgnoreCase));
             // The cast needs a boxed ClassOfService value.
-            ClassOfService cabin = cabinMd != null ? (ClassOfService)cabinMd.FieldValue : ClassOfService.None;
+            ClassOfService cabin = cabinMd != null ? (ClassOfService)cabinMd.FieldValue : ClassOfService.Unknown;
             Collection<AirSegment> cp = new Collection<AirSegment>();
             foreach (var airSegment in segments)
             {

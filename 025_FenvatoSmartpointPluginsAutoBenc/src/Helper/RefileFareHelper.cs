@@ -17,7 +17,6 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
     using Fenvato.Smartpoint.Controls;
     using Fenvato.Smartpoint.Enterprise.Helpers;
     using Fenvato.Smartpoint.Enterprise.Model;
-    using Fenvato.Smartpoint.Enterprise.Model.Search;
     using Fenvato.Smartpoint.Enterprise.Utilities;
     using Fenvato.Smartpoint.Helpers.Core;
     using Fenvato.Smartpoint.Helpers.PNR;
@@ -26,7 +25,6 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
     using Fenvato.GallaDor.Business.Interfaces;
     using Fenvato.GallaDor.Container;
     using Fenvato.GallaDor.Framework.Interfaces;
-    using Fenvato.GallaDor.Utils.Controls;
     using Fenvato.TravelData;
     using Fenvato.TravelData.Factory;
     using Fenvato.TravelData.Search;

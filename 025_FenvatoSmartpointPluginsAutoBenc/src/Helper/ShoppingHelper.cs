@@ -67,7 +67,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
 
                         // The Apollo path runs only when the RORS setting is on; any other host,
                         // or Apollo with the setting off, uses the plain rebook.
-                        if (host == Gds.Apollo && Smartpoint.Properties.Settings.Default.RORSEnabled)
+                        if (host == Gds.Apollo && Smartpoint.Enterprise.Properties.Settings.Default.RORSEnabled)
                         {
                             bool isOperationCancelled;
                             PerformRebookInApollo(host, out isOperationCancelled);

@@ -479,7 +479,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.ViewModel
             // does not consider order or duplicates.
             if (optionModel.CurrentFiledFare.Segments != null && optionModel.CurrentFiledFare.Segments.Count == optionModel.Segments.Count)
             {
-                foreach (var filedSegment in optionModel.CurrentFiledFare.Segments)
+                foreach (var filedSegment in optionModel.CurrentFiledFare.Segments.OfType<AirSegment>())
                 {
                     // Departure, arrival, origin, destination, carrier and flight number must all
                     // be equal for a segment to count as contained.

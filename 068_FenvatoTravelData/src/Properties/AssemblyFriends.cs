@@ -28,3 +28,7 @@ using System.Runtime.CompilerServices;
 // The smart panel core (part 121) builds the air segments of a search itinerary through the
 // internal constructor and setters.
 [assembly: InternalsVisibleTo("0098.00.Smartpanel.Core")]
+
+// The PNR Assist policy provider (part 118) writes a rule's cabin as the booking class of its
+// filed-fare search with the Elsavan class codes.
+[assembly: InternalsVisibleTo("Fenvato.PolicyProvider.PNRAssist")]

@@ -9,7 +9,6 @@ using Autofac;
 using Fenvato.PolicyGateway.Models;
 using Fenvato.PolicyGateway.Models.Preferencing;
 using Fenvato.Smartpanel.Interfaces.Models.Air;
-using Fenvato.Smartpanel.Interfaces.Services;
 using Fenvato.Smartpoint.CommonLibrary.ExtensionMethods;
 using Fenvato.Smartpoint.Enterprise.Model;
 using Fenvato.Smartpoint.Helpers.Core;
@@ -19,6 +18,7 @@ using Fenvato.GallaDor.Container;
 using Fenvato.GallaDor.Framework.Interfaces;
 using Fenvato.GallaDor.Utils.Enum;
 using Fenvato.TravelData;
+using Fenvato.TravelData.Factory.Elsavan;
 using Fenvato.TravelData.Helpers;
 using Fenvato.TravelData.Search;
 using Utilities = Fenvato.Smartpoint.Enterprise.Utilities;
@@ -105,7 +105,7 @@ namespace Fenvato.PolicyProvider.PNRAssist.Helpers {
 				var commandType = (Utilities.Enums.PreferenceRules.eCommandType) rule.CommandType;
                 switch (commandType)
                 {
-                    case Utilities.Enums.PreferenceRules.eCommandType.LOWFARESHOPPING:
+                    case Utilities.Enums.PreferenceRules.eCommandType.NewLowFareshop:
                         // The low-fare search must be assigned before ApplyAvailabilityModifiers
                         // runs, because each call appends a routing to LowCostFareSearch.Routing.
                         preferencingModel.LowCostFareSearch = GetFareSearch(rule);
@@ -123,11 +123,11 @@ namespace Fenvato.PolicyProvider.PNRAssist.Helpers {
                             }
                         }
                         break;
-                    case Utilities.Enums.PreferenceRules.eCommandType.FILEDFARE:
+                    case Utilities.Enums.PreferenceRules.eCommandType.FareDisplay:
                         preferencingModel.AirfareSearch = GetAirFareSearch(rule);
                         break;
-                    case Utilities.Enums.PreferenceRules.eCommandType.BESTBUYASBOOKED:
-                    case Utilities.Enums.PreferenceRules.eCommandType.FQ:
+                    case Utilities.Enums.PreferenceRules.eCommandType.BestBuyAsBooked:
+                    case Utilities.Enums.PreferenceRules.eCommandType.FareQuote:
                         // The cabin type is cast directly to ClassOfService here, not mapped
                         // through GetTravelDataCabinClass, so the numeric values of the two enums
                         // must line up. The field is also read later by the summary builder.
@@ -136,7 +136,7 @@ namespace Fenvato.PolicyProvider.PNRAssist.Helpers {
                         preferencingModel.MetadataCollection.Add(classOfServiceModel);
                         preferencingModel.AirfareSearchCriteria = GetAirfareSearchCriteria(rule);
                         break;
-                    case Utilities.Enums.PreferenceRules.eCommandType.FSCLFS:
+                    case Utilities.Enums.PreferenceRules.eCommandType.CurrentLowFareshop:
                         // This line survives only because no fare-search builder runs for this
                         // command type. Any builder call would replace the whole summary.
                         CurrentModifiersUsed.AppendLine(Properties.Resource.PolicyHighlightingHelper_TransactionType_CurrentLowFareShop__);
@@ -360,20 +360,20 @@ namespace Fenvato.PolicyProvider.PNRAssist.Helpers {
         }
 
         /// <summary>
-        /// Maps a time-of-day rule to its window start on the departure day: ALLDAY 00:00, EVENING
-        /// 16:01, MIDNIGHT 20:01. Any other value starts at 00:00.
+        /// Maps a time-of-day rule to its window start on the departure day: Morning 00:00, Evening
+        /// 16:01, Night 20:01. Any other value starts at 00:00.
         /// </summary>
         private static DateTime GetTravelDateTime(Utilities.Enums.PreferenceRules.eTimeOfDay time, DateTime departureDate)
         {
             switch (time)
             {
-                case Utilities.Enums.PreferenceRules.eTimeOfDay.ALLDAY:
+                case Utilities.Enums.PreferenceRules.eTimeOfDay.Morning:
                     return new DateTime(departureDate.Year, departureDate.Month, departureDate.Day, 0, 0, 0);
 
-                case Utilities.Enums.PreferenceRules.eTimeOfDay.EVENING:
+                case Utilities.Enums.PreferenceRules.eTimeOfDay.Evening:
                     return new DateTime(departureDate.Year, departureDate.Month, departureDate.Day, 16, 1, 0);
 
-                case Utilities.Enums.PreferenceRules.eTimeOfDay.MIDNIGHT:
+                case Utilities.Enums.PreferenceRules.eTimeOfDay.Night:
                     return new DateTime(departureDate.Year, departureDate.Month, departureDate.Day, 20, 1, 0);
 
                 default:
@@ -427,7 +427,7 @@ namespace Fenvato.PolicyProvider.PNRAssist.Helpers {
             lowCostFareSearchRouting.IncludeDirectNonstopFlights = rule.NonStopDirect;
             lowCostFareSearchRouting.AllowOneConnection = rule.Single;
             lowCostFareSearchRouting.AllowTwoConnections = rule.Double;
-            // Cabin types with no mapping become Unspecified.
+            // Cabin types with no mapping become Unknown.
             lowCostFareSearchRouting.ClassOfService = GetTravelDataCabinClass((Utilities.Enums.PreferenceRules.eCabinType)rule.CabinType);
            
             
@@ -486,32 +486,32 @@ namespace Fenvato.PolicyProvider.PNRAssist.Helpers {
                 }
 
                 string strTimeOfDay = string.Empty;
-                if (rule.TimeOfDay == (int)Utilities.Enums.PreferenceRules.eTimeOfDay.ALLDAY)
+                if (rule.TimeOfDay == (int)Utilities.Enums.PreferenceRules.eTimeOfDay.Morning)
                 {
-                    // ALLDAY ends twelve hours after its start, so 00:00 gives 12:00.
+                    // Morning ends twelve hours after its start, so 00:00 gives 12:00.
                     lowCostFareSearchRouting.TimeWindowEnd = time.AddHours(12).TimeOfDay;
                     lowCostFareSearchRouting.Time = time.TimeOfDay;
                     lowCostFareSearchRouting.TimeWindowStart = time.TimeOfDay;
-                    strTimeOfDay = Utilities.Enums.PreferenceRules.eTimeOfDay.ALLDAY.ToString();
+                    strTimeOfDay = Utilities.Enums.PreferenceRules.eTimeOfDay.Morning.ToString();
                 }
-                if (rule.TimeOfDay == (int)Utilities.Enums.PreferenceRules.eTimeOfDay.EVENING)
+                if (rule.TimeOfDay == (int)Utilities.Enums.PreferenceRules.eTimeOfDay.Evening)
                 {
-                    // EVENING runs from 16:01 to 19:59 when a segment is present.
+                    // Evening runs from 16:01 to 19:59 when a segment is present.
                     var eveningEnd = new DateTime(time.Year, time.Month, time.Day, 19, 59, 0);
                     lowCostFareSearchRouting.TimeWindowEnd = eveningEnd.TimeOfDay;
                     lowCostFareSearchRouting.Time = time.TimeOfDay;
                     lowCostFareSearchRouting.TimeWindowStart = time.TimeOfDay;
-                    strTimeOfDay = Utilities.Enums.PreferenceRules.eTimeOfDay.EVENING.ToString();
+                    strTimeOfDay = Utilities.Enums.PreferenceRules.eTimeOfDay.Evening.ToString();
                 }
 
-                if (rule.TimeOfDay == (int)Utilities.Enums.PreferenceRules.eTimeOfDay.MIDNIGHT)
+                if (rule.TimeOfDay == (int)Utilities.Enums.PreferenceRules.eTimeOfDay.Night)
                 {
-                    // MIDNIGHT runs from 20:01 to 23:59 when a segment is present.
+                    // Night runs from 20:01 to 23:59 when a segment is present.
                     var midnight = new DateTime(time.Year, time.Month, time.Day, 23, 59, 0);
                     lowCostFareSearchRouting.TimeWindowEnd = midnight.TimeOfDay;
                     lowCostFareSearchRouting.Time = time.TimeOfDay;
                     lowCostFareSearchRouting.TimeWindowStart = time.TimeOfDay;
-                    strTimeOfDay = Utilities.Enums.PreferenceRules.eTimeOfDay.MIDNIGHT.ToString();
+                    strTimeOfDay = Utilities.Enums.PreferenceRules.eTimeOfDay.Night.ToString();
                 }
                 // A time of day outside the three known values changes no window and adds no
                 // metadata.
@@ -963,29 +963,29 @@ namespace Fenvato.PolicyProvider.PNRAssist.Helpers {
         }
         
         /// <summary>
-        /// Maps the rule cabin to the travel-data class. Unknown values become Unspecified, which
+        /// Maps the rule cabin to the travel-data class. Unmapped values become Unknown, which
         /// the summary leaves out.
         /// </summary>
         private ClassOfService GetTravelDataCabinClass(Utilities.Enums.PreferenceRules.eCabinType cabinType)
         {
             switch (cabinType)
             {
-                case Utilities.Enums.PreferenceRules.eCabinType.BUSINESS:
+                case Utilities.Enums.PreferenceRules.eCabinType.Business:
                     return ClassOfService.Business;
-                case Utilities.Enums.PreferenceRules.eCabinType.ECONOMY:
+                case Utilities.Enums.PreferenceRules.eCabinType.Economy:
                     return ClassOfService.Economy;
-                case Utilities.Enums.PreferenceRules.eCabinType.FIRST:
+                case Utilities.Enums.PreferenceRules.eCabinType.First:
                     return ClassOfService.First;
-                case Utilities.Enums.PreferenceRules.eCabinType.PREMIUMBUSS:
+                case Utilities.Enums.PreferenceRules.eCabinType.PremiumBusiness:
                     return ClassOfService.PremiumBusiness;
-                case Utilities.Enums.PreferenceRules.eCabinType.PREMIUMECONOMY:
+                case Utilities.Enums.PreferenceRules.eCabinType.PremiumEconomy:
                     return ClassOfService.PremiumEconomy;
-                case Utilities.Enums.PreferenceRules.eCabinType.PREMIUMFIRST:
+                case Utilities.Enums.PreferenceRules.eCabinType.PremiumFirst:
                     return ClassOfService.PremiumFirst;
-                case Utilities.Enums.PreferenceRules.eCabinType.ASBOOKED:
+                case Utilities.Enums.PreferenceRules.eCabinType.AsBooked:
                     return ClassOfService.AsBooked;
                 default:
-                    return ClassOfService.Unspecified;
+                    return ClassOfService.Unknown;
             }
         }
 
@@ -1097,16 +1097,16 @@ namespace Fenvato.PolicyProvider.PNRAssist.Helpers {
             StringBuilder tooltipBuilder = new StringBuilder();
             switch (commandType)
             {
-                case (int)Utilities.Enums.PreferenceRules.eCommandType.LOWFARESHOPPING:
+                case (int)Utilities.Enums.PreferenceRules.eCommandType.NewLowFareshop:
                     tooltipBuilder.AppendLine(Properties.Resource.PolicyHighlightingHelper_TransactionType_LowFareShop__);
                     break;
-                case (int)Utilities.Enums.PreferenceRules.eCommandType.FILEDFARE:
+                case (int)Utilities.Enums.PreferenceRules.eCommandType.FareDisplay:
                     tooltipBuilder.AppendLine(Properties.Resource.PolicyHighlightingHelper_TransactionType_FareDisplay);
                     break;
-                case (int)Utilities.Enums.PreferenceRules.eCommandType.BESTBUYASBOOKED:
+                case (int)Utilities.Enums.PreferenceRules.eCommandType.BestBuyAsBooked:
                     tooltipBuilder.AppendLine(Properties.Resource.PolicyHighlightingHelper_TransactionType_BestBuyAsBooked);
                     break;
-                case (int)Utilities.Enums.PreferenceRules.eCommandType.FQ:
+                case (int)Utilities.Enums.PreferenceRules.eCommandType.FareQuote:
                     tooltipBuilder.AppendLine(Properties.Resource.PolicyHighlightingHelper_TransactionType_FareQuote);
                     break;
                 default:
@@ -1157,7 +1157,7 @@ namespace Fenvato.PolicyProvider.PNRAssist.Helpers {
                     tooltipBuilder.AppendLine(Properties.Resource.PolicyHighlightingHelper_GetFareSearch_Restrict_Overnight_Connection_Time__ + lowCostFareSearch.RestrictOvernightConnectionTime);
                 }
                 tooltipBuilder.AppendLine(Properties.Resource.PolicyHighlightingHelper_GetFareSearch_Restrict_Multiple_Airport_Connections__ + ConvertBoolToStr(lowCostFareSearch.RestrictMultipleAirportConnections));
-                if (lowCostFareSearch.PreferredClassOfService != ClassOfService.Unspecified)
+                if (lowCostFareSearch.PreferredClassOfService != ClassOfService.Unknown)
                 {
                     tooltipBuilder.AppendLine(Properties.Resource.PolicyHighlightingHelper_GetFareSearch_Preferred_Class_Of_Service__ + FormatClassOfService(lowCostFareSearch.PreferredClassOfService.ToString()));
                 }
@@ -1168,7 +1168,7 @@ namespace Fenvato.PolicyProvider.PNRAssist.Helpers {
             }
             // Used only for summaries without a low-fare search. It relies on
             // preferedClassOfService left by the last rule that set it.
-            if (lowCostFareSearch == null && preferedClassOfService != ClassOfService.Unspecified)
+            if (lowCostFareSearch == null && preferedClassOfService != ClassOfService.Unknown)
             {
                 tooltipBuilder.AppendLine(Properties.Resource.PolicyHighlightingHelper_GetFareSearch_Preferred_Class_Of_Service__ + FormatClassOfService(preferedClassOfService.ToString()));
             }

@@ -58,5 +58,14 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
 
             return trimLines ? lines.Select(l => l.Trim()).ToList().AsReadOnly() : lines;
         }
+
+        /// <summary>
+        /// The entry as a remark can hold it: each "@" written "//" and each "+" written "$" (the
+        /// refile of a fare reads them back so).
+        /// </summary>
+        public string ReplaceIncompatibleCharacters(string entry)
+        {
+            return entry.Replace("@", "//").Replace("+", "$");
+        }
     }
 }

@@ -52,7 +52,14 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
             Notepad = Notepads,
             ByKeyword = Notepads,
             Mir = ItineraryRemarks,
-            Mandatory = ItineraryRemarks
+            Mandatory = ItineraryRemarks,
+
+            // The names AutoBenchmarking uses: the invoice (DI) and notepad (NP) remarks, and
+            // their Apollo forms (T- and the notepad remarks).
+            NormalPersonalRemark = ItineraryRemarks,
+            NormalCorporateRemark = Notepads,
+            ApolloPersonalRemark = TicketRemarksApollo,
+            ApolloCorporateRemark = NotepadRemarksApollo
         };
         #endregion
 

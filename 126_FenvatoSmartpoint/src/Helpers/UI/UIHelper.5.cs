@@ -921,6 +921,15 @@ namespace Fenvato.Smartpoint.Helpers.UI
             return messageBoxService.Show(message, caption, MessageBoxButton.OK, MessageBoxImage.None, MessageBoxResult.OK, null);
         }
 
+        /// <summary>
+        /// Shows <paramref name="message"/> under the title <paramref name="caption"/> with the
+        /// buttons and icon given.
+        /// </summary>
+        public MessageBoxResult ShowMessageBox(string message, string caption, MessageBoxButton button, MessageBoxImage icon)
+        {
+            return messageBoxService.Show(message, caption, button, icon, MessageBoxResult.None, null);
+        }
+
         public void ShowMessageBox(string caption, List<string> lines, MessageBoxImage icon)
         {
             // The caption is followed by the product label, and each line is added as a bullet on

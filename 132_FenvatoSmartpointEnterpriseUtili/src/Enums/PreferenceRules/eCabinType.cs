@@ -66,6 +66,12 @@ namespace Fenvato.Smartpoint.Enterprise.Utilities.Enums.PreferenceRules
         /// Upper has no summary and takes the next free value, 10.
         /// </summary>
         [Description("UPPER")]
-        Upper = 10
+        Upper = 10,
+
+        /// <summary>
+        /// PREMIUM_BUSINESS
+        /// </summary>
+        [Description("PREMIUMBUSS")]
+        PremiumBusiness = 11
     }
 }

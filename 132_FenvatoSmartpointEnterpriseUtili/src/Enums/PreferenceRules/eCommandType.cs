@@ -45,6 +45,12 @@ namespace Fenvato.Smartpoint.Enterprise.Utilities.Enums.PreferenceRules
         /// Current Filed Fare
         /// </summary>
         [Description("CFF")]
-        CurrentFiledFare = 6
+        CurrentFiledFare = 6,
+
+        /// <summary>
+        /// Best Buy As Booked for the selected segments
+        /// </summary>
+        [Description("BBABS")]
+        BestBuyAsBookedForSegmentSelect = 7
     }
 }
