@@ -50,12 +50,12 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking
 
         private void OnPluginsLoaded(object sender, CoreHelperEventArgs e)
         {
-            pnrAssistCoreService = PnrAssistContainer.Instance.Resolve<IPnrAssistCoreService>();
-            
 			if (!PnrAssistContainer.IsInitialized)
 			{
 				PnrAssistContainer.Initialize();
 			}
+
+            pnrAssistCoreService = PnrAssistContainer.Instance.Resolve<IPnrAssistCoreService>();
 
 			// Resolved after the initialization check, so the launcher is built from a container
 			// that holds the types registered above.

@@ -16,8 +16,8 @@ namespace Fenvato.Tests.Policy
 {
     /// <summary>
     /// The policy gateway (116) composed with MEF from the PolicyProviders folder beside the
-    /// program, holding the real providers of 117 (DEMO) and 119 (GALLADOR) as their builds ship
-    /// them into the Smartpoint program's folder. The gateway runs in its own application domain
+    /// program, holding the real providers of 117 (DEMO), 118 (PNRAssist) and 119 (GALLADOR) as
+    /// their builds ship them into the Smartpoint program's folder. The gateway runs in its own application domain
     /// (see <see cref="GatewayDomain"/>).
     /// </summary>
     public class PolicyGatewayTests
@@ -25,11 +25,12 @@ namespace Fenvato.Tests.Policy
         private static readonly GatewayDomain Gateway = GatewayDomain.Create();
 
         [Fact]
-        public void BothProvidersAreFoundByTheirCodes()
+        public void TheProvidersAreFoundByTheirCodes()
         {
             string[] providers = Gateway.Providers();
 
             Assert.Contains("DEMO", providers);
+            Assert.Contains("PNRAssist", providers);
             Assert.Contains("GALLADOR", providers);
         }
 
