@@ -7,7 +7,6 @@ using Autofac;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Plugins.AutoBenchmarking.Interfaces;
-using Fenvato.Smartpoint.Plugins.AutoBenchmarking.Resources;
 using Fenvato.GallaDor.Business.Interfaces;
 using Fenvato.GallaDor.Container;
 using Fenvato.TravelData;
@@ -51,12 +50,12 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking
 
         private void OnPluginsLoaded(object sender, CoreHelperEventArgs e)
         {
-            pnrAssistCoreService = PnrAssistContainer.Instance.Resolve<IPnrAssistCoreService>();
-            
 			if (!PnrAssistContainer.IsInitialized)
 			{
 				PnrAssistContainer.Initialize();
 			}
+
+            pnrAssistCoreService = PnrAssistContainer.Instance.Resolve<IPnrAssistCoreService>();
 
 			// Resolved after the initialization check, so the launcher is built from a container
 			// that holds the types registered above.
