@@ -622,7 +622,7 @@ namespace Fenvato.TicketReport
             // 
             // ticketsBindingSource
             // 
-            this.ticketsBindingSource.DataSource = typeof(Tickets);
+            this.ticketsBindingSource.DataSource = new Tickets();
             // 
             // ticketNumberDataGridViewTextBoxColumn
             // 

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Fenvato.Tests.GDTools;
 using Fenvato.TicketReport;
 using Xunit;
@@ -50,6 +52,50 @@ namespace Fenvato.Tests.TicketReport
             Assert.Equal(840.50, total.Total, 2);
             string request = session.Desktop.Requests.Single();
             Assert.Contains("<StartDt>20250101</StartDt><EndDt>20250107</EndDt><Mods>/cu-GBP</Mods>", request);
+        }
+
+        [Fact]
+        public void Generate_report_shows_the_pccs_tickets_and_totals_in_the_window_and_returns_to_ready()
+        {
+            session.Desktop.Pcc = "7XK1";
+            session.Desktop.SetRecord("AgencyUsers", "7XK1", "<AgencyUsers><Name>HIGH STREET TRAVEL</Name></AgencyUsers>");
+            session.Desktop.SetRecord("TicketReport", "7XK1", "<TicketReport>" +
+                Ticket("1761234567891", "TK", "<ID>6</ID><Vnd>VI</Vnd>", "345.00") + Ticket("1761234567890", "TK", "<ID>1</ID>", "595.50") +
+                "</TicketReport>");
+            // The organisations kept from an earlier start: the agent's own PCC.
+            new OrganisationData().Update();
+
+            using (var form = new MainForm())
+            {
+                form.Show();
+                var generate = (Button)form.Controls.Find("uxGenerateReport", true).Single();
+                var pcc = (ComboBox)form.Controls.Find("uxPCC", true).Single();
+                var status = ((StatusStrip)form.Controls.Find("statusStrip1", true).Single()).Items["uxStatusLabel"];
+                WaitUntil(() => pcc.Items.Count > 0);
+                pcc.SelectedIndex = 0;
+
+                generate.PerformClick();
+                // The search thread ends with a terminal entry, after the grid is redrawn.
+                WaitUntil(() => generate.Enabled && session.Desktop.Entries.Contains("i"));
+
+                Assert.Equal("Ready", status.Text);
+                var grid = (DataGridView)form.Controls.Find("dataGridView1", true).Single();
+                Assert.Equal(new object[] { "1761234567890", "1761234567891" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+                DataGridViewRow totals = ((DataGridView)form.Controls.Find("dataGridViewTotals", true).Single()).Rows.Cast<DataGridViewRow>().Single();
+                Assert.Equal(new object[] { "7XK1", "GBP", 595.50, 345.00, 940.50 },
+                    new[] { "Pcc", "Currency", "Cash", "CreditCard", "Total" }.Select(name => totals.Cells.Cast<DataGridViewCell>().Single(c => c.OwningColumn.DataPropertyName == name).Value));
+            }
+        }
+
+        /// <summary>Runs the window's message loop until the condition holds, for at most 20 seconds.</summary>
+        private static void WaitUntil(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
         }
 
         [Fact]
