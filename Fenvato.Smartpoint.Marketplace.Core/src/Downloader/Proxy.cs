@@ -124,8 +124,21 @@ namespace Fenvato.Smartpoint.Marketplace.Core.Downloader
                 ProxyUIContext.Context.Log("Downloading {0}", url);
                 using (var client = new WebClient())
                 {
-                    client.DownloadProgressChanged += (s, e) => ProxyUIContext.Context.Progress(guid, version, e.ProgressPercentage);
-                    client.DownloadFileTaskAsync(url, file + ".part").Wait();
+                    // 100 is reported once, below, when the package is in the cache.
+                    client.DownloadProgressChanged += (s, e) => { if (e.ProgressPercentage < 100) ProxyUIContext.Context.Progress(guid, version, e.ProgressPercentage); };
+                    try
+                    {
+                        client.DownloadFileTaskAsync(url, file + ".part").Wait();
+                    }
+                    catch
+                    {
+                        // A refused download leaves nothing in the cache: not its version's folder, nor
+                        // the package's when no other version is cached.
+                        Directory.Delete(folder, true);
+                        if (!Directory.EnumerateFileSystemEntries(Path.GetDirectoryName(folder)).Any())
+                            Directory.Delete(Path.GetDirectoryName(folder));
+                        throw;
+                    }
                 }
 
                 File.Move(file + ".part", file);

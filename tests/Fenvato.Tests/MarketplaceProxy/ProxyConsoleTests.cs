@@ -7,6 +7,7 @@ using System.Net;
 using System.Reflection;
 using System.ServiceModel;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml.Linq;
 using Fenvato.Smartpoint.Marketplace.Core.Downloader;
@@ -26,6 +27,7 @@ namespace Fenvato.Tests.MarketplaceProxy
         private readonly string folder = Path.Combine(Path.GetTempPath(), "mpproxy-" + Guid.NewGuid().ToString("N"));
         private readonly HttpListener packageServer;
         private readonly List<string> packageRequests = new List<string>();
+        private readonly List<string> unknownPackages = new List<string>();
         private readonly StringBuilder output = new StringBuilder();
         private readonly Process proxy;
 
@@ -83,6 +85,7 @@ namespace Fenvato.Tests.MarketplaceProxy
             Assert.True(proxy.WaitForExit(20000));
             Assert.Equal(0, proxy.ExitCode);
             Assert.Contains("Exiting...", Output);
+            Assert.Single(Regex.Matches(Output, guid + " 1.2.0.0 OK").Cast<Match>());
         }
 
         [Fact]
@@ -95,6 +98,19 @@ namespace Fenvato.Tests.MarketplaceProxy
 
             Assert.Equal(first, second);
             Assert.Single(packageRequests);
+        }
+
+        [Fact]
+        public void A_package_the_server_refuses_leaves_nothing_in_the_proxy_cache()
+        {
+            var guid = Guid.NewGuid();
+            lock (packageRequests)
+            {
+                unknownPackages.Add("/Package/" + guid.ToString("D") + "/3.0.0.0");
+            }
+
+            Assert.ThrowsAny<CommunicationException>(() => Download(guid, "3.0.0.0"));
+            Assert.False(Directory.Exists(Path.Combine(folder, "cache", guid.ToString("D"))));
         }
 
         private string Output
@@ -129,9 +145,18 @@ namespace Fenvato.Tests.MarketplaceProxy
                     return;
                 }
 
+                bool unknown;
                 lock (packageRequests)
                 {
                     packageRequests.Add(context.Request.Url.AbsolutePath);
+                    unknown = unknownPackages.Contains(context.Request.Url.AbsolutePath);
+                }
+
+                if (unknown)
+                {
+                    context.Response.StatusCode = 404;
+                    context.Response.Close();
+                    continue;
                 }
 
                 byte[] body = Encoding.ASCII.GetBytes("zip of " + context.Request.Url.AbsolutePath);
