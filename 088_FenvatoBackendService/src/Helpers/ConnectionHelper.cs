@@ -1,3 +1,6 @@
+// Stand-in in part: Decrypt stands in for the decryption of the encrypted connection setting,
+// which is not decoded in this build, so it refuses and no token request is sent. GetCredentials
+// splits a decrypted setting into its login and password.
 using System;
 using System.Linq;
 using System.Security;
@@ -6,7 +9,8 @@ using Fenvato.Core.Helpers;
 namespace Fenvato.BackendService.Helpers
 {
     /// <summary>
-    /// Reads the login and password for the token endpoint from the connection setting.
+    /// The login and password for the token endpoint, from the connection setting once decrypted;
+    /// the decryption refuses here.
     /// </summary>
     public static class ConnectionHelper
     {

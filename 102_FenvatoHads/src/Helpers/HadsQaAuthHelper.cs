@@ -1,3 +1,5 @@
+// Stand-in for the QA session credentials of HADS requests: placeholders to fill in for a QA run,
+// like the QA basic-auth credentials in HadsCommunicator.
 using Fenvato.Core.Domain;
 
 namespace Fenvato.Hads.Helpers

@@ -1,9 +1,11 @@
+// Stand-in for the decryption of the reporter's encrypted settings: they are not decoded in this
+// build, so Decrypt refuses and the storage reporter writes no method batches.
 using System;
 
 namespace Fenvato.Smartpoint.SdkReporter.Security
 {
     /// <summary>
-    /// Decrypts the settings the reporter keeps encrypted.
+    /// The decryption of the settings the reporter keeps encrypted; it refuses here.
     /// </summary>
     public static class CryptoEngine
     {

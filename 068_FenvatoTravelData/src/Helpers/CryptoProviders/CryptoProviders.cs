@@ -1,3 +1,5 @@
+// Stand-in for the protection of stored values (AES, and Rijndael for older values): protected
+// values are not opened in this build, so both directions refuse and protected settings stay closed.
 using System;
 using System.Security;
 using System.Security.Cryptography;
