@@ -21,17 +21,10 @@ namespace Fenvato.BackendService
         private const string LoyaltyFileName = "loyalty.xml";
 
         private readonly ILoggingService loggingService;
-        private readonly string cacheDirectory;
 
-        public BackendCacheService(ILoggingService loggingService) : this(loggingService, null)
-        {
-        }
-
-        /// <summary>Keeps the cache in the given folder instead of the hotel retail folder.</summary>
-        public BackendCacheService(ILoggingService loggingService, string cacheDirectory)
+        public BackendCacheService(ILoggingService loggingService)
         {
             this.loggingService = loggingService;
-            this.cacheDirectory = cacheDirectory;
         }
 
         public void SaveSettingsToCache(BackendServiceResponse response)
@@ -61,8 +54,7 @@ namespace Fenvato.BackendService
 
         private string GetPath(string fileName)
         {
-            var directory = cacheDirectory ?? HotelRetailLocalDirectoryHelper.CompileDirectory(CacheFolderName);
-            Directory.CreateDirectory(directory);
+            var directory = HotelRetailLocalDirectoryHelper.CompileDirectory(CacheFolderName);
             return Path.Combine(directory, fileName);
         }
 

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Fenvato.BackendService;
 using Fenvato.BackendService.Factories;
+using Fenvato.Core.Helpers;
 using Fenvato.Core.Tracking;
 using Fenvato.HotelRetail.Logging;
 using Xunit;
@@ -60,23 +61,28 @@ namespace Fenvato.Tests.BackendService
             public void TrackEachEvent(IEventTracking eventToTrack, IEnumerable<string> errorMessages = null) { }
         }
 
-        private static Fenvato.BackendService.BackendService CreateService(string cacheDirectory)
+        private static Fenvato.BackendService.BackendService CreateService()
         {
             var logging = new LoggingService();
             return new Fenvato.BackendService.BackendService(new BackendServiceClient(logging), new HotelRetailSettingsFactory(logging),
-                new NoTracking(), logging, new BackendCacheService(logging, cacheDirectory));
+                new NoTracking(), logging, new BackendCacheService(logging));
+        }
+
+        /// <summary>Each test starts without the settings the program cached in its hotel retail folder.</summary>
+        public BackendServiceTests()
+        {
+            File.Delete(Path.Combine(HotelRetailLocalDirectoryHelper.CompileDirectory("Cache"), "settings.json"));
         }
 
         [Fact]
         public void Settings_are_loaded_from_the_service_and_then_from_the_cache()
         {
-            var cache = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             using (var server = new SettingsServer())
             {
                 BackendSettings.Default["BackendServiceEndpoint"] = $"http://127.0.0.1:{server.Port}";
                 BackendSettings.Default["TokenEndpoint"] = $"http://127.0.0.1:{server.Port}/token";
 
-                var settings = CreateService(cache).LoadSettings();
+                var settings = CreateService().LoadSettings();
 
                 Assert.Contains("GET /settings/v1/Development", server.Requests);
                 Assert.Equal("http://127.0.0.1/hcp/Development", settings.HcpClientSettings.Endpoint);
@@ -86,7 +92,7 @@ namespace Fenvato.Tests.BackendService
 
                 // The service now fails: the copy cached by the first call is used.
                 server.Status = 500;
-                var cached = CreateService(cache).LoadSettings();
+                var cached = CreateService().LoadSettings();
                 Assert.Equal("http://127.0.0.1/hcp/Development", cached.HcpClientSettings.Endpoint);
             }
         }
@@ -100,7 +106,7 @@ namespace Fenvato.Tests.BackendService
                 BackendSettings.Default["BackendServiceEndpoint"] = $"http://127.0.0.1:{server.Port}";
                 BackendSettings.Default["TokenEndpoint"] = $"http://127.0.0.1:{server.Port}/token";
 
-                var settings = CreateService(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).LoadSettings();
+                var settings = CreateService().LoadSettings();
 
                 Assert.Same(DefaultHotelRetailsSettings.Instance, settings);
                 Assert.Null(settings.HcpClientSettings);
