@@ -19,6 +19,7 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp
     using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Properties;
     using Fenvato.GallaDor.Container;
     using Fenvato.TravelData.ContentBroker.Helpers;
+    using global::GallaDor.Environment;
     using PluginProperties = Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Properties;
     using TDHelpers = Fenvato.TravelData.ContentBroker.Helpers;
 
@@ -41,6 +42,10 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp
         public Plugin()
         {
             RegisterTypes();
+
+            // The GallaDor services (the policy provider among them) find their addresses in the
+            // environment's endpoints.
+            EnvironmentHelper.Instance.Endpoints = DataAccessHelper.Instance.GetEnvironmentEndpoints();
         }
 
         #endregion

@@ -3,6 +3,7 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Helpers
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Linq;
     using Fenvato.Smartpoint.Helpers.Core;
     using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Models;
     using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Properties;
@@ -175,6 +176,17 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Helpers
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The addresses of the environment's services by their endpoint names, from the
+        /// application settings of the configuration file beside the assembly.
+        /// </summary>
+        public Dictionary<string, string> GetEnvironmentEndpoints()
+        {
+            var configFile = new System.Configuration.ExeConfigurationFileMap() { ExeConfigFilename = this.GetConfigFilePath() };
+            var endpoints = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(configFile, System.Configuration.ConfigurationUserLevel.None).AppSettings.Settings;
+            return endpoints.AllKeys.ToDictionary(key => key, key => endpoints[key].Value);
         }
 
         private CacheService.ISyncService GetSyncServiceProxyClient()

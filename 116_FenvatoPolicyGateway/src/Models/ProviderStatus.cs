@@ -8,7 +8,6 @@ namespace Fenvato.PolicyGateway.Models
         Enabled,
         Disabled,
         Error,
-        Ok,
         Completed,
         NotAvailable,
         Blocked,

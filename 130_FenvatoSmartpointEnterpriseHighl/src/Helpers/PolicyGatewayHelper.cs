@@ -17,7 +17,7 @@ namespace Fenvato.Smartpoint.Enterprise.Highlighting.Helpers
 		/// <summary>
 		/// Returns false with an empty list when there is no response, no rules, a first rule that
 		/// is not an air rule, or no private fare account code. Otherwise the codes are filled even
-		/// if the provider status is not Ok.
+		/// if the provider status is not Enabled.
 		/// </summary>
 		public static bool GetPreferredAccountCodes(string origin, string destination, DateTime travelDate, out List<string> accountCodes)
 		{
@@ -47,7 +47,7 @@ namespace Fenvato.Smartpoint.Enterprise.Highlighting.Helpers
 				}
 			}
 
-			return policyResponse.PreferencingStatus.Equals(ProviderStatus.Ok);
+			return policyResponse.PreferencingStatus.Equals(ProviderStatus.Enabled);
 		}
 
 		/// <summary>
@@ -77,7 +77,7 @@ namespace Fenvato.Smartpoint.Enterprise.Highlighting.Helpers
 				timeWindow = $"{offsetChar}{TimeSpan.FromMinutes(hours).Hours}";
 			}
 
-			return policyResponse.PreferencingStatus.Equals(ProviderStatus.Ok);
+			return policyResponse.PreferencingStatus.Equals(ProviderStatus.Enabled);
 		}
 
 		/// <summary>
@@ -133,7 +133,7 @@ namespace Fenvato.Smartpoint.Enterprise.Highlighting.Helpers
 						}).ToList<IMessage>();
 					}
 
-					result = policyResponse.PreferencingStatus.Equals(ProviderStatus.Ok);
+					result = policyResponse.PreferencingStatus.Equals(ProviderStatus.Enabled);
 				}
 			}
 

@@ -271,31 +271,31 @@ namespace Fenvato.Smartpoint.Enterprise.Highlighting.ViewModels
         /// <param name="travellerLevel">The traveller policy and rank settings configured within Highlighting windows UI.</param>
         private void SetRankingLevels(HighlightingRankingRuleModel clientLevel, HighlightingRankingRuleModel agencyLevel, HighlightingRankingRuleModel travellerLevel)
         {
-            // A numeric rank glyph is used only when the status is Ranked; any other status gets a
+            // A numeric rank glyph is used only when the status is Preferred; any other status gets a
             // status glyph instead.
             ClientRankRepresentation = 
-                clientLevel.Status.Equals(RankingStatus.Ranked) ? 
+                clientLevel.Status.Equals(RankingStatus.Preferred) ? 
                 GetRankUnicodeRepresentation(clientLevel.Rank) 
                 : GetStatusUnicodeRepresentation(clientLevel.Status);
             // This is based on Rank alone, whatever the status, so a non-ranked level with Rank 10
             // still reads as non-numeric.
             IsClientNumericRank = !clientLevel.Rank.Equals(10);
             AgencyRankRepresentation = 
-                agencyLevel.Status.Equals(RankingStatus.Ranked) ? 
+                agencyLevel.Status.Equals(RankingStatus.Preferred) ? 
                 GetRankUnicodeRepresentation(agencyLevel.Rank) 
                 : GetStatusUnicodeRepresentation(agencyLevel.Status);
             IsAgencyNumericRank = !agencyLevel.Rank.Equals(10);
             // The traveller level never shows a numeric rank, only a status glyph. This call also
-            // sets IsTravellerPreferred when the status is Ranked.
+            // sets IsTravellerPreferred when the status is Preferred.
             TravellerRankRepresentation = GetStatusUnicodeRepresentation(travellerLevel.Status, isTravelerLevel: true);
             // Most preferred needs rank 1 at both client and agency, and a traveller status of
-            // Ranked or Excluded. Any other traveller status blocks it even when both ranks are 1.
-            IsMostPreferred = clientLevel.Status.Equals(RankingStatus.Ranked) 
+            // Preferred or Neutral. Any other traveller status blocks it even when both ranks are 1.
+            IsMostPreferred = clientLevel.Status.Equals(RankingStatus.Preferred) 
                                 && clientLevel.Rank.Equals(1)
-                              && agencyLevel.Status.Equals(RankingStatus.Ranked) 
+                              && agencyLevel.Status.Equals(RankingStatus.Preferred) 
                                 && agencyLevel.Rank.Equals(1)
-                              && (travellerLevel.Status.Equals(RankingStatus.Ranked) 
-                                || travellerLevel.Status.Equals(RankingStatus.Excluded));
+                              && (travellerLevel.Status.Equals(RankingStatus.Preferred) 
+                                || travellerLevel.Status.Equals(RankingStatus.Neutral));
         }
 
         /// <summary>
@@ -309,11 +309,11 @@ namespace Fenvato.Smartpoint.Enterprise.Highlighting.ViewModels
             // The status is formatted through the enum's ToString, so the tooltip shows the enum
             // member name.
             ClientPreferenceTooltip = string.Format(NonLocalizableResources.POLICY_CLIENT_STATUS, clientLevel.Status);
-            // A rank line is added only when the setting is on and the level is Ranked. For
-            // example, Ranked with rank 3 adds a new line followed by POLICY_RANK with "3".
+            // A rank line is added only when the setting is on and the level is Preferred. For
+            // example, Preferred with rank 3 adds a new line followed by POLICY_RANK with "3".
             if (Settings.Default.ShowRankTooltip)
             {
-                if (clientLevel.Status.Equals(RankingStatus.Ranked))
+                if (clientLevel.Status.Equals(RankingStatus.Preferred))
                 {
                     ClientPreferenceTooltip += Environment.NewLine;
                     ClientPreferenceTooltip += string.Format(NonLocalizableResources.POLICY_RANK, clientLevel.Rank.ToString(CultureInfo.InvariantCulture));
@@ -325,7 +325,7 @@ namespace Fenvato.Smartpoint.Enterprise.Highlighting.ViewModels
             AgencyPreferenceTooltip = string.Format(NonLocalizableResources.POLICY_AGENCY_STATUS, Settings.Default.AgencyName, agencyLevel.Status);
             if (Settings.Default.ShowRankTooltip)
             {
-                if (agencyLevel.Status.Equals(RankingStatus.Ranked))
+                if (agencyLevel.Status.Equals(RankingStatus.Preferred))
                 {
                     AgencyPreferenceTooltip += Environment.NewLine;
                     AgencyPreferenceTooltip += string.Format(NonLocalizableResources.POLICY_RANK, agencyLevel.Rank.ToString(CultureInfo.InvariantCulture));
@@ -344,18 +344,18 @@ namespace Fenvato.Smartpoint.Enterprise.Highlighting.ViewModels
         /// <returns>The Unicode representation for the status passed as character within a string format.</returns>
         private string GetStatusUnicodeRepresentation(RankingStatus status, bool isTravelerLevel = false)
         {
-            // Ranked at traveller level reuses the glyph that GetRankUnicodeRepresentation gives
-            // rank 10. Every status other than Ranked or Referred shares the default glyph.
+            // Preferred at traveller level reuses the glyph that GetRankUnicodeRepresentation gives
+            // rank 10. Every status other than Preferred or NonPreferred shares the default glyph.
             switch (status)
             {
-                case RankingStatus.Ranked:
+                case RankingStatus.Preferred:
                     if (isTravelerLevel)
                     {
                         IsTravellerPreferred = true;
                         return '\uE920'.ToString(CultureInfo.InvariantCulture);
                     }
                     return '\uE91E'.ToString(CultureInfo.InvariantCulture);
-                case RankingStatus.Referred:
+                case RankingStatus.NonPreferred:
                     return '\uE91D'.ToString(CultureInfo.InvariantCulture);
                 default:
                     return '\uE91F'.ToString(CultureInfo.InvariantCulture);

@@ -8,8 +8,8 @@ using Fenvato.PolicyGateway.Helpers;
 using Fenvato.PolicyGateway.Models;
 using Fenvato.PolicyGateway.Models.Highlighting;
 using Fenvato.PolicyGateway.Models.Preferencing;
+using Fenvato.Smartpoint.Enterprise.Highlighting.ViewModels;
 using Fenvato.Tests.Smartpoint;
-using GallaDor.Environment;
 using Xunit;
 
 namespace Fenvato.Tests.Policy
@@ -55,6 +55,13 @@ namespace Fenvato.Tests.Policy
         }
 
         [Fact]
+        public void TheIndicatorShowsTheRankingsTheDemoProviderSet()
+        {
+            // UA is preferred at client rank 2, agency rank 1 and by the traveller.
+            Assert.Equal(new[] { "\uE915", "\uE914", "\uE920" }, Gateway.Indicators("UA"));
+        }
+
+        [Fact]
         public void UnknownProviderGivesTheDisabledDefaultWithoutTiming()
         {
             Assert.Equal(new[] { "Status Disabled Disabled", "Untimed" }, Gateway.AirPolicies("NOSUCH"));
@@ -93,8 +100,8 @@ namespace Fenvato.Tests.Policy
             presentationCore.DefineDynamicModule("PresentationCore").DefineType("System.Windows.Media.Imaging.BitmapSource", TypeAttributes.Public | TypeAttributes.Abstract).CreateType();
             AppDomain.CurrentDomain.AssemblyResolve += (sender, args) => args.Name.StartsWith("PresentationCore,", StringComparison.Ordinal) ? presentationCore : null;
 
-            // The GallaDor provider reads its service endpoint from the environment's endpoints.
-            EnvironmentHelper.Instance.Endpoints = new Dictionary<string, string>();
+            // The enterprise start-up gives the GallaDor provider its service endpoint.
+            new Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Plugin();
         }
 
         public string[] Providers()
@@ -105,9 +112,7 @@ namespace Fenvato.Tests.Policy
         /// <summary>The air policies the gateway gives for a flight from DEN to ORD, one line a rule.</summary>
         public string[] AirPolicies(string providerCode)
         {
-            var request = new PolicyRequestModel();
-            request.Itinerary.Add(new RoutingModel { OriginCode = "DEN", DestinationCode = "ORD", DepartureDate = DateTime.Today.AddDays(10) });
-            PolicyResponseModel response = new Fenvato.PolicyGateway.PolicyGateway().GetAirPolicies(request, providerCode);
+            PolicyResponseModel response = GetAirPolicies(providerCode);
 
             var lines = new List<string>();
             if (response.PreferencingStatus != ProviderStatus.Enabled || response.HighlightingStatus != ProviderStatus.Enabled)
@@ -124,6 +129,22 @@ namespace Fenvato.Tests.Policy
             }
 
             return lines.ToArray();
+        }
+
+        /// <summary>The policy indicator (130) of the DEMO provider's client, agency and traveller rankings of a carrier: their glyphs.</summary>
+        public string[] Indicators(string vendorCode)
+        {
+            var rankings = GetAirPolicies("DEMO").HighlightingRulesCollection.OfType<HighlightingRankingRuleModel>().Where(r => r.VendorCode == vendorCode).ToList();
+            var indicator = new PolicyIndicatorViewModel();
+            indicator.LoadPolicyIndicators(rankings.Single(r => r.Level == "Client"), rankings.Single(r => r.Level == "Agency"), rankings.Single(r => r.Level == "Traveller"));
+            return new[] { indicator.ClientRankRepresentation, indicator.AgencyRankRepresentation, indicator.TravellerRankRepresentation };
+        }
+
+        private static PolicyResponseModel GetAirPolicies(string providerCode)
+        {
+            var request = new PolicyRequestModel();
+            request.Itinerary.Add(new RoutingModel { OriginCode = "DEN", DestinationCode = "ORD", DepartureDate = DateTime.Today.AddDays(10) });
+            return new Fenvato.PolicyGateway.PolicyGateway().GetAirPolicies(request, providerCode);
         }
     }
 }

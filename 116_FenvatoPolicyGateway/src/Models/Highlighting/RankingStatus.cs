@@ -7,9 +7,6 @@ namespace Fenvato.PolicyGateway.Models.Highlighting
     {
         Neutral = 0,
         Preferred = 1,
-        NonPreferred = 2,
-        Ranked = 3,
-        Referred = 4,
-        Excluded = 5
+        NonPreferred = 2
     }
 }
