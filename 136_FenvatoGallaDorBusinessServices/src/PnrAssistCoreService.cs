@@ -27,6 +27,7 @@ using Fenvato.GallaDor.Business.Interfaces;
 using Fenvato.GallaDor.Business.Properties;
 using Fenvato.GallaDor.Business.ViewModels;
 using Fenvato.GallaDor.Business.Views;
+using Fenvato.GallaDor.Data;
 using Fenvato.GallaDor.Data.Interfaces;
 using Fenvato.GallaDor.Framework.Interfaces;
 using Fenvato.GallaDor.Utils;
@@ -596,6 +597,9 @@ namespace Fenvato.GallaDor.Business.Services
             // the plugin stays disabled whatever the token holds.
             if (!VerifyDefaultLicenseKey(licenseKey))
             {
+                // The enterprise data of the token's tenant is loaded before anything below reads it.
+                DALFactory.Initialize(args.NewToken);
+
                 // Any non-empty token counts as authorized. Authorization must be set before Init,
                 // because ResetMenuItems and OnFlowChanged check it.
                 IsAuthorizedPNRAssit = !string.IsNullOrEmpty(args.NewToken);

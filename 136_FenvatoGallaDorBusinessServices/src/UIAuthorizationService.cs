@@ -9,6 +9,14 @@ using Fenvato.GallaDor.Business.Views;
 using Fenvato.GallaDor.Framework.Interfaces;
 using Fenvato.GallaDor.Utils;
 using Fenvato.GallaDor.Utils.Events;
+using Fenvato.GallaDor.Utils.Proxies;
+using Fenvato.GallaDor.Utils.ViewModels;
+using Fenvato.GallaDor.Utils.Views;
+using Fenvato.RecentTripGateway.Models;
+using Fenvato.RecentTripGateway.Models.BookingHistory;
+using Fenvato.RecentTripGateway.Models.TravellerStatistics;
+using Fenvato.Smartpoint.Enterprise.Helpers;
+using Fenvato.TravelData;
 using System.Linq;
 using System.Windows;
 using Fenvato.Smartpoint.Controls;
@@ -19,13 +27,15 @@ namespace Fenvato.GallaDor.Business.Services
 {
     /// <summary>
     /// Keeps the PNR assist status button in each terminal window's toolbar in step with whether
-    /// the product is authorised.
+    /// the product is authorised, and the unused tickets and recent trips buttons in step with the
+    /// providers of the tenant.
     /// </summary>
     public class UIAuthorizationService : IUIAuthorizationService
     {
         private IPnrAssistCoreService pnrAssistCoreService;
         private ISmartpointCoreService smartpointCoreService;
         private PnrAssistStatusManager pnrAssistStatusManager;
+        private UnusedTicketsProxy unusedTicketsProxy = new UnusedTicketsProxy();
 
         public UIAuthorizationService(IPnrAssistCoreService pnrAssistCoreService, ISmartpointCoreService smartpointCoreService, PnrAssistStatusManager pnrAssistStatusManager)
         {
@@ -59,6 +69,9 @@ namespace Fenvato.GallaDor.Business.Services
         private void OnTenantChanged(object sender, TenantChangedEventArgs e)
         {
             var newTenant = e.NewTenant;           
+            // The tenant's unused ticket and recent trip providers answer the buttons set below.
+            unusedTicketsProxy.ProviderConfiguration = newTenant?.UTTProvider;
+            RecentTripGateway.RecentTripGateway.Instance.ProviderConfiguration = newTenant?.RecentTripProvider;
             // A tenant change re-evaluates every window, because authorisation may differ per PCC.
             SetPnrAssistStatusButtonOnSmartPanelToolBar();
         }
@@ -152,6 +165,64 @@ namespace Fenvato.GallaDor.Business.Services
                     window.PnrCustomToolbar.Move(window.PnrCustomToolbar.IndexOf(pnrAssistStatusButton), smartPanelButtonIndex);
                 }
             }
+
+            SetTravellerButtons(window);
+        }
+
+        /// <summary>
+        /// The unused tickets and recent trips buttons, each only while its provider is configured.
+        /// </summary>
+        private void SetTravellerButtons(ISmartTerminalWindow window)
+        {
+            RemoveNotConfiguredButtons<UnusedTicketsToolbarButtonView>(window);
+            RemoveNotConfiguredButtons<TripsStatsToolbarButtonView>(window);
+
+            if (unusedTicketsProxy.IsProviderConfigured())
+            {
+                AddToolbarButton(window, new UnusedTicketsToolbarButtonView { DataContext = new UnusedTicketsToolbarButtonViewModel(smartpointCoreService.IsMultiWindowLayout, false) { UnusedTicketsProxy = unusedTicketsProxy } });
+            }
+
+            if (RecentTripGateway.RecentTripGateway.Instance.IsProviderConfigured())
+            {
+                AddToolbarButton(window, new TripsStatsToolbarButtonView { DataContext = new TripsStatsToolbarButtonViewModel(ShowRecentTrips, ShowTravellerStatistics, smartpointCoreService.IsMultiWindowLayout, true) });
+            }
+        }
+
+        private void AddToolbarButton(ISmartTerminalWindow window, SmartPnrCustomToolbarButton button)
+        {
+            if (smartpointCoreService.IsMultiWindowLayout)
+            {
+                window.LeftToolbar.Add(button);
+            }
+            else
+            {
+                window.PnrCustomToolbar.Add(button);
+            }
+        }
+
+        private void ShowRecentTrips()
+        {
+            SetContentInSmartContainerArea(RecentTripGateway.RecentTripGateway.Instance.ShowBookingHistory(CreateTravellerRequest<BookingHistoryRequestModel>()));
+        }
+
+        private void ShowTravellerStatistics()
+        {
+            SetContentInSmartContainerArea(RecentTripGateway.RecentTripGateway.Instance.DisplayTravellerStatistics(CreateTravellerRequest<TravellerStatisticsRequestModel>()));
+        }
+
+        /// <summary>
+        /// The traveller of the current booking file: the pseudo city and the client file's agency,
+        /// business and personal titles.
+        /// </summary>
+        private T CreateTravellerRequest<T>() where T : BaseRecentTripRequestModel, new()
+        {
+            ClientFileAssociation file = BookingFileHelper.Instance.GetClientFileFromBookingFile();
+            return new T { PCC = smartpointCoreService.CurrentConnection.HostUserSettings.CurrentPcc, MAR = file?.AgencyTitle, BAR = file?.BusinessTitle, PAR = file?.PersonalTitle };
+        }
+
+        private static void SetContentInSmartContainerArea(UIElement content)
+        {
+            CoreHelper.Instance.InvokePluginCommand("SMARTCONTAINERAREA_SETCONTENT", new Dictionary<string, object> { { "CONTENT", content }, { "ISDEFAULTCONTENT", false } });
         }
 
         private void RemoveNotConfiguredButtons<TType>(ISmartTerminalWindow window) where TType : SmartPnrCustomToolbarButton
