@@ -17,8 +17,10 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp
     using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Helpers;
     using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Models;
     using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Properties;
+    using Fenvato.GallaDor.Business.Interfaces;
     using Fenvato.GallaDor.Container;
     using Fenvato.TravelData.ContentBroker.Helpers;
+    using global::GallaDor.Environment;
     using PluginProperties = Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Properties;
     using TDHelpers = Fenvato.TravelData.ContentBroker.Helpers;
 
@@ -41,6 +43,10 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp
         public Plugin()
         {
             RegisterTypes();
+
+            // The GallaDor services (the policy provider among them) find their addresses in the
+            // environment's endpoints.
+            EnvironmentHelper.Instance.Endpoints = DataAccessHelper.Instance.GetEnvironmentEndpoints();
         }
 
         #endregion
@@ -291,6 +297,9 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp
             }
 
             var gallaDorConfiguration = PnrAssistContainer.Instance.Resolve<GallaDorConfiguration>();
+
+            // The PNR Assist status, unused tickets and recent trips buttons follow the tenant.
+            PnrAssistContainer.Instance.Resolve<IUIAuthorizationService>();
         }
 
         /// <summary>
