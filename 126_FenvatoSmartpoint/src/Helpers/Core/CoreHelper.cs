@@ -667,11 +667,13 @@ namespace Fenvato.Smartpoint.Helpers.Core
         }
 
         /// <summary>
-        /// The date suffix an entry ends with when it carries today's date.
+        /// The mark that sends an entry past the plug-ins straight to the host (cut before it is
+        /// sent, as the C of "/C"): the PNR viewer's "*R;" and the smart panel's resend of an entry
+        /// its plug-in could not take.
         /// </summary>
         public static string GetCurrentDateEntryPrefix()
         {
-            return DateTime.Now.ToString("ddMMM", CultureInfo.InvariantCulture).ToUpperInvariant();
+            return ";";
         }
 
         public void RemoveReadonlyAttribute(string path)
