@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Xml;
 
 using Fenvato.Smartpoint.Common;
@@ -172,9 +173,10 @@ namespace Fenvato.Smartpoint.Plugins.SwitchableAccess
 
 				foreach (string excludedPlugin in excludedPlugins)
 				{
-					// Exclusion is by case-insensitive prefix, so an entry "Abc" also spares
-					// "AbcTools". An empty entry would match every plugin.
-					if (hostPlugin.AssemblyName.StartsWith(excludedPlugin, StringComparison.OrdinalIgnoreCase))
+					// Exclusion is by case-insensitive prefix of the assembly's file name (the host
+					// keeps its path), so an entry "Abc" also spares "AbcTools". An empty entry would
+					// match every plugin.
+					if (Path.GetFileName(hostPlugin.AssemblyName).StartsWith(excludedPlugin, StringComparison.OrdinalIgnoreCase))
 					{
 						isExcluded = true;
 						break;

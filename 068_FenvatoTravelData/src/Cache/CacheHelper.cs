@@ -7,8 +7,8 @@ using System.Linq;
 namespace Fenvato.TravelData.Cache
 {
     /// <summary>
-    /// Reads the reference data cache. The cache is the XML file "TravelDataCache.xml" beside the
-    /// assembly, read once into a <see cref="CacheDataset"/>;
+    /// Reads the reference data cache. The cache is the XML file "TravelDataCache.xml" in the
+    /// program's folder (where this assembly ships), read once into a <see cref="CacheDataset"/>;
     /// a missing file gives empty tables, so lookups then find nothing.
     /// </summary>
     public static class CacheHelper
@@ -19,7 +19,7 @@ namespace Fenvato.TravelData.Cache
 
         private static string CacheFilePath
         {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(CacheHelper).Assembly.Location) ?? string.Empty, CacheFileName); }
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, CacheFileName); }
         }
 
         private static CacheDataset Data

@@ -37,6 +37,14 @@ namespace Fenvato.Tests.Plugins.ServiceSegments
             return booking;
         }
 
+        private static AirSegment BookedFlight(BookingFile booking)
+        {
+            DateTime departure = DateTime.Today.AddDays(40).AddHours(9);
+            var flight = new AirSegment(new AirVendor("UA"), 100, new IataLocation("DEN"), new IataLocation("SFO"), "Y", departure, departure.AddHours(2));
+            booking.SegmentList.Add(flight);
+            return flight;
+        }
+
         [Fact]
         public void Once_loaded_from_the_plugins_folder_the_plugin_tells_the_host_it_is_there()
         {
@@ -50,13 +58,28 @@ namespace Fenvato.Tests.Plugins.ServiceSegments
         }
 
         [Fact]
+        public void The_shipped_travel_data_cache_fills_the_dialogs_lists_so_a_booked_flight_can_be_submitted()
+        {
+            Person passenger;
+            BookingFile booking = Booking(out passenger);
+            AirSegment flight = BookedFlight(booking);
+            var dialog = new ServiceSegmentsViewModel(booking) { PassengersList = new List<string> { "SMITH/JOHN" }, SelectedPassenger = "SMITH/JOHN" };
+
+            Assert.Contains(dialog.AirlinesList, a => a.Code == "UA");
+            dialog.SelectedSegmentObject = flight;
+            Assert.NotEmpty(dialog.ReasonCodes);
+            dialog.SelectedReasonCode = dialog.ReasonCodes.First();
+
+            Assert.False(dialog.IsViewModelInValid());
+        }
+
+        [Fact]
         public void The_sell_entry_of_a_booked_flight_names_its_carrier_cities_flag_date_passenger_reason_code_and_fee()
         {
             Person passenger;
             BookingFile booking = Booking(out passenger);
-            DateTime departure = DateTime.Today.AddDays(40).AddHours(9);
-            var flight = new AirSegment(new AirVendor("UA"), 100, new IataLocation("DEN"), new IataLocation("SFO"), "Y", departure, departure.AddHours(2));
-            booking.SegmentList.Add(flight);
+            AirSegment flight = BookedFlight(booking);
+            DateTime departure = flight.StartDateTime;
 
             var dialog = new ServiceSegmentsViewModel(booking)
             {
