@@ -464,6 +464,9 @@ namespace Fenvato.Smartpoint.Helpers
             // The original entry is kept so a pre-send plugin that empties the entry can be
             // detected further down.
             string originalEntry = entry;
+            // Kept for the plug-ins as the entry came, before a pre-send plugin rewrites it (the
+            // enterprise plug-in's two-step rail search reads it back).
+            CoreHelper.Instance.StoreValueInGeneralStorage("OriginalCrypticCommand", originalEntry);
             Tracing.LogVerbose(Resources.VERBOSE_LOG_SEND_ENTRY + DateTime.Now.ToLongTimeString());
             TerminalEventArgs e = new TerminalEventArgs();
             e.Sender = teControl;
