@@ -310,13 +310,17 @@ namespace Fenvato.Tracing.ApplicationInsightsListener
             // Get instrumentation key from config file
             string applicationInsightskey = IsProduction() ? ApplicationInsightInstrumentationKeyProd : ApplicationInsightInstrumentationKeyNonProd;
 
-            // A missing setting, a key that decrypts to empty, or a config file that cannot be
-            // read all throw inside this static constructor. The type then fails to initialize,
-            // and every later use of the listener throws TypeInitializationException for the life
-            // of the process.
+            // The app setting holds the key in encrypted form. While it holds none, the listener
+            // stays off: no client, so nothing is sent and the desktop session id is empty.
             string interanmentationKey = ConfigurationManager.AppSettings[applicationInsightskey];
-            // The app setting holds the key in encrypted form. Only the decrypted value reaches
-            // the client, so its empty check applies to the decrypted text.
+            if (string.IsNullOrEmpty(interanmentationKey))
+            {
+                return;
+            }
+
+            // Only the decrypted value reaches the client, so its empty check applies to the
+            // decrypted text. A key that cannot be opened throws here, and the type then fails to
+            // initialize for the life of the process.
             interanmentationKey = EncryptionHelper.DecryptStringAES(interanmentationKey, EncryptionHelper.Key);
             //Initialize client with instrumentation key
             Client = new ApplicationInsightsClient(interanmentationKey);
@@ -328,10 +332,10 @@ namespace Fenvato.Tracing.ApplicationInsightsListener
         /// The instrumentation key this listener sends with (the environment's decrypted app setting),
         /// for other telemetry clients of the program (Fenvato.Tracking) to send to the same resource.
         /// </summary>
-        /// <returns>The instrumentation key</returns>
+        /// <returns>The instrumentation key; null while the listener is off</returns>
         public static string GetConnectionString()
         {
-            return Client.InstrumentationKey;
+            return Client == null ? null : Client.InstrumentationKey;
         }
 
         #region Methods

@@ -1,8 +1,9 @@
 namespace Fenvato.Smartpoint.Properties
 {
     /// <summary>
-    /// The program's settings (user scope, saved per user; the defaults are the values below and
-    /// those of the application config).
+    /// The program's settings. Those the program changes while it runs are user-scoped (saved per
+    /// user); the others are application-scoped, set in the applicationSettings of the program's
+    /// config, which the Admin tool edits. The defaults are the values below.
     /// </summary>
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     public sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
@@ -17,34 +18,31 @@ namespace Fenvato.Smartpoint.Properties
         /// <summary>
         /// Folder, under the program folder, the plug-ins are loaded from.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("Plugins")]
         public string PluginsFolder
         {
             get { return ((string)(this["PluginsFolder"])); }
-            set { this["PluginsFolder"] = value; }
         }
 
         /// <summary>
         /// Stops another copy of the program in the same session when one starts.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool SingleInstanceApp
         {
             get { return ((bool)(this["SingleInstanceApp"])); }
-            set { this["SingleInstanceApp"] = value; }
         }
 
         /// <summary>
         /// Starts the program embedded in the Elsavan desktop (GDSTART).
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool LaunchWithElsavanDesktop
         {
             get { return ((bool)(this["LaunchWithElsavanDesktop"])); }
-            set { this["LaunchWithElsavanDesktop"] = value; }
         }
 
         /// <summary>
@@ -62,7 +60,7 @@ namespace Fenvato.Smartpoint.Properties
         /// Plug-ins with a marketplace Id need a certified license.
         /// </summary>
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool MarketplaceEnabled
         {
             get { return ((bool)(this["MarketplaceEnabled"])); }
@@ -85,34 +83,31 @@ namespace Fenvato.Smartpoint.Properties
             set { this["IncrementalUpdatesEnabled"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool IsPluginDisablerActive
         {
             get { return ((bool)(this["IsPluginDisablerActive"])); }
-            set { this["IsPluginDisablerActive"] = value; }
         }
 
         /// <summary>
         /// Minutes without an entry before the idle notification.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("30")]
         public double IdleTimer
         {
             get { return ((double)(this["IdleTimer"])); }
-            set { this["IdleTimer"] = value; }
         }
 
         /// <summary>
         /// Minutes between working set trims; 0 for none.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public double IntervalFlushMemory
         {
             get { return ((double)(this["IntervalFlushMemory"])); }
-            set { this["IntervalFlushMemory"] = value; }
         }
 
         /// <summary>
@@ -126,63 +121,56 @@ namespace Fenvato.Smartpoint.Properties
             set { this["DefaultTEColors"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("Default")]
         public string WindowLayoutTemplate
         {
             get { return ((string)(this["WindowLayoutTemplate"])); }
-            set { this["WindowLayoutTemplate"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool AllowSavingWindowsOutsideScreens
         {
             get { return ((bool)(this["AllowSavingWindowsOutsideScreens"])); }
-            set { this["AllowSavingWindowsOutsideScreens"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public int AllowTransparencyInWindows
         {
             get { return ((int)(this["AllowTransparencyInWindows"])); }
-            set { this["AllowTransparencyInWindows"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string DataDirectory
         {
             get { return ((string)(this["DataDirectory"])); }
-            set { this["DataDirectory"] = value; }
         }
 
         /// <summary>
         /// Host connections of the program's own (HostAccess) rather than the desktop's.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool UseManagedCommunications
         {
             get { return ((bool)(this["UseManagedCommunications"])); }
-            set { this["UseManagedCommunications"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool GarrinoOnlyMode
         {
             get { return ((bool)(this["GarrinoOnlyMode"])); }
-            set { this["GarrinoOnlyMode"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool SingleSession
         {
             get { return ((bool)(this["SingleSession"])); }
-            set { this["SingleSession"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
@@ -250,37 +238,33 @@ namespace Fenvato.Smartpoint.Properties
         }
 
         /// <summary>The user opted in to send usage data (read by the Application Insights trace listener, 145).</summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool EnableAnalytics
         {
             get { return ((bool)(this["EnableAnalytics"])); }
-            set { this["EnableAnalytics"] = value; }
         }
 
         /// <summary>The user opted in to send only session start and login data (145).</summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool EnableMinimalAnalytics
         {
             get { return ((bool)(this["EnableMinimalAnalytics"])); }
-            set { this["EnableMinimalAnalytics"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool EnableGridView
         {
             get { return ((bool)(this["EnableGridView"])); }
-            set { this["EnableGridView"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool EnableNativeMode
         {
             get { return ((bool)(this["EnableNativeMode"])); }
-            set { this["EnableNativeMode"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
@@ -307,47 +291,42 @@ namespace Fenvato.Smartpoint.Properties
             set { this["TerminalBottomBarIsMinimized"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool ShowBlinkingCaret
         {
             get { return ((bool)(this["ShowBlinkingCaret"])); }
-            set { this["ShowBlinkingCaret"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool BlockCaret
         {
             get { return ((bool)(this["BlockCaret"])); }
-            set { this["BlockCaret"] = value; }
         }
 
         /// <summary>
         /// Milliseconds between caret blinks.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("500")]
         public double BlinkingCaretTimer
         {
             get { return ((double)(this["BlinkingCaretTimer"])); }
-            set { this["BlinkingCaretTimer"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool ShowNewCIScreen
         {
             get { return ((bool)(this["ShowNewCIScreen"])); }
-            set { this["ShowNewCIScreen"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool ShowUnsupportedFormatFeedbackForm
         {
             get { return ((bool)(this["ShowUnsupportedFormatFeedbackForm"])); }
-            set { this["ShowUnsupportedFormatFeedbackForm"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
@@ -366,12 +345,11 @@ namespace Fenvato.Smartpoint.Properties
             set { this["OpenCalendarOnStartUp"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool AgentAlertAllowsFullMessage
         {
             get { return ((bool)(this["AgentAlertAllowsFullMessage"])); }
-            set { this["AgentAlertAllowsFullMessage"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
@@ -462,12 +440,11 @@ namespace Fenvato.Smartpoint.Properties
             set { this["showButtonsTop"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool showCustomerId
         {
             get { return ((bool)(this["showCustomerId"])); }
-            set { this["showCustomerId"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
@@ -534,12 +511,11 @@ namespace Fenvato.Smartpoint.Properties
             set { this["showTicketing"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool showViewpointDialogLinks
         {
             get { return ((bool)(this["showViewpointDialogLinks"])); }
-            set { this["showViewpointDialogLinks"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
@@ -582,88 +558,79 @@ namespace Fenvato.Smartpoint.Properties
             set { this["ReturnResultHotelAvailability"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("10")]
         public int MaxTabs
         {
             get { return ((int)(this["MaxTabs"])); }
-            set { this["MaxTabs"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("50")]
         public int MaxMessageHistory
         {
             get { return ((int)(this["MaxMessageHistory"])); }
-            set { this["MaxMessageHistory"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public int DefaultInlineIteratorVisibleLines
         {
             get { return ((int)(this["DefaultInlineIteratorVisibleLines"])); }
-            set { this["DefaultInlineIteratorVisibleLines"] = value; }
         }
 
         /// <summary>
         /// Seconds a new agent alert stays ahead of older ones.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("60")]
         public int TimeToPriorize
         {
             get { return ((int)(this["TimeToPriorize"])); }
-            set { this["TimeToPriorize"] = value; }
         }
 
         /// <summary>
         /// Seconds within which a repeated smart alert is not shown again.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("60")]
         public uint TimeWindow
         {
             get { return ((uint)(this["TimeWindow"])); }
-            set { this["TimeWindow"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string AgentName
         {
             get { return ((string)(this["AgentName"])); }
-            set { this["AgentName"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string AgentEmail
         {
             get { return ((string)(this["AgentEmail"])); }
-            set { this["AgentEmail"] = value; }
         }
 
         /// <summary>
         /// SMTP host for problem reports; none sends no report.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string SmtpHost
         {
             get { return ((string)(this["SmtpHost"])); }
-            set { this["SmtpHost"] = value; }
         }
 
         /// <summary>
         /// Address problem reports and feedback go to.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string FeedbackEmailAddress
         {
             get { return ((string)(this["FeedbackEmailAddress"])); }
-            set { this["FeedbackEmailAddress"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
@@ -677,12 +644,11 @@ namespace Fenvato.Smartpoint.Properties
         /// <summary>
         /// Name of the environment the program works against.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("PROD")]
         public string Environment
         {
             get { return ((string)(this["Environment"])); }
-            set { this["Environment"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
@@ -693,23 +659,21 @@ namespace Fenvato.Smartpoint.Properties
             set { this["Skin"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("Smartpoint")]
         public string OriginApplicationID
         {
             get { return ((string)(this["OriginApplicationID"])); }
-            set { this["OriginApplicationID"] = value; }
         }
 
         /// <summary>
         /// Plug-in command the calculator button invokes.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("OpenCalculator")]
         public string CommandCalculator
         {
             get { return ((string)(this["CommandCalculator"])); }
-            set { this["CommandCalculator"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
@@ -728,224 +692,198 @@ namespace Fenvato.Smartpoint.Properties
             set { this["HoldSeatVendors"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("about:blank")]
         public string UrlrWhatsNewinSmartpoint
         {
             get { return ((string)(this["UrlrWhatsNewinSmartpoint"])); }
-            set { this["UrlrWhatsNewinSmartpoint"] = value; }
         }
 
         /// <summary>
         /// Invisible character that marks the links reached with Tab.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("\u200B")]
         public string HyperlinkTabOrder_UniqueCharacter
         {
             get { return ((string)(this["HyperlinkTabOrder_UniqueCharacter"])); }
-            set { this["HyperlinkTabOrder_UniqueCharacter"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute(">")]
         public string FakePrompt_EndsWith_IGS
         {
             get { return ((string)(this["FakePrompt_EndsWith_IGS"])); }
-            set { this["FakePrompt_EndsWith_IGS"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute(">")]
         public string FakePrompt_EndsWith_Others
         {
             get { return ((string)(this["FakePrompt_EndsWith_Others"])); }
-            set { this["FakePrompt_EndsWith_Others"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string CarCdNumberApolloPattern
         {
             get { return ((string)(this["CarCdNumberApolloPattern"])); }
-            set { this["CarCdNumberApolloPattern"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string CarCdNumberElsavanPattern
         {
             get { return ((string)(this["CarCdNumberElsavanPattern"])); }
-            set { this["CarCdNumberElsavanPattern"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string CarFrequentTravellerApolloNumberPattern
         {
             get { return ((string)(this["CarFrequentTravellerApolloNumberPattern"])); }
-            set { this["CarFrequentTravellerApolloNumberPattern"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string CarFrequentTravellerApolloPnrField
         {
             get { return ((string)(this["CarFrequentTravellerApolloPnrField"])); }
-            set { this["CarFrequentTravellerApolloPnrField"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string CarFrequentTravellerElsavanNumberPattern
         {
             get { return ((string)(this["CarFrequentTravellerElsavanNumberPattern"])); }
-            set { this["CarFrequentTravellerElsavanNumberPattern"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string CarFrequentTravellerElsavanPnrField
         {
             get { return ((string)(this["CarFrequentTravellerElsavanPnrField"])); }
-            set { this["CarFrequentTravellerElsavanPnrField"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string CarGuaranteeCreditCardApolloPattern
         {
             get { return ((string)(this["CarGuaranteeCreditCardApolloPattern"])); }
-            set { this["CarGuaranteeCreditCardApolloPattern"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string CarGuaranteeCreditCardElsavanPattern
         {
             get { return ((string)(this["CarGuaranteeCreditCardElsavanPattern"])); }
-            set { this["CarGuaranteeCreditCardElsavanPattern"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string HotelCdNumberApolloPattern
         {
             get { return ((string)(this["HotelCdNumberApolloPattern"])); }
-            set { this["HotelCdNumberApolloPattern"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string HotelCdNumberElsavanPattern
         {
             get { return ((string)(this["HotelCdNumberElsavanPattern"])); }
-            set { this["HotelCdNumberElsavanPattern"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string HotelFrequentTravellerApolloNumberPattern
         {
             get { return ((string)(this["HotelFrequentTravellerApolloNumberPattern"])); }
-            set { this["HotelFrequentTravellerApolloNumberPattern"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string HotelFrequentTravellerApolloPnrField
         {
             get { return ((string)(this["HotelFrequentTravellerApolloPnrField"])); }
-            set { this["HotelFrequentTravellerApolloPnrField"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string HotelFrequentTravellerElsavanNumberPattern
         {
             get { return ((string)(this["HotelFrequentTravellerElsavanNumberPattern"])); }
-            set { this["HotelFrequentTravellerElsavanNumberPattern"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string HotelFrequentTravellerElsavanPnrField
         {
             get { return ((string)(this["HotelFrequentTravellerElsavanPnrField"])); }
-            set { this["HotelFrequentTravellerElsavanPnrField"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string HotelGuaranteeCreditCardApolloPattern
         {
             get { return ((string)(this["HotelGuaranteeCreditCardApolloPattern"])); }
-            set { this["HotelGuaranteeCreditCardApolloPattern"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string HotelGuaranteeCreditCardElsavanPattern
         {
             get { return ((string)(this["HotelGuaranteeCreditCardElsavanPattern"])); }
-            set { this["HotelGuaranteeCreditCardElsavanPattern"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool ShareFollowupEntry
         {
             get { return ((bool)(this["ShareFollowupEntry"])); }
-            set { this["ShareFollowupEntry"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("50")]
         public int FocalpointShoppingMaximumItineraryOptions
         {
             get { return ((int)(this["FocalpointShoppingMaximumItineraryOptions"])); }
-            set { this["FocalpointShoppingMaximumItineraryOptions"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool ShowPromptForMultiPtcFareFiling
         {
             get { return ((bool)(this["ShowPromptForMultiPtcFareFiling"])); }
-            set { this["ShowPromptForMultiPtcFareFiling"] = value; }
         }
 
         /// <summary>
         /// Shows the host replies of an air sell in the PNR viewer instead of the terminal.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool ShowAirSellResponsesInPnrViewer
         {
             get { return ((bool)(this["ShowAirSellResponsesInPnrViewer"])); }
-            set { this["ShowAirSellResponsesInPnrViewer"] = value; }
         }
 
         /// <summary>
         /// Asks the best buy fare quotes for branded fare upsells (BFMU) instead of branded fares (BFM).
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool UseBrandedFareUpsellModifier
         {
             get { return ((bool)(this["UseBrandedFareUpsellModifier"])); }
-            set { this["UseBrandedFareUpsellModifier"] = value; }
         }
 
         /// <summary>
         /// Lets the branded fare upsell modifier apply to Worldspan and Garrino too.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool UseBrandedFareUpsellModifierForGarrino
         {
             get { return ((bool)(this["UseBrandedFareUpsellModifierForGarrino"])); }
-            set { this["UseBrandedFareUpsellModifierForGarrino"] = value; }
         }
     }
 }

@@ -1,7 +1,7 @@
 namespace Fenvato.Smartpoint.Properties
 {
     /// <summary>
-    /// The program's settings the smart panel (its models and plug-in) reads and keeps per user.
+    /// The program's settings the smart panel (its models and plug-in) reads; those it changes are kept per user.
     /// </summary>
     public sealed partial class Settings
     {
@@ -20,12 +20,11 @@ namespace Fenvato.Smartpoint.Properties
         /// The share (percent) of the booking viewer's height the embedded smart panel takes;
         /// zero or less when it is collapsed.
         /// </summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("50")]
         public double CurrentHeightPercentage
         {
             get { return ((double)(this["CurrentHeightPercentage"])); }
-            set { this["CurrentHeightPercentage"] = value; }
         }
 
         /// <summary>

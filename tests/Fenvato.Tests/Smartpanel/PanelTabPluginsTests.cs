@@ -20,7 +20,11 @@ namespace Fenvato.Tests.Smartpanel
             string folder = SmartpointProgram.NewPluginsFolderWith(assemblyFile);
             var container = new HostContainerClass();
 
-            container.LoadPlugins(folder);
+            // The tabs have a marketplace Id and no licence here.
+            using (SmartpointProgram.MarketplaceOff())
+            {
+                container.LoadPlugins(folder);
+            }
 
             HostPlugin plugin = SmartpointProgram.LoadedFrom(container, folder);
             Assert.Equal(description, plugin.Description);

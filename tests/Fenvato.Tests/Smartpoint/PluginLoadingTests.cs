@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Resources;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers;
 using Fenvato.Smartpoint.Properties;
@@ -24,18 +21,23 @@ namespace Fenvato.Tests.Smartpoint
 
         private const string ClearFareScheduleRules = "ClearFareScheduleRules";
 
+        private const string CalculatorAssembly = "Fenvato.Smartpoint.Calculator.dll";
+
         [Fact]
         public void A_plugin_in_the_plugins_folder_is_loaded_and_answers_its_command()
         {
             string folder = SmartpointProgram.NewPluginsFolderWith(FareRulesAssembly);
             var container = new HostContainerClass();
 
-            container.LoadPlugins(folder);
+            using (SmartpointProgram.MarketplaceOff())
+            {
+                container.LoadPlugins(folder);
+            }
 
             HostPlugin plugin = SmartpointProgram.LoadedFrom(container, folder);
             Assert.Equal("Plugin", plugin.Name);
             Assert.Equal("Fenvato, Inc", plugin.Company);
-            string key = SmartpointProgram.FareScheduleRulesKey;
+            string key = NonLocalizableResources.FARE_SCHEDULE_RULES_PARAGRAPHS_KEY;
             container.StoreValueInGeneralStorage(key, new List<string> { "FARE RULE PARAGRAPH" });
 
             container.InvokePluginCommand(ClearFareScheduleRules, new Dictionary<string, object>());
@@ -44,15 +46,41 @@ namespace Fenvato.Tests.Smartpoint
         }
 
         [Fact]
+        public void With_the_marketplace_on_as_shipped_a_plugin_with_a_marketplace_id_is_refused()
+        {
+            // The fare rules plug-in has a marketplace Id, the calculator none; no licence ships.
+            string folder = SmartpointProgram.NewPluginsFolderWith(FareRulesAssembly);
+            File.Copy(Path.Combine(SmartpointProgram.OutputFolder("Plugins"), CalculatorAssembly), Path.Combine(folder, CalculatorAssembly));
+            var container = new HostContainerClass();
+
+            container.LoadPlugins(folder);
+
+            Assert.True(Settings.Default.MarketplaceEnabled);
+            Assert.Equal(Path.Combine(folder, CalculatorAssembly), SmartpointProgram.LoadedFrom(container, folder).AssemblyName);
+        }
+
+        [Fact]
+        public void The_program_finds_its_resources_as_it_ships_them()
+        {
+            Assert.Equal("ConnectionTypes.xml", Resources.FILE_CONNECTION_FILE_NAME);
+            Assert.True(File.Exists(SmartpointProgram.OutputFolder(Resources.FILE_CONNECTION_FILE_NAME)));
+            Assert.Equal("FareScheduleRulesParagraphs", NonLocalizableResources.FARE_SCHEDULE_RULES_PARAGRAPHS_KEY);
+        }
+
+        [Fact]
         public void A_disabled_plugin_is_not_reached_by_its_command()
         {
             string folder = SmartpointProgram.NewPluginsFolderWith(FareRulesAssembly);
             var container = new HostContainerClass();
-            container.LoadPlugins(folder);
+            using (SmartpointProgram.MarketplaceOff())
+            {
+                container.LoadPlugins(folder);
+            }
+
             HostPlugin plugin = SmartpointProgram.LoadedFrom(container, folder);
             List<HostPlugin> others = container.Plugins.OfType<HostPlugin>().Where(p => p != plugin && p.IsEnabled && p.GetType().FullName == plugin.GetType().FullName).ToList();
             others.ForEach(container.DisablePlugin);
-            string key = SmartpointProgram.FareScheduleRulesKey;
+            string key = NonLocalizableResources.FARE_SCHEDULE_RULES_PARAGRAPHS_KEY;
             container.StoreValueInGeneralStorage(key, new List<string> { "FARE RULE PARAGRAPH" });
 
             container.DisablePlugin(plugin);
@@ -87,28 +115,14 @@ namespace Fenvato.Tests.Smartpoint
             return Path.Combine(directory.FullName, "126_FenvatoSmartpoint", "bin", configuration, subfolder);
         }
 
-        /// <summary>The general storage key of the fare rule paragraphs, from the program's non-localizable resources.</summary>
-        internal static string FareScheduleRulesKey
-        {
-            get
-            {
-                UseOneValueResources(typeof(NonLocalizableResources));
-                return NonLocalizableResources.FARE_SCHEDULE_RULES_PARAGRAPHS_KEY;
-            }
-        }
-
         /// <summary>
-        /// Makes a test resource manager (one value for every name) stand in for the program's
-        /// <paramref name="resources"/> manager: their resource names are hidden in this tree and the
-        /// program's own resource manager cannot be made without WPF here.
+        /// Turns the program's marketplace (the licence gate of plug-ins with a marketplace Id) off
+        /// until the result is disposed.
         /// </summary>
-        internal static void UseOneValueResources(Type resources)
+        internal static IDisposable MarketplaceOff()
         {
-            FieldInfo manager = resources.GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
-            if (manager.GetValue(null) == null)
-            {
-                manager.SetValue(null, new OneValueResources());
-            }
+            Settings.Default.MarketplaceEnabled = false;
+            return new MarketplaceOn();
         }
 
         /// <summary>A new plug-ins folder holding a copy of the built plug-in <paramref name="assemblyFile"/>.</summary>
@@ -128,11 +142,11 @@ namespace Fenvato.Tests.Smartpoint
             return container.Plugins.OfType<HostPlugin>().Single(p => p.AssemblyName.StartsWith(folder, StringComparison.Ordinal));
         }
 
-        private sealed class OneValueResources : ResourceManager
+        private sealed class MarketplaceOn : IDisposable
         {
-            public override string GetString(string name, CultureInfo culture)
+            public void Dispose()
             {
-                return "SmartpointTestResource";
+                Settings.Default.MarketplaceEnabled = true;
             }
         }
     }

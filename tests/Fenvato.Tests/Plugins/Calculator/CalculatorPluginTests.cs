@@ -12,8 +12,6 @@ namespace Fenvato.Tests.Plugins.Calculator
         [Fact]
         public void Once_loaded_the_calculator_enables_the_hosts_calculator_command()
         {
-            SmartpointProgram.UseOneValueResources(typeof(SmartpointResources));
-
             string folder = SmartpointProgram.NewPluginsFolderWith("Fenvato.Smartpoint.Calculator.dll");
             var container = new HostContainerClass();
 

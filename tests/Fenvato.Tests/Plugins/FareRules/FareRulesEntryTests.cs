@@ -22,7 +22,12 @@ namespace Fenvato.Tests.Plugins.FareRules
             string plugins = Path.Combine(Path.GetTempPath(), "farerules-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(plugins);
             File.Copy(typeof(Plugin).Assembly.Location, Path.Combine(plugins, Path.GetFileName(typeof(Plugin).Assembly.Location)));
-            CoreHelper.Instance.LoadPlugins(plugins);
+            // The plug-in has a marketplace Id and no licence here.
+            using (Fenvato.Tests.Smartpoint.SmartpointProgram.MarketplaceOff())
+            {
+                CoreHelper.Instance.LoadPlugins(plugins);
+            }
+
             Assert.Contains(CoreHelper.Instance.Plugins, p => p.GetType() == typeof(Plugin));
             try { Directory.Delete(plugins, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
 

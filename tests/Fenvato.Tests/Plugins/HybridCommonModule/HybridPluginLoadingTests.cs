@@ -18,7 +18,11 @@ namespace Fenvato.Tests.Plugins.HybridCommonModule
             string folder = SmartpointProgram.NewPluginsFolderWith("Fenvato.Smartpoint.HybridCommonModule.dll");
             var container = new HostContainerClass();
 
-            container.LoadPlugins(folder);
+            // The module has a marketplace Id and no licence here.
+            using (SmartpointProgram.MarketplaceOff())
+            {
+                container.LoadPlugins(folder);
+            }
 
             HostPlugin plugin = SmartpointProgram.LoadedFrom(container, folder);
             Assert.Equal("Hybrid Common Module", plugin.Description);

@@ -43,7 +43,11 @@ namespace Fenvato.Tests.Plugins.ServiceSegments
             string folder = SmartpointProgram.NewPluginsFolderWith("Fenvato.Smartpoint.Plugins.ServiceSegments.dll");
             var container = new HostContainerClass();
 
-            container.LoadPlugins(folder);
+            // The plug-in has a marketplace Id and no licence here.
+            using (SmartpointProgram.MarketplaceOff())
+            {
+                container.LoadPlugins(folder);
+            }
 
             Assert.Equal("Jane Doe", SmartpointProgram.LoadedFrom(container, folder).Developer);
             Assert.Equal(true, container.GetObjectFromGeneralStorage("IsServiceSegmentsPluginLoaded"));

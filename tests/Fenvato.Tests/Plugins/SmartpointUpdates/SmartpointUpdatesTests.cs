@@ -56,7 +56,11 @@ namespace Fenvato.Tests.Plugins.SmartpointUpdates
             string plugins = Path.Combine(folder, "Plugins");
             Directory.CreateDirectory(plugins);
             File.Copy(typeof(Plugin).Assembly.Location, Path.Combine(plugins, Path.GetFileName(typeof(Plugin).Assembly.Location)));
-            Fenvato.Smartpoint.Helpers.Core.CoreHelper.Instance.LoadPlugins(plugins);
+            // The plug-in has a marketplace Id and no licence here.
+            using (Fenvato.Tests.Smartpoint.SmartpointProgram.MarketplaceOff())
+            {
+                Fenvato.Smartpoint.Helpers.Core.CoreHelper.Instance.LoadPlugins(plugins);
+            }
             Assert.Contains(Fenvato.Smartpoint.Helpers.Core.CoreHelper.Instance.Plugins, p => p.GetType() == typeof(Plugin));
 
             var request = new SmartpointIncrementalUpdateRequest
