@@ -9,7 +9,7 @@ using Fenvato.Smartpoint.Common;
 
 namespace Fenvato.Smartpoint
 {
-    public sealed class SmartTerminalWindow : SmartpointWindow, ISmartTerminalWindow
+    public class SmartTerminalWindow : SmartpointWindow, ISmartTerminalWindow
     {
         /// <summary>
         /// This class has a type-specific configuration object

@@ -45,12 +45,12 @@ namespace Fenvato.Smartpoint.WindowsManager.Default
 
         public ISmartDialogWindow CreateNewSmartDialogWindow(string windowId)
         {
-            return this.Register(windowId, new SmartDialogWindow(windowId));
+            return this.GetWindow(windowId) as ISmartDialogWindow ?? this.Register(windowId, new SmartDialogWindow(windowId));
         }
 
         public ISmartBrowserWindow CreateNewSmartBrowserWindow(string windowId)
         {
-            return this.Register(windowId, new SmartBrowserWindow(windowId));
+            return this.GetWindow(windowId) as ISmartBrowserWindow ?? this.Register(windowId, new SmartBrowserWindow(windowId));
         }
 
         /// <summary>A browser window for a picture (same window, the caller puts the viewer in).</summary>

@@ -4,15 +4,22 @@ using System.Windows;
 using System.Windows.Threading;
 using Fenvato.Smartpoint.Common;
 
+// The windows of the default windows manager (Fenvato.Smartpoint.WindowsManager.Default.dll). They
+// are built here, in the program's assembly, with the markup of SmartpointWindow: a XAML class
+// loads its markup only for a class of its own assembly.
 namespace Fenvato.Smartpoint.WindowsManager.Default
 {
-    /// <summary>A terminal window: its content is the terminal control of the program (SmartpointUserControl).</summary>
-    public class SmartTerminalWindow : SmartpointWindow, ISmartTerminalWindow
+    /// <summary>
+    /// A terminal window: the program's terminal window (what the plug-ins cast to), with its
+    /// configuration; its content is the terminal control of the program (SmartpointUserControl).
+    /// </summary>
+    public class SmartTerminalWindow : Fenvato.Smartpoint.SmartTerminalWindow
     {
         internal SmartTerminalWindow(string windowId)
         {
             this.SmartWindowID = windowId;
             this.ResizeMode = ResizeMode.CanResize;
+            this.TEConfiguration = new TerminalConfiguration { Window = this };
         }
     }
 
