@@ -721,6 +721,7 @@ namespace Fenvato.Smartpoint
                     {
                         Tracing.LogVerbose(string.Format("(Startup.cs) Loading settings for Window {0} , SmartpointWindowID", smartpointWindowId));
                         var _window = SmartTerminalWindow.CreateControl(smartpointWindowId);
+                        AddSmartpointWindowInCollection(_window);
 
                         Tracing.LogVerbose(string.Format("(Startup.cs)  Window {0} Created with SmartWindowID={1}", _window.Name, _window.SmartWindowID));
                         _window.ResizeMode = System.Windows.ResizeMode.CanResize;
@@ -753,7 +754,7 @@ namespace Fenvato.Smartpoint
                             _window.TEConfiguration.KeyboardMapping = HostContainer.GetKeyboardMapping(nd.Attributes["KeyboardMapping"].Value);
                         }
 
-                        var ctrl = SmartpointUserControl.CreateControl(_window);
+                        var ctrl = new Controls.SmartpointUserControl(_window);
                         _window.Content = ctrl;
                         ctrl.Refresh();
                         _window.Refresh();
@@ -924,6 +925,7 @@ namespace Fenvato.Smartpoint
 
                         UIHelper.RegisterUIElement(_window);
                         UIHelper.EmbedInDesktop(_window);
+                        _window.Show();
                         i++;
                         Tracing.LogVerbose(string.Format("(Startup.cs)  Window {0} Created with SmartWindowID={1} . EmbedInDesktop function called (not necessarily embedded).", _window.Name, _window.SmartWindowID));
                         HostContainer.DoEvents();

@@ -33,11 +33,12 @@ namespace Fenvato.Smartpoint
         }
 
         /// <summary>
-        /// Creates a tab of <paramref name="tabControl"/>.
+        /// Creates a tab of <paramref name="tabControl"/> holding a new split screen (two terminals).
         /// </summary>
         public CloseableTabItem(Controls.TETabControl tabControl)
         {
             this.TETabControl = tabControl;
+            this.Content = new Controls.DoubleTEControl(this);
         }
 
         public event RoutedEventHandler CloseTab

@@ -170,7 +170,10 @@ namespace Fenvato.Smartpoint.Controls
 				SmartTerminalWindow.CommandBindings.Add(new CommandBinding(SmartpointCommands.GridView, SwitchTerminalViews));
 			}
 
-			TEConfiguration = new TerminalConfiguration { SmartpointUserControl = this };
+			// A terminal window of the program brings its configuration (set from the window
+			// locations file); the window and the control keep that one configuration.
+			TEConfiguration = (window as Fenvato.Smartpoint.SmartTerminalWindow)?.TEConfiguration ?? new TerminalConfiguration();
+			TEConfiguration.SmartpointUserControl = this;
 
 			PnrViewerControl = PnrHelper.Instance.CreatePnrControl(this);
 			if (pnrViewerControl != null)

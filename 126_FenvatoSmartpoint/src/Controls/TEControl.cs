@@ -405,9 +405,7 @@ namespace Fenvato.Smartpoint.Controls
         {
             get
             {
-                // Resolved lazily and cached. Until FormatTEControl or a first call runs, the
-                // private field stays null, and code that reads the field directly (sign-on window
-                // lookup, focus handling) depends on this getter having run.
+                // Resolved lazily (once the terminal is in its window) and cached.
                 if (this.smartTerminalWindow == null)
                 {
                     this.smartTerminalWindow = UIHelper.Instance.GetParentWindow(this) as ISmartTerminalWindow;
@@ -969,7 +967,7 @@ namespace Fenvato.Smartpoint.Controls
 
             // An existing sign-on window is recognised by its Tag. It gets focus, and this call
             // returns OperationWasCanceled instead of opening a second one.
-            foreach (Window ownedWindow in targetTerminal.smartTerminalWindow.OwnedWindows)
+            foreach (Window ownedWindow in targetTerminal.SmartTerminalWindow.OwnedWindows)
             {
                 if (ownedWindow.Tag != null && ownedWindow.Tag.Equals(StringTable.Get(99324)))
                 {
@@ -978,7 +976,8 @@ namespace Fenvato.Smartpoint.Controls
                 }
             }
 
-            if (!CoreHelper.Instance.HasAnyoneProcessedSignOnWindow() && son != null)
+            SignOnResult processedResult;
+            if (!CoreHelper.Instance.HasAnyoneProcessedSignOnWindow(out processedResult) && son != null)
             {
                 // When the login window is turned off, the host sign-on prompt is written straight
                 // into the terminal as response lines.
@@ -1031,7 +1030,8 @@ namespace Fenvato.Smartpoint.Controls
             }
             else
             {
-                result = SignOnResult.SignOnSucceeded;
+                // A plug-in that showed its own sign-on window hands back how it ended.
+                result = processedResult == SignOnResult.None ? SignOnResult.SignOnSucceeded : processedResult;
             }
 
             return result;
@@ -2598,9 +2598,7 @@ namespace Fenvato.Smartpoint.Controls
         /// </summary>
         private void TEControlGotFocus(object sender, RoutedEventArgs e)
         {
-            // Uses the cached window field, so it relies on SmartTerminalWindow having been
-            // resolved before focus arrives.
-            foreach (Window ownedWindow in this.smartTerminalWindow.OwnedWindows)
+            foreach (Window ownedWindow in this.SmartTerminalWindow.OwnedWindows)
             {
                 if (ownedWindow.Tag != null && ownedWindow.Tag.Equals(StringTable.Get(99324)))
                 {

@@ -262,8 +262,19 @@ namespace Fenvato.Smartpoint.Helpers.Core
         /// </summary>
         public bool HasAnyoneProcessedSignOnWindow()
         {
+            SignOnResult signOnResult;
+            return this.HasAnyoneProcessedSignOnWindow(out signOnResult);
+        }
+
+        /// <summary>
+        /// As <see cref="HasAnyoneProcessedSignOnWindow()"/>, with how the subscriber's sign-on window
+        /// ended (None when it showed none).
+        /// </summary>
+        public bool HasAnyoneProcessedSignOnWindow(out SignOnResult signOnResult)
+        {
             var arguments = new SignOnHelperEventArgs();
             this.RaiseSignOnWindowOpening(UIHelper.Instance.CurrentTEControl, arguments);
+            signOnResult = arguments.SignOnResult;
             return arguments.Handled;
         }
 

@@ -122,12 +122,6 @@ namespace Fenvato.Smartpoint.Helpers.Core
             remove { Shared.PluginsLoaded -= value; }
         }
 
-        public event EventHandler<CoreHelperEventArgs> OnQuavanorReady
-        {
-            add { Shared.QuavanorReady += value; }
-            remove { Shared.QuavanorReady -= value; }
-        }
-
         public event EventHandler<CoreHelperEventArgs> OnResetToFactoryDefaults
         {
             add { Shared.ResetToFactoryDefaults += value; }
@@ -823,7 +817,6 @@ namespace Fenvato.Smartpoint.Helpers.Core
             internal EventHandler<HostContainerEventArgs> LegacySendEntryInTE;
             internal EventHandler<CoreHelperEventArgs> SmartpointReady;
             internal EventHandler<CoreHelperEventArgs> PluginsLoaded;
-            internal EventHandler<CoreHelperEventArgs> QuavanorReady;
             internal EventHandler<CoreHelperEventArgs> ResetToFactoryDefaults;
             internal EventHandler<CoreHelperEventArgs> Idle;
             internal EventHandler<CoreHelperEventArgs> SendEntryInTE;

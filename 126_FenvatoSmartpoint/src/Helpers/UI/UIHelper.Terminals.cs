@@ -544,8 +544,6 @@ namespace Fenvato.Smartpoint.Helpers.UI
         public CloseableTabItem CreateTabItemWithDoubleTE(TETabControl tabControl)
         {
             var tabItem = new CloseableTabItem(tabControl);
-            var doubleTEControl = new DoubleTEControl(tabItem);
-            tabItem.Content = doubleTEControl;
             tabItem.Header = CoreHelper.Instance.SOM;
             tabControl.Items.Add(tabItem);
             this.RaiseOnCloseableTabItemCreated(tabControl.SmartpointUserControl, tabItem);

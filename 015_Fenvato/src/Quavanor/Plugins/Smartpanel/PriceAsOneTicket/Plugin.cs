@@ -91,7 +91,7 @@ namespace Fenvato.Quavanor.Plugins.Smartpanel.PriceAsOneTicket
         {
             Fenvato.Smartpoint.Helpers.Tracing.LogInformation(NonLocalizableResources.PLUGIN_INITIALIZE);
             CoreHelper.Instance.OnPluginsLoaded += OnPluginsLoaded;
-            CoreHelper.Instance.OnQuavanorReady += OnQuavanorReady;
+            CoreHelper.Instance.OnSmartpointReady += OnQuavanorReady;
         }
 
         /// <summary>
