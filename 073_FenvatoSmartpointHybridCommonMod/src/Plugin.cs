@@ -22,6 +22,17 @@ namespace Fenvato.Smartpoint.HybridCommonModule
 		private void OnSmartpointReady(object sender, CoreHelperEventArgs e)
 		{
 			CoreHelper.Instance.TerminalCommunication.OnTerminalPreSend += TerminalCommunication_OnTerminalPreSend;
+
+			// The hybrid browser opens only where the WebView2 runtime is installed: the flag that
+			// WebViewBrowserInitializer reads from the general storage.
+			try
+			{
+				Microsoft.Web.WebView2.Core.CoreWebView2Environment.GetAvailableBrowserVersionString();
+				CoreHelper.Instance.StoreValueInGeneralStorage("IsBrowserEnvironmentAvailable", true);
+			}
+			catch (Microsoft.Web.WebView2.Core.WebView2RuntimeNotFoundException)
+			{
+			}
         }
 
         private void TerminalCommunication_OnTerminalPreSend(object sender, TerminalEventArgs e)
