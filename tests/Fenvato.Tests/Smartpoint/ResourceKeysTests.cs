@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Xunit;
@@ -52,7 +53,8 @@ namespace Fenvato.Tests.Smartpoint
                         : Matches(file.Value, "FindResource\\(\\s*\"([^\"]+)\"")
                             .Concat(Matches(file.Value, "SetResourceReference\\([^,]+,\\s*\"([^\"]+)\""))
                             .Concat(Matches(file.Value, "Application\\.Current\\.Resources\\[\\s*\"([^\"]+)\""))
-                            .Concat(Matches(file.Value, @"FindResource\(\s*[\w.]*\.(\w+)\s*\)").Where(constants.ContainsKey).Select(c => constants[c]));
+                            .Concat(Matches(file.Value, @"FindResource\(\s*[\w.]*\.(\w+)\s*\)").Where(constants.ContainsKey).Select(c => constants[c]))
+                            .Concat(Matches(file.Value, @"(?:FindResource\(|Resources\[)\s*StringTable\.Get\((\d+)\)").Select(HiddenKey));
                     missing.UnionWith(keys.Where(k => !ownKeys.Contains(k) && !shipped.ContainsKey(k)).Select(k => Path.GetFileName(part).Substring(0, 3) + " " + k));
 
                     foreach (string text in Matches(file.Value, "TranslationManager\\.Instance\\.Translate\\(\\s*\"([^\"]+)\""))
@@ -72,6 +74,13 @@ namespace Fenvato.Tests.Smartpoint
 
             Assert.Empty(missing);
             Assert.Empty(notText);
+        }
+
+        /// <summary>The key the program's string table gives hidden string <paramref name="id"/>.</summary>
+        private static string HiddenKey(string id)
+        {
+            Type table = typeof(Fenvato.Smartpoint.Properties.Resources).Assembly.GetType("Fenvato.Smartpoint.Controls.StringTable");
+            return (string)table.GetMethod("Get", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { int.Parse(id) });
         }
 
         private static IEnumerable<string> Matches(string text, string pattern)
