@@ -9,7 +9,7 @@
 //           an ErrText "NO DATA" answer
 //   SubmitTerminalTransaction   the next screen held for the entry (HoldScreen), else the entry
 //           itself, as the screen shows it
-// Answers are set by code (Hold).
+// Answers are set by code (Hold), or read from a folder by the program (Program.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,8 +35,14 @@ namespace XmlSelectService
         private int sessions;
 
         public XmlSelectServiceStandIn()
+            : this(0)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
+        }
+
+        /// <summary>Listens on <paramref name="port"/> of 127.0.0.1 (0: a free one).</summary>
+        public XmlSelectServiceStandIn(int port)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, port);
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
@@ -65,6 +71,18 @@ namespace XmlSelectService
             lock (answers)
             {
                 answers[string.IsNullOrEmpty(value) ? rootName : rootName + "_" + value] = answerXml;
+            }
+        }
+
+        /// <summary>
+        /// Holds the answer of each &lt;key&gt;.xml file of <paramref name="folder"/> for requests whose
+        /// root element name is the key, or whose root name and one value make it (root_value).
+        /// </summary>
+        public void HoldAnswers(string folder)
+        {
+            foreach (string file in Directory.GetFiles(folder, "*.xml"))
+            {
+                Hold(Path.GetFileNameWithoutExtension(file), null, XElement.Load(file).ToString(SaveOptions.DisableFormatting));
             }
         }
 
