@@ -695,7 +695,7 @@ namespace Fenvato.Smartpoint
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.Load(settingsFile.FullName);
-                XmlNodeList nl = doc.SelectNodes("/WindowLocation/Template["+ @"@Name='" + templateName + @"'" + "]/Window");
+                XmlNodeList nl = doc.SelectNodes("/windows/windowTemplate["+ @"@name='" + templateName + @"'" + "]/SmartpointWindow");
                 if (nl.Count == 0)
                 {
                     string msg = "There are no Window definitions in the file. File possibly corrupted. " + settingsFile.FullName;
@@ -715,24 +715,25 @@ namespace Fenvato.Smartpoint
                 string smartpointWindowId;
                 foreach (XmlNode nd in nl)
                 {
-                    smartpointWindowId = nd.Attributes["ID"].InnerText;
+                    smartpointWindowId = nd.Attributes["SmartWindowID"].InnerText;
                     // This is for the smartpoint windows with send entries (prompt and smartpoint entries)
                     if (smartpointWindowId.StartsWith("Window"))
                     {
                         Tracing.LogVerbose(string.Format("(Startup.cs) Loading settings for Window {0} , SmartpointWindowID", smartpointWindowId));
                         var _window = SmartTerminalWindow.CreateControl(smartpointWindowId);
+                        _window.Name = smartpointWindowId;
                         AddSmartpointWindowInCollection(_window);
 
                         Tracing.LogVerbose(string.Format("(Startup.cs)  Window {0} Created with SmartWindowID={1}", _window.Name, _window.SmartWindowID));
                         _window.ResizeMode = System.Windows.ResizeMode.CanResize;
 
-                        if (nd.Attributes["ConnectionType"] == null)
+                        if (nd.Attributes["ConnectionTypeId"] == null)
                         {
                             _window.TEConfiguration.ConnectionType = HostContainer.TerminalCommunication.GetDefaultAvalilableConnectionType;
                         }
                         else
                         {
-                            _window.TEConfiguration.ConnectionType = HostContainer.TerminalCommunication.GetAvailableConnectionById(nd.Attributes["ConnectionType"].Value);
+                            _window.TEConfiguration.ConnectionType = HostContainer.TerminalCommunication.GetAvailableConnectionById(nd.Attributes["ConnectionTypeId"].Value);
                         }
 
                         if (nd.Attributes["PrimaryCrypticLanguage"] != null)
@@ -757,6 +758,9 @@ namespace Fenvato.Smartpoint
                         var ctrl = new Controls.SmartpointUserControl(_window);
                         _window.Content = ctrl;
                         ctrl.Refresh();
+                        // The terminals are in the templates of the control's parts, which a first
+                        // measure applies (the window, not shown yet, measures nothing).
+                        ctrl.Measure(new System.Windows.Size(double.PositiveInfinity, double.PositiveInfinity));
                         _window.Refresh();
                         _window.UpdateLayout();
                         Tracing.LogVerbose(string.Format("(Startup.cs)  Window {0} Created with SmartWindowID={1} has been rendered.", _window.Name, _window.SmartWindowID));
@@ -764,8 +768,8 @@ namespace Fenvato.Smartpoint
                         _window.Title = nd.Attributes["Title"].InnerText;
                         _window.AllowWidthResize = Convert.ToBoolean(nd.Attributes["AllowWidthResize"].InnerText);
 
-                        var window_font = new System.Windows.Media.FontFamily(nd.Attributes["Font"].InnerText);
-                        var window_fontsize = Convert.ToDouble(nd.Attributes["Size"].InnerText);
+                        var window_font = new System.Windows.Media.FontFamily(nd.Attributes["FontFamily"].InnerText);
+                        var window_fontsize = Convert.ToDouble(nd.Attributes["FontSize"].InnerText);
                         System.Windows.FontWeight window_fontweight;
                         switch (nd.Attributes["FontWeight"].InnerText)
                         {
@@ -840,8 +844,8 @@ namespace Fenvato.Smartpoint
                         }
 
                         Tracing.LogVerbose(string.Format("(Startup.cs)  Window {0} Created with SmartWindowID={1} TEControls configured.", _window.Name, _window.SmartWindowID));
-                        _window.Left = Convert.ToDouble(nd.Attributes["X"].InnerText);
-                        _window.Top = Convert.ToDouble(nd.Attributes["Y"].InnerText);
+                        _window.Left = Convert.ToDouble(nd.Attributes["LocationX"].InnerText);
+                        _window.Top = Convert.ToDouble(nd.Attributes["LocationY"].InnerText);
                         _window.Width = Convert.ToDouble(nd.Attributes["Width"].InnerText);
                         _window.Refresh();
                         _window.UpdateLayout();

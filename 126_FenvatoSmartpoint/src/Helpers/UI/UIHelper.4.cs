@@ -223,7 +223,7 @@ namespace Fenvato.Smartpoint.Helpers.UI
             // Any existing entry with this smartWindowID is removed first, wherever it sits in the
             // file, so the window appears only once after the append. Only the first match is
             // removed.
-            XmlNode existingNode = xDoc.SelectSingleNode("//window[@smartWindowID='" + window.SmartWindowID + "']");
+            XmlNode existingNode = xDoc.SelectSingleNode("//SmartpointWindow[@SmartWindowID='" + window.SmartWindowID + "']");
             if(existingNode != null)
             {
                 existingNode.ParentNode.RemoveChild(existingNode);
@@ -248,8 +248,8 @@ namespace Fenvato.Smartpoint.Helpers.UI
             XDocument document = XDocument.Load(UIHelper.Instance.WindowSettingsFile.FullName);
             //delete existing window element from template if exists
             IEnumerable<XElement> nodes =
-                    from node in document.Descendants("window")
-                    let interfaceAttr = node.Attribute("interface")
+                    from node in document.Descendants("SmartpointWindow")
+                    let interfaceAttr = node.Attribute("Interface")
                     where null != interfaceAttr && interfaceAttr.Value != "ISmartTerminalWindow"
                     select node;
             // The matches are materialized with ToList before they are removed, because removing
@@ -263,9 +263,9 @@ namespace Fenvato.Smartpoint.Helpers.UI
             XDocument document = XDocument.Load(UIHelper.Instance.WindowSettingsFile.FullName);
             //delete existing window element from template if exists
             IEnumerable<XElement> nodes =
-                    from node in document.Descendants("window")
-                    let interfaceAttr = node.Attribute("interface")
-                    let idAttr = node.Attribute("smartWindowID")
+                    from node in document.Descendants("SmartpointWindow")
+                    let interfaceAttr = node.Attribute("Interface")
+                    let idAttr = node.Attribute("SmartWindowID")
                     where null != interfaceAttr && interfaceAttr.Value == "ISmartTerminalWindow" && null != idAttr && idAttr.Value == id
                     select node;
             nodes.ToList().ForEach(x => x.Remove());

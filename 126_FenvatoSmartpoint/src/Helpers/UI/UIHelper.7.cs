@@ -705,6 +705,9 @@ namespace Fenvato.Smartpoint.Helpers.UI
                         xmlAttrSecondaryCrypticLanguage.InnerText = Instance.GetSecondaryCrypticLanguage(teControl);
                     }
 
+                    var xmlAttrAllowWidthResize = xmldoc.CreateAttribute("AllowWidthResize");
+                    xmlAttrAllowWidthResize.InnerText = ((ISmartTerminalWindow)window).SmartpointUserControl.TEConfiguration.AllowWidthResize.ToString();
+
                     var xmlAttrKeyboardMapping = xmldoc.CreateAttribute("KeyboardMapping");
                     // A missing keyboard mapping is saved as an empty string.
                     xmlAttrKeyboardMapping.InnerText = ((ISmartTerminalWindow)window).SmartpointUserControl.TEConfiguration.KeyboardMapping != null ? ((ISmartTerminalWindow)window).SmartpointUserControl.TEConfiguration.KeyboardMapping.Name : string.Empty;
@@ -720,6 +723,7 @@ namespace Fenvato.Smartpoint.Helpers.UI
                     xmlElementWindow.Attributes.Append(xmlAttrPrimaryCrypticLanguage);
                     xmlElementWindow.Attributes.Append(xmlAttrSecondaryCrypticLanguage);
                     xmlElementWindow.Attributes.Append(xmlAttrKeyboardMapping);
+                    xmlElementWindow.Attributes.Append(xmlAttrAllowWidthResize);
                 }
             }
 
