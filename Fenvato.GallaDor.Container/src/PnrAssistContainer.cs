@@ -10,6 +10,9 @@ namespace Fenvato.GallaDor.Container
     using Fenvato.GallaDor.Data.Repositories;
     using Fenvato.GallaDor.Framework;
     using Fenvato.GallaDor.Utils.Logging;
+    using Fenvato.Smartpanel.Enumerations;
+    using Fenvato.Smartpanel.Interfaces.Models.Air;
+    using Fenvato.Smartpanel.Models.Air;
     using Fenvato.Smartpoint.Enterprise.Helpers;
 
     /// <summary>
@@ -66,6 +69,11 @@ namespace Fenvato.GallaDor.Container
                 assemblies.AddRange(AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && IsFrameworkBased(a)));
 
                 var builder = Builder;
+
+                // A template's columns are the air search's, as the template manager builds them;
+                // 010 and 011 name their own modality when they resolve them.
+                builder.RegisterType<ColumnsVisibilityModel>().As<IColumnsVisibilityModel>().PreserveExistingDefaults()
+                    .WithParameter("visibilityModality", ColumnsVisibilityModality.AirSearchVisibilityMode);
                 foreach (var assembly in assemblies.Distinct())
                 {
                     foreach (var type in LoadableTypes(assembly).Where(IsComponent))

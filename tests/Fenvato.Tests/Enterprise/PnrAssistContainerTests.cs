@@ -8,6 +8,8 @@ using Fenvato.GallaDor.Data;
 using Fenvato.GallaDor.Framework.Interfaces;
 using Fenvato.Smartpanel.Core.Interfaces;
 using Fenvato.Smartpanel.Core.Services;
+using Fenvato.Smartpanel.Enumerations;
+using Fenvato.Smartpanel.Interfaces.Models.Air;
 using Fenvato.Smartpoint.Enterprise.Helpers;
 using Fenvato.Smartpoint.Enterprise.Model;
 using Xunit;
@@ -74,6 +76,18 @@ namespace Fenvato.Tests.Enterprise
         {
             Assert.Equal(typeof(TemplateManager), Registered(typeof(ITemplateManager)));
             Assert.Equal(typeof(CrypticFactory), Registered(typeof(ICrypticfactory)));
+        }
+
+        [Fact]
+        public void A_smart_panel_templates_columns_are_the_air_searchs_unless_named()
+        {
+            // What the template model (and with it the template manager) takes; the model itself
+            // and the manager take services that need WPF, so they are not resolved here.
+            var templateColumns = Container.Resolve<IColumnsVisibilityModel>();
+            var pricingColumns = Container.Resolve<IColumnsVisibilityModel>(new NamedParameter("visibilityModality", ColumnsVisibilityModality.AirPricingVisibilityMode));
+
+            Assert.True(templateColumns.ExpandToAllAirportFromOriginVisibility);
+            Assert.False(pricingColumns.ExpandToAllAirportFromOriginVisibility);
         }
 
         [Fact]
