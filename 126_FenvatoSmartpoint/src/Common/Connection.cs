@@ -219,15 +219,13 @@ namespace Fenvato.Smartpoint.Common
     }
 
     /// <summary>
-    /// The entries of a connection, sent one after the other: an entry added while others are
-    /// being sent waits for them; each runs on its terminal, which is told whether it is the last
-    /// one of the batch.
+    /// The entries of a connection, sent one after the other, each on its terminal, which is told
+    /// whether it is the last one of the batch; an entry added while another is being sent (by a
+    /// plug-in handling that one) runs at once, inside it.
     /// </summary>
     public class CommandEntriesQueue
     {
         private readonly Queue<QueueEntry> entries = new Queue<QueueEntry>();
-
-        private bool sending;
 
         public int Count
         {
@@ -237,23 +235,10 @@ namespace Fenvato.Smartpoint.Common
         public void Enqueue(QueueEntry entry)
         {
             this.entries.Enqueue(entry);
-            if (this.sending)
+            while (this.entries.Count > 0)
             {
-                return;
-            }
-
-            this.sending = true;
-            try
-            {
-                while (this.entries.Count > 0)
-                {
-                    QueueEntry next = this.entries.Dequeue();
-                    next.TerminalControl.ExecuteEntry(next, this.entries.Count == 0);
-                }
-            }
-            finally
-            {
-                this.sending = false;
+                QueueEntry next = this.entries.Dequeue();
+                next.TerminalControl.ExecuteEntry(next, this.entries.Count == 0);
             }
         }
 
