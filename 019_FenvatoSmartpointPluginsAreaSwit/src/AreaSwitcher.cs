@@ -28,6 +28,21 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
             App.HostContainer.TerminalCommunication.TerminalResponse += new EventHandler<TerminalEventArgs>(TerminalCommunication_TerminalResponse);
             App.HostContainer.SmartpointReady += new EventHandler<Helpers.HostContainerEventArgs>(HostContainer_SmartpointReady);
             App.UIHelper.TerminalConnectionChanged += new EventHandler<TerminalConnectionChangedArgs>(UIHelper_TerminalConnectionChanged);
+
+            // The sign-on window asks this plug-in for the emulation dialog once it knows it is here.
+            App.HostContainer.StoreValueInGeneralStorage("AreaSwitcherAvailable", true);
+        }
+
+        /// <summary>
+        /// Asked by the sign-on window after a sign-on (with the connection when it asked before
+        /// the plug-ins were ready): the dialog opens as after any other sign-on, when no office
+        /// code is active.
+        /// </summary>
+        [PluginInvokedMethod(Command = "OpenEmulationDialog")]
+        public Dictionary<string, object> OpenEmulationDialog(IPlugin plugin, Dictionary<string, object> parameters)
+        {
+            CheckForUserEmulation(parameters.ContainsKey("connection") ? (Connection)parameters["connection"] : App.UIHelper.CurrentTEControl.Connection, true);
+            return new Dictionary<string, object>();
         }
 
         [PluginInvokedMethod(Command = "RefreshAreaSwitcherAndPcc")]
