@@ -111,7 +111,7 @@ namespace Fenvato.Tests.Plugins.ServiceSegments
             {
                 PassengersList = new List<string> { "SMITH/JOHN" },
                 SelectedPassenger = "SMITH/JOHN",
-                DepartureCity = new Fenvato.Smartpoint.CommonLibrary.Model.CityLocationModel { IataCode = "LHR" },
+                DepartureCityText = "LHR",
                 SegmentDate = "05MAR",
                 SegmentFee = "10"
             };
