@@ -7,6 +7,8 @@ using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
+using Fenvato.Smartpoint.Plugins.AirAvailability.Views;
+using Fenvato.Smartpoint.Plugins.FocalpointShopping.Views;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Common;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Properties;
 using Fenvato.Smartpoint.Plugins.SmartCopy.ViewModels;

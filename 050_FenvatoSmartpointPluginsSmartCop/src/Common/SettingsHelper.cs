@@ -3,7 +3,9 @@ using Fenvato.Smartpoint.Helpers.UI;
 using System.Windows;
 using Microsoft.Win32;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Common;
+using Fenvato.Smartpoint.Plugins.AirAvailability.ViewModels;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Model;
+using Fenvato.Smartpoint.Plugins.FocalpointShopping.ViewModels;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Interface;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Properties;
 

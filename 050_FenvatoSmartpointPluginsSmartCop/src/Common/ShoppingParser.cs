@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Fenvato.Smartpoint.Plugins.AirAvailability.ViewModels;
+using Fenvato.Smartpoint.Plugins.FocalpointShopping.ViewModels;
 using AvailabilityScreenViewModel = Fenvato.Smartpoint.Plugins.AirAvailability.AvailabilityScreen;
 using ShoppingScreenViewModel = Fenvato.Smartpoint.Plugins.FocalpointShopping.ShoppingScreen;
 using Fenvato.TravelData;

@@ -8,6 +8,7 @@ using Fenvato.Logging;
 using Fenvato.MvvmHelper;
 using Fenvato.MvvmHelper.ViewModels;
 using Fenvato.Smartpoint.Helpers.UI;
+using Fenvato.Smartpoint.Plugins.HotelAvailability.ViewModels;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Common;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Model;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Properties;

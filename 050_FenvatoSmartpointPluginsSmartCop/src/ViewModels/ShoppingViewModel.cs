@@ -8,6 +8,8 @@ using Telerik.Windows.Controls.GridView;
 using Fenvato.Logging;
 using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Helpers.UI;
+using Fenvato.Smartpoint.Plugins.FocalpointShopping.Helpers;
+using Fenvato.Smartpoint.Plugins.FocalpointShopping.ViewModels;
 using ShoppingSegmentHelper = Fenvato.Smartpoint.Plugins.FocalpointShopping.ShoppingSegment;
 using ShoppingScreenViewModel = Fenvato.Smartpoint.Plugins.FocalpointShopping.ShoppingScreen;
 using Fenvato.Smartpoint.Plugins.SmartCopy.Common;
