@@ -39,7 +39,7 @@ namespace Fenvato.Smartpoint.Plugins.ReferenceDataUpdater
 
                 if (toolsMenu != null && !toolsMenu.Items.IsEmpty)
                 {
-                    SmartMenuItem refDataMenuItem = toolsMenu.Items.Cast<SmartMenuItem>().FirstOrDefault(m => m.Name.Equals(MenuItemName));
+                    SmartMenuItem refDataMenuItem = toolsMenu.Items.OfType<SmartMenuItem>().FirstOrDefault(m => m.Name.Equals(MenuItemName));
 
                     if (refDataMenuItem != null)
                     {
@@ -56,7 +56,7 @@ namespace Fenvato.Smartpoint.Plugins.ReferenceDataUpdater
 
             if (toolsMenu != null)
             {
-                result = toolsMenu.Items.Cast<SmartMenuItem>().Any(m => m.Name.Equals(MenuItemName));
+                result = toolsMenu.Items.OfType<SmartMenuItem>().Any(m => m.Name.Equals(MenuItemName));
             }
 
             return result;

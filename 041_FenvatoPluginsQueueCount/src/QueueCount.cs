@@ -53,10 +53,7 @@ namespace Fenvato.Plugins.QueueCount
                 var menu = App.UIHelper.GetMenuInContentWindow(terminal);
                 if (menu != null)
                 {
-                    // Index 4 of the window menu is taken to be the Tools menu. If the menu holds
-                    // fewer than five items this line throws, and if the item is not a MenuItem
-                    // the Add below throws.
-                    var toolsMenuItem = menu.Items[4] as MenuItem;
+                    var toolsMenuItem = App.UIHelper.GetToolsMenu(terminal.SmartpointUserControl);
 
                     // Create Nested MenuItem
                     var mySubMenu = new MenuItem();

@@ -164,8 +164,7 @@ namespace Fenvato.Smartpoint.Plugins.ReplayEntries
                 var smartpointMenu = App.UIHelper.GetMenuInContentWindow(terminalControl);
                 if (smartpointMenu != null)
                 {
-                    // The tools menu is taken by position, as the fifth item of the terminal menu.
-                    var toolsMenu = smartpointMenu.Items[4] as MenuItem;
+                    var toolsMenu = App.UIHelper.GetToolsMenu(terminalControl.SmartpointUserControl);
                     var listCommandsMenu = new MenuItem { Header = "Replay Entries" };
                     // The handler captures this window, so the menu item always opens the popup of
                     // the window it was added to.
