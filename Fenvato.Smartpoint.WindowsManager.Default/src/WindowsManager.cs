@@ -69,6 +69,10 @@ namespace Fenvato.Smartpoint.WindowsManager.Default
             var window = new SmartTerminalWindow(windowId);
             var terminalControl = new Controls.SmartpointUserControl(window);
             terminalControl.TEConfiguration.ConnectionType = connectionType;
+            // The window's parts (its bottom panel) and the control's (its menu, its terminals) are
+            // made now, as at start, for the plug-ins told of the new window before it is shown.
+            window.ApplyTemplate();
+            terminalControl.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
             this.EditTerminalWindow(window, windowModel);
             this.Register(windowId, window);
             this.RestoreWindowLocations(window);
