@@ -993,6 +993,8 @@ namespace Fenvato.Smartpoint
                 {
                     smartpointWindow.TEConfiguration.PrimaryCrypticLanguage = TravelData.Helpers.Extensions.ToCode(newConnection.ConnectionType.Gds);
                 }
+
+                UIHelper.AddControlsToHeaderNewSmartTerminalWindow(smartpointWindow);
             }
 
             //Initialize host connection

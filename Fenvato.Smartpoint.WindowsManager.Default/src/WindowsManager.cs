@@ -10,6 +10,7 @@ using Fenvato.Smartpoint.Common;
 using Fenvato.Smartpoint.Controls;
 using Fenvato.Smartpoint.Controls.Models;
 using Fenvato.Smartpoint.Helpers;
+using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.Smartpoint.Helpers.UI;
 
 namespace Fenvato.Smartpoint.WindowsManager.Default
@@ -73,6 +74,22 @@ namespace Fenvato.Smartpoint.WindowsManager.Default
             // made now, as at start, for the plug-ins told of the new window before it is shown.
             window.ApplyTemplate();
             terminalControl.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+
+            // Its terminals are connected as the start connects its windows' (App's
+            // ContentRendered): a new connection of the type, each terminal registered with it,
+            // and the window's primary cryptic language that of its host when none is set.
+            Connection connection = CoreHelper.Instance.TerminalCommunication.CreateConnection(connectionType);
+            foreach (TEControl terminal in terminalControl.TEControls)
+            {
+                CoreHelper.Instance.TerminalCommunication.RegisterConnection(terminal, connection);
+                terminal.Connection = connection;
+            }
+
+            if (string.IsNullOrEmpty(window.TEConfiguration.PrimaryCrypticLanguage))
+            {
+                window.TEConfiguration.PrimaryCrypticLanguage = TravelData.Helpers.Extensions.ToCode(connection.ConnectionType.Gds);
+            }
+
             this.EditTerminalWindow(window, windowModel);
             this.Register(windowId, window);
             this.RestoreWindowLocations(window);

@@ -253,10 +253,10 @@ namespace Fenvato.Smartpoint.Helpers.UI
         public const string StartOfMarker = ">";
     }
 
-    /// <summary>Binding paths of the window title.</summary>
+    /// <summary>Binding paths of the terminal window's header (properties of its terminal control).</summary>
     public static class BindingSourceNames
     {
-        public const string CURRENT_PCC = "CurrentPcc";
+        public const string CURRENT_PCC = "DisplayableCurrentPcc";
     }
 
     /// <summary>Keys of the texts <see cref="StringLocalizer"/> gives.</summary>

@@ -194,11 +194,13 @@ namespace Fenvato.Smartpoint.Helpers.UI
 
         /// <summary>
         /// Opens a terminal window for <paramref name="windowModel"/>, connected with a connection
-        /// of <paramref name="connectionType"/>.
+        /// of <paramref name="connectionType"/>, with its header controls (connection button, PCC)
+        /// in place before the plug-ins are told of it.
         /// </summary>
         public ISmartTerminalWindow CreateNewSmartTerminalWindow(WindowModel windowModel, bool showWindow, ConnectionType connectionType)
         {
             ISmartTerminalWindow window = this.CurrentWindowsManager.CreateNewSmartTerminalWindow(windowModel, showWindow, connectionType);
+            this.AddControlsToHeaderNewSmartTerminalWindow(window);
             this.RaiseCreateSmartpointWindowEvent(window);
             return window;
         }
