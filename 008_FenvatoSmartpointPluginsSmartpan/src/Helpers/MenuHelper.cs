@@ -12,7 +12,9 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
 {
     class MenuHelper
     {
-        private static readonly RoutedUICommand SmartPanelShow;
+        // The command of the Tools menu entry: its text is the entry's header (the duplicate check
+        // below reads it), and the window binds it to the search panel.
+        private static readonly RoutedUICommand SmartPanelShow = new RoutedUICommand(Resources.SMARTPANEL_HEADER_ITEM, "SmartPanelShow", typeof(MenuHelper));
         public static RoutedUICommand AddSmartPanel
         {
             get { return SmartPanelShow; }
@@ -32,9 +34,9 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
                 var menu = smartpointUserControl.SmartTerminalMenu;
                 if (menu != null)
                 {
-                    // Only the sixth top-level entry of the terminal menu is used as the tools
-                    // menu; if it is missing or is not a MenuItem, nothing is added.
-                    var exeControl = menu.Items[5] as MenuItem;
+                    // The entry goes into the terminal menu's Tools menu (by name: position 5 is
+                    // the Search menu).
+                    var exeControl = uiHelper.GetToolsMenu(smartpointUserControl);
                     if (exeControl != null)
                     {
                         AddSmartpanelSearchItem(exeControl, window);
