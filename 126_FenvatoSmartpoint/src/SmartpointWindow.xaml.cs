@@ -180,24 +180,13 @@ namespace Fenvato.Smartpoint
         }
 
         /// <summary>
-        /// Called when the template changes. We want to override the minimize behaviour
-        /// so that the window doesn't animate.
+        /// Called when the template changes (before it is applied: its parts do not exist yet).
         /// </summary>
         /// <param name="oldTemplate">Old WindowTemplate </param>
         /// <param name="newTemplate">New WindowTemplate </param>
         protected override void OnTemplateChanged(ControlTemplate oldTemplate, ControlTemplate newTemplate)
         {
             base.OnTemplateChanged(oldTemplate, newTemplate);
-            // Minimize is wired through the part's Click handler, which sets the state directly.
-            // If the template has no PART_Minimize, the button does nothing.
-            var _minimize = newTemplate.FindName("PART_Minimize", this) as System.Windows.Controls.Button;
-            if (_minimize != null)
-            {
-                _minimize.Click += (c, d) =>
-                {
-                        WindowState = System.Windows.WindowState.Minimized;
-                };
-            }
             var footer = newTemplate.FindName("Footer", this) as StackPanel;
             if (footer != null)
             {
@@ -206,6 +195,24 @@ namespace Fenvato.Smartpoint
                 // template.
                 footer.Visibility = FooterVisibility;
             } 
+        }
+
+        /// <summary>
+        /// Called when the template is applied. We want to override the minimize behaviour
+        /// so that the window doesn't animate: the part's Click handler sets the state directly.
+        /// If the template has no PART_Minimize, the button does nothing.
+        /// </summary>
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            var _minimize = Template.FindName("PART_Minimize", this) as System.Windows.Controls.Button;
+            if (_minimize != null)
+            {
+                _minimize.Click += (c, d) =>
+                {
+                        WindowState = System.Windows.WindowState.Minimized;
+                };
+            }
         }
 
         /// <summary>
