@@ -326,6 +326,12 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel
             {
                 this.InstantiateSmartpointCoreService();
 
+                // The windows opened before the plug-ins loaded get what a window created later gets.
+                foreach (var window in UIHelper.Instance.SmartTerminalWindows.ToList())
+                {
+                    OnCreateSmartpointWindow(window, EventArgs.Empty);
+                }
+
                 if (Settings.Default.EmbedInPnrViewer && !smartpointCoreService.IsMultiWindowLayout)
                 {
                     PanelUiHelper.Instance.EmbedInPnrViewer();

@@ -12,7 +12,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
 {
     class MenuHelper
     {
-        // The command of the Tools menu entry: its text is the entry's header (the duplicate check
+        // The command of the Search menu entry: its text is the entry's header (the duplicate check
         // below reads it), and the window binds it to the search panel.
         private static readonly RoutedUICommand SmartPanelShow = new RoutedUICommand(Resources.SMARTPANEL_HEADER_ITEM, "SmartPanelShow", typeof(MenuHelper));
         public static RoutedUICommand AddSmartPanel
@@ -34,9 +34,9 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
                 var menu = smartpointUserControl.SmartTerminalMenu;
                 if (menu != null)
                 {
-                    // The entry goes into the terminal menu's Tools menu (by name: position 5 is
-                    // the Search menu).
-                    var exeControl = uiHelper.GetToolsMenu(smartpointUserControl);
+                    // Only the sixth top-level entry of the terminal menu, its Search menu, is
+                    // used; if it is missing or is not a MenuItem, nothing is added.
+                    var exeControl = menu.Items[5] as MenuItem;
                     if (exeControl != null)
                     {
                         AddSmartpanelSearchItem(exeControl, window);

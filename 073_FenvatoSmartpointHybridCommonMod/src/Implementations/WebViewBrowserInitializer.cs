@@ -12,6 +12,7 @@ using Fenvato.Smartpoint.HybridCommonModule.Models;
 using Fenvato.Smartpoint.HybridCommonModule.Properties;
 using Fenvato.Smartpoint.HybridCommonModule.Wrappers;
 using Fenvato.Smartpoint.Properties;
+using Fenvato.TravelData.HostAccess;
 
 namespace Fenvato.Smartpoint.HybridCommonModule.Implementations
 {
@@ -57,9 +58,9 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Implementations
                 }
 
                 var t1 = TryInitializeWebView();
-                // Blocks on the async setup; if this runs on the UI thread and the task needs that
-                // thread to resume, it can hang.
-                t1.Wait();
+                // The environment is created on the UI thread and resumes there, so the wait keeps
+                // that thread's messages going.
+                t1.WaitWithPumping();
                 initializationResult = t1.Result;
                 return initializationResult;
             }
