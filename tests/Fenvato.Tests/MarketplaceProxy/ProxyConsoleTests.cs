@@ -82,7 +82,8 @@ namespace Fenvato.Tests.MarketplaceProxy
             Assert.Contains(" " + guid + " 1.2.0.0 OK", Output);
 
             proxy.StandardInput.WriteLine();
-            Assert.True(proxy.WaitForExit(20000));
+            // Each of its two services may wait out its close timeout (10 s) for a connection to end.
+            Assert.True(proxy.WaitForExit(60000));
             Assert.Equal(0, proxy.ExitCode);
             Assert.Contains("Exiting...", Output);
             Assert.Single(Regex.Matches(Output, guid + " 1.2.0.0 OK").Cast<Match>());
