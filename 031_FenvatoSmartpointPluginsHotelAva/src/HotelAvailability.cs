@@ -50,6 +50,8 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
             App.UIHelper.RegisterUIElement(BrowserWindow);
             App.UIHelper.EmbedInDesktop(BrowserWindow);
             LastSeachDictionary = new Dictionary<TEControl, HotelSearch>();
+            // The program's hotel search commands are enabled once they find this flag.
+            App.HostContainer.StoreValueInGeneralStorage(Fenvato.Smartpoint.Controls.Search.Helpers.CommandPluginConstants.IsHotelAvailabilityPluginPresent, true);
             // Only entries that start with HOA, HOC, HOD, HOI, HOU or HOV are matched for handling
             // by this plugin.
             this.AddTerminalEntryAllowedExpression("^(HO[ACDIUV]).*");

@@ -44,6 +44,9 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
 
             LastSeachDictionary = new Dictionary<TEControl, CarAvailabilitySearch>();
             LastDropOffLocationDictionary = new Dictionary<TEControl, string>();
+
+            // The program's car search command is enabled once it finds this flag.
+            App.HostContainer.StoreValueInGeneralStorage(Fenvato.Smartpoint.Controls.Search.Helpers.FSConstants.CAR_PLUGIN_EXISTS_KEY, true);
         }
 
         private void LastCarAvailabilityEntry(string command)

@@ -103,7 +103,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
             // current one.
             if (activeMapping != null && !applicableKeyboardMappings.Contains(activeMapping))
             {
-                App.UIHelper.SetKeyboardMapping(window.SmartpointUserControl, null);
+                App.UIHelper.SetKeyboardMapping(window, null);
                 activeMapping = null;
             }
 
@@ -116,7 +116,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
                 {
                     if (km.ApplyAsDefault)
                     {
-                        App.UIHelper.SetKeyboardMapping(window.SmartpointUserControl, km);
+                        App.UIHelper.SetKeyboardMapping(window, km);
                     }
                 }
             }

@@ -173,7 +173,7 @@ namespace Fenvato.Smartpoint.Plugins.CrypticSettings
             {
                 km = ((KeyValuePair<KeyboardMapping, string>)KeyboardMappingCombo.SelectedItem).Key;
             }
-            App.UIHelper.SetKeyboardMapping(TerminalWindow.SmartpointUserControl, km);
+            App.UIHelper.SetKeyboardMapping(TerminalWindow, km);
 
             // Read back from the helper rather than taken from the combo box, so the button shows
             // what was actually stored.

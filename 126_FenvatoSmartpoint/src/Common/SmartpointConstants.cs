@@ -109,8 +109,8 @@ namespace Fenvato.Smartpoint.Common
     /// <summary>Plug-ins of the program's own functions.</summary>
     public static class SystemPlugins
     {
-        /// <summary>General storage flag: the area switcher plug-in is loaded.</summary>
-        public const string AreaSwitcherKey = "IsAreaSwitcherPluginPresent";
+        /// <summary>General storage flag: the area switcher plug-in is loaded (the key 019 stores).</summary>
+        public const string AreaSwitcherKey = "AreaSwitcherAvailable";
     }
 
     /// <summary>Host entries and replies of the sign off.</summary>

@@ -621,6 +621,15 @@ namespace Fenvato.Smartpoint.Helpers.UI
         }
 
         /// <summary>
+        /// Sets <paramref name="mapping"/> (null: none) as the keyboard mapping of the terminals
+        /// of <paramref name="window"/>.
+        /// </summary>
+        public bool SetKeyboardMapping(ISmartTerminalWindow window, KeyboardMapping mapping)
+        {
+            return window != null && this.SetKeyboardMapping(window.SmartpointUserControl, mapping);
+        }
+
+        /// <summary>
         /// Gets whether <paramref name="terminal"/> is in switchable access (another host).
         /// </summary>
         public bool IsInSwitchableAccess(TEControl terminal)
