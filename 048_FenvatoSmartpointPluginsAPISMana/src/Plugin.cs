@@ -234,6 +234,8 @@ namespace Fenvato.Smartpoint.Plugins.APISManager
                     // Runs after the modal window closes.
                     UIHelper.Instance.ClearTextAfterActiveSOM(UIHelper.Instance.CurrentTEControl);
                 }
+                // An emptied entry is what keeps the host from being sent it; Handled alone does not.
+                e.TerminalEntry = string.Empty;
                 e.Handled = true;
             }
         }

@@ -309,6 +309,12 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy
                 menu.ShowWindow(ActionType.MainView, false);
                 e.Handled = true;
             }
+            // A handled copy entry is emptied too, which is what keeps it from the host.
+            if (e.Handled)
+            {
+                e.TerminalEntry = string.Empty;
+            }
+
             //SOF and SON
             if (e.TerminalEntry.Equals(SOFCommand) || e.TerminalEntry.Equals(SignOnCommand))
             {
