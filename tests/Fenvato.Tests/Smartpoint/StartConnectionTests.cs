@@ -13,8 +13,8 @@ namespace Fenvato.Tests.Smartpoint
     /// the local app-data folder, which the start reads for the desktop's default connection
     /// (XMLConnectionsFile through host access), and the host web services connection the terminal
     /// window opens on (the default of ConnectionTypes.xml), whose first call asks the host for the
-    /// session's current office. The program's own Connection holds WPF types, so the factory it
-    /// makes for that connection is used here.
+    /// session's current office, then the entries typed there. The program's own Connection holds
+    /// WPF types, so the factory it makes for that connection is used here.
     /// </summary>
     public class StartConnectionTests
     {
@@ -32,6 +32,8 @@ namespace Fenvato.Tests.Smartpoint
                 var factory = new ElsavanWebServicesFactory((string)connection.Element("hostAccessProfile"), (string)connection.Element("userName"), (string)connection.Element("password"), new Uri(host.Url));
 
                 Assert.Equal("7XK1", factory.GetSessionInformation().ActiveArea.AgentPcc);
+                // An entry typed in the terminal comes back whole, with the host's prompt after it.
+                Assert.Equal(new[] { ">*R", ">" }, factory.SendTerminalCommand("*R"));
             }
         }
     }
