@@ -329,10 +329,10 @@ namespace Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings
             {
                 foreach (var window in UIHelper.Instance.SmartTerminalWindows)
                 {
-                    // The menu is added to every open window, since windows may have been created
-                    // before the host was ready; AddSmartpointToolsMenu skips windows that already
-                    // have the entry.
-                    AddSmartpointToolsMenu(window);
+                    // The windows opened before the plug-ins loaded get what a window created later
+                    // gets: the connection settings panel and the menu (AddSmartpointToolsMenu
+                    // skips windows that already have the entry).
+                    OnCreateSmartpointWindow(window, EventArgs.Empty);
                 }
 
                 StopIdleMode();

@@ -48,6 +48,9 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
             this.ParentPlugin = plugin;
             this.Lines = new Dictionary<int, FareLine>();
             this.SearchCriteria = fareSearch;
+            // The fare rules plug-in takes FN* / $V entries after a fare display (its back link
+            // then shows this display again).
+            App.HostContainer.StoreValueInGeneralStorage("LastCommandForFareRule", LastCommandForFareRule.FareDisplay);
 
             ProcessFareDisplaySearch(false);
         }

@@ -22,10 +22,11 @@ namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
         {
             if (incrementalUpdatesEnabled)
             {
-                Dictionary<string, object> parameters = new Dictionary<string, object>() { { "TEControl", teControl } };
+                Dictionary<string, object> parameters = new Dictionary<string, object>() { { "Terminal", teControl } };
 
-                // A null result from the plugin command counts as not handled.
-                var result = CoreHelper.Instance.InvokePluginCommand("CLASSIC_GETUPDATES", parameters, null);
+                // The updates plug-in (part 001) searches for updates at once; a null result from
+                // the plugin command counts as not handled.
+                var result = CoreHelper.Instance.InvokePluginCommand("ForceGetSmartpointUpdatesCommand", parameters, null);
 
                 return result != null;
             }
