@@ -63,6 +63,7 @@ namespace Fenvato.Barcode.Generator.Plugin
             {
                 LoadPortal();
                 e.Handled = true; // e.Handled will suppress the terminal
+                e.TerminalEntry = string.Empty; // and an empty entry is not sent to the host
             }
         }
 

@@ -41,9 +41,10 @@ namespace Fenvato.Smartpoint.HybridCommonModule
 			// of the whole entry triggers the command.
 			if (e.TerminalEntry.CompareTo("#EMBEDDED-BROWSER-ON") == 0)
 			{
-				// Marking the entry handled keeps the command from going on to the host as a
+				// Marking the entry handled and emptying it keeps the command from going on to the host as a
 				// normal terminal entry.
 				e.Handled = true;
+				e.TerminalEntry = string.Empty;
 				Settings.Default.EmbedBrowser = true;
 				// Save persists the choice across sessions.
 				Settings.Default.Save();
@@ -53,6 +54,7 @@ namespace Fenvato.Smartpoint.HybridCommonModule
 			if (e.TerminalEntry.CompareTo("#EMBEDDED-BROWSER-OFF") == 0)
 			{
 				e.Handled = true;
+				e.TerminalEntry = string.Empty;
 				Settings.Default.EmbedBrowser = false;
 				Settings.Default.Save();
 				SmartpointContainer.Instance.Resolve<IUIHelperWrapper>().ShowMessageInTerminal(Resource.EmbeddedBrowserFalse);
