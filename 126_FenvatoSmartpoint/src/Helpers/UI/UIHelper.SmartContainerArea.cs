@@ -81,6 +81,13 @@ namespace Fenvato.Smartpoint.Helpers.UI
             var window = this.GetSmartDialogWindow(SmartContainerAreaWindowId) ?? this.CreateNewSmartDialogWindow(SmartContainerAreaWindowId);
             if (!ReferenceEquals(window.Content, content))
             {
+                // An element shows in one place only: a content another window still holds (the
+                // smart panel embedded in the PNR viewer is also its own window's) is taken from it.
+                if (LogicalTreeHelper.GetParent(content) is ContentControl holder)
+                {
+                    holder.Content = null;
+                }
+
                 window.Content = content;
             }
 
