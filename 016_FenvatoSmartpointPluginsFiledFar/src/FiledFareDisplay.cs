@@ -29,16 +29,17 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
 
         /// <summary>
         /// Lets other plugins get the formatted filed fare span for quotes they already hold; the
-        /// "FiledFares" parameter must be a ReadOnlyCollection of AirFiledFareQuote or the cast
-        /// throws.
+        /// "FiledFares" parameter is any list of AirFiledFareQuote (a booking file's filed fares or
+        /// a read-only copy of them).
         /// </summary>
         [PluginInvokedMethod(Command = "GetFiledFareDisplay")]
         public Dictionary<string, object> GetFiledFareDisplay(IPlugin PluginSender, Dictionary<string, object> parameters)
         {
             Dictionary<string, object> returnParameters = new Dictionary<string, object>();
-            ReadOnlyCollection<AirFiledFareQuote> filedFares = (ReadOnlyCollection<AirFiledFareQuote>)parameters["FiledFares"];
+            ReadOnlyCollection<AirFiledFareQuote> filedFares = new ReadOnlyCollection<AirFiledFareQuote>((IList<AirFiledFareQuote>)parameters["FiledFares"]);
             FiledFareScreen screen = new FiledFareScreen(this, filedFares);
-                          
+            // The span is taken out of its screen, so the caller can put it into its own display.
+            screen.Inlines.Remove(screen.FiledFaresSpan);
             returnParameters["Span"]= screen.FiledFaresSpan;
 
             return returnParameters;

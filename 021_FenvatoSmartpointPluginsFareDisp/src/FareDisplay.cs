@@ -98,6 +98,16 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
             // Always an empty dictionary; callers get no result data back.
             return returnValue;
         }
+
+        /// <summary>
+        /// The back link of the fare rules screen (022): shows the last fare display again.
+        /// </summary>
+        [PluginInvokedMethod(Command = "ShowLastFareDisplayResponse")]
+        public Dictionary<String, Object> ShowLastFareDisplayResponse(IPlugin PluginSender, Dictionary<String, Object> parameters)
+        {
+            RedisplayLastRequest();
+            return new Dictionary<String, Object>();
+        }
         #endregion // Plugin implementation
 
         #region Private methods

@@ -50,6 +50,9 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
             this.SearchCriteria = fareSearch;
 
             ProcessFareDisplaySearch(false);
+
+            // The fare rules plug-in (022) reads which display its rules entries follow.
+            App.HostContainer.StoreValueInGeneralStorage("LastCommandForFareRule", LastCommandForFareRule.FareDisplay);
         }
 
         #endregion // Constructors

@@ -301,7 +301,7 @@ namespace Fenvato.Smartpoint.Plugins.TicketDisplay
                 retValue.StartDate = m.Groups[5].Captures[0].Value;
                 retValue.StartAirportCode = m.Groups[6].Captures[0].Value;
                 retValue.EndAirportCode = m.Groups[7].Captures[0].Value;
-                retValue.StartTime = m.Groups[8].Captures[0].Value;
+                retValue.StartTime = m.Groups[8].Value;
                 retValue.FlightStatus = m.Groups[9].Captures[0].Value;
                 retValue.FareBasis = m.Groups[10].Captures[0].Value;
                 retValue.CouponNumber = m.Groups[11].Captures[0].Value;

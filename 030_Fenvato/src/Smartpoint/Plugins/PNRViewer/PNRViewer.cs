@@ -390,6 +390,9 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             // The instance and the per-terminal dictionaries exist only after this point. Any list
             // or redisplay handled before Execute finishes would find them null.
             PNRViewer.Instance = this;
+            // The program's seat map and viewpoint helpers look for this flag before they refresh
+            // the booking file.
+            App.HostContainer.StoreValueInGeneralStorage(Fenvato.Smartpoint.Helpers.Core.CoreHelper.PNRViewerPluginPresent, true);
             PNRViewer.LastBookingListDictionary = new Dictionary<TEControl, Dictionary<int, BookingFileSearchResult>>() ;
             PNRViewer.LastBookingFilesFoundDictionary = new Dictionary<TEControl, BookingFileSearchResultCollection>();
         }
