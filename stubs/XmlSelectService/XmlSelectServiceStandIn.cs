@@ -8,7 +8,7 @@
 //           record locator), then the one held for the root element name alone; with none held,
 //           an ErrText "NO DATA" answer
 //   SubmitTerminalTransaction   the next screen held for the entry (HoldScreen), else the entry
-//           itself, as the screen shows it
+//           itself, as the screen shows it (ending in the line break that ends the host's screens)
 // Answers are set by code (Hold), or read from a folder by the program (Program.cs).
 using System;
 using System.Collections.Generic;
@@ -186,7 +186,7 @@ namespace XmlSelectService
                 }
             }
 
-            return ">" + entry;
+            return ">" + entry + "\n";
         }
 
         private string Find(XElement request)
