@@ -38,8 +38,7 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
             Dictionary<string, object> returnParameters = new Dictionary<string, object>();
             ReadOnlyCollection<AirFiledFareQuote> filedFares = new ReadOnlyCollection<AirFiledFareQuote>((IList<AirFiledFareQuote>)parameters["FiledFares"]);
             FiledFareScreen screen = new FiledFareScreen(this, filedFares);
-            // The span is taken out of its screen, so the caller can put it into its own display.
-            screen.Inlines.Remove(screen.FiledFaresSpan);
+                          
             returnParameters["Span"]= screen.FiledFaresSpan;
 
             return returnParameters;

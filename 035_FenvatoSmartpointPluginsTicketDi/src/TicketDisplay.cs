@@ -72,22 +72,18 @@ namespace Fenvato.Smartpoint.Plugins.TicketDisplay
                 if (allTerminalLines != null && allTerminalLines.Count > 0 && allTerminalLines[0].StartsWith("TKT"))
                 {
                     TicketDisplayScreen tds = new TicketDisplayScreen(allTerminalLines, false);
-                    // Only the inner span is returned, taken out of its screen, and callers move it
-                    // into their own display.
-                    tds.Inlines.Remove(tds.SpanConten);
+                    // Only the inner span is returned, and callers move it into their own display.
                     ResultParameters["Span"] = tds.SpanConten;
                 }
                 else
                 {
                     ElectronicTicketListScreen eltls = new ElectronicTicketListScreen(allTerminalLines);
-                    eltls.Inlines.Remove(eltls.TicketListLinesSpan);
                     ResultParameters["Span"] = eltls.TicketListLinesSpan;
                 }
             }
             else if (command.StartsWith("*TE"))
             {
                 TicketDisplayScreen tds = new TicketDisplayScreen(allTerminalLines, true);
-                tds.Inlines.Remove(tds.SpanConten);
                 ResultParameters["Span"] = tds.SpanConten;
             }
 
