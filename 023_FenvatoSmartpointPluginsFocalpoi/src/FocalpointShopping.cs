@@ -50,28 +50,6 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
         /// </summary>
         /// <param name="command">User command</param>
         /// <returns>bool</returns>
-        /// <summary>
-        /// The smart panel's shopping search (part 008): shows the shopping screen of its search in
-        /// the terminal it names, as an FS entry does; with IgnoreBookingFile the search carries
-        /// its own itinerary, otherwise it shops the selected booked segments.
-        /// </summary>
-        [PluginInvokedMethod(Command = "RETRIEVEFOCALPOINTSHOPPINGRESPONSESCREEN")]
-        public Dictionary<string, object> RetrieveFocalpointShoppingResponseScreen(IPlugin pluginSender, Dictionary<string, object> parameters)
-        {
-            var search = (LowCostFareSearch)parameters["LowCostFareSearch"];
-            var terminal = (TEControl)parameters["Terminal"];
-            string error;
-            search.Gds = FormatsHelper.GetHost(terminal.CurrentGds);
-            ShoppingScreen screen = new ShoppingScreen(search, GetBookingFile(out error), new Collection<AirSegment>((List<AirSegment>)parameters["SelectedSegments"] ?? new List<AirSegment>()), (bool)parameters["IgnoreBookingFile"]);
-            screens[terminal] = screen;
-            if (screen.DisplayScreen && (bool)parameters["ShowInTerminal"])
-            {
-                App.UIHelper.SetTerminalContent(terminal, screen, true);
-            }
-
-            return new Dictionary<string, object>();
-        }
-
         private bool IsLowCostCarrierSpecified(string command)
         {
             string[] lowestCarrierCommandArray = GetLowCostCarriers();

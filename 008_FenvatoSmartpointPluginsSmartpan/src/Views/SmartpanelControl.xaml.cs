@@ -19,6 +19,9 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Views
         public SmartpanelControl()
         {
             InitializeComponent();
+
+            // The tabs' views take their height from the room the panel leaves them (ControlHeight).
+            this.TabControl.SizeChanged += (sender, e) => ((SmartpanelControlViewModel)this.DataContext).ControlHeight = e.NewSize.Height;
         }
     }
 }

@@ -545,7 +545,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
             if (currentLeg is IAirLegModel currentAirLeg)
             {
                 // air modifiers window
-                ISmartDialogWindow airModifiersWindow = (ISmartDialogWindow)UIHelper.Instance.SmartpointWindows.SingleOrDefault(m => m.SmartWindowID == NonLocalizableResources.AIRPRICING_MODIFIERSWINDOW_ID);
+                ISmartDialogWindow airModifiersWindow = (ISmartDialogWindow)UIHelper.Instance.SmartpointWindows.SingleOrDefault(m => m.SmartWindowID == NonLocalizableResources.AIRSEARCH_MODIFIERSWINDOW_ID);
 
                 if (airModifiersWindow == null)
                 {

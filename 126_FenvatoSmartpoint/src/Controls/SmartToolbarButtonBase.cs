@@ -216,6 +216,9 @@ namespace Fenvato.Smartpoint.Controls
         /// </summary>
         public SmartToolbarButtonBase()
         {
+            // The program's style of the toolbar buttons (Generic.xaml), whatever the button's kind.
+            this.SetResourceReference(StyleProperty, typeof(SmartToolbarButtonBase));
+
             Loaded += (sender, args) =>
             {
                 if (View is UIElement)
