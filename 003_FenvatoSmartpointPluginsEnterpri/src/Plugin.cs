@@ -17,7 +17,6 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp
     using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Helpers;
     using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Models;
     using Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Properties;
-    using Fenvato.GallaDor.Business.Interfaces;
     using Fenvato.GallaDor.Container;
     using Fenvato.TravelData.ContentBroker.Helpers;
     using global::GallaDor.Environment;
@@ -297,9 +296,6 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp
             }
 
             var gallaDorConfiguration = PnrAssistContainer.Instance.Resolve<GallaDorConfiguration>();
-
-            // The PNR Assist status, unused tickets and recent trips buttons follow the tenant.
-            PnrAssistContainer.Instance.Resolve<IUIAuthorizationService>();
         }
 
         /// <summary>

@@ -13,10 +13,10 @@ namespace Fenvato.GallaDor.Data.Repositories
     /// </summary>
     public class TenantRepository : BaseRepository, ITenantRepository
     {
-        /// <summary>The tenant of the customer the loaded authorizations belong to; null when none.</summary>
+        /// <summary>The tenant of the customer the loaded authorizations belong to; null when none (also before any enterprise data is loaded).</summary>
         public Tenant GetCurrentTenant()
         {
-            return this.context.Authorization
+            return this.context?.Authorization
                 .Select(a => a.Customer)
                 .Where(c => c != null && c.Tenant != null)
                 .Select(c => c.Tenant)
