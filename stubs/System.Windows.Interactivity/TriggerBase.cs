@@ -11,8 +11,20 @@ namespace System.Windows.Interactivity
     [System.Windows.Markup.ContentProperty("Actions")]
     public abstract class TriggerBase : Animatable, IAttachedObject
     {
-        private readonly TriggerActionCollection actions = new TriggerActionCollection();
+        // The actions are a value of the trigger, so they (and the bindings of their properties)
+        // take the data context of the element the trigger is on.
+        private static readonly DependencyPropertyKey ActionsPropertyKey = DependencyProperty.RegisterReadOnly(
+            "Actions",
+            typeof(TriggerActionCollection),
+            typeof(TriggerBase),
+            new FrameworkPropertyMetadata(null));
+
         private DependencyObject associatedObject;
+
+        protected TriggerBase()
+        {
+            SetValue(ActionsPropertyKey, new TriggerActionCollection());
+        }
 
         protected DependencyObject AssociatedObject
         {
@@ -30,7 +42,7 @@ namespace System.Windows.Interactivity
 
         public TriggerActionCollection Actions
         {
-            get { return actions; }
+            get { return (TriggerActionCollection)GetValue(ActionsPropertyKey.DependencyProperty); }
         }
 
         public void Attach(DependencyObject dependencyObject)
@@ -49,7 +61,7 @@ namespace System.Windows.Interactivity
             associatedObject = dependencyObject;
             WritePostscript();
 
-            actions.Attach(dependencyObject);
+            Actions.Attach(dependencyObject);
             OnAttached();
         }
 
@@ -61,13 +73,13 @@ namespace System.Windows.Interactivity
             associatedObject = null;
             WritePostscript();
 
-            actions.Detach();
+            Actions.Detach();
         }
 
         /// <summary>Runs every action of the trigger, in order, with <paramref name="parameter"/>.</summary>
         protected void InvokeActions(object parameter)
         {
-            foreach (TriggerAction action in actions)
+            foreach (TriggerAction action in Actions)
             {
                 action.CallInvoke(parameter);
             }

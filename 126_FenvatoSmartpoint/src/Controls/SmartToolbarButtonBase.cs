@@ -244,6 +244,19 @@ namespace Fenvato.Smartpoint.Controls
         }
         #endregion Constructors
 
+        /// <summary>
+        /// Presses inside the popup of the View are kept from the button, which would toggle on them
+        /// (also for a View set after the button loaded).
+        /// </summary>
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (this.GetTemplateChild("PART_Popup") is Popup popup)
+            {
+                popup.MouseDown += (sender, e) => e.Handled = true;
+            }
+        }
+
         #region Methods
 
         /// <summary>
