@@ -45,6 +45,8 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
             // Every terminal entry passes through the pre-send handler below, which decides
             // whether this plugin takes it.
             App.HostContainer.TerminalCommunication.TerminalPreSend += (TerminalCommunication_TerminalPreSend);
+            // The program's air availability search command is enabled once it finds this flag.
+            App.HostContainer.StoreValueInGeneralStorage(Fenvato.Smartpoint.Controls.Search.Helpers.AFSConstants.AVAILABILITY_PLUGIN_EXISTS_KEY, true);
         }
 
         #region Plugin Methods

@@ -43,6 +43,8 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
         public override void Execute()
         {
             App.HostContainer.TerminalCommunication.TerminalPreSend += TerminalCommunication_TerminalPreSend;
+            // The program's flight shopping search commands are enabled once they find this flag.
+            App.HostContainer.StoreValueInGeneralStorage(Fenvato.Smartpoint.Controls.Search.Helpers.AFSConstants.FS_SHOPPING_PLUGIN_EXISTS_KEY, true);
         }
 
         /// <summary>

@@ -81,8 +81,8 @@ namespace Fenvato.Smartpoint.Plugins.CalendarViewer.Controls
             CommandBinding cmdAvailability = new CommandBinding(CalendarCommand.Availability, OpenAirAvailabilityScreen, CanExecuteCommands);
             CommandBinding cmdLastAir = new CommandBinding(CalendarCommand.LastAir, PerformLastAirSearch, CanExecuteLastAirCommand);
             CommandBinding cmdShopping = new CommandBinding(CalendarCommand.Shopping, OpenAirShoppingScreen, CanExecuteCommands);
-            CommandBinding cmdHotelsAvailability = new CommandBinding(CalendarCommand.Availability, OpenHotelsAvailabilityScreen, CanExecuteCommands);
-            CommandBinding cmdCarsAvailability = new CommandBinding(CalendarCommand.Availability, OpenCarsAvailabilityScreen, CanExecuteCommands);
+            CommandBinding cmdHotelsAvailability = new CommandBinding(CalendarCommand.Hotels, OpenHotelsAvailabilityScreen, CanExecuteCommands);
+            CommandBinding cmdCarsAvailability = new CommandBinding(CalendarCommand.Cars, OpenCarsAvailabilityScreen, CanExecuteCommands);
             CommandBinding cmdShoppingAndHotel = new CommandBinding(CalendarCommand.ShoppingAndHotel, OpenShoppingAndHotelScreen, CanExecuteCommands);
 
             currentWindow.CommandBindings.Add(cmdAvailability);

@@ -186,7 +186,7 @@ namespace Fenvato.Smartpoint.Controls
             this.Content = this.TerminalRTB;
             this.DoubleTEControl = doubleTEControl;
             // The tab the terminal is in, which the split-screen entries (return availability, second
-            // sell, #THIS) take both terminals from.
+            // sell) take both terminals from.
             this.ParentSmartpointContainer = doubleTEControl.CloseableTabItem;
             // Native mode is toggled for the whole tab, not just this half of the split screen.
             this.CommandBindings.Add(new CommandBinding(SmartpointCommands.NativeMode, (sender, e) => UIHelper.Instance.ToggleNativeMode(this.CloseableTabItem)));
