@@ -10,9 +10,10 @@ namespace Fenvato.TravelData
         {
         }
 
+        /// <summary>A service (SVC) segment is a special service; the other passive segments are Other.</summary>
         public override SegmentType SegmentType
         {
-            get { return SegmentType.Other; }
+            get { return SegmentSubtype == "SVC" ? SegmentType.SpecialService : SegmentType.Other; }
         }
 
         /// <summary>The kind of passive segment, for example HTL, CAR, TUR or LIM.</summary>

@@ -242,18 +242,17 @@ namespace Fenvato.EMDGenerator
         private bool isAppClosing = false;
         private bool isRemoval = false;
         /// <summary>
-        /// Looks for the Smartpoint process by name and starts its PipeClient executable, whose
-        /// path is derived by replacing "App" in the main module path, to refresh the PCC; when
-        /// closing after an issue it also sends the EMDL entry.
+        /// Looks for the Smartpoint process by name and starts its executable again with
+        /// ACTION=REFRESHPCC, which the running copy takes to refresh the PCC; when closing after
+        /// an issue it also sends the EMDL entry.
         /// </summary>
         private void RefreshSmartPoint()
         {
             string processPath = string.Empty;
-            Process proc = Process.GetProcesses().FirstOrDefault(x => x.ProcessName == "Fenvato.Smartpoint.App");
+            Process proc = Process.GetProcesses().FirstOrDefault(x => x.ProcessName == "Fenvato.Smartpoint");
             if (proc != null)
             {
-                // Replace changes every "App" in the full path, not only the file name.
-                processPath = proc.Modules[0].FileName.Replace("App", "PipeClient");
+                processPath = proc.Modules[0].FileName;
                 Process.Start(processPath, "ACTION=REFRESHPCC");
                 if (issueEMDFlag && isAppClosing)
                     Process.Start(processPath, "ENTRY=EMDL");

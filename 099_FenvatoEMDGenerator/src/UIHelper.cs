@@ -2230,7 +2230,7 @@ namespace Fenvato.EMDGenerator
             fopList.Add("Cheque");
             fopList.Add("CreditCard");
             fopList.Add("Invoice");
-            fopList.Add("Nonref");
+            fopList.Add("NonRef");
 
             return fopList;
         }

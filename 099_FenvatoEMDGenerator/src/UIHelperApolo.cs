@@ -2264,7 +2264,7 @@ namespace Fenvato.EMDGenerator
 
         private static List<string> GetEMDSupportedFOP()
         {
-            return new List<string>() { "Cash", "Cheque", "CreditCard", "Invoice", "Nonref" };
+            return new List<string>() { "Cash", "Cheque", "CreditCard", "Invoice", "NonRef" };
         }
     }
 }

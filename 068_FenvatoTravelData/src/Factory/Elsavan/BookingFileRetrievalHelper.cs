@@ -16,8 +16,10 @@ namespace Fenvato.TravelData.Factory.Elsavan
     /// OwningAgncyPCC, CurrentAgncyPCC, PriceDataExistInd), one LNameInfo per surname group
     /// (LNameNum, NumPsgrs, NameType, LName), one FNameInfo per passenger (PsgrNum, AbsNameNum,
     /// FName), NameRmkInfo (LNameNum, PsgrNum, NameRmk), AirSeg (SegNum, Status, Dt, AirV, FltNum,
-    /// BIC, StartAirp, EndAirp, StartTm, EndTm, DayChg, NumPsgrs), PhoneInfo (PhoneFldNum, Pt,
-    /// Type, Phone) and GenRmkInfo (GenRmkNum, GenlRmk). Host messages come as ErrText/Text or
+    /// BIC, StartAirp, EndAirp, StartTm, EndTm, DayChg, NumPsgrs), NonAirSeg, PhoneInfo
+    /// (PhoneFldNum, Pt, Type, Phone), GenRmkInfo (GenRmkNum, GenlRmk), ProgramaticSSR and the
+    /// form of payment; the filed fares (DocProdDisplayStoredQuote, with their forms of payment)
+    /// follow it. Host messages come as ErrText/Text or
     /// TextMsg/Txt; a simultaneous changes warning as SimultaneousChgs/Text.
     /// </remarks>
     internal static class BookingFileRetrievalHelper
@@ -101,9 +103,18 @@ namespace Fenvato.TravelData.Factory.Elsavan
             }
 
             ParsePassengers(retrieve, bookingFile, apolloMode);
+            ParseOtherSegments(retrieve, bookingFile);
             ParseAirSegments(retrieve, bookingFile);
             ParsePhones(retrieve, bookingFile);
             ParseRemarks(retrieve, bookingFile);
+            ParseProgrammaticSsrs(retrieve, bookingFile);
+            bookingFile.FormOfPayment = ParseFormsOfPayment(retrieve).FirstOrDefault();
+            List<FormOfPayment> farePayments = ParseFormsOfPayment(response.SelectSingleNode("//DocProdDisplayStoredQuote"));
+            foreach (AirFiledFareQuote filedFare in FaresHelper.SetFiledFareDetails(response))
+            {
+                filedFare.FormOfPayments = farePayments.AsReadOnly();
+                bookingFile.FiledFares.Add(filedFare);
+            }
 
             bookingFile.BookingFileContainsNoData = string.IsNullOrEmpty(bookingFile.RecordLocator)
                 && bookingFile.PassengerList.Count == 0 && bookingFile.SegmentList.Count == 0;
@@ -198,6 +209,63 @@ namespace Fenvato.TravelData.Factory.Elsavan
             }
 
             bookingFile.SegmentList.Sort((left, right) => left.SegmentNumber.CompareTo(right.SegmentNumber));
+        }
+
+        /// <summary>
+        /// The passive segments (NonAirSeg: SegNum, Status, Type such as SVC, Vnd, Dt, StartPt,
+        /// NumPersons, Text).
+        /// </summary>
+        private static void ParseOtherSegments(XmlNode retrieve, BookingFile bookingFile)
+        {
+            foreach (XmlNode segmentNode in retrieve.SelectNodes("NonAirSeg"))
+            {
+                bookingFile.SegmentList.Add(new OtherSegment
+                {
+                    SegmentNumber = segmentNode.ToInt("SegNum"),
+                    SegmentStatusCode = segmentNode.ToString("Status"),
+                    SegmentSubtype = segmentNode.ToString("Type"),
+                    VendorCode = segmentNode.ToString("Vnd"),
+                    StartDateTime = segmentNode.ToDate("Dt"),
+                    StartLocation = new IataLocation(segmentNode.ToString("StartPt"), LocationType.AirportOrCityCityPreferred),
+                    NumberOfPersons = segmentNode.ToInt("NumPersons"),
+                    Description = segmentNode.ToString("Text")
+                });
+            }
+        }
+
+        /// <summary>
+        /// The programmatic SSRs (ProgramaticSSR: GFAXNum, SSRCode, Status, AirV, SegNum,
+        /// AbsNameNum, Text), each with its air segment and passenger of the booking file.
+        /// </summary>
+        private static void ParseProgrammaticSsrs(XmlNode retrieve, BookingFile bookingFile)
+        {
+            foreach (XmlNode ssrNode in retrieve.SelectNodes("ProgramaticSSR"))
+            {
+                AirSegment segment = bookingFile.AirSegments.FirstOrDefault(s => s.SegmentNumber == ssrNode.ToInt("SegNum"));
+                Person passenger = bookingFile.PassengerList.FirstOrDefault(p => p.PassengerNumber == ssrNode.ToInt("AbsNameNum"));
+                bookingFile.ProgrammaticSsrs.Add(new BookingFileProgrammaticSsr(ssrNode.ToString("SSRCode"), ssrNode.ToString("Text"), segment, passenger)
+                {
+                    Number = ssrNode.ToInt("GFAXNum"),
+                    StatusCode = ssrNode.ToString("Status"),
+                    VendorCode = ssrNode.ToString("AirV")
+                });
+            }
+        }
+
+        /// <summary>
+        /// The forms of payment under the node, as the host gives them in its ticket answers
+        /// (CreditCardFOP, CheckFOP, OtherFOP).
+        /// </summary>
+        private static List<FormOfPayment> ParseFormsOfPayment(XmlNode node)
+        {
+            var payments = new List<FormOfPayment>();
+            foreach (XmlNode fopNode in node == null ? Enumerable.Empty<XmlNode>() : node.SelectNodes("CreditCardFOP | CheckFOP | OtherFOP").Cast<XmlNode>())
+            {
+                payments.Add(fopNode.Name == "CreditCardFOP" ? GeneralHelper.ParseCreditCardFormOfPayment(fopNode)
+                    : fopNode.Name == "CheckFOP" ? GeneralHelper.ParseCheckFormOfPayment(fopNode) : GeneralHelper.ParseOtherFormOfPayment(fopNode));
+            }
+
+            return payments;
         }
 
         private static void ParsePhones(XmlNode retrieve, BookingFile bookingFile)

@@ -108,26 +108,26 @@ namespace Fenvato.TravelData.Factory.Elsavan
             }
         }
 
-        /// <summary>The form of payment id of a booking file or ticket.</summary>
+        /// <summary>The form of payment id of a booking file or ticket, by code or by the host's number.</summary>
         internal static TypeOfPayment ConvertToTypeOfPayment(string code)
         {
-            switch (Normalize(code))
+            switch (Normalize(code).TrimStart('0'))
             {
-                case "CA": case "CASH": return TypeOfPayment.Cash;
-                case "CK": case "CHECK": return TypeOfPayment.Cheque;
-                case "CC": return TypeOfPayment.CreditCard;
-                case "NR": case "NONREF": return TypeOfPayment.NonRef;
-                case "MS": return TypeOfPayment.Miscellaneous;
-                case "IN": case "INV": return TypeOfPayment.Invoice;
-                case "GR": case "GTR": return TypeOfPayment.GovernmentRequest;
-                case "DB": return TypeOfPayment.DebitCard;
-                case "EX": return TypeOfPayment.Exchange;
-                case "MO": return TypeOfPayment.MoneyOrder;
-                case "TC": return TypeOfPayment.TravelersCheck;
+                case "1": case "CA": case "CASH": return TypeOfPayment.Cash;
+                case "2": case "CK": case "CHECK": return TypeOfPayment.Cheque;
+                case "6": case "CC": return TypeOfPayment.CreditCard;
+                case "3": case "NR": case "NONREF": return TypeOfPayment.NonRef;
+                case "4": case "MS": return TypeOfPayment.Miscellaneous;
+                case "5": case "IN": case "INV": return TypeOfPayment.Invoice;
+                case "7": case "GR": case "GTR": return TypeOfPayment.GovernmentRequest;
+                case "10": case "DB": return TypeOfPayment.DebitCard;
+                case "13": case "EX": return TypeOfPayment.Exchange;
+                case "14": case "MO": return TypeOfPayment.MoneyOrder;
+                case "15": case "TC": return TypeOfPayment.TravelersCheck;
                 case "AR": return TypeOfPayment.AccountsReceivable;
                 case "AG": return TypeOfPayment.Agent;
                 case "BSP": return TypeOfPayment.BSP;
-                case "FF": case "FT": return TypeOfPayment.Freeform;
+                case "99": case "FF": case "FT": return TypeOfPayment.Freeform;
                 default: return TypeOfPayment.Unknown;
             }
         }

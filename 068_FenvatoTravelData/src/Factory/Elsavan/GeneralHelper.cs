@@ -957,7 +957,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             return string.IsNullOrEmpty(dateString) is false && dateString.Length == 8;
         }
 
-        private static FormOfPayment ParseCreditCardFormOfPayment(XmlNode formOfPaymentNode)
+        internal static FormOfPayment ParseCreditCardFormOfPayment(XmlNode formOfPaymentNode)
         {
             FormOfPayment fop = new FormOfPayment();
             fop.TypeOfPayment = EnumHelper.ConvertToTypeOfPayment(formOfPaymentNode.ToString("ID"));
@@ -992,7 +992,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             return fop;
         }
 
-        private static FormOfPayment ParseCheckFormOfPayment(XmlNode formOfPaymentNode)
+        internal static FormOfPayment ParseCheckFormOfPayment(XmlNode formOfPaymentNode)
         {
             FormOfPayment fop = new FormOfPayment();
             fop.TypeOfPayment = EnumHelper.ConvertToTypeOfPayment(formOfPaymentNode.ToString("ID"));
@@ -1018,7 +1018,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             return fop;
         }
 
-        private static FormOfPayment ParseOtherFormOfPayment(XmlNode formOfPaymentNode)
+        internal static FormOfPayment ParseOtherFormOfPayment(XmlNode formOfPaymentNode)
         {
             FormOfPayment fop = new FormOfPayment();
             fop.TypeOfPayment = EnumHelper.ConvertToTypeOfPayment(formOfPaymentNode.ToString("ID"));
