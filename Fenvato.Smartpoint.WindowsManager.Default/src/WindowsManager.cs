@@ -189,9 +189,10 @@ namespace Fenvato.Smartpoint.WindowsManager.Default
             }
         }
 
-        /// <summary>Puts <paramref name="window"/> where its saved location says (nothing when none is saved).</summary>
+        /// <summary>Puts <paramref name="window"/> where the window settings file, as saved now, says (nothing when none is saved).</summary>
         public void RestoreWindowLocations(ISmartpointWindow window)
         {
+            this.LoadWindowLocationsSettings(false);
             XmlElement saved;
             if (window == null || window.SmartWindowID == null || !this.savedLocations.TryGetValue(window.SmartWindowID, out saved))
             {
