@@ -159,7 +159,7 @@ namespace Fenvato.Smartpoint.Helpers
                     return;
                 }
 
-                var communicationFactory = (ITransaction)UIHelper.Instance.CurrentTEControl.Connection.CommunicationFactory;
+                var communicationFactory = (ElsavanDesktopFactory)UIHelper.Instance.CurrentTEControl.Connection.CommunicationFactory;
                 communicationFactory.ClearTransaction();
 
                 // The transaction is cleared first so that nodes left over from earlier requests
