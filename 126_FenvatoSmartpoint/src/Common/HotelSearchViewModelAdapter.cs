@@ -71,8 +71,8 @@ namespace Fenvato.Smartpoint.Common
         {
             string lastHotelAvailabilityUsedCommand = string.Empty;
             // Finds "HA" at a word start, followed by the characters an availability command may
-            // contain. The match ignores case.
-            string regExptocheckHotelAvailabilityCommand = @"\s*\b(HA[A-Z0-9\s,.&*/+\-=\\\[\]-]*)";
+            // contain (the Command group read below). The match ignores case.
+            string regExptocheckHotelAvailabilityCommand = @"\s*\b(?<Command>HA[A-Z0-9\s,.&*/+\-=\\\[\]-]*)";
             Regex regex = new Regex(regExptocheckHotelAvailabilityCommand, RegexOptions.IgnoreCase);
             IEnumerable<string> commandStrings = from c in TEControl.UsedCommands
                                                  where !string.IsNullOrEmpty(c) && c.Trim().Length > 0
