@@ -162,7 +162,7 @@ namespace Fenvato.Smartpoint.Controls.Search.ViewModels
             set
             {
                 this.validationErrorBridge = value;
-                this.OnPropertyChanged("Form");
+                this.OnPropertyChanged("ValidationErrorBridge");
             }
         }
 
