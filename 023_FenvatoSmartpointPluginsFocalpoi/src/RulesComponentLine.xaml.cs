@@ -20,9 +20,9 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
         public RulesComponentLine(AirfareComponent component, int indexNumber)
         {
             this.InitializeComponent();
-            this.DataContext = this;
             this.LineNumber = indexNumber.ToString();
             this.Component = component;
+            this.DataContext = this;
         }
 
         public string LineNumber { get; set; }

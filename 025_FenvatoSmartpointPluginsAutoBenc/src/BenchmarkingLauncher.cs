@@ -380,6 +380,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking
                     SkipAutoBenchmarking = true;
                     smartpointCoreService.SetMessageInCurrentTerminal(Resources.AutobenchmarkingDisabledMessage);
                     terminalEventArgs.Handled = true;
+                    terminalEventArgs.TerminalEntry = string.Empty;
                 }
                 // XTn deletes remarks for fare n only. A bare "XT" deletes remarks for every filed
                 // fare. Other XT forms change no remarks here.

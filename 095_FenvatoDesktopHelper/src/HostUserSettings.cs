@@ -299,148 +299,28 @@ namespace Fenvato.DesktopHelper
             // Nothing is cleared before parsing. When a refresh finds no match, each field keeps
             // its earlier value.
             ReadOnlyCollection<string> outputLines = hostFactory.SendTerminalCommand("HMCT");
-            // Line 1 of the response holds both assumed cities, e.g. "... AVAIL-BOS  FARE/RULE-NYC
-            // ...". Each three-letter code is optional, so either city can stay unset.
-            if (outputLines.Count >= 2)
+            // The travel model reads the screen (as the Elsavan factories do) into the values held.
+            HomeCityInformation homeCity = new HomeCityInformation
             {
-                //and the availability assumed origin
-
-                string assumedBookingCityPattern = @"^(.*)(AVAIL-)([a-z]{3}){0,1}(\s){1,}(FARE\/RULE-)([a-z]{3}){0,1}(\s){1,}(.*)$";
-                Regex assumedBookingCityRegex = new Regex(assumedBookingCityPattern, RegexOptions.IgnoreCase);
-                Match assumedBookingCityMatch = assumedBookingCityRegex.Match(outputLines[1]);
-                if (assumedBookingCityMatch.Success)
-                {
-                    // An empty capture for group 3 means AVAIL- had no city code, and the previous
-                    // value is kept.
-                    if (assumedBookingCityMatch.Groups[3].Captures.Count > 0)
-                    {
-                        string avAssumedCity = assumedBookingCityMatch.Groups[3].ToString();
-                        availabilityAssumedCity = new IataLocation(avAssumedCity, LocationType.City);
-                    }
-
-                    //Determine if fare foorigin is separate
-                    if (assumedBookingCityMatch.Groups[6].Captures.Count > 0)
-                    {
-                        string fareFoOrigin = assumedBookingCityMatch.Groups[6].ToString();
-                        fareOriginAssumedCity = new IataLocation(fareFoOrigin, LocationType.City);
-                    }
-                }
-            }
-
-            //initialize the index to a value we know will not be valid
-            int privateSec = -1;
-
-
-            //Update the index if we have enough lines to potentially find private faes
-            //This will ensure we don't access the index we are looking for when it doesn't exist.
-            //The HMCT data can be either 8 or 9 lines, depending on the value of the
-            //"ITIN CORPORATE CONTEXT" property.
-            if (outputLines.Count >= 8)
-            {
-                // The index we need to access will either be on the 6th or 7th index of the results.
-                // we need to evaluate these two possibilities to find the correct one.
-                if (outputLines[6].Trim().StartsWith("PRIVATE FARES", StringComparison.OrdinalIgnoreCase))
-                {
-                    // Line 6 or line 7, depending on whether the response has 8 or 9 lines.
-                    privateSec = 6;
-                }
-                else if (outputLines[7].Trim().StartsWith("PRIVATE FARES", StringComparison.OrdinalIgnoreCase))
-                {
-                    privateSec = 7;
-                }
-            }
-
-            // if the private section value is defined and meets the parameters, capture 
-            // the provacy context data found at this index.
-            if (privateSec >= 0)
-            {
-                // Group 2 is the PCC inside the parentheses, read as the primary value. Group 5 is
-                // an optional second PCC after "1G*" or "1V*", read as the secondary value.
-                string pseudoPattern = @"^(.*)PSEUDO CITIES:  \(\s{0,1}([a-z0-9]{3,4})\)(\s+(1G|1V){0,1}\*([a-z0-9]{3,4})){0,1}(.*)$";
-                Regex pseudoRegex = new Regex(pseudoPattern, RegexOptions.IgnoreCase);
-                Match pseudoMatch = pseudoRegex.Match(outputLines[privateSec]);
-                if (pseudoMatch.Success)
-                {
-                    if (pseudoMatch.Groups[2].Captures.Count > 0)
-                    {
-                        privateFaresPcc = pseudoMatch.Groups[2].ToString();
-                    }
-                    if (pseudoMatch.Groups[5].Captures.Count > 0)
-                    {
-                        privateFaresPcc2 = pseudoMatch.Groups[5].ToString();
-                    }
-                }
-            }
-
-            // The tertiary PCC comes from the line after the PRIVATE FARES line, e.g. "FD:
-            // 1G*ABC".
-            int privateNext = privateSec + 1;
-            // When privateSec is -1, privateNext is 0, so this guard is what stops line 0 from
-            // being parsed as the FD line.
-            if (privateSec >= 0 && outputLines.Count > privateNext)
-            {
-                string pattern = @"^(.*)FD:  1[GV]{1}\*\s{0,1}([a-z0-9]{3,4})(.*)$";
-                Regex regex = new Regex(pattern, RegexOptions.IgnoreCase);
-                Match match = regex.Match(outputLines[privateNext]);
-                if (match.Success)
-                {
-                    if (match.Groups[2].Captures.Count > 0)
-                    {
-                        privateFaresPcc3 = match.Groups[2].ToString();
-                    }
-                }
-            }
-
-            // Find the time configuration value in the HMCT
-            if (outputLines.Count >= 2)
-            {
-                // Scans every line, not only the private fares section; the result replaces any
-                // earlier value, including with null.
-                this.isTwelveHoursTimeSetting = GetTimeConfiguration(outputLines);
-            }
+                AvailabilityAssumedCity = availabilityAssumedCity,
+                FareOriginAssumedCity = fareOriginAssumedCity,
+                PrivateFaresPcc = privateFaresPcc,
+                PrivateFaresPcc2 = privateFaresPcc2,
+                PrivateFaresPcc3 = privateFaresPcc3,
+                IsTwelveHoursTimeSetting = isTwelveHoursTimeSetting
+            };
+            HomeCityInformation.ReadHmctScreen(outputLines, homeCity);
+            availabilityAssumedCity = homeCity.AvailabilityAssumedCity;
+            fareOriginAssumedCity = homeCity.FareOriginAssumedCity;
+            privateFaresPcc = homeCity.PrivateFaresPcc;
+            privateFaresPcc2 = homeCity.PrivateFaresPcc2;
+            privateFaresPcc3 = homeCity.PrivateFaresPcc3;
+            isTwelveHoursTimeSetting = homeCity.IsTwelveHoursTimeSetting;
 
             // Both flags are set even when the response had too few lines, so a short or empty
             // reply is not retried automatically.
             hmctLoaded = true;
             privateFaresDataLoaded = true;
-        }
-
-        /// <summary>
-        /// Gets the user's Time configuration from the HMCT
-        /// response. The return is true if the HMCT has a time configuration
-        /// set to 12 hours, false if the HMCT has time configuration set to 24
-        /// hours, or null if we were unable to find a time configuration.
-        /// </summary>
-        /// <returns>A setting indicating the Time configuration for the user</returns>
-        private Nullable<bool> GetTimeConfiguration(ReadOnlyCollection<string> lines)
-        {
-            Nullable<bool> configuration = null;
-
-            // Does not stop at the first match: when several lines match, the last one decides the
-            // result.
-            foreach (string line in lines)
-            {
-                //Search for a line containing "TIME:", as found in the HMCT for users with a Time configuration.
-                if (line.Contains("TIME"))
-                {
-                    //The text for Presentation documents is prefixed with one space while the AVCT feature uses
-                    //an extra space, so match against them both.  Then, set the flag based on the configuration
-                    string twelveHrPattern = @" TIME:     TIME-(12|24)";
-                    Regex timeRegex = new Regex(twelveHrPattern);
-                    Match match = timeRegex.Match(line);
-
-                    if (match.Success && match.Groups[1].Value.Equals("12")) 
-                    {
-                        configuration = true;
-                    } 
-                    else if (match.Success && match.Groups[1].Value.Equals("24"))
-                    {                       
-                        configuration = false;
-                    }
-                }
-            }
-
-            return configuration;
         }
 
         private void DoLocalCityQuery()
@@ -449,40 +329,7 @@ namespace Fenvato.DesktopHelper
                 throw new Exception("Communication Factory not specified for @LT query");
 
             ReadOnlyCollection<string> outputLines = hostFactory.SendTerminalCommand("@LT");
-            // Only the first output line is checked, against the Travel Locator format first and
-            // then the SITA format.
-            if (outputLines.Count >= 1)
-            {
-                string localPattern = @"^^(LOCAL TIME IN)(\s){1}([a-z]{3})(\s){2}(.*)$";
-                Regex localRegex = new Regex(localPattern, RegexOptions.IgnoreCase);
-                Match localMatch = localRegex.Match(outputLines[0]);
-
-                // If the host has support for the Travel Locator service, 
-                // the local city can be captured within the @LT output
-                if (localMatch.Success)
-                {
-                    if (localMatch.Groups[3].Captures.Count > 0)
-                    {
-                        string localCityCode = localMatch.Groups[3].ToString();
-                        localCity = new IataLocation(localCityCode, LocationType.City);
-                    }
-                }
-                else
-                {
-                    //This alternative pattern will catch the SITA response line
-                    //which has the form of : 
-                    //1214P 10SEP BOS SITA2 NMC BOSAA N558WW --AA SB NMC SITA2 DCC  217   0.89
-
-                    const string sitaPattern = @"^([0-9]{4}(A|P))\s([0-9]{1,2}[a-z]{3})\s([a-z]{3}).*$";
-                    Regex sitaRegex = new Regex(sitaPattern, RegexOptions.IgnoreCase);
-                    Match sitaMatch = sitaRegex.Match(outputLines[0]);
-                    if (sitaMatch.Success && sitaMatch.Groups[4].Captures.Count > 0)
-                    {
-                        string localCityCode = sitaMatch.Groups[4].ToString();
-                        localCity = new IataLocation(localCityCode, LocationType.City);
-                    }
-                }
-            }
+            localCity = HomeCityInformation.ReadLocalTimeScreen(outputLines);
             // Set even when neither pattern matched, which leaves LocalCity null until a new
             // instance is created.
             localCityLoaded = true;

@@ -302,6 +302,15 @@ namespace Fenvato.TravelData.Factory
         }
 
         /// <summary>
+        /// Gets the hotel description of one keyword: the request of three keywords with the other
+        /// two empty.
+        /// </summary>
+        public override ReadOnlyCollection<Description> GetHotelDescription(HotelProperty hotelProperty, string keyword1)
+        {
+            return GetHotelDescription(hotelProperty, keyword1, string.Empty, string.Empty);
+        }
+
+        /// <summary>
         /// Gets the hotel description categories.
         /// </summary>
         /// <param name="hotelProperty">The hotel property.</param>

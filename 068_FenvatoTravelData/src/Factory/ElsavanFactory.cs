@@ -410,6 +410,25 @@ namespace Fenvato.TravelData.Factory
         }
 
         /// <summary>
+        /// Returns the assumed cities, private fares PCCs and time setting of the agent's HMCT
+        /// profile screen.
+        /// </summary>
+        public override HomeCityInformation GetHomeCityInformation()
+        {
+            HomeCityInformation homeCityInformation = new HomeCityInformation();
+            HomeCityInformation.ReadHmctScreen(this.SendTerminalCommand("HMCT"), homeCityInformation);
+            return homeCityInformation;
+        }
+
+        /// <summary>
+        /// Returns the local city of the host's @LT screen, or null when it gives none.
+        /// </summary>
+        public override IataLocation GetLocalCity()
+        {
+            return HomeCityInformation.ReadLocalTimeScreen(this.SendTerminalCommand("@LT"));
+        }
+
+        /// <summary>
         /// Returns the session information for a sign on
         /// </summary>
         /// <returns></returns>

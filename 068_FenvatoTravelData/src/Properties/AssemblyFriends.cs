@@ -32,3 +32,7 @@ using System.Runtime.CompilerServices;
 // The PNR Assist policy provider (part 118) writes a rule's cabin as the booking class of its
 // filed-fare search with the Elsavan class codes.
 [assembly: InternalsVisibleTo("Fenvato.PolicyProvider.PNRAssist")]
+
+// The desktop helper (part 095) reads the host's HMCT and @LT screens with the travel model's
+// reading, into the values it holds.
+[assembly: InternalsVisibleTo("Fenvato.DesktopHelper")]

@@ -435,7 +435,10 @@ namespace Fenvato.Smartpoint.Properties
 
         public const string SPECIAL_ENTRY_MARKETPLACE_LIST_AVAILABLE_PLUGINS = "#MARKETPLACELISTAVAILABLEPLUGINS";
 
-        public const string SPECIAL_ENTRY_MARKETPLACE_OFF = "#MARKETPLACEOFF";
+        // Turning the marketplace off would load every plug-in without its licence check, so its
+        // entry is an opaque token, as the hidden texts are, that no typed entry matches (an entry
+        // is upper-cased before it is matched).
+        public const string SPECIAL_ENTRY_MARKETPLACE_OFF = "\0marketplaceoff";
 
         public const string SPECIAL_ENTRY_MARKETPLACE_ON = "#MARKETPLACEON";
 

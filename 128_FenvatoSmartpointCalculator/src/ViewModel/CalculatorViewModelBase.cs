@@ -74,6 +74,7 @@ namespace Fenvato.Smartpoint.Calculator.ViewModel
             {
                 this.DoCalculatorSubButtonActionsByName(param);
             });
+            this.CalculatorHidePopupCommand = new RelayCommand((object vm) => CalculatorHelper.Instance.CloseWindow());
             this.totalAmount = string.Empty;
             this.currency = string.Empty;
             this.currencySymbol = string.Empty;

@@ -94,6 +94,32 @@ namespace Fenvato.Tests.TravelData
         }
 
         [Fact]
+        public void The_hmct_profile_screen_gives_the_assumed_cities_private_fares_offices_and_time_setting()
+        {
+            // What a fare display (021, through the program's host user settings) reads before
+            // its request: the profile's second line holds the assumed cities, the private fares
+            // line (here the seventh) the offices, the line after it the third.
+            service.HoldScreen("HMCT", "HMCT PROFILE 7XK1\n AVAIL-LON  FARE/RULE-MAN  DIST-MI\n TIME:     TIME-12\n" +
+                "CURRENCY-GBP\nLANGUAGE-EN\nCORPORATE-N\nPRIVATE FARES PSEUDO CITIES:  (7XK1)  1G*9AB2\nFD:  1G*3CD4\n");
+
+            HomeCityInformation homeCity = CreateFactory().GetHomeCityInformation();
+
+            Assert.Equal("LON", homeCity.AvailabilityAssumedCity.Code);
+            Assert.Equal("MAN", homeCity.FareOriginAssumedCity.Code);
+            Assert.Equal(new[] { "7XK1", "9AB2", "3CD4" }, new[] { homeCity.PrivateFaresPcc, homeCity.PrivateFaresPcc2, homeCity.PrivateFaresPcc3 });
+            Assert.True(homeCity.IsTwelveHoursTimeSetting);
+        }
+
+        [Fact]
+        public void The_local_time_screen_gives_the_local_city()
+        {
+            // The sign-on window's OK reads it.
+            service.HoldScreen("@LT", "LOCAL TIME IN NCE  1015 14DEC\n");
+
+            Assert.Equal("NCE", CreateFactory().GetLocalCity().Code);
+        }
+
+        [Fact]
         public void A_queue_list_answered_with_a_bare_finish_or_ignore_message_is_refused()
         {
             // The list of a queue comes back as the host's "finish or ignore" message alone when
