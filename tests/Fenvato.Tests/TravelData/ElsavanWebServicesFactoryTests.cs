@@ -70,13 +70,15 @@ namespace Fenvato.Tests.TravelData
         public void A_booking_answer_gives_its_payment_filed_fare_service_segment_and_ticket_ssr()
         {
             // What the EMD generator (099) reads: the form of payment, the filed fares with their
-            // payments, the SVC segment and the passenger's ticket number SSR.
+            // payments and passengers, the SVC segment and the passenger's ticket number SSR.
             string answer = BookingAnswer.Replace("</PNRBFRetrieve>",
                 "<NonAirSeg><SegNum>3</SegNum><Status>HK</Status><Type>SVC</Type><Vnd>ZZ</Vnd><Dt>20300620</Dt><StartPt>JFK</StartPt><NumPersons>1</NumPersons><Text>ZZ HK1 JFK 20JUN-/D/992/NM-1SMITH/JOHN MR/TICKET AMENDMENT FEE</Text></NonAirSeg>" +
                 "<ProgramaticSSR><GFAXNum>1</GFAXNum><SSRCode>TKNE</SSRCode><Status>HK</Status><AirV>ZZ</AirV><SegNum>1</SegNum><AbsNameNum>1</AbsNameNum><Text>1251234567890C1</Text></ProgramaticSSR>" +
                 "<CreditCardFOP><ID>6</ID><Vnd>VI</Vnd><Acct>4111111111111111</Acct><ExpDt>1230</ExpDt></CreditCardFOP></PNRBFRetrieve>" +
                 "<DocProdDisplayStoredQuote><FareNumInfo><FareNumAry><FareNum>1</FareNum></FareNumAry></FareNumInfo>" +
                 "<GenQuoteDetails><BaseFareAmt>50000</BaseFareAmt><BaseDecPos>2</BaseDecPos><BaseFareCurrency>GBP</BaseFareCurrency><TotAmt>62000</TotAmt><TotDecPos>2</TotDecPos><TotCurrency>GBP</TotCurrency></GenQuoteDetails>" +
+                "<AssocSegs><SegNumAry><SegNum>1</SegNum></SegNumAry></AssocSegs>" +
+                "<AgntEnteredPsgrDescInfo><AgntEnteredPsgrDesc>ADT</AgntEnteredPsgrDesc><ApplesToAry><AppliesTo><AbsNameNum>1</AbsNameNum></AppliesTo></ApplesToAry></AgntEnteredPsgrDescInfo>" +
                 "<OtherFOP><ID>1</ID></OtherFOP></DocProdDisplayStoredQuote>");
             service.Hold("PNRBFManagement_59", "ABC123", answer);
 
@@ -84,6 +86,11 @@ namespace Fenvato.Tests.TravelData
 
             Assert.Equal(TypeOfPayment.CreditCard, bookingFile.FormOfPayment.TypeOfPayment);
             Assert.Equal(TypeOfPayment.Cash, bookingFile.FiledFares.Single().FormOfPayments.Single().TypeOfPayment);
+            // The filed fare display (016) looks each quote passenger up by number and shows the
+            // booking's names and segments.
+            AirFiledFarePassenger farePassenger = bookingFile.FiledFares.Single().AdditionalPassengerInformation.Single();
+            Assert.Equal("1 SMITH/JOHN", farePassenger.Passenger.PassengerNumber + " " + farePassenger.Passenger.LastName + "/" + farePassenger.Passenger.FirstName);
+            Assert.Same(bookingFile.AirSegments[0], bookingFile.FiledFares.Single().Segments.Single());
             OtherSegment svc = Assert.IsType<OtherSegment>(bookingFile.Segments.Single(s => s.SegmentNumber == 3));
             Assert.Equal(SegmentType.SpecialService, svc.SegmentType);
             Assert.Contains("/NM-1SMITH/JOHN MR/", svc.Description);

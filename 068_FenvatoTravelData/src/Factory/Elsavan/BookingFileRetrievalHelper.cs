@@ -113,6 +113,18 @@ namespace Fenvato.TravelData.Factory.Elsavan
             foreach (AirFiledFareQuote filedFare in FaresHelper.SetFiledFareDetails(response))
             {
                 filedFare.FormOfPayments = farePayments.AsReadOnly();
+                // A quote names its segments and passengers by number: they are the booking's.
+                filedFare.SegmentList.AddRange(bookingFile.SegmentList.Where(s => filedFare.SegmentNumbersList.Contains(s.SegmentNumber)));
+                foreach (Person person in filedFare.Passengers.Concat(filedFare.Fares.SelectMany(f => f.Passengers)))
+                {
+                    Person named = bookingFile.PassengerList.FirstOrDefault(p => p.PassengerNumber == person.PassengerNumber);
+                    if (named != null)
+                    {
+                        person.LastName = named.LastName;
+                        person.FirstName = named.FirstName;
+                    }
+                }
+
                 bookingFile.FiledFares.Add(filedFare);
             }
 

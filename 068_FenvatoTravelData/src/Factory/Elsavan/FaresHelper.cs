@@ -1654,6 +1654,11 @@ namespace Fenvato.TravelData.Factory.Elsavan
                             passengerTypeNode = passengerTypeNode.SpecificSibling("AgntEnteredPsgrDescInfo", "FareNumInfo");
                         }
 
+                        // Each passenger of the quote, as the filed fare displays and the OB fee
+                        // details look them up by number; the guarantee code is none of the parts
+                        // read here, so it stays empty.
+                        af.AdditionalPassengerInformation = af.Passengers.Select(p => new AirFiledFarePassenger { Passenger = p, FareGuaranteeCode = string.Empty }).ToList().AsReadOnly();
+
                         if (endorsementNode != null)
                         {
                             af.EndorsementLine1 = endorsementNode.ToString("Endors1");

@@ -26,7 +26,7 @@ namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
     }
 
     /// <summary>
-    /// Lists every special entry the terminal accepts.
+    /// Lists every special entry the terminal accepts (typed with '#'; not the opaque tokens).
     /// </summary>
     internal class ShowMenuItemsSpecialEntry : ISpecialEntry
     {
@@ -37,6 +37,7 @@ namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
             foreach (string entry in typeof(NonLocalizableResources).GetFields(BindingFlags.Public | BindingFlags.Static)
                 .Where(f => f.IsLiteral && f.Name.StartsWith("SPECIAL_ENTRY_", StringComparison.Ordinal))
                 .Select(f => (string)f.GetRawConstantValue())
+                .Where(v => v.StartsWith("#", StringComparison.Ordinal))
                 .OrderBy(v => v, StringComparer.Ordinal))
             {
                 text.AppendLine(entry);

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -10,7 +12,8 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
     /// <summary>
     /// The PNR viewer's document: one paragraph for each part its CurrentPnrScreenVM builds (header,
     /// record locator, agency, buttons, passengers, segments, notepads, global booking,
-    /// postscript). The paragraphs follow the view model when it replaces a part.
+    /// postscript) and, after the buttons, a PnrSectionLine for each section of its section
+    /// buttons. The document follows the view model when it replaces a part or the sections.
     /// </summary>
     public class CurrentPnrScreen : FlowDocument
     {
@@ -22,6 +25,10 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
         };
 
         private CurrentPnrScreenVM viewModel;
+
+        private INotifyCollectionChanged sections;
+
+        private bool buildPending;
 
         public CurrentPnrScreen()
         {
@@ -50,21 +57,57 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
             {
                 this.Build();
             }
+            else if (e.PropertyName == "ListButtonsControls")
+            {
+                this.SectionsChanged(sender, null);
+            }
+        }
+
+        /// <summary>
+        /// The view model adds its sections one by one while it loads a booking: the document is
+        /// built once after them, outside the collection's change.
+        /// </summary>
+        private void SectionsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (!this.buildPending)
+            {
+                this.buildPending = true;
+                this.Dispatcher.BeginInvoke(new System.Action(() =>
+                {
+                    this.buildPending = false;
+                    this.Build();
+                }));
+            }
         }
 
         private void Build()
         {
-            // Each span can have one parent only, so the old paragraphs are emptied first.
-            foreach (Block block in this.Blocks)
+            // Each span can have one parent only, so the old paragraphs and section lines are
+            // emptied first (a section line let go of its model no longer takes its span).
+            foreach (Block block in new List<Block>(this.Blocks))
             {
                 var paragraph = block as Paragraph;
                 if (paragraph != null)
                 {
                     paragraph.Inlines.Clear();
                 }
+
+                var sectionLine = block as PnrSectionLine;
+                if (sectionLine != null)
+                {
+                    sectionLine.DataContext = null;
+                    BindingOperations.ClearBinding(sectionLine.SpanSection, SpanControl.SpanProperty);
+                    sectionLine.SpanSection.Inlines.Clear();
+                }
             }
 
             this.Blocks.Clear();
+            if (this.sections != null)
+            {
+                this.sections.CollectionChanged -= this.SectionsChanged;
+                this.sections = null;
+            }
+
             if (this.viewModel == null)
             {
                 return;
@@ -83,13 +126,24 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
 
                     this.Blocks.Add(new Paragraph(span));
                 }
+
+                if (part == "MiddleCartParagraph" && this.viewModel.ListButtonsControls != null)
+                {
+                    foreach (PnrSectionModel section in this.viewModel.ListButtonsControls)
+                    {
+                        this.Blocks.Add(new PnrSectionLine { DataContext = section });
+                    }
+
+                    this.sections = this.viewModel.ListButtonsControls;
+                    this.sections.CollectionChanged += this.SectionsChanged;
+                }
             }
         }
     }
 
     /// <summary>
     /// The section buttons of the PNR viewer (CurrentPnrScreenVM.ListButtonsControls); a button
-    /// shows or hides its section.
+    /// opens or closes its section.
     /// </summary>
     public class PnrSectionButtons : InlineUIContainer
     {
@@ -98,7 +152,8 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
             var buttonFactory = new FrameworkElementFactory(typeof(Button));
             buttonFactory.SetBinding(ContentControl.ContentProperty, new Binding("CommandButtonText"));
             buttonFactory.SetBinding(FrameworkElement.ToolTipProperty, new Binding("CommandButtonTooltip"));
-            buttonFactory.SetBinding(UIElement.VisibilityProperty, new Binding("PnrControlVisible") { Converter = new BooleanToVisibilityConverter() });
+            // An open section's button is red, a closed one's blue (the model's style).
+            buttonFactory.SetBinding(FrameworkElement.StyleProperty, new Binding("PnrButtonStyle"));
             buttonFactory.SetValue(FrameworkElement.MarginProperty, new Thickness(2));
             buttonFactory.AddHandler(Button.ClickEvent, new RoutedEventHandler(this.SectionButtonClick));
 
