@@ -18,8 +18,6 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
 		public DecodeSection(bool showOrigin, bool showDestination, bool showAirline, bool showFlightDetails, bool showAircraft)
 		{
             InitializeComponent();
-            // Bindings in the XAML resolve against this object's own properties.
-            this.DataContext = this;
 
             if (!showOrigin)
                 Inlines.Remove(this.OriginAirport);
@@ -43,7 +41,13 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
 		/// </summary>
 		public TravelData.AirSegment Segment
         {
-            set { this.airSegment = value; }
+            set
+            {
+                this.airSegment = value;
+                // Bindings in the XAML resolve against this object's own properties; the caller
+                // sets the segment after construction, so they are joined only once it is here.
+                this.DataContext = this;
+            }
 		}
 
 		public string Origin

@@ -6,9 +6,6 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability {
         private Fenvato.TravelData.HotelProperty property;
         public DecodeSection(bool showVendorDecode, bool showCurrencyDecode) {
             InitializeComponent();
-            // The control is its own binding source, so the Runs read Vendor and Currency from
-            // this instance.
-            DataContext = this;
             if (!showVendorDecode) {
                 // Removing the span drops both its Run and its LineBreak, leaving no blank line.
                 Inlines.Remove(VendorName);
@@ -27,7 +24,12 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability {
         /// Currency.
         /// </summary>
         public Fenvato.TravelData.HotelProperty Property {
-            set { property = value; }
+            set {
+                property = value;
+                // The control is its own binding source, so the Runs read Vendor and Currency from
+                // this instance; the caller sets Property after construction, hence here.
+                DataContext = this;
+            }
         }
 
         public String Vendor {

@@ -14,13 +14,12 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
         private HotelProperty property;
 
         /// <summary>
-        /// DataContext is set before VendorName is removed; without the vendor flag the section
-        /// stays empty.
+        /// Without the vendor flag VendorName is removed and the section stays empty; DataContext
+        /// is set by the Property setter.
         /// </summary>
         public HotelIndexDecodeSection(bool showVendorDecode)
         {
             this.InitializeComponent();
-            this.DataContext = this;
             if(!showVendorDecode) {
                 Inlines.Remove(VendorName);
             }
@@ -33,6 +32,8 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
         public HotelProperty Property {
             set {
                 property = value;
+                // The caller sets Property after construction, so the bindings are joined here.
+                this.DataContext = this;
             }
         }
 

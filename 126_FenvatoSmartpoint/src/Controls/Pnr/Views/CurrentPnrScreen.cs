@@ -30,6 +30,8 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
 
         private bool buildPending;
 
+        private readonly List<Block> ownBlocks = new List<Block>();
+
         public CurrentPnrScreen()
         {
             this.DataContextChanged += (s, e) => this.Attach(e.NewValue as CurrentPnrScreenVM);
@@ -82,9 +84,12 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
 
         private void Build()
         {
-            // Each span can have one parent only, so the old paragraphs and section lines are
-            // emptied first (a section line let go of its model no longer takes its span).
-            foreach (Block block in new List<Block>(this.Blocks))
+            // Only the blocks built here are replaced: a document shown in a terminal also holds the
+            // terminal's start-of-message paragraphs, which stay, and the new blocks take the old
+            // ones' place. Each span can have one parent only, so the old paragraphs and section
+            // lines are emptied first (a section line let go of its model no longer takes its span).
+            Block next = this.ownBlocks.Count > 0 ? this.ownBlocks[this.ownBlocks.Count - 1].NextBlock : null;
+            foreach (Block block in this.ownBlocks)
             {
                 var paragraph = block as Paragraph;
                 if (paragraph != null)
@@ -95,13 +100,19 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
                 var sectionLine = block as PnrSectionLine;
                 if (sectionLine != null)
                 {
+                    sectionLine.buttonSection.Visibility = Visibility.Hidden;
                     sectionLine.DataContext = null;
                     BindingOperations.ClearBinding(sectionLine.SpanSection, SpanControl.SpanProperty);
                     sectionLine.SpanSection.Inlines.Clear();
                 }
+
+                if (block.Parent == this)
+                {
+                    this.Blocks.Remove(block);
+                }
             }
 
-            this.Blocks.Clear();
+            this.ownBlocks.Clear();
             if (this.sections != null)
             {
                 this.sections.CollectionChanged -= this.SectionsChanged;
@@ -124,20 +135,34 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
                         parent.Inlines.Remove(span);
                     }
 
-                    this.Blocks.Add(new Paragraph(span));
+                    this.Add(new Paragraph(span), next);
                 }
 
                 if (part == "MiddleCartParagraph" && this.viewModel.ListButtonsControls != null)
                 {
                     foreach (PnrSectionModel section in this.viewModel.ListButtonsControls)
                     {
-                        this.Blocks.Add(new PnrSectionLine { DataContext = section });
+                        this.Add(new PnrSectionLine { DataContext = section }, next);
                     }
 
                     this.sections = this.viewModel.ListButtonsControls;
                     this.sections.CollectionChanged += this.SectionsChanged;
                 }
             }
+        }
+
+        private void Add(Block block, Block next)
+        {
+            if (next != null && next.Parent == this)
+            {
+                this.Blocks.InsertBefore(next, block);
+            }
+            else
+            {
+                this.Blocks.Add(block);
+            }
+
+            this.ownBlocks.Add(block);
         }
     }
 
