@@ -29,7 +29,6 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
         public SegmentLine(FareRelatedSegment segment, FareConstruction construction, string PTC, bool showFareBasisLinks)
         {
             InitializeComponent();
-            this.DataContext = this;
             this.RelatedSegment = segment;
             this.fareConstruction = construction;
             this.ptc = PTC;
@@ -37,6 +36,8 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
             FormatBaggageAllowance();
             FormatNotValidBeforeDate();
             FormatNotValidAfterDate();
+            // Set after the display fields, so that the markup's bindings read them filled.
+            this.DataContext = this;
 
             // With links disabled the hyperlink is swapped for plain text, so no fare search can
             // be started from this line.

@@ -21,12 +21,14 @@ namespace Fenvato.Smartpoint.Plugins.FareFinder
         public FareFinderForm(AirfareSearch fareSearch)
         {
             InitializeComponent();
-            // The OneWay bindings in the XAML read StartDate and AirVendor1-3 from this control.
-            this.DataContext = this;
             SearchCriteria = fareSearch;
             FormatStartDate();
             FormatAirVendors();
             FormatPassengerTypeCode();
+            // The OneWay bindings in the XAML read SearchCriteria's origin, destination and fare
+            // basis, StartDate and AirVendor1-3 from this control; none of them raises a change,
+            // so the context is set once they are all assigned.
+            this.DataContext = this;
             // Takes the grid's fixed 320x250 size. FareFinder reads this to size its window.
             this.Width = GridContainer.Width;
             this.Height = GridContainer.Height;

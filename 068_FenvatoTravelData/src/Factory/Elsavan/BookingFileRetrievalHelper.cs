@@ -115,6 +115,11 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 filedFare.FormOfPayments = farePayments.AsReadOnly();
                 // A quote names its segments and passengers by number: they are the booking's.
                 filedFare.SegmentList.AddRange(bookingFile.SegmentList.Where(s => filedFare.SegmentNumbersList.Contains(s.SegmentNumber)));
+                foreach (AirFiledFareSegment fareSegment in filedFare.Fares.SelectMany(f => f.SegmentInformation).Where(f => f.RelativeSegmentNumber > 0 && f.RelativeSegmentNumber <= filedFare.SegmentNumbersList.Count))
+                {
+                    fareSegment.SegmentNumber = filedFare.SegmentNumbersList[fareSegment.RelativeSegmentNumber - 1];
+                }
+
                 foreach (Person person in filedFare.Passengers.Concat(filedFare.Fares.SelectMany(f => f.Passengers)))
                 {
                     Person named = bookingFile.PassengerList.FirstOrDefault(p => p.PassengerNumber == person.PassengerNumber);

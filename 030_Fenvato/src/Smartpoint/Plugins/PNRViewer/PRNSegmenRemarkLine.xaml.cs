@@ -44,7 +44,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
 
             this.StartDateTime = Common.formatedDate(this.SegmentProperty.StartDateTime);
 
-            this.DataContext = this;
+            // The DataContext is set at the end of formatValues, which the screen calls right
+            // after this constructor, so the bindings read the values it fills.
         }
         #endregion //Constructor
 
@@ -120,6 +121,9 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
 
                     break;
             }
+
+            // Set here, after the values above, because none of them raises change notification.
+            this.DataContext = this;
         }
         #endregion
     }

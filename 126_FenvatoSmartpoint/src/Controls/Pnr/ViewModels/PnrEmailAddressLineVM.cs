@@ -112,7 +112,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         /// <summary>
         /// Backing field for NumberVisible attribute
         /// </summary>
-        private bool numberVisible;
+        private bool numberVisible = true;
 
         /// <summary>
         /// Gets or sets if the number is visible
@@ -135,7 +135,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         /// <summary>
         /// Backing field for FromLinkVisible attribute
         /// </summary>
-        private bool fromLinkVisible;
+        private bool fromLinkVisible = true;
 
         /// <summary>
         /// Gets or sets  FromLinkVisible attribute
@@ -156,7 +156,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         /// <summary>
         /// Backing field for ToSmartRunVisible attribute
         /// </summary>
-        private bool toSmartRunVisible;
+        private bool toSmartRunVisible = true;
 
         /// <summary>
         /// Gets or sets ToSmartRunVisible attribute
@@ -177,7 +177,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
         /// <summary>
         /// Backing field for NumberLinkVisible attribute
         /// </summary>
-        private bool numberLinkVisible;
+        private bool numberLinkVisible = true;
 
         /// <summary>
         /// Gets or sets NumberLinkVisible attribute
