@@ -68,11 +68,11 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
             this.ParentScreen = null;
             this.PreviousScreen = null;
 
-            // set the context
-            this.DataContext = this;
             // Hotel stays null until the description call succeeds; on failure the screen keeps no
             // hotel and the header is left unset.
             this.AddLines(hotelPropertyId, checkInDate, checkOutDate);
+            // set the context
+            this.DataContext = this;
             LoadBackLinkText();
 
 
