@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -12,8 +13,9 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
     /// <summary>
     /// The PNR viewer's document: one paragraph for each part its CurrentPnrScreenVM builds (header,
     /// record locator, agency, buttons, passengers, segments, notepads, global booking,
-    /// postscript) and, after the buttons, a PnrSectionLine for each section of its section
-    /// buttons. The document follows the view model when it replaces a part or the sections.
+    /// postscript) whose flags show it and, after the buttons, a PnrSectionLine for each section of
+    /// its section buttons. The document follows the view model when it replaces a part, a flag
+    /// or the sections.
     /// </summary>
     public class CurrentPnrScreen : FlowDocument
     {
@@ -22,6 +24,25 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
             "HeaderParagraph", "RecordLocation", "SpanAgency", "TopParagraph", "TopCartParagraph",
             "SpanPassengersLines", "SpanSegmentsLines", "MiddleParagraph", "MiddleCartParagraph",
             "SpanNotepadRemarks", "NotepadsParagraph", "SpanGlobalBooking", "SpanPostScript"
+        };
+
+        /// <summary>
+        /// The view model's flags that show a part: a part is left out while one of them is false
+        /// (one row of section buttons, top or middle, with its shopping cart button; no header
+        /// without a record locator, no segments, no postscript when the booking has none).
+        /// </summary>
+        private static readonly Dictionary<string, string[]> Flags = new Dictionary<string, string[]>
+        {
+            { "HeaderParagraph", new[] { "HeaderParagraphVisible" } },
+            { "RecordLocation", new[] { "HeaderParagraphVisible" } },
+            { "SpanAgency", new[] { "HeaderParagraphVisible", "SpanAgencyVisible" } },
+            { "TopParagraph", new[] { "TopParagraphVisible" } },
+            { "TopCartParagraph", new[] { "TopParagraphVisible" } },
+            { "SpanSegmentsLines", new[] { "SegmentsParagraphVisible" } },
+            { "MiddleParagraph", new[] { "MiddleParagraphVisible" } },
+            { "MiddleCartParagraph", new[] { "MiddleParagraphVisible" } },
+            { "SpanGlobalBooking", new[] { "HeaderParagraphVisible", "SpanGlobalBookingVisible" } },
+            { "SpanPostScript", new[] { "PostScriptParagraphVisible" } }
         };
 
         private CurrentPnrScreenVM viewModel;
@@ -59,15 +80,15 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
             {
                 this.Build();
             }
-            else if (e.PropertyName == "ListButtonsControls")
+            else if (e.PropertyName == "ListButtonsControls" || Flags.Values.Any(flags => flags.Contains(e.PropertyName)))
             {
                 this.SectionsChanged(sender, null);
             }
         }
 
         /// <summary>
-        /// The view model adds its sections one by one while it loads a booking: the document is
-        /// built once after them, outside the collection's change.
+        /// The view model adds its sections one by one and sets its flags while it loads a booking:
+        /// the document is built once after them, outside the collection's change.
         /// </summary>
         private void SectionsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -127,7 +148,9 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
             foreach (string part in Parts)
             {
                 var span = typeof(CurrentPnrScreenVM).GetProperty(part).GetValue(this.viewModel, null) as Span;
-                if (span != null)
+                string[] flags;
+                if (span != null && (!Flags.TryGetValue(part, out flags)
+                    || flags.All(flag => (bool)typeof(CurrentPnrScreenVM).GetProperty(flag).GetValue(this.viewModel, null))))
                 {
                     var parent = span.Parent as Paragraph;
                     if (parent != null)
