@@ -45,6 +45,17 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
             { "SpanPostScript", new[] { "PostScriptParagraphVisible" } }
         };
 
+        /// <summary>
+        /// The view model's texts that a part's paragraph shows around its span (null stands for the
+        /// span): the record locator line, the owning agency, the global booking's host.
+        /// </summary>
+        private static readonly Dictionary<string, string[]> Texts = new Dictionary<string, string[]>
+        {
+            { "RecordLocation", new[] { "RecordLocationBoundText", "AgentCreatedByBoundText", null, "BookingLocationBoundText", "CreatorSignInboundText", "DutyCodeBoundText", "IataNumberBoundText", "CreationDateBoundText", "FileAddressBoundText", "RlocBoundText" } },
+            { "SpanAgency", new[] { "AgencyPccBoundText", "AgencyNameBoundText", "OriginalLocationBoundText", null } },
+            { "SpanGlobalBooking", new[] { "GlobalHostBoundText", null } }
+        };
+
         private CurrentPnrScreenVM viewModel;
 
         private INotifyCollectionChanged sections;
@@ -158,7 +169,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
                         parent.Inlines.Remove(span);
                     }
 
-                    this.Add(new Paragraph(span), next);
+                    this.Add(this.Paragraph(part, span), next);
                 }
 
                 if (part == "MiddleCartParagraph" && this.viewModel.ListButtonsControls != null)
@@ -172,6 +183,37 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
                     this.sections.CollectionChanged += this.SectionsChanged;
                 }
             }
+        }
+
+        private Paragraph Paragraph(string part, Span span)
+        {
+            string[] texts;
+            if (!Texts.TryGetValue(part, out texts))
+            {
+                return new Paragraph(span);
+            }
+
+            var paragraph = new Paragraph();
+            foreach (string text in texts)
+            {
+                if (text == null)
+                {
+                    paragraph.Inlines.Add(span);
+                    continue;
+                }
+
+                var run = new Run();
+                run.SetBinding(Run.TextProperty, new Binding(text)
+                {
+                    Source = this.viewModel,
+                    Mode = BindingMode.OneWay,
+                    TargetNullValue = string.Empty,
+                    StringFormat = paragraph.Inlines.Count == 0 || text == "AgentCreatedByBoundText" ? "{0}" : " {0}"
+                });
+                paragraph.Inlines.Add(run);
+            }
+
+            return paragraph;
         }
 
         private void Add(Block block, Block next)
