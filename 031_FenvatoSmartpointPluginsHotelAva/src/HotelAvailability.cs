@@ -801,13 +801,13 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                 }
 
                 // Example: with 5 lines, "HOD6" becomes index 5 and is refused here.
-                if (screen.AvailLines.Inlines.Count <= lineNumber)
+                if (screen.Lines.Count <= lineNumber)
                 {
                     App.UIHelper.ShowMessageInTerminal("INVALID COLUMN REQUESTED", App.UIHelper.CurrentTEControl);
                     return;
                 }
 
-                AvailabilityLine line = (AvailabilityLine)screen.AvailLines.Inlines.ElementAt(lineNumber);
+                AvailabilityLine line = screen.Lines[lineNumber + 1];
                 HotelDescriptionScreen terminalHotelDescription = new HotelDescriptionScreen(line.Property, screen, flowDocument);
                 screensHotelDescriptionScreen[App.UIHelper.CurrentTEControl] = terminalHotelDescription;
                 App.UIHelper.SetTerminalContent(App.UIHelper.CurrentTEControl, terminalHotelDescription);
@@ -864,13 +864,13 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                     lineNumber--;
                 }
 
-                if (screen.AvailLines.Inlines.Count <= lineNumber)
+                if (screen.Lines.Count <= lineNumber)
                 {
                     App.UIHelper.ShowMessageInTerminal("INVALID COLUMN REQUESTED", App.UIHelper.CurrentTEControl);
                     return;
                 }
 
-                AvailabilityLine line = (AvailabilityLine)screen.AvailLines.Inlines.ElementAt(lineNumber);
+                AvailabilityLine line = screen.Lines[lineNumber + 1];
                 HotelRoomRatesScreen terminalHotelDescription = new HotelRoomRatesScreen(line.Property, line.SearchParameters, screen, flowDocument);
                 screensHotelRoomRatesScreen[App.UIHelper.CurrentTEControl] = terminalHotelDescription;
                 App.UIHelper.SetTerminalContent(App.UIHelper.CurrentTEControl, terminalHotelDescription);

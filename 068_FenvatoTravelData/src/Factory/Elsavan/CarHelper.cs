@@ -1237,7 +1237,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
         /// <summary>
         /// Places without a city keep a null Location.
         /// </summary>
-        private static System.Collections.Generic.List<Place> ParseSimilarNames(XmlNode response)
+        internal static System.Collections.Generic.List<Place> ParseSimilarNames(XmlNode response)
         {
             System.Collections.Generic.List<Place> places = new System.Collections.Generic.List<Place>();
 

@@ -20,12 +20,15 @@ namespace Fenvato.TravelData.Factory.Elsavan
     /// <remarks>
     /// Answers read here. Availability and index: HotelAvailability (or HotelIndex)/ PropertyInfo
     /// (Vnd, PropNum, Name, Addr, Phone, Airp, Dist, DistUnit, Dir, AvailStatus, Currency,
-    /// MinRate, MaxRate, DecPos, AAARating, Lat, Long), MoreToken, City, RefPt, ErrText/Text.
+    /// MinRate, MaxRate (both absent for a property without rates), DecPos, AAARating, Lat, Long),
+    /// MoreToken, City, RefPt, ErrText/Text, and the places of an ambiguous name
+    /// (SimilarNames/SmlrNameAry/SmlrName, read by the car reader's code).
     /// Complete availability: HotelCompleteAvailability/ RoomInfo (RateCode, BedType, RateDesc,
     /// Currency, Amt, DecPos, RateType (N night, T total), NumNights, Guar, TaxInd, RateChgInd),
     /// MoreRoomCode. Descriptions: HotelDescription/ Section (Header, Line) and KeywordAry/Keyword
-    /// (Code, Desc), ChainBrochure. Advertiser: HotelAdvertiserDescription/ AdvInfo. Rules:
-    /// HotelRules/ RuleAry/Rule (Cat, Text), Currency, DecPos, CCAry/CC, GuarInd, CommInd.
+    /// (Code, Desc), ChainBrochure, and the property's Addr1-Addr3, Phone, Fax, Airp and check-in
+    /// and check-out times StartTm, EndTm (HHMM). Advertiser: HotelAdvertiserDescription/ AdvInfo.
+    /// Rules: HotelRules/ RuleAry/Rule (Cat, Text), Currency, DecPos, CCAry/CC, GuarInd, CommInd.
     /// Reference points: HotelReferencePoint/ RefPtAry/RefPt (Type A/S/P/T, Name, Code),
     /// MoreInd, DBKey.
     /// The availability status and rule category codes are those the Garrino host uses too.
@@ -127,7 +130,11 @@ namespace Fenvato.TravelData.Factory.Elsavan
 
         private static HotelResponse ParsePropertyList(XmlNode response, HotelSearch hotelSearch, string nodeName)
         {
-            var hotelResponse = new HotelResponse { ErrorMessages = ErrorTexts(response).AsReadOnly() };
+            var hotelResponse = new HotelResponse
+            {
+                ErrorMessages = ErrorTexts(response).AsReadOnly(),
+                Places = (response == null ? new List<Place>() : CarHelper.ParseSimilarNames(response)).AsReadOnly()
+            };
             XmlNode listNode = response == null ? null : response.SelectSingleNode("//" + nodeName);
             if (listNode == null)
             {
@@ -185,9 +192,8 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 property.Currency = new Currency(propertyNode.ToString("Currency"));
             }
 
-            int decimals = propertyNode.ToInt("DecPos");
-            property.MinimumRate = propertyNode.ToDouble("MinRate", decimals);
-            property.MaximumRate = propertyNode.ToDouble("MaxRate", decimals);
+            property.MinimumRate = propertyNode.ToDoubleOrNull("MinRate", "DecPos") ?? 0;
+            property.MaximumRate = propertyNode.ToDoubleOrNull("MaxRate", "DecPos") ?? 0;
             property.AaaRating = propertyNode.ToInt("AAARating");
             double coordinate;
             if (double.TryParse(propertyNode.ToString("Lat"), NumberStyles.Float, CultureInfo.InvariantCulture, out coordinate))
@@ -331,6 +337,16 @@ namespace Fenvato.TravelData.Factory.Elsavan
 
                 brochure = response.ToString("//HotelDescription/ChainBrochure");
                 hotelProperty.ErrorMessages = ErrorTexts(response);
+                XmlNode descriptionNode = response.SelectSingleNode("//HotelDescription");
+                hotelProperty.AddressLines = new[] { "Addr1", "Addr2", "Addr3" }.Select(n => descriptionNode.ToString(n)).ToList().AsReadOnly();
+                hotelProperty.PhoneNumber = descriptionNode.ToString("Phone") ?? hotelProperty.PhoneNumber;
+                hotelProperty.FaxNumber = descriptionNode.ToString("Fax");
+                hotelProperty.CheckInTime = descriptionNode.ToTimeSpan("StartTm");
+                hotelProperty.CheckOutTime = descriptionNode.ToTimeSpan("EndTm");
+                if (!string.IsNullOrEmpty(descriptionNode.ToString("Airp")))
+                {
+                    hotelProperty.Location = new IataLocation(descriptionNode.ToString("Airp"), LocationType.AirportOrCityAirportPreferred);
+                }
             }
 
             return new HotelDescriptionResponse(hotelProperty, keywords, brochure);
