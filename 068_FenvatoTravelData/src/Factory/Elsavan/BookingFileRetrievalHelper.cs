@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Xml;
 using Fenvato.CommonLibrary.Helpers;
+using Fenvato.TravelData.Converters;
 
 namespace Fenvato.TravelData.Factory.Elsavan
 {
@@ -13,14 +14,19 @@ namespace Fenvato.TravelData.Factory.Elsavan
     /// </summary>
     /// <remarks>
     /// A booking file answer holds a PNRBFRetrieve element: GenPNRInfo (RecLoc, FileAddr,
-    /// OwningAgncyPCC, CurrentAgncyPCC, PriceDataExistInd), one LNameInfo per surname group
-    /// (LNameNum, NumPsgrs, NameType, LName), one FNameInfo per passenger (PsgrNum, AbsNameNum,
-    /// FName), NameRmkInfo (LNameNum, PsgrNum, NameRmk), AirSeg (SegNum, Status, Dt, AirV, FltNum,
-    /// BIC, StartAirp, EndAirp, StartTm, EndTm, DayChg, NumPsgrs), NonAirSeg, PhoneInfo
-    /// (PhoneFldNum, Pt, Type, Phone), GenRmkInfo (GenRmkNum, GenlRmk), ProgramaticSSR and the
-    /// form of payment; the filed fares (DocProdDisplayStoredQuote, with their forms of payment)
-    /// follow it. Host messages come as ErrText/Text or
-    /// TextMsg/Txt; a simultaneous changes warning as SimultaneousChgs/Text.
+    /// OwningAgncyPCC, CurrentAgncyPCC, PriceDataExistInd, OrigBkLocn), one LNameInfo per surname
+    /// group (LNameNum, NumPsgrs, NameType, LName), one FNameInfo per passenger (PsgrNum,
+    /// AbsNameNum, FName), NameRmkInfo (LNameNum, PsgrNum, NameRmk), AirSeg (SegNum, Status, Dt,
+    /// AirV, FltNum, BIC, StartAirp, EndAirp, StartTm, EndTm, DayChg, NumPsgrs), NonAirSeg, CarSeg
+    /// (SegNum, Status, Vnd, Airp, LocnCat, LocnNum, StartDt, StartTm, EndDt, EndTm, Type, NumCars,
+    /// RateCode, ConfNum), HtlSeg (the items of part 101's HotelSegment, its optional fields in
+    /// the HtlSegOptFlds that follows it), PhoneInfo (PhoneFldNum, Pt, Type, Phone), the ticketing
+    /// field TkArrangement (Type: the ticketing code T, TAU, TAW, TL..., Dt, Tm, PCC, Airp, AirV,
+    /// Text), GenRmkInfo (GenRmkNum, GenlRmk), ProgramaticSSR, and with the items that part 101's
+    /// classes read: OSI, NonProgramaticSSR, ItinRmk, SeatAssignment (SegNum, AbsNameNum and the
+    /// seat), VndRmk and RevBook; then the form of payment. The filed fares
+    /// (DocProdDisplayStoredQuote, with their forms of payment) follow it. Host messages come as
+    /// ErrText/Text or TextMsg/Txt; a simultaneous changes warning as SimultaneousChgs/Text.
     /// </remarks>
     internal static class BookingFileRetrievalHelper
     {
@@ -65,7 +71,8 @@ namespace Fenvato.TravelData.Factory.Elsavan
         /// </summary>
         internal static BookingFile ParseBookingFileResponse(XmlNode response, bool apolloMode)
         {
-            var bookingFile = new BookingFile();
+            // Every booking file has its ticketing field; Unknown where the answer gives none.
+            var bookingFile = new BookingFile { TicketIssue = new BookingFileTicketIssue() };
             if (response == null)
             {
                 bookingFile.BookingFileContainsNoData = true;
@@ -100,14 +107,19 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 bookingFile.OwningAgencyPcc = general.ToString("OwningAgncyPCC");
                 bookingFile.CurrentAgencyPcc = general.ToString("CurrentAgncyPCC");
                 bookingFile.FareDataExistsInd = general.ToString("PriceDataExistInd") == "Y";
+                bookingFile.OriginalBookingLocation = general.ToString("OrigBkLocn");
             }
 
             ParsePassengers(retrieve, bookingFile, apolloMode);
             ParseOtherSegments(retrieve, bookingFile);
+            ParseCarSegments(retrieve, bookingFile);
+            ParseHotelSegments(retrieve, bookingFile);
             ParseAirSegments(retrieve, bookingFile);
             ParsePhones(retrieve, bookingFile);
+            ParseTicketing(retrieve.SelectSingleNode("TkArrangement"), bookingFile.TicketIssue);
             ParseRemarks(retrieve, bookingFile);
             ParseProgrammaticSsrs(retrieve, bookingFile);
+            ParseSupplementarySections(retrieve, bookingFile);
             bookingFile.FormOfPayment = ParseFormsOfPayment(retrieve).FirstOrDefault();
             List<FormOfPayment> farePayments = ParseFormsOfPayment(response.SelectSingleNode("//DocProdDisplayStoredQuote"));
             foreach (AirFiledFareQuote filedFare in FaresHelper.SetFiledFareDetails(response))
@@ -246,6 +258,173 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     StartLocation = new IataLocation(segmentNode.ToString("StartPt"), LocationType.AirportOrCityCityPreferred),
                     NumberOfPersons = segmentNode.ToInt("NumPersons"),
                     Description = segmentNode.ToString("Text")
+                });
+            }
+        }
+
+        /// <summary>
+        /// The car segments (CarSeg): the pick-up and return date and time, the car type as the
+        /// car sell writes it (Type), the pick-up location with its category and number as the
+        /// car availability answer names them.
+        /// </summary>
+        private static void ParseCarSegments(XmlNode retrieve, BookingFile bookingFile)
+        {
+            foreach (XmlNode segmentNode in retrieve.SelectNodes("CarSeg"))
+            {
+                bookingFile.SegmentList.Add(new CarRentalSegment(null)
+                {
+                    SegmentNumber = segmentNode.ToInt("SegNum"),
+                    SegmentStatus = segmentNode.ToString("Status"),
+                    Vendor = new CarRentalVendor(segmentNode.ToString("Vnd")),
+                    Location = new IataLocation(segmentNode.ToString("Airp"), LocationType.AirportOrCityAirportPreferred),
+                    LocationCategory = segmentNode.ToString("LocnCat").ConvertToCarLocation(),
+                    LocationNumber = segmentNode.ToInt("LocnNum"),
+                    StartDateTime = segmentNode.ToDate("StartDt").Add(segmentNode.ToTimeSpan("StartTm")),
+                    EndDateTime = segmentNode.ToDate("EndDt").Add(segmentNode.ToTimeSpan("EndTm")),
+                    CarType = new CarType(segmentNode.ToString("Type") ?? string.Empty),
+                    SegmentNumberOfCars = segmentNode.ToInt("NumCars"),
+                    RateCode = segmentNode.ToString("RateCode"),
+                    ConfirmationNumber = segmentNode.ToString("ConfNum")
+                });
+            }
+        }
+
+        /// <summary>
+        /// The hotel segments (HtlSeg, with the items part 101's HotelSegment reads: HtlV,
+        /// HtlPropNum, PropName, Pt, StartDt, EndDt, NumNights, NumRooms, NumPersons, RateCode,
+        /// RateAmt with RateDecPos, Currency, RateGuarInfo, ConfNum), each with the optional fields
+        /// (FldAry/Fld: ID, Contents) of the HtlSegOptFlds that follows it.
+        /// </summary>
+        private static void ParseHotelSegments(XmlNode retrieve, BookingFile bookingFile)
+        {
+            foreach (XmlNode segmentNode in retrieve.SelectNodes("HtlSeg"))
+            {
+                XmlNode optionalFields = segmentNode.NextSibling != null && segmentNode.NextSibling.Name == "HtlSegOptFlds" ? segmentNode.NextSibling : null;
+                bookingFile.SegmentList.Add(new HotelSegment
+                {
+                    SegmentNumber = segmentNode.ToInt("SegNum"),
+                    StatusCode = segmentNode.ToString("Status"),
+                    Vendor = new HotelVendor(segmentNode.ToString("HtlV")),
+                    PropertyNumber = segmentNode.ToString("HtlPropNum"),
+                    PropertyName = segmentNode.ToString("PropName"),
+                    PropertyLocation = new IataLocation(segmentNode.ToString("Pt"), LocationType.AirportOrCityCityPreferred),
+                    StartDateTime = segmentNode.ToDate("StartDt"),
+                    EndDateTime = segmentNode.ToDate("EndDt"),
+                    NumberOfNights = segmentNode.ToInt("NumNights"),
+                    NumberOfRooms = segmentNode.ToInt("NumRooms"),
+                    NumberOfPersons = segmentNode.ToInt("NumPersons"),
+                    RateCode = segmentNode.ToString("RateCode"),
+                    RateAmount = string.IsNullOrEmpty(segmentNode.ToString("RateAmt")) ? 0 : segmentNode.ToDouble("RateAmt", "RateDecPos"),
+                    RateAmountDecimalPlaces = segmentNode.ToInt("RateDecPos"),
+                    RateAmountCurrency = segmentNode.ToString("Currency"),
+                    RateIsGuaranteed = segmentNode.ToBool("RateGuarInfo", "G"),
+                    ConfirmationNumber = segmentNode.ToString("ConfNum"),
+                    OptionalData = (optionalFields == null ? Enumerable.Empty<XmlNode>() : optionalFields.SelectNodes("FldAry/Fld").Cast<XmlNode>())
+                        .Select(f => new Keyword { Code = f.ToString("ID") ?? string.Empty, Description = f.ToString("Contents") ?? string.Empty }).ToList().AsReadOnly()
+                });
+            }
+        }
+
+        /// <summary>
+        /// The ticketing field: its code (T, TAU, TAW, TL... as the ticketing entries name them)
+        /// gives the issuance type by the model's converter; the action date and time, the branch
+        /// PCC, and for a ticketing time limit the airport and carrier.
+        /// </summary>
+        private static void ParseTicketing(XmlNode ticketingNode, BookingFileTicketIssue ticketIssue)
+        {
+            if (ticketingNode == null)
+            {
+                return;
+            }
+
+            string code = ticketingNode.ToString("Type");
+            if (code != null && Enum.IsDefined(typeof(TicketingType), code))
+            {
+                ticketIssue.IssuanceType = TicketingTypeConverter.ToTicketIssuance(TicketingTypeConverter.ToTicketingType(code));
+            }
+
+            ticketIssue.TicketHaveBeenIssued = ticketIssue.IssuanceType == TicketIssuance.TicketAlreadyIssued;
+            ticketIssue.Text = ticketingNode.ToString("Text");
+            ticketIssue.BranchPcc = ticketingNode.ToString("PCC");
+            ticketIssue.ActionDateTime = ticketingNode.ToDate("Dt").Add(ticketingNode.ToTimeSpan("Tm"));
+            ticketIssue.ActionDateTimeIsDateOnly = string.IsNullOrEmpty(ticketingNode.ToString("Tm"));
+            ticketIssue.TicketAtAirport = new IataLocation(ticketingNode.ToString("Airp") ?? string.Empty, LocationType.AirportOrCityAirportPreferred);
+            if (!string.IsNullOrEmpty(ticketingNode.ToString("AirV")))
+            {
+                ticketIssue.TicketByCarrier = new AirVendor(ticketingNode.ToString("AirV"));
+            }
+        }
+
+        /// <summary>
+        /// The sections whose items part 101's classes read: OSI (GFAXNum, OSIV, OSIMsg),
+        /// NonProgramaticSSR (GFAXNum, SSRCode, Vnd, Status, SSRText), ItinRmk (RmkNum, SegNum,
+        /// RelatesToInd, Rmk), SeatAssignment (Locn, Status, AttribAry/Attrib, with the SegNum and
+        /// AbsNameNum of its air segment and passenger), VndRmk (RmkNum, RmkType, vType, Vnd, Rmk)
+        /// and RevBook (ItemNum, Dt, Tm, QNum, QCat, PCC, Text).
+        /// </summary>
+        private static void ParseSupplementarySections(XmlNode retrieve, BookingFile bookingFile)
+        {
+            foreach (XmlNode osiNode in retrieve.SelectNodes("OSI"))
+            {
+                string carrier = osiNode.ToString("OSIV");
+                bookingFile.OtherSupplementaryInformationRemarks.Add(new BookingFileOtherSupplementaryInformation(string.IsNullOrEmpty(carrier) ? null : new AirVendor(carrier), osiNode.ToString("OSIMsg") ?? string.Empty)
+                {
+                    Number = osiNode.ToInt("GFAXNum")
+                });
+            }
+
+            foreach (XmlNode ssrNode in retrieve.SelectNodes("NonProgramaticSSR"))
+            {
+                bookingFile.ManualSsrs.Add(new BookingFileManualSsr(ssrNode.ToString("SSRCode"), ssrNode.ToString("Status"), ssrNode.ToString("Vnd"), ssrNode.ToString("SSRText"))
+                {
+                    Number = ssrNode.ToInt("GFAXNum")
+                });
+            }
+
+            foreach (XmlNode remarkNode in retrieve.SelectNodes("ItinRmk"))
+            {
+                int segmentNumber = remarkNode.ToInt("SegNum");
+                bookingFile.ItineraryRemarks.Add(new BookingFileRemark(remarkNode.ToString("RelatesToInd"), remarkNode.ToString("Rmk"))
+                {
+                    Number = remarkNode.ToInt("RmkNum"),
+                    SegmentNumber = segmentNumber,
+                    RemarkType = segmentNumber == 0 ? RemarkType.Unassociate : RemarkType.Associate
+                });
+            }
+
+            foreach (XmlNode seatNode in retrieve.SelectNodes("SeatAssignment"))
+            {
+                string location = seatNode.ToString("Locn") ?? string.Empty;
+                string row = new string(location.TakeWhile(char.IsDigit).ToArray());
+                bookingFile.SeatAllocations.Add(new SeatAllocation
+                {
+                    Segment = bookingFile.AirSegments.FirstOrDefault(s => s.SegmentNumber == seatNode.ToInt("SegNum")),
+                    Passenger = bookingFile.PassengerList.FirstOrDefault(p => p.PassengerNumber == seatNode.ToInt("AbsNameNum")),
+                    StatusCode = seatNode.ToString("Status"),
+                    RowNumber = row.Length == 0 ? 0 : int.Parse(row, CultureInfo.InvariantCulture),
+                    SeatCode = location.Substring(row.Length),
+                    NonSmoking = seatNode.SelectNodes("AttribAry/Attrib").Cast<XmlNode>().Any(a => a.InnerText.Trim() == "N")
+                });
+            }
+
+            foreach (XmlNode remarkNode in retrieve.SelectNodes("VndRmk"))
+            {
+                string vendorType = remarkNode.ToString("vType");
+                bookingFile.VendorRemarks.Add(new BookingFileVendorRemark
+                {
+                    Number = remarkNode.ToInt("RmkNum"),
+                    RemarkPrefix = remarkNode.ToString("RmkType"),
+                    VendorType = vendorType == "A" ? VendorType.Air : vendorType == "H" ? VendorType.Hotel : vendorType == "C" ? VendorType.Car : vendorType == "L" ? VendorType.LeisureShopper : VendorType.Other,
+                    VendorCode = remarkNode.ToString("Vnd"),
+                    Remark = remarkNode.ToString("Rmk")
+                });
+            }
+
+            foreach (XmlNode reviewNode in retrieve.SelectNodes("RevBook"))
+            {
+                bookingFile.Reminders.Add(new BookingFileReminder(reviewNode.ToDate("Dt").Add(reviewNode.ToTimeSpan("Tm")), reviewNode.ToInt("QNum"), reviewNode.ToString("QCat"), reviewNode.ToString("PCC"), reviewNode.ToString("Text"))
+                {
+                    Number = reviewNode.ToInt("ItemNum")
                 });
             }
         }

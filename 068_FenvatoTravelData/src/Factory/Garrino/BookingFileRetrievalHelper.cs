@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
 using Fenvato.CommonLibrary.Helpers;
+using Fenvato.TravelData.Converters;
+using Fenvato.TravelData.Helpers;
 
 namespace Fenvato.TravelData.Factory.Garrino
 {
@@ -15,8 +17,11 @@ namespace Fenvato.TravelData.Factory.Garrino
     /// name number, FNN first name number, LN last name, FN first name, NR name remark, GRP group
     /// size), one SEG element per air segment (SN number, CC carrier, FN flight number, BC booking
     /// class, DP and AR board and off points, DD date as yyyyMMdd, DT and AT times as HHmm, ST
-    /// status, NP seats) and errors as ERR/ERS/TXT. A booking file search answer holds one PNRL
-    /// element per match (RLOC, NAME, DATE as yyyyMMdd, NP).
+    /// status, NP seats), the ticketing field as the booking file writer sends it (TKF: F, the
+    /// fixed ticketing field of label, action, type, category and the date as yyyyDDD; TX, its
+    /// text; or TL, the time limit of airport, airline, time HHmm and date) and errors as
+    /// ERR/ERS/TXT. A booking file search answer holds one PNRL element per match (RLOC, NAME,
+    /// DATE as yyyyMMdd, NP).
     /// </remarks>
     internal static class BookingFileRetrievalHelper
     {
@@ -37,7 +42,8 @@ namespace Fenvato.TravelData.Factory.Garrino
 
         internal static BookingFile ParseBookingFileResponse(XmlNode response)
         {
-            var bookingFile = new BookingFile();
+            // Every booking file has its ticketing field; Unknown where the answer gives none.
+            var bookingFile = new BookingFile { TicketIssue = new BookingFileTicketIssue() };
             if (response == null)
             {
                 bookingFile.BookingFileContainsNoData = true;
@@ -97,9 +103,60 @@ namespace Fenvato.TravelData.Factory.Garrino
                 bookingFile.SegmentList.Add(segment);
             }
 
+            ParseTicketing(response.SelectSingleNode("//TKF"), bookingFile.TicketIssue);
             bookingFile.BookingFileContainsNoData = string.IsNullOrEmpty(bookingFile.RecordLocator)
                 && bookingFile.PassengerList.Count == 0 && bookingFile.SegmentList.Count == 0;
             return bookingFile;
+        }
+
+        /// <summary>
+        /// The ticketing field in the layout the booking file writer sends it: the action code of
+        /// F (T, TAW, TAS, TAX, TRH, TRL) gives the issuance type by the model's converter, its
+        /// yyyyDDD date the action date; TL is a ticketing time limit at an airport.
+        /// </summary>
+        private static void ParseTicketing(XmlNode ticketingNode, BookingFileTicketIssue ticketIssue)
+        {
+            if (ticketingNode == null)
+            {
+                return;
+            }
+
+            ticketIssue.Text = ticketingNode.ToString("TX");
+            string timeLimit = ticketingNode.ToString("TL");
+            string field = ticketingNode.ToString("F");
+            if (timeLimit != null && timeLimit.Length >= 17)
+            {
+                ticketIssue.IssuanceType = TicketIssuance.TicketingAtAirport;
+                ticketIssue.TicketAtAirport = new IataLocation(timeLimit.Substring(0, 3).Trim(), LocationType.AirportOrCityAirportPreferred);
+                if (timeLimit.Substring(3, 3).Trim().Length > 0)
+                {
+                    ticketIssue.TicketByCarrier = new AirVendor(timeLimit.Substring(3, 3));
+                }
+
+                string time = timeLimit.Substring(6, 4).Trim();
+                if (timeLimit.Substring(10, 7).Trim().Length == 7)
+                {
+                    ticketIssue.ActionDateTime = timeLimit.Substring(10, 7).ToJulianDateToDate()
+                        .Add(time.Length == 4 ? new TimeSpan(int.Parse(time.Substring(0, 2), CultureInfo.InvariantCulture), int.Parse(time.Substring(2, 2), CultureInfo.InvariantCulture), 0) : TimeSpan.Zero);
+                    ticketIssue.ActionDateTimeIsDateOnly = time.Length != 4;
+                }
+            }
+            else if (field != null && field.Length >= 17)
+            {
+                string action = field.Substring(1, 3).Trim().TrimEnd('/');
+                if (Enum.IsDefined(typeof(TicketingType), action))
+                {
+                    ticketIssue.IssuanceType = TicketingTypeConverter.ToTicketIssuance(TicketingTypeConverter.ToTicketingType(action), Gds.Garrino);
+                }
+
+                if (field.Substring(10, 7).Trim().Length == 7)
+                {
+                    ticketIssue.ActionDateTime = field.Substring(10, 7).ToJulianDateToDate();
+                    ticketIssue.ActionDateTimeIsDateOnly = true;
+                }
+            }
+
+            ticketIssue.TicketHaveBeenIssued = ticketIssue.IssuanceType == TicketIssuance.TicketAlreadyIssued;
         }
 
         /// <summary>
