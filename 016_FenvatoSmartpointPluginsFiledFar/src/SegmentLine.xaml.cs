@@ -33,6 +33,7 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
             this.fareConstruction = construction;
             this.ptc = PTC;
             FormatFareBasisCode();
+            FormatStartDate();
             FormatBaggageAllowance();
             FormatNotValidBeforeDate();
             FormatNotValidAfterDate();
@@ -50,6 +51,7 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
 
         public FareRelatedSegment RelatedSegment { get; set; }
         public string FareBasisCode { get; private set; }
+        public string StartDate { get; private set; }
         public string BaggageAllowance { get; private set; }
         public string NotValidBeforeDate { get; private set; }
         public string NotValidAfterDate { get; private set; }
@@ -66,6 +68,12 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
             }
 
             FareBasisCode = linkText.ToString();
+        }
+
+        private void FormatStartDate()
+        {
+            // In the upper-case form of the not-valid dates below: "05MAR".
+            StartDate = RelatedSegment.StartDate.ToString("ddMMM", CultureInfo.InvariantCulture).ToUpper();
         }
 
         private void FormatBaggageAllowance()

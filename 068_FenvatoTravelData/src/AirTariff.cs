@@ -33,6 +33,21 @@ namespace Fenvato.TravelData
         public double FareAmount { get; internal set; }
 
         /// <summary>
+        /// Gets the currency of the fare amount.
+        /// </summary>
+        public Currency FareCurrency { get; internal set; }
+
+        /// <summary>
+        /// Gets the fare type.
+        /// </summary>
+        public string FareType { get; internal set; }
+
+        /// <summary>
+        /// Gets the local fare type.
+        /// </summary>
+        public string LocalFareType { get; internal set; }
+
+        /// <summary>
         /// Gets the fare amount in a string based value as it comes from GWS, while the underlying FareAmount is a double.
         /// </summary>
         public string FareAmountGarrino { get; internal set; }

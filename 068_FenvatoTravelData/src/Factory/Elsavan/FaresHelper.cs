@@ -1294,6 +1294,17 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 }
             }
 
+            // The fares of a display are in the currency its header line names ("GBP FARE MIN ..."
+            // or "USD BASIS MAX", the line the fare display screen links to the change of currency).
+            Match currencyLine = infoMessages.Select(message => Regex.Match(message, @"^\s*([A-Z]{3})\s*(FARE\s*MIN|BASIS\s*MAX)", RegexOptions.IgnoreCase)).FirstOrDefault(match => match.Success);
+            if (currencyLine != null)
+            {
+                foreach (AirTariff tariff in airTariffs)
+                {
+                    tariff.FareCurrency = new Currency(currencyLine.Groups[1].Value);
+                }
+            }
+
             airfareResponse.ErrorAndWarningMessages = errorMessages.AsReadOnly();
             airfareResponse.Tariffs = airTariffs.AsReadOnly();
 
