@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
-using Fenvato.Smartpoint.Helpers.AreaSwitcher;
 
 namespace Fenvato.Smartpoint.Controls
 {
@@ -16,20 +15,24 @@ namespace Fenvato.Smartpoint.Controls
         public AreaSwitcherControl()
         {
             var panel = new StackPanel { Orientation = Orientation.Horizontal };
-            panel.Children.Add(this.AreaButton("A", "S A", "WorkAreaAState"));
-            panel.Children.Add(this.AreaButton("B", AreaHelper.WORK_AREA_B, "WorkAreaBState"));
-            panel.Children.Add(this.AreaButton("C", AreaHelper.WORK_AREA_C, "WorkAreaCState"));
-            panel.Children.Add(this.AreaButton("D", AreaHelper.WORK_AREA_D, "WorkAreaDState"));
-            panel.Children.Add(this.AreaButton("E", AreaHelper.WORK_AREA_E, "WorkAreaEState"));
-            ToggleButton sixth = this.AreaButton("F", AreaHelper.WORK_AREA_F, "WorkAreaFState");
+            panel.Children.Add(this.AreaButton("A", "WorkAreaAState"));
+            panel.Children.Add(this.AreaButton("B", "WorkAreaBState"));
+            panel.Children.Add(this.AreaButton("C", "WorkAreaCState"));
+            panel.Children.Add(this.AreaButton("D", "WorkAreaDState"));
+            panel.Children.Add(this.AreaButton("E", "WorkAreaEState"));
+            ToggleButton sixth = this.AreaButton("F", "WorkAreaFState");
             sixth.SetBinding(VisibilityProperty, new Binding("IsSixthWorkAreaVisible") { Converter = new BooleanToVisibilityConverter() });
             panel.Children.Add(sixth);
             this.Content = panel;
         }
 
-        private ToggleButton AreaButton(string label, string area, string stateProperty)
+        /// <summary>
+        /// A button for the area of this letter, the name the host gives it (the factory's change
+        /// command is "S" and the letter).
+        /// </summary>
+        private ToggleButton AreaButton(string area, string stateProperty)
         {
-            var button = new ToggleButton { Content = label, Width = 24, Margin = new Thickness(1) };
+            var button = new ToggleButton { Content = area, Width = 24, Margin = new Thickness(1) };
             button.SetBinding(ToolTipProperty, new Binding(stateProperty));
             button.SetBinding(ToggleButton.IsCheckedProperty, new Binding("CurrentWorkArea") { Mode = BindingMode.OneWay, Converter = new AreaIsCurrentConverter(area) });
             button.Click += (s, e) =>
