@@ -72,11 +72,11 @@ namespace Fenvato.TravelData
         /// <summary>Whether the booking file was changed and not yet ended.</summary>
         public bool BookingFileHaveBeenChanged { get; internal set; }
 
-        /// <summary>Whether the booking file is in use (retrieved in the work area).</summary>
-        public bool IsInUse
-        {
-            get { return !this.BookingFileContainsNoData; }
-        }
+        /// <summary>
+        /// Whether the host reports the booking file in use by another agent (its changes may not
+        /// show yet); no answer read here reports it.
+        /// </summary>
+        public bool IsInUse { get; internal set; }
 
         /// <summary>Whether the booking file is a global booking.</summary>
         public bool IsGlobalBooking

@@ -68,17 +68,17 @@ namespace Fenvato.TravelData.Cache
 
         /// <summary>
         /// The location with the code; when a code is both a city and an airport, the type asked
-        /// for (or preferred) decides.
+        /// for (or preferred) decides. An airport code that names only a city (LON, an entry's
+        /// city) gives the city.
         /// </summary>
         public static CacheDataset.LocationRow GetAirport(string code, LocationType locationType)
         {
             var matches = Rows<CacheDataset.LocationRow>("Location").Where(r => Same(r.Code, code)).ToList();
             switch (locationType)
             {
-                case LocationType.Airport:
-                    return matches.FirstOrDefault(r => r.IsAirport);
                 case LocationType.City:
                     return matches.FirstOrDefault(r => !r.IsAirport);
+                case LocationType.Airport:
                 case LocationType.AirportOrCityAirportPreferred:
                     return matches.FirstOrDefault(r => r.IsAirport) ?? matches.FirstOrDefault();
                 default:
