@@ -5,8 +5,10 @@
 //   BeginSession / EndSession   a new session token / nothing
 //   SubmitXml / SubmitXmlOnSession   the answer held for the request: first the one held for the
 //           request's root element name and one of the values in the request (for example a
-//           record locator), then the one held for the root element name alone; with none held,
-//           an ErrText "NO DATA" answer
+//           record locator), then, for a request for the current booking file (one with a
+//           CurrentPNR element), the last answer given that holds a booking file (PNRBFRetrieve),
+//           as the host keeps the session's current booking, then the one held for the root
+//           element name alone; with none held, an ErrText "NO DATA" answer
 //   SubmitTerminalTransaction   the next screen held for the entry (HoldScreen), else the entry
 //           itself, as the screen shows it, ended as the host ends a screen: the prompt and the
 //           end-of-message mark ("><"), whose last character the terminal drops
@@ -34,6 +36,7 @@ namespace XmlSelectService
         private readonly Dictionary<string, Queue<string>> screens = new Dictionary<string, Queue<string>>(StringComparer.OrdinalIgnoreCase);
         private readonly Thread thread;
         private int sessions;
+        private string currentBookingFile;
 
         public XmlSelectServiceStandIn()
             : this(0)
@@ -200,18 +203,34 @@ namespace XmlSelectService
                     string answer;
                     if (answers.TryGetValue(root + "_" + value, out answer))
                     {
-                        return answer;
+                        return Remember(answer);
                     }
+                }
+
+                if (currentBookingFile != null && request.Descendants().Any(e => e.Name.LocalName == "CurrentPNR"))
+                {
+                    return currentBookingFile;
                 }
 
                 string rootAnswer;
                 if (answers.TryGetValue(root, out rootAnswer))
                 {
-                    return rootAnswer;
+                    return Remember(rootAnswer);
                 }
             }
 
             return "<" + root + "><ErrText><Text>NO DATA</Text></ErrText></" + root + ">";
+        }
+
+        /// <summary>Keeps an answer that holds a booking file as the current booking file.</summary>
+        private string Remember(string answer)
+        {
+            if (XElement.Parse(answer).Descendants().Any(e => e.Name.LocalName == "PNRBFRetrieve"))
+            {
+                currentBookingFile = answer;
+            }
+
+            return answer;
         }
 
         private static XDocument Result(string operation, XNode content)

@@ -43,6 +43,7 @@ namespace Fenvato.Tests.TravelData
             Assert.Equal(new DateTime(2027, 6, 1), bookingFile.TicketIssue.ActionDateTime);
             Assert.False(bookingFile.TicketIssue.TicketHaveBeenIssued);
             Assert.Equal(new[] { 1, 2, 3, 4 }, bookingFile.Segments.Select(s => s.SegmentNumber));
+            Assert.Equal(ClassOfService.Economy, bookingFile.AirSegments[0].ClassOfService);
 
             CarRentalSegment car = bookingFile.CarRentalSegments.Single();
             Assert.Equal("ZE - ICAR", car.ToString());
@@ -86,6 +87,19 @@ namespace Fenvato.Tests.TravelData
             BookingFile notFound = CreateFactory().RetrieveBookingFile("XYZ999");
             Assert.True(notFound.BookingFileContainsNoData);
             Assert.Equal(TicketIssuance.Unknown, notFound.TicketIssue.IssuanceType);
+        }
+
+        [Fact]
+        public void A_request_for_the_current_booking_after_a_retrieve_by_locator_gets_that_booking()
+        {
+            // The panel's refresh and a typed *R ask for the current booking file, by no locator.
+            service.Hold("PNRBFManagement_59", "ABC123", "<PNRBFManagement_59><PNRBFRetrieve><GenPNRInfo><RecLoc>ABC123</RecLoc></GenPNRInfo></PNRBFRetrieve></PNRBFManagement_59>");
+            ElsavanWebServicesFactory factory = CreateFactory();
+            Assert.True(factory.RetrieveCurrentBookingFile().BookingFileContainsNoData);
+
+            factory.RetrieveBookingFile("ABC123");
+
+            Assert.Equal("ABC123", factory.RetrieveCurrentBookingFile().RecordLocator);
         }
 
         [Fact]

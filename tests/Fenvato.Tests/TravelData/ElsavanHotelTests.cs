@@ -69,6 +69,25 @@ namespace Fenvato.Tests.TravelData
         }
 
         [Fact]
+        public void Room_rates_and_their_rules_give_the_guarantee()
+        {
+            // 031's rate lines show a room's guarantee (G, D, P), its rules screen a deposit.
+            service.Hold("HotelCompleteAvailability_13", null,
+                "<HotelCompleteAvailability_13><HotelCompleteAvailability>" +
+                "<RoomInfo><RateCode>RAC</RateCode><Currency>GBP</Currency><Amt>18900</Amt><DecPos>2</DecPos><Guar>D</Guar></RoomInfo>" +
+                "<RoomInfo><RateCode>SUP</RateCode><Currency>GBP</Currency><Amt>20000</Amt><DecPos>2</DecPos></RoomInfo>" +
+                "</HotelCompleteAvailability></HotelCompleteAvailability_13>");
+            service.Hold("HotelRules_12", null, "<HotelRules_12><HotelRules><GuarInd>D</GuarInd></HotelRules></HotelRules_12>");
+            var hotel = new HotelProperty("12345", new DateTime(2030, 6, 12), new DateTime(2030, 6, 14));
+            ElsavanWebServicesFactory factory = CreateFactory();
+
+            factory.GetHotelRoomAvailability(CreateSearch(), hotel);
+
+            Assert.Equal(new[] { HotelRoomGuarantee.Deposit, HotelRoomGuarantee.Unspecified }, hotel.Rooms.Select(r => r.Guarantee).ToArray());
+            Assert.Equal(HotelRoomGuarantee.Deposit, factory.GetHotelRoomRules(CreateSearch(), hotel.Rooms[0]).Guarantee);
+        }
+
+        [Fact]
         public void A_property_without_rates_is_listed_with_none()
         {
             service.Hold("HotelAvailability_18", null,

@@ -108,6 +108,18 @@ namespace Fenvato.TravelData.Factory.Elsavan
             }
         }
 
+        /// <summary>The guarantee codes of the model's HotelRoomGuarantee: G, D and P.</summary>
+        internal static HotelRoomGuarantee ConvertToHotelRoomGuarantee(string code)
+        {
+            switch (Normalize(code))
+            {
+                case "G": return HotelRoomGuarantee.Guarantee;
+                case "D": return HotelRoomGuarantee.Deposit;
+                case "P": return HotelRoomGuarantee.Prepayment;
+                default: return HotelRoomGuarantee.Unspecified;
+            }
+        }
+
         /// <summary>The form of payment id of a booking file or ticket, by code or by the host's number.</summary>
         internal static TypeOfPayment ConvertToTypeOfPayment(string code)
         {

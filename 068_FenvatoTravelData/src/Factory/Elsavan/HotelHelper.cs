@@ -24,11 +24,13 @@ namespace Fenvato.TravelData.Factory.Elsavan
     /// MoreToken, City, RefPt, ErrText/Text, and the places of an ambiguous name
     /// (SimilarNames/SmlrNameAry/SmlrName, read by the car reader's code).
     /// Complete availability: HotelCompleteAvailability/ RoomInfo (RateCode, BedType, RateDesc,
-    /// Currency, Amt, DecPos, RateType (N night, T total), NumNights, Guar, TaxInd, RateChgInd),
+    /// Currency, Amt, DecPos, RateType (N night, T total), NumNights, Guar (G guarantee, D deposit,
+    /// P prepayment: the codes of the model's HotelRoomGuarantee), TaxInd, RateChgInd),
     /// MoreRoomCode. Descriptions: HotelDescription/ Section (Header, Line) and KeywordAry/Keyword
     /// (Code, Desc), ChainBrochure, and the property's Addr1-Addr3, Phone, Fax, Airp and check-in
     /// and check-out times StartTm, EndTm (HHMM). Advertiser: HotelAdvertiserDescription/ AdvInfo.
-    /// Rules: HotelRules/ RuleAry/Rule (Cat, Text), Currency, DecPos, CCAry/CC, GuarInd, CommInd.
+    /// Rules: HotelRules/ RuleAry/Rule (Cat, Text), Currency, DecPos, CCAry/CC, GuarInd (the codes
+    /// of Guar), CommInd.
     /// Reference points: HotelReferencePoint/ RefPtAry/RefPt (Type A/S/P/T, Name, Code),
     /// MoreInd, DBKey.
     /// The availability status and rule category codes are those the Garrino host uses too.
@@ -268,7 +270,8 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     Pricing = new List<HotelRoomPricing> { pricing }.AsReadOnly(),
                     TaxesIncluded = roomNode.ToString("TaxInd") == "Y",
                     RateChangesDuringStay = roomNode.ToString("RateChgInd") == "Y",
-                    StatusCode = roomNode.ToString("Status")
+                    StatusCode = roomNode.ToString("Status"),
+                    Guarantee = EnumHelper.ConvertToHotelRoomGuarantee(roomNode.ToString("Guar"))
                 };
                 hotelProperty.RoomList.Add(room);
             }
@@ -430,6 +433,11 @@ namespace Fenvato.TravelData.Factory.Elsavan
             if (!string.IsNullOrEmpty(rulesNode.ToString("Currency")))
             {
                 rules.CurrencyInfo = new HotelCurrencyInfo { Currency = new Currency(rulesNode.ToString("Currency")), DecimalPosition = rulesNode.ToInt("DecPos") };
+            }
+
+            if (!string.IsNullOrEmpty(rulesNode.ToString("GuarInd")))
+            {
+                rules.Guarantee = EnumHelper.ConvertToHotelRoomGuarantee(rulesNode.ToString("GuarInd"));
             }
 
             if (!string.IsNullOrEmpty(rulesNode.ToString("CommInd")))
