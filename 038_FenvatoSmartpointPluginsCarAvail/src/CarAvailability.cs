@@ -320,21 +320,21 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
 
                 var position = new PositionedFlowDocument((System.Windows.Controls.RichTextBox)App.UIHelper.GetTerminalRTB(App.UIHelper.CurrentTEControl));
 
-                // Line numbers on screen start at 1, while Inlines is indexed from 0. An entered 0
-                // stays at index 0, which makes CAV0 the same as CAV1.
+                // Line numbers on screen start at 1, while lineNumber counts from 0 here. An entered
+                // 0 stays at 0, which makes CAV0 the same as CAV1.
                 if (lineNumber > 0)
                 {
                     lineNumber--;
                 }
 
-                // A number past the last line is refused here. ElementAt would otherwise throw.
-                if (screen.AvailLines.Inlines.Count <= lineNumber)
+                // A number past the last line is refused here. The lookup would otherwise throw.
+                if (screen.Lines.Count <= lineNumber)
                 {
                     App.UIHelper.ShowMessageInTerminal("INVALID COLUMN REQUESTED", App.UIHelper.CurrentTEControl);
                     return;
                 }
 
-                var line = (AvailabilityLine)screen.AvailLines.Inlines.ElementAt(lineNumber);
+                var line = screen.Lines[lineNumber + 1];
 
                 // This passes the global last drop-off number, not the per-terminal one.
                 var screenRatesRules = new CarRateRulesScreen(line.Segment, screen, position, LastDropOffLocationNumber);
@@ -357,13 +357,13 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
                     lineNumber--;
                 }
 
-                if (screen.AvailLines.Inlines.Count <= lineNumber)
+                if (screen.Lines.Count <= lineNumber)
                 {
                     App.UIHelper.ShowMessageInTerminal("INVALID COLUMN REQUESTED", App.UIHelper.CurrentTEControl);
                     return;
                 }
 
-                var line = (AvailabilityLine)screen.AvailLines.Inlines.ElementAt(lineNumber);
+                var line = screen.Lines[lineNumber + 1];
                 var locationScreen = new LocationDescriptionScreen(line.Segment, lineNumber, screen);
                 // The menu screen is remembered for each terminal so that a later CAD/n can reach
                 // it.

@@ -92,9 +92,11 @@ namespace Fenvato.Tests.TravelData
         public void A_car_sell_finds_the_sold_car_in_the_booking_it_reads_again()
         {
             // 039 looks the sold car up in the re-read booking by its pick-up and return date and
-            // time, car type and vendor, then shows that segment's cars, place and confirmation.
+            // time, car type and vendor, then shows that segment's cars, place, confirmation and
+            // optional fields. The host books what the sell sends and gives it back.
             service.Hold("PNRBFManagement_59", "ZE", "<PNRBFManagement_59><CarSegSell><Status>HK</Status><ConfNum>K4471203</ConfNum></CarSegSell></PNRBFManagement_59>");
-            service.Hold("PNRBFManagement_59", null, File.ReadAllText(Path.Combine(SmartpointProgram.OutputFolder(string.Empty), "..", "..", "..", "stubs", "XmlSelectService", "sample", "PNRBFManagement_59_JQ7P2M.xml")));
+            service.Hold("PNRBFManagement_59", null, File.ReadAllText(Path.Combine(SmartpointProgram.OutputFolder(string.Empty), "..", "..", "..", "stubs", "XmlSelectService", "sample", "PNRBFManagement_59_JQ7P2M.xml"))
+                .Replace("</CarSeg>", "</CarSeg><CarSegOptFlds><OptFldIDAry><OptFldID><ID>CD</ID><Contents>A12345</Contents></OptFldID></OptFldIDAry></CarSegOptFlds>"));
             ElsavanWebServicesFactory factory = CreateFactory();
             var sold = new CarRentalSegment(factory)
             {
@@ -105,12 +107,31 @@ namespace Fenvato.Tests.TravelData
                 EndDateTime = new DateTime(2027, 6, 19, 15, 0, 0)
             };
 
-            BookingFileResponse response = factory.BookCarSegment(sold, new CarBookingParameters());
+            BookingFileResponse response = factory.BookCarSegment(sold, new CarBookingParameters { CorporateDiscountNumber = "A12345" });
 
+            Assert.Contains("<StartDt>20270612</StartDt><StartTm>1200</StartTm><EndDt>20270619</EndDt><EndTm>1500</EndTm><Type>ICAR</Type>", service.Requests.First());
+            Assert.Contains("<OptFldID><ID>CD</ID><Contents>A12345</Contents></OptFldID>", service.Requests.First());
             Assert.True(response.CarSegmentSellSucceeded);
+            Assert.Equal("CONF K4471203", response.InformationMessages.Single());
             CarRentalSegment lastSegment = response.BookingFile.CarRentalSegments.Single(c => c.StartDateTime == sold.StartDateTime
                 && c.EndDateTime == sold.EndDateTime && c.CarType.PseudoTypeCode == sold.CarType.PseudoTypeCode && c.Vendor.Code == sold.Vendor.Code);
             Assert.Equal(new[] { "1", "JFK", "K4471203" }, new[] { lastSegment.SegmentNumberOfCars.ToString(), lastSegment.Location.Code, lastSegment.ConfirmationNumber });
+            Assert.Equal("CD A12345", lastSegment.OptionalData.Single().Code + " " + lastSegment.OptionalData.Single().Description);
+        }
+
+        [Fact]
+        public void A_car_sell_the_host_refuses_gives_its_message()
+        {
+            // The host answers a refused request with its own ErrText and no sell; 039 shows the
+            // errors and, for an unsuccessful sell, refreshes no booking.
+            service.Hold("PNRBFManagement_59", "ZE", "<PNRBFManagement_59><ErrText><Text>INVALID CAR TYPE</Text></ErrText></PNRBFManagement_59>");
+            ElsavanWebServicesFactory factory = CreateFactory();
+            var car = new CarRentalSegment(factory) { Vendor = new CarRentalVendor("ZE"), Location = new IataLocation("JFK"), CarType = new CarType("XXXX") };
+
+            BookingFileResponse response = factory.BookCarSegment(car, new CarBookingParameters());
+
+            Assert.Equal("INVALID CAR TYPE", response.ErrorMessages.Single());
+            Assert.False(response.CarSegmentSellSucceeded || response.Successful);
         }
     }
 }

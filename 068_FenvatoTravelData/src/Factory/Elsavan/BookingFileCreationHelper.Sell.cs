@@ -23,7 +23,8 @@ namespace Fenvato.TravelData.Factory.Elsavan
     /// flags, and StoredFareNum), StorePriceMods (OutputMsg/Text, ErrText/Text), CAT5LastTktMods
     /// (UniqueKey, QuoteNum, LastTktDt, LastTktTm, TktCity, TktWithin, LastTktDtGMT, LastTktTmGMT)
     /// and EndTransaction (EndTransactResponse/RecLoc, EndTransactMessage/Text for the agency's
-    /// own end checks, ErrText/Text). Each of them may also carry ErrText/Text.
+    /// own end checks, ErrText/Text). Each of them may also carry ErrText/Text; a request the host
+    /// refuses whole is answered by its own ErrText/Text alone.
     /// </remarks>
     internal static partial class BookingFileCreationHelper
     {
@@ -286,7 +287,9 @@ namespace Fenvato.TravelData.Factory.Elsavan
             segmentNode.AddNode("Vnd", carRentalSegment.Vendor.Code);
             segmentNode.AddNode("Airp", carRentalSegment.Location.Code);
             segmentNode.AddNode("StartDt", carRentalSegment.StartDateTime.ToWebServiceDateString());
+            segmentNode.AddNode("StartTm", carRentalSegment.StartDateTime.ToWebServiceTimeString());
             segmentNode.AddNode("EndDt", carRentalSegment.EndDateTime.ToWebServiceDateString());
+            segmentNode.AddNode("EndTm", carRentalSegment.EndDateTime.ToWebServiceTimeString());
             segmentNode.AddNode("Type", carRentalSegment.CarType.ToCode());
             segmentNode.AddNode("NumCars", Math.Max(1, carRentalSegment.SegmentNumberOfCars));
             if (!string.IsNullOrEmpty(carRentalSegment.RateCode))
@@ -413,15 +416,28 @@ namespace Fenvato.TravelData.Factory.Elsavan
         }
 
         /// <summary>
-        /// Null when the answer holds no such sell; otherwise whether it came back without error
-        /// text and, when it names a status, with a sold (or passive BK) one.
+        /// Whether the sell came back without error text and, when it names a status, with a sold
+        /// (or passive BK) one. An answer without the sell is a refusal when it holds the host's
+        /// own ErrText (given once where one answer is read for several sells); else null.
         /// </summary>
         private static bool? ParseSegmentSell(string nodeName, XmlNode response, BookingFileResponse bookingFileResponse)
         {
             XmlNode sellNode = response == null ? null : response.SelectSingleNode("//" + nodeName);
             if (sellNode == null)
             {
-                return null;
+                XmlNodeList refusal = response == null ? null : response.SelectNodes("ErrText/Text");
+                if (refusal == null || refusal.Count == 0)
+                {
+                    return null;
+                }
+
+                foreach (string text in refusal.Cast<XmlNode>().Select(n => n.InnerText.Trim()).Except(bookingFileResponse.ErrorMessageList).ToList())
+                {
+                    bookingFileResponse.ErrorInformationMessages.Add(new ErrorInformation(ErrorType.Error, nodeName, text));
+                    bookingFileResponse.ErrorMessageList.Add(text);
+                }
+
+                return false;
             }
 
             bool sold = AddErrors(nodeName, sellNode, bookingFileResponse) == 0;
@@ -434,7 +450,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             string confirmation = sellNode.ToString("ConfNum");
             if (!string.IsNullOrEmpty(confirmation))
             {
-                bookingFileResponse.InformationMessageList.Add(nodeName + " CONF " + confirmation);
+                bookingFileResponse.InformationMessageList.Add("CONF " + confirmation);
             }
 
             return sold;

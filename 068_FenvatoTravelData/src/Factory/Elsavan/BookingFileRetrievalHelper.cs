@@ -265,12 +265,15 @@ namespace Fenvato.TravelData.Factory.Elsavan
         /// <summary>
         /// The car segments (CarSeg): the pick-up and return date and time, the car type as the
         /// car sell writes it (Type), the pick-up location with its category and number as the
-        /// car availability answer names them.
+        /// car availability answer names them; each with the optional fields of the CarSegOptFlds
+        /// that follows it, under the names the car sell writes them (OptFldIDAry/OptFldID: ID,
+        /// Contents).
         /// </summary>
         private static void ParseCarSegments(XmlNode retrieve, BookingFile bookingFile)
         {
             foreach (XmlNode segmentNode in retrieve.SelectNodes("CarSeg"))
             {
+                XmlNode optionalFields = segmentNode.NextSibling != null && segmentNode.NextSibling.Name == "CarSegOptFlds" ? segmentNode.NextSibling : null;
                 bookingFile.SegmentList.Add(new CarRentalSegment(null)
                 {
                     SegmentNumber = segmentNode.ToInt("SegNum"),
@@ -284,7 +287,9 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     CarType = new CarType(segmentNode.ToString("Type") ?? string.Empty),
                     SegmentNumberOfCars = segmentNode.ToInt("NumCars"),
                     RateCode = segmentNode.ToString("RateCode"),
-                    ConfirmationNumber = segmentNode.ToString("ConfNum")
+                    ConfirmationNumber = segmentNode.ToString("ConfNum"),
+                    OptionalData = (optionalFields == null ? Enumerable.Empty<XmlNode>() : optionalFields.SelectNodes("OptFldIDAry/OptFldID").Cast<XmlNode>())
+                        .Select(f => new Keyword { Code = f.ToString("ID") ?? string.Empty, Description = f.ToString("Contents") ?? string.Empty }).ToList().AsReadOnly()
                 });
             }
         }
