@@ -134,6 +134,13 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability {
             get;
             set;
         }
+
+        /// <summary>
+        /// Gets the start date as the header writes it, in upper case: "15MAR".
+        /// </summary>
+        public string StartDateText {
+            get { return this.StartDate.ToString("ddMMM", System.Globalization.CultureInfo.InvariantCulture).ToUpper(); }
+        }
         
         /// <summary>
         /// Gets or sets a value indicating whether [departures not on requested date exist].
