@@ -339,6 +339,7 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
                 Lines.Add(lineNumber, fareLine);
 
                 FareLines.Inlines.Add(fareLine);
+                FareLines.Inlines.Add(new LineBreak());
             }
         }
 
