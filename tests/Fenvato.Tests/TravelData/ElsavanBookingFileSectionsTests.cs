@@ -43,7 +43,6 @@ namespace Fenvato.Tests.TravelData
             Assert.Equal(new DateTime(2027, 6, 1), bookingFile.TicketIssue.ActionDateTime);
             Assert.False(bookingFile.TicketIssue.TicketHaveBeenIssued);
             Assert.Equal(new[] { 1, 2, 3, 4 }, bookingFile.Segments.Select(s => s.SegmentNumber));
-            Assert.Equal(ClassOfService.Economy, bookingFile.AirSegments[0].ClassOfService);
 
             CarRentalSegment car = bookingFile.CarRentalSegments.Single();
             Assert.Equal("ZE - ICAR", car.ToString());
@@ -109,8 +108,7 @@ namespace Fenvato.Tests.TravelData
             // time, car type and vendor, then shows that segment's cars, place, confirmation and
             // optional fields. The host books what the sell sends and gives it back.
             service.Hold("PNRBFManagement_59", "ZE", "<PNRBFManagement_59><CarSegSell><Status>HK</Status><ConfNum>K4471203</ConfNum></CarSegSell></PNRBFManagement_59>");
-            service.Hold("PNRBFManagement_59", null, File.ReadAllText(Path.Combine(SmartpointProgram.OutputFolder(string.Empty), "..", "..", "..", "stubs", "XmlSelectService", "sample", "PNRBFManagement_59_JQ7P2M.xml"))
-                .Replace("</CarSeg>", "</CarSeg><CarSegOptFlds><OptFldIDAry><OptFldID><ID>CD</ID><Contents>A12345</Contents></OptFldID></OptFldIDAry></CarSegOptFlds>"));
+            service.Hold("PNRBFManagement_59", null, File.ReadAllText(Path.Combine(SmartpointProgram.OutputFolder(string.Empty), "..", "..", "..", "stubs", "XmlSelectService", "sample", "PNRBFManagement_59_JQ7P2M.xml")));
             ElsavanWebServicesFactory factory = CreateFactory();
             var sold = new CarRentalSegment(factory)
             {

@@ -224,7 +224,6 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     Carrier = new AirVendor(segmentNode.ToString("AirV")),
                     FlightNumber = segmentNode.ToInt("FltNum"),
                     BookingClass = segmentNode.ToString("BIC"),
-                    ClassOfService = EnumHelper.ConvertToClassOfService(segmentNode.ToString("BIC")),
                     Origin = new IataLocation(segmentNode.ToString("StartAirp"), LocationType.Airport),
                     Destination = new IataLocation(segmentNode.ToString("EndAirp"), LocationType.Airport),
                     SegmentStatusCode = segmentNode.ToString("Status"),

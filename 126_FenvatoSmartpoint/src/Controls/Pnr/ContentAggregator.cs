@@ -10,7 +10,9 @@ namespace Fenvato.Smartpoint.Controls.Pnr
 {
     /// <summary>
     /// Builds the itinerary line of the PNR viewer for each kind of segment: the segment number,
-    /// what the segment is, its date and, for flights, class, city pair and seats.
+    /// what the segment is, its date and, for flights, class, city pair, status and seats; for
+    /// hotels and cars the vendor, status and count, place, dates, property or car type and the
+    /// confirmation number.
     /// </summary>
     public class ContentAggregator
     {
@@ -27,7 +29,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr
             text.Append(' ').Append(Date(segment.StartDateTime));
             text.Append(' ').Append(segment.Origin != null ? segment.Origin.Code : string.Empty);
             text.Append(segment.Destination != null ? segment.Destination.Code : string.Empty);
-            text.Append(' ').Append(segment.NumberOfSeats.ToString(CultureInfo.InvariantCulture));
+            text.Append(' ').Append(segment.SegmentStatusCode).Append(segment.NumberOfSeats.ToString(CultureInfo.InvariantCulture));
             text.Append(' ').Append(segment.StartDateTime.ToString("HHmm", CultureInfo.InvariantCulture));
             text.Append(' ').Append(segment.EndDateTime.ToString("HHmm", CultureInfo.InvariantCulture));
             return Line(segment, text.ToString());
@@ -45,7 +47,9 @@ namespace Fenvato.Smartpoint.Controls.Pnr
 
         public SpanPNRSegment GetSpanLine(HotelSegment segment, CurrentPnrScreenVM currentPnr)
         {
-            return Line(segment, segment + " " + Date(segment.StartDateTime) + "-" + Date(segment.EndDateTime));
+            return Line(segment, "HTL " + segment.Vendor?.Code + " " + segment.StatusCode + segment.NumberOfRooms.ToString(CultureInfo.InvariantCulture)
+                + " " + segment.PropertyLocation?.Code + " " + Date(segment.StartDateTime) + "-" + Date(segment.EndDateTime) + " " + segment.PropertyName
+                + Confirmation(segment.ConfirmationNumber));
         }
 
         public SpanPNRSegment GetSpanLine(HotelSegment segment, CurrentPnrScreenVM currentPnr, Gds gds)
@@ -55,7 +59,9 @@ namespace Fenvato.Smartpoint.Controls.Pnr
 
         public SpanPNRSegment GetSpanLine(CarRentalSegment segment)
         {
-            return Line(segment, segment + " " + Date(segment.StartDateTime) + "-" + Date(segment.EndDateTime));
+            return Line(segment, "CAR " + segment.Vendor?.Code + " " + segment.SegmentStatus + segment.SegmentNumberOfCars.ToString(CultureInfo.InvariantCulture)
+                + " " + segment.Location?.Code + " " + Date(segment.StartDateTime) + "-" + Date(segment.EndDateTime) + " " + segment.CarType?.ToString()
+                + Confirmation(segment.ConfirmationNumber));
         }
 
         public SpanPNRSegment GetSpanLine(TrainSegment segment)
@@ -76,6 +82,11 @@ namespace Fenvato.Smartpoint.Controls.Pnr
         public SpanPNRSegment GetSpanLine(CruiseSegment segment)
         {
             return Line(segment, segment + " " + Date(segment.StartDateTime));
+        }
+
+        private static string Confirmation(string number)
+        {
+            return string.IsNullOrEmpty(number) ? string.Empty : " CF-" + number;
         }
 
         private static string Date(DateTime date)

@@ -208,7 +208,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
                     Source = this.viewModel,
                     Mode = BindingMode.OneWay,
                     TargetNullValue = string.Empty,
-                    StringFormat = paragraph.Inlines.Count == 0 || text == "AgentCreatedByBoundText" ? "{0}" : " {0}"
+                    Converter = paragraph.Inlines.Count == 0 || text == "AgentCreatedByBoundText" ? null : SpaceBefore.Instance
                 });
                 paragraph.Inlines.Add(run);
             }
@@ -228,6 +228,24 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
             }
 
             this.ownBlocks.Add(block);
+        }
+    }
+
+    /// <summary>
+    /// A text that follows another in a header line: a space before it, nothing when it is empty.
+    /// </summary>
+    internal sealed class SpaceBefore : IValueConverter
+    {
+        internal static readonly SpaceBefore Instance = new SpaceBefore();
+
+        public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return string.IsNullOrEmpty(value as string) ? string.Empty : " " + value;
+        }
+
+        public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return Binding.DoNothing;
         }
     }
 
