@@ -39,6 +39,7 @@ namespace Fenvato.TravelData
             GlobalAccessUntranslatableItems = new BookingFileCollection<string>();
             RetrievalErrors = new BookingFileCollection<string>();
             QueueInformation = new QueueInfo();
+            TicketIssue = new BookingFileTicketIssue();
             BookingFileRetrievedDateTime = DateTime.Now;
         }
 

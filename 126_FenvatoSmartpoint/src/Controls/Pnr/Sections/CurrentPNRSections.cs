@@ -1086,6 +1086,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
 
                     break;
 
+                case TicketIssuance.Automatic:
                 case TicketIssuance.TicketAndUpdateWarningsAndErrors:
                     result += NonLocalizableResources.BUTTON_CONTEN_TICKETING_TAU;
 
@@ -1106,6 +1107,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
 
                     break;
 
+                case TicketIssuance.Manual:
                 case TicketIssuance.TicketAndRetrieveWarningsAndErrors:
                     result = result + NonLocalizableResources.BUTTON_CONTEN_TICKETING_TAW;
 
@@ -1133,6 +1135,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
 
                     break;
 
+                case TicketIssuance.TicketingAtAirport:
                 case TicketIssuance.TicketAtLocation:
                     result = result + NonLocalizableResources.BUTTON_CONTEN_TICKETING_TL;
 

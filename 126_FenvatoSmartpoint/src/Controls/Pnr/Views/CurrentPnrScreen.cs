@@ -13,7 +13,8 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
     /// <summary>
     /// The PNR viewer's document: one paragraph for each part its CurrentPnrScreenVM builds (header,
     /// record locator, agency, buttons, passengers, segments, notepads, global booking,
-    /// postscript) whose flags show it and, after the buttons, a PnrSectionLine for each section of
+    /// postscript) whose flags show it and that holds something (a shopping cart button stands in its
+    /// row of section buttons) and, after the buttons, a PnrSectionLine for each section of
     /// its section buttons. The document follows the view model when it replaces a part, a flag
     /// or the sections.
     /// </summary>
@@ -160,7 +161,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
             {
                 var span = typeof(CurrentPnrScreenVM).GetProperty(part).GetValue(this.viewModel, null) as Span;
                 string[] flags;
-                if (span != null && (!Flags.TryGetValue(part, out flags)
+                if (span != null && (span.Inlines.Count > 0 || Texts.ContainsKey(part)) && (!Flags.TryGetValue(part, out flags)
                     || flags.All(flag => (bool)typeof(CurrentPnrScreenVM).GetProperty(flag).GetValue(this.viewModel, null))))
                 {
                     var parent = span.Parent as Paragraph;
@@ -169,7 +170,15 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Views
                         parent.Inlines.Remove(span);
                     }
 
-                    this.Add(this.Paragraph(part, span), next);
+                    var buttonsRow = part.EndsWith("CartParagraph") ? this.ownBlocks.LastOrDefault() as Paragraph : null;
+                    if (buttonsRow != null)
+                    {
+                        buttonsRow.Inlines.Add(span);
+                    }
+                    else
+                    {
+                        this.Add(this.Paragraph(part, span), next);
+                    }
                 }
 
                 if (part == "MiddleCartParagraph" && this.viewModel.ListButtonsControls != null)
