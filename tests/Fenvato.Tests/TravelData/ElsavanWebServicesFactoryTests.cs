@@ -151,7 +151,7 @@ namespace Fenvato.Tests.TravelData
 
             BookingFile bookingFile = CreateFactory().RetrieveBookingFile("JQ7P2M");
 
-            Assert.Equal("8VN3", bookingFile.OwningAgencyPcc);
+            Assert.Equal(new[] { "8VN3", "5C1E" }, new[] { bookingFile.OwningAgencyPcc, bookingFile.FileAddress });
             Assert.Equal("LON", bookingFile.OriginalBookingLocation.Substring(0, 3));
             Assert.Equal(TicketIssuance.Automatic, bookingFile.TicketIssue.IssuanceType);
             Assert.Equal(new[] { "8VN3", "TICKET BY 01JUN" }, new[] { bookingFile.TicketIssue.BranchPcc, bookingFile.TicketIssue.Text });

@@ -104,6 +104,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             if (general != null)
             {
                 bookingFile.RecordLocator = general.ToString("RecLoc");
+                bookingFile.FileAddress = general.ToString("FileAddr");
                 bookingFile.OwningAgencyPcc = general.ToString("OwningAgncyPCC");
                 bookingFile.CurrentAgencyPcc = general.ToString("CurrentAgncyPCC");
                 bookingFile.FareDataExistsInd = general.ToString("PriceDataExistInd") == "Y";
