@@ -1493,6 +1493,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
             AddOrRefreshButtonListByName("btnNotepads", 8);
 
             this.PnrSectionButtonControl.LoadnotePadRemark(remarks, SpanNotepadRemarks);
+            this.OnPropertyChanged("SpanNotepadRemarks");
         }
 
         /// <summary>
