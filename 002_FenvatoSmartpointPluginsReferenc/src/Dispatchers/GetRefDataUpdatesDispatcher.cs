@@ -101,6 +101,7 @@ namespace Fenvato.Smartpoint.Plugins.ReferenceDataUpdater.Dispatchers
                 stopwatch.Stop();
                 Tracing.LogInformation(
                     $"Get for Smartpoint Updates request took {stopwatch.Elapsed} seconds");
+                Restart(null);
             }
             catch (Exception e)
             {
