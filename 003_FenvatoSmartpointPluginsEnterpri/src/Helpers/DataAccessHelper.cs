@@ -127,6 +127,7 @@ namespace Fenvato.Smartpoint.Plugins.EnterpriseStartUp.Helpers
             }
             catch (Exception)
             {
+                throw;
             }
 
         }
