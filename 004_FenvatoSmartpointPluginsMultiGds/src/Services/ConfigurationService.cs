@@ -254,6 +254,12 @@ namespace Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Services
                 alertMessage = string.Format(Resources.IO_ERROR_ACCESS_DENIED, exception.Message, exception.Data.ToString());
                 smartpointCoreService.PushAgentAlertMessage(NonLocalizableResources.AGENT_ALERT_CATEGORY, alertMessage, Fenvato.Smartpoint.CommonLibrary.Interfaces.MessageTypeEnum.Error, true, true);
             }
+            catch (Exception exception) when (exception is System.Xml.XmlException || exception is FormatException || exception is InvalidOperationException)
+            {
+                // A malformed file is replaced by an empty root, and UpdateConnections then adds
+                // every available connection again.
+                SaveSettingsFile(new XElement("ConnectionPreferences"));
+            }
         }
 
         private MultiGdsConnectionType ConvertNodeToMultiGdsConnection(XElement node, List<ConnectionType> currentConnections)
@@ -276,8 +282,8 @@ namespace Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Services
                 {
                     // bool.Parse accepts "True" or "False" in any case, which is what ToString
                     // writes. Other text throws FormatException. A language key with no matching
-                    // entry makes First throw InvalidOperationException. Neither is caught in
-                    // LoadConfiguration.
+                    // entry makes First throw InvalidOperationException. LoadConfiguration catches
+                    // both and resets the file.
                     multiGdsConnection = new MultiGdsConnectionType(connection, keyboardMappingNode.Value)
                     {
                         IsPrimaryConnection = bool.Parse(isPrimaryAttribute.Value),
@@ -300,7 +306,20 @@ namespace Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Services
             // This re-reads the file instead of rebuilding it from the in-memory list. Nodes for
             // connections that are no longer available are therefore kept in the file, even though
             // LoadConfiguration left them out of memory.
-            var rootNode = XElement.Load(connectionSettingsFilePath);
+            XElement rootNode;
+            try
+            {
+                rootNode = XElement.Load(connectionSettingsFilePath);
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return;
+            }
+            catch (IOException)
+            {
+                return;
+            }
+
             connectionsToCreate.ForEach(
                 currentConnection =>
                 {
