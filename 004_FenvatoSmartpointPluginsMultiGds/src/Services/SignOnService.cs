@@ -776,12 +776,16 @@ namespace Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Services
         {
             var finalRequest = string.Empty;
             // Each pass takes characters 1..60 and then removes them, so the character at index 0
-            // is never sent and stays in front of the next chunk. A final remainder of 60
-            // characters or fewer is dropped, and input of 60 characters or fewer yields an empty
-            // string.
+            // is never sent and stays in front of the next chunk. The remainder after the last
+            // full chunk, excluding that first character, is appended at the end.
             for (; composedRequest.Length > chunkLength; composedRequest = composedRequest.Remove(1, chunkLength))
             {
                 finalRequest += composedRequest.Substring(1, chunkLength) + Environment.NewLine;
+            }
+
+            if (composedRequest.Length > 1)
+            {
+                finalRequest += composedRequest.Substring(1);
             }
 
             return finalRequest;
