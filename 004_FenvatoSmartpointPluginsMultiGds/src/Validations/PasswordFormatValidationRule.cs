@@ -19,7 +19,7 @@ namespace Fenvato.Smartpoint.Plugins.MultiGdsConnectionSettings.Validations
             if (value != null)
             {
                 // A null value is skipped. Any other bound value is compared by its string form.
-                string pswString = GetBoundValue(value).ToString();
+                string pswString = GetBoundValue(value)?.ToString();
                 // A password must be 7 to 10 letters or digits and may be neither all digits nor
                 // all letters. For example, "abc1234" passes, while "1234567", "abcdefg" and
                 // "ab12" fail. An empty string passes.
