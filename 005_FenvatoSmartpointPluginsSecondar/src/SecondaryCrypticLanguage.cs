@@ -55,9 +55,12 @@ namespace Fenvato.Smartpoint.Plugins.SecondaryCrypticLanguage
                 return;
             }
 
-            // Both hosts always come from the session languages at this point, whichever host the
-            // tag named.
-            hostFromTag = CrypticTranslator.GetHost(fromLanguage2);
+            // The from host comes from the tag when one was given, otherwise from the secondary
+            // cryptic language; the to host comes from the primary cryptic language.
+            if (!tagged)
+            {
+                hostFromTag = CrypticTranslator.GetHost(fromLanguage2);
+            }
             hostToTag = CrypticTranslator.GetHost(fromLanguage1);
 
             var currentHost = CrypticTranslator.GetHost(App.UIHelper.CurrentTEControl.CurrentGds);
