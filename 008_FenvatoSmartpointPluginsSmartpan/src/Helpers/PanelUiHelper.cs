@@ -301,6 +301,11 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
 
         private void OnSmartPanelWindowClosing(object sender, CancelEventArgs e)
         {
+            if (!ReferenceEquals(sender, SmartpanelWindow))
+            {
+                return;
+            }
+
             SmartpanelWindow.Hide();
 
             try
