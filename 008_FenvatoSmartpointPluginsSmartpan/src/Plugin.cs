@@ -202,7 +202,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel
                 // A missing "TabId" key throws KeyNotFoundException. When tabs exist but none
                 // matches, "Tab" maps to null. When there are no tabs, the result is empty.
                 var tabItemId = (string)parameter["TabId"];
-                var tabItems = PanelUiHelper.Instance?.SmartPanelControlViewModel.TabItemsCollection;
+                var tabItems = PanelUiHelper.Instance?.SmartPanelControlViewModel?.TabItemsCollection;
                 if (tabItems != null && tabItems.Any())
                 {
                     var tabItem = tabItems.FirstOrDefault(tab => tab.TabItemId == tabItemId);
