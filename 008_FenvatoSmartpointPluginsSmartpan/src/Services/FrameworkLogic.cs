@@ -76,14 +76,18 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
             if (groups.Count() > 1)
             {
                 // if the user has selected more than one group to search perform a search per group
-                var searchs = new LowCostFareSearch[airSearchParameters.Count];
+                var searchs = new LowCostFareSearch[groups.Count];
                 var searchCounter = 0;
-                foreach (var airLeg in airSearchParameters)
+                foreach (var group in groups)
                 {
                     searchs[searchCounter] = new LowCostFareSearch();
-                    SetAirAvail(airLeg, airSearchParameters, searchs[searchCounter]);
-                    SetPassengers(passengers, searchs[searchCounter], airLeg.AirPricingModifiers);
-                    SetPricingModifiers(privateFaresPcc, searchs[searchCounter], airLeg);
+                    var groupLegs = airSearchParameters.Where(p => p.SearchGroup == group).ToList();
+                    foreach (var airLeg in groupLegs)
+                    {
+                        SetAirAvail(airLeg, groupLegs, searchs[searchCounter]);
+                    }
+                    SetPassengers(passengers, searchs[searchCounter], groupLegs.First().AirPricingModifiers);
+                    SetPricingModifiers(privateFaresPcc, searchs[searchCounter], groupLegs.First());
 
                     searchCounter++;
                 }
@@ -100,11 +104,10 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
                     if (counter%2 == 0 && counter != 0)
                     {
                         // Once the tab control holds nine tabs, no further tab is created and the
-                        // method ends at this point. The searches that remain are not sent, and
-                        // ShowReady is not reached.
+                        // loop ends at this point. The searches that remain are not sent.
                         if (tabControl.Items.Count >= 9)
                         {
-                            return;
+                            break;
                         }
                         var newItem = UIHelper.Instance.CreateTabItemWithDoubleTE(tabControl);
                         tabControl.SelectedIndex = tabControl.Items.Count - 1;
@@ -529,9 +532,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
 
             switch (air.SelectedTimeOfDayValue)
             {
-                // For a departure time the window is 00:00 to 12:00. For an arrival time it is
-                // 12:00 to 00:00, because subtracting 12 hours from midnight gives a time of day
-                // of 12:00.
+                // For both departure and arrival times the window is 00:00 to 12:00.
                 case "MORN":
                     // Get segments in morning only
                     if (air.SelectedTypeOfTimeValue.Contains("Dep"))
@@ -549,9 +550,9 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
                         var departureDateSegment = new System.DateTime(air.DepartureDate.Year, air.DepartureDate.Month, air.DepartureDate.Day, 00, 00, 00);
                         airAvail = new AirAvailabilitySearch(air.From, air.To, departureDateSegment)
                         {
-                            TimeWindowEnd = departureDateSegment.TimeOfDay,
+                            TimeWindowEnd = departureDateSegment.AddHours(12).TimeOfDay,
                             Time = departureDateSegment.TimeOfDay,
-                            TimeWindowStart = departureDateSegment.AddHours(-12).TimeOfDay
+                            TimeWindowStart = departureDateSegment.TimeOfDay
                         };
                     }
                     break;
@@ -642,7 +643,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Services
 
                 // When the group's legs share one class of service, it is set once for the whole
                 // search. When they differ, it is set per sector, keyed by the leg's 1-based
-                // position in the full leg list. For example, the third leg becomes key 3.
+                // position in the search's leg list. For example, the third leg becomes key 3.
                 var numberOfClassOfServices = classOfServices.Count();
                 if (numberOfClassOfServices == 1)
                 {
