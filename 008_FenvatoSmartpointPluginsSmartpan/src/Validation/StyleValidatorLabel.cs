@@ -13,8 +13,8 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Validation
     {
         public StyleValidatorLabel()
         {
-            // Starts empty so the loops never meet null; with no rules, nothing is reported or
-            // restyled.
+            // Starts empty so the loops never meet null; with no rules, nothing is reported and
+            // only ValidStyle, when set, is applied.
             Validations = new System.Collections.ObjectModel.Collection<RegExpValidationRule>();
         }
 
@@ -62,6 +62,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Validation
         {
             // Every rule runs in collection order with no early exit, so one value can add some
             // errors and remove others.
+            bool allValid = true;
             foreach (RegExpValidationRule validationrule in this.Validations)
             {
                 if (validationrule.Validate(this.Content, System.Globalization.CultureInfo.CurrentCulture).IsValid)
@@ -73,6 +74,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Validation
                 }
                 else
                 {
+                    allValid = false;
                     if (this.AddErrorCommand != null)
                     {
                         this.AddErrorCommand.Execute(validationrule.ErrorMessage);
@@ -95,6 +97,11 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Validation
                         this.Style = this.ErrorStyle;
                     }
                 }
+            }
+
+            if (allValid && this.ValidStyle != null)
+            {
+                this.Style = this.ValidStyle;
             }
         }
 
