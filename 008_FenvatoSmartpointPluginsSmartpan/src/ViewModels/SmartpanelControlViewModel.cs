@@ -854,11 +854,11 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.ViewModels
             {
                 this.CurrentTemplate = this.templateManager.LoadTemplate(this.selectedTemplate.Key);
 
-                // Delete is hidden only when the placeholder is selected and it was loaded from
-                // policy. Every other case shows it.
+                // Delete is shown only for a template that is neither the placeholder nor loaded
+                // from policy. Every other case hides it.
                 this.DeleteButtonVisibility =
                     this.selectedTemplate.Key != SmartpanelPlusResources.CHOOSE_TEMPLATE_LIST_ITEM
-                    || !this.selectedTemplate.Value.LoadedFromPolicy
+                    && this.selectedTemplate.Value?.LoadedFromPolicy != true
                         ? Visibility.Visible
                         : Visibility.Collapsed;
 
