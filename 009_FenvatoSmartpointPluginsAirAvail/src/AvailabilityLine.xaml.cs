@@ -504,7 +504,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
             else
             {
                 //if this is not the first line in a group
-                if (this.Segment.ConnectingToSegment != null)
+                if (this.Segment.ConnectingFromSegment != null)
                 {
                     //hide journeyTime for connection flights
                     this.JourneyTimeRun.BoundText = "----";
