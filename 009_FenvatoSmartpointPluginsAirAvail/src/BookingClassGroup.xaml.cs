@@ -301,11 +301,15 @@ public partial class BookingClassGroup
             // set the segments booking class availability
             this.Segment.BookingClass = bookingClass.BookingClass;
 
-            // A waitlisted or closed choice is requested as a waitlist. Any other choice leaves
-            // RequestStatus as it already was.
+            // A waitlisted or closed choice is requested as a waitlist. Any other choice is
+            // requested as a normal sell.
             if (bookingClass.ClassAvailability == ClassAvailability.WaitListed || bookingClass.ClassAvailability == ClassAvailability.Closed)
             {
                 this.Segment.RequestStatus = AirSegmentRequestStatus.Waitlist;
+            }
+            else
+            {
+                this.Segment.RequestStatus = AirSegmentRequestStatus.NormalSell;
             }
 
             // set the new colors of the selected the segments booking class availability
@@ -545,6 +549,10 @@ public partial class BookingClassGroup
                 else if (newBic.ClassAvailability == ClassAvailability.WaitListed || newBic.ClassAvailability == ClassAvailability.Closed)
                 {
                     this.Segment.RequestStatus = AirSegmentRequestStatus.Waitlist;
+                }
+                else
+                {
+                    this.Segment.RequestStatus = requestStatus;
                 }
 
                 // set the new colors
