@@ -177,9 +177,9 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability.LowCost
         private void CustomAddLines(AirAvailabilityResponse airResponse)
         {
             var segments = GetLastSeatOrCarrierSpecificSegments(airResponse);
-            // Stays false when the response is null. In that case the low-cost segments left after
-            // the last regular segment are not added in this call.
-            bool noMoreAvailabilityToken = airResponse != null && string.IsNullOrEmpty(airResponse.MoreAvailabilityToken);
+            // Also true when the response is null, since no further page can follow. In that case
+            // the low-cost segments left after the last regular segment are added in this call.
+            bool noMoreAvailabilityToken = airResponse == null || string.IsNullOrEmpty(airResponse.MoreAvailabilityToken);
 
             var filteredSegments = GetSegmentCollection(segments, noMoreAvailabilityToken);
 
