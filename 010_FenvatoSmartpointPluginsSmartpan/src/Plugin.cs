@@ -83,9 +83,8 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirSearch
         /// </value>
         internal ITemplateManager TemplateManager
         {
-            // Resolved lazily on first use. SetSelectedTemplate reads the field directly, so it
-            // relies on this getter having run first, as RefreshAirSearchTab does one line
-            // earlier.
+            // Resolved lazily on first use. SetSelectedTemplate reads the field directly after
+            // its first check has gone through this getter.
             get { return templateManager ?? (templateManager = PnrAssistContainer.Instance.Resolve<ITemplateManager>()); }
         }
 
@@ -386,11 +385,11 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirSearch
                 return;
             }
 
-            ITemplateModel currentBookingFileTemplate = TemplateManager.GetCurrentBookingFileTemplate(currentTemplate, CachedBookingFile);
-
-            // The selected template is set after the booking template has already been built from
-            // the old currentTemplate, so the new choice only takes effect on the next refresh.
+            // The selected template is set before the booking template is built, so the new
+            // choice takes effect on this refresh.
             this.SetSelectedTemplate();
+
+            ITemplateModel currentBookingFileTemplate = TemplateManager.GetCurrentBookingFileTemplate(currentTemplate, CachedBookingFile);
             currentBookingFileTemplate.AirPricingPassengers = currentBookingFileTemplate.AirPricingPassengers;
 
             this.UpdateSegmentsAndPassengers(currentBookingFileTemplate, Settings.Default.RefreshAlwaysAirSearchLegs);
@@ -419,7 +418,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirSearch
         private void SetSelectedTemplate()
         {
             // A template loaded from policy takes priority over the named choose-template entry.
-            if (this.templateManager.Templates.Any(x => x.Value.LoadedFromPolicy))
+            if (this.TemplateManager.Templates.Any(x => x.Value.LoadedFromPolicy))
             {
                 this.currentTemplate = this.templateManager.Templates.First(x => x.Value.LoadedFromPolicy).Value;
             }
