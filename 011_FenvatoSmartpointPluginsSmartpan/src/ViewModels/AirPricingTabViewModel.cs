@@ -1107,6 +1107,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing.ViewModels
                                 if (equiAirSegmentTermDetail != null && currentAirleg.IsIncluded != equiAirSegmentTermDetail.IsIncluded)
                                 {
                                     equiAirSegmentTermDetail.IsIncluded = currentAirleg.IsIncluded;
+                                    equiAirSegmentTermDetail.SearchGroup = currentAirleg.SearchGroup;
                                 }
                             }
 
