@@ -45,8 +45,8 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Behaviors
             if (this.currentPopup != null)
             {
                 this.currentPopup.Closed += new EventHandler(this.OnPopupClosed);
-                // A class handler fires for every RadListBoxItem in the application.
-                EventManager.RegisterClassHandler(typeof(RadListBoxItem), RadListBoxItem.MouseLeftButtonDownEvent, new RoutedEventHandler(this.AssociatedObject_MouseDown));
+                // The handler fires for clicks inside this list, including ones already handled by an item.
+                this.AssociatedObject.AddHandler(RadListBoxItem.MouseLeftButtonDownEvent, new RoutedEventHandler(this.AssociatedObject_MouseDown), true);
                 this.currentAutocompleteBox = FindParent<RadAutoCompleteBox>(currentPopup);
                 if (this.currentAutocompleteBox != null)
                 {
