@@ -58,7 +58,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Behaviors
                     .ForEach(rs => {
                     if ((string.IsNullOrEmpty(rs.VendorCode) && rs.VendorStationCodes.Values.Any(v => v.Contains(searchText, System.StringComparison.InvariantCultureIgnoreCase)))
                          ||
-                         (rs.VendorStationCodes.ContainsKey(rs.VendorCode) && rs.VendorStationCodes[rs.VendorCode].Contains(searchText, System.StringComparison.InvariantCultureIgnoreCase))
+                         (rs.VendorCode != null && rs.VendorStationCodes.ContainsKey(rs.VendorCode) && rs.VendorStationCodes[rs.VendorCode].Contains(searchText, System.StringComparison.InvariantCultureIgnoreCase))
                         )
                     {
                         results.Add(rs);
@@ -72,7 +72,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Behaviors
                         // Name prefix, checked without regard to case.
                         if ((string.IsNullOrEmpty(rs.VendorCode) && rs.Name.StartsWith(searchText, System.StringComparison.InvariantCultureIgnoreCase))
                             ||
-                            (rs.VendorStationCodes.ContainsKey(rs.VendorCode) && rs.Name.ToUpper().StartsWith(searchText, System.StringComparison.InvariantCultureIgnoreCase))
+                            (rs.VendorCode != null && rs.VendorStationCodes.ContainsKey(rs.VendorCode) && rs.Name.ToUpper().StartsWith(searchText, System.StringComparison.InvariantCultureIgnoreCase))
                             )
                         {
                             results.Add(rs);
@@ -85,7 +85,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Behaviors
                     .ForEach(rs => { 
                         if ((string.IsNullOrEmpty(rs.VendorCode) && rs.Name.Contains(searchText, System.StringComparison.InvariantCultureIgnoreCase))
                             ||
-                            (rs.VendorStationCodes.ContainsKey(rs.VendorCode) && rs.Name.ToUpper().Contains(searchText, System.StringComparison.InvariantCultureIgnoreCase))
+                            (rs.VendorCode != null && rs.VendorStationCodes.ContainsKey(rs.VendorCode) && rs.Name.ToUpper().Contains(searchText, System.StringComparison.InvariantCultureIgnoreCase))
                             )
                         {
                             results.Add(rs);
