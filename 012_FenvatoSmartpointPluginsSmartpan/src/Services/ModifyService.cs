@@ -152,9 +152,13 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Services
 
             foreach (var passenger in passengers)
             {
-                // Passengers whose type is Infinity never count. For all others, the
+                // Passengers who are not infants always count. For infants, the
                 // SpecificPassengerTypeCode decides.
                 if (passenger.PassengerType != Fenvato.TravelData.PassengerType.Infant)
+                {
+                    result++;
+                }
+                else
                 {
                     if (string.IsNullOrEmpty(passenger.SpecificPassengerTypeCode))
                     {
