@@ -145,7 +145,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.Services
         public void LoadRailStationsCache()
 		{
 			this.railStationsCache = new Dictionary<string, List<RailStationModel>>();
-			if (File.Exists(this.cacheFileName))
+			if (File.Exists(this.cacheFileName) && new FileInfo(this.cacheFileName).Length > 0)
 			{
 				if (this.cacheFileName.EndsWith(ZipFileExtension, true, CultureInfo.InvariantCulture))
 				{
