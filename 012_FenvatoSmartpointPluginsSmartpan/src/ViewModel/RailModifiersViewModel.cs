@@ -146,10 +146,10 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Rail.ViewModel
                 {
                     currentLeg.RailModifiersModel = PnrAssistContainer.Instance.Resolve<IRailModifiersModel>();
                 }
-                // Assigns the backing fields directly, so no change notification is raised for
-                // CurrentRailModifiersModel; the view only refreshes through the via station
-                // setters below.
-                currentRailModifiersModel = currentLeg.RailModifiersModel;
+                // Assigned through the property so the view rebinds to the leg's own
+                // CurrentRailModifiersModel; the leg itself is stored in the backing field
+                // directly.
+                CurrentRailModifiersModel = currentLeg.RailModifiersModel;
                 currentRailLegModel = currentLeg;
                 // A leg flagged "Y" (case-insensitive) for direct-only overrides any stored
                 // connection choice with "no connections" and marks connections as selected; this
