@@ -275,16 +275,15 @@ namespace Fenvato.Smartpoint.Plugins.APIRailToolbarLauncher
                         itemCount++;
                         if (itemCount > 1)
                         {
-                            // Each pass looks up the previous segment by its untrimmed text, while
-                            // every header is created trimmed. So a path like "A, B" matches only
-                            // when the spacing agrees, and FirstOrDefault can return null here.
-                            var itemFilter = itemsEnumerable.FirstOrDefault(item => item.Header.ToString().Equals(itemsTree[itemCount - 2], StringComparison.InvariantCultureIgnoreCase));
+                            // Each pass looks up the previous segment by its trimmed text, the same
+                            // way every header is created, so a path like "A, B" matches as well.
+                            var itemFilter = itemsEnumerable.FirstOrDefault(item => item.Header.ToString().Equals(itemsTree[itemCount - 2].Trim(), StringComparison.InvariantCultureIgnoreCase));
 
                             var allTreeItems = itemFilter.GetAllMenuItems();
                             // A segment that already exists under the previous level is reused
                             // rather than added again. That is why registering "A,B,X" and then
                             // "A,B,Y" leaves both X and Y under a single B.
-                            findByHeaderReturn = allTreeItems.FirstOrDefault(item => item.Header.ToString().Equals(treeItem, StringComparison.InvariantCultureIgnoreCase));
+                            findByHeaderReturn = allTreeItems.FirstOrDefault(item => item.Header.ToString().Equals(treeItem.Trim(), StringComparison.InvariantCultureIgnoreCase));
 
                             if (findByHeaderReturn != null)
                             {
@@ -296,7 +295,7 @@ namespace Fenvato.Smartpoint.Plugins.APIRailToolbarLauncher
                                 // Every intermediate header is created as a plain submenu with no
                                 // command.
                                 MenuItem subMenuItem = CreateMenuItem(itemCount == itemsTree.Length, invokedMethod, parameters, treeItem.Trim());
-                                var lastItemCreated = itemsEnumerable.First(item => item.Header.ToString().Equals(itemsTree[itemCount - 2], StringComparison.InvariantCultureIgnoreCase));
+                                var lastItemCreated = itemsEnumerable.First(item => item.Header.ToString().Equals(itemsTree[itemCount - 2].Trim(), StringComparison.InvariantCultureIgnoreCase));
                                 lastItemCreated.Items.Add(subMenuItem);
                                 itemsEnumerable = lastItemCreated.GetAllMenuItems();
                             }
