@@ -50,8 +50,9 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.PriceAsOneTicket.Services
 
         public void RemoveButtonFromFlexToolbar()
         {
-            // Always looks in window 1, whatever window the button was added to.
-            var contextualToolbar = CheckContextualToolbarExist(1);
+            // Looks in the window of the remembered terminal, or window 1 when none is known.
+            SmartTileViewItem tileViewItem = this.PriceAsOneTicketTeControl != null ? UIHelper.Instance.GetParentTileViewItem(this.PriceAsOneTicketTeControl) : null;
+            var contextualToolbar = CheckContextualToolbarExist(tileViewItem?.Number ?? 1);
             if (contextualToolbar != null)
             {
                 var viewHelper = new ViewHelper();
