@@ -71,7 +71,9 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
 
             try
             {
-                this.GetFiledFares();
+                ReadOnlyCollection<AirFiledFareQuote> filedFares = this.GetFiledFares();
+                this.FiledFaresSpan.Inlines.Clear();
+                this.LoadFiledFares(filedFares, false);
             }
             catch (DesktopUserNotSignedOnException)
             {
