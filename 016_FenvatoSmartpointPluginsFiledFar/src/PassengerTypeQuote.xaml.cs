@@ -68,8 +68,8 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
         #region Private methods
 
         /// <summary>
-        /// Called again from UpdateQuoteDetail; AddittionalFeesSpan, NotesSpan and SpacerSpan are
-        /// not cleared first, so each call appends to them again.
+        /// Called again from UpdateQuoteDetail; each span is cleared before it is filled, so a
+        /// reload replaces the earlier details.
         /// </summary>
         private void LoadQuoteDetail()
         {
@@ -79,6 +79,7 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
             // Run after Construction is built because LoadSegments reads
             // Construction.RelatedSegments and ParsedSuccessfully.
             this.LoadFareConstruction();
+            this.AddittionalFeesSpan.Inlines.Clear();
             this.AddittionalFeesSpan.Inlines.Add(new AdditionalLine(FiledFareNumber));
             this.LoadFareAmountSpan();
             // Fare basis links are only offered when the fare construction parsed successfully.
@@ -86,6 +87,7 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
             this.LoadNotes();
             this.LoadExemptTaxes();
 
+            this.SpacerSpan.Inlines.Clear();
             this.SpacerSpan.Inlines.Add(new LineBreak());
         }
 
@@ -93,6 +95,7 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
         {
             if (FareQuote.FareNotes != null && FareQuote.FareNotes.Count > 0)
             {
+                this.NotesSpan.Inlines.Clear();
                 foreach (String note in FareQuote.FareNotes)
                 {
                     this.NotesSpan.Inlines.Add(new Run(note));
@@ -101,9 +104,8 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
             }
             else
             {
-                // Removing the span drops it from this quote for good; a later reload cannot add
-                // notes back into it.
-                this.Inlines.Remove(this.NotesSpan);
+                // The span is kept but emptied, so a later reload can add notes back into it.
+                this.NotesSpan.Inlines.Clear();
             }
         }
 
