@@ -428,8 +428,8 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
                     
                     // DateTime.MinValue stands for no expiration date, so no "*D" part is written.
                     fopString += formOfPayment.CreditCardExpirationDate == DateTime.MinValue ? string.Empty :
-                                 "*D" + formOfPayment.CreditCardExpirationDate.Day.ToString("00", CultureInfo.InvariantCulture) +
-                                 formOfPayment.CreditCardExpirationDate.Year.ToString("00", CultureInfo.InvariantCulture);
+                                 "*D" + formOfPayment.CreditCardExpirationDate.Month.ToString("00", CultureInfo.InvariantCulture) +
+                                 (formOfPayment.CreditCardExpirationDate.Year % 100).ToString("00", CultureInfo.InvariantCulture);
 
                     fopString += string.IsNullOrEmpty(formOfPayment.CreditCardApprovalCode) ? string.Empty : 
                                  "*A" + formOfPayment.CreditCardApprovalCode;
