@@ -122,9 +122,9 @@ namespace _0150._00.AirSell
                     // connection after segment 4.
                     insertSegmentsAfter = insertSegmentsAfter + totalSegmentsSold;
                 }
-                // The cancel list is passed again here, so the same segment numbers reach the
-                // second booking call too.
-                if (ProcessAirSellEntry(connectionCommand, insertSegmentsAfter, cancelSegments, inboundTerminal, out connectionSuccess, out totalSegmentsSold, out connectionResponse))
+                // Once the first booking has gone to the host it has cancelled the listed
+                // segments, so the second booking call then gets an empty cancel list.
+                if (ProcessAirSellEntry(connectionCommand, insertSegmentsAfter, outboundResponse is SellResponse ? new Collection<int>() : cancelSegments, inboundTerminal, out connectionSuccess, out totalSegmentsSold, out connectionResponse))
                 {
                     e.TerminalEntry = "";
                     e.Handled = true;
