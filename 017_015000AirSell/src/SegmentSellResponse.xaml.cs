@@ -63,9 +63,9 @@ namespace _0150._00.AirSell
             get
             {
                 string dateChangeIndicator = " ";
-                // Only whole elapsed days count: an arrival 1 day later marks "#", 2 days "*",
+                // Calendar dates count: an arrival 1 day later marks "#", 2 days "*",
                 // anything else a blank.
-                switch (Segment.EndDateTime.Subtract(Segment.StartDateTime).Days)
+                switch (Segment.EndDateTime.Date.Subtract(Segment.StartDateTime.Date).Days)
                 {
                     case 1:
                         dateChangeIndicator = "#";
