@@ -151,11 +151,11 @@ namespace Fenvato.Smartpoint.AirSell.Module.ContentBroker
             // Risk alerts are sent before selling and regardless of whether the sell then
             // succeeds. An availability screen in the terminal takes precedence; otherwise the
             // selected shopping option is checked.
-            if (IsAvailabilityScreen(terminal))
+            if (terminal != null && IsAvailabilityScreen(terminal))
             {
                 CheckAvailabilityRisks(terminal, segments);
             }
-            else
+            else if (terminal != null)
             {
                 CheckFocalpointShoppingRisks(terminal);
             }
@@ -213,11 +213,11 @@ namespace Fenvato.Smartpoint.AirSell.Module.ContentBroker
             string channelID,
             string nsccID)
         {
-            if (IsAvailabilityScreen(terminal))
+            if (terminal != null && IsAvailabilityScreen(terminal))
             {
                 CheckAvailabilityRisks(terminal, segments);
             }
-            else
+            else if (terminal != null)
             {
                 CheckFocalpointShoppingRisks(terminal);
             }
