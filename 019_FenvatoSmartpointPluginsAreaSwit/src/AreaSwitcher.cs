@@ -69,9 +69,8 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
                 
                 if (!string.IsNullOrEmpty(pcc))
                 {
-                    // The office code is written to the current terminal's connection, which need
-                    // not be the connection that was queried.
-                    App.UIHelper.CurrentTEControl.Connection.HostUserSettings.CurrentPcc = pcc;
+                    // The office code is written to the connection that was queried.
+                    connection.HostUserSettings.CurrentPcc = pcc;
                 }
             }
 
@@ -155,7 +154,7 @@ namespace Fenvato.Smartpoint.Plugins.AreaSwitcher
 
             if (results.Count > 0)
             {
-                RefreshAreas(results);
+                RefreshAreas(results, connection);
                 string pcc = GetCurrentPcc(results);
 
                 // The emulation dialog appears only when no office code is active and the user has
