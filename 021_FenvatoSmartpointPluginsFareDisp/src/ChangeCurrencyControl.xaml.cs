@@ -53,7 +53,7 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
             try
             {
                 // A valid code is exactly three characters after trimming and has no digit
-                // anywhere; for " usd " the trimmed length is 3, but the untrimmed text is what
+                // anywhere; for " usd " the trimmed length is 3, and the trimmed text is what
                 // gets stored.
                 if (currencyText.Text.Trim().Length == 3 && 
                         !Regex.IsMatch(currencyText.Text, @"\d+", RegexOptions.IgnoreCase))
@@ -67,9 +67,9 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
                     App.UIHelper.CurrentTEControl.GetParentWindow().
                                 ShowStatusText(TranslationManager.Instance.Translate("PROCESSING_PLUGIN").ToString());
 
-                    // The raw text is passed, not the trimmed one, so surrounding spaces reach the
+                    // The trimmed text is passed, so surrounding spaces do not reach the
                     // Currency value.
-                    SearchCriteria.Currency = new Currency(currencyText.Text);
+                    SearchCriteria.Currency = new Currency(currencyText.Text.Trim());
                     // The currency window is hidden before the new screen is built, so it does not
                     // stay over the results.
                     CurrencyLine.CurrencyWindow.Hide();
