@@ -180,11 +180,10 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
                 DateTime.TryParseExact(sourceDate, "MMdd", System.Globalization.CultureInfo.InvariantCulture,
                     System.Globalization.DateTimeStyles.None, out firstTravelDate);
 
-                // Input that does not match "MMdd" throws instead of showing a date. The message
-                // names the first travel date whichever date failed.
+                // Input that does not match "MMdd" shows the "-" placeholder instead of a date.
                 if (firstTravelDate == DateTime.MinValue)
                 {
-                    throw new Exception("Error parsing first travel date for fare");
+                    return "-";
                 }
 
                 // Without a year, parsing uses the current year, so "0229" fails outside leap
