@@ -94,10 +94,13 @@ namespace Fenvato.Smartpoint.Plugins.FareRules
 				}
 
 			}
+			else
+			{
+				throw new UnsupportedCrypticEntryException("INVALID OR UNSUPPORTED FORMAT", currentEntry);
+			}
 			ReadOnlyCollection<string> tempfareRuleLines = null;
 
-			// request is used here without a null check; a parse returning null ends in an
-			// exception on this line.
+			// request is always set here; an entry that did not parse was reported above.
 			if (lastCommandForFareRule == LastCommandForFareRule.FareAndScheduleDisplay && !string.IsNullOrEmpty(request.LineNumber) && UIHelper.Instance.CurrentTEControl.Gds == Gds.Elsavan)
 			{
 				var fareRulesHelper = new FareScheduleRulesHelper();
