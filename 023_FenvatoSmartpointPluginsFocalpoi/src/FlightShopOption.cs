@@ -131,7 +131,13 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
                 ////   - reduce the max leg until we have the max number we need to "print", or
                 ////     it equals the 2nd max leg"
                 FlightGroupCollection maxLeg = fgColByTarget[0];
-                // This needs at least two legs. With a single leg the index is out of range.
+                // With a single leg its target is simply capped at the maximum.
+                if (fgColByTarget.Count == 1)
+                {
+                    maxLeg.TargetToReduceTo = maxNumber;
+                    break;
+                }
+
                 FlightGroupCollection secondMaxLeg = fgColByTarget[1];
                 // Trimming stops once the largest leg falls below the second largest, and the list
                 // is then sorted again so a new largest leg gets trimmed. For example, targets 5
