@@ -317,6 +317,8 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
                 Collection<AirSegment> selectedSegments;
                 LowCostFareSearch search;
                 GetSearchObject(command, teControl, out pnr, out isUnbookedRequest, out selectedSegments, out search);
+                if (search == null)
+                    return;
 
                 HostContainerClass.Log("*** FS *** - Create ShoppingScreen XAML control - START " + DateTime.Now.ToString("hh:mm:ss.fff  "));
                 LowCost.ShoppingScreen screen = new LowCost.ShoppingScreen(search, pnr, selectedSegments, isUnbookedRequest);
@@ -373,6 +375,8 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
                 Collection<AirSegment> selectedSegments;
                 LowCostFareSearch search;
                 GetSearchObject(command, teControl, out pnr, out isUnbookedRequest, out selectedSegments, out search);
+                if (search == null)
+                    return;
 
                 HostContainerClass.Log("*** FS *** - Create ShoppingScreen XAML control - START " + DateTime.Now.ToString("hh:mm:ss.fff  "));
                 ShoppingScreen screen = new BothShoppingScreen(search, pnr, selectedSegments, isUnbookedRequest);
