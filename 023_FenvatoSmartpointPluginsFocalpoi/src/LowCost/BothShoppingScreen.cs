@@ -186,12 +186,19 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost
 
         public void GetFareShopping()
         {
-            CommunicationFactory cf = App.UIHelper.CurrentTEControl.Connection.CommunicationFactory;
-            HostContainerClass.Log("*** FS *** - Send SuperBB to Traveldata - START " + DateTime.Now.ToString("hh:mm:ss.fff  "));
-            var response = cf.GetLowCostFares(this.SearchParameters);
-            HostContainerClass.Log("*** FS *** - Send SuperBB to Traveldata - END " + DateTime.Now.ToString("hh:mm:ss.fff  "));
-            this.BuildFlightShopOptions(this.SearchParameters, response);
-            this.BuildItineraries();
+            try
+            {
+                CommunicationFactory cf = App.UIHelper.CurrentTEControl.Connection.CommunicationFactory;
+                HostContainerClass.Log("*** FS *** - Send SuperBB to Traveldata - START " + DateTime.Now.ToString("hh:mm:ss.fff  "));
+                var response = cf.GetLowCostFares(this.SearchParameters);
+                HostContainerClass.Log("*** FS *** - Send SuperBB to Traveldata - END " + DateTime.Now.ToString("hh:mm:ss.fff  "));
+                this.BuildFlightShopOptions(this.SearchParameters, response);
+                this.BuildItineraries();
+            }
+            catch (Exception ex)
+            {
+                HostContainerClass.Log("GetFareShopping exception thrown" + ex.ToString());
+            }
         }
 
         /// <summary>
@@ -217,11 +224,11 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost
                 var response = cf.GetLowCostFares(this.SearchParameters);
                 HostContainerClass.Log("*** FS *** - Send SuperBB to Traveldata - END " + DateTime.Now.ToString("hh:mm:ss.fff  "));
 
-                // An empty response hides the screen even if the host thread finds fares.
+                // An empty response leaves LccShopOptions empty; ProcessShoppingSearch decides
+                // whether any fares were found.
                 if (response.FareQuotes.Count == 0)
                 {
-                    App.UIHelper.ShowMessageInTerminal("NO FARES FOUND FOR INPUT REQUEST", App.UIHelper.CurrentTEControl, true);
-                    this.DisplayScreen = false;
+                    HostContainerClass.Log("GetLccFareShopping returned no fares");
                 }
                 else
                 {
@@ -278,7 +285,7 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost
         {
             List<Collection<LccFlightShopOption>> departureCollectionList = this.DepartureShopOptions.Values.ToList();
 
-            for (int i = 0; i < departureCollectionList.Count; i++)
+            for (int i = 0; i < departureCollectionList.Count && (i == 0 || this.LccShopOptions.Count > 0); i++)
             {
                 this.LoadShopOptions(departureCollectionList[i]);
             }
