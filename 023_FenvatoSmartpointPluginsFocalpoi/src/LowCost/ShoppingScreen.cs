@@ -27,7 +27,8 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost
         {
             // Same-day detection compares only DayOfYear, so the same calendar day in different
             // years also counts as a same-day return.
-            if (SearchParameters.Routing.Count == 2 && SearchParameters.Routing[0].DepartureDate.DayOfYear == SearchParameters.Routing[1].DepartureDate.DayOfYear)
+            if (SearchParameters.Routing.Count == 2 && SearchParameters.Routing[0].DepartureDate.DayOfYear == SearchParameters.Routing[1].DepartureDate.DayOfYear
+                && this.DepartureShopOptions.Count > 1)
                 this.ShoppingFilter.IsGroundTimeSearch = true;
             else
                 this.ShoppingFilter.IsGroundTimeSearch = false;
@@ -142,7 +143,8 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost
         internal override void DisplayResults()
         {
             Collection<LccTripSolution> options2 = new Collection<LccTripSolution>();
-            var isSameDayReturn = (SearchParameters.Routing.Count == 2 && SearchParameters.Routing[0].DepartureDate.DayOfYear == SearchParameters.Routing[1].DepartureDate.DayOfYear);
+            var isSameDayReturn = (SearchParameters.Routing.Count == 2 && SearchParameters.Routing[0].DepartureDate.DayOfYear == SearchParameters.Routing[1].DepartureDate.DayOfYear
+                && DepartureShopOptions.Count > 1);
             int i = 1;
 
             // Collapses options to one control per distinct total fare; the first option at a
