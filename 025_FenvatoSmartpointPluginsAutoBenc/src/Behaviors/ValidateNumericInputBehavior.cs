@@ -190,9 +190,9 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Behaviors
         /// <returns><c>true</c> if [is navigation key] [the specified key]; otherwise, <c>false</c>.</returns>
         private bool IsNavigationKey(Key key)
         {
-            // Tab, Home, End and the function keys are not listed, so they are handled (blocked)
-            // in this box.
-            return (key == Key.Left) || (key == Key.Right) || (key == Key.Return) || (key == Key.Down) || (key == Key.Up);
+            // The function keys are not listed, so they are handled (blocked) in this box.
+            return (key == Key.Left) || (key == Key.Right) || (key == Key.Return) || (key == Key.Down) || (key == Key.Up)
+                   || (key == Key.Tab) || (key == Key.Home) || (key == Key.End);
         }
 
         #endregion Private Methods
