@@ -135,6 +135,8 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking
         private void SmartpointCoreServiceOnOnUserEmulated(object sender, CoreHelperEventArgs coreHelperEventArgs)
         {
             isAuthorizedPNRAssit = pnrAssistCoreService.IsAuthorizedPNRAssit;
+            if (bookingFileService.CurrentBookingFile == null)
+                return;
             var CurrentWorkAreaKey = GetCurrentWorkAreaKey(
                 smartpointCoreService.CurrentWorkArea,
                 smartpointCoreService.CurrentConnection.Guid.ToString());
@@ -327,7 +329,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking
 
                     var fareNumber = int.Parse(manualTriggerMatch.Groups["FARENUMBER"].Value);
                     var selectedFare =
-                        bookingFileService.CurrentBookingFile.FiledFares.SingleOrDefault(
+                        bookingFileService.CurrentBookingFile?.FiledFares.SingleOrDefault(
                             f => f.Number == fareNumber);
 
                     if (selectedFare != null)
@@ -500,7 +502,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking
             var CurrentWorkAreaKey = GetCurrentWorkAreaKey(
                  UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentWorkArea,
                  UIHelper.Instance.CurrentTEControl.Connection.Guid.ToString());
-            if (!CurrentFares.ContainsKey(CurrentWorkAreaKey))
+            if (!CurrentFares.ContainsKey(CurrentWorkAreaKey) && bookingFileService.CurrentBookingFile != null)
             {
                 CurrentFares.Add(CurrentWorkAreaKey, bookingFileService.CurrentBookingFile.FiledFares.ToList());
             }
