@@ -45,9 +45,9 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                 var selectedSegmentList = filedFareVM.Segments.Select(s => s.Segment).ToList();
                 foreach (var value in selectedSegmentList)
                 {
-                    // Filed segments are numbered from 0 here, unlike quoted segments, which start
+                    // Filed segments are numbered from 1 here, like quoted segments, which start
                     // at 1.
-                    formattedSegment = ConvertSegmentToText(value, selectedSegmentList.IndexOf(value));
+                    formattedSegment = ConvertSegmentToText(value, selectedSegmentList.IndexOf(value) + 1);
                     var modifiedVariable = entry.Replace("%FILED FARE.SEGMENTS%", formattedSegment);
                     entryList.Add(modifiedVariable);
                 }
