@@ -49,7 +49,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
         /// <summary>
         /// Apollo segments / passengers pattern
         /// </summary>
-        private const string ApolloPassengersSegmentsPattern = @"T:$B(P\d((\+|-)\d)*)?(/?S\d((\+|-)\d)*)?";
+        private const string ApolloPassengersSegmentsPattern = @"T:\$B(P\d((\+|-)\d)*)?(/?S\d((\+|-)\d)*)?";
 
         /// <summary>
         /// Elsavan segments / passengers pattern
@@ -518,9 +518,9 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
             }
 
             // The filed fare is matched again by the fare total at the start of the remark. If
-            // several fares share that total, SingleOrDefault throws. If none matches, no
+            // several fares share that total, the first one is used. If none matches, no
             // passengers are added.
-            var currentFiledFare = PnrHelper.Instance.RetrieveCurrentBookingFileInfo().FiledFares.SingleOrDefault(f => remark.Text.StartsWith(GetFiledFareIdentifier(f)));
+            var currentFiledFare = PnrHelper.Instance.RetrieveCurrentBookingFileInfo().FiledFares.FirstOrDefault(f => remark.Text.StartsWith(GetFiledFareIdentifier(f)));
 
             if (currentFiledFare != null)
             {
