@@ -176,10 +176,9 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                             }
                         }
 
-                        if (filedFareInConflict.Any())
+                        if (isSucceeded && filedFareInConflict.Any())
                         {
-                            // Runs even when the manual cancellation failed, and its result
-                            // replaces the earlier one, so a later success can hide that failure.
+                            // Runs only when the manual cancellation, if any, succeeded.
                             isSucceeded = ApolloShoppingHelper.Instance.CancelFiledFares(currentFactory, filedFareInConflict, out errorResponse);
                             if (isSucceeded == false)
                             {
@@ -230,9 +229,12 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                     // there is skipped silently.
                     if (int.TryParse(fq.Split('|').Last(), out int fareNumber))
                     {
-                        // The error response is not used, so a failed manual re-file is not
-                        // reported here.
+                        // A failed manual re-file is reported to the agent.
                         ApolloShoppingHelper.Instance.FileManualFare(currentFactory, currentBookingFile, manualFares, fareNumber, out string errorResponse);
+                        if (!string.IsNullOrEmpty(errorResponse))
+                        {
+                            UIHelper.Instance.ShowMessageBox(errorResponse, "Smartpoint", MessageBoxButton.OK, MessageBoxImage.Error);
+                        }
                     }
                 }
                 else
