@@ -199,9 +199,9 @@ namespace Fenvato.Smartpoint.Plugins.FareFinder
             {
                 //Let's do date validation here.
                 DateTime outboundDate;
-                // Parsed with the same format and culture that FormatStartDate writes, so a
-                // pre-filled date round-trips. If parsing fails, the error is shown by the caller.
-                bool success = DateTime.TryParseExact(DateBox.Text.Trim(), "ddMMMyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out outboundDate);
+                // Parsed with the same format and culture that FormatStartDate writes, or with a
+                // one-digit day, so a pre-filled date round-trips. If parsing fails, the error is shown by the caller.
+                bool success = DateTime.TryParseExact(DateBox.Text.Trim(), new string[] { "ddMMMyy", "dMMMyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out outboundDate);
                 if (success) 
                 {
                     search.OutboundDate = outboundDate;
@@ -272,8 +272,8 @@ namespace Fenvato.Smartpoint.Plugins.FareFinder
             parent.Hide();
 
             AirfareSearch airfareSearch = null;
-            // The window is already hidden at this point. If building the criteria fails, only a
-            // dialog is shown and the window stays hidden.
+            // The window is already hidden at this point. If building the criteria fails, a
+            // dialog is shown and the window is shown again.
             try
             {
                 airfareSearch = this.GetSearchCriteria();
@@ -281,6 +281,7 @@ namespace Fenvato.Smartpoint.Plugins.FareFinder
             {
                 //In this case we just pop a dialog.
                 App.UIHelper.ShowMessageDialog(ex.Message);
+                parent.Show();
                 return;
             }
 
