@@ -116,7 +116,7 @@ namespace Fenvato.Smartpoint.Plugins.FareComponentDisplay
             // basis of 1–20 alphanumerics, and the rest of the line. For example, "1 LON-NYC YOWGB
             // PEN" gives 1, LON, NYC, YOWGB and "PEN". Matching ignores case. The pattern is
             // unanchored, so the first match anywhere in a line is used.
-            string componentPattern = @"([0-9]{1,2})\s*([a-z]{3})-([a-z]{3})\s*([a-z0-9]{1,20})\s*([a-z0-9 ]{1,})";
+            string componentPattern = @"([0-9]{1,2})\s*([a-z]{3})-([a-z]{3})\s*([a-z0-9]{1,20})\s*([a-z0-9 ]{0,})";
             
             foreach (string screenLine in screenResponse)
             {
