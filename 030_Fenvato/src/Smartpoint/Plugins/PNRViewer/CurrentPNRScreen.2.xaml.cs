@@ -31,6 +31,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                PhoneLinesParagraph.Inlines.Remove(spnPhoneLines);
+                Blocks.Remove(PhoneLinesParagraph);
                 PhoneLinesParagraph.Inlines.Add(spnPhoneLines);
                 // Blocks.Add appends at the end of the document. Sections put back in one pass
                 // therefore appear in the order of the checks below. Moving a block here changes
@@ -49,6 +51,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                FormOfPaymentsParagraph.Inlines.Remove(spnFormOfPayments);
+                Blocks.Remove(FormOfPaymentsParagraph);
                 FormOfPaymentsParagraph.Inlines.Add(spnFormOfPayments);
                 Blocks.Add(FormOfPaymentsParagraph);
 
@@ -62,6 +66,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                AddressDataParagraph.Inlines.Remove(spnAddressData);
+                Blocks.Remove(AddressDataParagraph);
                 AddressDataParagraph.Inlines.Add(spnAddressData);
                 Blocks.Add(AddressDataParagraph);
 
@@ -75,6 +81,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                TicketTimeLimitParagraph.Inlines.Remove(spnTicketTimeLimit);
+                Blocks.Remove(TicketTimeLimitParagraph);
                 TicketTimeLimitParagraph.Inlines.Add(spnTicketTimeLimit);
                 Blocks.Add(TicketTimeLimitParagraph);
 
@@ -88,6 +96,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                ClientFileParagraph.Inlines.Remove(spnClientFileReference);
+                Blocks.Remove(ClientFileParagraph);
                 ClientFileParagraph.Inlines.Add(spnClientFileReference);                
                 Blocks.Add(ClientFileParagraph);
 
@@ -101,6 +111,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                FiledFaresParagraph.Inlines.Remove(spnFiledFares);
+                Blocks.Remove(FiledFaresParagraph);
                 FiledFaresParagraph.Inlines.Add(spnFiledFares);
                 Blocks.Add(FiledFaresParagraph);
 
@@ -114,6 +126,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                ReviewParagraph.Inlines.Remove(spnReviewBookingItem);
+                Blocks.Remove(ReviewParagraph);
                 ReviewParagraph.Inlines.Add(spnReviewBookingItem);
                 Blocks.Add(ReviewParagraph);
 
@@ -127,6 +141,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                NotepadsParagraph.Inlines.Remove(spnNotepadRemarks);
+                Blocks.Remove(NotepadsParagraph);
                 NotepadsParagraph.Inlines.Add(spnNotepadRemarks);
                 Blocks.Add(NotepadsParagraph);
 
@@ -142,6 +158,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                InvoiceParagraph.Inlines.Remove(spnInvoiceRemarks);
+                Blocks.Remove(InvoiceParagraph);
                 InvoiceParagraph.Inlines.Add(spnInvoiceRemarks);
                 Blocks.Add(InvoiceParagraph);
 
@@ -155,6 +173,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                ItineraryParagraph.Inlines.Remove(spnItineraryRemarks);
+                Blocks.Remove(ItineraryParagraph);
                 ItineraryParagraph.Inlines.Add(spnItineraryRemarks);     
                 Blocks.Add(ItineraryParagraph);
 
@@ -168,6 +188,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                VendorLocatorsParagraph.Inlines.Remove(spnVendorLocators);
+                Blocks.Remove(VendorLocatorsParagraph);
                 VendorLocatorsParagraph.Inlines.Add(spnVendorLocators);
                 Blocks.Add(VendorLocatorsParagraph);
 
@@ -181,6 +203,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                VendorRemarksParagraph.Inlines.Remove(spnVendorRemarks);
+                Blocks.Remove(VendorRemarksParagraph);
                 VendorRemarksParagraph.Inlines.Add(spnVendorRemarks);
                 Blocks.Add(VendorRemarksParagraph);
 
@@ -194,6 +218,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                ServiceSystemParagraph.Inlines.Remove(spnServiceSystemInfo);
+                Blocks.Remove(ServiceSystemParagraph);
                 ServiceSystemParagraph.Inlines.Add(spnServiceSystemInfo);
                 Blocks.Add(ServiceSystemParagraph);
 
@@ -207,6 +233,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                MemberShipParagraph.Inlines.Remove(spnMemberShip);
+                Blocks.Remove(MemberShipParagraph);
                 MemberShipParagraph.Inlines.Add(spnMemberShip);
                 Blocks.Add(MemberShipParagraph);
 
@@ -220,6 +248,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                EmailAddressesParagraph.Inlines.Remove(spnEmailAddresses);
+                Blocks.Remove(EmailAddressesParagraph);
                 EmailAddressesParagraph.Inlines.Add(spnEmailAddresses);
                 Blocks.Add(EmailAddressesParagraph);
 
@@ -233,6 +263,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                SeatParagraph.Inlines.Remove(spnSeatData);
+                Blocks.Remove(SeatParagraph);
                 SeatParagraph.Inlines.Add(spnSeatData);
                 Blocks.Add(SeatParagraph);
 
@@ -246,6 +278,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                DividedParagraph.Inlines.Remove(spnDividedBooking);
+                Blocks.Remove(DividedParagraph);
                 DividedParagraph.Inlines.Add(spnDividedBooking);
                 Blocks.Add(DividedParagraph);
 
@@ -259,6 +293,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                AdditionalItineraryParagraph.Inlines.Remove(spnAdditionalItinerary);
+                Blocks.Remove(AdditionalItineraryParagraph);
                 // This section and the TIN, electronic data, miscellaneous, received field and
                 // passenger info sections have no load call here. Showing one only restores
                 // whatever its span already holds.
@@ -273,6 +309,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                TinParagraph.Inlines.Remove(spnTinRemarks);
+                Blocks.Remove(TinParagraph);
                 TinParagraph.Inlines.Add(spnTinRemarks);
                 Blocks.Add(TinParagraph);
             }
@@ -284,6 +322,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                ElectronicParagraph.Inlines.Remove(spnElectronicData);
+                Blocks.Remove(ElectronicParagraph);
                 ElectronicParagraph.Inlines.Add(spnElectronicData);
                 Blocks.Add(ElectronicParagraph);
             }
@@ -295,6 +335,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                MiscellaneousParagraph.Inlines.Remove(spnMiscellaneous);
+                Blocks.Remove(MiscellaneousParagraph);
                 MiscellaneousParagraph.Inlines.Add(spnMiscellaneous);
                 Blocks.Add(MiscellaneousParagraph);
             }
@@ -306,6 +348,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                ReceivedFieldParagraph.Inlines.Remove(spnReceivedField);
+                Blocks.Remove(ReceivedFieldParagraph);
                 ReceivedFieldParagraph.Inlines.Add(spnReceivedField);
                 Blocks.Add(ReceivedFieldParagraph);
             }
@@ -317,6 +361,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                PassengerInfoParagraph.Inlines.Remove(spnPassengerInfo);
+                Blocks.Remove(PassengerInfoParagraph);
                 PassengerInfoParagraph.Inlines.Add(spnPassengerInfo);
                 Blocks.Add(PassengerInfoParagraph);
             }
@@ -328,6 +374,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                GlobalInformationParagraph.Inlines.Remove(spnGlobalInformation);
+                Blocks.Remove(GlobalInformationParagraph);
                 GlobalInformationParagraph.Inlines.Add(spnGlobalInformation);
                 Blocks.Add(GlobalInformationParagraph);
 
@@ -343,6 +391,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                CustomCheckRulesParagraph.Inlines.Remove(spnCustomCheckRules);
+                Blocks.Remove(CustomCheckRulesParagraph);
                 CustomCheckRulesParagraph.Inlines.Add(spnCustomCheckRules);
                 Blocks.Add(CustomCheckRulesParagraph);
 
@@ -356,6 +406,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             }
             else
             {
+                CorporateIdentificationParagraph.Inlines.Remove(spnCorporateIdentification);
+                Blocks.Remove(CorporateIdentificationParagraph);
                 CorporateIdentificationParagraph.Inlines.Add(spnCorporateIdentification);
                 Blocks.Add(CorporateIdentificationParagraph);
 
