@@ -64,7 +64,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                         FirstSegment = ssrsOrdered[i].Segment;
                     }
 
-                    var array = from p in ssrsOrdered where p.Segment == FirstSegment select p;
+                    var array = ssrsOrdered.Skip(i).TakeWhile(p => p.Segment == FirstSegment);
                     // The line built with false acts as the group heading from the first SSR of
                     // the segment. It is followed by every SSR of that segment, built with true,
                     // including that same first one.
