@@ -382,6 +382,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                 }
                 // Buttons is added to its new paragraph before the other paragraph is removed from
                 // the document.
+                this.MiddleParagraph.Inlines.Remove(this.Buttons);
+                this.TopParagraph.Inlines.Remove(this.Buttons);
                 this.TopParagraph.Inlines.Add(this.Buttons);
                 this.Blocks.Remove(this.MiddleParagraph);
             }
@@ -389,7 +391,10 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             { 
                 // The middle paragraph is appended, so the buttons always end up in the last
                 // block.
+                this.Blocks.Remove(this.MiddleParagraph);
                 this.Blocks.Add(this.MiddleParagraph);
+                this.TopParagraph.Inlines.Remove(this.Buttons);
+                this.MiddleParagraph.Inlines.Remove(this.Buttons);
                 this.MiddleParagraph.Inlines.Add(this.Buttons);
                 this.Blocks.Remove(this.TopParagraph);
             }
