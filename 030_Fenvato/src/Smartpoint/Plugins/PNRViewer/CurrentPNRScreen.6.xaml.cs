@@ -1153,14 +1153,15 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             List<string> remark2 = default(System.Collections.Generic.List<System.String>);
             if (pnr.Remarks.Count > 0)
             {
-                // This is set only once, on the first remark whose passenger reference matches
-                // another SSR with different text, and it is never reset. After that, no later SSR
-                // remark reaches the parsing branch.
+                // This is reset for each SSR remark and set when that remark's passenger reference
+                // matches another SSR with different text. Such a remark then skips the parsing
+                // branch.
                 bool sameSSR = false;
                 foreach (Remark remark in pnr.Remarks)
                 {
                     if (remark.Category == RemarkCategory.SSR)
                     {
+                        sameSSR = false;
                         // Each SSR remark is checked against every SSR remark, itself included.
                         // The self pair has the same data and is skipped.
                         foreach (Remark aRemark in pnr.Remarks)
@@ -1197,7 +1198,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                                     if (shareForPassengers[0] == shareForPassengers[1])
                                     {
                                         // The flag is read before it is set, so this call receives
-                                        // false the first time.
+                                        // false.
                                         ShowServiceSystemInformation(remark, sameSSR);
                                         sameSSR = true;
                                         break;
@@ -1210,8 +1211,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                             }
                         }
                         // The parsing below needs at least three space-separated words, each
-                        // containing a '/'. Otherwise the indexing into parameters or
-                        // remark0..remark2 throws.
+                        // containing a '/'. Remarks that do not have them are skipped.
                         if (sameSSR == false)
                         {
                             if (remark.RemarkData != null)
@@ -1223,6 +1223,10 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                                 remark2 = new System.Collections.Generic.List<System.String>();
 
                                 parameters = remark.RemarkData.Split(' ').ToList();
+                                if (parameters.Count < 3 || parameters.Take(3).Any(p => !p.Contains("/")))
+                                {
+                                    continue;
+                                }
                                 remark0 = parameters[0].Split('/').ToList();
                                 remark1 = parameters[1].Split('/').ToList();
                                 remark2 = parameters[2].Split('/').ToList();
