@@ -596,8 +596,9 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer {
                     remarkOfPax = Common.formatedBDay(passenger.DateOfBirth);
                 } else if (passenger.PassengerType.Equals(PassengerType.Child)) {
                     passengerType = ".";
-                    // Age.Value throws when a child has no age set.
-                    remarkOfPax = "P-C" + passenger.Age.Value.ToString("00");
+                    // A child with no age set gets no age remark.
+                    if (passenger.Age.HasValue)
+                        remarkOfPax = "P-C" + passenger.Age.Value.ToString("00");
                 } else if (passenger.PassengerType.Equals(PassengerType.PassengerTypeCode)) {
                     passengerType = ".";
                     remarkOfPax = "P-" + passenger.SpecificPassengerTypeCode;
