@@ -85,14 +85,14 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
         }
         private string FormatElsavanTimeOperator()
         {
-            // DayOfYear differences ignore the year, so an arrival on 1 January after a 31
-            // December departure gives 1 - 365 and shows no marker. Example: depart day 100,
+            // Calendar-date differences include the year, so an arrival on 1 January after a 31
+            // December departure gives 1 and shows "#". Example: depart day 100,
             // arrive day 101 gives 1, so "#".
-            if (AirSegmentProperty.EndDateTime.DayOfYear - AirSegmentProperty.StartDateTime.DayOfYear == 1)
+            if ((AirSegmentProperty.EndDateTime.Date - AirSegmentProperty.StartDateTime.Date).Days == 1)
                 return "#";
-            if (AirSegmentProperty.EndDateTime.DayOfYear - AirSegmentProperty.StartDateTime.DayOfYear == 2)
+            if ((AirSegmentProperty.EndDateTime.Date - AirSegmentProperty.StartDateTime.Date).Days == 2)
                 return "*";
-            if (AirSegmentProperty.StartDateTime.DayOfYear - AirSegmentProperty.EndDateTime.DayOfYear == 1)
+            if ((AirSegmentProperty.StartDateTime.Date - AirSegmentProperty.EndDateTime.Date).Days == 1)
                 return "-";
 
             return " ";
@@ -103,11 +103,11 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
             // These are the same day-change rules as the Elsavan version, shown with Apollo
             // markers: +1 day gives "+", +2 days gives "2", and arriving a day earlier gives "-".
             // Any other difference, including zero, gives a blank.
-            if (AirSegmentProperty.EndDateTime.DayOfYear - AirSegmentProperty.StartDateTime.DayOfYear == 1)
+            if ((AirSegmentProperty.EndDateTime.Date - AirSegmentProperty.StartDateTime.Date).Days == 1)
                 return "+";
-            if (AirSegmentProperty.EndDateTime.DayOfYear - AirSegmentProperty.StartDateTime.DayOfYear == 2)
+            if ((AirSegmentProperty.EndDateTime.Date - AirSegmentProperty.StartDateTime.Date).Days == 2)
                 return "2";
-            if (AirSegmentProperty.StartDateTime.DayOfYear - AirSegmentProperty.EndDateTime.DayOfYear == 1)
+            if ((AirSegmentProperty.StartDateTime.Date - AirSegmentProperty.EndDateTime.Date).Days == 1)
                 return "-";
 
             return " ";
