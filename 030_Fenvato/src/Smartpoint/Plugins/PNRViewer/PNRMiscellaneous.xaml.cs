@@ -44,8 +44,8 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
         }
 
         /// <summary>
-        /// Sends the command and collects every response line into one span, one line per row. It
-        /// returns null on any failure except a sign-on error, which is rethrown.
+        /// Sends the command and collects every response line into one span, one line per row. On
+        /// any failure except a sign-on error, which is rethrown, the error message is appended.
         /// </summary>
         private Span getSpn(string command)
         {
@@ -84,9 +84,11 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                 Helpers.Tracing.LogVerbose("User not sign-on on [" + ToString() + "] executing getSpn method");
                 throw ex;
             }
-            catch
+            catch (Exception ex)
             {
-                return null;
+                Helpers.Tracing.LogVerbose("Error on [" + ToString() + "] executing getSpn method: " + ex.Message);
+                returnOutput.Inlines.Add(ex.Message);
+                return returnOutput;
             }
         }
     }
