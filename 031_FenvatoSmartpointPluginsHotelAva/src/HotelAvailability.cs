@@ -1147,6 +1147,8 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
         {
             HotelSearch searchInfo = GetSearchInfoFromBookingFile(bookingFile);
             HotelSearch hotelSearch = GetSearchObject(searchInfo, command);
+            LastHotelSearch = hotelSearch;
+            StoreLastSearchIntoDictionary(hotelSearch);
             GetSearch(hotelSearch);
         }
 
