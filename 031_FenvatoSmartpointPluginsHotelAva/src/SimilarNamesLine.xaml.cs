@@ -134,9 +134,9 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
                 {
                     // Create a new similar names screen object and populate the similar name 
                     // information, insert it on the terminal.
-                    SimilarNamesScreen screen = new SimilarNamesScreen(this.Search, hotelResponse, true, this.InsertAfter);
-                    // Passes true for the availability flag, so a pick from this list opens
-                    // availability rather than the index again.
+                    SimilarNamesScreen screen = new SimilarNamesScreen(this.Search, hotelResponse, this.AvailabilityCall, this.InsertAfter);
+                    // Passes this line's availability flag, so a pick from this list stays in
+                    // hotel information mode.
                     App.UIHelper.SetTerminalContent(App.UIHelper.CurrentTEControl, screen, true);
                 }
             }
