@@ -399,7 +399,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelSell
 
             // The expected shape is a two-letter issuer code, 13 to 16 digits, the letters EXP in
             // any case, and four digits. An example is VI4111111111111111EXP1226.
-            string pattern = "(([a-zA-Z]{2})([0-9]{13,16})([Ee][Xx][Pp])([0-9]{4}))";
+            string pattern = "^(([a-zA-Z]{2})([0-9]{13,16})([Ee][Xx][Pp])([0-9]{4}))$";
             Regex re = new Regex(pattern, RegexOptions.Compiled);
             Match match = re.Match(creditCard);
             retVal = match.Success;
