@@ -287,7 +287,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
             {
                 // The regex guarantees four digits before Int32.Parse runs. Values above 2359, for
                 // example "2400", are rejected.
-                if (!Regex.IsMatch(Time_TextBox.Text, "^[0-9]{4}$", RegexOptions.IgnoreCase) || Int32.Parse(Time_TextBox.Text) > 2359)
+                if (!Regex.IsMatch(Time_TextBox.Text, "^[0-9]{4}$", RegexOptions.IgnoreCase) || Int32.Parse(Time_TextBox.Text) > 2359 || Int32.Parse(Time_TextBox.Text.Substring(2, 2)) > 59)
                 {
                     App.UIHelper.ShowMessageDialog("Please enter a four-digit Pick-up time (e.g. 0730)");
                     validInput = false;
@@ -311,7 +311,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
             //Time Dropoff Box
             if (validInput)
             {
-                if (!Regex.IsMatch(Time_DropOff_TextBox.Text, "^[0-9]{4}$", RegexOptions.IgnoreCase) || Int32.Parse(Time_DropOff_TextBox.Text) > 2359)
+                if (!Regex.IsMatch(Time_DropOff_TextBox.Text, "^[0-9]{4}$", RegexOptions.IgnoreCase) || Int32.Parse(Time_DropOff_TextBox.Text) > 2359 || Int32.Parse(Time_DropOff_TextBox.Text.Substring(2, 2)) > 59)
                 {
                     App.UIHelper.ShowMessageDialog("Please enter a four-digit Drop-off time (e.g. 0730)");
                     validInput = false;
