@@ -233,12 +233,14 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
 
                 if (segment != null)
                 {
-                    // Only times of day are compared here, not dates. A pickup time earlier than
-                    // the arrival time is rejected on any day. A pickup at or after the next
-                    // departure is rejected only when both flights fall on the same day.
-                    if ((carSearch.PickupDateTime != DateTime.MinValue && carSearch.PickupDateTime.TimeOfDay.CompareTo(segment.EndDateTime.TimeOfDay) < 0)
+                    // The pickup is compared as a full date and time, after the parts left out
+                    // are filled from the arrival. A pickup earlier than the arrival is rejected.
+                    // A pickup at or after the next departure is rejected only when both flights
+                    // fall on the same day.
+                    DateTime pickup = this.SetDateTime(carSearch.PickupDateTime, segment.EndDateTime);
+                    if ((carSearch.PickupDateTime != DateTime.MinValue && pickup.CompareTo(segment.EndDateTime) < 0)
                         || (nextSegment != null && segment.EndDateTime.Date.Equals(nextSegment.StartDateTime.Date) && carSearch.PickupDateTime != DateTime.MinValue
-                        && carSearch.PickupDateTime.TimeOfDay.CompareTo(nextSegment.StartDateTime.TimeOfDay) >= 0))
+                        && pickup.CompareTo(nextSegment.StartDateTime) >= 0))
                     {
                         App.UIHelper.ShowMessageInTerminal("DATES ARE NON-CHRONOLOGICAL", App.UIHelper.CurrentTEControl);
                         return;
@@ -248,7 +250,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                     // time-only pickup of 14:30 takes the arrival's date at 14:30. A dated pickup
                     // at 00:00 takes the arrival's time, so an explicit midnight counts as no
                     // time.
-                    carSearch.PickupDateTime = this.SetDateTime(carSearch.PickupDateTime, segment.EndDateTime);
+                    carSearch.PickupDateTime = pickup;
                 }
                 else
                 {
@@ -271,15 +273,16 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                 {
                     // This mirrors the pickup check against the next departure. It also rejects a
                     // drop-off earlier than the arrival when both flights fall on the same day.
-                    if ((carSearch.DropOffDateTime != DateTime.MinValue && carSearch.DropOffDateTime.TimeOfDay.CompareTo(nextSegment.StartDateTime.TimeOfDay) > 0)
+                    DateTime dropOff = this.SetDateTime(carSearch.DropOffDateTime, nextSegment.StartDateTime);
+                    if ((carSearch.DropOffDateTime != DateTime.MinValue && dropOff.CompareTo(nextSegment.StartDateTime) > 0)
                         || (segment != null && segment.EndDateTime.Date.Equals(nextSegment.StartDateTime.Date) && carSearch.DropOffDateTime != DateTime.MinValue
-                        && carSearch.DropOffDateTime.TimeOfDay.CompareTo(segment.EndDateTime.TimeOfDay) < 0))
+                        && dropOff.CompareTo(segment.EndDateTime) < 0))
                     {
                         App.UIHelper.ShowMessageInTerminal("DATES ARE NON-CHRONOLOGICAL", App.UIHelper.CurrentTEControl);
                         return;
                     }
 
-                    carSearch.DropOffDateTime = this.SetDateTime(carSearch.DropOffDateTime, nextSegment.StartDateTime);
+                    carSearch.DropOffDateTime = dropOff;
                 }
                 else
                 {
