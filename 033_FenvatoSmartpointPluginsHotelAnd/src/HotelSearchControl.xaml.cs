@@ -100,8 +100,8 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                 // checks only that each is 5 characters long.
                 hotel.CheckInDate = Common.GetFutureDateTime(this.ArrivalTextBox.Text);
                 hotel.CheckOutDate = Common.GetFutureDateTime(this.DepartureTextBox.Text);
-                // IsValidEntry checks only that this is non-empty; the XAML MaxLength of 1 keeps
-                // it to one character, but a non-digit makes Convert.ToByte throw.
+                // IsValidEntry checks that this parses as a byte; the XAML MaxLength of 1 keeps
+                // it to one character.
                 hotel.NumberOfAdults = Convert.ToByte(this.AdultNumberTextBox.Text);
               
                 if (!String.IsNullOrEmpty(this.VendorCodeTextBox.Text))
@@ -301,7 +301,8 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                 message = TranslationManager.Instance.Translate("DEPARTURE_DATE_VALIDATION_MSG").ToString();
             }
 
-            if (string.IsNullOrEmpty(AdultNumberTextBox.Text))
+            byte adults;
+            if (!byte.TryParse(AdultNumberTextBox.Text, out adults))
             {
                 isValid = false;
                 message = TranslationManager.Instance.Translate("NUMBER_OF_ADULT_VALIDATION_MSG").ToString();
