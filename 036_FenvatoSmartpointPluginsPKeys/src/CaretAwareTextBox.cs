@@ -282,12 +282,15 @@ namespace Fenvato.Smartpoint.Plugins.PKeys
                 tr.Text = command;
                 // The caret moves past the inserted marker so the next key press lands after it.
                 CaretPosition = tr.End.GetInsertionPosition(LogicalDirection.Forward);
+                int caretSymbolIndex = new TextRange(Document.ContentStart, CaretPosition).Text.Length;
                 e.Handled = true;
 
                 TextRange textRange = new TextRange(Document.ContentStart, Document.ContentEnd);
                 // The whole document is rebuilt so the new marker is split into its own run and
-                // greyed out if unsupported; this rebuild leaves the caret at the document start.
+                // greyed out if unsupported; this rebuild leaves the caret at the document start,
+                // so it is placed again at the same symbol index afterwards.
                 FormatCommand(textRange.Text);
+                CaretPosition = GetPositionAtSymbolIndex(caretSymbolIndex);
             }
             else
             {
@@ -361,6 +364,28 @@ namespace Fenvato.Smartpoint.Plugins.PKeys
 
             // Add everything to the text box
             Document.Blocks.Add(paragraph);
+        }
+
+        private TextPointer GetPositionAtSymbolIndex(int index)
+        {
+            TextPointer position = Document.ContentStart;
+            while (position != null)
+            {
+                if (position.GetPointerContext(LogicalDirection.Forward) == TextPointerContext.Text)
+                {
+                    int length = position.GetTextRunLength(LogicalDirection.Forward);
+                    if (index <= length)
+                    {
+                        return position.GetPositionAtOffset(index);
+                    }
+
+                    index -= length;
+                }
+
+                position = position.GetNextContextPosition(LogicalDirection.Forward);
+            }
+
+            return Document.ContentEnd;
         }
 
         /// <summary>
