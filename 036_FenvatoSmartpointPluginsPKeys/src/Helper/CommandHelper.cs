@@ -512,7 +512,7 @@ namespace Fenvato.Smartpoint.Plugins.PKeys.Helper
                 // exist; the loop steps by 2 because each tab has two controls.
                 if (!UIHelper.Instance.CurrentSmartTerminalWindow.SmartpointUserControl.TEControls.ElementAt(i).IsSplitScreenEnabled)
                 {
-                    UIHelper.Instance.CurrentSmartTerminalWindow.SmartpointUserControl.TETabControl.SelectedIndex = i;
+                    UIHelper.Instance.CurrentSmartTerminalWindow.SmartpointUserControl.TETabControl.SelectedIndex = i / 2;
                     UIHelper.Instance.SeFocusToBottomTEControl(UIHelper.Instance.CurrentSmartTerminalWindow.SmartpointUserControl.TEControls.ElementAt(i).DoubleTEControl);
                     UIHelper.Instance.SetFocusToTopTEControl(UIHelper.Instance.CurrentSmartTerminalWindow.SmartpointUserControl.TEControls.ElementAt(i).DoubleTEControl, false);
                     bMadeNew = true;
@@ -941,10 +941,10 @@ namespace Fenvato.Smartpoint.Plugins.PKeys.Helper
                     // has moved into the runs on either side.
                     runNormal.Text = "§";
                     rtb.CaretPosition = pText.GetPositionAtOffset(1);
-                    // The tag "tt" + two digits + "em" is what ProcessTab and
+                    // The tag "tt-" + two digits + "t" is what ProcessTab and
                     // GetTerminalCommandAtCaret look for: 't' at index 5 marks a hidden tab. The
                     // counter wraps from 99 back to 00, as the field comment explains.
-                    runNormal.Language = XmlLanguage.GetLanguage("tt" + iNextLanguageTag.ToString("00") + "em");
+                    runNormal.Language = XmlLanguage.GetLanguage("tt-" + iNextLanguageTag.ToString("00") + "t");
                     iNextLanguageTag = (iNextLanguageTag + 1) % 100;
                     // Removes one character after the new tab glyph, so the tab overwrites a
                     // character instead of pushing the line to the right.
