@@ -105,7 +105,8 @@ namespace Fenvato.Smartpoint.Plugins.PKeys.Helper
         /// </summary>
         internal static void UpdatePKeysXmlPath(string pKeysXmlPath)
         {
-            if (Fenvato.Smartpoint.Properties.Settings.Default.HideDesktop
+            if (Fenvato.Smartpoint.Properties.Settings.Default.UseManagedCommunications
+                || Fenvato.Smartpoint.Properties.Settings.Default.HideDesktop
                 || UIHelper.Instance.CurrentTEControl.Gds.Equals(Gds.Garrino))
             {
                 UpdateSmartpointPKeysXmlPath(pKeysXmlPath);
