@@ -199,9 +199,9 @@ namespace Fenvato.Smartpoint.Plugins.PKeys
                     int carriageReturns = 0;
                     if (terminalEntry.Contains(Environment.NewLine))
                     {
-                        // Counts the '\r' characters, one per line break, so the caret walk below
-                        // takes the right number of steps.
-                        carriageReturns = terminalEntry.Count(x => x.Equals('\r'));
+                        // Counts the '\r' characters after the tab stop, one per line break, so the
+                        // caret walk below takes the right number of steps.
+                        carriageReturns = terminalEntry.Substring(terminalEntry.IndexOf(App.HostContainer.TABSTOP)).Count(x => x.Equals('\r'));
                     }
 
                     int tabStopPosition = terminalEntry.IndexOf(App.HostContainer.TABSTOP);
@@ -210,9 +210,9 @@ namespace Fenvato.Smartpoint.Plugins.PKeys
                     
                     TextPointer caretPosition = terminalTextField.CaretPosition;
                     // Moves the caret back from the end of the inserted text to the tab stop:
-                    // total length minus the tab stop index, less one step per '\r' because a CR
-                    // LF pair is one insertion position. Example: "AB\r\nC" plus a tab stop at
-                    // index 5 followed by "DE" gives length 8, 8 - 5 - 1 = 2 steps back.
+                    // total length minus the tab stop index, less one step per '\r' after the tab
+                    // stop because a CR LF pair is one insertion position. Example: "AB\r\nC" plus
+                    // a tab stop at index 5 followed by "DE" gives length 8, 8 - 5 - 0 = 3 steps back.
                     for (int j = 0; j < terminalEntry.Length - tabStopPosition - carriageReturns; j++)
                     {
                         caretPosition = caretPosition.GetNextInsertionPosition(LogicalDirection.Backward);
