@@ -503,7 +503,7 @@ namespace Fenvato.Smartpoint.Plugins.PKeys.ViewModels
         private void ExecuteTestCommand(object obj)
         {
             // A blank assignment is not tested and not assigned.
-            if (string.IsNullOrWhiteSpace(this.KeyAssignment)) return;
+            if (string.IsNullOrWhiteSpace(this.KeyAssignment) || this._selectedKeyIndex < 0) return;
 
             if (this.ValidateForm(obj))
             {
@@ -533,18 +533,18 @@ namespace Fenvato.Smartpoint.Plugins.PKeys.ViewModels
                                 break;
                             }
 
-                            // The unescaped dot matches any character, so e.g. "notepad.exe a.txt"
-                            // gives program "notepad.exe" and args " a.txt".
-                            const string exePattern = @"\w+.exe";
+                            // The path up to the first ".exe", without surrounding quotes, is the
+                            // program, so e.g. "notepad.exe a.txt" gives program "notepad.exe" and
+                            // args " a.txt".
+                            const string exePattern = @"^\s*""?(.*?\.exe)""?";
                             Regex exeCheck = new Regex(exePattern);
                             Match m = exeCheck.Match(pKeyToTest.Assignment);
 
                             if (!string.IsNullOrEmpty(m.Value))
                             {
-                                // Removal counts from index 0, which assumes the match starts at
-                                // the beginning of the assignment.
+                                // Removal counts from index 0, where the anchored match starts.
                                 var args = pKeyToTest.Assignment.Remove(0, m.Value.Length);
-                                Process.Start(m.Value, args);
+                                Process.Start(m.Groups[1].Value, args);
                             }
                         }
                         catch (Exception)
