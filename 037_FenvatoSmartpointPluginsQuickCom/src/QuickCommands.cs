@@ -160,10 +160,10 @@ namespace Fenvato.Smartpoint.Plugins.QuickCommands
                     regexString += "|";
                 }
                 
-                // Each command adds exactly one capture group here. A RegExp that holds capture
-                // groups of its own shifts every later group number, and the index found in
-                // TerminalCommunication_TerminalPreSend then points at the wrong command.
-                regexString += commandToAdd.GetRegex();
+                // Each command is wrapped in a group named after its index, so capture groups
+                // inside a RegExp do not change which command TerminalCommunication_TerminalPreSend
+                // finds.
+                regexString += "(?<cmd" + i + ">" + commandToAdd.GetRegex() + ")";
             }
 
             regexString += ")$";
@@ -223,21 +223,20 @@ namespace Fenvato.Smartpoint.Plugins.QuickCommands
 
                     int i = 0;
 
-                    // Group 0 is the whole match and group 1 is the outer "^(...)$" wrapper, so
-                    // the first command's group is 2. The first successful group from 2 on picks
-                    // the command; with commands A and B, a match of B leaves group 3 successful
-                    // and i - 2 gives index 1.
-                    for (i = 2; i < match.Groups.Count; i++)
+                    // Each command's alternative is the group named "cmd" plus its index. The
+                    // first successful named group picks the command; with commands A and B, a
+                    // match of B leaves group "cmd1" successful and gives index 1.
+                    for (i = 0; i < QuickCommandsCollection.Count; i++)
                     {
-                        if (match.Groups[i].Success)
+                        if (match.Groups["cmd" + i].Success)
                         {
                             break;
                         }
                     }
 
-                    // If no group from 2 on succeeded, the loop ends at i == Groups.Count and this
-                    // index is one past the last command.
-                    Command cmd = GetCommandMatched(i - 2);
+                    // If no named group succeeded, the loop ends at i == Count and this index is
+                    // one past the last command.
+                    Command cmd = GetCommandMatched(i);
                     
                     // Type comes only from the XML. A command without a Type element leaves it
                     // null, and ToUpper then throws. An unknown type does nothing, but the entry
