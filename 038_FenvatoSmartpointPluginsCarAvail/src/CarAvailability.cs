@@ -57,7 +57,27 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
             {
                 if (LastCarSearch != null)
                 {
-                    GetSearch(App.UIHelper.CurrentTEControl, LastCarSearch, LastDropOffLocationNumber, null);
+                    if (command.StartsWith("CAL*"))
+                    {
+                        GetSearch(App.UIHelper.CurrentTEControl, LastCarSearch, LastDropOffLocationNumber, null);
+                    }
+                    else
+                    {
+                        var carSearch = GetSearchObject(LastCarSearch, command);
+
+                        LastCarSearch = carSearch;
+                        StoreLastSearchIntoDictionary(carSearch);
+
+                        // Store Last Drop Off Location Number
+                        var primaryLanguage = this.UIHelper.GetPrimaryCrypticLanguage(this.UIHelper.CurrentTEControl);
+                        var factory = ConversionFactory.CreateFactory(primaryLanguage);
+                        var dropOffLocationNumber = factory.GetDropOffLocationNumber(command);
+
+                        LastDropOffLocationNumber = dropOffLocationNumber;
+                        StoreLastDropOffLocationNumberIntoDictionary(dropOffLocationNumber);
+
+                        GetSearch(App.UIHelper.CurrentTEControl, carSearch, LastDropOffLocationNumber, null);
+                    }
 
                 }
                 else
