@@ -271,9 +271,8 @@ namespace Fenvato.Smartpoint.Plugins.CarSell
                 {
                     param.ElectronicVoucherType = CarElectronicVoucherType.SpecifiedValueVoucher;
                     Dictionary<string, string> electronicVoucherValues = new Dictionary<string, string>();
-                    // Parses the untrimmed, non-upper-cased text, while the type check used the
-                    // trimmed upper-case form.
-                    electronicVoucherValues = this.GetElectronicVoucherValues(this.eVoucher.Text);
+                    // Parses the same trimmed upper-case form that the type check used.
+                    electronicVoucherValues = this.GetElectronicVoucherValues(voucher);
                     Currency currency = new Currency(electronicVoucherValues["currency"]);
                     param.ElectronicVoucherCurrency = currency;
 
@@ -348,15 +347,15 @@ namespace Fenvato.Smartpoint.Plugins.CarSell
         private bool ValidInput()
         {
             bool isOk = true;
-            // The card format is only checked when the credit-card item (index 0) is selected, but
-            // the expiry check below runs on any non-empty text.
+            // The card format and expiry are only checked when the credit-card item (index 0) is
+            // selected.
             if (this.CreditCardCombo.SelectedIndex == 0 && !string.IsNullOrEmpty(this.CreditCard.Text) && !CheckCreditCardNumber(this.CreditCard.Text))
             {
                 App.UIHelper.ShowMessageDialog("Credit Card number incorrect. Valid format: 4444333322221111EXP1111", this.GetParentWindow());
                 isOk = false;
             }
             // Validar expiración de la fecha de la tarjeta de crédito.
-            if (isOk && !string.IsNullOrEmpty(this.CreditCard.Text) && !CheckCreditCardExpirationDate(this.CreditCard.Text))
+            if (isOk && this.CreditCardCombo.SelectedIndex == 0 && !string.IsNullOrEmpty(this.CreditCard.Text) && !CheckCreditCardExpirationDate(this.CreditCard.Text))
             {
                 App.UIHelper.ShowMessageDialog("Credit Card expiration date number incorrect. Cannot use Credit Card with past expiration date.", this.GetParentWindow());
                 isOk = false;
