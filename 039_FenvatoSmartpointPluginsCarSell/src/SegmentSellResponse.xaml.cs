@@ -98,9 +98,16 @@ namespace Fenvato.Smartpoint.Plugins.CarSell
 
                 this.LastSegment = lastCarRentalSegment;
 
-                // AddLines reads LastSegment without a null check, so it relies on the match above
-                // having found a segment.
-                this.AddLines();
+                // AddLines reads LastSegment without a null check, so it runs only when the match
+                // above found a segment; otherwise the details span is removed.
+                if (this.LastSegment != null)
+                {
+                    this.AddLines();
+                }
+                else
+                {
+                    this.Inlines.Remove(this.CarSegmentInfoSpan);
+                }
             }
             else
             {
