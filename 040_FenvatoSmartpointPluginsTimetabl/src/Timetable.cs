@@ -331,7 +331,7 @@ namespace Fenvato.Smartpoint.Plugins.Timetable
             // Counts how many entries of currentTerminalOutput appear in order within
             // terminalLines, advancing only on a match.
             int currentOutputIndex = 0;
-            for (int i = 0; i < terminalLines.Count; i++)
+            for (int i = 0; i < terminalLines.Count && currentOutputIndex < currentTerminalOutput.Count; i++)
             {
                 if (terminalLines[i] == currentTerminalOutput[currentOutputIndex])
                 {
