@@ -889,7 +889,7 @@ namespace Fenvato.Plugins.QueueCount
             {
                 isTheSamePcc = true;
             }
-            else if (configuredPcc.Length == 3 && "0" + configuredPcc == queuePcc)
+            else if (configuredPcc != null && configuredPcc.Length == 3 && "0" + configuredPcc == queuePcc)
             {
                 isTheSamePcc = true;
             }
