@@ -86,6 +86,7 @@ namespace Fenvato.Smartpoint.Plugins.CalendarViewer.Controls
             CommandBinding cmdShoppingAndHotel = new CommandBinding(CalendarCommand.ShoppingAndHotel, OpenShoppingAndHotelScreen, CanExecuteCommands);
 
             currentWindow.CommandBindings.Add(cmdAvailability);
+            currentWindow.CommandBindings.Add(cmdLastAir);
             currentWindow.CommandBindings.Add(cmdShopping);
             currentWindow.CommandBindings.Add(cmdHotelsAvailability);
             currentWindow.CommandBindings.Add(cmdCarsAvailability);
