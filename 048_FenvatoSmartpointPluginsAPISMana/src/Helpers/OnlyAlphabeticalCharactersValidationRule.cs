@@ -61,7 +61,7 @@ namespace Fenvato.Smartpoint.Plugins.APISManager.Helpers
                 };
                 const string DefaultErrorMessaage = "This field can only contain alphabetical characters";
                 reValidator.ErrorMessage = string.IsNullOrEmpty(errorMessage) ? DefaultErrorMessaage : errorMessage;
-                return new ValidationResult(false, DefaultErrorMessaage);
+                return reValidator.Validate(value, cultureInfo);
             }
 
             return ValidationResult.ValidResult;
