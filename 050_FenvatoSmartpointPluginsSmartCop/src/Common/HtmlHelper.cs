@@ -50,9 +50,9 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.Common
                 // The stored style keeps its [BGColor] and [BorderColor] placeholders and is
                 // filled fresh on every read. A changed colour setting therefore shows up on the
                 // next export without rebuilding the helper.
-                var retvalue = string.IsNullOrEmpty(Properties.Settings.Default.Layout1_HeaderColor)?  _cssStyle.Replace("[BGColor]", "") : 
+                var retvalue = string.IsNullOrEmpty(Properties.Settings.Default.Layout == "Layout1" ? Properties.Settings.Default.Layout1_HeaderColor : Properties.Settings.Default.Layout2_HeaderColor)?  _cssStyle.Replace("[BGColor]", "") : 
                                 _cssStyle.Replace("[BGColor]", "background-color:" + headerColour);
-                retvalue = retvalue.Replace("[BorderColor]", ( string.IsNullOrEmpty(Properties.Settings.Default.Layout1_BorderColor)) ? "black" : borderColour);
+                retvalue = retvalue.Replace("[BorderColor]", ( string.IsNullOrEmpty(Properties.Settings.Default.Layout == "Layout1" ? Properties.Settings.Default.Layout1_BorderColor : Properties.Settings.Default.Layout2_BorderColor)) ? "black" : borderColour);
 
                 return retvalue;
             }
