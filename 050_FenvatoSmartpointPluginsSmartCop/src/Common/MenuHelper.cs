@@ -166,9 +166,8 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.Common
                 _spWindow.Visibility = Visibility.Visible;
             }
             
-            // Zero size hides a copy-only window. MaxWidth and MaxHeight are only set on the other
-            // branch, so a window used for copying first keeps size 0 when a normal view later
-            // reuses it, unless something else resizes it.
+            // Zero size hides a copy-only window. The other branch restores automatic sizing, so a
+            // window used for copying first is visible again when a normal view later reuses it.
             if (copyOnly)
             {
                 _spWindow.Width = 0;
@@ -176,6 +175,8 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.Common
             }
             else
             {
+                _spWindow.Width = double.NaN;
+                _spWindow.Height = double.NaN;
                 _spWindow.MaxWidth = 800;
                 _spWindow.MaxHeight = 600;
             }
