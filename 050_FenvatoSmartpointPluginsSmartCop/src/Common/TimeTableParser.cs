@@ -110,9 +110,9 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.Common
         //Parser for apollo
         private void SetDaysOperateApollo(TimeTable tt, string value)
         {
-            // Slots are positional and start on Sunday; a blank slot yields an empty string after
-            // the split, meaning the day does not operate. Fewer than seven pieces throws.
-            var daysOperate = value.Split(new[] { ' ' });
+            // Slots are positional and start on Sunday; a blank slot yields an empty string,
+            // meaning the day does not operate. Each slot is read at its own column.
+            var daysOperate = Enumerable.Range(0, 7).Select(i => value.Substring(i * 2, 1).Trim()).ToArray();
             tt.Sun = string.IsNullOrEmpty(daysOperate[0]) ? "No" : "Yes";
             tt.Mon = string.IsNullOrEmpty(daysOperate[1]) ? "No" : "Yes";
             tt.Tue = string.IsNullOrEmpty(daysOperate[2]) ? "No" : "Yes";
