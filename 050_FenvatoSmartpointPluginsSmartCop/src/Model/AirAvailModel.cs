@@ -308,7 +308,7 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.Model
             // "Direct" can be returned.
             var loc = string.Join(",", this.Segments.Skip(1).Select(x => x.OriginCode).ToList());
             string connections = "";
-            if (Segments != null && Segments.Any())
+            if (Segments != null && Segments.Count > 1)
             {
                 connections = string.Format("{0} {1} ({2})", this.Segments.Count - 1, text, loc);
             }
