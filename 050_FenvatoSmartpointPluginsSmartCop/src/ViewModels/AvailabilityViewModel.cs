@@ -194,11 +194,10 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.ViewModels
                 if (vm != null)
                 {
                     AirAvailModels = Transform(vm);
-                    // First() throws when Transform yields no rows. The catch below then logs the
-                    // error and leaves IsEnabled and the tab header unset for this direction, and
-                    // the inbound block is skipped.
+                    // When Transform yields no rows the header has no codes, and the inbound block
+                    // still runs.
                     OutboundTabHeader =
-                        $"{AirAvailModels.First().OriginCode} - {AirAvailModels.First().DestinationCode}";
+                        $"{AirAvailModels.FirstOrDefault()?.OriginCode} - {AirAvailModels.FirstOrDefault()?.DestinationCode}";
                     IsEnabled = true;
                 }
                 else { IsEnabled = false; }
@@ -209,7 +208,7 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.ViewModels
                     AirAvailModelsInbound = Transform(vmInbound);
 
                     InboundTabHeader =
-                        $"{AirAvailModelsInbound.First().OriginCode} - {AirAvailModelsInbound.First().DestinationCode}";
+                        $"{AirAvailModelsInbound.FirstOrDefault()?.OriginCode} - {AirAvailModelsInbound.FirstOrDefault()?.DestinationCode}";
                     IsEnabledInbound = true;
                     ShowInboundTabVisibility = Visibility.Visible;
                 }
