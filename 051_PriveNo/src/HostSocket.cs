@@ -669,6 +669,9 @@ namespace PriveNo
 				if (this.authenticationState != AuthenticationState.Authenticated)
 					return;
 
+				if (this.isSendingMessage)
+					return;
+
 				// Only a warning: more than one waiting data message is logged for diagnosis, but
 				// the message is still sent one at a time.
 				if ((dataSpecificMsgOutQueue.Count > 1))
@@ -728,10 +731,8 @@ namespace PriveNo
 					}
 					catch(Exception)
 					{
-						socket = null;
-						// The return skips socket.Close and SocketDisconnected, but finally still
-						// releases syncMutex. The queues are then not cleared on this path.
-						return;//Cannot close a socket that was never connected.
+						// Shutdown can fail when the peer has already reset the connection; the
+						// socket is still closed and reported below.
 					}
 					socket.Close();
 					terminalConnection.SocketDisconnected();
