@@ -185,6 +185,7 @@ namespace PriveNo
                         new HostSentInvalidMsgException("Host Sent Invalid Message Structure.");
 
                 hostSock.terminalConnection.clientInterface.ClientExceptionHandler(e);
+                return;
             }
 
             if (status == StatusType.WS_HOST_RESPONSE)
@@ -310,7 +311,7 @@ namespace PriveNo
             // Extract the GCID from the response.
             // Get the source data as a string.
             //
-            string s = Encoding.ASCII.GetString(decrypted_data);
+            string s = (decrypted_data != null) ? Encoding.ASCII.GetString(decrypted_data) : String.Empty;
 
             // Now look for the GCID, if we find one.
             //
