@@ -293,8 +293,8 @@ namespace Fenvato.ContentBrokerProxy.Helpers
             if (vendorSpecificDataResponse != null)
             {
                 othersCollection = vendorSpecificDataResponse.Descendants("RequiredControl").Select(r => new { r, dataNode = r.Element("Data") })
-                    .Select(a => new { a, perPax = a.dataNode.Element("PerPax") })
-                    .Select(a => new { a, assocParamNode = a.a.dataNode.Element("AssocParam") })
+                    .Select(a => new { a, perPax = a.dataNode?.Element("PerPax") })
+                    .Select(a => new { a, assocParamNode = a.a.dataNode?.Element("AssocParam") })
                     .Where(a => a.a.a.dataNode != null && a.assocParamNode != null
                         && !string.IsNullOrEmpty(a.assocParamNode.Value) && !a.assocParamNode.Value.StartsWith("Billing") && !a.assocParamNode.Value.StartsWith("Contact")
                         && !a.assocParamNode.Value.Equals("InternalProcess") && !bool.Parse(a.a.perPax.Value))
