@@ -52,7 +52,7 @@ namespace Fenvato.ContentBrokerProxy.Helpers
                 // Matching is by prefix, so "Extras" also picks up any AssocParam that begins with
                 // it. A RequiredControl with Data but no AssocParam element throws on .Value.
                 requiredControls = vendorSpecificDataResponse.Descendants("RequiredControl").Select(r => new { r, dataNode = r.Element("Data") }).
-                    Select(a => new { a, assocParamNode = a.dataNode.Element("AssocParam") }).Where(a => a.a.dataNode != null && assocParam != null && a.assocParamNode.Value.StartsWith(assocParam)).
+                    Select(a => new { a, assocParamNode = a.dataNode == null ? null : a.dataNode.Element("AssocParam") }).Where(a => a.a.dataNode != null && assocParam != null && a.assocParamNode.Value.StartsWith(assocParam)).
                     Select(a => CreateRequiredControl(a.a.r, canOverWrite, originDestinations, paxType, IsFirstAdultPassenger)).ToList();
             }
             return requiredControls;
@@ -78,7 +78,7 @@ namespace Fenvato.ContentBrokerProxy.Helpers
             {
                 // Contact and billing controls are built as adult ones, never as the first adult.
                 var controls = vendorSpecificDataResponse.Descendants("RequiredControl").Select(r => new { r, dataNode = r.Element("Data") }).
-                    Select(a => new { a, assocParamNode = a.dataNode.Element("AssocParam") }).Where(a => a.a.dataNode != null && a.assocParamNode.Value.StartsWith(assocParam) && assocParam != null).
+                    Select(a => new { a, assocParamNode = a.dataNode == null ? null : a.dataNode.Element("AssocParam") }).Where(a => a.a.dataNode != null && a.assocParamNode.Value.StartsWith(assocParam) && assocParam != null).
                     Select(a => CreateRequiredControl(a.a.r, canOverWrite, originDestinations, "ADT", false)).ToList();
 
                 //Filtering Hidden Controls                
