@@ -164,10 +164,10 @@ namespace Fenvato.ContentBrokerProxy.Helpers
                     requiredControl.DropdownValue = controlRaw.Descendants("Value").Any() && !string.IsNullOrEmpty(controlRaw.Descendants("Value").First().Value) && requiredControl.ControlType.Equals("Dropdown", StringComparison.InvariantCultureIgnoreCase) ? controlRaw.Descendants("Value").First().Value : string.Empty;
                     // A mandatory dropdown with exactly one item and no value supplied is
                     // preselected to that item. If that single item has an empty Value,
-                    // FirstOrDefault returns null and the .Value access throws.
+                    // nothing is preselected.
                     if (requiredControl.DropdownValue == string.Empty && requiredControl.ControlType.Equals("Dropdown", StringComparison.InvariantCultureIgnoreCase) && requiredControl.IsOpt == false && requiredControl.ItemAry != null && requiredControl.ItemAry.Count == 1)
                     {
-                        requiredControl.DropdownValue = requiredControl.ItemAry.FirstOrDefault(x => x.Value != string.Empty).Value;
+                        requiredControl.DropdownValue = requiredControl.ItemAry.FirstOrDefault(x => x.Value != string.Empty)?.Value ?? string.Empty;
                     }
                     // When the control type is not CheckBox, this line sets CheckBoxValue back to
                     // false. That overrides the true set for priced controls above. A non-boolean
