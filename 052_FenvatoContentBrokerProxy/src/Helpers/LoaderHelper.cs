@@ -180,9 +180,8 @@ namespace Fenvato.ContentBrokerProxy.Helpers
         {
             if (priceResponse.Descendants("FamilyAry").Any())
             {
-                // Element only looks at direct children, while the Any check searches all
-                // descendants; a FamilyAry nested deeper passes the check but gives null here.
-                PriceData.Families = GetFamilies(priceResponse.Element("FamilyAry"));
+                // Uses the first FamilyAry element at any depth, matching the Any check above.
+                PriceData.Families = GetFamilies(priceResponse.Descendants("FamilyAry").FirstOrDefault());
             }
         }
 
@@ -310,9 +309,8 @@ namespace Fenvato.ContentBrokerProxy.Helpers
                 extraItemModel.Currency = extra.Element("Currency").Value;
                 extraItemModel.DisplayText = extra.Element("DisplayText").Value;
                 extraItemModel.Name = extra.Element("Name").Value;
-                // PerPassenger is true whenever PerPax holds a valid boolean, even "false",
-                // because the TryParse result is stored and the parsed value is discarded.
-                extraItemModel.PerPassenger = bool.TryParse(extra.Element("PerPax").Value, out bool isPerPassenger);
+                // PerPassenger is true only when PerPax parses as the boolean true.
+                extraItemModel.PerPassenger = bool.TryParse(extra.Element("PerPax").Value, out bool isPerPassenger) && isPerPassenger;
                 extraItemModel.Code = extra.Elements("Code").Any()?extra.Element("Code").Value:string.Empty;
 
                 PriceData.ExtraAry.Add(extraItemModel);
