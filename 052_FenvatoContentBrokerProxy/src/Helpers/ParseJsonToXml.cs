@@ -181,7 +181,7 @@ namespace Fenvato.ContentBrokerProxy.Helpers
             if (bookRequest.Components.Any(x=>x.Name.Equals("PaymentType"))) 
             {
                 string paymentTypeDescription = bookRequest.Components.FirstOrDefault(x => x.Name.Equals("PaymentType")).Value;
-                string fulfillmentType = bookRequest.Components.FirstOrDefault(x => x.Name.Equals("FulfillmentType")).Value;
+                string fulfillmentType = bookRequest.Components.FirstOrDefault(x => x.Name.Equals("FulfillmentType"))?.Value;
 
 
                 bookRequest.FileFinishingValues.FulfillmentType = fulfillmentType;
@@ -242,8 +242,8 @@ namespace Fenvato.ContentBrokerProxy.Helpers
                     var matchedRequiredControl = requiredControlsXml
                                                 .Descendants("RequiredControl")
                                                 .Select(r => new { r, data = r.Element("Data") })
-                                                .Where(a => a.data.Element("Name").Value == component.Name
-                                                    && a.data.Element("AssocParam").Value == component.AssocParam)
+                                                .Where(a => (string)a.data.Element("Name") == component.Name
+                                                    && (string)a.data.Element("AssocParam") == component.AssocParam)
                                                 .Select(a => a.r)
                                                 .FirstOrDefault();
 
