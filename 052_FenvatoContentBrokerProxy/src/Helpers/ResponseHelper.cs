@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using Fenvato.ContentBrokerProxy.Models;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -15,8 +16,8 @@ namespace Fenvato.ContentBrokerProxy.Helpers
             ConfirmModel data = new ConfirmModel();
             // Each value comes from the first matching element anywhere in the response, so a
             // missing element or child throws rather than leaving a default; the parse uses the
-            // current culture.
-            data.Amount = double.Parse(response.Descendants("Price").First().Element("Amount").Value);
+            // invariant culture.
+            data.Amount = double.Parse(response.Descendants("Price").First().Element("Amount").Value, CultureInfo.InvariantCulture);
             data.Currency = response.Descendants("Price").First().Element("Currency").Value;
             data.Reference = response.Descendants("RailFareModel").First().Element("Reference").Value;
             data.Status = response.Descendants("BookLCCResp").First().Element("Status").Value;
