@@ -246,6 +246,7 @@ namespace Fenvato.ContentBrokerProxy.Models
             get { return bagAllowance; }
             set { 
                 bagAllowance = value;
+                OnPropertyChanged("BagAllowance");
             }
         }
 
