@@ -76,17 +76,17 @@ namespace Fenvato.ContentBrokerProxy.Models
         {
             switch (pstrColumnName)
             {
-                case "UserID":
+                case "Amount":
                     {
                         if (Amount == 0)
                             pstrMessage = "Amoult must have a value";
                         break;
                     }
 
-                case "FirstName":
+                case "Code":
                     {
                         if (string.IsNullOrEmpty(Code))
-                            pstrMessage = "First name is required.";
+                            pstrMessage = "Code is required.";
                         break;
                     }
             } //End switch
