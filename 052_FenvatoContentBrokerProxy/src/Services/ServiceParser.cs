@@ -338,11 +338,12 @@ namespace Fenvato.ContentBrokerProxy.Services
                             Family fam = new Family();
                             fam = GetFamily(quote, descripcion, selectedofferId, contentType);
 
-                            // This relabels Selected by description only when both the selected
-                            // offer id and this family's offer id are null. A selected quote with
+                            // This relabels Selected by description only when this family's offer
+                            // id is null and the selected offer id is null, or empty with a family
+                            // name given. A selected quote with
                             // no OfferID token leaves selectedofferId null, since the empty-string
                             // default has been overwritten.
-                            if (selectedFamilyDescription != null && selectedofferId == null && fam.TokenAry.OfferID == null)
+                            if (selectedFamilyDescription != null && (selectedofferId == null || (selectedofferId.Length == 0 && selectedFamilyDescription.Length > 0)) && fam.TokenAry.OfferID == null)
                             {
                                 // Comparison is trimmed and case-sensitive, so "Flex" and "flex"
                                 // count as different families.
@@ -681,9 +682,9 @@ namespace Fenvato.ContentBrokerProxy.Services
             var lSegments = new List<Segment>();
             int i = 1;
             eNonHostContentType contentType;
-            // ContentType is indexed directly, so a missing key throws; an unparsable value leaves
-            // the enum at its default.
-            Enum.TryParse(parameter["ContentType"].ToString(),out contentType );
+            // A missing ContentType is treated as RAIL, and the value is parsed ignoring case; an
+            // unparsable value leaves the enum at its default.
+            Enum.TryParse(parameter.ContainsKey("ContentType") ? parameter["ContentType"].ToString() : "RAIL", true, out contentType);
 
             if (parameter.ContainsKey("Segments"))
             {
@@ -835,9 +836,9 @@ namespace Fenvato.ContentBrokerProxy.Services
                             seg.Duration = CalculateDuration(((Fenvato.TravelData.Segment)segmentElem).EndDateTime, ((Fenvato.TravelData.Segment)segmentElem).StartDateTime);
                             seg.IconUrl = "https://www.carrier.example/etc/designs/carrier/favicon/logo.png";
                             seg.AdditionalInformation.Aircraft = segmentElem.EquipmentType.Name;
-                            // OperatedBy is dereferenced without the null fallback used in
-                            // GetSegments, so a segment without an operating carrier throws here.
-                            seg.AdditionalInformation.OperatedBy = segmentElem.OperatedBy.Name;
+                            // A segment without an operating carrier falls back to the marketing
+                            // carrier, as in GetSegments.
+                            seg.AdditionalInformation.OperatedBy = segmentElem.OperatedBy != null ? segmentElem.OperatedBy.Name : segmentElem.Carrier.Name;
                             seg.AdditionalInformation.BaggeAllowance = "N/A";
                             seg.AdditionalInformation.Stepovers = "None";
 
