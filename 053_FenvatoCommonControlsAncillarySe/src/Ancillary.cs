@@ -247,9 +247,9 @@ namespace Fenvato.Common.Controls.AncillaryServices
             var bookedQuantity = 0;
             foreach (var serviceInfo in baggageOptionalServiceInfo)
             {
-                // Once the quantity charged so far covers what the current tier asks for, the
+                // Once the quantity charged so far covers the requested quantity, the
                 // remaining tiers are skipped.
-                if (consumedQuantity != 0 && consumedQuantity >= bookedQuantity)
+                if (consumedQuantity != 0 && consumedQuantity >= totalQuantity)
                 {
                     continue;
                 }
@@ -299,9 +299,10 @@ namespace Fenvato.Common.Controls.AncillaryServices
                         : existingMaxRange - existingMinRange + 1;
                 }
 
-                // A tier never charges more than its size; otherwise only the part not yet charged
-                // by earlier tiers is added.
-                var quantity = rangeSize < bookedQuantity ? rangeSize : bookedQuantity - consumedQuantity;
+                // A tier never charges more than its size; otherwise chargeable baggage, booked
+                // from zero, adds only the part not yet charged by earlier tiers, and any other
+                // tier adds what it booked.
+                var quantity = rangeSize < bookedQuantity ? rangeSize : serviceInfo.AssociatedType == "Chargeable Baggage" ? bookedQuantity - consumedQuantity : bookedQuantity;
                 totalCost += serviceInfo.Price * quantity;
                 consumedQuantity += quantity;
             }
