@@ -223,7 +223,7 @@ namespace Fenvato.Common.Controls.AncillaryServices.Behaviors
         private void ShowAdorner(object parameter)
         {
             FrameworkElement frameworkElement = AssociatedObject as FrameworkElement;
-            if ( frameworkElement == null )
+            if ( frameworkElement == null || _adornerControl == null )
             {
                 return;
             }
@@ -247,6 +247,10 @@ namespace Fenvato.Common.Controls.AncillaryServices.Behaviors
         {
             // While the pointer is over the overlay, hiding waits until the pointer leaves it.
             // This lets the user move onto the overlay.
+            if ( _adornerControl == null )
+            {
+                return;
+            }
             if ( _adornerControl.IsMouseOver )
             {
                 _adornerControl.MouseLeave += ( s, e ) => _adornerControl.Visibility = AdornerVisible;
