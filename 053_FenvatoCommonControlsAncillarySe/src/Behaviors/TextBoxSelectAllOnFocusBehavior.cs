@@ -148,6 +148,8 @@ namespace Fenvato.Common.Controls.AncillaryServices.Behaviors
         {
             if ( selectOnFocus )
             {
+                textBox.GotKeyboardFocus -= OnGotKeyboardFocus;
+                textBox.PreviewMouseDown -= OnPreviewMouseDown;
                 textBox.GotKeyboardFocus += OnGotKeyboardFocus;
                 // With IgnoreMouseDown true, clicks are not intercepted, and the click's caret
                 // placement can replace the selection.
