@@ -346,7 +346,7 @@ namespace Fenvato.Common.Controls.AncillaryServices
             var businessClass = new ObservableCollection<OptionalService>();
             foreach (OptionalService p in this.OptionalServices)
             {
-                if (p.Ancillary != null && p.Ancillary.GroupCode == "BG")
+                if (p != null && p.Ancillary != null && p.Ancillary.GroupCode == "BG")
                 {
                     if (p.Ancillary.Code == "PP")
                     {
@@ -363,7 +363,7 @@ namespace Fenvato.Common.Controls.AncillaryServices
             }
 
             // Non-BG entries sort by group code, code, then both descriptions.
-            var sortedResult = result.OrderBy(a => a.Ancillary.GroupCode).ThenBy(a => a.Ancillary.Code).ThenBy(a => a.Ancillary.Description1).ThenBy(a => a.Ancillary.Description2);
+            var sortedResult = result.OrderBy(a => a?.Ancillary?.GroupCode).ThenBy(a => a?.Ancillary?.Code).ThenBy(a => a?.Ancillary?.Description1).ThenBy(a => a?.Ancillary?.Description2);
             result = new ObservableCollection<OptionalService>(sortedResult);
             if (mealDrink.Any())
             {
@@ -390,7 +390,7 @@ namespace Fenvato.Common.Controls.AncillaryServices
 
             // OrderBy is stable, so false sorts before true and each part keeps the order built
             // above.
-            var optionalServices = new ObservableCollection<OptionalService>(result.OrderBy(p => p.IsViewableOnly));
+            var optionalServices = new ObservableCollection<OptionalService>(result.OrderBy(p => p?.IsViewableOnly));
 
             return optionalServices;
         }
