@@ -429,7 +429,7 @@ namespace Fenvato.Common.Controls.AncillaryServices
             {
                 itemCount = 0;
             }
-            else if ((!int.TryParse(value, out itemCount) || itemCount < _minimumItemCount || itemCount > _maximumItemCount) && itemCount != 0)
+            else if (!int.TryParse(value, out itemCount) || ((itemCount < _minimumItemCount || itemCount > _maximumItemCount) && itemCount != 0))
             {
                 ErrorMessage = string.Format(Resources.MessageNumberOutOfRange, _minimumItemCount, _maximumItemCount);
                 IsInError = true;
