@@ -61,9 +61,16 @@ namespace Fenvato.Common.Controls.AncillaryServices
         {
             var sortedItemsList = sortedItems.ToList();
 
-            foreach (var item in sortedItemsList)
+            for (var i = 0; i < sortedItemsList.Count; i++)
             {
-                this.Move(this.IndexOf(item), sortedItemsList.IndexOf(item));
+                var item = sortedItemsList[i];
+                var oldIndex = i;
+                while (!EqualityComparer<T>.Default.Equals(this[oldIndex], item))
+                {
+                    oldIndex++;
+                }
+
+                this.Move(oldIndex, i);
             }
         }
 
