@@ -54,7 +54,7 @@ namespace Fenvato.Common.Controls.AncillaryServices.ViewModels
         _isCheckAll = value;
         OnPropertyChanged("IsCheckAll");
 
-        foreach (var specialServiceSegment in _specialServiceSegments.Where(specialServiceSegment => specialServiceSegment != null))
+        foreach (var specialServiceSegment in SpecialServiceSegments.Where(specialServiceSegment => specialServiceSegment != null))
         {
           specialServiceSegment.IsChecked = _isCheckAll;
         }
