@@ -90,9 +90,9 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
                             continue;
                         }
 
-                        // A single AirAvail with no AvailFlt makes the whole result null, even
-                        // when earlier AirAvails produced connections.
-                        return null;
+                        // An AirAvail with no AvailFlt adds no connections but still keeps its
+                        // position, so later AirAvails get the right odnum.
+                        odnum++;
                     }
 
                     return GolobalConnections;
