@@ -165,6 +165,8 @@ namespace Fenvato.TravelData.ContentBroker.Factory
         private string BuildQueryString(string baseUrl, Object request)
         {
             string uri = baseUrl;
+            if (request == null)
+                return uri;
 
             // Only string properties with non-blank values are included. Values are not
             // URL-encoded, so {A="x", B=""} gives baseUrl?A=x.
