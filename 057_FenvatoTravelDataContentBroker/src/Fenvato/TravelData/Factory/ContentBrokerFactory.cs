@@ -213,7 +213,7 @@ namespace Fenvato.TravelData.Factory
                             SerializerHelper.Instance.SerializeToStream(memoryStream, requestFilter);
                             string addModString = Encoding.UTF8.GetString(memoryStream.ToArray());
 
-                             additionalMod.SetElementValue("AdditionalModifier", addModString);
+                             additionalMod.Add(new XElement("AdditionalModifier", addModString));
                         }
                     }
                 }
@@ -451,7 +451,7 @@ namespace Fenvato.TravelData.Factory
 
                 // Discount cards are attached before journeys are assigned and quotes are grouped,
                 // so the grouped offers still carry them.
-                if (lowCostFareResponse.FareQuotes.Any())
+                if (lowCostFareResponse != null && lowCostFareResponse.FareQuotes.Any())
                 {
                     this.AssignDiscountCardsForAllFarequotes(lowCostFareResponse, commandAsKey);
 
@@ -461,7 +461,10 @@ namespace Fenvato.TravelData.Factory
                 }
 
                 // FactoryName tags the response with this factory's type name.
-                lowCostFareResponse.FactoryName = this.ToString();
+                if (lowCostFareResponse != null)
+                {
+                    lowCostFareResponse.FactoryName = this.ToString();
+                }
             }
 
             this.watch.Stop();
@@ -928,7 +931,7 @@ namespace Fenvato.TravelData.Factory
 
                 // Station entries are matched to routing segments by position, so entry i applies
                 // to segment i.
-                stations = dictAP[StationsKey] as List<RailModifiersModel>;
+                stations = dictAP.ContainsKey(StationsKey) ? dictAP[StationsKey] as List<RailModifiersModel> : null;
 
                 if (stations != null)
                 {
@@ -951,7 +954,7 @@ namespace Fenvato.TravelData.Factory
 
                         // A single via is used only when no double via was chosen. It fills the
                         // first connection point.
-                        if (selectedStation.IsSingle && selectedStation.SingleVia != null && !selectedStation.IsDouble)
+                        if (selectedStation != null && selectedStation.IsSingle && selectedStation.SingleVia != null && !selectedStation.IsDouble)
                         {
                             segment.AllowOneConnection = true;
                             segment.ConnectionPoints.FirstOrDefault().AllowAsFirstPoint = true;
@@ -960,7 +963,8 @@ namespace Fenvato.TravelData.Factory
 
                         // With two vias, the first connection point takes the single via and every
                         // later point takes the double via as a second point.
-                        if (selectedStation.IsDouble
+                        if (selectedStation != null
+                                && selectedStation.IsDouble
                                 && selectedStation.DoubleVia != null
                                 && selectedStation.IsSingle
                                 && selectedStation.SingleVia != null)
@@ -987,7 +991,7 @@ namespace Fenvato.TravelData.Factory
                             }
                         }
 
-                        if (selectedStation.IsConnectionsSelected)
+                        if (selectedStation != null && selectedStation.IsConnectionsSelected)
                         {
                             connectionType = (int)selectedStation.ConnectionType;
                         }
@@ -996,7 +1000,7 @@ namespace Fenvato.TravelData.Factory
                         // flexibility, the last segment's choice is the one sent. Neither exchange
                         // nor refund gives "3.FLE", exchangeable and refundable "1.FLE", and
                         // exchangeable "2.FLE".
-                        if (selectedStation.IsFlexibilitySelected)
+                        if (selectedStation != null && selectedStation.IsFlexibilitySelected)
                         {
                             switch (selectedStation.FlexibilityType)
                             {
