@@ -132,9 +132,9 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Connections.Soap
             get
             {
                 // The stream is rewound on every read so a later load starts from the first byte.
-                requestStream.Position = 0;
+                if (requestStream != null) requestStream.Position = 0;
                 //  Return the request XML document. If it hasn't been available then load it from the request stream.
-                if (requestXmlDoc == null)
+                if (requestXmlDoc == null && requestStream != null)
                 {
                     //  Decompress the request stream before we load it into an XML document.
                     //  But only if it hasn't been done already.
@@ -210,7 +210,7 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Connections.Soap
             get
             {
                 //  Rewind the response stream.
-                responseStream.Position = 0;
+                if (responseStream != null) responseStream.Position = 0;
 
                 //  Return the response XML document. If it hasn't been available then load it from the response stream.
                 if (responseXmlDoc == null)
@@ -579,7 +579,7 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Connections.Soap
             soapEnvelope.Append("<soapenv:Body>");
             // Compacts self-closing tags, for example "<A x=\"1\" />" becomes "<A x=\"1\"/>". The
             // replacement also changes any text that contains " />".
-            soapEnvelope.Append(request.InnerXml.Replace(" />", "/>"));
+            soapEnvelope.Append(request.DocumentElement.OuterXml.Replace(" />", "/>"));
             soapEnvelope.Append("</soapenv:Body>");
 
             //  Finish the SOAP Envelope.
