@@ -217,6 +217,7 @@ namespace Fenvato.TravelData.ContentBroker.Helpers
                 IataStationLocations = GetIataStations();
                 Tracing.LogInformation("RCHReferenceDataHelper.IataStationLocations updated");
             }
+            InitializeUsingServiceSideComponents();
         }
         /// <summary>
         /// Gets IataStations by Rail Carrier code.
@@ -313,9 +314,8 @@ namespace Fenvato.TravelData.ContentBroker.Helpers
                     if (railData != null && railData.Descendants("Fullfilment").Any())
                     {
                         GetAdditionalFulfillments();
-                        // This loop reads "Equipment" elements even though the guard checks
-                        // "Fullfilment".
-                        foreach (var x in railData.Descendants("Equipment").Where(x => !fulfillmentTypes.ContainsKey(x.Attribute("code").Value)))
+                        // This loop reads the "Fullfilment" elements checked by the guard.
+                        foreach (var x in railData.Descendants("Fullfilment").Where(x => !fulfillmentTypes.ContainsKey(x.Attribute("code").Value)))
                         {
                             fulfillmentTypes.Add(x.Attribute("code").Value, x.Attribute("value").Value);
                         }
