@@ -63,8 +63,8 @@ namespace Fenvato.TravelData.ContentBroker.Helpers
                 {
                     // A fare is reported when it is manual or when the first additional passenger
                     // entry has guarantee code "N". FirstOrDefault returns null on an empty list,
-                    // so a non-manual fare with no such entry throws here.
-                    filedFare.Fares.Where(f => f.FareIsManual || filedFare.AdditionalPassengerInformation.FirstOrDefault().FareGuaranteeCode == "N")
+                    // so a non-manual fare with no such entry is not reported.
+                    filedFare.Fares.Where(f => f.FareIsManual || filedFare.AdditionalPassengerInformation.FirstOrDefault()?.FareGuaranteeCode == "N")
                                    .ToList().ForEach(fare =>
                                    {
                                        // One Passenger element per person, each carrying the full
