@@ -61,7 +61,7 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
             }
 
             serializer.Populate(item.CreateReader(), val);
-            retVal?.FeeInfos.RemoveAll(x => x.Amount.CurrencyCode == "XXX");
+            retVal?.FeeInfos?.RemoveAll(x => x.Amount.CurrencyCode == "XXX");
             return val;
         }
     }
