@@ -61,11 +61,11 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
             success2 = Enum.TryParse(item.GetValue("CarCategory").ToString(), out carCategory);
 
             bool success3 = false;
-            CarSize carDriveType;
+            CarTransmissionAndDrive carDriveType;
             success3 = Enum.TryParse(item.GetValue("CarTransmissionAndDrive").ToString(), out carDriveType);
 
             bool success4 = false;
-            CarSize carFuelAC;
+            CarFuelAndAirConditioning carFuelAC;
             success4 = Enum.TryParse(item.GetValue("CarFuelAndAirConditioning").ToString(), out carFuelAC);
 
             object retCarType = null;
