@@ -54,7 +54,7 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
 
             if(!string.IsNullOrEmpty(key))
             {
-                var val = Activator.CreateInstance(objectType, key, number, key, key);
+                var val = Activator.CreateInstance(objectType, code, number, description, key);
                 
                 // Populate all the other properties
                 serializer.Populate(item.CreateReader(), val);
