@@ -52,14 +52,17 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
             JObject item = JObject.Load(reader);
 
             string key = item.GetValue("Key").ToString();
-            string extensionData = "ASDFFH67";
+            string fareBasisCode = item.GetValue("FareBasisCode")?.ToString();
             PassengerType passengerType = item.GetValue("PassengerType").ToObject<PassengerType>();
             IataLocation origin = item.GetValue("Origin").ToObject<IataLocation>();
             IataLocation destination = item.GetValue("Destination").ToObject<IataLocation>();
             DateTime effectiveDate = item.GetValue("EffectiveDate").ToObject<DateTime>();
 
             // Default value for the FareInfo
-            var val = Activator.CreateInstance(objectType, key, extensionData, passengerType, origin, destination, effectiveDate);
+            // A fare info without a fare basis code is built as the lighter constructor builds it.
+            var val = string.IsNullOrEmpty(fareBasisCode)
+                ? Activator.CreateInstance(objectType, key, passengerType, origin, destination)
+                : Activator.CreateInstance(objectType, key, fareBasisCode, passengerType, origin, destination, effectiveDate);
 
             // Populate all the other properties
             serializer.Populate(item.CreateReader(), val);
