@@ -93,7 +93,7 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization
         /// <returns></returns>
         public void SerializeToStream(MemoryStream memoryStream, object value)
         {
-            using (var streamWriter = new StreamWriter(memoryStream))
+            using (var streamWriter = new StreamWriter(memoryStream, new System.Text.UTF8Encoding(false), 1024, true))
             {
                 using (var jsonWriter = new JsonTextWriter(streamWriter))
                 {
