@@ -95,7 +95,7 @@ namespace Fenvato.TravelData.ContentBroker.Models
             {
                 // A null list or a null first value gives an empty string. Hyphens become spaces
                 // and the result is cut to at most 15 characters, e.g. "AB-CD" gives "AB CD".
-                if (this.Equipment == null || this.Equipment.FirstOrDefault().Value == null)
+                if (this.Equipment == null || this.Equipment.Count == 0 || this.Equipment.FirstOrDefault().Value == null)
                 {
                     return string.Empty;
                 }
@@ -152,7 +152,7 @@ namespace Fenvato.TravelData.ContentBroker.Models
             {
                 // An empty ClassCodes list gives an empty name. Otherwise CodeClass takes
                 // precedence over the first class code's value.
-                if (this.ClassCodes.Any() == false)
+                if (this.ClassCodes == null || this.ClassCodes.Any() == false)
                 {
                     return string.Empty;
                 }
