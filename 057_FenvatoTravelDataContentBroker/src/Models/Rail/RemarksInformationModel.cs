@@ -61,9 +61,9 @@ namespace Fenvato.TravelData.ContentBroker.Models.Rail
                     return string.Empty;
                 }
 
-                // This property takes its text from ToDDMMMFormatString, while LastHoldDateString
-                // takes its text from ToHHMMFormatString.
-                return this.LastHoldDate.Value.ToDDMMMFormatString();
+                // This property takes its text from ToHHMMFormatString, while LastHoldDateString
+                // takes its text from ToDDMMMFormatString.
+                return this.LastHoldDate.Value.ToHHMMFormatString();
             }
         }
 
@@ -76,7 +76,7 @@ namespace Fenvato.TravelData.ContentBroker.Models.Rail
                     return string.Empty;
                 }
 
-                return this.LastHoldDate.Value.ToHHMMFormatString();
+                return this.LastHoldDate.Value.ToDDMMMFormatString();
             }
         }
 
@@ -197,9 +197,8 @@ namespace Fenvato.TravelData.ContentBroker.Models.Rail
         {
             get
             {
-                // FirstOrDefault is dereferenced directly, so an empty (not null) Fares list
-                // throws NullReferenceException here.
-                if (this.Fares == null || this.Fares.FirstOrDefault().Reference == null)
+                // An empty (not null) Fares list gives an empty string here.
+                if (this.Fares == null || this.Fares.FirstOrDefault() == null || this.Fares.FirstOrDefault().Reference == null)
                 {
                     return string.Empty;
                 }
@@ -214,7 +213,7 @@ namespace Fenvato.TravelData.ContentBroker.Models.Rail
             {
                 // Dashes are swapped for spaces and the text is cut to at most 35 characters; the
                 // length is taken from the unreplaced text, which is the same length.
-                if (this.Fares != null && this.Fares.FirstOrDefault().Description != null && this.Fares.FirstOrDefault().Description != string.Empty)
+                if (this.Fares != null && this.Fares.FirstOrDefault() != null && this.Fares.FirstOrDefault().Description != null && this.Fares.FirstOrDefault().Description != string.Empty)
                 {
                     return this.Fares.FirstOrDefault().Description.Replace("-", " ").Substring(
                         0,
@@ -230,7 +229,7 @@ namespace Fenvato.TravelData.ContentBroker.Models.Rail
             get
             {
                 string currency = string.Empty;
-                if (this.Fares != null)
+                if (this.Fares != null && this.Fares.FirstOrDefault() != null)
                 {
                     // Only the first fare's currency is reported; the fares are not checked for a
                     // common currency.
