@@ -34,7 +34,7 @@ namespace Fenvato.Tracking.Helper
         private static Property[] GetProperties(Type type)
         {
             // Accessors are compiled once per type and cached for the life of the process.
-            return AccessorCache.GetOrAdd(type, t => t.GetProperties(BindingFlags.Instance | BindingFlags.Public).Select(property =>
+            return AccessorCache.GetOrAdd(type, t => t.GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(property => property.GetIndexParameters().Length == 0).Select(property =>
             {
                 var p = Expression.Parameter(typeof(object));
                 // The outer Convert boxes value-type properties, so one delegate signature fits
