@@ -190,7 +190,7 @@ namespace Fenvato.Uapi.Helpers
             var info = ratePage?.Item1;
             // A more-rates token is built only when there is a next reference. Without one,
             // MoreRatesTokens is left unchanged.
-            if (info?.RatesByCurrency[currency] != null && ratePage.Item2 != null)
+            if (info?.RatesByCurrency.TryGetValue(currency, out var currencyRates) == true && currencyRates != null && ratePage.Item2 != null)
             {
                 info.RatesByCurrency[currency].MoreRatesTokens =
                     new List<RateReference> {
