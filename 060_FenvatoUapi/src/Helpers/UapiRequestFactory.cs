@@ -620,14 +620,15 @@ namespace Fenvato.Uapi.Helpers
             {
                 //we are making sure that user does not abuse our app with 
                 //incorectly written codes
-                searchParameters.ConsortiumCodes = searchParameters.ConsortiumCodes.Where(IsRateAccessCodeValid1P).ToList();
-                searchParameters.NegotiatedCodes = searchParameters.NegotiatedCodes.Where(IsRateAccessCodeValid1P).ToList();
+                searchParameters.ConsortiumCodes = searchParameters.ConsortiumCodes?.Where(IsRateAccessCodeValid1P).ToList();
+                searchParameters.NegotiatedCodes = searchParameters.NegotiatedCodes?.Where(IsRateAccessCodeValid1P).ToList();
                 // On 1P an other-code survives if it is a valid rate access code or an all-digit
                 // rate category, e.g. "ABC" and "12" pass, "AB" fails; the filtered lists replace
                 // the caller's searchParameters, so the caller sees the narrowed codes after this
                 // call.
-                searchParameters.OtherCodes = searchParameters.OtherCodes.Where(c => IsRateAccessCodeValid1P(c) || IsRateCategoryCodeValid1P(c.Code)).ToList();
-                searchParameters.FenvatoExclusiveCodes = searchParameters.FenvatoExclusiveCodes.Where(IsRateAccessCodeValid1P).ToList();
+                searchParameters.OtherCodes = searchParameters.OtherCodes?.Where(c => IsRateAccessCodeValid1P(c) || IsRateCategoryCodeValid1P(c.Code)).ToList();
+                otherCodes = otherCodes?.Where(c => searchParameters.OtherCodes?.Any(o => o.Code == c) == true).ToList();
+                searchParameters.FenvatoExclusiveCodes = searchParameters.FenvatoExclusiveCodes?.Where(IsRateAccessCodeValid1P).ToList();
                 // Discount IDs are checked by length only, with no master flag, so both 3- and
                 // 6-character values pass.
                 supportedDiscounts = supportedDiscounts.Where(el => IsRateAccessCodeValid1P(el.Value)).ToArray();
