@@ -26,10 +26,10 @@ namespace Fenvato.Uapi.Helpers
     public class UniversalApiResponseBuilder : IUniversalApiResponseBuilder
     {
         /// <summary>
-        /// Matches a three-character prefix followed by a zero amount, such as "USD0.00". The dot
-        /// is not escaped, so it matches any character, and the match is not anchored.
+        /// Matches a three-character prefix followed by a zero amount, such as "USD0.00". The whole
+        /// string must match.
         /// </summary>
-        private static readonly Regex ZeroPricePattern = new Regex("(.{3})0.00", RegexOptions.Compiled);
+        private static readonly Regex ZeroPricePattern = new Regex("^(.{3})0\\.00$", RegexOptions.Compiled);
 
         /// <summary>
         /// Group 1 is the three-character currency prefix. Group 2 is the amount, which must have
@@ -923,7 +923,7 @@ namespace Fenvato.Uapi.Helpers
             {
                 var item = hotelRateByDate[i];
                 var matches = PricePattern.Match(item.Base);
-                if (matches.Success)
+                if (matches.Success && !string.IsNullOrEmpty(item.EffectiveDate))
                 {
                     var effective = DateTime.ParseExact(item.EffectiveDate, DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None);
                     var expire = !string.IsNullOrEmpty(item.ExpireDate)
