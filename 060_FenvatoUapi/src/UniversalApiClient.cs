@@ -225,7 +225,7 @@ namespace Fenvato.Uapi
 
                 // WhenAny returns without waiting for the rest; remaining requests keep running,
                 // but their merges are blocked by the loading flag.
-                await Task.WhenAny(timeoutTask, Task.WhenAll(ratesRequestTasks));
+                await await Task.WhenAny(timeoutTask, Task.WhenAll(ratesRequestTasks));
             }
             else
             {
