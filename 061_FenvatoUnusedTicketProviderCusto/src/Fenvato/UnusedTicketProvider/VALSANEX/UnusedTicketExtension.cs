@@ -179,24 +179,26 @@ namespace Fenvato.UnusedTicketProvider.VALSANEX
                         // This increments the same request object the background batch loop
                         // advances, so both paths share one page counter. Each call moves it
                         // forward by exactly one.
-                        request.PageNumber = (int.Parse(request.PageNumber) + 1).ToString();
-
                         ThreadPool.QueueUserWorkItem(state =>
                         {
-                            var newTickets = VALSANEXHelper.GetUtt(request);
-                            // A full page holds 10 tickets; a shorter page means the service has
-                            // nothing more. That is the only signal that ends paging.
-                            if (newTickets.Count < 10)
+                            lock (request)
                             {
-                                uttTable.IsRetreivalCompleted = true;
+                                request.PageNumber = (int.Parse(request.PageNumber) + 1).ToString();
+                                var newTickets = VALSANEXHelper.GetUtt(request);
+                                // A full page holds 10 tickets; a shorter page means the service has
+                                // nothing more. That is the only signal that ends paging.
+                                if (newTickets.Count < 10)
+                                {
+                                    uttTable.IsRetreivalCompleted = true;
+                                }
+                                // The collections are bound to the view, so they are changed on the UI
+                                // dispatcher. ContextIdle lets the pending UI work run first.
+                                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                {
+                                    newTickets.ForEach(uttTable.UnusedTicketCollection.Add);
+                                    newTickets.ForEach(uttTable.OriginalUnusedTicketCollection.Add);
+                                }), DispatcherPriority.ContextIdle);
                             }
-                            // The collections are bound to the view, so they are changed on the UI
-                            // dispatcher. ContextIdle lets the pending UI work run first.
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
-                            {
-                                newTickets.ForEach(uttTable.UnusedTicketCollection.Add);
-                                newTickets.ForEach(uttTable.OriginalUnusedTicketCollection.Add);
-                            }), DispatcherPriority.ContextIdle);
                         });
                     }
                 }
@@ -302,14 +304,17 @@ namespace Fenvato.UnusedTicketProvider.VALSANEX
                 // pages load on demand through TicketsOnPropertyChanged.
                 for (var i = 0; (i < CustomProperties.Settings.Default.PagesPerBatch - 1 && newTickets.Count == 10); i++)
                 {
-                    travellerRequest.PageNumber = (int.Parse(travellerRequest.PageNumber) + 1).ToString();
-                    newTickets = VALSANEXHelper.GetUtt(travellerRequest);
-                    var tickets = newTickets;
-                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    lock (travellerRequest)
                     {
-                        tickets.ForEach(traveller.OriginalUnusedTicketCollection.Add);
-                        tickets.ForEach(traveller.UnusedTicketCollection.Add);
-                    }), DispatcherPriority.ContextIdle);
+                        travellerRequest.PageNumber = (int.Parse(travellerRequest.PageNumber) + 1).ToString();
+                        newTickets = VALSANEXHelper.GetUtt(travellerRequest);
+                        var tickets = newTickets;
+                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                        {
+                            tickets.ForEach(traveller.OriginalUnusedTicketCollection.Add);
+                            tickets.ForEach(traveller.UnusedTicketCollection.Add);
+                        }), DispatcherPriority.ContextIdle);
+                    }
                     if (newTickets.Count < 10)
                     {
                         traveller.IsRetreivalCompleted = true;
@@ -369,14 +374,17 @@ namespace Fenvato.UnusedTicketProvider.VALSANEX
                 // setting IsRetreivalCompleted.
                 for (var i = 0; (i < CustomProperties.Settings.Default.PagesPerBatch - 1 && newTickets.Count == 10); i++)
                 {
-                    corporateRequest.PageNumber = (int.Parse(corporateRequest.PageNumber) + 1).ToString();
-                    newTickets = VALSANEXHelper.GetUtt(corporateRequest);
-                    var tickets = newTickets;
-                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    lock (corporateRequest)
                     {
-                        tickets.ForEach(tableViewModel.OriginalUnusedTicketCollection.Add);
-                        tickets.ForEach(tableViewModel.UnusedTicketCollection.Add);
-                    }), DispatcherPriority.ContextIdle);
+                        corporateRequest.PageNumber = (int.Parse(corporateRequest.PageNumber) + 1).ToString();
+                        newTickets = VALSANEXHelper.GetUtt(corporateRequest);
+                        var tickets = newTickets;
+                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                        {
+                            tickets.ForEach(tableViewModel.OriginalUnusedTicketCollection.Add);
+                            tickets.ForEach(tableViewModel.UnusedTicketCollection.Add);
+                        }), DispatcherPriority.ContextIdle);
+                    }
                     if (newTickets.Count < 10)
                     {
                         tableViewModel.IsRetreivalCompleted = true;
