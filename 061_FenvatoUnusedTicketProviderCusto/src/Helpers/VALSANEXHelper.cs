@@ -42,7 +42,17 @@ namespace Fenvato.UnusedTicketProvider.Custom.Helpers
             // A new channel factory and channel are created on every call, and the endpoint is
             // read from the config file next to this assembly. Line breaks are removed from the
             // reply before it is parsed.
-            var result = channelFactory.CreateChannel().GetData(parameters).Results.Replace("\r\n", string.Empty);
+            string result;
+            try
+            {
+                result = channelFactory.CreateChannel().GetData(parameters).Results.Replace("\r\n", string.Empty);
+                channelFactory.Close();
+            }
+            catch
+            {
+                channelFactory.Abort();
+                throw;
+            }
 
             // With no resolver set, external entities and DTDs named in the reply are not fetched.
             XmlDocument xmlDocument = new XmlDocument { XmlResolver = null };
