@@ -116,8 +116,9 @@ namespace Fenvato.UnusedTicketProvider.Custom.Models
                     utt.IsRetreivalCompleted = false;
 
                     utt.Extension.GetUtt(utt.Request, utt);
-                    // A handler is added on every update and never removed, so after n updates one
-                    // completion fires this view model's event n times.
+                    // The handler is removed before it is added, so one completion fires this view
+                    // model's event once however many updates have run.
+                    utt.Extension.OnUttsRetreivalIsCompleted -= this.Extension_OnUttsRetreivalIsCompleted;
                     utt.Extension.OnUttsRetreivalIsCompleted += this.Extension_OnUttsRetreivalIsCompleted;
                 });
 
