@@ -346,7 +346,7 @@ namespace Fenvato.SmartpointClient.Helpers
             // the location name, ignoring case. Using it also turns off the city coordinates.
             if (!string.IsNullOrWhiteSpace(search?.ReferencePoint) &&
                     //this will demand that in case we have both POI location name and hotel location name, only hotel location name will apply to search
-                    !location?.Name?.Equals(search.ReferencePoint, StringComparison.InvariantCultureIgnoreCase) == true
+                    location?.Name?.Equals(search.ReferencePoint, StringComparison.InvariantCultureIgnoreCase) != true
             &&
                     //this will demand that in case we have no selected hotel address we should search by POI location name
                     isCityDefined
