@@ -30,9 +30,8 @@ namespace Fenvato.SmartpointClient.Helpers
         private const string RateCategoryIndicator = "/C-";
         private const string HouCommandBody = "HOU";
         /// <summary>
-        /// Static and mutable: each constructor call appends the pillow character again, so a
-        /// second instance makes this "HOU/" plus two pillow characters and adds that to the shared
-        /// set as well.
+        /// Static and mutable: each constructor call sets this to "HOU/" plus the pillow character
+        /// and adds that to the shared set as well.
         /// </summary>
         private static string HouClearQueryRACsPillow = "HOU/";
 
@@ -60,7 +59,7 @@ namespace Fenvato.SmartpointClient.Helpers
 
         public SmartpointAvailabilityPluginHouHelper(ILocationDescriptionService locationDescriptionService, IDesktopFactory desktopFactory, ISmartpointCoreHelper coreHelper)
         {
-            HouClearQueryRACsPillow += desktopFactory.PillowCharacter;
+            HouClearQueryRACsPillow = "HOU/" + desktopFactory.PillowCharacter;
             CustomHandleFor.Add(HouClearQueryRACsPillow);
             this.locationDescriptionService = locationDescriptionService;
             this.searchCommandRACs = new List<IRateAccessCode>();
