@@ -67,9 +67,11 @@ namespace Fenvato.SmartpointClient.Models.Wrappers
         public ReadOnlyCollection<Segment> Segments => bookingFile.Segments;
 
         /// <summary>
-        /// A new ticket-issue wrapper is created on each access, even when the underlying
-        /// TicketIssue is null.
+        /// A new ticket-issue wrapper is created on each access; null is returned when the
+        /// underlying TicketIssue is null.
         /// </summary>
-        public IBookingFileTicketIssue TicketIssue => new BookingFileTicketIssueWrapper(bookingFile.TicketIssue);
+        public IBookingFileTicketIssue TicketIssue => bookingFile.TicketIssue == null
+            ? null
+            : new BookingFileTicketIssueWrapper(bookingFile.TicketIssue);
     }
 }
