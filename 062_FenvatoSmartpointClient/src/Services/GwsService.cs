@@ -274,10 +274,13 @@ namespace Fenvato.SmartpointClient.Services
         /// <param name="requestObject">
         ///     Request's DTO.
         /// </param>
+        /// <param name="rethrow">
+        ///     True to pass a send failure on instead of returning null.
+        /// </param>
         /// <returns>
         ///     Response from SMARTPoint desktop.
         /// </returns>
-        private XmlElement SendNativeRequest<T>(T requestObject)
+        private XmlElement SendNativeRequest<T>(T requestObject, bool rethrow = false)
         {
             var request = XmlHelper.Serialize(requestObject);
 
@@ -293,9 +296,16 @@ namespace Fenvato.SmartpointClient.Services
                 // Null when there is no desktop factory or the reply is not an XmlElement.
                 return this.desktopFactory?.SendNativeXmlRequest(request) as XmlElement;
             }
-            catch (Exception)
+            catch (Exception exc)
             {
-                // Every send failure becomes null, so callers see no exception from the desktop.
+                // Send failures are logged; rate rules pass them on, the TravelScreen requests get
+                // null.
+                this.loggingService.LogError(exc);
+                if (rethrow)
+                {
+                    throw;
+                }
+
                 return null;
             }
         }
@@ -322,7 +332,7 @@ namespace Fenvato.SmartpointClient.Services
             // The token stops the task from starting and ends the wait, but a send already under
             // way continues in the background.
             return Task<XmlElement>.Factory
-                .StartNew(() => this.SendNativeRequest(requestObject), token)
+                .StartNew(() => this.SendNativeRequest(requestObject, true), token)
                 .WithCancellation(token);
         }
         #endregion
