@@ -1059,9 +1059,11 @@ namespace Fenvato.SmartpointClient.Services
             if (hotelSearch.PropertyTypes != null)
             {
                 searchParameters.PropertyTypeParameters?.PropertyTypes?.ForEach(pt => hotelSearch.PropertyTypes.Add((HotelPropertyType)Enum.Parse(typeof(HotelPropertyType), pt.ToString())));
-                // The priority order is read even when PropertyTypeParameters is null; only the
-                // list copy above is null-guarded.
-                hotelSearch.PropertyTypePriorityOrder = searchParameters.PropertyTypeParameters.PropertyTypesPriorityOrder;
+                // The priority order is read only when PropertyTypeParameters is present.
+                if (searchParameters.PropertyTypeParameters != null)
+                {
+                    hotelSearch.PropertyTypePriorityOrder = searchParameters.PropertyTypeParameters.PropertyTypesPriorityOrder;
+                }
             }
 
             if (hotelSearch.RoomTypes != null)
@@ -1072,7 +1074,10 @@ namespace Fenvato.SmartpointClient.Services
             if (hotelSearch.TransportationOptions != null)
             {
                 searchParameters.TransportationParameters?.TransportationOptions?.ForEach(pt => hotelSearch.TransportationOptions.Add((HotelTransportation)Enum.Parse(typeof(HotelTransportation), pt.ToString())));
-                hotelSearch.TransportationTypePriorityOrder = searchParameters.TransportationParameters.TransportationPriorityOrder;
+                if (searchParameters.TransportationParameters != null)
+                {
+                    hotelSearch.TransportationTypePriorityOrder = searchParameters.TransportationParameters.TransportationPriorityOrder;
+                }
             }
 
             if (hotelSearch.Amenities != null)
@@ -1086,7 +1091,10 @@ namespace Fenvato.SmartpointClient.Services
                         hotelSearch.Amenities.Add(parsedCode);
                     }
                 });
-                hotelSearch.AmenityPriorityOrder = searchParameters.AmenityParameters.AmenitiesPriorityOrder;
+                if (searchParameters.AmenityParameters != null)
+                {
+                    hotelSearch.AmenityPriorityOrder = searchParameters.AmenityParameters.AmenitiesPriorityOrder;
+                }
             }
         }
 
