@@ -126,6 +126,7 @@ namespace Fenvato.SmartpointClient.Services
                     // SmartpointClientException both when creation throws and when it returns
                     // null.
                     Exception ex = null;
+                    this.ztoken = null;
                     try
                     {
                         this.ztoken = this.CreateZToken();
