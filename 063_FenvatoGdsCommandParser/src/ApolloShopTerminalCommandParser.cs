@@ -496,17 +496,19 @@ namespace Fenvato.GdsCommandParser
                 route.Destination = route1Segment.Substring(0, 3);
                 route1Segment = route1Segment.Remove(0, 3);
 
-                // replace '.' with '/.' coz '.' specifies 'or' operator
+                // '.' before a time of day (M, N or E) starts a new filter; any other '.' joins
+                // the codes of one carrier list
                 // replace '|' with '/|' coz '|' specifies 'and' operator
-                var filterParam = route1Segment.Replace(".", "/.").Replace("|", "/|");
+                var filterParam = Regex.Replace(route1Segment, @"\.(?=[MNE][#*]?(\W|$))", "/.").Replace("|", "/|");
 
                 if (string.IsNullOrEmpty(filterParam))
                 {
                     continue;
                 }
 
-                // Splitting on "/" after the rewrite above turns "|UA.AA" into "|UA", ".AA". A
-                // piece that starts with "." is then reported as an invalid leg modifier.
+                // Splitting on "/" after the rewrite above keeps "|UA.AA" as one carrier filter,
+                // whose dotted codes are split into separate carriers below, and turns "|UA.M"
+                // into "|UA" and ".M".
                 var filters = filterParam.Split('/').ToList();
                 // A leading "/" added by the replace creates an empty first piece, so empty pieces
                 // are removed.
@@ -645,11 +647,8 @@ namespace Fenvato.GdsCommandParser
                     // "CHD". Otherwise "1*CHD" is split on a single "*".
                     var paxGrpParts = ptcOnly ? paxGrp.Split(new[] { "**" }, StringSplitOptions.None) : paxGrp.Split('*');
 
-                    // overridePaxType is declared outside the loop, so a group with no type
-                    // inherits the type from an earlier group. Only the first group without one
-                    // falls back to "ADT".
-                    if (paxGrpParts.Length > 1)
-                        overridePaxType = paxGrpParts[1];
+                    // A group with no type falls back to "ADT".
+                    overridePaxType = paxGrpParts.Length > 1 ? paxGrpParts[1] : null;
 
                     overridePaxType = SetPersonalGeography(overridePaxType, out overridePersonalGegModfier);
 
