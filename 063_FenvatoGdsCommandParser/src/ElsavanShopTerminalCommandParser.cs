@@ -389,13 +389,20 @@ namespace Fenvato.GdsCommandParser
 				// connection point, if present, is cut out first so that it cannot shift the city
 				// code.
 				string temp = leg.Destination;
+				if (String.IsNullOrEmpty(temp)) continue;
 				Match match = ConxLegRegex.Match(temp);
 				if (match.Success)
 				{
 					leg.ConnectionPoint = match.Groups["code"].Value;
 					temp = temp.Replace(match.Value, "");
 				}
-				// This assumes at least three characters remain. A shorter destination throws.
+				// This needs at least three characters to remain. A shorter destination is cleared
+				// so that the leg fails the route check.
+				if (temp.Length < 3)
+				{
+					leg.Destination = null;
+					continue;
+				}
 				leg.Destination = temp.Substring(0, 3);
 				temp = temp.Remove(0, 3);
 				// A '.' starts a new modifier, so a slash is put in front of it. For example,
@@ -618,7 +625,7 @@ namespace Fenvato.GdsCommandParser
 					// With "**" the split is on the double star, so the type is still in element
 					// 1.
 					string[] passenger = ptcFlag ? paxType.Split(new string[]{"**"}, StringSplitOptions.None) : paxType.Split('*');
-					if (passenger.Length > 1) passengerType = passenger[1];
+					passengerType = passenger.Length > 1 ? passenger[1] : null;
 					passengerType = SetPersonalGeography(passengerType, out personalGeography);
 					string[] occurrence = passenger[0].Split('-');
 					// The regex allows only single digits, so this cannot overflow or fail.
@@ -645,6 +652,7 @@ namespace Fenvato.GdsCommandParser
 						shopRequest.PriceModifiers.PassengerTypeRequest.PaxOverrides.Add(new PaxTypeOverride
 						{
 							PaxOverride = passengerType ?? "ADT",
+							PersonalGeographyModifier = personalGeography,
 							IsPtcCodeOnly = ptcFlag,
 							Number = (start).ToString()
 						});
