@@ -55,14 +55,13 @@ namespace Fenvato.GdsCommandParser
             // Drops the two-character command prefix before reading the availability flags.
             var cmd = command.Substring(2);
 
-            // The prefix tests run on the whole command while cmd already lacks its first two
-            // characters, so the flags are read from the original text.
-            if (command.StartsWith("ALL"))
+            // The prefix tests run on cmd, which already lacks the two-character command prefix.
+            if (cmd.StartsWith("ALL"))
             {
                 Request.IncludeWaitListAndUnconfirmed = true;
                 cmd = cmd.Substring(3);
             }
-            else if (command.StartsWith("A"))
+            else if (cmd.StartsWith("A"))
             {
                 Request.IgnoreAvailability = true;
                 cmd = cmd.Substring(1);
@@ -118,9 +117,8 @@ namespace Fenvato.GdsCommandParser
                 if (match.Groups["seat"].Success)
                 {
                     Request.NumberOfPax = Convert.ToInt32(match.Groups["seat"].Value);
-                    // Removes only one character, so a two-digit seat count such as "12" leaves
-                    // its second digit in front of the route text.
-                    terminalCommand = terminalCommand.Substring(1);
+                    // Removes every digit of the seat count, so the rest starts at the first city.
+                    terminalCommand = terminalCommand.Substring(match.Groups["seat"].Value.Length);
                 }
             }
             else
@@ -263,14 +261,14 @@ namespace Fenvato.GdsCommandParser
 
         /// <summary>
         /// Adds an error naming the route text and returns false when it finds a route without
-        /// date, origin or destination.
+        /// origin or destination, or a route other than a surface sector without date.
         /// </summary>
         protected bool ValidateRoutes()
         {
             if (
                 Request.Routes.Select(
-                    q => !string.IsNullOrEmpty(q.Date) && !string.IsNullOrEmpty(q.Origin) && !string.IsNullOrEmpty(q.Destination))
-                    .All(q => true))
+                    q => (q.IsSurfaceSector || !string.IsNullOrEmpty(q.Date)) && !string.IsNullOrEmpty(q.Origin) && !string.IsNullOrEmpty(q.Destination))
+                    .All(q => q))
             {
                 return true;
             }
