@@ -38,9 +38,8 @@ namespace Fenvato.Barcode.Generator.Plugin.Model
             XmlNode ConnectionProblem = response.SelectSingleNode("//RespHeader");
             if (ConnectionProblem != null)
             {
-                // ToString on an XmlNode returns its type name, not its XML, so this check does
-                // not look at the node's content.
-                if (ConnectionProblem.ToString().Contains("ErrMsg"))
+                // ErrMsg in the header is a Y/N flag; only "Y" marks an error.
+                if (string.Equals(ConnectionProblem.SelectSingleNode("ErrMsg")?.InnerText, "Y", StringComparison.OrdinalIgnoreCase))
                 {
                     return WarningMessage.System_Error;
                 }
