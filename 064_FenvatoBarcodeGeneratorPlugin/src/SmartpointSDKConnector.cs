@@ -130,20 +130,20 @@ namespace Fenvato.Barcode.Generator.Plugin
 
         public string GetTqClipboard()
         {
-            if (System.Windows.Clipboard.ContainsText(TextDataFormat.Html))
+            string copiedText = string.Empty;
+
+            // Create a thread so its can read the clipboard
+            Thread thread = new Thread(() =>
             {
-                string copiedText = string.Empty;
+                if (System.Windows.Clipboard.ContainsText(TextDataFormat.Html))
+                    copiedText = System.Windows.Clipboard.GetText(TextDataFormat.Html);
+            });
 
-                // Create a thread so its can read the clipboard
-                Thread thread = new Thread(() => copiedText = System.Windows.Clipboard.GetText(TextDataFormat.Html));
+            thread.SetApartmentState(ApartmentState.STA);
 
-                thread.SetApartmentState(ApartmentState.STA);
-
-                thread.Start();
-                thread.Join();
-                return copiedText;
-            }
-            return string.Empty;
+            thread.Start();
+            thread.Join();
+            return copiedText;
         }
 
         public void SetImageToClipboard(string base64Image)
