@@ -55,7 +55,7 @@ namespace Fenvato.Utility
 				return true;
 			}
 
-			if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateChainErrors) != 0)
+			if (sslPolicyErrors == SslPolicyErrors.RemoteCertificateChainErrors)
 			{
 				if (chain != null && chain.ChainStatus != null)
 				{
