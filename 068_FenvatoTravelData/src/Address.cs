@@ -176,6 +176,35 @@ namespace Fenvato.TravelData
                 return Equals(result);
             }
         }
+
+        /// <summary>
+        /// Returns a hash code for this instance, built from the same fields that Equals compares.
+        /// </summary>
+        /// <returns>A hash code for this instance.</returns>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + HashOf(CityAndCountry);
+                hash = hash * 31 + HashOf(CountryCode);
+                hash = hash * 31 + HashOf(Key);
+                hash = hash * 31 + HashOf(Name);
+                hash = hash * 31 + HashOf(OptionalLine1);
+                hash = hash * 31 + HashOf(OptionalLine2);
+                hash = hash * 31 + HashOf(OptionalLine3);
+                hash = hash * 31 + HashOf(PostalCode);
+                hash = hash * 31 + HashOf(State);
+                hash = hash * 31 + HashOf(Street);
+                hash = hash * 31 + TypeOfAddress.GetHashCode();
+                return hash;
+            }
+        }
+
+        private static int HashOf(string value)
+        {
+            return value == null ? 0 : value.GetHashCode();
+        }
     }
 
     /// <summary>
