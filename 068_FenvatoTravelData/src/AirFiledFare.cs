@@ -183,6 +183,22 @@ namespace Fenvato.TravelData
             return Equals(other);
         }
 
+        /// <summary>
+        /// Built only from fields that Equals compares, so equal fares give equal hash codes.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + PassengerType.GetHashCode();
+                hash = hash * 31 + (SpecificPassengerTypeCode == null ? 0 : SpecificPassengerTypeCode.GetHashCode());
+                hash = hash * 31 + (TotalAmountCurrency == null ? 0 : TotalAmountCurrency.GetHashCode());
+                hash = hash * 31 + FilingDate.GetHashCode();
+                return hash;
+            }
+        }
+
         #endregion
 
         public bool PrivateFareQuoted { get; internal set; }
