@@ -515,5 +515,18 @@ namespace Fenvato.TravelData
             else
                 return Equals(other);
         }
+
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + Number;
+                hash = hash * 31 + (TourCode == null ? 0 : TourCode.GetHashCode());
+                hash = hash * 31 + (StoredQuote == null ? 0 : StoredQuote.GetHashCode());
+                hash = hash * 31 + FareQuotedDate.GetHashCode();
+                return hash;
+            }
+        }
     }
 }
