@@ -217,12 +217,11 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing
             if (_airPricingTabViewModel == null)
                 return;
 
-            // The template is fetched before SetSelectedTemplate runs, so it uses the previous
-            // _currentTemplate value.
-            ITemplateModel currentBookingFileTemplate = TemplateManager.GetCurrentBookingFileTemplate(_currentTemplate, CachedBookingFile);
-
-            // Set selected template and refresh Air Pricing tab
+            // Set selected template and refresh Air Pricing tab. This runs before the template is
+            // fetched, so the new choice takes effect on this refresh.
             SetSelectedTemplate();
+
+            ITemplateModel currentBookingFileTemplate = TemplateManager.GetCurrentBookingFileTemplate(_currentTemplate, CachedBookingFile);
 
             List<IPassengerPricingModel> passengersPricing = currentBookingFileTemplate.AirPricingPassengers;
             currentBookingFileTemplate.AirPricingPassengers = passengersPricing;
@@ -258,7 +257,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing
             KeyValuePair<string, ITemplateModel> selectedTemplate;
 
             // Get the mixed air airpricing template
-            if (_templateManager.Templates.Any(x => x.Value.LoadedFromPolicy))
+            if (TemplateManager.Templates.Any(x => x.Value.LoadedFromPolicy))
             {
                 selectedTemplate = _templateManager.Templates.First(x => x.Value.LoadedFromPolicy);
 
