@@ -49,6 +49,22 @@ namespace Fenvato.Tests.Smartpanel
             }
         }
 
+        [Fact]
+        public void An_empty_cache_file_left_by_an_unfinished_save_is_read_as_an_empty_cache()
+        {
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Fenvato\\0105.00.Smartpanel.Rail\\");
+            Directory.CreateDirectory(folder);
+            File.Create(Path.Combine(folder, "RailStationsCache.zip")).Close();
+            try
+            {
+                Assert.Null(Record.Exception(() => RailStationModelService.Instance.LoadRailStationsCache()));
+            }
+            finally
+            {
+                Assert.True(RailStationModelService.Instance.ResetRailStationsCache());
+            }
+        }
+
         private static void WriteCache(string file, Dictionary<string, List<RailStationModel>> cache)
         {
             var json = new MemoryStream();
