@@ -251,7 +251,7 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost
             // appended to trips in route-group order (outbound before return when the groups are
             // numbered that way).
             List<Collection<LccFlightShopOption>> listOfListsOptions = DepartureShopOptions.Values.ToList();
-            for (int i = 0; i < listOfListsOptions.Count; i++)
+            for (int i = 0; i < listOfListsOptions.Count && (i == 0 || this.LccShopOptions.Count > 0); i++)
             {
                 LoadShopOptions(listOfListsOptions[i]);
             }
