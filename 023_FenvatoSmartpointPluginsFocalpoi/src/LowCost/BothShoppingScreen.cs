@@ -76,9 +76,11 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost
         public BothShoppingScreen(LowCostFareSearch shoppingSearch, BookingFile existingPnr, Collection<AirSegment> selectedSegments, bool isUnbookedRequest)
             : base(shoppingSearch, existingPnr, selectedSegments, isUnbookedRequest)
         {
-            // A ground-time search is exactly two routes departing on the same day of year; the
+            // A ground-time search is exactly two routes departing on the same day of year, unless
+            // the web-service trips come from a single route group and so have no ground time; the
             // same test is repeated in DisplayResults.
-            this.ShoppingFilter.IsGroundTimeSearch = SearchParameters.Routing.Count == 2 && SearchParameters.Routing[0].DepartureDate.DayOfYear == SearchParameters.Routing[1].DepartureDate.DayOfYear;
+            this.ShoppingFilter.IsGroundTimeSearch = SearchParameters.Routing.Count == 2 && SearchParameters.Routing[0].DepartureDate.DayOfYear == SearchParameters.Routing[1].DepartureDate.DayOfYear
+                && this.DepartureShopOptions.Count != 1;
             this.ShoppingFilter.IsElsavanSearch = true;
             this.ShoppingFilter.IsLCCSearch = Settings.Default.UAPIGetACHContent;
             this.ShoppingFilter.IsRailwaySearch = Settings.Default.UAPIGetRCHContent;
@@ -343,7 +345,8 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost
 
             // With ground-time filtering, web-service trips whose connection is shorter than the
             // configured minimum are dropped.
-            bool isGroundTimeSearch = SearchParameters.Routing.Count == 2 && SearchParameters.Routing[0].DepartureDate.DayOfYear == SearchParameters.Routing[1].DepartureDate.DayOfYear; 
+            bool isGroundTimeSearch = SearchParameters.Routing.Count == 2 && SearchParameters.Routing[0].DepartureDate.DayOfYear == SearchParameters.Routing[1].DepartureDate.DayOfYear
+                && this.DepartureShopOptions.Count != 1; 
 
             for (int i = 0; i < this.LccShopOptions.Count; i++)
             {
