@@ -68,5 +68,17 @@ namespace Fenvato.Tests.Plugins.FocalpointShopping
             Assert.Equal(new[] { 101, 103 }, Numbers(option.Legs[0]));
             Assert.Equal(new[] { 201, 202 }, Numbers(option.Legs[1]));
         }
+
+        [Fact]
+        public void A_one_way_search_over_the_maximum_trims_its_only_leg()
+        {
+            var option = new FlightShopOption();
+            option.Legs.Add(Leg(Flight(101, "LHR", "JFK"), Flight(102, "LHR", "JFK"), Flight(103, "LHR", "JFK"), Flight(104, "LHR", "JFK")));
+
+            int left = option.ReducePossibleItinOptions(2);
+
+            Assert.Equal(2, left);
+            Assert.Equal(new[] { 101, 103 }, Numbers(option.Legs[0]));
+        }
     }
 }
