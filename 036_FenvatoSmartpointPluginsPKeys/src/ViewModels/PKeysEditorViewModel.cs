@@ -409,10 +409,10 @@ namespace Fenvato.Smartpoint.Plugins.PKeys.ViewModels
                 this.ExecuteFileSaveAsCommand(obj);
             }
 
-            // When the desktop is shown and we are not connected to Garrino,
-            // the Smartpoint PKeys are updated from the Focalpoint PKeys
+            // When the desktop is shown, communications are not managed and we are not connected
+            // to Garrino, the Smartpoint PKeys are updated from the Focalpoint PKeys
             // so that both still stay in sync!
-            if (!Fenvato.Smartpoint.Properties.Settings.Default.HideDesktop && !UIHelper.Instance.CurrentTEControl.Gds.Equals(Gds.Garrino))
+            if (!Fenvato.Smartpoint.Properties.Settings.Default.UseManagedCommunications && !Fenvato.Smartpoint.Properties.Settings.Default.HideDesktop && !UIHelper.Instance.CurrentTEControl.Gds.Equals(Gds.Garrino))
             {
                 PKeysFileHelper.UpdateSmartpointPKeysFromFocalpointPKeys();
 
