@@ -93,7 +93,7 @@ namespace Fenvato.Smartpoint.Plugins.FareQuoteDisplay
         public static int GetIndex(Collection<string> terminalLines, ReadOnlyCollection<string> currentTerminalOutput)
         {
             int currencyTerminalIndex = 0;
-            for (int oldOutputIndex = 0; oldOutputIndex < terminalLines.Count; oldOutputIndex++)
+            for (int oldOutputIndex = 0; oldOutputIndex < terminalLines.Count && currencyTerminalIndex < currentTerminalOutput.Count; oldOutputIndex++)
             {
                 if (terminalLines[oldOutputIndex] == currentTerminalOutput[currencyTerminalIndex])
                 {
