@@ -131,7 +131,7 @@ namespace Fenvato.Smartpoint.Plugins.TicketDisplay
             // Counts the collected lines that match the next line of the new page in order. For
             // example, if two header lines repeat on each page, the index is 2 and the headers are
             // not added again.
-            for (int currentLineIndex = 0; currentLineIndex < terminalLines.Count; currentLineIndex++)
+            for (int currentLineIndex = 0; currentLineIndex < terminalLines.Count && newIndex < currentTerminalOutput.Count; currentLineIndex++)
             {
                 if (terminalLines[currentLineIndex] == currentTerminalOutput[newIndex])
                 {
