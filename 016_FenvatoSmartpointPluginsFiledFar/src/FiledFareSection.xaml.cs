@@ -559,10 +559,8 @@ namespace Fenvato.Smartpoint.Plugins.FiledFareDisplay
         private static int GetIndex(Collection<string> terminalLines, ReadOnlyCollection<string> currentTerminalOutput)
         {
             int index = 0;
-            for (int i = 0; i < terminalLines.Count; i++)
+            for (int i = 0; i < terminalLines.Count && index < currentTerminalOutput.Count; i++)
             {
-                // This throws if every line of the new page matches before terminalLines has been
-                // fully scanned.
                 if (terminalLines[i] == currentTerminalOutput[index])
                 {
                     index++;
