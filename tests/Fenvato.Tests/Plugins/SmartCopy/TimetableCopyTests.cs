@@ -31,5 +31,17 @@ namespace Fenvato.Tests.Plugins.SmartCopy
             Assert.Equal("320", row.Equipment);
             Assert.Equal(new[] { "Yes", "Yes", "Yes", "Yes", "Yes", "Yes", "Yes" }, new[] { row.Sun, row.Mon, row.Tue, row.Wed, row.Thu, row.Fri, row.Sat });
         }
+
+        [Fact]
+        public void A_flight_that_does_not_fly_every_day_gets_its_own_days_of_operation()
+        {
+            string flight = " UA 1234   M   W   F    01JAN 31MAR DENSFO  800A  945A  320    ";
+            var answer = new List<string> { "DEN SFO 01JAN TIMETABLE", flight, "END OF DISPLAY" };
+            Assert.Equal(63, flight.Length);
+
+            TimeTable row = new TimeTableParser().Parse(answer, GDS.Elsavan).Single();
+
+            Assert.Equal(new[] { "No", "Yes", "No", "Yes", "No", "Yes", "No" }, new[] { row.Sun, row.Mon, row.Tue, row.Wed, row.Thu, row.Fri, row.Sat });
+        }
     }
 }
