@@ -143,6 +143,8 @@ namespace Fenvato.TravelData.ShoppingBroker.Factory
         private string BuildQueryString(string baseUrl, object request)
         {
             var result = baseUrl;
+            if (request == null)
+                return result;
             // Only public string properties with non-whitespace values are used; all other
             // properties are skipped.
             var paramsList = request.GetType().GetProperties().Where(p => p.PropertyType == typeof(string) && !String.IsNullOrWhiteSpace(p.GetValue(request, null)?.ToString()));
