@@ -253,10 +253,9 @@ namespace Fenvato.TravelData.Factory
                     {
                         SerializerHelper.Instance.SerializeToStream(stream, modifier);
                         string modifierAsString = Encoding.UTF8.GetString(stream.ToArray());
-                        // SetElementValue replaces the single "AdditionalModifier" child on each
-                        // pass, so with several routes only the last route's serialized modifier
-                        // is sent.
-                        additionalModifiersAry.SetElementValue("AdditionalModifier", modifierAsString);
+                        // Each route adds its own "AdditionalModifier" child, so every route's
+                        // serialized modifier is sent.
+                        additionalModifiersAry.Add(new XElement("AdditionalModifier", modifierAsString));
                     }
                 }
 
@@ -343,7 +342,7 @@ namespace Fenvato.TravelData.Factory
                         }
                     }
 
-                    if (response.FareQuotes.Any())
+                    if (response != null && response.FareQuotes.Any())
                     {
                         // Cards are attached before grouping, so every grouped fare quote carries
                         // the passenger card selections taken from general storage.
@@ -358,7 +357,10 @@ namespace Fenvato.TravelData.Factory
                     stopWatchPreProcess.Stop();
                     // The factory name is stamped on every non-null result, so callers can tell
                     // which factory produced it.
-                    response.FactoryName = this.ToString();
+                    if (response != null)
+                    {
+                        response.FactoryName = this.ToString();
+                    }
                 }
 
                 watch.Stop();
@@ -1658,9 +1660,8 @@ namespace Fenvato.TravelData.Factory
                     }
                 }
 
-                // The indexer requires the STATIONS key to be present once the dictionary exists.
-                // A missing key throws KeyNotFoundException.
-                stationOutOfSequenceModifier = railModifierUIInformation[StationsKey] as List<RailModifiersModel>;
+                // A dictionary without the STATIONS key leaves the routes as they are.
+                stationOutOfSequenceModifier = railModifierUIInformation.ContainsKey(StationsKey) ? railModifierUIInformation[StationsKey] as List<RailModifiersModel> : null;
 
                 if (stationOutOfSequenceModifier != null)
                 {
@@ -1686,7 +1687,7 @@ namespace Fenvato.TravelData.Factory
 
                         // A single via with no double via allows exactly one connection and puts
                         // the via station on the first connection point.
-                        if (modifier.IsSingle && modifier.SingleVia != null && !modifier.IsDouble)
+                        if (modifier != null && modifier.IsSingle && modifier.SingleVia != null && !modifier.IsDouble)
                         {
                             route.AllowOneConnection = true;
                             route.ConnectionPoints.FirstOrDefault().AllowAsFirstPoint = true;
@@ -1696,7 +1697,7 @@ namespace Fenvato.TravelData.Factory
                         // A double via needs both vias set. The first connection point gets
                         // SingleVia, and every later point gets DoubleVia and is marked as a
                         // second point.
-                        if (modifier.IsDouble && modifier.DoubleVia != null && modifier.IsSingle && modifier.SingleVia != null)
+                        if (modifier != null && modifier.IsDouble && modifier.DoubleVia != null && modifier.IsSingle && modifier.SingleVia != null)
                         {
                             route.AllowTwoConnections = true;
                             route.AllowOneConnection = false;
@@ -1720,7 +1721,7 @@ namespace Fenvato.TravelData.Factory
                             }
                         }
 
-                        if (modifier.IsConnectionsSelected)
+                        if (modifier != null && modifier.IsConnectionsSelected)
                         {
                             // The ConnectionType enum's numeric value is passed through as the
                             // connection count.
@@ -1729,7 +1730,7 @@ namespace Fenvato.TravelData.Factory
 
                         // flexibilityCriteria is a single value for the whole search, so when
                         // several routes select flexibility the last route's choice wins.
-                        if (modifier.IsFlexibilitySelected)
+                        if (modifier != null && modifier.IsFlexibilitySelected)
                         {
                             switch (modifier.FlexibilityType)
                             {
