@@ -189,13 +189,14 @@ namespace Fenvato.TravelData.Factory
                         }
                     }
                     swToken.Stop(); swToken.Reset(); swToken.Start();
-                    if (response.FareQuotes.Any())
+                    if (response != null && response.FareQuotes.Any())
                     {
                         response = GroupingHelper.GroupLowCostFareResponse(response);
                         CheckMoreLinks(response);
                     }
                     swToken.Stop();
-                    response.FactoryName = this.ToString();
+                    if (response != null)
+                        response.FactoryName = this.ToString();
                 }
                 watch.Stop();
                 request.Passengers = null;
