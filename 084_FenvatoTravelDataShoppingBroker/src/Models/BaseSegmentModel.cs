@@ -233,8 +233,8 @@ namespace Fenvato.TravelData.ShoppingBroker.Models
         {
             get
             {
-                // Throws if ClassCodes is null; an empty list gives an empty string.
-                if (!ClassCodes.Any())
+                // A null or empty ClassCodes list gives an empty string.
+                if (ClassCodes == null || !ClassCodes.Any())
                     return string.Empty;
 
                 // CodeClass, when set, takes priority over the first class code.
