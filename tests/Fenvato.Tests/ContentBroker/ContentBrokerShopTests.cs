@@ -12,12 +12,14 @@ using Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response;
 using Fenvato.Contentbroker.OTM.Adapter.Models.OTM;
 using Fenvato.TravelData;
 using Fenvato.TravelData.ContentBroker.Extensions;
+using Fenvato.TravelData.ContentBroker.Helpers.Serialization;
 using Fenvato.TravelData.ContentBroker.LccShopService;
 using Fenvato.TravelData.ContentBroker.Models.Rail;
 using Fenvato.TravelData.Domain.Common;
 using Fenvato.TravelData.Domain.Enumerations;
 using Fenvato.TravelData.Search;
 using Xunit;
+using FareInfo = Fenvato.TravelData.Domain.Air.FareInfo;
 using OtmSegment = Fenvato.Contentbroker.OTM.Adapter.Models.OTM.Segment;
 using Person = Fenvato.TravelData.Person;
 using TicketType = Fenvato.TravelData.Domain.Enumerations.TicketType;
@@ -94,6 +96,22 @@ namespace Fenvato.Tests.ContentBroker
                 Assert.Equal("RCH", message.ProviderCode);
                 Assert.Equal("2C", message.SupplierCode);
             }
+        }
+
+        /// <summary>
+        /// A fare info of a rail fare answer in the serializer's JSON (the shop's fallback answer)
+        /// is read back with its own fare basis code.
+        /// </summary>
+        [Fact]
+        public void Fare_info_of_a_json_fare_answer_keeps_its_fare_basis_code()
+        {
+            var fareInfo = new FareInfo("FI1", "AOW2", PassengerType.Adult, new IataLocation("LHR"), new IataLocation("MAN"), new DateTime(2030, 5, 1));
+            var json = new MemoryStream();
+            SerializerHelper.Instance.SerializeToStream(json, fareInfo);
+
+            FareInfo read = SerializerHelper.Instance.DeserializeToType<FareInfo>(json.ToArray());
+
+            Assert.Equal("AOW2", read.FareBasisCode);
         }
 
         /// <summary>
