@@ -491,8 +491,13 @@ namespace Fenvato.GdsCommandParser
                     route1Segment = route1Segment.Replace(match.Value, "");
                 }
 
-                // This assumes at least three characters remain; a shorter leg text throws
-                // ArgumentOutOfRangeException.
+                // This needs at least three characters to remain. A shorter leg text is cleared
+                // so that the leg fails the route check.
+                if (route1Segment.Length < 3)
+                {
+                    route.Destination = null;
+                    continue;
+                }
                 route.Destination = route1Segment.Substring(0, 3);
                 route1Segment = route1Segment.Remove(0, 3);
 
