@@ -1,3 +1,4 @@
+using System.Linq;
 using Fenvato.GdsCommandParser.TravelTypes;
 using Xunit;
 using Parser = Fenvato.GdsCommandParser.GdsCommandParser;
@@ -47,6 +48,25 @@ namespace Fenvato.Tests.GdsCommandParser
 
             Assert.False(request.Success);
             Assert.Equal(new[] { "Invalid Command" }, request.Errors);
+        }
+
+        [Fact]
+        public void Two_digit_seat_count_leaves_the_route_whole()
+        {
+            var request = (ShopRequest)Parser.ParseCommand(GdsType.Apollo, "FS12LON10JANPAR");
+
+            Assert.True(request.Success, string.Join(";", request.Errors ?? new System.Collections.Generic.List<string>()));
+            Assert.Equal(12, request.NumberOfPax);
+            Assert.Equal("LON", Assert.Single(request.Routes).Origin);
+        }
+
+        [Fact]
+        public void Passenger_group_without_a_type_is_priced_as_adult()
+        {
+            var request = (ShopRequest)Parser.ParseCommand(GdsType.Apollo, "FSLON10JANPAR/N1*CNN|2");
+
+            var overrides = request.PriceModifiers.PassengerTypeRequest.PaxOverrides;
+            Assert.Equal(new[] { "CNN", "ADT" }, overrides.Select(o => o.PaxOverride));
         }
 
         [Fact]
