@@ -64,6 +64,23 @@ namespace Fenvato.TravelData
 
             return Equals(other);
         }
+
+        /// <summary>
+        /// Built from the value members only, so that it agrees with Equals whatever the
+        /// location and equipment types do for their own hash codes.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = DepartureDate.GetHashCode();
+                hash = (hash * 397) ^ FlightDuration.GetHashCode();
+                hash = (hash * 397) ^ ChangeOfGauge.GetHashCode();
+                hash = (hash * 397) ^ (OriginTerminal != null ? OriginTerminal.GetHashCode() : 0);
+                hash = (hash * 397) ^ (DestinationTerminal != null ? DestinationTerminal.GetHashCode() : 0);
+                return hash;
+            }
+        }
         #endregion
     }
 }
