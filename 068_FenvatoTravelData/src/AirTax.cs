@@ -67,7 +67,7 @@ namespace Fenvato.TravelData
             // Validate parameters and state.
             if(other == null)
             {
-                // GetHashCode is not overridden to match this Equals.
+                // GetHashCode is overridden to match this Equals.
                 return false;
             }
 
@@ -94,6 +94,24 @@ namespace Fenvato.TravelData
 
             // Use strongly-typed method.
             return Equals(otherTax);
+        }
+
+        /// <summary>
+        /// Gets a hash code consistent with Equals.
+        /// </summary>
+        /// <returns>A hash code for the current object.</returns>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + Amount.GetHashCode();
+                hash = hash * 31 + (TaxAmount == null ? 0 : TaxAmount.GetHashCode());
+                hash = hash * 31 + (Code == null ? 0 : Code.GetHashCode());
+                hash = hash * 31 + Exempt.GetHashCode();
+                hash = hash * 31 + (City == null ? 0 : City.GetHashCode());
+                return hash;
+            }
         }
 
         #endregion
