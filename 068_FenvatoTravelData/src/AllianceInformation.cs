@@ -66,6 +66,15 @@ namespace Fenvato.TravelData
             return obj is AllianceInformation && Equals((AllianceInformation)obj);
         }
 
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = Code != null ? Code.GetHashCode() : 0;
+                return (hash * 397) ^ (Name != null ? Name.GetHashCode() : 0);
+            }
+        }
+
         #endregion
     }
 }
