@@ -65,5 +65,17 @@ namespace Fenvato.TravelData
             // Any object that is not this type is equal only when it is the same reference.
             return ReferenceEquals(this, obj);
         }
+
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = (hash * 31) + (Carrier != null ? Carrier.GetHashCode() : 0);
+                hash = (hash * 31) + (Message != null ? Message.GetHashCode() : 0);
+                hash = (hash * 31) + Number;
+                return hash;
+            }
+        }
     }
 }
