@@ -52,7 +52,7 @@ namespace Fenvato.TravelData
         }
 
         /// <summary>
-        /// GetHashCode is not overridden, so equal reminders can still hash differently.
+        /// GetHashCode is overridden below, so equal reminders hash the same.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -62,6 +62,21 @@ namespace Fenvato.TravelData
                 return this == obj;
             }
             return Equals(other);
+        }
+
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + ActionDateTime.GetHashCode();
+                hash = hash * 31 + Number;
+                hash = hash * 31 + (Pcc != null ? Pcc.GetHashCode() : 0);
+                hash = hash * 31 + (QueueCategory != null ? QueueCategory.GetHashCode() : 0);
+                hash = hash * 31 + QueueNumber;
+                hash = hash * 31 + (Remark != null ? Remark.GetHashCode() : 0);
+                return hash;
+            }
         }
     }
 }
