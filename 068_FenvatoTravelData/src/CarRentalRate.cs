@@ -83,9 +83,10 @@ namespace Fenvato.TravelData
                 return false;
             }
 
-            // IncludedMileagePerDay is not compared, so two rates that differ only in that value
-            // count as equal. The doubles are compared exactly, so 0.1 + 0.2 does not equal 0.3.
+            // Every property is compared, IncludedMileagePerDay included.
+            // The doubles are compared exactly, so 0.1 + 0.2 does not equal 0.3.
             return
+                Equals(IncludedMileagePerDay, other.IncludedMileagePerDay) &&
                 Equals(ExtraMileageRate, other.ExtraMileageRate) &&
                 Equals(RateType, other.RateType) &&
                 Equals(UnitRateAmount, other.UnitRateAmount) &&
