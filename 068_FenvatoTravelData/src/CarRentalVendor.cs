@@ -186,6 +186,24 @@ namespace Fenvato.TravelData
 
             return Equals(vendor);
         }
+
+        /// <summary>
+        /// Returns a hash code built from the same fields that Equals compares.
+        /// </summary>
+        /// <returns>
+        /// A hash code for this instance.
+        /// </returns>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (Code == null ? 0 : Code.GetHashCode());
+                hash = hash * 31 + (Name == null ? 0 : Name.GetHashCode());
+                hash = hash * 31 + (ShortName == null ? 0 : ShortName.GetHashCode());
+                return hash;
+            }
+        }
         #endregion
     }
 }
