@@ -160,6 +160,24 @@ namespace Fenvato.TravelData
             return this.Equals(item);
         }
         #endregion //End of Equals(object obj)
+
+        /// <summary>
+        /// Returns a hash code consistent with <see cref="Equals(CarType)"/>.
+        /// </summary>
+        /// <returns>Hash code.</returns>
+        public override int GetHashCode() {
+            EqualityComparer<object> comparer = EqualityComparer<object>.Default;
+            unchecked {
+                int hash = 17;
+                hash = hash * 31 + comparer.GetHashCode(this.CarCategory);
+                hash = hash * 31 + comparer.GetHashCode(this.CarFuelAndAirConditioning);
+                hash = hash * 31 + comparer.GetHashCode(this.CarSize);
+                hash = hash * 31 + comparer.GetHashCode(this.CarTransmissionAndDrive);
+                hash = hash * 31 + comparer.GetHashCode(this.PseudoTypeCode);
+                hash = hash * 31 + comparer.GetHashCode(this.Description);
+                return hash;
+            }
+        }
         #endregion //End of IEquatable implementation
     }
 }
