@@ -80,8 +80,28 @@ namespace Fenvato.TravelData
         }
 
         /// <summary>
-        /// Equals is overridden without overriding GetHashCode. Hash-based collections therefore
-        /// use the hash based on reference and may treat equal items as different.
+        /// Hash code built from the same eight properties that Equals compares.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (AgencyTitle == null ? 0 : AgencyTitle.GetHashCode());
+                hash = hash * 31 + (BusinessTitle == null ? 0 : BusinessTitle.GetHashCode());
+                hash = hash * 31 + ClientFileIsActive.GetHashCode();
+                hash = hash * 31 + FileType.GetHashCode();
+                hash = hash * 31 + Host.GetHashCode();
+                hash = hash * 31 + Number;
+                hash = hash * 31 + (PersonalTitle == null ? 0 : PersonalTitle.GetHashCode());
+                hash = hash * 31 + TravelPreferencesExists.GetHashCode();
+                return hash;
+            }
+        }
+
+        /// <summary>
+        /// Equals is overridden together with GetHashCode, so hash-based collections
+        /// treat equal items as the same.
         /// </summary>
         public override bool Equals(object obj)
         {
