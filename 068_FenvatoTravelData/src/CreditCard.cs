@@ -323,9 +323,9 @@ namespace Fenvato.TravelData
         {
             get
             {
-                // The format "00" does not shorten four-digit years, so month 3 of year 2027 gives
-                // "EXP032027", and month 3 of year 27 gives "EXP0327".
-                return this.IssuerCode + this.CardNumber + "EXP" + this.ExpiryMonth.ToString("00", NumberFormatInfo.InvariantInfo) + this.ExpiryYear.ToString("00", NumberFormatInfo.InvariantInfo);
+                // The year is reduced to its last two digits, so month 3 of year 2027 and month 3
+                // of year 27 both give "EXP0327".
+                return this.IssuerCode + this.CardNumber + "EXP" + this.ExpiryMonth.ToString("00", NumberFormatInfo.InvariantInfo) + (this.ExpiryYear % 100).ToString("00", NumberFormatInfo.InvariantInfo);
             }
         }
     }
