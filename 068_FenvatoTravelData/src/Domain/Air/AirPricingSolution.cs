@@ -697,16 +697,32 @@ namespace Fenvato.TravelData.Domain.Air
         }
 
         /// <summary>
-        /// MemberwiseClone copies fields only, so the clone and this instance hold the same
-        /// underlying lists and read-only views. An item added through either object then appears
-        /// in both, and PriceInfo, OptionalServiceInfo and SpecialServiceRequestInfo point to the
-        /// same objects. If a copy must change independently, each list has to be copied here.
+        /// MemberwiseClone copies fields only, so each underlying list is then copied into a new
+        /// list with its own read-only view. An item added through either object does not appear
+        /// in the other, but the items themselves, and PriceInfo, OptionalServiceInfo and
+        /// SpecialServiceRequestInfo, still point to the same objects.
         /// </summary>
         public object Clone()
         {
-            object returnCloneAirPricingSolution = this.MemberwiseClone();
+            AirPricingSolution returnCloneAirPricingSolution = (AirPricingSolution)this.MemberwiseClone();
+            CopyList(UnderlyingAirItineraryReferences, out returnCloneAirPricingSolution._underlyingAirItineraryReferences, out returnCloneAirPricingSolution._readOnlyAirItineraryReferences);
+            CopyList(UnderlyingAirPricingInfos, out returnCloneAirPricingSolution._underlyingAirPricingInfos, out returnCloneAirPricingSolution._readOnlyAirPricingInfos);
+            CopyList(UnderlyingAirSegments, out returnCloneAirPricingSolution._underlyingAirSegments, out returnCloneAirPricingSolution._readOnlyAirSegments);
+            CopyList(UnderlyingAirSegmentReferences, out returnCloneAirPricingSolution._underlyingAirSegmentReferences, out returnCloneAirPricingSolution._readOnlyAirSegmentReferences);
+            CopyList(UnderlyingFareNotes, out returnCloneAirPricingSolution._underlyingFareNotes, out returnCloneAirPricingSolution._readOnlyFareNotes);
+            CopyList(UnderlyingFareNoteReferences, out returnCloneAirPricingSolution._underlyingFareNoteReferences, out returnCloneAirPricingSolution._readOnlyFareNoteReferences);
+            CopyList(UnderlyingHostTokens, out returnCloneAirPricingSolution._underlyingHostTokens, out returnCloneAirPricingSolution._readOnlyHostTokens);
+            CopyList(UnderlyingResultMessages, out returnCloneAirPricingSolution._underlyingResultMessages, out returnCloneAirPricingSolution._readOnlyResultMessages);
+            CopyList(UnderlyingTaxInfos, out returnCloneAirPricingSolution._underlyingTaxInfos, out returnCloneAirPricingSolution._readOnlyTaxInfos);
+            CopyList(UnderlyingFeeInfos, out returnCloneAirPricingSolution._underlyingFeeInfos, out returnCloneAirPricingSolution._readOnlyFeeInfos);
 
             return returnCloneAirPricingSolution;
+        }
+
+        private static void CopyList<T>(List<T> source, out List<T> list, out ReadOnlyCollection<T> view)
+        {
+            list = new List<T>(source);
+            view = list.AsReadOnly();
         }
 
 
