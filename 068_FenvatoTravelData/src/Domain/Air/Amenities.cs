@@ -72,9 +72,9 @@ namespace Fenvato.TravelData.Domain.Air
         {
             Verify.ArgumentIsNotNull("amenitiesText", amenitiesText);
 
-            // The count passed to the check is the current list size, not amentiesText.Count. With
-            // 250 existing items, for example, the check treats 250 as the number being added.
-            string returnMessage = ValidationHelper.ValidateMaximumInCollection<Amenity>(this.UnderlyingAmenitiesText, string.Empty, "AmenitiesText", this.UnderlyingAmenitiesText.Count, 400);
+            // The count passed to the check is amenitiesText.Count, the number of items being
+            // added to the current list.
+            string returnMessage = ValidationHelper.ValidateMaximumInCollection<Amenity>(this.UnderlyingAmenitiesText, string.Empty, "AmenitiesText", amenitiesText.Count, 400);
             if (string.IsNullOrEmpty(returnMessage))
             {
                 this.UnderlyingAmenitiesText.AddRange(amenitiesText);
