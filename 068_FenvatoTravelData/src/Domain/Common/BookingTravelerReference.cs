@@ -54,7 +54,23 @@ namespace Fenvato.TravelData.Domain.Common
         /// <summary>
         /// Gets or sets DiscountCardReferences
         /// </summary>
-        public ReadOnlyCollection<string> DiscountCardReferences { get; internal set; }
+        public ReadOnlyCollection<string> DiscountCardReferences
+        {
+            get
+            {
+                CommonHelper.InitializeUnderlyingListAndReadOnlyCollection(ref this._underlyingDiscountCardReferences,
+                                                                           ref this._readOnlyDiscountCardReferences);
+                return _readOnlyDiscountCardReferences;
+            }
+            internal set
+            {
+                UnderlyingDiscountCardReferences.Clear();
+                if (value != null)
+                {
+                    UnderlyingDiscountCardReferences.AddRange(value);
+                }
+            }
+        }
 
         /// <summary>
         /// Gets or sets DriversLicenseReference
@@ -69,7 +85,23 @@ namespace Fenvato.TravelData.Domain.Common
         /// <summary>
         /// Gets or sets LoyaltyCardReferences
         /// </summary>
-        public ReadOnlyCollection<string> LoyaltyCardReferences { get; internal set; }
+        public ReadOnlyCollection<string> LoyaltyCardReferences
+        {
+            get
+            {
+                CommonHelper.InitializeUnderlyingListAndReadOnlyCollection(ref this._underlyingLoyaltyCardReferences,
+                                                                           ref this._readOnlyLoyaltyCardReferences);
+                return _readOnlyLoyaltyCardReferences;
+            }
+            internal set
+            {
+                UnderlyingLoyaltyCardReferences.Clear();
+                if (value != null)
+                {
+                    UnderlyingLoyaltyCardReferences.AddRange(value);
+                }
+            }
+        }
 
         #endregion
 
