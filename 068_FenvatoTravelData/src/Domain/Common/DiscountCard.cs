@@ -88,6 +88,17 @@ namespace Fenvato.TravelData.Domain.Common
             return Equals(discountCard);
         }
 
+        public override int GetHashCode()
+        {
+            // Uses only the fields that cannot change after construction.
+            unchecked
+            {
+                int hash = Code.GetHashCode();
+                hash = (hash * 397) ^ (Number != null ? Number.GetHashCode() : 0);
+                return hash;
+            }
+        }
+
         #endregion
     }
 }
