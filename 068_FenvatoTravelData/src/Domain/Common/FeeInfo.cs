@@ -191,9 +191,14 @@ namespace Fenvato.TravelData.Domain.Common
         /// </returns>
         public object Clone()
         {
-            // MemberwiseClone copies every field, including the private reference list, which the
-            // clone then shares with the original.
+            // MemberwiseClone copies every field; the private reference list is then given its own
+            // copy so the clone does not share it with the original.
             var clone = (FeeInfo) MemberwiseClone();
+            if (_underlyingTaxInfoReferences != null)
+            {
+                clone._underlyingTaxInfoReferences = new List<string>(_underlyingTaxInfoReferences);
+                clone._readOnlyTaxInfoReferences = clone._underlyingTaxInfoReferences.AsReadOnly();
+            }
             // CopyTo replaces only Amount and BaseAmount with their own clones; TaxAmount and the
             // strings stay shared with the original.
             CopyTo(clone);
