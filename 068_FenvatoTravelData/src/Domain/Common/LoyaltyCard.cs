@@ -145,8 +145,8 @@ namespace Fenvato.TravelData.Domain.Common
         /// </returns>
         public override bool Equals(object obj)
         {
-            // Equals is overridden without GetHashCode, so hash-based collections fall back to
-            // reference hashing and may not group equal cards.
+            // Equals is overridden together with GetHashCode, so hash-based collections group
+            // equal cards.
             var other = obj as LoyaltyCard;
             if (other == null)
             {
@@ -156,6 +156,30 @@ namespace Fenvato.TravelData.Domain.Common
             }
 
             return Equals(other);
+        }
+
+        /// <summary>
+        /// Returns a hash code consistent with <see cref="Equals(LoyaltyCard)" />.
+        /// </summary>
+        /// <returns>A hash code for the current object.</returns>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (AllianceLevel != null ? AllianceLevel.GetHashCode() : 0);
+                hash = hash * 31 + (CardNumber != null ? CardNumber.GetHashCode() : 0);
+                hash = hash * 31 + (FreeText != null ? FreeText.GetHashCode() : 0);
+                hash = hash * 31 + (Key != null ? Key.GetHashCode() : 0);
+                hash = hash * 31 + (Level != null ? Level.GetHashCode() : 0);
+                hash = hash * 31 + (MembershipProgram != null ? MembershipProgram.GetHashCode() : 0);
+                hash = hash * 31 + (MembershipStatus != null ? MembershipStatus.GetHashCode() : 0);
+                hash = hash * 31 + (PriorityCode != null ? PriorityCode.GetHashCode() : 0);
+                hash = hash * 31 + (Status != null ? Status.GetHashCode() : 0);
+                hash = hash * 31 + (SupplierCode != null ? SupplierCode.GetHashCode() : 0);
+                hash = hash * 31 + SupplierType.GetHashCode();
+                return hash;
+            }
         }
 
         #endregion
