@@ -230,6 +230,7 @@ namespace Fenvato.TravelData.Domain.Common
             // Each tax detail is cloned through its own CopyTo, so the copies get their own Amount
             // and locations.
             clone._underlyingTaxDetails = this.UnderlyingTaxDetails != null ? new List<TaxDetailInfo>(this.UnderlyingTaxDetails.Select(x => x.Clone() as TaxDetailInfo)) : null;
+            clone._readOnlyTaxDetails = clone._underlyingTaxDetails != null ? new ReadOnlyCollection<TaxDetailInfo>(clone._underlyingTaxDetails) : null;
             clone.Amount = this.Amount != null ? this.Amount.Clone() as Amount : null;
         }
 
