@@ -83,8 +83,8 @@ namespace Fenvato.TravelData.Domain.Seating
         /// <returns>True if the properties of the objects equal each other.</returns>
         public override bool Equals(object obj)
         {
-            // GetHashCode is not overridden in the code shown, so equal assignments can still hash
-            // differently in dictionaries and sets.
+            // GetHashCode is overridden below over the same properties, so equal assignments hash
+            // alike in dictionaries and sets.
             SeatAssignment otherAssignment = obj as SeatAssignment;
             if (otherAssignment == null)
             {
@@ -95,6 +95,25 @@ namespace Fenvato.TravelData.Domain.Seating
             else
             {
                 return this.Equals(otherAssignment);
+            }
+        }
+
+        /// <summary>
+        /// Override for computing a hash code consistent with equality.
+        /// </summary>
+        /// <returns>A hash code built from the properties compared for equality.</returns>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = (hash * 31) + (FlightDetailReference == null ? 0 : FlightDetailReference.GetHashCode());
+                hash = (hash * 31) + (Key == null ? 0 : Key.GetHashCode());
+                hash = (hash * 31) + (Number == null ? 0 : Number.GetHashCode());
+                hash = (hash * 31) + (SeatTypeCode == null ? 0 : SeatTypeCode.GetHashCode());
+                hash = (hash * 31) + (SegmentReference == null ? 0 : SegmentReference.GetHashCode());
+                hash = (hash * 31) + (Status == null ? 0 : Status.GetHashCode());
+                return hash;
             }
         }
     }
