@@ -194,7 +194,7 @@ namespace Fenvato.TravelData.Domain.Services
                 UnderlyingMediaItems.Add(mediaItem);
             }
 
-            return string.Empty; 
+            return validationMessageResult;
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace Fenvato.TravelData.Domain.Services
                 UnderlyingMediaItems.AddRange(mediaItems);
             }
 
-            return string.Empty; 
+            return validationMessageResult;
         }
     }
 }
