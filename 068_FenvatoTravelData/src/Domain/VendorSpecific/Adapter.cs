@@ -173,15 +173,23 @@ namespace Fenvato.TravelData.Domain.VendorSpecific
             var result = ValidationHelper.ValidateMaximumInCollection(UnderlyingAirlineInfos, string.Empty, "AirlineInfo", airlineInfos.Count, _maximumAirlineInfoCodes);
             if (string.IsNullOrEmpty(result))
             {
-                // Each item is checked only against airlines already stored, not against others in
-                // the same batch, so a batch holding two primary airlines passes when none is
-                // stored yet.
+                // Each item is checked against airlines already stored and against earlier items
+                // in the same batch, so at most one primary airline is kept.
+                AirlineInfo batchPrimary = null;
                 foreach (var airlineInfo in airlineInfos)
                 {
                     result = ValidateCanAddAirline(airlineInfo);
                     if (!string.IsNullOrEmpty(result))
                     {
                         return result;
+                    }
+                    if (airlineInfo.IsPrimary)
+                    {
+                        if (batchPrimary != null)
+                        {
+                            return string.Format("Cannot add airlineInfo with code '{0}' that is indicated to be the primary airline because another airlineInfo with code '{1}' is already in the adapter and marked as the primary airline.", airlineInfo.Code, batchPrimary.Code);
+                        }
+                        batchPrimary = airlineInfo;
                     }
                 }
                 // Nothing is added until every item passes, so a failure leaves the list
@@ -212,8 +220,7 @@ namespace Fenvato.TravelData.Domain.VendorSpecific
 
         private string GetPrimaryAirline()
         {
-            // Returns the first primary airline's code; the add methods keep at most one primary
-            // unless a batch brings in several.
+            // Returns the first primary airline's code; the add methods keep at most one primary.
             var primaryAirline = AirlineInfos.Cast<AirlineInfo>().Where(airline => airline.IsPrimary).FirstOrDefault();
             if (primaryAirline != null)
             {
