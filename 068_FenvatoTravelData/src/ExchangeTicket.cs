@@ -52,8 +52,8 @@ namespace Fenvato.TravelData
             }
 
             // Every field is compared as an ordinal string, so "10.00" and "10" count as different
-            // residual amounts. GetHashCode is not overridden, so instances do not group as equal
-            // in hash-based collections.
+            // residual amounts. GetHashCode combines the same four fields, so equal instances group
+            // together in hash-based collections.
             return other.OriginalTicketNumber == OriginalTicketNumber &&
                 other.ConjunctiveTicketSuffix == ConjunctiveTicketSuffix &&
                 other.ResidualAmount == ResidualAmount &&
@@ -80,6 +80,23 @@ namespace Fenvato.TravelData
             // A matching type is handed to the typed overload, so both paths compare the same four
             // fields.
             return Equals(exchangeTicket);
+        }
+
+        /// <summary>
+        /// Returns a hash code built from the same fields that are used for equality.
+        /// </summary>
+        /// <returns>The hash code for this object.</returns>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (OriginalTicketNumber == null ? 0 : OriginalTicketNumber.GetHashCode());
+                hash = hash * 31 + (ConjunctiveTicketSuffix == null ? 0 : ConjunctiveTicketSuffix.GetHashCode());
+                hash = hash * 31 + (ResidualAmount == null ? 0 : ResidualAmount.GetHashCode());
+                hash = hash * 31 + (ResidualCurrency == null ? 0 : ResidualCurrency.GetHashCode());
+                return hash;
+            }
         }
     }
 }
