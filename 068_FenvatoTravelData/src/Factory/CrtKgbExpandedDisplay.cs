@@ -146,14 +146,14 @@ namespace Fenvato.TravelData.Factory
         public void ParseKgbDisplayResponse(string characterToReplace)
         {
             //Converts the message into dictionary with key value pairs
-            Dictionary<string, string> kgbDictionary = Response.Where(item => !item.Contains(Som)).Select(item => item.Split('-')).ToDictionary(
+            Dictionary<string, string> kgbDictionary = Response.Where(item => !item.Contains(Som)).Select(item => item.Split(new[] { '-' }, 2)).ToDictionary(
                 keyValue => keyValue[0].Trim(),
                 keyValue => keyValue[1].Trim());
             // Every key below must be present or the indexer throws KeyNotFoundException, and a
             // repeated key before this point makes ToDictionary throw ArgumentException. Lines
             // containing ">" anywhere are dropped, and a line without "-" makes keyValue[1] throw
-            // IndexOutOfRangeException. A value holding its own "-" keeps only the text before
-            // that second dash.
+            // IndexOutOfRangeException. Only the first "-" separates key from value, so a value
+            // holding its own "-" is kept whole.
             Pcc = kgbDictionary[KeyPcc].Replace(characterToReplace, "");
             AirportCode = kgbDictionary[KeyAirportCode].Replace(characterToReplace, "");
             Iata = kgbDictionary[KeyIata].Replace(characterToReplace, "");
