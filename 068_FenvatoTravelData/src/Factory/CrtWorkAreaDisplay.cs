@@ -153,7 +153,7 @@ namespace Fenvato.TravelData.Factory
                     
                     //Derive information for areaActivity depending on where you end 9 + 9/18 + MD (3) + Qu (4) + Cat (4) + ID (3) + DTY (3) + SRT (Sort Code) (4) + Net (6)
                     //Get the full length of data if less than 9, there may be cases where terminal truncates, so adjust for that situation.
-                    int validateMaximumActivityPosition = (maximumCharacters - index) < activityPosition ? (maximumCharacters - index) : activityPosition;
+                    int validateMaximumActivityPosition = (maximumCharacters + 1 - index) < activityPosition ? (maximumCharacters + 1 - index) : activityPosition;
                     workAreaInformation.ActivityDescription = Response[workAreaResponse].Substring(index, validateMaximumActivityPosition).Trim();
                     workAreaInformation.HasPnrData = HasPnrData(workAreaInformation.ActivityDescription);
                     // After this step index may pass the line length; the EndOfLine check that
@@ -230,7 +230,7 @@ namespace Fenvato.TravelData.Factory
 
 
                     //Derive information for Net (up to 6 characters)
-                    int validateMaximumNetNumeric = maximumCharacters - index;
+                    int validateMaximumNetNumeric = maximumCharacters + 1 - index;
                     workAreaInformation.Net = Response[workAreaResponse].Substring(index, validateMaximumNetNumeric).Trim();
 
                     //Adding to list WorkAreas. 
