@@ -1017,9 +1017,9 @@ namespace Fenvato.TravelData.Factory.Elsavan
         private static void AvailabilityBookingClasses(XmlNode flightNode, AirSegment segment)
         {
             // Booking classes are read from a following sibling of the flight node. A flight with
-            // fewer than two siblings after it therefore gets no BookingClassAvailability, and the
+            // no sibling after it therefore gets no BookingClassAvailability, and the
             // property keeps its default.
-            if (flightNode.NextSibling == null || flightNode.NextSibling.NextSibling == null)
+            if (flightNode.NextSibling == null)
             {
                 return;
             }
