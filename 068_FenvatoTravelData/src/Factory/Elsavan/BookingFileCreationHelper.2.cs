@@ -492,8 +492,9 @@ namespace Fenvato.TravelData.Factory.Elsavan
             }
             // When the old remark carries a date of birth, its first characters are replaced by
             // the newly built code and the rest is kept as the remainder. The old code is assumed
-            // to have the same length as the new one. A remark without "DOB" is dropped entirely.
-            string remainder = !string.IsNullOrEmpty(passenger.NameRemark) && passenger.NameRemark.Contains("DOB") ? passenger.NameRemark.Substring(modified.Length).TrimEnd() : string.Empty;
+            // to have the same length as the new one. A remark without "DOB" is dropped when a new
+            // code was built, and kept as it is when none was built.
+            string remainder = !string.IsNullOrEmpty(passenger.NameRemark) && (passenger.NameRemark.Contains("DOB") || modified.Length == 0) ? passenger.NameRemark.Substring(modified.Length).TrimEnd() : string.Empty;
 
             return string.Format("{0}{1}", modified, remainder);
         }
