@@ -170,10 +170,12 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 // lower-case text after "/P-" does not match.
                 Regex regex = new Regex(@"\/P-[A-Z0-9]{3,5}");
                 Match match = regex.Match(otherSegment.Description);
-                // Throws if the description has no "/P-" property number, because Captures[0] of a
-                // failed match is empty; an HTL other segment must carry one.
-                string propNum = match.Groups[0].Captures[0].Value.Replace(@"/P-", "");
-                htlqualNode.AddNode(@"PropNum", propNum);
+                // When the description has no "/P-" property number, no PropNum is added.
+                if (match.Success)
+                {
+                    string propNum = match.Groups[0].Captures[0].Value.Replace(@"/P-", "");
+                    htlqualNode.AddNode(@"PropNum", propNum);
+                }
                 regex = new Regex(@"\/CD-([a-zA-Z0-9]{1,6})(\+([a-zA-Z0-9]{1,6}))*");
                 match = regex.Match(otherSegment.Description);
                 //this condition checks if the rateCode has value or not
