@@ -26,9 +26,9 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 return;
             }
 
-            // The leading "//" makes this XPath search the whole owning document, not only this
-            // node's children, so the first RecID anywhere in the reply decides the outcome.
-            XmlNode recId = node.SelectSingleNode("//RecID");
+            // The leading ".//" limits this XPath search to this node's descendants, so only the
+            // first RecID within this end node decides the outcome.
+            XmlNode recId = node.SelectSingleNode(".//RecID");
 
             // Without a RecID, Successful is left as it was and only ErrText below is checked.
             if (recId != null)
@@ -88,7 +88,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             // this is to fetch the error details where PNR is ignored and also in some other scenarios as well.
             // an example of response is included below.
             // <ErrText Text="NOT ACCESSIBLE NOR TICKETED" />
-            XmlNode responseErrorTextNode = node.SelectSingleNode("//ErrText");
+            XmlNode responseErrorTextNode = node.SelectSingleNode(".//ErrText");
 
             // ErrText is added as an error whatever the RecID was, and it does not change
             // Successful.
