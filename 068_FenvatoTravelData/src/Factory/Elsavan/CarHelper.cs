@@ -1077,7 +1077,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             if (ruleset.ExtraHourRulesPresent && extraHourQual != null)
             {
                 ruleset.ExtraHourRate = extraHourQual.ToDouble("RateAmt", numberOfDecimals);
-                ruleset.ExtraHourMileageAllowanceIsUnlimited = extraHourQual.ToBool("MileageAllow", "UNL");
+                ruleset.ExtraHourMileageAllowanceIsUnlimited = extraHourQual.ToBool("MileageAllowance", "UNL");
 
                 if (!ruleset.ExtraHourMileageAllowanceIsUnlimited)
                 {
