@@ -181,9 +181,9 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 AirSegment nearSegment = airSegments.FirstOrDefault();
                 foreach (AirSegment segment in airSegments.Skip(1))
                 {
-                    // Segments not flagged as connections only move the anchor forward. Each
-                    // flagged segment is linked back to the segment just before it.
-                    if (!segment.Connection)
+                    // A segment after one not flagged as a connection only moves the anchor forward.
+                    // A segment after a flagged one is linked back to the segment just before it.
+                    if (nearSegment == null || !nearSegment.Connection)
                     {
                         nearSegment = segment;
                         continue;
