@@ -211,9 +211,9 @@ namespace Fenvato.TravelData.Factory.Elsavan
                   XmlNode fsdMessageNode = fareScheduleNode.SelectSingleNode("//FareSchedule/FSDOptionalText[contains(AvailItemNum, 0)]");
                   if (fsdMessageNode != null)
                   {
-                        // "//MsgText" searches from the document root, so it returns the first
-                        // MsgText in the response, which need not be the child of fsdMessageNode.
-                        XmlNode msgTextNode = fsdMessageNode.SelectSingleNode("//MsgText"); // Parse message detail
+                        // "MsgText" is read relative to fsdMessageNode, so it returns that
+                        // node's own MsgText child.
+                        XmlNode msgTextNode = fsdMessageNode.SelectSingleNode("MsgText"); // Parse message detail
                         if (msgTextNode != null)
                               infoMessages.Add(msgTextNode.InnerText);
                   }
