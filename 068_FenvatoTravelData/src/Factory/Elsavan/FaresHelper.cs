@@ -377,10 +377,9 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 int equivAmt;
                 if (fare.EquivalentAmount != null)
                 {
-                    // The equivalent amount is scaled by the total decimal places, but the decimal
-                    // place count sent is the equivalent one. These agree only when both counts
-                    // are the same.
-                    equivAmt = (int)Math.Round(fare.EquivalentAmount.Value * Math.Pow(10, fare.TotalAmountDecimalPlaces), fare.TotalAmountDecimalPlaces);
+                    // The equivalent amount is scaled by its own decimal place count, which is the
+                    // count sent with it.
+                    equivAmt = (int)Math.Round(fare.EquivalentAmount.Value * Math.Pow(10, fare.EquivalentAmountDecimalPlaces), fare.EquivalentAmountDecimalPlaces);
                     addFeesPassengerInfo.AddNode("EquivCrncyCD", fare.EquivalentAmountCurrency);
                     addFeesPassengerInfo.AddNode("EquivFareAmt", equivAmt.ToString());
                     addFeesPassengerInfo.AddNode("EquivFareDecPos", fare.EquivalentAmountDecimalPlaces.ToString());
@@ -453,7 +452,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 int equivAmt;
                 if (fare.EquivalentAmount != null)
                 {
-                    equivAmt = (int)Math.Round(fare.EquivalentAmount.Value * Math.Pow(10, fare.TotalAmountDecimalPlaces), fare.TotalAmountDecimalPlaces);
+                    equivAmt = (int)Math.Round(fare.EquivalentAmount.Value * Math.Pow(10, fare.EquivalentAmountDecimalPlaces), fare.EquivalentAmountDecimalPlaces);
                     addFeesPassengerInfo.AddNode("EquivCrncyCD", fare.EquivalentAmountCurrency);
                     addFeesPassengerInfo.AddNode("EquivFareAmt", equivAmt.ToString());
                     addFeesPassengerInfo.AddNode("EquivFareDecPos", fare.EquivalentAmountDecimalPlaces.ToString());
