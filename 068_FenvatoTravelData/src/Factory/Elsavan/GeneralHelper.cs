@@ -594,7 +594,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                         Status = textNode.ToString("Status"),
                     };
 
-                    XmlNodeList iftDataNodes = textNode.SelectNodes("IFTdataAry");
+                    XmlNodeList iftDataNodes = textNode.SelectNodes("IFTdataAry/*");
                     tripText.IFTData = iftDataNodes.Cast<XmlNode>().Select(iftDataNode => iftDataNode.InnerText).ToList();
                     tripTexts.Add(tripText);
                 }
@@ -771,9 +771,9 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 ticketRetrievalResponse.GeneralQuoteDetails = ParseGenQuoteDetails(genQuoteDetailsNode);
             }
 
-            // A relative path that finds PFC only directly under the node passed in. SelectNodes
+            // The path begins with //, so it finds PFC anywhere in the document. SelectNodes
             // returns an empty list rather than null, so the list is always replaced.
-            XmlNodeList pfcNodes = response.SelectNodes("PFCAry/PFC");
+            XmlNodeList pfcNodes = response.SelectNodes("//PFCAry/PFC");
             if (pfcNodes is { })
             {
                 ticketRetrievalResponse.PassengerFacilityCharges = ParsePassengerFacilityCharge(pfcNodes);
@@ -866,11 +866,9 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 generalQuoteDetail.LastTicketDate = quoteNode.ToDate("LastTkDt");
             }
 
-            // QuoteDt is written to LastTicketDate too, so when both dates are present the quote
-            // date replaces the last ticketing date.
             if (ValidDateFormat(quoteNode, "QuoteDt"))
             {
-                generalQuoteDetail.LastTicketDate = quoteNode.ToDate("QuoteDt");
+                generalQuoteDetail.QuoteDate = quoteNode.ToDate("QuoteDt");
             }
 
             generalQuoteDetail.InternationalSaleIndicator = quoteNode.ToString("IntlSaleInd");
@@ -1743,9 +1741,9 @@ namespace Fenvato.TravelData.Factory.Elsavan
             XmlNode nvbrequestSegNumAry = nvbrequest.AddNode("SegNumAry");
             XmlNode nvbrequestSegNums = nvbrequestSegNumAry.AddNode("SegNumInfo");
             nvbrequestSegNums.AddNode("SegNum", SegNum);
-            // The date is formatted as ddMMMyy in the current culture, so the month abbreviation
-            // follows the thread culture.
-            nvbrequestSegNums.AddNode("NVBDt", NotValidDate.HasValue ? NotValidDate.GetValueOrDefault().ToString("ddMMMyy") : null);
+            // The date is formatted as ddMMMyy in the invariant culture, so the month
+            // abbreviation does not follow the thread culture.
+            nvbrequestSegNums.AddNode("NVBDt", NotValidDate.HasValue ? NotValidDate.GetValueOrDefault().ToString("ddMMMyy", CultureInfo.InvariantCulture) : null);
         }
     }
 }
