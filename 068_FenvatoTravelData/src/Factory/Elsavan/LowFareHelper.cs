@@ -3041,7 +3041,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             AirSegment connectingFromSegment = segments.FirstOrDefault(segment => segment.ConnectingFromSegment != null && segment.ConnectingFromSegment.SegmentNumber == segmentNumber);
             if (connectingFromSegment != null)
             {
-                var connectedSegmentAfter = segments.FirstOrDefault(seg => seg.Equals(connectingFromSegment.ConnectingFromSegment));
+                var connectedSegmentAfter = segments.FirstOrDefault(seg => seg.Equals(connectingFromSegment));
                 connectedSegmentAfter.BookingClass = bookingCode;
             }
             else
@@ -3049,7 +3049,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 AirSegment connectingToSegment = segments.FirstOrDefault(segment => segment.ConnectingToSegment != null && segment.ConnectingToSegment.SegmentNumber == segmentNumber);
                 if (connectingToSegment != null)
                 {
-                    var connectedSegmentBefore = segments.FirstOrDefault(segment => segment.Equals(connectingToSegment.ConnectingToSegment));
+                    var connectedSegmentBefore = segments.FirstOrDefault(segment => segment.Equals(connectingToSegment));
                     connectedSegmentBefore.BookingClass = bookingCode;
                 }
             }
