@@ -256,7 +256,14 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 // with the invariant culture. A two-digit year follows the invariant calendar's
                 // two-digit-year rule.
                 string dateStringValue = day + "-" + month + "-" + year;
-                isValidDate = DateTime.TryParse(dateStringValue, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dateOfBirth);
+                if (char.IsDigit(month[0]))
+                {
+                    isValidDate = DateTime.TryParseExact(dateStringValue, new[] { "d-MM-yy", "d-MM-yyyy" }, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dateOfBirth);
+                }
+                else
+                {
+                    isValidDate = DateTime.TryParse(dateStringValue, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dateOfBirth);
+                }
             }
 
             return isValidDate;
