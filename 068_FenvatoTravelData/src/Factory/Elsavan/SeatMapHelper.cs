@@ -362,6 +362,12 @@ namespace Fenvato.TravelData.Factory.Elsavan
 
                     // Each passenger gets a separate copy of every row, tagged with their
                     // passenger number. Three passengers and 30 rows give 90 rows in the deck map.
+                    if (passengers.Count == 0)
+                    {
+                        upperRowsList.AddRange(tempUpperRowsList);
+                        mainRowsList.AddRange(tempMainRowsList);
+                    }
+
                     foreach (Person person in passengers)
                     {
                         if (tempUpperRowsList.Any())
