@@ -62,9 +62,8 @@ namespace Fenvato.TravelData.Factory.Elsavan
             /// <returns>The request XML</returns>
             internal static XmlNode CreateGetFormOfPaymentPreferencesRetreivalRequest(string version)
             {
-                  // The root element name here is written "TravelSCreen", which differs in case
-                  // from the other TravelScreen requests.
-                  XmlNode requestRootNode = GeneralHelper.CreateRootNode("TravelSCreen", version);
+                  // The root element name here matches the other TravelScreen requests.
+                  XmlNode requestRootNode = GeneralHelper.CreateRootNode("TravelScreen", version);
                   XmlNode tsStatusModsNode = requestRootNode.AddNode("TSStatusMods");
                   tsStatusModsNode.AddNode("GetFOP");
 
