@@ -386,9 +386,9 @@ namespace Fenvato.TravelData.Factory
         /// <param name="errorList">The error list.</param>
         private void SetBookingClassInSegment(AirSegment segment, string newBookingClass, List<string> errorList)
         {
-            // The class request is sent only when the class differs from the current one. An equal
-            // value skips the host call entirely.
-            if (!newBookingClass.Equals(segment.BookingClass))
+            // The class request is sent only when a class is given and it differs from the current
+            // one. A null or equal value skips the host call entirely.
+            if (newBookingClass != null && !newBookingClass.Equals(segment.BookingClass))
             {
                 var entireTransactionRequest = GeneralHelper.CreateRootNode("PNRBFManagement", PNRBFManagementVersion);
                 var segments = new Collection<AirSegment>() { segment };
@@ -784,7 +784,7 @@ namespace Fenvato.TravelData.Factory
 
             if (airFareManipulation.IsCancelStoredFareMods)
             {
-                response.Successful = !string.IsNullOrEmpty(manualFareResponse.SelectNodes(@"//CancelStoredFare/DPOK")?.ToString());
+                response.Successful = manualFareResponse.SelectSingleNode(@"//CancelStoredFare/DPOK") != null;
                 errorNodes = manualFareResponse.SelectNodes(@"//CancelStoredFare/ErrText");
             }
 
