@@ -371,7 +371,7 @@ namespace Fenvato.TravelData.Factory
             }
 
             // Ensure we have an Session Token.  If we don't have one create one.
-            if (_lastSessionToken == null)
+            if (string.IsNullOrEmpty(_lastSessionToken))
                 _lastSessionToken = this.BeginSession();
 
             IXmlSelect sel = GetXmlSelectInstance();
@@ -608,9 +608,9 @@ namespace Fenvato.TravelData.Factory
      /// <returns></returns>
         private XmlElement SendXmlRequest(XmlNode request, XmlElement filterElement)
         {
-            // When SendAllRequestsInASession is set, stateless requests are redirected to the
-            // sessioned path, and filterElement is not used.
-            if (SendAllRequestsInASession)
+            // When SendAllRequestsInASession is set outside context-sharing mode, stateless
+            // requests are redirected to the sessioned path, and filterElement is not used.
+            if (SendAllRequestsInASession && !_useSessionToken)
             {
                 return SendSessionedXmlRequest(request) as XmlElement;
             }
