@@ -534,8 +534,8 @@ namespace Fenvato.TravelData.Factory.Garrino
                         for (var i = 0; i < segmentCount; i++)
                         {
                             // ParseSegmentsInformation returns null when an SGA element has no SGS
-                            // children, and AddRange throws on null.
-                            segments.AddRange(ParseSegmentsInformation(segmentNodes[i]));
+                            // children, so an empty list is used in its place.
+                            segments.AddRange(ParseSegmentsInformation(segmentNodes[i]) ?? new List<AirSegment>());
                         }
                     }
                     _airAvailabilityResponse.SegmentList.AddRange(segments);
@@ -991,9 +991,8 @@ namespace Fenvato.TravelData.Factory.Garrino
                             }
                             else
                             {
-                                // The group name differs in case from the pattern's, and the
-                                // conversion accepts only "true" or "false" text.
-                                var aircraftChange = !string.IsNullOrEmpty(m.Groups["aircraftChangeInd"].Value.Trim()) && Convert.ToBoolean(m.Groups["aircraftChangeInd"].Value.Trim());
+                                // "A" marks an aircraft change, as with the other indicators.
+                                var aircraftChange = m.Groups["AircraftChangeInd"].Value.Trim() == "A";
                                 var leg = new AirSegmentLeg
                                 {
                                     Origin = new IataLocation(m.Groups["Origin"].Value.Trim(), LocationType.Airport),
