@@ -2896,9 +2896,9 @@ namespace Fenvato.TravelData.Factory.Garrino
                 {
                     foreach (XmlNode itinRemark in carItinerary)
                     {
-                        if (!itinRemarks.Contains(itinRemark.ToString("TXT")))
+                        if (!itinRemarks.Contains(itinRemark.InnerText))
                         {
-                            itinRemarks.Add(itinRemark.ToString("TXT"));
+                            itinRemarks.Add(itinRemark.InnerText);
                         }
                     }
                 }
