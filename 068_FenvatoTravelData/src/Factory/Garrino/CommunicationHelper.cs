@@ -59,6 +59,9 @@ namespace Fenvato.TravelData.Factory.Garrino
         private string bsiaSignOn;
         private string request;
         private string signOnCommand;
+        private bool lastIsSSL;
+        private bool lastIsPublic;
+        private bool lastIsEncryptionRequired;
         #endregion  
 
         #region Constructors and Destructors
@@ -277,6 +280,9 @@ namespace Fenvato.TravelData.Factory.Garrino
             PoolName = poolName;
             ConnectionId = connectionId;
             FactoryName = factoryName;
+            lastIsSSL = isSSL;
+            lastIsPublic = isPubilc;
+            lastIsEncryptionRequired = isEncryptionRequired;
 
             if (isDirectConnect)
             {
@@ -357,11 +363,11 @@ namespace Fenvato.TravelData.Factory.Garrino
             TraveldataTracing.WriteFactoryWarning("priveNo.SendCommand", command == signOnCommand ? "********" : command, FactoryName);
             byte[] requestMessage = Encoding.Default.GetBytes(command);
             GatewayResponse = string.Empty;
+            // Reset comes before Send, so a reply that arrives quickly is not cleared before the
+            // wait.
+            MessageRecievedEvent.Reset();
             Connection.Send(requestMessage);
 
-            // Reset comes after Send, so a reply that arrives and sets the event before this line
-            // is cleared and the wait runs to the full timeout.
-            MessageRecievedEvent.Reset();
             // Default timeout is 40000 ms (40 s) unless the DIRTimeOut app setting overrides it;
             // non-DIR requests use the same value.
             if (MessageRecievedEvent.WaitOne(this.GetDIRTimeout(), false) == false)
@@ -398,9 +404,9 @@ namespace Fenvato.TravelData.Factory.Garrino
 
             byte[] requestMessage = Encoding.Default.GetBytes(command);
             GatewayResponse = string.Empty;
+            MessageRecievedEvent.Reset();
             Connection.Send(requestMessage);
 
-            MessageRecievedEvent.Reset();
             // A ping that gets no complete reply within the timeout leaves dirPingRequired
             // unchanged, so a pending ping is retried before the next DIR request.
             if (MessageRecievedEvent.WaitOne(this.GetDIRTimeout(), false) == false)
@@ -803,12 +809,12 @@ namespace Fenvato.TravelData.Factory.Garrino
 
                 MessageRecievedEvent.Set();
                 TransactionInProgress = false;
-                // The session is closed and opened again here. Optional arguments fall back to
-                // their defaults, so SSL, public and encryption are off on the new session.
+                // The session is closed and opened again here with the SSL, public and encryption
+                // settings of the previous session.
                 CloseConnection();
                 TraveldataTracing.WriteFactoryWarning("priveNo.TerminalDisconnectedEvent", "New Gateway Connection being attempted....", FactoryName);
 
-                this.OpenConnection(this.PoolName, this.IsDirectConnect, this.Gateway, this.Ip, this.ConnectionId, this.FactoryName);
+                this.OpenConnection(this.PoolName, this.IsDirectConnect, this.Gateway, this.Ip, this.ConnectionId, this.FactoryName, this.lastIsSSL, this.lastIsPublic, this.lastIsEncryptionRequired);
                 TraveldataTracing.WriteFactoryWarning("priveNo.TerminalDisconnectedEvent", "New Gateway Connection opened....", FactoryName);
             }
             catch (Exception ex)
