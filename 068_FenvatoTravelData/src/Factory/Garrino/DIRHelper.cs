@@ -526,7 +526,7 @@ namespace Fenvato.TravelData.Factory.Garrino
                     else if (numChilds < 1000)
                     {
                         string s = parts;
-                        sEchoString = sEchoString + s.Length.ToString() + s;
+                        sEchoString = sEchoString + s;
                     }
                 }
                 else
@@ -1398,8 +1398,8 @@ namespace Fenvato.TravelData.Factory.Garrino
                     {
                         starttag = "<" + newldrName + " type=\"class\">";
                     }
-                    // This end tag uses the raw key, while the start tag uses the adjusted name.
-                    endtag = "</" + tempClassOutput.key + ">";
+                    // The end tag uses the same adjusted name as the start tag.
+                    endtag = "</" + newldrName + ">";
 
                     returnStr = starttag;
                     giReplyStringIndex = tempClassOutput.startOfDataPosition;
@@ -1559,10 +1559,15 @@ namespace Fenvato.TravelData.Factory.Garrino
                 }
                 else
                 {
-                    // The result code is not checked on this path. A failed data parse leaves an
-                    // empty key, and newldrName[0] then throws, which is caught by
-                    // ParseXMLResponseFromDIRRsp.
+                    // A failed data parse records its result in errorObj and returns, like the
+                    // other section types.
                     dataObject tempDataOutput = dataProcessing(inputData, giReplyStringIndex);
+                    if (!tempDataOutput.resultCode.Equals("0"))
+                    {
+                        errorObj.code = tempDataOutput.resultCode;
+                        errorObj.text = tempDataOutput.resultText;
+                        return returnStr;
+                    }
                     if (tempDataOutput.key.StartsWith("/"))
                     {
                         newldrName = tempDataOutput.key.Substring(1);
