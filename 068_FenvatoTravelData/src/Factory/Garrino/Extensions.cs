@@ -249,7 +249,7 @@ namespace Fenvato.TravelData.Factory.Garrino
 				}
 
 				var timeNode = node.SelectSingleNode(timeNodeName);
-				var strTime = timeNode.InnerText;
+				var strTime = timeNode != null ? timeNode.InnerText : null;
 				if (!String.IsNullOrEmpty(strTime))
 				{
 					// Padding makes short times parse: "945" becomes "0945", which is 09:45.
@@ -269,8 +269,8 @@ namespace Fenvato.TravelData.Factory.Garrino
 			var dateNode = node.SelectSingleNode(dateSubnodeName);
 			var timeNode = node.SelectSingleNode(timeSubnodeName);
 
-			var strDate = dateNode.InnerText;
-			var strTime = timeNode.InnerText;
+			var strDate = dateNode != null ? dateNode.InnerText : null;
+			var strTime = timeNode != null ? timeNode.InnerText : null;
 
 			if (String.IsNullOrEmpty(strDate))
 				return DateTime.MinValue;
@@ -306,7 +306,7 @@ namespace Fenvato.TravelData.Factory.Garrino
             var timeNode = node.SelectSingleNode(timeSubnodeName);
 
             var strDate = dateNode.InnerText;
-            var strTime = timeNode.InnerText;
+            var strTime = timeNode != null ? timeNode.InnerText : null;
 
             if (String.IsNullOrEmpty(strTime))
                 strTime = "0";
