@@ -207,7 +207,7 @@ namespace Fenvato.TravelData.Factory.Garrino
 				// Example: previous A,B,C and current A,B,C,D remove three lines and leave D.
 				// Current A,B removes nothing. Later starting points compare against the already
 				// shortened list.
-				if (start && currentResponse.Count >= removeIndex)
+				if (start && currentResponse.Count >= removeIndex && currentResponse[0] == firstItem)
 					currentResponse.RemoveRange(0, removeIndex);
 			}
 		}
