@@ -1181,7 +1181,7 @@ namespace Fenvato.TravelData.Factory.Garrino
                 // The RD field holds a 2-character state, a 3-character country, and the rest as
                 // the reference point. This matches the layout built for the R element in the
                 // request.
-                var roomDisplayMatch = RoomDisplayRegex.Match(fieldText);
+                var roomDisplayMatch = RoomDisplayRegex.Match(fieldText ?? string.Empty);
                 if (roomDisplayMatch.Success)
                 {
                     hotelResponse.ReferencePoint = roomDisplayMatch.GetGroupContent("RefPoint");
@@ -2552,8 +2552,8 @@ namespace Fenvato.TravelData.Factory.Garrino
             }
 
             var postfix = timeCode.Substring(prefixLenght);
-            // A bare "M" suffix is treated the same as "PM" and adds 12 hours.
-            if (postfix.Equals("PM", StringComparison.OrdinalIgnoreCase) || postfix.Equals("M", StringComparison.OrdinalIgnoreCase))
+            // A bare "M" suffix is treated the same as "PM" and adds 12 hours to hours before 12.
+            if (returnValue < 12 && (postfix.Equals("PM", StringComparison.OrdinalIgnoreCase) || postfix.Equals("M", StringComparison.OrdinalIgnoreCase)))
             {
                 returnValue += 12;
             }
