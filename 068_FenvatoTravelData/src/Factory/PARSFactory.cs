@@ -1537,7 +1537,7 @@ namespace Fenvato.TravelData.Factory
 				// example "THE LOCAL TIME IN LAX IS 1529  MONDAY 22SEP". The name Day is used for
 				// two groups, and Groups["Day"] returns the last capture, which is the day of the
 				// month.
-				Regex regex = new Regex(@"^THE LOCAL TIME IN (?<location>[a-zA-Z]{3}) IS (?<time>[0-9]{3,4})\s(?<Day>[a-zA-Z]{6,9})\s(?<Day>[0-9]{1,2})(?<Month>[a-zA-Z]{3})$", RegexOptions.Compiled);
+				Regex regex = new Regex(@"^THE LOCAL TIME IN (?<location>[a-zA-Z]{3}) IS (?<time>[0-9]{3,4})\s+(?<Day>[a-zA-Z]{6,9})\s(?<Day>[0-9]{1,2})(?<Month>[a-zA-Z]{3})$", RegexOptions.Compiled);
 				Match matchWhy = regex.Match(response);
 				string time = matchWhy.Groups["time"].Value;
 				// A four-digit time splits as "1529" to "15:29". A three-digit time gets a leading
@@ -1939,7 +1939,7 @@ namespace Fenvato.TravelData.Factory
 
 				AAAandAATInformation aaaaatInfo = new AAAandAATInformation
 				{
-					DefaultPrivateFarePCC = this.WorkAreaDisplayResponse.PccCity,
+					DefaultPrivateFarePCC = this.WorkAreaDisplayResponse != null ? this.WorkAreaDisplayResponse.PccCity : null,
 					ShopIndicator = true,
 					HotelAutoSearchActivationIndicator = true,
 					CalendarShopIndicator = true,
@@ -2071,7 +2071,7 @@ namespace Fenvato.TravelData.Factory
         public void AddNodeToTransaction(Person transactionObject, TransactionAction action, bool modifyNameRemark, bool onlyForRestrictedCarrierNameChange = false)
         {
             //garrino only adds one person at a time
-            this.Modify<Person>(transactionObject);
+            this.AddNodeToTransaction<Person>(transactionObject, action);
         }
 
         /// <summary>
@@ -3049,11 +3049,12 @@ namespace Fenvato.TravelData.Factory
                     BookingFileCreationHelper.AppendAddress(address, previousAddress, this.modifyRemarksNode, this.deleteRemarksNode, TransactionAction.Modify);
                     // AppendAddress may write nothing to the delete node during a modify. An empty
                     // delete element is removed so that the request does not carry an empty delete
-                    // group. The field still points to the detached node, so later deletes in the
-                    // same transaction write to a node that is no longer in the request.
+                    // group. The field is then cleared, so a later delete in the same transaction
+                    // creates a new delete group in the request.
                     if (!this.deleteRemarksNode.HasChildNodes)
                     {
                         this.transactionRequest.RemoveChild(this.deleteRemarksNode);
+                        this.deleteRemarksNode = null;
                     }
 
                     break;
