@@ -339,12 +339,12 @@ namespace Fenvato.TravelData.Factory.UniversalApi
                     // (connection) then B give one solution [A, B].
                     if (!isConnection)
                     {
-                        if (factorySolution.SegmentList.Count > 1)
+                        for (int k = 1; k < factorySolution.SegmentList.Count; k++)
                         {
-                            // Only the closing segment and the one just before it are linked here,
+                            // Each segment and the one just before it are linked here,
                             // in both directions.
-                            factorySolution.SegmentList[factorySolution.SegmentList.Count - 2].ConnectingToSegment = factorySegment;
-                            factorySegment.ConnectingFromSegment = factorySolution.SegmentList[factorySolution.SegmentList.Count - 2];
+                            factorySolution.SegmentList[k - 1].ConnectingToSegment = factorySolution.SegmentList[k];
+                            factorySolution.SegmentList[k].ConnectingFromSegment = factorySolution.SegmentList[k - 1];
                         }
                         // RouteGroup is used as a zero-based index into the groups created above,
                         // which are numbered i + 1. It must be below groupCount.
