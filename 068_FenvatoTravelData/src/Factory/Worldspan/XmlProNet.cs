@@ -376,11 +376,12 @@ namespace Fenvato.TravelData.Factory.Worldspan
             // called.
             stuffToSend.Close();
 
-            response = (HttpWebResponse)httpRequest.GetResponse();
-            receiveStream = response.GetResponseStream();
-
             var xdoc = new XmlDocument();
-            xdoc.LoadXml(Uncompress(receiveStream));
+            using (response = (HttpWebResponse)httpRequest.GetResponse())
+            using (receiveStream = response.GetResponseStream())
+            {
+                xdoc.LoadXml(Uncompress(receiveStream));
+            }
 
             return xdoc;
 
