@@ -504,10 +504,10 @@ namespace Fenvato.TravelData.Factory
             {
                 var lastTicketDate = DateTime.MinValue;
                 // The date is taken from the ten characters right after the first slash; the text
-                // must run more than eleven characters past that slash, or MinValue is returned.
+                // must hold at least ten characters past that slash, or MinValue is returned.
                 var dateIndex = lastTicketDateText.IndexOf("/", StringComparison.OrdinalIgnoreCase);
                 // A slash at index 0 is rejected as well as no slash at all.
-                if (dateIndex > 0 && lastTicketDateText.Length > dateIndex + 11)
+                if (dateIndex > 0 && lastTicketDateText.Length >= dateIndex + 11)
                 {
                     var dateText = lastTicketDateText.Substring(dateIndex + 1, 10);
                     if (!DateTime.TryParse(dateText, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out lastTicketDate))
