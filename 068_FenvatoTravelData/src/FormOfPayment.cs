@@ -362,7 +362,7 @@ namespace Fenvato.TravelData
                           InvoiceNumber == other.InvoiceNumber && Issuer == other.Issuer &&
                           IssuerCode == other.IssuerCode &&
                           (Passengers == null && other.Passengers == null ||
-                           (Passengers != null && Passengers.SequenceEqual(other.Passengers))) &&
+                           (Passengers != null && other.Passengers != null && Passengers.SequenceEqual(other.Passengers))) &&
                           (TypeOfPayment == other.TypeOfPayment && TypeOfPaymentIsCash == other.TypeOfPaymentIsCash &&
                            TypeOfPaymentIsCredit == other.TypeOfPaymentIsCredit &&
                            TypeOfPaymentIsOriginalFop == other.TypeOfPaymentIsOriginalFop &&
@@ -371,12 +371,9 @@ namespace Fenvato.TravelData
             // false.
             if (ExtraInformation != null)
             {
-                if (other.ExtraInformation != null)
+                if (other.ExtraInformation == null || !ExtraInformation.SequenceEqual(other.ExtraInformation))
                 {
-                    if (!ExtraInformation.SequenceEqual(other.ExtraInformation))
-                    {
-                        result = false;
-                    }
+                    result = false;
                 }
             }
             else
