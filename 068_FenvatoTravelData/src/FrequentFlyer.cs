@@ -199,17 +199,11 @@ namespace Fenvato.TravelData {
         /// A hash code for the current <see cref="T:System.Object"/>.
         /// </returns>
         public override int GetHashCode() {
-            // Every cross accrual vendor feeds the hash, while the default Equals ignores extra
-            // vendors on one side, so equal objects can hash differently.
-            int crossToAdd = 3;
-            if (this.CrossAccrual != null) {
-                foreach (var accrual in this.CrossAccrual) {
-                    crossToAdd += accrual.GetHashCode();
-                }
-            }
-            int numberHash = this.Number == null ? 0 : this.Number.GetHashCode();
+            // Cross accrual vendors are left out of the hash, since the default Equals ignores
+            // extra vendors on one side.
+            int numberHash = this.Number == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(this.Number);
             int airlineHash = this.Airline == null ? 0 : this.Airline.GetHashCode();
-            return numberHash ^ airlineHash ^ crossToAdd;
+            return numberHash ^ airlineHash;
         }
         #endregion
         #endregion
