@@ -144,7 +144,7 @@ namespace Fenvato.TravelData
         //
         // Summary:
         //     Indicates that the transfer is provided at the hotel's downtown site.
-        [Description("HOTEL_PICKUP_AT_HOTEL")]
+        [Description("HOTEL_PICKUP_AT_DOWNTOWN_SITE")]
         AtDowntownSite = 1,
         //
         // Summary:
