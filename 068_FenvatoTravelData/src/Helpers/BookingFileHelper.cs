@@ -519,8 +519,8 @@ namespace Fenvato.TravelData.Helpers
         private static void IdentifyAndCommitDeletedPhoneChanges(BookingFile beforeBookingFile, BookingFile afterBookingFile, ITransaction transaction,
             BookingFileHelperChangeResult changeResult)
         {
-            // Ordered by PhoneNumber, descending, before deleting.
-            var beforePhones = beforeBookingFile.PhoneNumbers.OrderByDescending(p => p.PhoneNumber); // Sort phone numbers in descending Number order
+            // Ordered by Number, descending, before deleting.
+            var beforePhones = beforeBookingFile.PhoneNumbers.OrderByDescending(p => p.Number); // Sort phone numbers in descending Number order
 
             foreach (var beforePhone in beforePhones)
             {
