@@ -272,9 +272,9 @@ namespace Fenvato.TravelData
         {
             get
             {
-                // The stored value is returned as is, with no default of 1 applied here, so an
-                // unset value reads as 0.
-                return storeFaresFromSegment;
+                // An unset value reads as 1 when StoreFares is true, otherwise the stored value is
+                // returned as is.
+                return StoreFares && storeFaresFromSegment == 0 ? 1 : storeFaresFromSegment;
             }
 
             set
