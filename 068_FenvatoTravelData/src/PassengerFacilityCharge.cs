@@ -60,5 +60,21 @@ namespace Fenvato.TravelData
             // Both Equals overloads share the same field comparison.
             return Equals(facilityCharge);
         }
+
+        /// <summary>
+        /// Returns a hash code based on the same fields used for equality.
+        /// </summary>
+        /// <returns>The hash code.</returns>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (AirportCode == null ? 0 : AirportCode.GetHashCode());
+                hash = hash * 31 + (Amount == null ? 0 : Amount.GetHashCode());
+                hash = hash * 31 + (Currency == null ? 0 : Currency.GetHashCode());
+                return hash;
+            }
+        }
     }
 }
