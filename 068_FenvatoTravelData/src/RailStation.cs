@@ -156,10 +156,13 @@ namespace Fenvato.TravelData
 
                         foreach (var vendorCode in vendorCodes)
                         {
-                            // A token without "=" has only one piece, so indexing the second
-                            // throws; a repeated vendor code makes Add throw, which aborts the
-                            // whole load.
-                            railStation.VendorStationCodes.Add(vendorCode[0], vendorCode[1]);
+                            // A token without "=" has only one piece and is skipped; a repeated
+                            // vendor code keeps the last station code given for it.
+                            if (vendorCode.Length < 2)
+                            {
+                                continue;
+                            }
+                            railStation.VendorStationCodes[vendorCode[0]] = vendorCode[1];
                         }
                     }
 
