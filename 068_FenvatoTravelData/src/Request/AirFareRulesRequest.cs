@@ -102,9 +102,13 @@ namespace Fenvato.TravelData.Request
                 reservationFareInfoReferences);
 
             this.ReservationLocatorCode = reservationLocatorCode;
-            // The error string is discarded. More than 400 references leaves the list empty and
-            // does not throw.
-            this.AddReservationFareInfoReference(reservationFareInfoReferences);
+            // The error string is checked. More than 400 references leaves the list empty and
+            // throws.
+            string errors = this.AddReservationFareInfoReference(reservationFareInfoReferences);
+            if (!string.IsNullOrEmpty(errors))
+            {
+                throw new ArgumentException(errors, "reservationFareInfoReferences");
+            }
         }
 
         /// <summary>
@@ -142,8 +146,12 @@ namespace Fenvato.TravelData.Request
                 throw new ArgumentException("Cannot create an Air Fare Rules Request with an empty collection of FareRuleKeys.");
             }
 
-            // The error string is ignored, so more than 400 keys produce a request with no keys.
-            this.AddFareRuleKey(fareRuleKeys);
+            // The error string is checked, so more than 400 keys are rejected.
+            string errors = this.AddFareRuleKey(fareRuleKeys);
+            if (!string.IsNullOrEmpty(errors))
+            {
+                throw new ArgumentException(errors, "fareRuleKeys");
+            }
         }
 
         /// <summary>
