@@ -192,11 +192,14 @@ namespace Fenvato.TravelData.Request
             }
 
             this.AirItinerary = airItinerary;
-            // The error strings from these Add calls are discarded. If there are more than 18
-            // commands or passengers, the request is built with that list left empty instead of
-            // failing.
-            this.AddAirPricingCommand(airPricingCommands);
-            this.AddPassenger(passengers);
+            // The error strings from these Add calls are collected. If there are more than 18
+            // commands or passengers, construction fails instead of leaving that list empty.
+            missingArguments.Append(this.AddAirPricingCommand(airPricingCommands));
+            missingArguments.Append(this.AddPassenger(passengers));
+            if (missingArguments.Length > 0)
+            {
+                throw new ArgumentException(missingArguments.ToString());
+            }
             this.AirPricingModifier = airPricingModifier;
             this.FareRuleType = fareRuleType;
             this.CheckOBFees = checkOBFees;
