@@ -346,7 +346,7 @@ namespace Fenvato.TravelData.Request
         {
             Verify.ArgumentIsNotNull("airSegment", airSegment);
             // Throws ArgumentException when the segment has no class of service, because this
-            // overload passes no cabin class and CabinClass would stay at its default.
+            // overload takes its cabin class from the segment.
             ValidateAirSegmentRequestHasClassOfService(airSegment);
 
             ICollection<AirSegment> airSegments = new Collection<AirSegment>
@@ -361,7 +361,7 @@ namespace Fenvato.TravelData.Request
             return
                 new SeatMapRequest(
                     airSegments, passengers,
-                    null);
+                    airSegment.ClassOfService);
         }
 
         /// <summary>
@@ -374,8 +374,8 @@ namespace Fenvato.TravelData.Request
         {
             Verify.ArgumentIsNotNull("airSegment", airSegment);
             Verify.ArgumentIsNotNull("passenger", passenger);
-            // The same class of service rule applies here because no cabin class is passed to the
-            // constructor.
+            // The same class of service rule applies here because the cabin class passed to the
+            // constructor comes from the segment.
             ValidateAirSegmentRequestHasClassOfService(airSegment);
 
             ICollection<AirSegment> airSegmentList = new Collection<AirSegment>
@@ -391,7 +391,7 @@ namespace Fenvato.TravelData.Request
                 new SeatMapRequest(
                     airSegmentList,
                     passengers,
-                    null);
+                    airSegment.ClassOfService);
         }
 
         /// <summary>
