@@ -68,8 +68,12 @@ namespace Fenvato.TravelData.Response
             {
                 throw new ArgumentException("Cannot create an AirPriceResponse with no AirPriceResults.");
             }
-            // The validation message returned here is not inspected.
-            AddPriceResult(priceResults);
+            // A non-empty validation message means the results were not added.
+            string validationMessage = AddPriceResult(priceResults);
+            if (!string.IsNullOrEmpty(validationMessage))
+            {
+                throw new ArgumentException(validationMessage);
+            }
         }
 
         public AirItinerary AirItinerary { get; private set; }
