@@ -46,12 +46,15 @@ namespace Fenvato.TravelData.Response
         /// is null.</exception>
         public BasicMerchandisingResponse(ICollection<Brand> brands)
         {
-            // The batch constructor goes through AddBrand, so more than 400 brands are dropped
-            // silently: the error string from AddBrand is discarded and the instance is left
-            // empty.
+            // The batch constructor goes through AddBrand; more than 400 brands are rejected
+            // with an ArgumentException carrying the error string from AddBrand.
             Verify.ArgumentIsNotNull("brands", brands);
 
-            this.AddBrand(brands);
+            string strErrorMessage = this.AddBrand(brands);
+            if (!string.IsNullOrEmpty(strErrorMessage))
+            {
+                throw new ArgumentException(strErrorMessage, "brands");
+            }
         }
 
         /// <summary>
