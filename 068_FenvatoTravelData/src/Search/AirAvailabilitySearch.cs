@@ -496,11 +496,12 @@ namespace Fenvato.TravelData.Search
         /// <returns>The clone object.</returns>
         public object Clone()
         {
-            // Throws NullReferenceException when Origin or Destination is null; the copy is
-            // rebuilt from their codes with the location type this constructor sets, not the one
-            // on the original.
+            // Throws NullReferenceException when Origin or Destination is null; the copy then takes
+            // Origin and Destination from the original, so their location type is kept.
             AirAvailabilitySearch clone = new AirAvailabilitySearch(Origin.Code, Destination.Code, DepartureDate)
             {
+                Origin = Origin,
+                Destination = Destination,
                 AllowCabinDowngradeForLowCostFareSearch = AllowCabinDowngradeForLowCostFareSearch,
                 AllowFactoryToDetermineCityOrAirportForDestination = AllowFactoryToDetermineCityOrAirportForDestination,
                 AllowFactoryToDetermineCityOrAirportForOrigin = AllowFactoryToDetermineCityOrAirportForOrigin,
@@ -524,14 +525,14 @@ namespace Fenvato.TravelData.Search
                 IncludeOnlineConnections = IncludeOnlineConnections,
                 OverrideConnectionGroundTime = OverrideConnectionGroundTime,
                 NumberOfPassengers = NumberOfPassengers,
-                PermittedBookingCodes = PermittedBookingCodes,
-                ProhibitedBookingCodes = ProhibitedBookingCodes,
+                PermittedBookingCodes = PermittedBookingCodes == null ? null : new System.Collections.ObjectModel.Collection<string>(new System.Collections.Generic.List<string>(PermittedBookingCodes)),
+                ProhibitedBookingCodes = ProhibitedBookingCodes == null ? null : new System.Collections.ObjectModel.Collection<string>(new System.Collections.Generic.List<string>(ProhibitedBookingCodes)),
                 RailIndicator = RailIndicator,
                 SegmentsToRetieve = SegmentsToRetieve,
                 SortOrder = SortOrder,
                 SpecificAirline = SpecificAirline,
                 SpecificClass = SpecificClass,
-                SpecificClasses = SpecificClasses,
+                SpecificClasses = SpecificClasses == null ? null : new System.Collections.ObjectModel.Collection<char>(new System.Collections.Generic.List<char>(SpecificClasses)),
                 SpecificFlightNumber = SpecificFlightNumber,
                 SpecifiedConnectionPointsShouldBeExcluded = SpecifiedConnectionPointsShouldBeExcluded,
                 SpecifiedRoutingOnlyUsingConnectionPoints = SpecifiedRoutingOnlyUsingConnectionPoints,
@@ -544,7 +545,13 @@ namespace Fenvato.TravelData.Search
                 DepartureDate = DepartureDate,
                 SccId = SccId,
                 ChannelId = ChannelId,
-                TransactionSource = TransactionSource
+                TransactionSource = TransactionSource,
+                IsGroupAvailabilitySearch = IsGroupAvailabilitySearch,
+                IsIntegratedGroupAvailabilitySearch = IsIntegratedGroupAvailabilitySearch,
+                IsPermittedCabin = IsPermittedCabin,
+                JourneyTimeRequested = JourneyTimeRequested,
+                ExcludeAdIndicator = ExcludeAdIndicator,
+                ClassOfServicePerSector = ClassOfServicePerSector == null ? null : new System.Collections.Generic.Dictionary<int, (ClassOfService ClassOfService, bool IsNegotiatedFare)>(ClassOfServicePerSector)
             };
 
             // New carrier and connection collections are built, but the items in them are the same
