@@ -72,8 +72,8 @@ namespace Fenvato.TravelData
         /// </returns>
         public bool Equals(SeatAllocation other)
         {
-            // Passenger and Segment are compared from the other side, so a null on the other side
-            // only throws when this side is non-null.
+            // Passenger and Segment are compared from the other side, after checking that the
+            // other side is non-null.
             if (other == null)
             {
                 return false;
@@ -83,12 +83,12 @@ namespace Fenvato.TravelData
                 && other.NonSmoking == NonSmoking 
                 && (
                         (Passenger == null && other.Passenger == null)
-                        || (Passenger != null && other.Passenger.Equals(Passenger))
+                        || (Passenger != null && other.Passenger != null && other.Passenger.Equals(Passenger))
                 )
                 && other.RowNumber == RowNumber 
                 && other.SeatCode == SeatCode 
                 && other.SeatPrice == SeatPrice
-                && ((this.Segment == null && other.Segment == null) || (this.Segment != null && other.Segment.Equals(this.Segment)))
+                && ((this.Segment == null && other.Segment == null) || (this.Segment != null && other.Segment != null && other.Segment.Equals(this.Segment)))
                 && other.StatusCode == StatusCode
                 )
             {
@@ -118,6 +118,26 @@ namespace Fenvato.TravelData
             else
             {
                 return Equals(result);
+            }
+        }
+
+        /// <summary>
+        /// Serves as a hash function consistent with <see cref="Equals(SeatAllocation)" />.
+        /// </summary>
+        /// <returns>A hash code for the current object.</returns>
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (CurrencyCode != null ? CurrencyCode.GetHashCode() : 0);
+                hash = hash * 31 + (Description != null ? Description.GetHashCode() : 0);
+                hash = hash * 31 + NonSmoking.GetHashCode();
+                hash = hash * 31 + RowNumber;
+                hash = hash * 31 + (SeatCode != null ? SeatCode.GetHashCode() : 0);
+                hash = hash * 31 + SeatPrice.GetHashCode();
+                hash = hash * 31 + (StatusCode != null ? StatusCode.GetHashCode() : 0);
+                return hash;
             }
         }
     }
