@@ -222,11 +222,12 @@ namespace Fenvato.TravelData
         /// <returns>the clone</returns>
         public object Clone()
         {
-            // The parameterless constructor runs first and reloads B2B credentials from
-            // configuration before these values overwrite them. BranchCode is not copied, so the
-            // clone keeps it null. The clone's CredentialType is "B2B" whatever the source was.
-            var clone = new SecurityCredentials
+            // The clone is built without loading any configuration, and it keeps the source's
+            // CredentialType and all of its values.
+            var clone = new SecurityCredentials("None")
             {
+                CredentialType = this.CredentialType,
+                BranchCode = this.BranchCode != null ? this.BranchCode.Clone() as string : null,
                 UserName = this.UserName != null ? this.UserName.Clone() as string : null,
                 Pwd = this.Pwd != null ? this.Pwd.Clone() as string : null,
                 BranchId = this.BranchId != null ? this.BranchId.Clone() as string : null,
