@@ -13,7 +13,7 @@ namespace Fenvato.TravelData.SharedServices
         /// These names use the {namespace}localName form that XName parses. A change to
         /// SoapNamespace must be repeated in every such string.
         /// </summary>
-        internal const string SoapFaultElementName = "{http://schemas.xmlsoap.org/soap/envelope/}SoapFault";
+        internal const string SoapFaultElementName = "{http://schemas.xmlsoap.org/soap/envelope/}Fault";
 
         internal const string FaultCodeElementName = "{http://schemas.xmlsoap.org/soap/envelope/}faultcode";
 
