@@ -178,23 +178,13 @@ namespace Fenvato.TravelData.SharedServices
         /// <returns>An assigned ZTOKEN with or without agency data</returns>
         public TokenInfo CreateSessionToken(CommunicationFactory hostConnectedFactory, TokenInfo tokenInfoWithAgencyData)
         {
-            // Retries when the host returns the same security token but a different session token.
-            // The recursion has no depth limit, so if the host keeps doing this the call never
-            // ends.
+            // When the host returns the same security token but a different session token, the
+            // new session token is taken as a refresh and assigned.
             Verify.ArgumentIsNotNull(nameof(hostConnectedFactory), hostConnectedFactory);
 
             var terminalOutput = GetTerminalTokenResponse(hostConnectedFactory, tokenInfoWithAgencyData);
             var tokens = GetTokensFromTerminalResponse(terminalOutput);
-            if (tokenInfoWithAgencyData != null && 
-                tokenInfoWithAgencyData.SecurityContextToken == tokens[0] && 
-                tokenInfoWithAgencyData.SessionToken != tokens[1])
-            {
-                CreateSessionToken(hostConnectedFactory, tokenInfoWithAgencyData);
-            }
-            else
-            {
-                AssignSessionAndSecurityTokens(tokens[0], tokens[1]);
-            }
+            AssignSessionAndSecurityTokens(tokens[0], tokens[1]);
      
             // Returns the shared instance, which may be a different object from the one this was
             // called on.
