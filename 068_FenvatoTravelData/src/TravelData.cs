@@ -2266,7 +2266,7 @@ namespace Fenvato.TravelData
         /// 
         ///  
         /// </summary>
-        [DescriptionAttribute("HarborView")]
+        [DescriptionAttribute("IntercostalView")]
         IntercostalView,
 
         /// <summary>
