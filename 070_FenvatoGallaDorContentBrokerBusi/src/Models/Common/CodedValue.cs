@@ -77,11 +77,11 @@ namespace Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Common
         }
 
         /// <summary>
-        /// Reading ToString reads Value, so hashing can trigger a code lookup.
+        /// Hashing uses runtime type and Id only, matching Equals.
         /// </summary>
         public override int GetHashCode()
         {
-            return this.ToString().GetHashCode();
+            return this.GetType().GetHashCode() ^ (this.Id == null ? 0 : this.Id.GetHashCode());
         }
 
         /// <summary>
