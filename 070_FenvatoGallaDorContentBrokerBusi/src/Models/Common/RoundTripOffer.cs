@@ -37,9 +37,10 @@ namespace Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Common
             get
             {
                 var journeys = this.OutwardsJourneys.ToList();
+                var packageFareItems = this.PackageFareItems.ToList();
 
                 // Fares tied to an outward journey plus package fares that cover both directions.
-                return this.FareItems.Where(f => journeys.Contains(f.Fare.Journey)).Concat(this.PackageFareItems);
+                return this.FareItems.Where(f => journeys.Contains(f.Fare.Journey) && !packageFareItems.Contains(f)).Concat(packageFareItems);
             }
         }
 
@@ -79,8 +80,9 @@ namespace Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Common
             get
             {
                 var journeys = this.ReturnJourneys.ToList();
+                var packageFareItems = this.PackageFareItems.ToList();
 
-                return this.FareItems.Where(f => journeys.Contains(f.Fare.Journey)).Concat(this.PackageFareItems);
+                return this.FareItems.Where(f => journeys.Contains(f.Fare.Journey) && !packageFareItems.Contains(f)).Concat(packageFareItems);
             }
         }
 
