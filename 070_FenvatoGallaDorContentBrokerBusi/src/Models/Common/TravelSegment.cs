@@ -82,7 +82,7 @@ namespace Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Common
             {
                 // The DateTime type checks always pass; when unset, duration is Arrival minus
                 // Departure in whole minutes, e.g. 09:00 to 11:30 gives 150.
-                if (duration == 0 && Departure is DateTime && Arrival is DateTime)
+                if (duration == 0 && Departure is DateTime && Arrival is DateTime && Arrival >= Departure)
                     return (UInt64)(Arrival - Departure).TotalMinutes;
 
                 return this.duration;
