@@ -49,6 +49,7 @@ namespace Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Data.Data
                     );
             }
 
+            if (implementations == null) implementations = new Dictionary<string, Type>();
             implementations[implementation.Name.ToLower()] = implementation;
         }
 
