@@ -48,9 +48,8 @@ namespace Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Data.Data
             }
             else
             {
-                // With no match, returns the first stored item of any kind, or null if that item
-                // is not a shop request.
-                shopRequest = dictionaryItems.Values.FirstOrDefault() as IShopRequest;
+                // With no match, returns null.
+                shopRequest = null;
             }
             return shopRequest;
         }
@@ -69,9 +68,8 @@ namespace Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Data.Data
                 response = (dictionaryItems["shopresponse-" + key] as RailShopAPIResponseRailAvailRS);
             } else
             {
-                // With no match, takes the last stored item; the cast throws InvalidCastException
-                // if that item is a shop request.
-                response = (RailShopAPIResponseRailAvailRS)dictionaryItems.Values.LastOrDefault();
+                // With no match, returns null.
+                response = null;
             }
             return response;
         }
