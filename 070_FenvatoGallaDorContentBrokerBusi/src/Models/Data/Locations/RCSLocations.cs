@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Interfaces.Data.Locations;
 using Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Common;
 
@@ -42,10 +43,24 @@ namespace Fenvato.GallaDor.ContentBroker.Business.Entities.RCS.Models.Data.Locat
         public decimal? Longitude { get; set; }
         public string StateCode { get; set; }
         /// <summary>
-        /// The interface view casts the list; with the List&lt;ISupplier&gt; made by the
-        /// constructors the cast gives null, not the suppliers.
+        /// The interface view wraps the list, exposing the Supplier entries it holds.
         /// </summary>
-        ICollection<Supplier> ILocation.Suppliers => Suppliers as ICollection<Supplier>;
+        ICollection<Supplier> ILocation.Suppliers => new SupplierView(Suppliers);
+
+        private sealed class SupplierView : ICollection<Supplier>
+        {
+            private readonly ICollection<Interfaces.Common.ISupplier> _items;
+            public SupplierView(ICollection<Interfaces.Common.ISupplier> items) { _items = items; }
+            public int Count => _items.OfType<Supplier>().Count();
+            public bool IsReadOnly => _items.IsReadOnly;
+            public void Add(Supplier item) => _items.Add(item);
+            public void Clear() => _items.Clear();
+            public bool Contains(Supplier item) => _items.Contains(item);
+            public void CopyTo(Supplier[] array, int arrayIndex) => _items.OfType<Supplier>().ToList().CopyTo(array, arrayIndex);
+            public bool Remove(Supplier item) => _items.Remove(item);
+            public IEnumerator<Supplier> GetEnumerator() => _items.OfType<Supplier>().GetEnumerator();
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+        }
         /// <summary>
         /// Protected setter so only derived types can swap the collection; callers add to it
         /// instead.
