@@ -22,7 +22,7 @@ namespace Fenvato.DataServices.Directions
     /// </summary>
     public class BingDirectionsService : IDirectionsService
     {
-        private const string BingApiBaseAddress = "http://dev.virtualearth.net/REST/v1";
+        private const string BingApiBaseAddress = "https://dev.virtualearth.net/REST/v1";
 
         private const string DrivingDirectionsApiAddress = "Routes/Driving";
 
@@ -91,7 +91,7 @@ namespace Fenvato.DataServices.Directions
 
                     parameters.Add(
                         "dateTime",
-                        DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss"));
+                        DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture));
                     break;
 
                 case DirectionsType.Walking:
