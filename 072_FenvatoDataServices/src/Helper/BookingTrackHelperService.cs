@@ -25,10 +25,9 @@ namespace Fenvato.DataServices.Helper
         /// </summary>
         private readonly Regex hideCCnumberResponse = new Regex(@"(?<=\/G-(DEP)?[A-Z]..{4}).{1,15}(?=EXP)");
         /// <summary>
-        /// Only a run of exactly three digits right after "/CS-" is masked; a four-digit code keeps
-        /// its last digit.
+        /// A run of three or four digits right after "/CS-" is masked.
         /// </summary>
-        private readonly Regex hideCccvv = new Regex(@"(?<=\/CS-)\d{3}");
+        private readonly Regex hideCccvv = new Regex(@"(?<=\/CS-)\d{3,4}");
         private const string CcNumberReplacement = "************";
         private const string CvvReplacement = "***";
 
