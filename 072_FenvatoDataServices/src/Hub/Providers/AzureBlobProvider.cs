@@ -67,8 +67,7 @@ namespace Fenvato.DataServices.Hub.Providers
 
         #region Properties
         /// <summary>
-        /// Holds the outer task from StartNew, which finishes as soon as the async lambda reaches
-        /// its first await, not when loading ends.
+        /// Holds the unwrapped task from StartNew, which finishes only when loading ends.
         /// </summary>
         private Task InitializationTask { get; set; }
         #endregion
@@ -114,7 +113,7 @@ namespace Fenvato.DataServices.Hub.Providers
 
                 // The lambda is async, so StartNew yields a Task<Task>; exceptions from
                 // InternalInitialize stay inside it and are handled there.
-                InitializationTask = Task.Factory.StartNew(async () => { await InternalInitialize(tokenSource.Token); }, tokenSource.Token);
+                InitializationTask = Task.Factory.StartNew(async () => { await InternalInitialize(tokenSource.Token); }, tokenSource.Token).Unwrap();
             }
         }
 
@@ -450,7 +449,7 @@ namespace Fenvato.DataServices.Hub.Providers
                     validationError = null;
                     return true;
                 }
-                catch (XmlSchemaValidationException exception)
+                catch (XmlSchemaException exception)
                 {
                     Debug.WriteLine(exception.ToString());
 
