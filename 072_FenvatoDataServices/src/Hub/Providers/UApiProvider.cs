@@ -131,7 +131,7 @@ namespace Fenvato.DataServices.Hub.Providers
 
             Interlocked.Increment(ref updatedCount);
             rates.TryAdd(hotelIdentifier, updatedHotelInfo);
-            OnRateLoadProgressChanged(new ProgressChangedArgs(100 * updatedCount / rateReferences.Count));
+            OnRateLoadProgressChanged(new ProgressChangedArgs(100 * updatedCount));
 
             if (updatedHotelInfo is HotelRatesTrackingInfo trackingHotelInfo)
             {
@@ -366,10 +366,10 @@ namespace Fenvato.DataServices.Hub.Providers
                 // below therefore includes both the semaphore wait and the rates call.
                 semaphoreTimer.Start();
 
-                token.ThrowIfCancellationRequested();
-
                 try
                 {
+                    token.ThrowIfCancellationRequested();
+
                     var hotelInfo = uapiClient.GetHotelRatesAsync(token, hotelIdentifier, searchParameters, isFastLoading)
                         .GetAwaiter()
                         .GetResult();
