@@ -46,8 +46,7 @@ namespace Fenvato.DataServices.Hub.Providers
         private readonly TcpSocketMessageBus tcpMbus;
         /// <summary>
         /// A single auto-reset event is shared by every request type. Each request sends and then
-        /// waits for one Set, so any handler firing wakes whichever waiter is blocked, whatever
-        /// message it was waiting for.
+        /// waits for one Set while holding syncDirectCommand, so only one request waits at a time.
         /// </summary>
         private readonly AutoResetEvent resetEvent = new AutoResetEvent(false);
         private readonly Dictionary<Tuple<string, string>, Tuple<DateTime, double>> exangeRatesCache = new Dictionary<Tuple<string, string>, Tuple<DateTime, double>>();
@@ -187,14 +186,17 @@ namespace Fenvato.DataServices.Hub.Providers
                 Command = bookingCommandCompiler.CompileBookingCommand(bookingParameters)
             };
 
-            SendCommand(p);
-            if (!resetEvent.WaitOne(bookingTimeout))
+            lock (syncDirectCommand)
             {
-                bookingResult = new BookingResult
+                SendCommand(p);
+                if (!resetEvent.WaitOne(bookingTimeout))
                 {
-                    IsSuccess = false,
-                    ErrorMessage = TimeoutError
-                };
+                    bookingResult = new BookingResult
+                    {
+                        IsSuccess = false,
+                        ErrorMessage = TimeoutError
+                    };
+                }
             }
 
             // bookingResult is the shared field written by the response handler; it is updated
@@ -301,42 +303,45 @@ namespace Fenvato.DataServices.Hub.Providers
         /// </summary>
         public AgentData1P GetCurrentAgentData()
         {
-            WsCurrentPccAndSignInRequestMessage request = new WsCurrentPccAndSignInRequestMessage();
-            SendCommand(request);
-
-            if (!resetEvent.WaitOne(timeout))
+            lock (syncDirectCommand)
             {
-                return null;
-            }
+                WsCurrentPccAndSignInRequestMessage request = new WsCurrentPccAndSignInRequestMessage();
+                SendCommand(request);
 
-            if (currentPcc != AgencyInfoHelper.AgencyInfo?.CurrentPcc)
-            {
-                SendCommand(new WsCurrentAgencyCurrencyRequestMessage());
-                // AgencyInfo is created on first use so the currency and PCC can be stored even if
-                // nothing was loaded before.
-                AgencyInfoHelper.AgencyInfo = AgencyInfoHelper.AgencyInfo ?? new AgencyInfo();
-
-                if (resetEvent.WaitOne(timeout))
+                if (!resetEvent.WaitOne(timeout))
                 {
-                    AgencyInfoHelper.AgencyInfo.AgencyCurrency = agencyCurrency;
+                    return null;
                 }
 
-                AgencyInfoHelper.AgencyInfo.CurrentPcc = currentPcc;
-                Fenvato.Tracking.Telemetry.Context.CurrentPcc = currentPcc;
-
-                SendCommand(new WsCurrentAgencyCityCodeRequestMessage());
-                if (resetEvent.WaitOne(timeout))
+                if (currentPcc != AgencyInfoHelper.AgencyInfo?.CurrentPcc)
                 {
-                    AgencyInfoHelper.AgencyInfo.AgentCityCode = agencyCityCode;
-                    Fenvato.Tracking.Telemetry.Context.AgentCityCode = agencyCityCode;
-                }
-            }
+                    SendCommand(new WsCurrentAgencyCurrencyRequestMessage());
+                    // AgencyInfo is created on first use so the currency and PCC can be stored even if
+                    // nothing was loaded before.
+                    AgencyInfoHelper.AgencyInfo = AgencyInfoHelper.AgencyInfo ?? new AgencyInfo();
 
-            return new AgentData1P
-            {
-                Pcc = currentPcc,
-                SignIn = currentAgentSignIn
-            };
+                    if (resetEvent.WaitOne(timeout))
+                    {
+                        AgencyInfoHelper.AgencyInfo.AgencyCurrency = agencyCurrency;
+                    }
+
+                    AgencyInfoHelper.AgencyInfo.CurrentPcc = currentPcc;
+                    Fenvato.Tracking.Telemetry.Context.CurrentPcc = currentPcc;
+
+                    SendCommand(new WsCurrentAgencyCityCodeRequestMessage());
+                    if (resetEvent.WaitOne(timeout))
+                    {
+                        AgencyInfoHelper.AgencyInfo.AgentCityCode = agencyCityCode;
+                        Fenvato.Tracking.Telemetry.Context.AgentCityCode = agencyCityCode;
+                    }
+                }
+
+                return new AgentData1P
+                {
+                    Pcc = currentPcc,
+                    SignIn = currentAgentSignIn
+                };
+            }
         }
 
         public string GetAgencyFile()
@@ -366,27 +371,39 @@ namespace Fenvato.DataServices.Hub.Providers
         /// </summary>
         private string GetHotelDescriptionByIndex(string hotelId, string index)
         {
-            if (hotelDetailsCache.TryGetValue(hotelId, out var hotelDetails))
+            Dictionary<string, string> hotelDetails;
+            lock (hotelDetailsCache)
             {
-                if (hotelDetails.TryGetValue(index, out var description))
+                if (hotelDetailsCache.TryGetValue(hotelId, out hotelDetails))
                 {
-                    return description;
+                    if (hotelDetails.TryGetValue(index, out var description))
+                    {
+                        return description;
+                    }
                 }
-            }
-            else
-            {
-                hotelDetails = new Dictionary<string, string>();
-                hotelDetailsCache[hotelId] = hotelDetails;
+                else
+                {
+                    hotelDetails = new Dictionary<string, string>();
+                    hotelDetailsCache[hotelId] = hotelDetails;
+                }
             }
 
             var descriptionResult = RunDirectCommand("HD" + hotelId + "*" + index, new TimeSpan(0, 0, 60), true);
+            if (string.IsNullOrEmpty(descriptionResult))
+            {
+                return null;
+            }
+
             Regex regex = new Regex("\\|{0,}\\s{0,}PROPERTY KEYWORD INDEX\\|{0,1}\\s{0,}(\\>HD\\*[a-zA-Z\\s\\/]{0,}\\(\\|{1,2}\\s{0,}\\|{0,}\\s{0,})+$|(\\|\\s\\.)+\\|END OF DISPLAY[\\s\\|]{0,}$|\\|{0,}[\\s\\.]{0,}HD\\*ALL\\(\\s{0,}\\>HD\\*INDEX\\(\\s{0,}\\|END OF DISPLAY[\\|\\s]{0,}$", RegexOptions.Compiled);
             descriptionResult = regex.Replace(descriptionResult, string.Empty);
             // A sign-in prompt is not cached, so the description is fetched again once the agent
             // signs back in.
             if (!this.signInResponses.Contains(descriptionResult.ToUpper()))
             {
-                hotelDetails[index] = descriptionResult;
+                lock (hotelDetailsCache)
+                {
+                    hotelDetails[index] = descriptionResult;
+                }
             }
 
             return descriptionResult;
@@ -544,13 +561,16 @@ namespace Fenvato.DataServices.Hub.Providers
             }
 
             Tuple<DateTime, double> cachedRate;
-            if (exangeRatesCache.TryGetValue(new Tuple<string, string>(currency, currencyToConvert), out cachedRate))
+            lock (exangeRatesCache)
             {
-                // A cached rate is reused while it is less than one whole day old.
-                if ((DateTime.Now - cachedRate.Item1).Days < 1)
+                if (exangeRatesCache.TryGetValue(new Tuple<string, string>(currency, currencyToConvert), out cachedRate))
                 {
-                    exchangeRate = cachedRate.Item2;
-                    return true;
+                    // A cached rate is reused while it is less than one whole day old.
+                    if ((DateTime.Now - cachedRate.Item1).Days < 1)
+                    {
+                        exchangeRate = cachedRate.Item2;
+                        return true;
+                    }
                 }
             }
 
@@ -569,7 +589,10 @@ namespace Fenvato.DataServices.Hub.Providers
             double.TryParse(match.Groups["rate"].Value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out exchangeRate);
 
             cachedRate = new Tuple<DateTime, double>(DateTime.Now, exchangeRate);
-            exangeRatesCache[new Tuple<string, string>(currency, currencyToConvert)] = cachedRate;
+            lock (exangeRatesCache)
+            {
+                exangeRatesCache[new Tuple<string, string>(currency, currencyToConvert)] = cachedRate;
+            }
 
             return true;
         }
@@ -580,6 +603,7 @@ namespace Fenvato.DataServices.Hub.Providers
             // interleaved on the shared bus.
             lock (syncSendCommand)
             {
+                resetEvent.Reset();
                 tcpMbus?.Notify(command);
             }
         }
