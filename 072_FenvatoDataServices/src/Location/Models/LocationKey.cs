@@ -29,7 +29,7 @@ namespace Fenvato.DataServices.Location.Models
 
         public bool Equals(LocationKey obj)
         {
-            return obj != null && obj.Code.Equals(this.Code) && obj.IsAirport == this.IsAirport;
+            return obj != null && string.Equals(obj.Code, this.Code) && obj.IsAirport == this.IsAirport;
         }
     }
 }
