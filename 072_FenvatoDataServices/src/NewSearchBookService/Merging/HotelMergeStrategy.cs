@@ -33,11 +33,14 @@ namespace Fenvato.DataServices.NewSearchBookService.Merging
 				{
 					value.Rating.Merge(item.Value.Rating);
 				}
-				// Location is taken from the supplier when missing; if both sides lack it, the
-				// next line throws.
+				// Location is taken from the supplier when missing; if both sides lack it, it
+				// stays null.
 				value.Location = value.Location ?? item.Value.Location;
 				LocationInfo location = value.Location;
-				location.LocationCode = value.Location.LocationCode ?? item.Value.Location?.LocationCode;
+				if (location != null)
+				{
+					location.LocationCode = value.Location.LocationCode ?? item.Value.Location?.LocationCode;
+				}
 				foreach (KeyValuePair<string, RateList> item2 in item.Value.RatesByCurrency)
 				{
 					if (!value.RatesByCurrency.TryGetValue(item2.Key, out var value2))
