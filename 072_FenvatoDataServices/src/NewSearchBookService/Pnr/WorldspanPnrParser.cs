@@ -149,8 +149,8 @@ namespace Fenvato.DataServices.NewSearchBookService.Pnr
 
                 #endregion
 
-                // The first passenger line also supplies the name that later loyalty-card rows are
-                // attached to. A record with no passenger line leaves both names empty.
+                // The first passenger line also supplies the name for later loyalty-card rows that
+                // name no passenger of their own. A record with no passenger line leaves both names empty.
                 var passengerMatch = PassengerLinePattern.Match(record);
 
                 if (passengerMatch.Success)
@@ -319,13 +319,14 @@ namespace Fenvato.DataServices.NewSearchBookService.Pnr
                 var matchSpecServ = SpecialServicesFrequentTravellerRowPattern.Match(specialServicePart);
                 if (matchSpecServ.Success)
                 {
+                    var passengerReference = Regex.Match(matchSpecServ.Groups[6].Value, @"^[\d.\s]*(?<last>[^/\s]+)/(?<first>[^*\s]+)");
                     pnr.FrequentFlyerCards.Add(new FrequentFlyerCard
                     {
                         // this is an airline code, which will be used to identify a loyalty program name
                         AirlineCode = matchSpecServ.Groups[2].Value,
                         CardNumber = matchSpecServ.Groups[5].Value,
-                        PassengerFirstName = passangerName,
-                        PassengerLastName = passangerLastName
+                        PassengerFirstName = passengerReference.Success ? passengerReference.Groups["first"].Value : passangerName,
+                        PassengerLastName = passengerReference.Success ? passengerReference.Groups["last"].Value : passangerLastName
                     });
                 }
             }
