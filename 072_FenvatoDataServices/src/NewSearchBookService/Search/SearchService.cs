@@ -1002,7 +1002,7 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
                 return new HotelSearchResult { SimilarPlaces = similarPlaces };
             }
 
-            var newHotels = searchResult?.Hotels;
+            var newHotels = searchResult?.Hotels ?? new List<HotelInfo>();
             var rateAccessCodesWithHotels = searchResult?.RateAccessCodesWithHotels;
             var rateAccessCodesWithoutHotels = searchResult?.RateAccessCodesWithoutHotels;
 
@@ -1051,13 +1051,17 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
             // loadedHotels and needs the merged rates.
             this.hotelMergeStrategy.MergeRates(newHotels, getRatesTask.Result, CurrentSearchParameters);
 
-            this.AddFoundHotelsToLoaded(newHotels, isNewSearch);
+            List<HotelInfo> hotelResult;
+            lock (this.syncObject)
+            {
+                this.AddFoundHotelsToLoaded(newHotels, isNewSearch);
 
-            // Passes true, so hotels whose rates are all over the maximum leave the list on this
-            // first pass.
-            this.FilterOutRatesAndHotels(CurrentSearchParameters, this.loadedHotels, true); 
+                // Passes true, so hotels whose rates are all over the maximum leave the list on this
+                // first pass.
+                this.FilterOutRatesAndHotels(CurrentSearchParameters, this.loadedHotels, true);
 
-            List<HotelInfo> hotelResult = this.loadedHotels.Values.ToList();
+                hotelResult = this.loadedHotels.Values.ToList();
+            }
 
             // When the search gave no city code, it is taken from the first returned hotel that
             // has a city, so later code sees a city for the current search.
@@ -1075,7 +1079,7 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
             // Only for the "1P" provider on a non-geocode search that has coordinates, and only
             // when the processor reports a new search, is the unsupported-modifiers message
             // updated.
-            if ((launchParametersService.LaunchParameters.GdsProvider == "1P")
+            if ((launchParametersService.LaunchParameters?.GdsProvider == "1P")
                 && (searchParameters.GeoCoordinatesForSearch != null)
                 && (searchParameters.SearchType != SearchTypes.Geocode))
             {
@@ -1097,7 +1101,7 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
                 AdvertisingHeadlines = searchResult?.AdvertisingHeadlines
             };
 
-            if (launchParametersService.LaunchParameters.TestProviderMode != null
+            if (launchParametersService.LaunchParameters?.TestProviderMode != null
                 && launchParametersService.LaunchParameters.TestProviderMode
                 == TestProviderMode.Save)
             {
@@ -1263,31 +1267,31 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
                         {
                             return;
                         }
-                    }
 
-                    // The reload is dropped unless every hotel it fetched is still in
-                    // loadedHotels; a partial match, e.g. after a new search cleared the
-                    // dictionary, merges nothing.
-                    if (!haveRatesForLoadingIdentifierHotels.All(
-                        x => this.loadedHotels.Any(lh => lh.Key.Equals(x))))
-                    {
-                        return;
-                    }
-
-                    // Passes false where the foreground merges pass true, and filtering here never
-                    // removes hotels, so rows already shown stay in place when full rates arrive.
-                    this.hotelMergeStrategy.MergeRates(this.loadedHotels, ratesDictionary, searchParameters, false);
-
-                    this.FilterOutRatesAndHotels(searchParameters, this.loadedHotels, false);
-
-                    // HasRatesForLoading is cleared only after merge and filter, so a hotel whose
-                    // reload was dropped above keeps the flag and can be picked up by a later
-                    // reload.
-                    foreach (var hotel in haveRatesForLoadingHotels)
-                    {
-                        if (hotel.RatesByCurrency.TryGetValue(searchParameters.Currency, out RateList rateList))
+                        // The reload is dropped unless every hotel it fetched is still in
+                        // loadedHotels; a partial match, e.g. after a new search cleared the
+                        // dictionary, merges nothing.
+                        if (!haveRatesForLoadingIdentifierHotels.All(
+                            x => this.loadedHotels.Any(lh => lh.Key.Equals(x))))
                         {
-                            rateList.HasRatesForLoading = false;
+                            return;
+                        }
+
+                        // Passes false where the foreground merges pass true, and filtering here never
+                        // removes hotels, so rows already shown stay in place when full rates arrive.
+                        this.hotelMergeStrategy.MergeRates(this.loadedHotels, ratesDictionary, searchParameters, false);
+
+                        this.FilterOutRatesAndHotels(searchParameters, this.loadedHotels, false);
+
+                        // HasRatesForLoading is cleared only after merge and filter, so a hotel whose
+                        // reload was dropped above keeps the flag and can be picked up by a later
+                        // reload.
+                        foreach (var hotel in haveRatesForLoadingHotels)
+                        {
+                            if (hotel.RatesByCurrency.TryGetValue(searchParameters.Currency, out RateList rateList))
+                            {
+                                rateList.HasRatesForLoading = false;
+                            }
                         }
                     }
 
