@@ -255,9 +255,9 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
 
         public List<string> GetMasterPlanCodesMappings(string masterPlanCode, string pccCode)
         {
-            // Results are cached per master plan code only. A later call with another PCC for the
-            // same plan code returns the first cached list.
-            if (masterPlanCodeMappings.TryGetValue(masterPlanCode, out List<string> cachedValue))
+            // Results are cached per PCC and master plan code.
+            var cacheKey = pccCode + "*" + masterPlanCode;
+            if (masterPlanCodeMappings.TryGetValue(cacheKey, out List<string> cachedValue))
             {
                 return cachedValue;
             }
@@ -278,7 +278,7 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
                 ProcessMasterPlanCodeContent(worldspanProvider.RunDirectCommand(command + "/NXT", true), mpcMappings);
             }
 
-            masterPlanCodeMappings[masterPlanCode] = mpcMappings;
+            masterPlanCodeMappings[cacheKey] = mpcMappings;
             return mpcMappings;
         }
 
@@ -349,7 +349,7 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
         private static SegmentData GetCarSegmentData(int segment, string segmentsData)
         {
             // The segment number is prefixed to the pattern, so only the requested CCR line
-            // matches, and its date is not shifted to next year.
+            // matches; a past date is moved to next year as for air segments.
             var segmentPattern = new Regex(string.Concat(segment, @"[\s*]{1,2}CCR\s[a-zA-Z\d]{2,3}\s[a-zA-Z\d]{2,4}\s(?<Code>[a-zA-Z]{3})\s(?<Date>\d{1,2}[a-zA-Z]{3})"),
                 RegexOptions.Compiled);
             if (segmentsData == null)
@@ -363,10 +363,16 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
                 return null;
             }
 
+            var date = DateTime.Parse(match.Groups["Date"].Value);
+            if (date < DateTime.Now.Date.AddDays(-1).Date)
+            {
+                date = date.AddYears(1);
+            }
+
             return new SegmentData
             {
                 Number = segment,
-                Date = DateTime.Parse(match.Groups["Date"].Value),
+                Date = date,
                 Code = match.Groups["Code"].Value
             };
         }
@@ -480,7 +486,7 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
             }
 
             //Parse Fenvato Exclusive
-            var exclusivePrefs = exclPref.Split('/').ToList();
+            var exclusivePrefs = exclPref.Split('/').Where(el => !string.IsNullOrWhiteSpace(el)).ToList();
             searchParameters.FenvatoExclusiveCodes = UniqueUnion(searchParameters.FenvatoExclusiveCodes,
                 exclusivePrefs.Select(el => new RateAccessCode
                 {
