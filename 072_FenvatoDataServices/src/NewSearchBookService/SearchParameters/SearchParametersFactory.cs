@@ -303,8 +303,10 @@ namespace Fenvato.DataServices.NewSearchBookService.SearchParameters
 			else
 			{
 				// When the hotel has no stored location, the /AD- part of the built query is
-				// geocoded, which depends on addressRegex matching the HOA form.
-				modifiedSearchParameters.GeoCoordinatesForSearch = GetSearchCoordinates(searchQuery);
+				// geocoded. The 1P query has no HOA form, so its address parts are geocoded directly.
+				modifiedSearchParameters.GeoCoordinatesForSearch = launchParametersService?.LaunchParameters?.GdsProvider == "1P"
+					? geoLocationService.FindLocationCoordinates(string.Join("*", addressParts).ToUpper())
+					: GetSearchCoordinates(searchQuery);
 			}
 
 			locationDescriptionService.SearchCoordinates = modifiedSearchParameters.GeoCoordinatesForSearch;
