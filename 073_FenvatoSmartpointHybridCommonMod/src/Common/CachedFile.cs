@@ -81,14 +81,14 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Common
         /// <returns></returns>
         private static string ExtractFileNameFrom(string endpoint)
         {
-            // GetFileName runs before the query is cut off, so a '/' inside the query changes
-            // which part is kept.
-            var path = Path.GetFileName(endpoint);
-            var paramaterIndex = path.IndexOf('?');
-            // An index of 0, meaning a name that begins with '?', is left untouched.
-            var fileName = paramaterIndex > 0
-                ? path.Substring(0, paramaterIndex) // remove everything after parameter declaraion.
-                : path;
+            // The query is cut off before GetFileName runs, so a '/' inside the query does not
+            // change which part is kept.
+            var paramaterIndex = endpoint.IndexOf('?');
+            var path = Path.GetFileName(paramaterIndex >= 0
+                ? endpoint.Substring(0, paramaterIndex) // remove everything after parameter declaraion.
+                : endpoint);
+            // An empty name, meaning the query directly follows a '/', keeps the name taken from the whole endpoint.
+            var fileName = path.Length > 0 ? path : Path.GetFileName(endpoint);
             return fileName;
         }
 
