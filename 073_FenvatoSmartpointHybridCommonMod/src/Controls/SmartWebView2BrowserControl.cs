@@ -686,6 +686,7 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Controls
                 WebBrowserControl.TargetUpdated -= WebBrowserControlTargetUrlChanged;
                 WebBrowserControl.ContentLoading -= WebBrowserControlContentLoading;
                 WebBrowserControl.MouseRightButtonDown -= WebBrowserControlMouseRightButtonDown;
+                System.ComponentModel.DependencyPropertyDescriptor.FromProperty(WebView2.SourceProperty, typeof(WebView2)).RemoveValueChanged(WebBrowserControl, OnAddressChanged);
 
                 if (WebBrowserControl.CoreWebView2 != null)
                 {
