@@ -119,15 +119,14 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Extensions
 
             logger.LogInfo($"(CanSeek=False)");
             long remainingBytes = seekPosition;
-            // If the stream ends early, ReadAsync returns 0 and the remaining count never drops,
-            // so this loop does not end.
+            // If the stream ends early, ReadAsync returns 0 and the loop stops.
             while (remainingBytes > 0)
             {
-                int read = await stream.ReadAsync(buffer, 0, buffer.Length);
+                int read = await stream.ReadAsync(buffer, 0, (int)Math.Min(buffer.Length, remainingBytes));
+                if (read == 0) { break; }
                 remainingBytes -= read;
             }
-            // Reads go in 8 KB blocks and may overshoot, so the result can be past seekPosition;
-            // the overshoot bytes are not written.
+            // Reads never go past seekPosition, so no body bytes after it are discarded.
             return seekPosition - remainingBytes;
         }
 
@@ -145,10 +144,12 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Extensions
 
         private static async Task<long> GetTotalFileSize(HttpClient httpClient, string endpoint)
         {
-            // This is a full GET that reads only the headers; the response is not disposed here.
-            var response = await httpClient.GetAsync(endpoint, HttpCompletionOption.ResponseHeadersRead);
-            var totalBytes = response.Content.Headers.ContentLength ?? 0;
-            return totalBytes;
+            // This is a full GET that reads only the headers; the response is disposed here.
+            using (var response = await httpClient.GetAsync(endpoint, HttpCompletionOption.ResponseHeadersRead))
+            {
+                var totalBytes = response.Content.Headers.ContentLength ?? 0;
+                return totalBytes;
+            }
         }
 
         private static void Dispose(FileStream fileStream, HttpResponseMessage response, Stream stream)
