@@ -31,8 +31,8 @@ public class WebViewBrowserHelperWrapper : BrowserHelperWrapper
     private Action<string> appInsight;
     private Action<string, string> appErrorInsight;
     /// <summary>
-    /// Static, so the one-time window adjustment is shared by every instance in the process, not
-    /// just this one.
+    /// Static, so it records whether any instance in the process has already run an adjustment,
+    /// not just this one.
     /// </summary>
     private static bool adjusted = false;
     private readonly Logger logger = Logger.Create("WebViewBrowserHelperWrapper");
@@ -130,9 +130,8 @@ public class WebViewBrowserHelperWrapper : BrowserHelperWrapper
 
     protected override void AdjustBrowserWindow(HybridCommonModel newParameters, ISmartpointWindow browserWindow)
     {
-        // Once set, the adjustment never runs again for the rest of the process, even for a
-        // different window or a later full-screen change.
-        if (adjusted)
+        // Once set, later calls are skipped only when they do not request a full-screen change.
+        if (adjusted && newParameters.IsFullScreenParamPresent != true)
         {
             return;
         }
@@ -179,6 +178,7 @@ public class WebViewBrowserHelperWrapper : BrowserHelperWrapper
 
             // SizeToContent.Width lets the window follow the control width set above.
             browserWindow.SizeToContent = SizeToContent.Width;
+            browserWindow.SizeChanged -= BrowserWindow_SizeChanged;
             browserWindow.SizeChanged += BrowserWindow_SizeChanged;
         }
         catch (Exception ex)
