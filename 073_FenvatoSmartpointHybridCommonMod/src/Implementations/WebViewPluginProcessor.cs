@@ -108,6 +108,9 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Implementations
 
       private OperationResult<string> TryExtractZip(OperationResult<WebViewPluginRetrieveResult> retrieveResult)
       {
+         if (retrieveResult.IsSuccess == false)
+            return OperationResult<string>.Error(retrieveResult.ErrorCode, retrieveResult.ErrorMessage);
+
          try
          {
             var sw = Stopwatch.StartNew();
