@@ -267,7 +267,7 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Implementations
         private void CreateWebView2BrowserControlEmbedded(Uri url, WebView2HostObject host)
         {
             var wb = this.CreateWebView2BrowserControl(
-                false,
+                true,
                 (string _) => { },
                 () =>
                 {
