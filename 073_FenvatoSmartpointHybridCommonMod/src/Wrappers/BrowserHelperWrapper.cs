@@ -49,6 +49,7 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Wrappers
         private ConnectionSyncChecker _connectionChangeNotifier;
         private Action<string> _bookingFileRefreshed;
         private Func<bool> _beforeBrowserWindowClose;
+        private ISmartDialogWindow _customDialogWindow;
 
         public BrowserHelperWrapper(
             IInfoHelperWrapper infoHelperWrapper,
@@ -630,13 +631,20 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Wrappers
 
                 customEnvInput.Visibility =
                     Visibility.Visible;
+                this._customDialogWindow = customDialogWindow;
                 customDialogWindow.ShowDialog();
+                this._customDialogWindow = null;
             }
             else
             {
                 customDialogWindow.Closing -=
                     this.CustomDialogWindow_Closing;
-                customDialogWindow.Close();
+                ISmartDialogWindow openedDialogWindow =
+                    this._customDialogWindow ?? customDialogWindow;
+                openedDialogWindow.Closing -=
+                    this.CustomDialogWindow_Closing;
+                openedDialogWindow.Close();
+                this._customDialogWindow = null;
                 envHelperWrapper
                     .DisableOrEnableEnvSelector(
                         true);
