@@ -352,19 +352,18 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Wrappers
                     case Environments.SBX:
                         return Settings.Default.Url = Settings.Default.SbxUrl;
 
-                    // TX1 to TX4 return SbxUrl here, while GetUrlEndpoints maps them to the Texas
-                    // URLs.
+                    // TX1 to TX4 return the matching Texas URLs, as GetUrlEndpoints maps them.
                     case Environments.TX1:
-                        return Settings.Default.Url = Settings.Default.SbxUrl;
+                        return Settings.Default.Url = Settings.Default.Texas1Url;
 
                     case Environments.TX2:
-                        return Settings.Default.Url = Settings.Default.SbxUrl;
+                        return Settings.Default.Url = Settings.Default.Texas2Url;
 
                     case Environments.TX3:
-                        return Settings.Default.Url = Settings.Default.SbxUrl;
+                        return Settings.Default.Url = Settings.Default.Texas3Url;
 
                     case Environments.TX4:
-                        return Settings.Default.Url = Settings.Default.SbxUrl;
+                        return Settings.Default.Url = Settings.Default.Texas4Url;
 
                     case Environments.UAT:
                         return Settings.Default.Url = Settings.Default.UatUrl;
