@@ -16,10 +16,12 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Wrappers
         /// </summary>
         public HttpStatusCode CheckEndpointConnectivity(string url, HttpMethods httpMethod, string windowId )
         {
-            var response = GetResponse(Create(url, httpMethod), windowId);
-            if (response != null)
+            using (var response = GetResponse(Create(url, httpMethod), windowId))
             {
-                return response.StatusCode;
+                if (response != null)
+                {
+                    return response.StatusCode;
+                }
             }
             
             return HttpStatusCode.ServiceUnavailable;
