@@ -16,11 +16,12 @@ namespace Fenvato.Smartpoint.Enterprise.Model
     public class AccountActivity : BaseEntityAggregate, IBaseNullableFlow
     {
         /// <summary>
-        /// Three collections start empty so callers can add without null checks.
+        /// Four collections start empty so callers can add without null checks.
         /// </summary>
         public AccountActivity()
         {
             AccountActivityAction = new HashSet<AccountActivityAction>();
+            SourceAccountActivityAction = new HashSet<AccountActivityAction>();
             AccountActivityGroup = new HashSet<AccountActivityGroup>();
             ConfigurationParameter = new HashSet<ConfigurationParameter>();
         }
