@@ -7,7 +7,7 @@ namespace Fenvato.Smartpoint.Enterprise.Model.Core
     /// <summary>
     /// Adds modification stamp and soft-delete flag to tenant-scoped entities.
     /// </summary>
-    [Serializable]
+    [Serializable, DataContract]
     public abstract class AuditInfo : BaseEntityAggregate, IAuditInfo
     {
         [DataMember]
