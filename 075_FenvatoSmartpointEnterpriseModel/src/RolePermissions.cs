@@ -22,6 +22,7 @@ namespace Fenvato.Smartpoint.Enterprise.Model
         /// </summary>
         [DataMember]
         [Key]
+        [Column(Order = 0)]
         [MaxLength(128)]
         public string RoleName { get; set; }
 
@@ -30,6 +31,7 @@ namespace Fenvato.Smartpoint.Enterprise.Model
         /// </summary>
         [DataMember]
         [Key]
+        [Column(Order = 1)]
         [MaxLength(322)]
         public string PermissionId { get; set; }
         #endregion
