@@ -321,11 +321,11 @@ namespace Fenvato.LimoBooking
                 pax.ArrivalNotes = dcDetails.uxArrivalInfo.Text;
 
                 DateTime arrivalTime = DateTime.Parse(flightEndDate.ToShortDateString() + " " + dcDetails.uxArrivalTime.Value.ToShortTimeString());
-                // Arrival pickups follow the same rule against the landing time. For a landing at
-                // 06:00 on the 11th with 23:00 entered, the pickup becomes 23:00 on the 10th.
-                if (arrivalTime > flightEndDate)
+                // Arrival pickups mirror this rule against the landing time. For a landing at
+                // 23:30 on the 10th with 00:30 entered, the pickup becomes 00:30 on the 11th.
+                if (arrivalTime < flightEndDate)
                 {
-                    pax.ArrivalPickupTime = DateTime.Parse(arrivalTime.AddDays(-1).ToShortDateString() + " " + dcDetails.uxArrivalTime.Value.ToShortTimeString());
+                    pax.ArrivalPickupTime = DateTime.Parse(arrivalTime.AddDays(1).ToShortDateString() + " " + dcDetails.uxArrivalTime.Value.ToShortTimeString());
                 }
                 else
                 {
