@@ -18,6 +18,7 @@ namespace Fenvato.Smartpoint.Diagnosis
         {
             logManager = logManagerParamenter;
             this.thread = new Thread(CheckHang);
+            this.thread.IsBackground = true;
         }
 
         internal void Start()
