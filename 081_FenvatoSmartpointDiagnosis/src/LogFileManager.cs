@@ -151,9 +151,17 @@ namespace Fenvato.Smartpoint.Diagnosis
             string header = "Crash detected at " + DateTime.Now;
             // A StackTrace of another thread requires that thread to be suspended while it is
             // captured; it is resumed straight after.
-            Application.Current.Dispatcher.Thread.Suspend();
-            var stackTrace = new StackTrace(Application.Current.Dispatcher.Thread, true);
-            Application.Current.Dispatcher.Thread.Resume();
+            StackTrace stackTrace;
+            if (Application.Current.Dispatcher.CheckAccess())
+            {
+                stackTrace = new StackTrace(true);
+            }
+            else
+            {
+                Application.Current.Dispatcher.Thread.Suspend();
+                stackTrace = new StackTrace(Application.Current.Dispatcher.Thread, true);
+                Application.Current.Dispatcher.Thread.Resume();
+            }
 
             string argsex = string.Empty;
             using (StreamWriter writer = new StreamWriter(LogFilePath, true))
