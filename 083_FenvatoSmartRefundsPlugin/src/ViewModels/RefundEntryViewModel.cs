@@ -673,6 +673,7 @@ namespace Fenvato.SmartRefunds.Plugin.ViewModels
                             // found the loop stops.
                             dotIndex = secondElement >= 0 ? tempLine.IndexOf("·", secondElement) : -1;
                             //basic Field area ends but a XL area can still exist
+                            xltaxtags = string.Empty;
                             if (dotIndex >= 0 && tempLine.Length > (dotIndex + 3))
                             {
                                 // Keeps the three characters around the next dot so SetTextbox can
