@@ -42,7 +42,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Extensions
         /// <param name="newAirFares"></param>
         public static void AddAirFare(AirfareQuote originalAirfareQuote, List<Airfare> newAirFares)
         {
-            List<Airfare> fares = new List<Airfare>();
+            List<Airfare> fares = originalAirfareQuote.Fares.ToList();
 
             List<string> vendor = new List<string>();
 
@@ -126,7 +126,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Extensions
                     }
                 }
             }
-            if (request.Time.HasValue)
+            if (!request.Time.HasValue && !request.TimeWindowStart.HasValue)
             {
                 find = true;
             }
@@ -244,7 +244,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Extensions
 
         /// <summary>
         /// Copies the tree with every element name reduced to its local name. Attributes are copied
-        /// as they are, namespace declarations included. The root's own attributes and text are not
+        /// as they are, except namespace declarations. The root's own attributes and text are not
         /// copied.
         /// </summary>
         public static XElement RemoveAllNamespacesPreserveAttributes(this XElement xelement)
@@ -267,7 +267,10 @@ namespace Fenvato.TravelData.ShoppingBroker.Extensions
 
             foreach (XAttribute attribute in element.Attributes())
             {
-                node.Add(attribute);
+                if (!attribute.IsNamespaceDeclaration)
+                {
+                    node.Add(attribute);
+                }
             }
 
             if (element.HasElements)
@@ -820,7 +823,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Extensions
                             RecordLocator = item.Attribute("ElsavanLocator") != null ? item.Attribute("ElsavanLocator").Value : string.Empty,
                             Host = Gds.GLG,
                             NumberOfSeats = item.Attribute("NumberOfSeats") != null ? int.Parse(item.Attribute("NumberOfSeats").Value) : 0x00,
-                            PassengerName = item.Attribute("FirstName") != null && item.Attribute("LastName") != null ? item.Attribute("FirstName").Value + "/" + item.Attribute("LastName").Value : string.Empty,
+                            PassengerName = item.Attribute("FirstName") != null && item.Attribute("LastName") != null ? item.Attribute("LastName").Value + "/" + item.Attribute("FirstName").Value : string.Empty,
                             FirstSegmentDate = item.Attribute("FirstSegmentDate") != null ?
                                                      new DateTime(int.Parse(item.Attribute("FirstSegmentDate").Value.Substring(0x00, 0x04)), int.Parse(item.Attribute("FirstSegmentDate").Value.Substring(0x04, 0x02)), int.Parse(item.Attribute("FirstSegmentDate").Value.Substring(0x06, 0x02))) :
                                                      DateTime.MinValue,
