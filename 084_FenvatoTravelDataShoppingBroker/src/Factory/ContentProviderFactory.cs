@@ -136,8 +136,9 @@ namespace Fenvato.TravelData.ShoppingBroker.Factory
                     DateTime endTime = DateTime.Now;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Fenvato.Smartpoint.Helpers.Tracing.LogError(ex, "ContentProviderFactory.Shop");
             }
 
             return transactions;
