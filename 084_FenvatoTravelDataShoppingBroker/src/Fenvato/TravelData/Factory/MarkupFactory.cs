@@ -383,18 +383,18 @@ namespace Fenvato.TravelData.Factory
             }
             catch (Exception ex)
             {
-                // Every failure except one whose message starts with "ENDVAL 01" is swallowed, so
-                // the caller sees null, the same as an empty result, and cannot tell a service
-                // error from no markup.
+                // Every failure is passed on to the caller, so a service error is not confused
+                // with having no markup.
                 if (ex.Message.StartsWith("ENDVAL 01"))
                 {
                     // Rethrowing with "throw ex" resets the exception's stack trace to this line,
                     // so the original failure point inside the proxy call is lost.
                     throw ex;
                 }
+                throw;
             }
 
-            // When the "ENDVAL 01" exception escapes, this Stop is skipped and the stopwatch keeps
+            // When an exception escapes, this Stop is skipped and the stopwatch keeps
             // running into the next call.
             watch.Stop();
             return RetrievedResponse;
