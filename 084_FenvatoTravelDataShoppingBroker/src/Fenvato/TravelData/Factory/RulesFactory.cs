@@ -409,7 +409,7 @@ namespace Fenvato.TravelData.Factory
                 RulesService.getRuleResponse response = null;
                 // A SecurityNegotiationException triggers exactly one retry with the same request
                 // on the same proxy; a second failure falls through to the outer handlers and is
-                // swallowed unless its message starts with "ENDVAL 01".
+                // rethrown there as a communication error.
                 try
                 {
                     response = proxy.getRule(req);
@@ -432,7 +432,7 @@ namespace Fenvato.TravelData.Factory
             }
             catch (Exception ex)
             {
-                if (ex.Message.StartsWith("ENDVAL 01"))
+                if (ex.Message.StartsWith("ENDVAL 01") || ex is TimeoutException || ex is CommunicationException)
                 {
                     // Rethrowing with "throw ex" discards the original stack trace.
                     throw ex;
