@@ -29,10 +29,9 @@ namespace Fenvato.TravelData.ShoppingBroker.Models
 
         public int GetHashCode(IataStationModel obj)
         {
-            return obj.CodeTypeForAutocomplete.GetHashCode() ^
-                (obj.RailLocationCode != null ? obj.RailLocationCode.GetHashCode() : 0) ^
-                (obj.RelatedIATACode != null ? obj.RelatedIATACode.GetHashCode() : 0) ^
-                (obj.SupplierStationCode != null ? obj.SupplierStationCode.GetHashCode() : 0);
+            // Equals may match stations on any one of several codes, or on none at all,
+            // so no field can safely feed the hash; every station shares one bucket.
+            return 0;
         }
     }
 
