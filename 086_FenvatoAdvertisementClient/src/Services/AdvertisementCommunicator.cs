@@ -35,9 +35,9 @@ namespace Fenvato.AdvertisementClient.Services
         {
             this.loggingService.LogInfo("Request *Attached", request);
 
-            // Disposing the proxy here runs as soon as the call has started, not after it
-            // completes. The cancellation token is not used by either request method.
-            using (var proxy = this.GetClient())
+            // The proxy is closed once the call completes, not as soon as it has started.
+            // The cancellation token is not used by either request method.
+            var proxy = this.GetClient();
             {
                 // The authorization header is attached only while the operation context scope is
                 // active, so the begin call has to be made inside it.
@@ -67,13 +67,16 @@ namespace Fenvato.AdvertisementClient.Services
                                         // reassigned request.
                                         errorCode = proxy.EndAdService(asyncResult, out errorResponse, out request, out adsResponse, out trackingId);
                                         tcs.TrySetResult(new AdvertisementServiceResponseWrapper(adsResponse, errorCode, errorResponse, trackingId));
+                                        proxy.Close();
                                     }
                                     catch (OperationCanceledException)
                                     {
+                                        proxy.Abort();
                                         tcs.TrySetCanceled();
                                     }
                                     catch (Exception e)
                                     {
+                                        proxy.Abort();
                                         tcs.TrySetException(e);
                                     }
                                 },
@@ -81,11 +84,14 @@ namespace Fenvato.AdvertisementClient.Services
 
                             return tcs.Task;
                         }
-                        catch (Exception)
+                        catch (Exception e)
                         {
-                            // If the begin call throws synchronously, the caller receives a null
-                            // task instead of a faulted one.
-                            return null;
+                            // If the begin call throws synchronously, the caller receives a
+                            // faulted task.
+                            proxy.Abort();
+                            var failed = new TaskCompletionSource<AdvertisementServiceResponseWrapper>();
+                            failed.SetException(e);
+                            return failed.Task;
                         }
                     },
                     proxy.InnerChannel);
