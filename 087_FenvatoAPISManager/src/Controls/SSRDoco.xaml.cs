@@ -35,15 +35,18 @@ namespace Fenvato.APISManager.Controls
             set { passengerType = value; }
         }
         /// <summary>
-        /// Forces the visible grid to match DocoType first, so the height returned belongs to the
-        /// section actually shown. Redress reads only its first row because that grid has a single
-        /// row.
+        /// While the checkbox is ticked, forces the visible grid to match DocoType first, so the
+        /// height returned belongs to the section actually shown. Redress reads only its first row
+        /// because that grid has a single row.
         /// </summary>
         public double DocoTypeHeight
         {
             get
             {
-                AdjustScreen();
+                if (SSRDOCOCheck.IsChecked == true)
+                {
+                    AdjustScreen();
+                }
                 if (DocoType.ToUpper().Equals("REDRESS"))
                 {
                     return DocoContentRedressGrid.RowDefinitions[0].ActualHeight;
