@@ -31,7 +31,7 @@ namespace Fenvato.APISManager
     {
       // An empty ApisSettingsPath falls back to ApisXML\ApisSettings.xml beside the executing
       // assembly.
-      string codesFilePath = System.Configuration.ConfigurationSettings.AppSettings["ApisSettingsPath"].ToString();
+      string codesFilePath = System.Configuration.ConfigurationSettings.AppSettings["ApisSettingsPath"] ?? string.Empty;
       if (codesFilePath.Equals(string.Empty))
       {
         string executablePath = Assembly.GetExecutingAssembly().Location;
@@ -57,7 +57,7 @@ namespace Fenvato.APISManager
     {
       // This uses the same path rule as CacheThreeLetterCodes, so both read the same settings
       // file.
-      string codesFilePath = System.Configuration.ConfigurationSettings.AppSettings["ApisSettingsPath"].ToString();
+      string codesFilePath = System.Configuration.ConfigurationSettings.AppSettings["ApisSettingsPath"] ?? string.Empty;
       if (codesFilePath.Equals(string.Empty))
       {
         string executablePath = Assembly.GetExecutingAssembly().Location;
@@ -118,9 +118,9 @@ namespace Fenvato.APISManager
       {
         string sectionName = sectionRow["name"].ToString();
         string sectionMapping = sectionRow["mapping"].ToString();
-        // Hashtable.Add throws on a repeated section name, either within one file or when
-        // CacheMappings runs a second time.
-        mappings.Add(sectionName, sectionMapping);
+        // A repeated section name, either within one file or when CacheMappings runs a second
+        // time, replaces the earlier mapping.
+        mappings[sectionName] = sectionMapping;
       }
     }
     #endregion
