@@ -95,7 +95,7 @@ namespace Fenvato.APISManager
                 FieldValue = FieldValue.ToUpper();
                 //regex that makes sure the only the above formats will succeed
                 string pattern =
-                    @"[0-9][0-9](JAN|FEB|MAR|APR|MAY|JUN|JUL|AUG|SEP|OCT|NOV|DEC)[0-9][0-9]";
+                    @"^[0-9][0-9](JAN|FEB|MAR|APR|MAY|JUN|JUL|AUG|SEP|OCT|NOV|DEC)[0-9][0-9]$";
                 //test for match
                 Regex dateCheck = new Regex(pattern, RegexOptions.IgnorePatternWhitespace);
                 if (!dateCheck.IsMatch(FieldValue))
@@ -105,12 +105,11 @@ namespace Fenvato.APISManager
                 else
                 {
                     int s = 0;
-                    // Reads the first two characters, which may lie outside the regex match when
-                    // the match does not start at the beginning.
+                    // Reads the first two characters, which hold the day.
                     if (IsNumeric(FieldValue.Substring(0, 2)))
                     {
                         s = Convert.ToInt32(FieldValue.Substring(0, 2));
-                        if (s > 31)
+                        if (s > 31 || s < 1)
                         {
                             return false;
                         }
@@ -228,9 +227,9 @@ namespace Fenvato.APISManager
                             value = ((TextBox)element).Text;
                             break;
                         case "System.Windows.Controls.ComboBox":
-                            // A combo with no selection makes SelectedValue null here, and
-                            // ToString throws.
-                            value = ((ComboBox)element).SelectedValue.ToString();
+                            // A combo with no selection makes SelectedValue null here, which
+                            // gives an empty value.
+                            value = Convert.ToString(((ComboBox)element).SelectedValue);
                             break;
                     }
                     // An empty optional field also removes the "/" in front of it. For example
@@ -478,9 +477,9 @@ namespace Fenvato.APISManager
                         string wl = htmlStr.Substring(pos + 17, htmlStr.IndexOf("GetItin.aspx?rloc=", pos) - pos - 17);
                         if (wl != string.Empty)
                         {
-                            // Because wl already ends with '/', this pattern ends in "//". It
-                            // therefore matches only text that has a double slash.
-                            htmlStr = htmlStr.Replace("www.viewtrip.com/" + wl + "/", "www.viewtrip.com/");
+                            // wl already ends with '/', so the pattern is the host followed by
+                            // wl.
+                            htmlStr = htmlStr.Replace("www.viewtrip.com/" + wl, "www.viewtrip.com/");
                         }
                     }
                 }
