@@ -76,15 +76,16 @@ namespace Fenvato.BackendService
 			{
 				try
 				{
-					// The document is created before parsing. If LoadXml throws, the catch leaves
-					// this non-null but empty or partial document in place, and that is what gets
-					// returned.
+					// The document is created before parsing. If LoadXml throws, the catch clears
+					// this empty or partial document, so null is returned and the caller falls
+					// back to cache.
 					xmlDocument = new System.Xml.XmlDocument();
 					xmlDocument.LoadXml(response.Content);
 					loggingService.LogInfo("Resposne content *Attached", response.Content);
 				}
 				catch (Exception e)
 				{
+					xmlDocument = null;
 					loggingService.LogError(e);
 				}
 			}
