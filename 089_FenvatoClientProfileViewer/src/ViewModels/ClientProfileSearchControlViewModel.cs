@@ -353,13 +353,14 @@ namespace Fenvato.ClientProfileViewer.ViewModels
                     if (treeview != null && treeview.ItemContainerGenerator != null)
                     {
                        
-                        // The container lookup returns null for an item whose container has not
-                        // been generated yet. The cast then throws a NullReferenceException when
-                        // the handler is attached. This loop relies on containers existing as soon
-                        // as BusinessCollection is assigned.
+                        // The layout is updated first so containers for the new items are
+                        // generated. An item whose container is still missing is skipped.
+                        treeview.UpdateLayout();
                         foreach (object curItem in BusinessCollection)
                         {
-                            ((TreeViewItem)treeview.ItemContainerGenerator.ContainerFromItem(curItem)).Expanded += new RoutedEventHandler(ClientProfileSearchControlViewModel_Expanded);
+                            TreeViewItem curContainer = treeview.ItemContainerGenerator.ContainerFromItem(curItem) as TreeViewItem;
+                            if (curContainer != null)
+                                curContainer.Expanded += new RoutedEventHandler(ClientProfileSearchControlViewModel_Expanded);
                         }
 
                        
@@ -368,8 +369,12 @@ namespace Fenvato.ClientProfileViewer.ViewModels
                         // enumerate the result again.
                         if (BusinessCollection.Count() == 1)
                         {
-                            ((TreeViewItem)treeview.ItemContainerGenerator.ContainerFromItem(BusinessCollection.First())).IsSelected = true;
-                            ((TreeViewItem)treeview.ItemContainerGenerator.ContainerFromItem(BusinessCollection.First())).ExpandSubtree();
+                            TreeViewItem singleContainer = treeview.ItemContainerGenerator.ContainerFromItem(BusinessCollection.First()) as TreeViewItem;
+                            if (singleContainer != null)
+                            {
+                                singleContainer.IsSelected = true;
+                                singleContainer.ExpandSubtree();
+                            }
 
 
                         }
@@ -396,9 +401,12 @@ namespace Fenvato.ClientProfileViewer.ViewModels
                         // The collection is replaced, so handlers are attached again to the
                         // containers of the new items. Items are cast to Company below, so the
                         // search must return only Company instances, or the cast throws.
+                        TreeViewInstance.UpdateLayout();
                         foreach (object curItem in BusinessCollection)
                         {
-                            ((TreeViewItem)TreeViewInstance.ItemContainerGenerator.ContainerFromItem(curItem)).Expanded += new RoutedEventHandler(ClientProfileSearchControlViewModel_Expanded);
+                            TreeViewItem curContainer = TreeViewInstance.ItemContainerGenerator.ContainerFromItem(curItem) as TreeViewItem;
+                            if (curContainer != null)
+                                curContainer.Expanded += new RoutedEventHandler(ClientProfileSearchControlViewModel_Expanded);
                         }
 
                         foreach (object curItem in BusinessCollection)
@@ -406,8 +414,12 @@ namespace Fenvato.ClientProfileViewer.ViewModels
                             string name = ((Company)curItem).Name;
                             if (SelectedTreeItem != null && ((selectedValue is Company) && name.Equals(((Company)selectedValue).Name)))
                             {
-                                ((TreeViewItem)TreeViewInstance.ItemContainerGenerator.ContainerFromItem(curItem)).IsSelected = true;
-                                ((TreeViewItem)TreeViewInstance.ItemContainerGenerator.ContainerFromItem(curItem)).ExpandSubtree();
+                                TreeViewItem selContainer = TreeViewInstance.ItemContainerGenerator.ContainerFromItem(curItem) as TreeViewItem;
+                                if (selContainer != null)
+                                {
+                                    selContainer.IsSelected = true;
+                                    selContainer.ExpandSubtree();
+                                }
                             }
 
 
@@ -529,13 +541,11 @@ namespace Fenvato.ClientProfileViewer.ViewModels
             get { return canDisableGDS; }
             set
             {
-                // The stored flag is the inverse of the value assigned, so the getter never
-                // returns what was set. Setting true stores false and forces the disable flag to
-                // true. That write goes to the field directly, so no change notification is raised
-                // for DisableGDS or IsDisabledGDS.
-                canDisableGDS = !value;
+                // The value is stored as assigned. Setting false forces the disable flag to
+                // true through DisableGDS, so DisableGDS and IsDisabledGDS notify bindings.
+                canDisableGDS = value;
                 if (!canDisableGDS)
-                    disableGDS = true;
+                    DisableGDS = true;
                 OnPropertyChanged("CanDisableGDS");
             }
         }
