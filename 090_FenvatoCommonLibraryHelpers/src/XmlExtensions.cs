@@ -14,9 +14,8 @@ namespace Fenvato.CommonLibrary.Helpers
       // and returns null.
       if (parentNode.OwnerDocument != null)
       {
-        // A node that already matches nodeName from the document root is reused and moved under
-        // parentNode rather than created anew; AppendChild detaches it from its previous parent.
-        newNode = parentNode.OwnerDocument.SelectSingleNode(nodeName) ?? parentNode.OwnerDocument.CreateElement(nodeName);
+        // A new element named nodeName is always created and appended under parentNode.
+        newNode = parentNode.OwnerDocument.CreateElement(nodeName);
         if (nodeValue != null)
           newNode.InnerText = nodeValue;
         parentNode.AppendChild(newNode);
