@@ -305,14 +305,14 @@ namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Extensions
                 }
                 else
                 {
-                    // Only positive coordinates are copied here, so a negative latitude or
-                    // longitude written by IataLocationXelement is not restored on this path.
-                    if (!string.IsNullOrEmpty(xIataLocation.Attribute("Latitude")?.Value) && double.TryParse(xIataLocation.Attribute("Latitude").Value, NumberStyles.Number, CultureInfo.InvariantCulture, out double temporaryDouble) && temporaryDouble > 0.0)
+                    // Coordinates are copied only when present, parsable and not zero, so the
+                    // constructor defaults stay otherwise.
+                    if (!string.IsNullOrEmpty(xIataLocation.Attribute("Latitude")?.Value) && double.TryParse(xIataLocation.Attribute("Latitude").Value, NumberStyles.Number, CultureInfo.InvariantCulture, out double temporaryDouble) && temporaryDouble != 0.0)
                     {
                         iataLocation.Latitude = temporaryDouble;
                     }
 
-                    if (!string.IsNullOrEmpty(xIataLocation.Attribute("Longitude")?.Value) && double.TryParse(xIataLocation.Attribute("Longitude").Value, NumberStyles.Number, CultureInfo.InvariantCulture, out temporaryDouble) && temporaryDouble > 0.0)
+                    if (!string.IsNullOrEmpty(xIataLocation.Attribute("Longitude")?.Value) && double.TryParse(xIataLocation.Attribute("Longitude").Value, NumberStyles.Number, CultureInfo.InvariantCulture, out temporaryDouble) && temporaryDouble != 0.0)
                     {
                         iataLocation.Longitude = temporaryDouble;
                     }
