@@ -447,7 +447,7 @@ namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response
                 foreach (var fareComponent in fares.SelectMany(f => f.FareComponents).Where(fc => fc.FareInfo?.BaggageAllowance?.NumberOfPieces.HasValue == true))
                 {
                     // Avoid duplicate fareKey
-                    if (!baggageAllowances.Any(x => x.ExtensionPoint?.Any.XmlExtensionPointXElement("FareKey").Value == fareComponent.FareInfo?.Key))
+                    if (!baggageAllowances.Any(x => x.ExtensionPoint?.Any.XmlExtensionPointXElement("FareInfoKey").Value == fareComponent.FareInfo?.Key))
                     {
                         var extensionBaggageAllowance = new XElement("Any");
                         extensionBaggageAllowance.Add(new XElement("FareInfoKey", fareComponent.FareInfo?.Key));
