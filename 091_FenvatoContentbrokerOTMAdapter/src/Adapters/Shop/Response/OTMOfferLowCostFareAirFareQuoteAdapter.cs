@@ -320,7 +320,7 @@ namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response
 								decimal.TryParse(amount.Attribute("Value")?.Value, NumberStyles.Number, CultureInfo.InvariantCulture,
 									out var amountValue);
 
-								var feeInfo = new FeeInfo(new Amount(amount.Attribute("Currencycode")?.Value, amountValue),
+								var feeInfo = new FeeInfo(new Amount(amount.Attribute("CurrencyCode")?.Value, amountValue),
 									feeinfoNode.Attribute("CurrencyCode")?.Value , feeinfoNode.Attribute("Key")?.Value);
 
 								fare.FeeInfos.Add(feeInfo);
@@ -526,7 +526,7 @@ namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response
 		/// </summary>
 		private static ExtraDataContainer XElementExtraDataContainer(System.Xml.Linq.XElement xExtraDataContainer)
 		{
-			bool.TryParse(xExtraDataContainer.Attribute("RuleDescription")?.Value, out var dateOfBirthMandatoryForAllPassengers);
+			bool.TryParse(xExtraDataContainer.Attribute("DateOfBirthMandatoryForAllPassengers")?.Value, out var dateOfBirthMandatoryForAllPassengers);
 
 			Enum.TryParse(xExtraDataContainer.Attribute("Origin")?.Value, out DataOrigin origin);
 
