@@ -138,7 +138,7 @@ namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response
                     // routings, so a segment can point at one that comes later in the same list or
                     // at one in an earlier list. A connection to a later list is not found and
                     // leaves the link null.
-                    foreach (var OTMsegment in OTMReferenceList_Segment.Items.OfType<Segment>())
+                    foreach (var OTMsegment in OTMReferenceList_Segment.Items?.OfType<Segment>() ?? Enumerable.Empty<Segment>())
                     {
                         var refSegment = new Segment_ID { id = OTMsegment.id };
                         // With refSegment true the lookup hands back the stored instance, not a
