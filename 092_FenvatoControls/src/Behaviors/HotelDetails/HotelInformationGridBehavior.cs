@@ -58,6 +58,7 @@ namespace Fenvato.Controls.Behaviors.HotelDetails
         protected override void OnDetaching()
         {
             AssociatedObject.SizeChanged -= SizeChanged;
+            AssociatedObject.IsVisibleChanged -= VisibilityChanged;
             base.OnDetaching();
         }
 
