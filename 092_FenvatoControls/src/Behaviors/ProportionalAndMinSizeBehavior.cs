@@ -72,6 +72,7 @@ namespace Fenvato.Controls.Behaviors
                 AssociatedObject.SizeChanged -= GridSizeChanged;
                 AssociatedObject.Loaded -= GridLoaded;
                 AssociatedObject.Unloaded -= GridUnloaded;
+                GridUnloaded(AssociatedObject, null);
             }
 
             base.OnDetaching();
