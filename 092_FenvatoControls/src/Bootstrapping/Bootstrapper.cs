@@ -154,7 +154,7 @@ namespace Fenvato.Controls.Bootstrapping
 
             if (result == null)
             {
-                object instance = this.GetInstance(service, null);
+                object instance = ((IServiceProvider)this.container).GetService(service);
                 if (instance != null)
                 {
                     result = new[] { instance };
