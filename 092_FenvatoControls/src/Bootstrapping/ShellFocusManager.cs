@@ -237,7 +237,7 @@ namespace Fenvato.Controls.Bootstrapping
                 return;
             }
 
-            var focusedElement = (FrameworkElement)Keyboard.FocusedElement;
+            var focusedElement = Keyboard.FocusedElement as FrameworkElement;
             if (focusedElement?.TryFindParent<NonTopmostPopup>() != null)
             {
                 return;
