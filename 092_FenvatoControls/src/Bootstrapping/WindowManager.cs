@@ -221,6 +221,10 @@ namespace Fenvato.Controls.Bootstrapping
                     window.Show();
                     WindowManager.BringWindowToFront(window);
                 }
+                else
+                {
+                    new System.Windows.Interop.WindowInteropHelper(window).EnsureHandle();
+                }
 
                 window.Closing += shellClosingEventHandler;
                 window.Closing += DefineCloseHandler(shellViewModel, weakReferenceKey, window, shellViewModelEventsSubscribed, minimizeWindow, stateChanged);
@@ -547,10 +551,10 @@ namespace Fenvato.Controls.Bootstrapping
                 // weak references is not working without it at all for situation when window has no dispose
                 windows.Remove(weakReferenceKey);
 
-                if (currentPluginWindow != null)
+                if (window != null)
                 {
                     // Detaching the content releases the view tree from the closing window.
-                    currentPluginWindow.Content = null;
+                    window.Content = null;
                 }
                 
                 AnalyticHelper.Track();
