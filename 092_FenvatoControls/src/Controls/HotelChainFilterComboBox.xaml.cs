@@ -517,6 +517,7 @@ namespace Fenvato.Controls.Controls
 			// While this flag is set, OnBrandAndChainSelectionChanged still syncs SelectedItems
 			// but does not raise SelectedItemsChanged, so re-marking nodes from SelectedItems does
 			// not report a change back to listeners.
+			var wasSkipChainSelectionChanged = _isSkipChainSelectionChanged;
 			_isSkipChainSelectionChanged = true;
 
 			var allChains = GetAllChains();
@@ -536,7 +537,7 @@ namespace Fenvato.Controls.Controls
 				chain.IsHighlighted = DoesChainBelongToNode(chain, mostSuitableNode!);
 			}
 
-			_isSkipChainSelectionChanged = false;
+			_isSkipChainSelectionChanged = wasSkipChainSelectionChanged;
 		}
 
 		/// <summary>
