@@ -223,7 +223,20 @@ namespace Fenvato.Controls.Controls
 
                 MapCtrl.SetView(defaultResetRect);
                 MapCtrl.Center = new MapModels.Location(0, 0);
+
+                var scale = MapCtrl.FindVisualChild<MapModels.Overlays.Scale>();
+                if (scale != null)
+                {
+                    scale.DistanceUnit = UseKilometers ?
+                        MapModels.Overlays.DistanceUnit.KilometersMeters :
+                        MapModels.Overlays.DistanceUnit.MilesFeet;
+                }
             };
+
+            MapCtrl.AddHandler(
+                PreviewMouseRightButtonDownEvent,
+                new MouseButtonEventHandler((sender, args) => lastRightClickedPushpin = null),
+                true);
 
             MapCtrl.ViewChangeOnFrame += (sender, e) => UpdateZoomButtons();
         }
@@ -266,9 +279,13 @@ namespace Fenvato.Controls.Controls
             }
 
             var useKilometers = (bool)e.NewValue;
-            // Assumes the map template contains a Scale overlay. The lookup result is used without
-            // a null check.
+            // Assumes the map template contains a Scale overlay. Before the template is applied,
+            // the unit is applied once the map loads.
             var scale = map.MapCtrl.FindVisualChild<MapModels.Overlays.Scale>();
+            if (scale == null)
+            {
+                return;
+            }
             scale.DistanceUnit = useKilometers ?
                 MapModels.Overlays.DistanceUnit.KilometersMeters : 
                 MapModels.Overlays.DistanceUnit.MilesFeet;
@@ -372,7 +389,10 @@ namespace Fenvato.Controls.Controls
             var view = GetViewWithoutCenter(pushpinList);
             
             // Stores this view as the original, so reset returns to the full route.
-            map.MapCtrl.SetView(view, map.mapMargin, 0);
+            if (view != null)
+            {
+                map.MapCtrl.SetView(view, map.mapMargin, 0);
+            }
             
             map.SetOriginalView();
         }
@@ -433,9 +453,16 @@ namespace Fenvato.Controls.Controls
                 ((INotifyCollectionChanged)e.OldValue).CollectionChanged -= mapControl.HotelsCollectionChanged;
             }
 
+            mapControl.HotelsCollectionChanged(mapControl, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+
             if (e.NewValue != null)
             {
                 ((INotifyCollectionChanged) e.NewValue).CollectionChanged += mapControl.HotelsCollectionChanged;
+                mapControl.HotelsCollectionChanged(
+                    e.NewValue,
+                    new NotifyCollectionChangedEventArgs(
+                        NotifyCollectionChangedAction.Add,
+                        ((ObservableCollection<HotelInfoDisplayModel>)e.NewValue).ToList()));
             }
         }
 
@@ -495,6 +522,11 @@ namespace Fenvato.Controls.Controls
             var view = useCtrlCenter
                 ? GetViewWithCenter(originalPushpins, CenterPushpin.Location)
                 : GetViewWithoutCenter(originalPushpins);
+
+            if (view == null)
+            {
+                return;
+            }
 
             preventViewFrameHandling = true;
 
@@ -563,9 +595,12 @@ namespace Fenvato.Controls.Controls
 
         private static List<MapModels.Location> GetViewWithoutCenter(List<MapModels.Location> coordinates)
         {
-            // Drops null and NaN points as well as any point with latitude or longitude exactly 0.
-            // If nothing remains, the Min call throws on the empty sequence.
-            var locations = coordinates.Where(c => c != null && !double.IsNaN(c.Latitude) && c.Latitude != 0 && !double.IsNaN(c.Longitude) && c.Longitude != 0).ToList();
+            // Drops null and NaN points. If nothing remains, null is returned.
+            var locations = coordinates.Where(c => c != null && !double.IsNaN(c.Latitude) && !double.IsNaN(c.Longitude)).ToList();
+            if (!locations.Any())
+            {
+                return null;
+            }
 
             var SouthWest = new MapModels.Location(
                 locations.Min(i => i.Latitude),
@@ -737,7 +772,10 @@ namespace Fenvato.Controls.Controls
                     {
                         var view = GetViewWithoutCenter(pushpinList);
 
-                        MapCtrl.SetView(view, mapMargin, 0);
+                        if (view != null)
+                        {
+                            MapCtrl.SetView(view, mapMargin, 0);
+                        }
                     }
                     else
                     {
