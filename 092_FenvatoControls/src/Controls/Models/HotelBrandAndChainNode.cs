@@ -68,7 +68,7 @@ namespace Fenvato.Controls.Controls.Models
 
                 isSelected = value;
                 NotifyOfPropertyChange(() => IsSelected);
-                NotifyOfPropertyChange(() => IsSelected);
+                NotifyOfPropertyChange(() => IsAllChainsSelected);
 
                 // Set while reacting to a chain change. The new brand state is then stored without
                 // overwriting the chains or raising SelectionChanged again, which avoids
