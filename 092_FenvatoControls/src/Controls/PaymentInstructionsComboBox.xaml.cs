@@ -92,7 +92,7 @@ namespace Fenvato.Controls.Controls
                 var item = (PaymentInstruction)paymentInstruction;
                 // Adds only while under SelectMax; with the default of 0 nothing is ever added,
                 // though the box stays checked until UpdateSelection resets IsSelected.
-                if (SelectedValues.Count < SelectMax)
+                if (SelectedValues != null && SelectedValues.Count < SelectMax)
                 {
                     SelectedValues.Add(item);
                 }
@@ -105,7 +105,7 @@ namespace Fenvato.Controls.Controls
         private void OnItemUnselected(object sender, RoutedEventArgs e)
         {
             var paymentInstruction = (sender as CheckBox)?.DataContext is MultiSelectComboBoxItem ? ((MultiSelectComboBoxItem)(sender as CheckBox)?.DataContext)?.Value : null;
-            if (paymentInstruction != null && paymentInstruction is PaymentInstruction && SelectedValues.Contains((PaymentInstruction)paymentInstruction))
+            if (paymentInstruction != null && paymentInstruction is PaymentInstruction && SelectedValues?.Contains((PaymentInstruction)paymentInstruction) == true)
             {
                 SelectedValues.Remove((PaymentInstruction)paymentInstruction);
             }
@@ -114,8 +114,8 @@ namespace Fenvato.Controls.Controls
         }
 
         /// <summary>
-        /// Syncs each item's IsSelected from SelectedValues, then rebuilds the text; SelectedValues
-        /// must not be null here.
+        /// Syncs each item's IsSelected from SelectedValues, then rebuilds the text; a null
+        /// SelectedValues leaves every item unselected.
         /// </summary>
         private void UpdateSelection()
         {
@@ -124,7 +124,7 @@ namespace Fenvato.Controls.Controls
                 var jungle = item as MultiSelectComboBoxItem;
                 if (jungle?.Value is PaymentInstruction)
                 {
-                    jungle.IsSelected = SelectedValues.Contains((PaymentInstruction)jungle.Value);
+                    jungle.IsSelected = SelectedValues?.Contains((PaymentInstruction)jungle.Value) == true;
                 }
             }
 
