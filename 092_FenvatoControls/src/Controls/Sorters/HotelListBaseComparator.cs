@@ -53,7 +53,7 @@ namespace Fenvato.Controls.Controls.Sorters
 
             if (xx.HasLoadingRates != yy.HasLoadingRates)
             {
-                return xx.HasLoadingRates || !xx.HasLoadedRates ? 1 : -1;
+                return xx.HasLoadingRates ? 1 : -1;
             }
 
             return 0;
@@ -405,12 +405,12 @@ namespace Fenvato.Controls.Controls.Sorters
                 yy?.ConsortiumRate,
                 yy?.FenvatoExclusiveRate);
 
-            if (minXx?.Value == null && minYy?.Value > 0)
+            if (minXx?.Value == null && minYy?.Value != null)
             {
                 return 1;
             }
 
-            if (minXx?.Value > 0 && minYy?.Value == null)
+            if (minXx?.Value != null && minYy?.Value == null)
             {
                 return -1;
             }
