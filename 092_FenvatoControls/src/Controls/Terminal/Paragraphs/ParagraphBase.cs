@@ -111,8 +111,8 @@ namespace Fenvato.Controls.Controls.Terminal.Paragraphs
             if (stepDown > 0)
             {
                 // The first and last padded lines are written separately, so full-width lines
-                // number stepDown minus 2, never below zero.
-                var stepCount = stepDown >= 2 ? stepDown - 2 : 0;
+                // number stepDown minus 1, never below zero.
+                var stepCount = stepDown >= 1 ? stepDown - 1 : 0;
 
                 // Fills the rest of the current line; e.g. width 600, end at X 100, space 8 gives
                 // 62 spaces.
@@ -238,7 +238,9 @@ namespace Fenvato.Controls.Controls.Terminal.Paragraphs
                 return;
             }
 
-            var inLines = ((Paragraph)XamlReader.Parse(backup)).Inlines.ToArray();
+            var parsedParagraph = (Paragraph)XamlReader.Parse(backup);
+            var inLines = parsedParagraph.Inlines.ToArray();
+            parsedParagraph.Inlines.Clear();
 
             this.Inlines.Clear();
             this.Inlines.AddRange(inLines);
