@@ -463,7 +463,10 @@ namespace Fenvato.Controls.Controls.Terminal
             this.spaceWidth = this.GetSpaceWidth();
             // Space width and line height must be known before any padding is computed.
             UpdateVisibleLines();
-            InsertNewPrompt();
+            if (this.IsPromptInsertedAtLaunch)
+            {
+                InsertNewPrompt();
+            }
             // The log is cleared after the first prompt is added.
             this.doc.CommandLog.Clear();
         }
