@@ -63,7 +63,7 @@ namespace Fenvato.Controls.Controls.Terminal
         {
             // True only just after the paragraph's opening tag, when one step back reaches
             // ContentStart.
-            var isContext = position.GetPointerContext(LogicalDirection.Forward) == TextPointerContext.ElementStart;
+            var isContext = position.GetPointerContext(LogicalDirection.Backward) == TextPointerContext.ElementStart;
             var paragraphContextStartPosition = position.Paragraph?.ContentStart;
             var isPositionBefore = paragraphContextStartPosition != null &&
                                   position.GetPositionAtOffset(-1)?.CompareTo(paragraphContextStartPosition) == 0;
