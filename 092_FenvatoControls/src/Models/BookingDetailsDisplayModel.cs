@@ -28,7 +28,7 @@ namespace Fenvato.Controls.Models
         /// Letters, digits and whitespace only, 1 to 10 characters long.
         /// </summary>
         private static readonly Regex ConfermaDeploymentIdRegex = new Regex(@"^[a-zA-Z0-9\s]{1,10}$", RegexOptions.Compiled | RegexOptions.CultureInvariant);
-        private static readonly Regex EmailRegex = new Regex("\\b[A-Z0-9._%-]+@[A-Z0-9.-]+\\.[A-Z]{2,4}\\b", RegexOptions.Compiled | RegexOptions.CultureInvariant);
+        private static readonly Regex EmailRegex = new Regex("\\b[A-Z0-9._%-]+@[A-Z0-9.-]+\\.[A-Z]{2,4}\\b", RegexOptions.Compiled | RegexOptions.CultureInvariant | RegexOptions.IgnoreCase);
         /// <summary>
         /// Digits, hyphens, slashes and spaces only, with at least one character.
         /// </summary>
