@@ -77,7 +77,7 @@ namespace Fenvato.Controls.Models.Terminal.Commands1P
 
                 parameters = value;
                 // Every change of parameters re-parses the rate line number; a value that no
-                // longer matches keeps the old number.
+                // longer matches clears it.
                 InitializeCommand();
                 OnPropertyChanged(nameof(Parameters));
                 OnPropertyChanged(nameof(CommandText));
@@ -157,16 +157,18 @@ namespace Fenvato.Controls.Models.Terminal.Commands1P
         {
             // Only valid text is parsed, so int.Parse sees digits the pattern has matched; a
             // number longer than int can hold would still throw.
+            int? number = null;
             if (this.IsValid)
             {
                 var match = this.Pattern.Match(this.CommandText);
                 // Group 1 is the optional digits after "H0"; for "H02" RateLineNumber becomes 2,
-                // and plain "H0" leaves it unchanged.
+                // and plain "H0" clears it.
                 if (match.Groups[1].Success)
                 {
-                    this.RateLineNumber = int.Parse(match.Groups[1].Value);
+                    number = int.Parse(match.Groups[1].Value);
                 }
             }
+            this.RateLineNumber = number;
         }
 
         private bool CheckIsValid()
