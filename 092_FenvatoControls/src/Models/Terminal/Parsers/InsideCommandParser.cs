@@ -285,7 +285,7 @@ namespace Fenvato.Controls.Models.Terminal.Parsers
 
             if (frequentGuestMatch.Success)
             {
-                bookingInfo.FrequentGuestNumber = frequentGuestMatch.Groups[1].Value;
+                bookingInfo.FrequentGuestNumber = frequentGuestMatch.Groups[2].Value;
             }
 
 
