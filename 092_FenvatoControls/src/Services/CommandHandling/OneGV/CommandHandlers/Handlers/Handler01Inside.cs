@@ -129,11 +129,17 @@ namespace Fenvato.Controls.Services.CommandHandling.OneGV.CommandHandlers.Handle
             bookingInfo.RoomsAmount = command.RoomsNumber;
             bookingInfo.HotelIdentifier = new HotelIdentifier(hotelChain, hotelId);
 
-            // Dates must be set before the currency lookup below, which indexes LoadedHotels
-            // directly and throws if the hotel is not loaded.
+            // Dates must be set before the currency lookup below, which reports the hotel as not
+            // selected if it is not loaded.
             BookingInfoSetDates(bookingInfo);
 
-            var currency = searchService.LoadedHotels[bookingInfo.HotelIdentifier].Currency;
+            HotelInfo loadedHotelInfo = null;
+            if (searchService.LoadedHotels?.TryGetValue(bookingInfo.HotelIdentifier, out loadedHotelInfo) != true || loadedHotelInfo == null)
+            {
+                return new CommandResult(CommandResponse.HotelIsNotSelected);
+            }
+
+            var currency = loadedHotelInfo.Currency;
             var bookingRates = GetBookingRates(boookedRate, currency);
 
             var result = await bookingService.BookProperty(bookingInfo, bookingRates);
