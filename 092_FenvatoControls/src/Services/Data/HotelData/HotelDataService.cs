@@ -109,7 +109,7 @@ namespace Fenvato.Controls.Services.Data.HotelData
         /// True when every available hotel has finished loading rates. An empty list also counts as
         /// true.
         /// </summary>
-        public bool CanReorderHotels => currentHotels.All(hotel => !hotel.IsAvailable || (hotel.HasLoadingRates && hotel.HasLoadedRates));
+        public bool CanReorderHotels => currentHotels.All(hotel => !hotel.IsAvailable || (!hotel.HasLoadingRates || hotel.HasLoadedRates));
         public IHotelIdentifier SelectedHotelIdentifier { get; set; }
         public DateTime? CheckoutDate => CurrentSearchParameters?.CheckoutDate;
         public DateTime? CheckinDate => CurrentSearchParameters?.CheckinDate;
@@ -799,8 +799,9 @@ namespace Fenvato.Controls.Services.Data.HotelData
                 loggingService.LogError(signedOffException);
                 Tracker.TrackError(signedOffException, nameof(HotelDataService));
                 eventAggregator.PublishOnUIThread(new TerminalErrorMessageEvent(signedOffException.Message));
-                // After a sign-off the lists are not cleared here, and previousSearchResult is
-                // appended to whatever is still loaded. If it holds hotels, they are added again.
+                // After a sign-off the lists are cleared and previousSearchResult is loaded again,
+                // so the last good result is shown once.
+                ClearHotels();
                 ProcessHotelsSearchResult(previousSearchResult);
                 return new GetHotelsResult(false, false);
             }
