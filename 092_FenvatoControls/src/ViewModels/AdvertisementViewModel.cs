@@ -340,10 +340,11 @@ namespace Fenvato.Controls.ViewModels
                 var agg = exception as AggregateException;
                 Tracker.TrackError(agg?.InnerException ?? exception, nameof(AdvertisementViewModel));
                 this.loggingService.LogError(exception);
+                this.PopUpAds = null;
             }
 
-            // Runs after a failed fetch too, so the popup opens showing the previous PopUpAds,
-            // which may belong to another hotel.
+            // Runs after a failed fetch too, with PopUpAds cleared so no earlier hotel's content
+            // is shown.
             this.SelectedAd = hotelAd;
             // A new search needs a property id or a chain code; with neither, or with no full-size
             // advert at all, the popup cannot start one.
