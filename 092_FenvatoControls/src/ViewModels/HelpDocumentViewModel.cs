@@ -63,8 +63,8 @@ namespace Fenvato.Controls.ViewModels
 			this.loggingService.LogInfo("HelpDocumentOpenEvent");
 
 			var settings = SetupSettings();
-			// The dialog blocks until the window closes, so navigation to the help link is raised
-			// only after a true dialog result.
+			// The window manager shows the dialog without blocking and gives true once it is shown,
+			// so navigation to the help link is raised while the window is open.
 			var result = this.windowManager.ShowDialog(this, null, settings);
 
 			if (result.HasValue && result.Value)
