@@ -1029,7 +1029,7 @@ namespace Fenvato.Controls.ViewModels
             {
                 HotelDescription.VisitedKeywords.Add(hotelId, new List<string>());
             }
-            DescriptionKeywordDisplayModel keyword = HotelDescription.KeywordIndex.FirstOrDefault(
+            DescriptionKeywordDisplayModel keyword = HotelDescription.KeywordIndex?.FirstOrDefault(
                 x => x.Number == descriptionKeyword || x.Keyword == descriptionKeyword || x.KeywordDisplay == descriptionKeyword);
             if (keyword != null && !HotelDescription.VisitedKeywords[hotelId].Contains(keyword.Keyword))
             {
@@ -1043,7 +1043,7 @@ namespace Fenvato.Controls.ViewModels
         private void HotelDescriptionMarkDescriptionSelected(DescriptionKeywordDisplayModel descriptionKeyword)
         {
             loggingService.LogInfo();
-            foreach (DescriptionKeywordDisplayModel keyword in HotelDescription.KeywordIndex)
+            foreach (DescriptionKeywordDisplayModel keyword in HotelDescription.KeywordIndex ?? Enumerable.Empty<DescriptionKeywordDisplayModel>())
             {
                 keyword.Selected = false;
             }
