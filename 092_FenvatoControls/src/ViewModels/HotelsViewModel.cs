@@ -1249,7 +1249,7 @@ namespace Fenvato.Controls.ViewModels
 
                         // The map command is echoed to the terminal only when the current search
                         // uses no consortium or negotiated codes.
-                        if (searchService.CurrentSearchParameters.ConsortiumCodes.Count == 0 && searchService.CurrentSearchParameters.NegotiatedCodes.Count == 0)
+                        if ((searchService.CurrentSearchParameters.ConsortiumCodes?.Count ?? 0) == 0 && (searchService.CurrentSearchParameters.NegotiatedCodes?.Count ?? 0) == 0)
                         {
                             loggingService.LogInfo(nameof(TerminalCommandFromMapSearchEvent) + " has been PublishOnUIThread");
                             eventAggregator.PublishOnUIThread(new TerminalCommandFromMapSearchEvent(command));
@@ -1565,8 +1565,14 @@ namespace Fenvato.Controls.ViewModels
 
             var noModifiers = Keyboard.Modifiers == ModifierKeys.None;
 
-            // Only unmodified digit keys reach the page box. Every other key, such as letters or
-            // shortcuts, is swallowed. Return commits the typed page.
+            // Only unmodified digit keys and editing or navigation keys reach the page box. Every
+            // other key, such as letters or shortcuts, is swallowed. Return commits the typed page.
+            if (e.Key == Key.Back || e.Key == Key.Delete || e.Key == Key.Tab ||
+                e.Key == Key.Left || e.Key == Key.Right || e.Key == Key.Up || e.Key == Key.Down)
+            {
+                return;
+            }
+
             if (e.Key >= Key.D0 && e.Key <= Key.D9 && noModifiers)
             {
                 return;
