@@ -938,10 +938,18 @@ namespace Fenvato.Controls.ViewModels
             if (locations.Count == 0)
             {
                 IsNoSearchResultsVisible = true;
+                preventSearch = false;
             }
             else if (locations.Count == 1)
             {
                 DescriptiveLocation searchedLocation = FindTheMostSuitableLocation(mapPlaceItem1.Address, mapPlaceItem1.PlaceID);
+
+                if (searchedLocation == null)
+                {
+                    IsNoSearchResultsVisible = true;
+                    preventSearch = false;
+                    return;
+                }
 
                 preventShowPopup = true;
                 preventChangingLocationText = true;
