@@ -105,5 +105,17 @@ namespace Fenvato.Tests.TravelData
             Assert.Equal(0, closed.MaximumRate);
             Assert.Equal(new[] { 125.5, 200 }, new[] { response.Properties[1].MinimumRate, response.Properties[1].MaximumRate });
         }
+
+        [Fact]
+        public void A_room_guaranteed_by_a_card_with_a_four_digit_expiry_year_is_sold_with_month_and_two_digit_year()
+        {
+            // The card's sell text is the guarantee (GT) field of the hotel sell.
+            var hotel = new HotelProperty("12345", new DateTime(2030, 6, 12), new DateTime(2030, 6, 14)) { Vendor = new HotelVendor("ZZ") };
+            var card = new CreditCard(CreditCardIssuer.VisaCard, "4111111111111111", 3, 2027, "JOHN SMITH");
+
+            CreateFactory().BookHotelSegment(new HotelRoom(hotel), card);
+
+            Assert.Contains("<Contents>VI4111111111111111EXP0327</Contents>", service.Requests.First());
+        }
     }
 }
