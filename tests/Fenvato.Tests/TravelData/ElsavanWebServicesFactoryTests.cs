@@ -260,5 +260,46 @@ namespace Fenvato.Tests.TravelData
             Assert.Equal("INVALID CAR TYPE", response.ErrorMessages.Single());
             Assert.False(response.CarSegmentSellSucceeded || response.Successful);
         }
+
+        [Fact]
+        public void A_remark_tied_to_a_passive_hotel_without_a_property_number_is_sent()
+        {
+            service.Hold("PNRBFManagement_59", "ABC123", BookingAnswer.Replace("</PNRBFRetrieve>",
+                "<NonAirSeg><SegNum>3</SegNum><Status>HK</Status><Type>HTL</Type><Vnd>HI</Vnd><Dt>20300612</Dt><StartPt>JFK</StartPt><NumPersons>2</NumPersons><Text>HI HK2 JFK 12JUN-OUT20JUN/HOLIDAY INN</Text></NonAirSeg></PNRBFRetrieve>"));
+            ElsavanWebServicesFactory factory = CreateFactory();
+            Segment hotel = factory.RetrieveBookingFile("ABC123").Segments.Single(s => s.SegmentNumber == 3);
+
+            factory.AssociatedRemarkAdd(new BookingFileRemark("LATE ARRIVAL"), hotel);
+
+            Assert.Contains("<HtlQual><StartDt>20300612</StartDt><Vnd>HI</Vnd><Airp>JFK</Airp></HtlQual>", service.Requests.Last());
+        }
+
+        [Fact]
+        public void The_last_flight_of_an_availability_answer_keeps_its_booking_classes()
+        {
+            service.Hold("AirAvailability_20", null, "<AirAvailability_20><AirAvail>" +
+                "<AvailFlt><AirV>ZZ</AirV><FltNum>100</FltNum><StartAirp>LHR</StartAirp><EndAirp>JFK</EndAirp><StartDt>20300612</StartDt><StartTm>900</StartTm><EndDt>20300612</EndDt><EndTm>1130</EndTm></AvailFlt>" +
+                "<BICAvail><BICStatusAry><BICStatus><BIC>Y</BIC><Status>9</Status></BICStatus><BICStatus><BIC>B</BIC><Status>C</Status></BICStatus></BICStatusAry></BICAvail>" +
+                "</AirAvail></AirAvailability_20>");
+
+            AirSegment flight = CreateFactory().GetAdditionalAvailability("MORE").Segments.Single();
+
+            Assert.Equal(new[] { "Y 9", "B C" }, flight.BookingClassAvailability.Select(b => b.BookingClass + " " + b.NativeAvailabilityResponseCode));
+        }
+
+        [Fact]
+        public void An_electronic_ticket_answer_gives_its_facility_charges_and_last_ticketing_date()
+        {
+            service.Hold("ETicketRetrieval_17", null, "<ETicketRetrieval_17><EticketRetrieval>" +
+                "<GenQuoteDetails><QuoteNum>1</QuoteNum><LastTkDt>20300601</LastTkDt><QuoteDt>20300515</QuoteDt><BaseDecPos>2</BaseDecPos><LowestOrNUCFare>50000</LowestOrNUCFare></GenQuoteDetails>" +
+                "<PFCAry><PFC><Airp>JFK</Airp><Amt>0450</Amt><Currency>USD</Currency></PFC></PFCAry>" +
+                "</EticketRetrieval></ETicketRetrieval_17>");
+
+            var ticket = CreateFactory().GetETicketRetrievalMods(new Fenvato.TravelData.Air.Request.ETicketRetrievalRequest());
+
+            Assert.Equal(new DateTime(2030, 6, 1), ticket.GeneralQuoteDetails.LastTicketDate);
+            PassengerFacilityCharge charge = ticket.PassengerFacilityCharges.Single();
+            Assert.Equal("JFK 450 USD", charge.AirportCode + " " + charge.Amount + " " + charge.Currency);
+        }
     }
 }
