@@ -272,9 +272,8 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     parsedDate = parsedDate.AddYears(1);
                 }
 
-                // The time element must exist, because SelectSingleNode returns null for a missing
-                // element and reading InnerText on it throws.
-                string timeString = node.SelectSingleNode(timeNodeName).InnerText;
+                // A missing time element is read as an empty time.
+                string timeString = node.SelectSingleNode(timeNodeName)?.InnerText;
                 if (!string.IsNullOrEmpty(timeString))
                 {
                     // Left-pads short times: "930" becomes "0930", which adds 9 hours and 30
@@ -294,13 +293,13 @@ namespace Fenvato.TravelData.Factory.Elsavan
 
 
         /// <summary>
-        /// Both elements must exist, or InnerText throws. The date is "yyyyMMdd". An empty date
-        /// gives DateTime.MinValue, and an empty time counts as midnight.
+        /// The date is "yyyyMMdd". An empty or missing date gives DateTime.MinValue, and an empty
+        /// or missing time counts as midnight.
         /// </summary>
         internal static DateTime ToDateTime(this System.Xml.XmlNode node, string dateSubnodeName, string timeSubnodeName)
         {
-            string dateString = node.SelectSingleNode(dateSubnodeName).InnerText;
-            string timeString = node.SelectSingleNode(timeSubnodeName).InnerText;
+            string dateString = node.SelectSingleNode(dateSubnodeName)?.InnerText;
+            string timeString = node.SelectSingleNode(timeSubnodeName)?.InnerText;
 
             if (string.IsNullOrEmpty(dateString))
             {
@@ -355,7 +354,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
         internal static DateTime ToDateTime(this System.Xml.XmlNode node, string dateSubnodeName, string timeSubnodeName, string dayChangeNodeName)
         {
             string dateString = node.SelectSingleNode(dateSubnodeName).InnerText;
-            string timeString = node.SelectSingleNode(timeSubnodeName).InnerText;
+            string timeString = node.SelectSingleNode(timeSubnodeName)?.InnerText;
 
             if (string.IsNullOrEmpty(timeString))
             {
