@@ -69,6 +69,17 @@ namespace Fenvato.Tests.TravelData
         }
 
         [Fact]
+        public void A_booking_is_retrieved_on_a_shared_context_session_that_sends_every_request_in_a_session()
+        {
+            // A plug-in sets SendAllRequestsInASession on the terminal's factory; in context-sharing
+            // mode the request goes to the host once instead of between the two send paths.
+            service.Hold("PNRBFManagement_59", "ABC123", BookingAnswer);
+            var factory = new ElsavanWebServicesFactory("PROFILE1", "USER1", "PASS1", new Uri(service.Url), false, true, "TOKEN1") { SendAllRequestsInASession = true };
+
+            Assert.Equal("ABC123", factory.RetrieveBookingFile("ABC123").RecordLocator);
+        }
+
+        [Fact]
         public void A_booking_answer_gives_its_payment_filed_fare_service_segment_and_ticket_ssr()
         {
             // What the EMD generator (099) reads: the form of payment, the filed fares with their
