@@ -49,9 +49,12 @@ namespace Fenvato.TravelData.Response
         {
             Verify.ArgumentIsNotNull("brands", brands);
 
-            // A rejected batch does not throw here; the returned message is ignored and the
-            // response stays empty.
-            AddBrand(brands);
+            // A rejected batch throws with the message from AddBrand.
+            string withinMaximum = AddBrand(brands);
+            if (!String.IsNullOrEmpty(withinMaximum))
+            {
+                throw new ArgumentException(withinMaximum, "brands");
+            }
         }
 
         public ReadOnlyCollection<Brand> Brands
