@@ -69,7 +69,11 @@ namespace Fenvato.TravelData.Response
         public AirMerchandisingResponse(ICollection<Brand> brands)
         {
             Verify.ArgumentIsNotNull("brands", brands);
-            AddBrand(brands);
+            string error = AddBrand(brands);
+            if (!string.IsNullOrEmpty(error))
+            {
+                throw new ArgumentException(error, "brands");
+            }
         }
 
         #endregion
