@@ -4,6 +4,7 @@ using System.Linq;
 using Fenvato.Tests.Smartpoint;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Factory;
+using Fenvato.TravelData.SharedServices;
 using XmlSelectService;
 using Xunit;
 
@@ -137,6 +138,19 @@ namespace Fenvato.Tests.TravelData
             service.HoldScreen("@LT", "LOCAL TIME IN NCE  1015 14DEC\n");
 
             Assert.Equal("NCE", CreateFactory().GetLocalCity().Code);
+        }
+
+        [Fact]
+        public void A_token_refresh_that_keeps_the_security_token_takes_the_new_session_token()
+        {
+            // The shop's token refresh (ZTOKENCREATETAS) when the host renews only the session.
+            service.HoldScreen("ZTOKENCREATETAS", "SCT1/S2\n><");
+            TokenInfo.Instance.Clear();
+
+            TokenInfo token = TokenInfo.Instance.CreateSessionToken(CreateFactory(), new TokenInfo("SCT1", "S1"));
+            TokenInfo.Instance.Clear();
+
+            Assert.Equal(new[] { "SCT1", "S2" }, new[] { token.SecurityContextToken, token.SessionToken });
         }
 
         [Fact]
