@@ -27,11 +27,10 @@ namespace Fenvato.Tests.GallaDorContentBroker
         }
 
         /// <summary>
-        /// The session keeps the rail shop answers by key; an unknown key gives the answer stored
-        /// last.
+        /// The session keeps the rail shop answers by key; an unknown key gives none.
         /// </summary>
         [Fact]
-        public void SessionDataStore_ReturnsTheShopAnswerOfAKey_OrTheLastOne()
+        public void SessionDataStore_ReturnsTheShopAnswerOfAKey_OrNone()
         {
             var store = new SessionDataStore();
             var first = new RailShopAPIResponseRailAvailRS();
@@ -40,7 +39,7 @@ namespace Fenvato.Tests.GallaDorContentBroker
             store.SetRchResponse("b", second);
 
             Assert.Same(first, store.GetRchResponse("a"));
-            Assert.Same(second, store.GetRchResponse("unknown"));
+            Assert.Null(store.GetRchResponse("unknown"));
         }
 
         /// <summary>
