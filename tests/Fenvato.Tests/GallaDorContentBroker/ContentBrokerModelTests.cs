@@ -43,6 +43,21 @@ namespace Fenvato.Tests.GallaDorContentBroker
         }
 
         /// <summary>
+        /// A round trip with a single fare item, tied to its outward journey, lists that item once
+        /// among the outward fares.
+        /// </summary>
+        [Fact]
+        public void RoundTripOffer_ListsItsOnlyFareItemOnceAmongTheOutwardFares()
+        {
+            var outward = new Journey("J1");
+            var item = new FareItem();
+            item.Fare.Journey = outward;
+            var offer = new RoundTripOffer("O1") { Journeys = new[] { outward }, FareItems = new[] { item } };
+
+            Assert.Equal(new[] { item }, offer.OutwardsFareItems);
+        }
+
+        /// <summary>
         /// A passenger without a birth date and without an age counts as an adult of 35; a birth
         /// date gives the age in whole 365-day years.
         /// </summary>
