@@ -183,6 +183,29 @@ namespace Fenvato.Tests.DataServices
         }
 
         [Fact]
+        public void More_rates_of_a_hotel_over_two_references_report_the_load_complete()
+        {
+            using (var server = new UniversalApiStandIn(RatesFor))
+            {
+                var provider = CreateProvider(server);
+                var progress = new List<int>();
+                provider.RateLoadProgressChanged += (sender, args) => progress.Add(args.Percentage);
+                var references = new List<RateReference>
+                {
+                    new RateReference { NextResultReference = "PAGE2", RateAccessCodeList = new List<string>() },
+                    new RateReference { NextResultReference = "PAGE3", RateAccessCodeList = new List<string>() }
+                };
+
+                var search = Search("LON");
+                search.OtherCodes = new List<IRateAccessCode>();
+
+                provider.GetMoreHotelRates(new HotelIdentifier("HI", "12345"), search, references, CancellationToken.None).Wait();
+
+                Assert.Equal(new[] { 100 }, progress);
+            }
+        }
+
+        [Fact]
         public void Rate_rules_are_read_with_the_cancellation_rule_first()
         {
             XElement Rules(XElement request)
