@@ -268,7 +268,7 @@ public class WebViewBrowserHelperWrapper : BrowserHelperWrapper
 
     private void CreateBrowserControlEmbedded(string url, WebView2HostObject hostObject)
     {
-        var browserControl = uiCommonWrapper.CreateWebView2BrowserControl(false, ManageAddressChanges, ClearCacheAndClose, false);
+        var browserControl = uiCommonWrapper.CreateWebView2BrowserControl(true, ManageAddressChanges, ClearCacheAndClose, false);
 
         browserControl.HostObject = hostObject;
         browserControl.NavigateTo(url);
