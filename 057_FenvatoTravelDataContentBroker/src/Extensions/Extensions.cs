@@ -88,7 +88,7 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
                     }
                 }
             }
-            if (request.Time.HasValue)
+            if (!request.Time.HasValue && !request.TimeWindowStart.HasValue)
             {
                 retVal = true;
             }
@@ -239,7 +239,7 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
         public static XElement RemoveAllNamespacesPreserveAttributes(this XElement xelement)
         {
             // Only element names lose their namespace. Attributes are copied as they are,
-            // including any xmlns declarations and namespaced attributes.
+            // except xmlns declarations; namespaced attributes keep their namespace.
             XElement xElementNoNs = new XElement(xelement.Name.LocalName);
 
             foreach (XElement element in xelement.Elements())
@@ -256,7 +256,8 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
             XElement newElement = new XElement(element.Name.LocalName);
 
             foreach (var attribute in element.Attributes())
-                newElement.Add(attribute);
+                if (!attribute.IsNamespaceDeclaration)
+                    newElement.Add(attribute);
 
             if (element.HasElements)
             {
