@@ -507,8 +507,12 @@ namespace Fenvato.TravelData.ContentBroker.Helpers
 
             foreach (XAttribute attribute in element.Attributes())
             {
-                // Attributes keep their original names, so namespaced attributes are not stripped.
-                resultXml.Add(attribute);
+                // Attributes keep their original names, so namespaced attributes are not stripped;
+                // namespace declarations are left out.
+                if (!attribute.IsNamespaceDeclaration)
+                {
+                    resultXml.Add(attribute);
+                }
             }
             if (element.HasElements)
             {
