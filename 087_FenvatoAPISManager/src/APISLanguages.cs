@@ -62,7 +62,7 @@ namespace Fenvato.APISManager
     /// </summary>
     public static void CacheLanguages()
     {
-      string languagesPath = System.Configuration.ConfigurationSettings.AppSettings["LanguagesPath"].ToString();
+      string languagesPath = System.Configuration.ConfigurationSettings.AppSettings["LanguagesPath"] ?? string.Empty;
       // An empty LanguagesPath falls back to the ApisXML\Languages folder beside the executing
       // assembly.
       if (languagesPath.Equals(string.Empty))
@@ -88,7 +88,7 @@ namespace Fenvato.APISManager
     }       
     public static void CacheAllowedLanguages()
     {
-      string codesFilePath = System.Configuration.ConfigurationSettings.AppSettings["ApisSettingsPath"].ToString();
+      string codesFilePath = System.Configuration.ConfigurationSettings.AppSettings["ApisSettingsPath"] ?? string.Empty;
       if (codesFilePath.Equals(string.Empty))
       {
         string executablePath = Assembly.GetExecutingAssembly().Location;
