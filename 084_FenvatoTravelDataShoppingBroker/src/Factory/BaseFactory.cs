@@ -156,7 +156,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Factory
                 {
                     // For properties Name="Smith" and City="Rome" this gives
                     // base?Name=Smith&City=Rome, in reflection order.
-                    result += $"{separator}{param.Name}={param.GetValue(request, null).ToString()}";
+                    result += $"{separator}{param.Name}={Uri.EscapeDataString(param.GetValue(request, null).ToString())}";
                     separator = "&";
                 }
             }
