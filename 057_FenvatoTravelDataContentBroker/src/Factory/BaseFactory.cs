@@ -168,7 +168,7 @@ namespace Fenvato.TravelData.ContentBroker.Factory
             if (request == null)
                 return uri;
 
-            // Only string properties with non-blank values are included. Values are not
+            // Only string properties with non-blank values are included. Values are
             // URL-encoded, so {A="x", B=""} gives baseUrl?A=x.
             IEnumerable<PropertyInfo> propInfo = request.GetType().GetProperties().Where(p => p.PropertyType == typeof(string) && !string.IsNullOrWhiteSpace(p.GetValue(request, null) == null ? null : p.GetValue(request, null).ToString()));
             if (propInfo.Any())
@@ -180,7 +180,7 @@ namespace Fenvato.TravelData.ContentBroker.Factory
                 {
                     if (!first)
                         uri += "&";
-                    uri += info.Name + "=" + info.GetValue(request, null).ToString();
+                    uri += info.Name + "=" + Uri.EscapeDataString(info.GetValue(request, null).ToString());
                     first = false;
                 }
             }
