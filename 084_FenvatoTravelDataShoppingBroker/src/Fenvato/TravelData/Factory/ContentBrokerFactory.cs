@@ -51,10 +51,9 @@ namespace Fenvato.TravelData.Factory
         {
             Token = token;
             ProxyHelper = new ProxyHelper();
-            //this environment does not have an SSL certificate that corresponds to the host name that we are attempting to access
+            //only certificates that validate fully for the requested host name are accepted
             System.Net.ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, sslPolicyErrors) =>
-                sslPolicyErrors == System.Net.Security.SslPolicyErrors.None
-                || sslPolicyErrors == System.Net.Security.SslPolicyErrors.RemoteCertificateNameMismatch;
+                sslPolicyErrors == System.Net.Security.SslPolicyErrors.None;
         }
 
         public override HotelResponse GetAdditionalHotelIndex(Search.HotelSearch hotelSearch, HotelResponse hotelResponse)
