@@ -475,17 +475,25 @@ namespace Fenvato.TravelData.Factory
         }
 
         /// <summary>
-        /// A Modify operation sets ActionReq before delegating, so the booking is sent as
+        /// A Modify operation sets ActionReq for the delegated call only, so the booking is sent as
         /// MODIFY_BOOK. Other operations leave any earlier ActionReq in place.
         /// </summary>
         public XElement BookLcc(XElement bookRequest, XElement tokenAry, string provider, bool isPaymentVerified, XElement extraInformation, string carrierCode, bool bookOnHold, bool storeFare, eNonHostContentType contentType, OperationModel currentOperation)
         {
+            string previousActionReq = ActionReq;
             if (currentOperation != null && currentOperation.Type == OperationType.Modify)
             {
                 ActionReq = "MODIFY_BOOK";
             }
 
-            return BookLcc(bookRequest, tokenAry, provider, isPaymentVerified, extraInformation, carrierCode, bookOnHold, storeFare, contentType);
+            try
+            {
+                return BookLcc(bookRequest, tokenAry, provider, isPaymentVerified, extraInformation, carrierCode, bookOnHold, storeFare, contentType);
+            }
+            finally
+            {
+                ActionReq = previousActionReq;
+            }
         }
 
         /// <summary>
@@ -499,8 +507,8 @@ namespace Fenvato.TravelData.Factory
             XElement retPriceLCCResult = null;
             string action = isPaymentVerified ? "CHECK_BOOK" : "START_BOOK";
 
-            // ActionReq is instance state and is never cleared in this class. Once MODIFY_BOOK is
-            // set, every later booking on this factory also runs as MODIFY_BOOK.
+            // ActionReq is instance state. A value set through the property applies to every
+            // later booking on this factory until it is changed.
             if(!string.IsNullOrEmpty(ActionReq))
             {
                 action = ActionReq;
