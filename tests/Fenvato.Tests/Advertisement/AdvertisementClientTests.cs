@@ -47,10 +47,9 @@ namespace Fenvato.Tests.Advertisement
         }
 
         /// <summary>
-        /// AdvertisementCommunicator closes its proxy as soon as the asynchronous ad call has
-        /// started; the framework's graceful close lets the call finish, Mono's WCF closes the channel
-        /// under it. Here the ad call goes through the same proxy, binding and Basic credentials,
-        /// made synchronously; the full-size page is fetched by AdvertisementCommunicator itself.
+        /// The ad call goes through the same proxy, binding and Basic credentials as
+        /// AdvertisementCommunicator's, made synchronously; the full-size page is fetched by
+        /// AdvertisementCommunicator itself.
         /// </summary>
         private sealed class MonoSafeCommunicator : IAdvertisementCommunicator
         {
@@ -145,6 +144,29 @@ namespace Fenvato.Tests.Advertisement
                 Assert.Equal("EX", ad.ChainCode);
                 Assert.Equal("123", ad.PropertyId);
                 Assert.Equal("AUS", ad.Location);
+            }
+        }
+
+        [Fact]
+        public void The_communicator_keeps_its_proxy_open_until_the_ad_call_completes()
+        {
+            using (var server = new AdServer(Ads, "agency", "secret"))
+            {
+                var logging = new LoggingService();
+                var launch = new Launch("1G");
+                var settings = ClientSettings.Load(new HotelRetailSettings
+                {
+                    AdvertisementClientSettings = new AdvertisementClientSettings { Endpoint = server.Endpoint, Login = "agency", Password = "secret" }
+                });
+                var builder = new AdvertisementRequestBuilder(logging, launch);
+                launch.Initialize();
+                var requestService = new AdvertisementRequestService(new AdvertisementCommunicator(logging, settings), builder, logging);
+                var client = new Fenvato.AdvertisementClient.AdvertisementClient(requestService, new AdvertisementContentMapper(logging), logging);
+
+                var response = Trusting(server, () => client.GetAds(Request("AUS"), CancellationToken.None).Result);
+
+                Assert.False(response.IsError);
+                Assert.Equal("AD1", response.Ads.Single().Id);
             }
         }
 
