@@ -5,6 +5,7 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Xml;
 using Fenvato.BackendService;
 using Fenvato.BackendService.Factories;
 using Fenvato.Core.Helpers;
@@ -23,6 +24,7 @@ namespace Fenvato.Tests.BackendService
             private readonly HttpListener listener;
             public readonly List<string> Requests = new List<string>();
             public int Status = 200;
+            public string LoyaltyBody = string.Empty;
 
             public SettingsServer()
             {
@@ -44,7 +46,7 @@ namespace Fenvato.Tests.BackendService
                     var segments = path.Trim('/').Split('/');
                     var body = segments[0] == "settings" && segments.Length == 3
                         ? "{\"HcpMiniBridgeSettings\":{\"HcpEndpoint\":\"http://127.0.0.1/hcp/" + segments[2] + "\",\"HcpPropertyApiPath\":\"property/" + segments[1] + "\"},\"TripleAClubPseudoCityCodes\":[\" AB\",\"AB\"]}"
-                        : string.Empty;
+                        : segments[0] == "loyalty" ? LoyaltyBody : string.Empty;
                     context.Response.StatusCode = Status;
                     var bytes = Encoding.UTF8.GetBytes(body);
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -110,6 +112,24 @@ namespace Fenvato.Tests.BackendService
 
                 Assert.Same(DefaultHotelRetailsSettings.Instance, settings);
                 Assert.Null(settings.HcpClientSettings);
+            }
+        }
+
+        [Fact]
+        public void Loyalty_data_that_is_not_well_formed_leaves_the_cached_copy_in_use()
+        {
+            var cached = new XmlDocument();
+            cached.LoadXml("<Loyalty><Program Code=\"AB\" /></Loyalty>");
+            new BackendCacheService(new LoggingService()).SaveLoyaltyToCache(cached);
+            using (var server = new SettingsServer { LoyaltyBody = "<Loyalty><Program" })
+            {
+                BackendSettings.Default["BackendServiceEndpoint"] = $"http://127.0.0.1:{server.Port}";
+                BackendSettings.Default["TokenEndpoint"] = $"http://127.0.0.1:{server.Port}/token";
+
+                var loyalty = CreateService().LoadLoyaltyData();
+
+                Assert.Contains("GET /loyalty/v1/Development", server.Requests);
+                Assert.Equal(cached.DocumentElement.OuterXml, loyalty.DocumentElement?.OuterXml);
             }
         }
     }
