@@ -44,6 +44,11 @@ namespace Fenvato.Controls.Services.CommandHandling.OneGV.CommandHandlers.Handle
             }
 
             var key = hotelDataService.SelectedHotel.HotelIdentifier;
+            if (searchService.LoadedHotels?.ContainsKey(key) != true)
+            {
+                return new CommandResult(CommandResponse.InvalidRateSelectionContext);
+            }
+
             // Only the first currency's rate list is used to check the column count.
             var rateList = searchService.LoadedHotels[key]
                                         .RatesByCurrency.FirstOrDefault()
