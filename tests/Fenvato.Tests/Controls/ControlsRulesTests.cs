@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
+using Fenvato.Controls.Controls.Sorters;
 using Fenvato.Controls.Models;
 using Fenvato.Controls.Models.Entities;
 using Fenvato.Controls.Models.Hotels;
+using Fenvato.Controls.Models.Terminal.Commands1P;
 using Fenvato.Controls.Models.Terminal.Parsers;
 using Fenvato.Controls.Services.Data.HotelData;
 using Fenvato.Core.Domain;
@@ -69,6 +71,37 @@ namespace Fenvato.Tests.Controls
 
             Assert.Null(parser.ParseCommand("01INSIDE/CD-ABC123"));
             Assert.Equal("UNSUPPORTED PARAMETER(S):/XX-1", InsideCommandParser.GetInvalidParametersMessage("01INSIDE/FG-HH1/XX-1"));
+        }
+
+        [Fact]
+        public void AllRatesSortPutsAHotelWithoutRatesAfterOneWhoseLowestRateIsZero()
+        {
+            var withoutRates = Hotel("NONE", "HI", 1m);
+            var zeroRate = Hotel("ZERO", "HI", 1m);
+            zeroRate.OtherRate = new Price(0, "USD");
+
+            Assert.True(HotelListBaseComparator.SortAllRatesAscending(withoutRates, zeroRate) > 0);
+            Assert.True(HotelListBaseComparator.SortAllRatesAscending(zeroRate, withoutRates) < 0);
+        }
+
+        [Fact]
+        public void LowerCaseTravelerEmailIsValid()
+        {
+            var details = new BookingDetailsDisplayModel();
+            details.ConfermaDetails.TravelerEmail = "john.smith@example.com";
+
+            Assert.True(details.IsTravelerEmailValid);
+        }
+
+        [Fact]
+        public void HotelModifyEditedToHaveNoRateLineForgetsTheOldLine()
+        {
+            Assert.True(CommandH01P.TryGetCommand("H02/G-CC", out var command));
+            Assert.Equal(2, command.RateLineNumber);
+
+            command.Parameters = "/G-CC";
+
+            Assert.Null(command.RateLineNumber);
         }
     }
 }
