@@ -174,14 +174,17 @@ namespace Fenvato.DataServices.NewSearchBookService.Merging
 			newHotel.HotelChainCode = hotelWithDetails.HotelChainCode;
 			newHotel.HotelChainName = hotelWithDetails.HotelChainName;
 			newHotel.Location = newHotel.Location ?? hotelWithDetails.Location;
-			LocationInfo location = newHotel.Location;
-			// Coordinates are taken per axis, so a latitude present on one side and longitude on
-			// the other both survive.
-			double? latitude = newHotel.Location.Latitude;
-			location.Latitude = ((!latitude.HasValue) ? hotelWithDetails.Location?.Latitude : latitude);
-			LocationInfo location2 = newHotel.Location;
-			latitude = newHotel.Location.Longitude;
-			location2.Longitude = ((!latitude.HasValue) ? hotelWithDetails.Location?.Longitude : latitude);
+			if (newHotel.Location != null)
+			{
+				LocationInfo location = newHotel.Location;
+				// Coordinates are taken per axis, so a latitude present on one side and longitude on
+				// the other both survive.
+				double? latitude = newHotel.Location.Latitude;
+				location.Latitude = ((!latitude.HasValue) ? hotelWithDetails.Location?.Latitude : latitude);
+				LocationInfo location2 = newHotel.Location;
+				latitude = newHotel.Location.Longitude;
+				location2.Longitude = ((!latitude.HasValue) ? hotelWithDetails.Location?.Longitude : latitude);
+			}
 			newHotel.Images = hotelWithDetails.Images ?? new List<MediaInfo>();
 			newHotel.RoomsCount = hotelWithDetails.RoomsCount;
 			newHotel.FloorsCount = hotelWithDetails.FloorsCount;
