@@ -1076,6 +1076,7 @@ namespace Fenvato.Controls.ViewModels
                     this.IgnoreFiltering = true;
 
                     // Reset name search
+                    this.RateFilteringParameters.IsNameSearchFilter = false;
                     this.IsTextSearchBtnPressed = false;
                     this.RateFilteringParameters.IsNonRefundableIncluded = true;
                     break;
