@@ -370,7 +370,7 @@ namespace Fenvato.Controls.ViewModels
                 {
                     return;
                 }
-                LastEnteredCommand = terminalService.CreateEmptyTerminalCommand(typeof(IHotelSelectTerminalCommand));
+                LastEnteredCommand = terminalService?.CreateEmptyTerminalCommand(typeof(IHotelSelectTerminalCommand));
             }
             else
             {
