@@ -142,10 +142,16 @@ namespace Fenvato.Controls.Views
             // marshalled to the dispatcher.
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                // There is no null check here, so this throws if the buttons were not found in the
-                // window.
-                backButton.IsEnabled = args.CanGoBack;
-                forwardButton.IsEnabled = args.CanGoForward;
+                // A button that was not found in the window is skipped.
+                if (backButton != null)
+                {
+                    backButton.IsEnabled = args.CanGoBack;
+                }
+
+                if (forwardButton != null)
+                {
+                    forwardButton.IsEnabled = args.CanGoForward;
+                }
             }));
         }
 
