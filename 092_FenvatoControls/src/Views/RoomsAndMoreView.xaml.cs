@@ -263,12 +263,19 @@ namespace Fenvato.Controls.Views
         /// <param name="args">Loading state change data.</param>
         private void OnBrowserNavigated(object sender, LoadingStateChangedEventArgs args)
         {
-            // The update is marshalled to the UI thread; it throws if either button was not found
-            // or was cleared by a close.
+            // The update is marshalled to the UI thread; a button that was not found or was cleared
+            // by a close is skipped.
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                backButton.IsEnabled = args.CanGoBack;
-                forwardButton.IsEnabled = args.CanGoForward;
+                if (backButton != null)
+                {
+                    backButton.IsEnabled = args.CanGoBack;
+                }
+
+                if (forwardButton != null)
+                {
+                    forwardButton.IsEnabled = args.CanGoForward;
+                }
             }));
         }
 
