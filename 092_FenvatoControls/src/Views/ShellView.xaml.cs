@@ -291,8 +291,10 @@ namespace Fenvato.Controls.Views
       if (window == null)
         return;
 
-      // Throws if the saved state lacks a "MainWindowState" entry.
-      var state = savedWindowState?.WindowStates["MainWindowState"];
+      // Null when there is no saved state or it lacks a "MainWindowState" entry.
+      var state = savedWindowState?.WindowStates.ContainsKey("MainWindowState") == true
+        ? savedWindowState.WindowStates["MainWindowState"]
+        : null;
       if (state?.WindowIsMaximized == true)
       {
         window.WindowState = WindowState.Maximized;
@@ -302,7 +304,7 @@ namespace Fenvato.Controls.Views
 
       // Bounds apply only when all four are numbers; otherwise the window falls through to
       // maximized.
-      if (savedWindowState != null &&
+      if (state != null &&
           !double.IsNaN(state.WindowX) && !double.IsNaN(state.WindowY) &&
           !double.IsNaN(state.WindowHeight) && !double.IsNaN(state.WindowWidth))
       {
