@@ -31,7 +31,9 @@ namespace Fenvato.Core.Helpers
             var assemblyToRedirect = AssembliesToRedirect.FirstOrDefault(a => args.Name.StartsWith(a.Key, StringComparison.InvariantCultureIgnoreCase));
 
             // A default KeyValuePair has a null Key, which marks no match.
-            if (assemblyToRedirect.Key != null)
+            // A request already at the pinned version is not redirected again.
+            var requestedName = new AssemblyName(args.Name);
+            if (assemblyToRedirect.Key != null && requestedName.Version != assemblyToRedirect.Value)
             {                
                 return Assembly.Load(new AssemblyName(args.Name) { Version = assemblyToRedirect.Value });
             }
