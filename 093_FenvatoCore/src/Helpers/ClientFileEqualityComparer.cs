@@ -17,8 +17,8 @@ namespace Fenvato.Core.Helpers
             // match.
             if (x.GetType() != y.GetType()) return false;
 
-            // Comparison ignores case, but GetHashCode uses case-sensitive string hashes, so
-            // values that differ only in case can be equal yet hash differently.
+            // Comparison ignores case, and GetHashCode uses case-insensitive string hashes to
+            // match.
             return string.Equals(x.PccCode, y.PccCode, StringComparison.InvariantCultureIgnoreCase)
                    && string.Equals(x.BusinessTitle, y.BusinessTitle, StringComparison.InvariantCultureIgnoreCase)
                    && string.Equals(x.PersonalTitle, y.PersonalTitle, StringComparison.InvariantCultureIgnoreCase);
@@ -28,9 +28,9 @@ namespace Fenvato.Core.Helpers
         {
             // Only PccCode is multiplied by 397; the two titles are XORed in unweighted, so
             // swapping their values gives the same hash.
-            return (obj.PccCode != null ? obj.PccCode.GetHashCode() : 0) * 397 ^
-                   (obj.BusinessTitle != null ? obj.BusinessTitle.GetHashCode() : 0) ^
-                   (obj.PersonalTitle != null ? obj.PersonalTitle.GetHashCode() : 0);
+            return (obj.PccCode != null ? StringComparer.InvariantCultureIgnoreCase.GetHashCode(obj.PccCode) : 0) * 397 ^
+                   (obj.BusinessTitle != null ? StringComparer.InvariantCultureIgnoreCase.GetHashCode(obj.BusinessTitle) : 0) ^
+                   (obj.PersonalTitle != null ? StringComparer.InvariantCultureIgnoreCase.GetHashCode(obj.PersonalTitle) : 0);
         }
     }
 }
