@@ -134,16 +134,21 @@ namespace Fenvato.Core.Helpers
 
         public static bool AreCardsEqual(ICreditCardDetails firstCard, ICreditCardDetails secondCard)
         {
-            // Also true when both numbers are null.
-            if (ReferenceEquals(firstCard?.CardNumber, secondCard?.CardNumber))
+            if (ReferenceEquals(firstCard, secondCard))
                 return true;
 
-            if (null == firstCard?.CardNumber || null == secondCard?.CardNumber)
+            if (null == firstCard || null == secondCard)
+                return false;
+
+            // Numbers that are the same instance, or both null, count as equal numbers.
+            var numbersAreSameInstance = ReferenceEquals(firstCard.CardNumber, secondCard.CardNumber);
+
+            if (!numbersAreSameInstance && (null == firstCard.CardNumber || null == secondCard.CardNumber))
                 return false;
 
             // If either side is masked, only the last four digits can be compared; otherwise the
             // full numbers must match.
-            var numbersAreEqual = ((IsCardNumberMasked(firstCard.CardNumber) ||
+            var numbersAreEqual = numbersAreSameInstance || ((IsCardNumberMasked(firstCard.CardNumber) ||
                                     IsCardNumberMasked(secondCard.CardNumber))
                 ? AreLastDigitsEqual(firstCard.CardNumber, secondCard.CardNumber)
                 : firstCard.CardNumber.ToRegularString()
