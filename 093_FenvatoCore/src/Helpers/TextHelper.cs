@@ -65,7 +65,7 @@ namespace Fenvato.Core.Helpers
 		/// Splits on a full stop followed by whitespace, or on a literal backslash-r-backslash-n
 		/// text.
 		/// </summary>
-		private static string sentenceSplitPattern = @"(?:\.\s)|(?:\\r\\n])";
+		private static string sentenceSplitPattern = @"(?:\.\s)|(?:\\r\\n)";
 
 		public static string ToTitleSentence(this string source)
 		{
@@ -76,10 +76,9 @@ namespace Fenvato.Core.Helpers
 			                        {
 				                        var firstWordArray = sentence.Split(' ').ToList();
 				                        var firstWord = firstWordArray.FirstOrDefault(word => !string.IsNullOrWhiteSpace(word));
-				                        // Only the word at index 0 is replaced, so when the
-				                        // sentence starts with a space the found word is written
-				                        // over the empty slot instead.
-				                        if (firstWord != null) firstWordArray[0] = TextInfo.ToTitleCase(firstWord);
+				                        // The first non-blank word is replaced where it stands,
+				                        // so leading empty slots from extra spaces are kept.
+				                        if (firstWord != null) firstWordArray[firstWordArray.IndexOf(firstWord)] = TextInfo.ToTitleCase(firstWord);
 				                        return string.Join(" ", firstWordArray);
 			                        })
 			                        .Where(sentence => !string.IsNullOrWhiteSpace(sentence));
@@ -123,9 +122,8 @@ namespace Fenvato.Core.Helpers
 		{
 			string resultText = (string)source.Clone();
 
-			// Replacement also works inside words. Example: "caaa" is handled before "aaa", and
-			// "thor" matches within "author".
-			ExceptionsWords.ForEach(exceptionWord => resultText = resultText.Replace(exceptionWord, exceptionWord.ToUpper()));
+			// Replacement only matches whole words. Example: "thor" does not match within "author".
+			ExceptionsWords.ForEach(exceptionWord => resultText = Regex.Replace(resultText, @"\b" + Regex.Escape(exceptionWord) + @"\b", exceptionWord.ToUpper()));
 
 			return resultText;
 		}
