@@ -24,33 +24,36 @@ namespace Fenvato.Core.Helpers
 		/// </summary>
 		public static string GetParentBrandCode(string brandCode, Dictionary<string, IEnumerable<string>> allBrandsWithChains)
 		{
-			// Collects every brand whose chain list contains this code, compared without regard to
-			// case.
-			var parentBrands = allBrandsWithChains.Where(brand => brand.Value.Any(chain => chain.Equals(brandCode, System.StringComparison.InvariantCultureIgnoreCase))).ToList();
-			// No parent means this code is the top of its hierarchy, so it is returned and the
-			// shared visited list is reset for the next call.
-			if (parentBrands.Count() == 0)
+			lock (checkedBrandCodes)
 			{
-				// parent brand is not found finish method execution
-				checkedBrandCodes.Clear();
-				return brandCode;
-			}
+				// Collects every brand whose chain list contains this code, compared without regard to
+				// case.
+				var parentBrands = allBrandsWithChains.Where(brand => brand.Value.Any(chain => chain.Equals(brandCode, System.StringComparison.InvariantCultureIgnoreCase))).ToList();
+				// No parent means this code is the top of its hierarchy, so it is returned and the
+				// shared visited list is reset for the next call.
+				if (parentBrands.Count() == 0)
+				{
+					// parent brand is not found finish method execution
+					checkedBrandCodes.Clear();
+					return brandCode;
+				}
 
-			// When several parents list the code, the one with the most chains wins; ties go to
-			// whichever comes first in dictionary order.
-			var brandWithMaxChainLength = parentBrands.OrderByDescending(x => x.Value.Count()).First();
-			// Stops a cycle: if the chosen parent was already visited on this walk, it is returned
-			// instead of recursing forever.
-			if (checkedBrandCodes.Contains(brandWithMaxChainLength.Key))
-			{
-				checkedBrandCodes.Clear();
-				return brandWithMaxChainLength.Key;
-			}
+				// When several parents list the code, the one with the most chains wins; ties go to
+				// whichever comes first in dictionary order.
+				var brandWithMaxChainLength = parentBrands.OrderByDescending(x => x.Value.Count()).First();
+				// Stops a cycle: if the chosen parent was already visited on this walk, it is returned
+				// instead of recursing forever.
+				if (checkedBrandCodes.Contains(brandWithMaxChainLength.Key))
+				{
+					checkedBrandCodes.Clear();
+					return brandWithMaxChainLength.Key;
+				}
 
-			// The visited list is static and unsynchronised, so concurrent calls share and clear
-			// each other's state.
-			checkedBrandCodes.Add(brandCode);
-			return GetParentBrandCode(brandWithMaxChainLength.Key, allBrandsWithChains);
+				// The visited list is static; the lock keeps each walk's state to one thread at a
+				// time, and the recursive call re-enters the same lock.
+				checkedBrandCodes.Add(brandCode);
+				return GetParentBrandCode(brandWithMaxChainLength.Key, allBrandsWithChains);
+			}
 		}
 
 		private static readonly Dictionary<string, string> hotelBrands = new Dictionary<string, string>
