@@ -159,10 +159,10 @@ namespace Fenvato.Core.Helpers
 			var document = new XmlDocument();
 			try
 			{
-				document.LoadXml(str);
-				// Only a CDATA section parsed as the document's first child is unwrapped; anything
+				document.LoadXml("<root>" + str + "</root>");
+				// Only a CDATA section parsed as the wrapper element's first child is unwrapped; anything
 				// else gives null.
-				var cdata = document.FirstChild as XmlCDataSection;
+				var cdata = document.DocumentElement.FirstChild as XmlCDataSection;
 
 				return cdata?.Data;
 			}
