@@ -51,7 +51,7 @@ namespace Fenvato.Core.Services.SearchParser.Elsavan
                     result.CheckinDate = ParseCheckInDate(match);
                     result.CheckoutDate = ParseCheckOutDate(match, result.CheckinDate);
                     SetLocationOrReferencePoint(match, result);
-                    result.HotelAddressParameters.ReferencePoint = ParseReferencePoint(match);
+                    result.HotelAddressParameters.ReferencePoint = ParseReferencePoint(match) ?? result.HotelAddressParameters.ReferencePoint;
                     ParsePostalCode(match, result);
                     ParseCurrency(match, result);
                     ParseAddress(match, result);
@@ -108,6 +108,10 @@ namespace Fenvato.Core.Services.SearchParser.Elsavan
                 else if (!string.IsNullOrEmpty(checkoutDateString))
                 {
                     checkoutDate = DateTime.Parse(checkoutDateString.Replace("-", string.Empty));
+                    if (checkoutDate < checkinDate)
+                    {
+                        checkoutDate = checkoutDate.AddYears(1);
+                    }
                 }
             }
             else
@@ -162,7 +166,7 @@ namespace Fenvato.Core.Services.SearchParser.Elsavan
 
             // ParseCommand writes this value after SetLocationOrReferencePoint, so a found "/R-"
             // value replaces a reference point set from the location token, and a null result
-            // clears it.
+            // keeps it.
             return referencePointMatch.Groups[1].Captures[0].Value.ToUpper();
         }
 
@@ -237,25 +241,24 @@ namespace Fenvato.Core.Services.SearchParser.Elsavan
             if (foundAddress.Success)
             {
                 var hap = searchParameters.HotelAddressParameters;
-                // Named groups are never null, so all four fields are always assigned, with empty
-                // strings for absent parts, and the country code here replaces one taken from the
-                // postal code.
-                if (foundAddress.Groups["street"] != null)
+                // Only captured parts are assigned, so a country code taken from the postal code
+                // is kept when the address gives none.
+                if (foundAddress.Groups["street"].Success)
                 {
                     hap.Street = foundAddress.Groups["street"].Value;
                 }
 
-                if (foundAddress.Groups["countrycode"] != null)
+                if (foundAddress.Groups["countrycode"].Success)
                 {
                     hap.CountryCode = foundAddress.Groups["countrycode"].Value;
                 }
 
-                if (foundAddress.Groups["state"] != null)
+                if (foundAddress.Groups["state"].Success)
                 {
                     hap.State = foundAddress.Groups["state"].Value;
                 }
 
-                if (foundAddress.Groups["city"] != null)
+                if (foundAddress.Groups["city"].Success)
                 {
                     hap.City = foundAddress.Groups["city"].Value;
                 }
