@@ -70,9 +70,8 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
                 return false;
             }
 
-            // Business file names are read at index 0 without a count check, so this throws when
-            // only personal files exist.
-            var l2File = string.Format("*{0}", pnr.BusinessFileNames[0]);
+            // The first business file name is read only when one exists.
+            var l2File = pnr.BusinessFileNames?.Count > 0 ? string.Format("*{0}", pnr.BusinessFileNames[0]) : null;
             var l3File = pnr.PersonalFileNames?.Count > 0 ? string.Format("-{0}", pnr.PersonalFileNames[0]) : null;
             var fileNames = new[] { l2File, l3File };
 
@@ -107,7 +106,7 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
                         this.ParseIwfData(fileName, ref genericLocationCode, iwfEntries);
                     }
 
-                    iwfData = new IwfData { CreditCards = allCCs, FrequentTravelers = allFapsiFTs, IwfEntries = iwfEntries };
+                    iwfData = new IwfData { CreditCards = allCCs, FrequentTravelers = allFapsiFTs, IwfEntries = iwfEntries, LocationCode = priorityLocationCode };
                     this.iwfContent.Add(key, iwfData);
                 }
                 catch
@@ -118,7 +117,7 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
                 }
             }
 
-            UpdateBookingPreferences(preferences, searchParameters, hotelIdentifier, iwfData, priorityLocationCode);
+            UpdateBookingPreferences(preferences, searchParameters, hotelIdentifier, iwfData, iwfData.LocationCode);
             return true;
         }
 
@@ -153,9 +152,15 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
             }
 
             ICreditCardDetails creditCard = null;
-            // An index of 0 or one missing from both card lists sets the card to null.
+            // An index of 0 or one missing from the card list of its entry's file sets the card
+            // to null. The level is 0 exactly when the index is, so both picks take the same entry.
             var creditCardIndex = GetIwfProperty(l3Data, l2Data, iwf => iwf.CreditCardIndex);
-            iwfData.CreditCards.TryGetValue(creditCardIndex, out creditCard);
+            var creditCardLevel = GetIwfProperty(l3Data, l2Data, iwf => iwf.CreditCardIndex == 0 ? 0 : iwf.IwfLevel);
+            if (iwfData.CreditCards.TryGetValue(creditCardLevel, out var creditCards))
+            {
+                creditCards.TryGetValue(creditCardIndex, out creditCard);
+            }
+
             preferences.CreditCard = creditCard;
         }
 
@@ -260,19 +265,22 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
             }
         }
 
-        private Dictionary<int, ICreditCardDetails> GetAllCreditCardsList(string l3File, string l2File)
+        private Dictionary<int, Dictionary<int, ICreditCardDetails>> GetAllCreditCardsList(string l3File, string l2File)
         {
-            if (string.IsNullOrEmpty(l3File))
+            // Each file numbers its own card lines, so the personal and business cards are kept
+            // apart by IWF level; the same line in both files names two different cards.
+            var allCCs = new Dictionary<int, Dictionary<int, ICreditCardDetails>>();
+            if (!string.IsNullOrEmpty(l3File))
             {
-                return this.ParseCreditCardsList(l2File);
+                allCCs[IwfLevel3] = this.ParseCreditCardsList(l3File);
             }
 
-            var l3CCs = this.ParseCreditCardsList(l3File);
-            var l2CCs = this.ParseCreditCardsList(l2File);
+            if (!string.IsNullOrEmpty(l2File))
+            {
+                allCCs[IwfLevel2] = this.ParseCreditCardsList(l2File);
+            }
 
-            // The personal and business cards share one dictionary keyed by line number; the same
-            // line in both files throws on the duplicate key.
-            return l3CCs.Concat(l2CCs).ToDictionary(k => k.Key, v => v.Value);
+            return allCCs;
         }
 
         private Dictionary<int, ICreditCardDetails> ParseCreditCardsList(string fileName)
@@ -296,10 +304,10 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
             while (true)
             {
                 currentLine++;
-                var index = command.IndexOf(string.Format(" {0} ", currentLine));
+                var index = command.IndexOf(string.Format(" {0:D2} ", currentLine));
                 if (index == -1)
                 {
-                    index = command.IndexOf(string.Format("|{0} ", currentLine));
+                    index = command.IndexOf(string.Format("|{0:D2} ", currentLine));
                     if (index < 0)
                     {
                         break;
@@ -402,10 +410,11 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
                 var ft = this.regexFT.Matches(command);
                 var fg = this.regexFG.Matches(command);
 
-                // Reads a fixed two entries per page for business files and three for personal
-                // files. Indexing a match collection with fewer results throws, which the caller
-                // turns into false.
-                for (int i = 0; i < (isIwfLevel3 ? 3 : 2); i++)
+                // Reads as many entries per page as every field pattern matched on that page.
+                var entryCount = isIwfLevel3
+                    ? new[] { chainAndPostal.Count, bsAndCC.Count, cd.Count, si.Count, sp.Count, ft.Count, fg.Count }.Min()
+                    : new[] { chainAndPostal.Count, bsAndCC.Count, cd.Count, si.Count, sp.Count }.Min();
+                for (int i = 0; i < entryCount; i++)
                 {
                     var cn = chainAndPostal[i].Groups;
                     var bs = bsAndCC[i].Groups;
@@ -445,6 +454,11 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
                 // "MB" moves to the next page; paging stops when the page repeats or the terminal
                 // reports no more.
                 var nextCommand = this.worldspanProvider.RunDirectCommand("MB", false);
+                if (!nextCommand.EndsWith("|"))
+                {
+                    nextCommand += "|";
+                }
+
                 if ((nextCommand == command) || nextCommand.Contains(NoPagingKeyword))
                 {
                     break;
@@ -483,11 +497,13 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
 
         private struct IwfData
         {
-            public Dictionary<int, ICreditCardDetails> CreditCards { get; set; }
+            public Dictionary<int, Dictionary<int, ICreditCardDetails>> CreditCards { get; set; }
 
             public Dictionary<int, string> FrequentTravelers { get; set; }
 
             public IEnumerable<WorldspanIwfData> IwfEntries { get; set; }
+
+            public string LocationCode { get; set; }
         }
     }
 }
