@@ -16,7 +16,7 @@ namespace Fenvato.Core.Tracking.Events
         }
 
         /// <summary>
-        /// Never assigned in the code here. ToTelemetryObject throws if it stays null.
+        /// Never assigned in the code here. ToTelemetryObject skips it if it stays null.
         /// </summary>
         public List<RatePerPageTelemetry> PerPageTelemetries { get; set; }
 
@@ -31,7 +31,7 @@ namespace Fenvato.Core.Tracking.Events
         public RateRulesTelemetryModel ToTelemetryObject(bool simple)
         {
             // The page list is built but not included in the returned model.
-            var pages = PerPageTelemetries.Select(x => x.ToTelemetryObject(simple)).ToList();
+            var pages = PerPageTelemetries?.Select(x => x.ToTelemetryObject(simple)).ToList();
             return new RateRulesTelemetryModel
             {
                 HotelChain = HotelChain,
