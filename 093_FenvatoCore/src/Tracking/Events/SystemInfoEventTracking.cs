@@ -110,8 +110,8 @@ namespace Fenvato.Core.Tracking.Events
         }
 
         /// <summary>
-        /// Joins every variable as "name: value;" followed by two spaces, e.g. "PATH: C:\x;  TEMP:
-        /// C:\t;  ". The order follows the dictionary's enumeration order and is not sorted.
+        /// Joins every variable name as "name;" followed by two spaces, e.g. "PATH;  TEMP;  ".
+        /// The order follows the dictionary's enumeration order and is not sorted.
         /// </summary>
         private static string GetEnvironmentVariables()
         {
@@ -121,7 +121,7 @@ namespace Fenvato.Core.Tracking.Events
 
             foreach (System.Collections.DictionaryEntry de in environmentVariables)
             {
-                sb.AppendFormat("{0}: {1};  ", de.Key, de.Value);
+                sb.AppendFormat("{0};  ", de.Key);
             }
 
             return sb.ToString();
