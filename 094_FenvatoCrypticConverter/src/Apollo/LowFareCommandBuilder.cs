@@ -249,7 +249,7 @@ namespace Fenvato.CrypticConverter.Apollo
 
         private string GetPlatingCarrierModifier(LowCostFareSearch search)
         {
-            string platingCarrierModifier = search.PlatingCarrier != null ? "/C" + search.PlatingCarrier.Code : string.Empty;
+            string platingCarrierModifier = search.PlatingCarrier != null ? "C" + search.PlatingCarrier.Code : string.Empty;
             return platingCarrierModifier;
         }
 
@@ -405,7 +405,7 @@ namespace Fenvato.CrypticConverter.Apollo
                 new KeyValuePair<Func<AirAvailabilitySearch, string>, Func<AirAvailabilitySearch, bool>>(p => ".M", p => p.Time.Equals(new TimeSpan(0, 1, 0))),
                 new KeyValuePair<Func<AirAvailabilitySearch, string>, Func<AirAvailabilitySearch, bool>>(p => ".N", p => p.Time.Equals(new TimeSpan(10, 1, 0))),
                 new KeyValuePair<Func<AirAvailabilitySearch, string>, Func<AirAvailabilitySearch, bool>>(p => ".E", p => p.Time.Equals(new TimeSpan(16, 1, 0))),
-                new KeyValuePair<Func<AirAvailabilitySearch, string>, Func<AirAvailabilitySearch, bool>>(p => "." + p.Time.Value.Hours.ToString("00", CultureInfo.InvariantCulture) + p.Time.Value.Minutes.ToString("00", CultureInfo.InvariantCulture), p => !p.Time.Equals(new TimeSpan(0, 0, 0))),
+                new KeyValuePair<Func<AirAvailabilitySearch, string>, Func<AirAvailabilitySearch, bool>>(p => "." + p.Time.Value.Hours.ToString("00", CultureInfo.InvariantCulture) + p.Time.Value.Minutes.ToString("00", CultureInfo.InvariantCulture), p => p.Time.HasValue && !p.Time.Equals(new TimeSpan(0, 0, 0))),
             }, ref itineraryAvailMofifiers, legModifiers);
         }
 
