@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Fenvato.TravelData;
@@ -1362,7 +1363,7 @@ namespace Fenvato.CrypticConverter
                     rate.Add(new Currency(match.Groups["currency"].ToString()));
 
                 double charge = 0d;
-                if (!double.TryParse(match.Groups["charge"].ToString(), out charge))
+                if (!double.TryParse(match.Groups["charge"].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out charge))
                 {
                     CrypticCommandMatchResponse<List<object>> failResponse = new CrypticCommandMatchResponse<List<object>>() { IsMatch = false };
                     failResponse.Exception = new InvalidCrypticEntryException("INVALID RATE FORMAT");
