@@ -89,6 +89,11 @@ namespace Fenvato.CrypticConverter
                     int hour = 0;
                     // If the hour digits do not parse, the hour stays 0.
                     int.TryParse(sTime.Substring(0, 2), out hour);
+                    // "12A" is midnight and "12P" noon; "12N" (noon) keeps its 12.
+                    if (hour == 12 && sTime[2] != 'N')
+                    {
+                        hour = 0;
+                    }
                     if (sTime[2] == 'P')
                     {
                         // An hour that goes past 23 after adding 12 fails the HH parse, and the
@@ -178,8 +183,8 @@ namespace Fenvato.CrypticConverter
             // Dots separate the selections, and empty pieces are dropped, so "1..3" reads as
             // "1.3". For example, "1.3-5*CNN" gives 1, 3, 4 and 5, with CNN set on 3, 4 and 5.
             string[] numberSelections = input.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
-            // Holds the last number placed. A single number must be greater than it, which keeps
-            // single selections ascending and without repeats.
+            // Holds the last number placed. A single number or the start of a range must be
+            // greater than it, which keeps selections ascending and without repeats.
             int previousNumberValue = 0;
             for (int numberSelectionIndex = 0; numberSelectionIndex < numberSelections.Length; numberSelectionIndex++)
             {
@@ -225,8 +230,9 @@ namespace Fenvato.CrypticConverter
                     {
                         throw new InvalidCrypticEntryException("INVALID RANGE OF NUMBERS SPECIFIED: " + input);
                     }
-                    // A range must ascend, so "3-3" and "4-2" are rejected.
-                    if (intUpperNumber <= intLowerNumber)
+                    // A range must ascend and start above the last number placed, so "3-3", "4-2"
+                    // and "2.1-3" are rejected.
+                    if (intUpperNumber <= intLowerNumber || intLowerNumber <= previousNumberValue)
                     {
                         throw new InvalidCrypticEntryException("INVALID RANGE OF NUMBERS SPECIFIED: " + input);
                     }
