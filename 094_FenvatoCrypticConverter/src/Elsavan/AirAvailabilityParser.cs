@@ -252,7 +252,7 @@ namespace Fenvato.CrypticConverter.Elsavan
             string pattern = @"(([0-9]{1,2})(JAN|FEB|MAR|APR|MAY|JUN|JUL|AUG|SEP|OCT|NOV|DEC)){0,1}" + //departuredate
                              @"(([A-Z]{3})(#){0,1}(?=[A-Z]{3})){0,1}([A-Z]{3}){0,1}(#){0,1}" + // origin, destination
                              @"([^\\|\+]*)" + // 9 = cabin codes
-                             @"(\[\|\+](.*)){0,1}$";  // modifiers
+                             @"([\\|\+](.*)){0,1}$";  // modifiers
 
             Regex expression = new Regex(pattern, RegexOptions.IgnoreCase);
             Match match = expression.Match(command);
@@ -276,8 +276,9 @@ namespace Fenvato.CrypticConverter.Elsavan
 
                 string modifiers = LoadModifiers( search, match );
 
-                // Anything left in the modifiers that no setter consumed is rejected here.
-                ValidateSearch( search, modifiers, command );
+                // Anything left in the modifiers that no setter consumed is rejected here, and so
+                // is the text from a separator on (group 10), which no setter reads.
+                ValidateSearch( search, modifiers + match.Groups[10].Value, command );
             }
             else
             {
