@@ -697,6 +697,7 @@ namespace Fenvato.CrypticConverter.Elsavan
                 }
 
                 int level = 0;
+                int removed = 0;
                 foreach (Match m in mcs)
                 {
                     if (m.Success)
@@ -710,10 +711,9 @@ namespace Fenvato.CrypticConverter.Elsavan
                         level++;
                         var cityAirPort = m.Groups["citycode"].ToString();
                         AddConnectionPreferenceItem(new Collection<AirAvailabilitySearch> { search }, cityAirPort, level);
-                        // Removes m.Length characters from the start of the text, not at the match
-                        // position, so the entries must begin the text for the right characters to
-                        // be removed.
-                        modifiers = modifiers.Remove(0, m.Length);
+                        // Each later match index is shifted left by the length already removed.
+                        modifiers = modifiers.Remove(m.Index - removed, m.Length);
+                        removed += m.Length;
                     }
                 }
 
@@ -1157,10 +1157,14 @@ namespace Fenvato.CrypticConverter.Elsavan
         /// <param name="modifiers"></param>
         public static void SetPrivateFaresPccAndAccountCode(AirfareSearch search, ref String modifiers)
         {
-            // Every part is optional, so this pattern can match empty text and then removes
-            // nothing. PCC and account code are set only when their parts are present.
+            // Every part is optional, so this pattern can match empty text; empty matches are
+            // skipped. PCC and account code are set only when their parts are present.
             Regex regex = new Regex(@"(-PRI){0,1}(\*([a-z0-9]{3,4})){0,1}(-([a-z0-9]{1,20})){0,1}(?![a-z0-9])", RegexOptions.IgnoreCase | RegexOptions.Compiled);
             Match match = regex.Match(modifiers);
+            while (match.Success && match.Length == 0)
+            {
+                match = match.NextMatch();
+            }
             if (match.Success)
             {
                 if (match.Groups[2].Captures.Count > 0)
