@@ -426,7 +426,7 @@ namespace Fenvato.CrypticConverter.Elsavan
                     new KeyValuePair<Func<AirAvailabilitySearch, string>, Func<AirAvailabilitySearch, bool>>(p => ".M", p => p.Time == new TimeSpan(0, 1, 0)),
                     new KeyValuePair<Func<AirAvailabilitySearch, string>, Func<AirAvailabilitySearch, bool>>(p => ".N", p => p.Time == new TimeSpan(10, 1, 0)),
                     new KeyValuePair<Func<AirAvailabilitySearch, string>, Func<AirAvailabilitySearch, bool>>(p => ".E", p => p.Time == new TimeSpan(16, 1, 0)),
-                    new KeyValuePair<Func<AirAvailabilitySearch, string>, Func<AirAvailabilitySearch, bool>>(p => "." + p.Time.Value.Hours.ToString("00", CultureInfo.InvariantCulture) + p.Time.Value.Minutes.ToString("00", CultureInfo.InvariantCulture), p => p.Time != new TimeSpan(0, 0, 0))
+                    new KeyValuePair<Func<AirAvailabilitySearch, string>, Func<AirAvailabilitySearch, bool>>(p => "." + p.Time.Value.Hours.ToString("00", CultureInfo.InvariantCulture) + p.Time.Value.Minutes.ToString("00", CultureInfo.InvariantCulture), p => p.Time.HasValue && p.Time != new TimeSpan(0, 0, 0))
                 },
                  ref itineraryAvailMofifiers,
                  legModifiers
