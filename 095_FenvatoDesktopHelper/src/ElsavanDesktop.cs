@@ -105,7 +105,7 @@ namespace Fenvato.DesktopHelper
 		private void timer1_Tick(object sender, EventArgs e){
             // This skips a form that is mid-dispose, so the timer does not re-show it while it is
             // being torn down.
-            if (callingForm != null && !callingForm.Disposing)
+            if (callingForm != null && !callingForm.Disposing && !callingForm.IsDisposed)
             {
 				callingForm.Visible = true;
 			}                    
