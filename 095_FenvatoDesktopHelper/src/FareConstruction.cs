@@ -276,7 +276,7 @@ namespace Fenvato.DesktopHelper
                 else
                 {
                     //-Subsequent matches (when multiple linear fare components exist)
-                    originRegex = "(" + segment.Destination.CityCode + "\\s(" + segment.Origin.CityCode + "(\\s|(\\())))";
+                    originRegex = "(" + GetPrecedingRelatedSegment(segment).Destination.CityCode + "\\s" + segment.Origin.CityCode + "(\\s|(\\())())";
                 }
                 //-Class of Service
                 string classOfService = "(((Q)([0-9]{1,}\\.[0-9]{2})){1,}(\\s){0,1})";
@@ -359,9 +359,9 @@ namespace Fenvato.DesktopHelper
 
                 if (match.Groups[18].Captures.Count > 0)
                 {
-                    // Group 18 is re-inserted in front of the rest of the line from the match
-                    // start, so the next segment's pattern can find it again.
-                    fareConstruction = match.Groups[18].ToString() + fareConstruction.Substring(match.Index);
+                    // Group 18 is re-inserted in front of the rest of the line after the match,
+                    // so the next segment's pattern can find it again.
+                    fareConstruction = match.Groups[18].ToString() + fareConstruction.Substring(match.Index + match.Length);
                 }
 
                 if (matchFareBasis)
