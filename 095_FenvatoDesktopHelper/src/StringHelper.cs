@@ -98,7 +98,7 @@ namespace Fenvato.DesktopHelper
                                 throw new Exception("INVALID RANGE OF NUMBERS SPECIFIED: " + stringToParse);
                             }
                             rangeEnd = rangeEndSplit[0];
-                            rangeSuffix = rangeEndSplit[1];
+                            rangeSuffix = "*" + rangeEndSplit[1];
                         }
                         int rangeStartInt;
                         int rangeEndInt;
