@@ -51,11 +51,10 @@ namespace Fenvato.DocumentationLibrary
 
                 var r = ResolveOptionVariables(entry, fare, segments);
                 r = documentationFacade.ResolveText(r, fare, segments);
-                // An entry that resolves to empty stops the whole run, so UpdateBookingFile is
-                // never called; the later empty check cannot trigger.
+                // An entry that resolves to empty is skipped; the later empty check cannot trigger.
                 if (string.IsNullOrEmpty(r))
                 {
-                    return;
+                    continue;
                 }
 
                 // An entry that resolves to the delete-group format becomes a remark deletion
@@ -230,9 +229,8 @@ namespace Fenvato.DocumentationLibrary
 
             if (entry.Contains("%EQV%"))
             {
-                // Formatting a decimal never yields an empty string, so this branch always uses
-                // the equivalent amount, even when it is 0.00.
-                if (!string.IsNullOrEmpty(fare.TotalEquivalentFareAmount.ToString("0.00", CultureInfo.InvariantCulture)))
+                // A nonzero equivalent amount is used; otherwise the base amount is used.
+                if (fare.TotalEquivalentFareAmount > 0)
                 {
                     entry = entry.Replace("%EQV%", fare.TotalEquivalentFareAmount.ToString("0.00", CultureInfo.InvariantCulture));
                 }

@@ -14,8 +14,8 @@ namespace Fenvato.DocumentationLibrary
     public interface IDocumentationFacade
     {
         /// <summary>
-        /// Resolves the remaining variables of an entry for the quoted fare; an empty answer stops
-        /// the documentation.
+        /// Resolves the remaining variables of an entry for the quoted fare; an empty answer skips
+        /// the entry.
         /// </summary>
         string ResolveText(string text, AirfareQuote fare, List<AirSegment> segments);
 
