@@ -168,6 +168,9 @@ namespace Fenvato.DocumentConverter
 
 				//add event handler delegate for every second
 				tmrStartUnconvert.Tick += new EventHandler(UnconvertedMIRFileScanFrequency_Tick);
+
+				//stop and release the timer when the form closes
+				this.FormClosed += delegate { tmrStartUnconvert.Stop(); tmrStartUnconvert.Dispose(); };
 			}
 		}
 
@@ -221,14 +224,14 @@ namespace Fenvato.DocumentConverter
 					if(saveFileDialog1.ShowDialog() == DialogResult.OK) 
 					{
 						sOutMIRfile = saveFileDialog1.FileName; 
+                        // The converted file is expected as TEMP.<format> under SettingPath.
+                        sTempConvMIRfile = Setting.SettingPath + "\\TEMP." + Setting.UnconvertedDocFormat.ToString();
                         // The RTF choice is saved as DOC here and written back to the shared
                         // setting. UnconvertedSaveSettings restores it from cmbDocFormat at the
                         // next action.
                         if (Setting.UnconvertedDocFormat == EnumDocumentConverter.FileFormatUnconverterFiles.RTF)
                             Setting.UnconvertedDocFormat = EnumDocumentConverter.FileFormatUnconverterFiles.DOC;
 
-                        // The converted file is expected as TEMP.<format> under SettingPath.
-                        sTempConvMIRfile = Setting.SettingPath + "\\TEMP." + Setting.UnconvertedDocFormat.ToString();
 						saveFileDialog1.OverwritePrompt = true;
                         if (sTempConvMIRfile != "")
 						{
@@ -319,6 +322,7 @@ namespace Fenvato.DocumentConverter
 						printDialog1.AllowPrintToFile = true;
 						printDialog1.AllowSelection = true;
 						printDialog1.AllowSomePages = true;
+						printDialog1.Document = printDocument1;
 					
                         if (printDialog1.ShowDialog().Equals(DialogResult.OK))
 						{
@@ -510,9 +514,8 @@ namespace Fenvato.DocumentConverter
                             if (fLogofile.Exists)
                             {
                                 objMAPI.AddAttachment(fLogofile.FullName);
-                                objMAPI.SendMailPopup("", sBody.ToString());
-
                             }
+                            objMAPI.SendMailPopup("", sBody.ToString());
 						}
 						else
 						{
@@ -808,7 +811,7 @@ namespace Fenvato.DocumentConverter
 		/// <summary>
 		/// The destination copy is deleted first because FileInfo.MoveTo throws when the target
 		/// file already exists, so a re-sent file with the same name would fail to archive. Errors
-		/// are swallowed.
+		/// are passed on to the caller.
 		/// </summary>
 		private bool MoveFile(string DestinationPath, string UnconvertedFileName)
 		{			
@@ -827,7 +830,7 @@ namespace Fenvato.DocumentConverter
                     file.MoveTo(DestinationPath + "\\" + file.Name);
 				}
 			}
-			catch{ }
+			catch{ throw; }
 
             return true;
 		}
