@@ -112,7 +112,7 @@ namespace Fenvato.DocumentGenerator.DocumentConversion
                 #region "Word"
 
                 string Contents = System.Text.Encoding.UTF8.GetString(FileText);
-                Contents = Contents.Replace("\r\n", "\r");
+                Contents = Contents.Replace("\r\n", "\n").Replace("\r", "\n");
                 // The lines are split on '\n', while the other overload splits on '\r'.
                 string[] fileContent = Contents.Split('\n');
 
@@ -132,8 +132,14 @@ namespace Fenvato.DocumentGenerator.DocumentConversion
 
                 // An empty fileType is passed; UnconvertedFormatDocument does not read that
                 // argument.
-                res = UnconvertedFormatDocument(fileContent, DocFile, "");
-                DocFile.Close();
+                try
+                {
+                    res = UnconvertedFormatDocument(fileContent, DocFile, "");
+                }
+                finally
+                {
+                    DocFile.Close();
+                }
 
                 #endregion
 
