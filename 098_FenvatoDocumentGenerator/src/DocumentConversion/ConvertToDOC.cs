@@ -62,10 +62,15 @@ namespace Fenvato.DocumentGenerator.DocumentConversion
                     // first empty paragraph to exist already.
                     WordprocessingDocument DocFile = WordprocessingDocument.Open(FilePath, true);
 
-                    res = FormatWordDoc(fileContent, DocFile, PNRLoc);
-                    // Close saves the appended content. If FormatWordDoc throws, this line is
-                    // skipped and the document is never closed.
-                    DocFile.Close();
+                    // Close saves the appended content, and runs also when FormatWordDoc throws.
+                    try
+                    {
+                        res = FormatWordDoc(fileContent, DocFile, PNRLoc);
+                    }
+                    finally
+                    {
+                        DocFile.Close();
+                    }
 
                 }
 
