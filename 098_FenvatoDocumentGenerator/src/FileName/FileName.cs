@@ -202,7 +202,7 @@ namespace Fenvato.DocumentGenerator.FileName
                                     
                                     if (FileName.Trim().Length == 11)
                                     
-                                        ConjuctionNumber += conjValue.Substring(startIndex, length).Trim().Substring(8, 3);
+                                        ConjuctionNumber += conjValue.Trim().Substring(8, 3);
                                    
                                     else
                                         ConjuctionNumber += conjValue.Trim().Substring(7, 3);
