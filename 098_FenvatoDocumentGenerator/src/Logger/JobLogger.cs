@@ -196,7 +196,7 @@ namespace Fenvato.DocumentGenerator.Logger
             }
             catch (Exception exception)
             {
-                return exception.Message;
+                return string.Empty;
 
             }
         }
