@@ -728,7 +728,7 @@ namespace Fenvato.DocumentGenerator
 
                 XmlElement f1 = m_xml_document_doc_setting.CreateElement("URL");
 
-                f1.InnerXml = "<Value>" + _URL + "</Value>";
+                f1.AppendChild(m_xml_document_doc_setting.CreateElement("Value")).InnerText = _URL;
 
                 root.ReplaceChild(f1, f);
 
