@@ -55,6 +55,8 @@ namespace Fenvato.EMDGenerator
                 // copy and a changed local copy is kept.
                 if (sourcefile.CreationTime > destfile.CreationTime || !(destfile.Exists))
                     CopyFile(directory, fileName);
+                else
+                    AppDomain.CurrentDomain.SetData("DataDirectory", directory.FullName);
             }
         }
 
@@ -96,8 +98,9 @@ namespace Fenvato.EMDGenerator
                 UIHelper.CreateDirectory(destinationFolder);
                 destinationFolder.CreateSubdirectory("cache");
                 File.Copy(AppDomain.CurrentDomain.BaseDirectory + @"\cache\" + fileName, destinationFolder + @"\cache\" + fileName, true);
-                // Points DataDirectory at the local folder, but only when a copy runs; on a run
-                // that copies nothing it stays unset.
+                File.SetCreationTime(destinationFolder + @"\cache\" + fileName, DateTime.Now);
+                // Points DataDirectory at the local folder when a copy runs; on a run that copies
+                // nothing CheckForTravelDataFile sets it.
                 AppDomain.CurrentDomain.SetData("DataDirectory", destinationFolder.FullName);
             }
             catch (IOException ex)
