@@ -23,8 +23,10 @@ namespace Fenvato.EMDGenerator
 
         void btnOK_Click(object sender, RoutedEventArgs e)
         {
-            // SelectedValue is null when nothing is picked, so pressing OK with no choice throws
-            // before the setting is written.
+            // SelectedValue is null when nothing is picked, so pressing OK with no choice leaves
+            // the window open without writing the setting.
+            if (cmbCountry.SelectedValue == null)
+                return;
             BSPHandler.AddCountryInAppSetting("Country", cmbCountry.SelectedValue.ToString(), BSPHandler.ReadorWrite.WriteConfig);            
             this.Close();
         }
