@@ -490,11 +490,13 @@ namespace Fenvato.EMDGenerator
                             line = line.Substring(0, line.IndexOf("NAME:")).Trim();
                             strArray = line.Split('-');
                             // Example: a header of "TKT: 123 4567 890123-25" gives ticketFrom
-                            // 1234567890123; ticketTo keeps the first 3 + 4 + 3 digits of the
-                            // first number and appends the text after the dash, giving
+                            // 1234567890123; ticketTo replaces the last digits of the first
+                            // number with the text after the dash, giving
                             // 1234567890125.
-                            ticketFrom = Convert.ToInt64(strArray[0].Substring(5, 3) + strArray[0].Substring(9, 4) + strArray[0].Substring(14, 6));
-                            ticketTo = Convert.ToInt64(strArray[0].Substring(5, 3) + strArray[0].Substring(9, 4) + strArray[0].Substring(14, 3) + strArray[1].Trim());
+                            string rangeStart = strArray[0].Substring(5, 3) + strArray[0].Substring(9, 4) + strArray[0].Substring(14, 6);
+                            string rangeEnd = strArray[1].Trim();
+                            ticketFrom = Convert.ToInt64(rangeStart);
+                            ticketTo = Convert.ToInt64(rangeStart.Substring(0, rangeStart.Length - rangeEnd.Length) + rangeEnd);
                             //we will append the first three digits of the min ticket to the ticket returned from second number in the concatinated ticket string
 
                             while (ticketFrom <= ticketTo)
@@ -651,13 +653,16 @@ namespace Fenvato.EMDGenerator
                         {
                             int nIndex = line.IndexOf("FOP:");
 
-                            // The form of payment is the token after "FOP:" up to the next space;
-                            // a line with no space after it throws here.
+                            // The form of payment is the token after "FOP:" up to the next space,
+                            // or to the end of the line when no space follows.
                             line = line.Substring(nIndex + 4).TrimStart();
 
                             int nSpaceIndex = line.IndexOf(" ");
 
-                            line = line.Substring(0, nSpaceIndex);
+                            if (nSpaceIndex > -1)
+                            {
+                                line = line.Substring(0, nSpaceIndex);
+                            }
 
                             fops.Add(line);
                         }
@@ -1104,7 +1109,8 @@ namespace Fenvato.EMDGenerator
             // A placeholder row is added before the terminal is asked. If the SVC already exists
             // it is removed again; otherwise it gets the new segment number, though ReadSVCs then
             // rebuilds the list.
-            issueGridSegments.Add(new Gridbound { Amount = Amount, Carrier = segment.Carrier, PlatingCarrier = segment.PlatingCarrier, Date = segment.Date, Destination = segment.Destination, Flight = segment.Flight, Origin = segment.Origin, Status = "EK", OriginalDate = segment.Date });
+            Gridbound placeholderSegment = new Gridbound { Amount = Amount, Carrier = segment.Carrier, PlatingCarrier = segment.PlatingCarrier, Date = segment.Date, Destination = segment.Destination, Flight = segment.Flight, Origin = segment.Origin, Status = "EK", OriginalDate = segment.Date };
+            issueGridSegments.Add(placeholderSegment);
 
             string svcScreenData = string.Empty;
             string ret = string.Empty;
@@ -1149,8 +1155,8 @@ namespace Fenvato.EMDGenerator
                 else
                 {
                     TraceLog.WriteLog("ShouldAddSVC() ", "", "Else ShouldAddSVC()");
-                    //remove the last field added to the issueGridSegments as it is already contained in the PNR
-                    issueGridSegments.RemoveAt(issueGridSegments.Count - 1);
+                    //remove the placeholder added to the issueGridSegments as it is already contained in the PNR
+                    issueGridSegments.Remove(placeholderSegment);
                 }
             }
 
@@ -1525,9 +1531,10 @@ namespace Fenvato.EMDGenerator
                     {
                         if (associatedCarriers.Find(x => x.PlatingCarrier == PlatingCarrier) != null)
                         {
-                            // Find returns null when the plating carrier is listed but not for
-                            // this origin, and reading AssociatedCarrier then throws.
-                            Carrier = associatedCarriers.Find(x => x.PlatingCarrier == PlatingCarrier && x.Origin == Origin).AssociatedCarrier;
+                            // When the plating carrier is listed but not for this origin, the
+                            // plating carrier itself is used.
+                            PlatingCarrierCarrierAssociation association = associatedCarriers.Find(x => x.PlatingCarrier == PlatingCarrier && x.Origin == Origin);
+                            Carrier = association != null ? association.AssociatedCarrier : PlatingCarrier;
                         }
                         else
                             Carrier = PlatingCarrier;
@@ -2250,9 +2257,9 @@ namespace Fenvato.EMDGenerator
             {
                 int isNumeric;
                 // Lines whose first non-blank character is a digit are counted as issued EMDs; a
-                // blank line throws in Substring.
+                // blank line is not counted.
                 var CountofIssues = from eachLine in response
-                                    let second_char = eachLine.TrimStart().Substring(0, 1)
+                                    let second_char = eachLine.TrimStart().Length > 0 ? eachLine.TrimStart().Substring(0, 1) : string.Empty
                                     where int.TryParse(second_char, out isNumeric)
                                     select eachLine;
 
