@@ -655,8 +655,8 @@ namespace Fenvato.EMDGenerator
                     var line = l;
 
                     // Takes the token right after "FOP:" on each "ISSUED: " line, e.g. "MS..." or
-                    // "INV...". IssueEMD searches these tokens by prefix. The token must be
-                    // followed by a space.
+                    // "INV...". IssueEMD searches these tokens by prefix. The token ends at the
+                    // next space or at the end of the line.
                     if (line.TrimStart().StartsWith("ISSUED: ", StringComparison.OrdinalIgnoreCase))
                     {
                         if (line.Contains("FOP:"))
@@ -664,7 +664,7 @@ namespace Fenvato.EMDGenerator
                             var issueFopStartIndex = line.IndexOf("FOP:");
                             line = line.Substring(issueFopStartIndex + 4).TrimStart();
                             var nextSpace = line.IndexOf(" ");
-                            line = line.Substring(0, nextSpace);
+                            line = nextSpace > -1 ? line.Substring(0, nextSpace) : line;
 
                             tfops.Add(line);
                         }
@@ -1045,8 +1045,9 @@ namespace Fenvato.EMDGenerator
                         if (response.Count > 2)
                         {
                             // The EMD number is the text of the second line up to the first double
-                            // space at or after column 10.
-                            svcSegment.EMDNumber = response[1].Substring(0, response[1].IndexOf("  ", 10));
+                            // space at or after column 10, or the whole line when there is none.
+                            int emdNumberEnd = response[1].IndexOf("  ", 10);
+                            svcSegment.EMDNumber = emdNumberEnd > -1 ? response[1].Substring(0, emdNumberEnd) : response[1].TrimEnd();
 
                             // Redisplays the PNR so the following OSI and remark entries apply to
                             // it.
@@ -1151,7 +1152,8 @@ namespace Fenvato.EMDGenerator
             // A placeholder row is added before any host command. It is removed again if a
             // passenger is skipped, and ReadSVCs replaces the whole list after each successful
             // add.
-            issueGridSegments.Add(new Gridbound { Amount = Amount, Carrier = segment.Carrier, Date = segment.Date, Destination = segment.Destination, Flight = segment.Flight, Origin = segment.Origin, Status = "EK" });
+            Gridbound placeholder = new Gridbound { Amount = Amount, Carrier = segment.Carrier, Date = segment.Date, Destination = segment.Destination, Flight = segment.Flight, Origin = segment.Origin, Status = "EK" };
+            issueGridSegments.Add(placeholder);
 
             string command = string.Empty;
             string response = string.Empty;
@@ -1191,7 +1193,7 @@ namespace Fenvato.EMDGenerator
                 else
                 {
                     Logging.TraceLog.WriteLog("ShouldAddSVC() ", string.Empty, "Else ShouldAddSVC()");
-                    issueGridSegments.RemoveAt(issueGridSegments.Count - 1);
+                    issueGridSegments.RemoveAll(g => object.ReferenceEquals(g, placeholder));
                 }
             }
 
@@ -1562,8 +1564,7 @@ namespace Fenvato.EMDGenerator
                     svcSegment.RFISubCode = FindRFICodeFromSVC(item, false);
                     svcSegment.SegmentNumber = FindSegmentNumberFromSVCLine(item);
 
-                    // One row per segment number. Segment numbers are a single character (see
-                    // FindSegmentNumberFromSVCLine), so only segments 1-9 are told apart.
+                    // One row per segment number (see FindSegmentNumberFromSVCLine).
                     if (!temp.ContainsKey(svcSegment.SegmentNumber))
                     {
                         temp.Add(svcSegment.SegmentNumber, null);
@@ -1787,19 +1788,19 @@ namespace Fenvato.EMDGenerator
                     if (null != carrier)
                     {
                         tw.WriteLine("<Carrier>");
-                            tw.WriteLine("<Code>" + carrier.Code + "</Code>");
-                            tw.WriteLine("<Name>" + carrier.Name + "</Name>");
+                            tw.WriteLine("<Code>" + System.Security.SecurityElement.Escape(carrier.Code) + "</Code>");
+                            tw.WriteLine("<Name>" + System.Security.SecurityElement.Escape(carrier.Name) + "</Name>");
                             // Schema elements written here are not read back by GetEMDData, which
                             // reads only Code, Name and EMDTypes.
-                            tw.WriteLine("<IsGroupDeposit>" + carrier.Name + "</IsGroupDeposit>");
+                            tw.WriteLine("<IsGroupDeposit>" + System.Security.SecurityElement.Escape(carrier.Name) + "</IsGroupDeposit>");
                             tw.WriteLine("<EMDTypes>");
                             foreach (EMDType emdType in carrier.EMDTypes)
                             {
                                 tw.WriteLine("<EMDType>");
-                                    tw.WriteLine("<Code>" + emdType.Code + "</Code>");
-                                    tw.WriteLine("<SubCode>" + emdType.SubCode + "</SubCode>");
-                                    tw.WriteLine("<Name>" + emdType.Name + "</Name>");
-                                    tw.WriteLine("<IsGroupDeposit>" + carrier.Name + "</IsGroupDeposit>");
+                                    tw.WriteLine("<Code>" + System.Security.SecurityElement.Escape(emdType.Code) + "</Code>");
+                                    tw.WriteLine("<SubCode>" + System.Security.SecurityElement.Escape(emdType.SubCode) + "</SubCode>");
+                                    tw.WriteLine("<Name>" + System.Security.SecurityElement.Escape(emdType.Name) + "</Name>");
+                                    tw.WriteLine("<IsGroupDeposit>" + System.Security.SecurityElement.Escape(carrier.Name) + "</IsGroupDeposit>");
                                 tw.WriteLine("</EMDType>");
                             }
                             tw.WriteLine("</EMDTypes>");
@@ -2011,7 +2012,8 @@ namespace Fenvato.EMDGenerator
         private static string FindSegmentNumberFromSVCLine(string line)
         {
             string segment = string.Empty;
-            segment = line.Substring(1, 1);
+            Match number = Regex.Match(line.Substring(0, Math.Min(4, line.Length)), @"\d+");
+            segment = number.Success ? number.Value : line.Substring(1, 1);
             return segment;
         }
 
