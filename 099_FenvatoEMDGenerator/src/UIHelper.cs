@@ -1018,10 +1018,12 @@ namespace Fenvato.EMDGenerator
                         List<string> response = SendTerminalCommand(command);
 
                         // A successful issue returns more than two lines; the EMD number is the
-                        // second line up to the first double space after position 10.
+                        // second line up to the first double space after position 10, or the
+                        // whole line when there is none.
                         if (response.Count > 2)
                         {
-                            item.EMDNumber = response[1].Substring(0, response[1].IndexOf("  ", 10));
+                            int emdNumberEnd = response[1].IndexOf("  ", 10);
+                            item.EMDNumber = emdNumberEnd > -1 ? response[1].Substring(0, emdNumberEnd) : response[1].TrimEnd();
                             // Redisplaying the booking after each issue puts the booking back on
                             // screen before the next command.
                             SendTerminalCommand("*" + CurrentRecordLocator);
@@ -1785,19 +1787,19 @@ namespace Fenvato.EMDGenerator
                     if (null != item)
                     {
                         tw.WriteLine("<Carrier>");
-                        tw.WriteLine("<Code>" + item.Code + "</Code>");
-                        tw.WriteLine("<Name>" + item.Name + "</Name>");
+                        tw.WriteLine("<Code>" + System.Security.SecurityElement.Escape(item.Code) + "</Code>");
+                        tw.WriteLine("<Name>" + System.Security.SecurityElement.Escape(item.Name) + "</Name>");
                         // IsGroupDeposit is written with the carrier name, and GetEMDData does not
                         // read it back.
-                        tw.WriteLine("<IsGroupDeposit>" + item.Name + "</IsGroupDeposit>");
+                        tw.WriteLine("<IsGroupDeposit>" + System.Security.SecurityElement.Escape(item.Name) + "</IsGroupDeposit>");
                         tw.WriteLine("<EMDTypes>");
                         foreach (EMDType emdType in item.EMDTypes)
                         {
                             tw.WriteLine("<EMDType>");
-                            tw.WriteLine("<Code>" + emdType.Code + "</Code>");
-                            tw.WriteLine("<SubCode>" + emdType.SubCode + "</SubCode>");
-                            tw.WriteLine("<Name>" + emdType.Name + "</Name>");
-                            tw.WriteLine("<IsGroupDeposit>" + item.Name + "</IsGroupDeposit>");
+                            tw.WriteLine("<Code>" + System.Security.SecurityElement.Escape(emdType.Code) + "</Code>");
+                            tw.WriteLine("<SubCode>" + System.Security.SecurityElement.Escape(emdType.SubCode) + "</SubCode>");
+                            tw.WriteLine("<Name>" + System.Security.SecurityElement.Escape(emdType.Name) + "</Name>");
+                            tw.WriteLine("<IsGroupDeposit>" + System.Security.SecurityElement.Escape(item.Name) + "</IsGroupDeposit>");
                             tw.WriteLine("</EMDType>");
                         }
                         tw.WriteLine("</EMDTypes>");
