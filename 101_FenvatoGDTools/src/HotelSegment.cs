@@ -73,7 +73,7 @@ namespace Fenvato.GDTools
          startDateText = Utilities.GetChildNodeText(hotelNode, "StartDt");
          htlV = Utilities.GetChildNodeText(hotelNode, "HtlV");
          htlPropNum = Utilities.GetChildNodeText(hotelNode, "HtlPropNum");
-         string endDateText = Utilities.GetChildNodeText(hotelNode, "EndDt");
+         endDateText = Utilities.GetChildNodeText(hotelNode, "EndDt");
          // A date that is empty or fails to parse leaves the field at DateTime.MinValue instead of
          // stopping construction.
          if (endDateText != "")
