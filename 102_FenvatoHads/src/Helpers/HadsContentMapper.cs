@@ -287,7 +287,9 @@ namespace Fenvato.Hads.Helpers
                     DailyRates = new Dictionary<DailyRatePriceType, string>
                     {
                         [DailyRatePriceType.BeforeStay] = info.DailyRate,
-                        [DailyRatePriceType.PerDay] = info.DailyRatePrices[DailyRatePriceType.PerDay]
+                        [DailyRatePriceType.PerDay] = info.DailyRatePrices.ContainsKey(DailyRatePriceType.PerDay)
+                            ? info.DailyRatePrices[DailyRatePriceType.PerDay]
+                            : string.Empty
                     }
                 };
                 // Converted prices go under the requested code. If that code equals the rate's ISO
