@@ -224,7 +224,7 @@ namespace Fenvato.Hcp.ApiClientEnhanced.Services
                     hotel.RoomAmenities = ConvertToAmenitiesInfo(property.HotelDescriptiveContent?.FacilityInfo?.GuestRooms?.GuestRooms);
                     hotel.HotelAmenities = ConvertToHotelAmenities(property.HotelDescriptiveContent?.HotelInfo?.Services?.Services);
                     hotel.HotelRecreations = ConvertToHotelRecreations(property.HotelDescriptiveContent?.AreaInfo?.Recreations);
-                    hotel.Contact = ConvertToContactInfo(property.HotelDescriptiveContent.ContactInfos.ContactInfo);
+                    hotel.Contact = ConvertToContactInfo(property.HotelDescriptiveContent.ContactInfos?.ContactInfo);
 
                     hotel.Location = ConvertToLocationInfo(property.HotelDescriptiveContent);
 
@@ -541,7 +541,7 @@ namespace Fenvato.Hcp.ApiClientEnhanced.Services
         /// <returns><see cref="ContactInfo"/>.</returns>
         private ContactInfo ConvertToContactInfo(HcpApiContactInfo[] addressList)
         {
-            HcpApiAddress[] addresses = addressList.FirstOrDefault(t => t.Addresses?.Address != null)?.Addresses?.Address;
+            HcpApiAddress[] addresses = addressList?.FirstOrDefault(t => t.Addresses?.Address != null)?.Addresses?.Address;
             // A null result means no contact entry carries an address, and the hotel is then left
             // without any contact information, phones included, even if phone entries exist.
             if (addresses == null)
