@@ -208,7 +208,7 @@ namespace Fenvato.HostAccess.ElsavanApolloHostPlugin
                     break;
             }
 
-            if (!intercepted)
+            if (!intercepted && ipcHandler != null)
             {
                 // Rewritten record requests go out as structured data with isMapped forced to
                 // false.
@@ -218,8 +218,8 @@ namespace Fenvato.HostAccess.ElsavanApolloHostPlugin
                     return;
                 }
 
-                // This assumes a connect has already created ipcHandler; unlike the other send
-                // methods there is no null check.
+                // Like the other send methods, nothing is sent when no connect has created
+                // ipcHandler.
                 ipcHandler.SendTerminalRequestAsync(hostRequest, GTIDToUse, byLdvToUse, isMapped, destinationWindow);
             }
         }
@@ -525,14 +525,19 @@ namespace Fenvato.HostAccess.ElsavanApolloHostPlugin
         /// <param name="e">EventArgs</param>
         void ipcHandler_Disconnected(object sender, EventArgs e)
         {
-            // On a host-side disconnect the handlers are detached and one reference released, but
-            // the handler is neither disconnected nor cleared here.
+            // On a host-side disconnect the handlers are detached and one reference released; the
+            // link is closed when that was the last reference, and the handler is cleared here.
             connected = false;
 
             ipcHandler.Connected -= ipcHandler_ConnectedV2;
             ipcHandler.Disconnected -= ipcHandler_Disconnected;
             ipcHandler.DataReceived -= ipcHandler_DataReceived;
             var ret =ipcHandler.DecRef();
+            if (ret == 0)
+            {
+                ipcHandler.Disconnect();
+            }
+            ipcHandler = null;
             OnDisconnectedFromHost(new EventArgs());
         }
 
