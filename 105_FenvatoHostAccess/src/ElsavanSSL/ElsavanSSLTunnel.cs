@@ -268,19 +268,21 @@ namespace Fenvato.HostAccess.ElsavanSSL
             SSLAuthenticationResponseInfo authResponseInfo = new SSLAuthenticationResponseInfo();
 
             // check the response signature
-            if (authenticationResponse.Length > 1 && authenticationResponse[0] == 0xEC && authenticationResponse[1] == 0xDA)
+            if (authenticationResponse.Length > 5 && authenticationResponse[0] == 0xEC && authenticationResponse[1] == 0xDA)
             {
                 authResponseInfo.version = SSLUtilities.BytesToInt(authenticationResponse, 2);
-                int length = SSLUtilities.BytesToInt(authenticationResponse, 4);
+                int length = Math.Min(SSLUtilities.BytesToInt(authenticationResponse, 4), authenticationResponse.Length);
                 int index = 6;
-                do
+                while (index < length)
                 {
                     byte type = authenticationResponse[index];
                     if (type == 1)
                     {
                         index++;
+                        if (index + 2 > length) break;
                         int urllength = SSLUtilities.BytesToInt(authenticationResponse, index);
                         index += 2; //url length is a short.
+                        if (urllength < 0 || urllength > length - index) break;
                         authResponseInfo.redirectURL = System.Text.Encoding.ASCII.GetString(authenticationResponse, index, urllength);
                         // increment by the url length
                         index += urllength;
@@ -290,7 +292,7 @@ namespace Fenvato.HostAccess.ElsavanSSL
                         index++;
                         //we don't handle other types here
                     }
-                } while (index < length);
+                }
                 authResponseInfo.totalLength = length;
             }
 
