@@ -160,7 +160,8 @@ namespace Fenvato.HostAccess.ElsavanSSL
                             }
                             catch (System.Exception)
                             {
-                                // no action.
+                                // reinitialize TcpClient for next try!
+                                this.InitializeTcpClient();
                             }
                         }
                     }
@@ -348,7 +349,7 @@ namespace Fenvato.HostAccess.ElsavanSSL
                 }
 
                 // process the response against expected responses.
-                Match m = Regex.Match(validresponse, @"^HTTP/9.9 (\d{3}) .*$", RegexOptions.Compiled);
+                Match m = Regex.Match(validresponse, @"^HTTP/1\.\d (\d{3}) .*$", RegexOptions.Compiled | RegexOptions.Multiline);
                 GroupCollection g = m.Groups;
 
                 if (g.Count > 1)
