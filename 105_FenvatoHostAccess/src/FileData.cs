@@ -184,9 +184,9 @@ namespace Fenvato.HostAccess
             {
                 string parentConnectionId = GetConnectionSetting(connections.Key, "DataLink_ConnectionName", string.Empty);
 
-                if (ConnectionList.ContainsKey(parentConnectionId))
+                if (parentConnectionId != connections.Key && ConnectionList.ContainsKey(parentConnectionId))
                 {
-                    if (DCListToRemove.Contains(connections.Key))
+                    if (!DCListToRemove.Contains(connections.Key))
                         DCListToRemove.Add(connections.Key);
                 }
             }
