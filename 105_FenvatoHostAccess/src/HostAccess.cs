@@ -364,13 +364,27 @@ namespace Fenvato.HostAccess
         public string ExecuteXMLQueryDAA(string entry, string identity)
         {
             isDAAFormatRequested = true;
-            return this.ExecuteXMLQuery(entry, identity);
+            try
+            {
+                return this.ExecuteXMLQuery(entry, identity);
+            }
+            finally
+            {
+                isDAAFormatRequested = false;
+            }
         }
 
         public string ExecuteXMLQueryOnDAA(string connectionId, string entry, string identity)
         {
             isDAAFormatRequested = true;
-            return this.ExecuteXMLQueryOn(connectionId, entry, identity);
+            try
+            {
+                return this.ExecuteXMLQueryOn(connectionId, entry, identity);
+            }
+            finally
+            {
+                isDAAFormatRequested = false;
+            }
         }
 
         /// <summary>
@@ -1630,7 +1644,7 @@ namespace Fenvato.HostAccess
             connectionSettings[SmartPointHostAccess.UseSSLFieldName] = node.SelectNodes(SmartPointHostAccess.UseSSLFieldName).Item(0).InnerText == PublicHostAccess.TrueValueText ? PublicHostAccess.YesDowncasedText : PublicHostAccess.NO_DownCasedText;
             connectionSettings[SmartPointHostAccess.MapSpecialChars] = node.SelectNodes(SmartPointHostAccess.PostDelayFieldName).Item(0).InnerText == PublicHostAccess.DefaultValueFalse ? PublicHostAccess.YesDowncasedText : PublicHostAccess.NO_DownCasedText;
             connectionSettings[PublicHostAccess.DefaultValueDisableProperties] = PublicHostAccess.YesDowncasedText;
-            connectionSettings[SmartPointHostAccess.SSLServerFieldName] = "";
+            connectionSettings[SmartPointHostAccess.SSLServerFieldName] = connectionSettings[SmartPointHostAccess.SSLServerFieldName] ?? "";
             if (node.SelectNodes(SmartPointHostAccess.PostDelayFieldName).Item(0).InnerText == PublicHostAccess.DefaultValueFalse)
             {
                 connectionSettings[SmartPointHostAccess.PostDelayFieldName] = PublicHostAccess.DefaultValueFalse;
