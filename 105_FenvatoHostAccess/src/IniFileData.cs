@@ -117,7 +117,7 @@ namespace Fenvato.HostAccess
             }
 
             if (String.IsNullOrEmpty(tmpString))
-                this.WriteIniFileString(category, key, def);
+                this.WriteIniFileString(category, key, def, path);
 
             if (String.IsNullOrEmpty(tmpString))
                 return def;
