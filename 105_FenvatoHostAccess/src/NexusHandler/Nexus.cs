@@ -468,8 +468,8 @@ namespace Fenvato.HostAccess.NexusHandler
             System.Array.ConstrainedCopy(request, 0, dirMessage, 0, (int)requestLength);
 
             // The first DIR request opens the session with PASSMQ ACCENTER; later ones query the
-            // DIR with a ping first. These sends have a device type of DIR but do not match the
-            // DIRMQ prefix, so they go straight to the tunnel instead of recursing.
+            // DIR with a ping first. The PASSMQ send does not match the DIRMQ prefix and the ping
+            // is put on the tunnel directly, so neither comes back here.
             if (this.firstDIR)
             {
               // accept and establish session
@@ -478,7 +478,7 @@ namespace Fenvato.HostAccess.NexusHandler
             else
             {
               // query the DIR with a DIRMQ PING
-              bool result = SendDataAsync(Encoding.UTF8.GetBytes("#DIRMQ#PING"), (uint)"#DIRMQ#PING".Length, "");
+              gdasSSLTunnel.SendAsync(NexusData.OSIData(OSIDataTypes.HostRequest, Encoding.UTF8.GetBytes("#DIRMQ#PING"), (uint)"#DIRMQ#PING".Length));
             }
 
             // True tells SendDataAsync the request was handled here and must not also be sent as a
@@ -528,7 +528,7 @@ namespace Fenvato.HostAccess.NexusHandler
                   firstDIR = false;
 
                   // query the DIR with a DIRMQ PING
-                  bool result = SendDataAsync(Encoding.UTF8.GetBytes("#DIRMQ#PING"), (uint)"#DIRMQ#PING".Length, "");
+                  gdasSSLTunnel.SendAsync(NexusData.OSIData(OSIDataTypes.HostRequest, Encoding.UTF8.GetBytes("#DIRMQ#PING"), (uint)"#DIRMQ#PING".Length));
                 }
                 break;
 
