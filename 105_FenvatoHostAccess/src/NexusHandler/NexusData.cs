@@ -198,17 +198,17 @@ namespace Fenvato.HostAccess.NexusHandler
             try
             {
                 string lixa = string.Format(@"<?xml version='1.0'?><authRecord connectAs='{2}'><applicationName>{0}</applicationName><poolName>{1}</poolName></authRecord><stop />", applicationName, poolName, connectAs);
-                // The buffer is sized by character count while the body is UTF-8, so non-ASCII
-                // names truncate the copy and leave the frame short.
-                osiMessage = new byte[cStartGuid.Length + cEndGuid.Length + lixa.Length + 8];
-                // The length field counts payload plus end marker, e.g. a 100-character body gives
+                // The buffer is sized by the byte count of the UTF-8 encoded body.
+                byte[] lixaBytes = Encoding.UTF8.GetBytes(lixa);
+                osiMessage = new byte[cStartGuid.Length + cEndGuid.Length + lixaBytes.Length + 8];
+                // The length field counts payload plus end marker, e.g. a 100-byte body gives
                 // 116.
-                int msgLength = cEndGuid.Length + lixa.Length;
+                int msgLength = cEndGuid.Length + lixaBytes.Length;
                 uint osiProtocol = (uint)OSIProtocolTypes.Negotiation;
                 Array.ConstrainedCopy(cStartGuid, 0, osiMessage, cIdxStartGuid, cStartGuid.Length);
                 Array.ConstrainedCopy(BitConverter.GetBytes(msgLength), 0, osiMessage, cIdxMsgLength, 4);
                 Array.ConstrainedCopy(BitConverter.GetBytes(osiProtocol), 0, osiMessage, cIdxOSIProtocol, 4);
-                Array.ConstrainedCopy(Encoding.UTF8.GetBytes(lixa), 0, osiMessage, cIdxMessage, lixa.Length);
+                Array.ConstrainedCopy(lixaBytes, 0, osiMessage, cIdxMessage, lixaBytes.Length);
                 Array.ConstrainedCopy(cEndGuid, 0, osiMessage, osiMessage.Length - cEndGuid.Length, cEndGuid.Length);
             }
             catch (Exception) { }
