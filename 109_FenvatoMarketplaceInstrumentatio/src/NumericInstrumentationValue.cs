@@ -87,7 +87,8 @@ namespace Fenvato.Marketplace.Instrumentation
 			return new NumericInstrumentationValue(Name)
 			{
 				Value = this.Value,
-				ClientId = this.ClientId
+				ClientId = this.ClientId,
+				UserName = this.UserName
 			};
 		}
 
