@@ -81,7 +81,8 @@ namespace Fenvato.Marketplace.Instrumentation
 			return new StringInstrumentationValue(Name)
 			{
 				Value = this.Value,
-				ClientId = this.ClientId
+				ClientId = this.ClientId,
+				UserName = this.UserName
 			};
 		}
 
