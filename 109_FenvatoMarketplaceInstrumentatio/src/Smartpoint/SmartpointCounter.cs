@@ -78,10 +78,11 @@ namespace Fenvato.Marketplace.Instrumentation.Smartpoint
 
         public void Increment(SmartpointCounterHeader header, int valueToAdd)
         {
-            // Compares the hour of day of the last change with the current one; when they differ,
+            // Compares the UTC date and hour of day of the last change with the current ones; when they differ,
             // the count starts again from 0.
-            var currentHour = DateTime.UtcNow.Hour;
-            if (lastUpdateTime.Hour != currentHour)
+            var now = DateTime.UtcNow;
+            var currentHour = now.Hour;
+            if (lastUpdateTime.Hour != currentHour || lastUpdateTime.Date != now.Date)
             {
                 //this counter has been updated in a different hour, so it will be reset
                 value = 0;
