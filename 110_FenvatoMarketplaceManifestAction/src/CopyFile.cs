@@ -37,10 +37,11 @@ namespace Fenvato.Marketplace.Manifest.Actions
             string filename = context.FileManager.GetTargetName(ToFileName);
             if (File.Exists(filename))
             {
+                File.Delete(filename);
                 string fileFolder = System.IO.Path.GetDirectoryName(filename);
-                if (Directory.Exists(fileFolder))
+                if (Directory.Exists(fileFolder) && Directory.GetFileSystemEntries(fileFolder).Length == 0)
                 {
-                    Directory.Delete(fileFolder, true);
+                    Directory.Delete(fileFolder, false);
                 }
             }
             return true;
