@@ -17,7 +17,7 @@ namespace Fenvato.Marketplace.Manifest.Actions
             try
             {
                 if (Directory.Exists(folderDestinationPath))
-                    Directory.Delete(folderDestinationPath);
+                    Directory.Delete(folderDestinationPath, true);
             }
             catch (Exception ex)
             {
