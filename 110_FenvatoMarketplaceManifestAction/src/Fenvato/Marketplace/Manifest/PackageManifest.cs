@@ -128,7 +128,7 @@ namespace Fenvato.Marketplace.Manifest
         {         
             if(UseMsi && manifestAction.GetType() != typeof(SmartpointMsiExecute))
             {
-                if (manifestAction.GetType() == typeof(SmartpointMsiExecute))
+                if (manifestAction.GetType() != typeof(SmartpointMsiExecute))
                 {
                     throw new InvalidOperationException("Custom Plugin manifest uses a MSI. No further actions allowed");
                 }
