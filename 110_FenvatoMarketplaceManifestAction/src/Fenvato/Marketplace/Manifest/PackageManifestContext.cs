@@ -155,7 +155,7 @@ namespace Fenvato.Marketplace.Manifest
                 if (Directory.Exists(fullPath))
                 {
                     DirectoryInfo dirInfo = new DirectoryInfo(fullPath);
-                    return dirInfo.FullName.Substring(0, dirInfo.FullName.Length - 1);
+                    return dirInfo.FullName.EndsWith("\\") ? dirInfo.FullName.Substring(0, dirInfo.FullName.Length - 1) : dirInfo.FullName;
                 }
             }
             catch (Exception)
