@@ -44,7 +44,7 @@ namespace Fenvato.Marketplace.Manifest.Actions
             try
             {
                if (Directory.Exists(folderPath))
-               Directory.Delete(folderPath);
+               Directory.Delete(folderPath, true);
             }
             catch (Exception ex)
             {
