@@ -42,6 +42,7 @@ namespace Fenvato.Marketplace.Updater.Helpers
             // Loading happens in the constructor. Proceed is false when any catalogued update
             // lacks one of its manifests.
             Proceed = LoadUpdates(cachePath, cache);
+            HasPendingSmartpointUpdates = pendingSmartpointUpdates.Count > 0;
         }
 
         private IDictionary<string, string> GetAdditionalEnvironment()
