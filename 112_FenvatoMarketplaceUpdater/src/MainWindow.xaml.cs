@@ -55,7 +55,7 @@ namespace Fenvato.Marketplace.Updater
             // The one-second sleep therefore freezes the window before it closes.
             worker.RunWorkerCompleted += (o, e) =>
                 {
-                    if (MainWindowViewModel.Instance.HasSomeError == false)
+                    if (e.Error == null && MainWindowViewModel.Instance.HasSomeError == false)
                     {
                         Thread.Sleep(1000);
                         this.Close();
@@ -66,6 +66,10 @@ namespace Fenvato.Marketplace.Updater
                         // errors and can close the window.
                         this.mainTabs.SelectedIndex = 1;
                         MainWindowViewModel.Instance.CanClose = true;
+                        if (e.Error != null)
+                        {
+                            MainWindowViewModel.Instance.AddInstallPerformed(new InstalledOperationData { Status = InstalledOperationStatus.Error, Reason = e.Error.Message });
+                        }
                     }
                 };
 
