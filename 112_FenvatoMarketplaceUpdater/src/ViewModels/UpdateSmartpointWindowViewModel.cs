@@ -264,6 +264,10 @@ namespace Fenvato.Marketplace.Updater.ViewModels
                 helper.DeletePluginsCache();
 
             }
+            else if (windowWorker.CancellationPending)
+            {
+                throw new InvalidOperationException(Resources.SMARTPOINT_UPDATES_FAILED);
+            }
         }
 
         private void worker_ProgressChanged(object sender, ProgressChangedEventArgs e)
