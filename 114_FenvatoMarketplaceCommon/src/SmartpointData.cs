@@ -75,15 +75,28 @@ namespace Fenvato.Marketplace.Common
         /// <returns>Xml representation string</returns>
         public string ToXml()
         {
-            XDocument xDocument = new XDocument();
+            XDocument xDocument = new XDocument(new XElement(this.GetType().Name));
             List<string> itemNames = new List<string>();
             this.GetType().GetProperties().ToList().Where(o => o.Name != "ExtensionData").ToList().ForEach(
                 i =>
                     {
                         itemNames.Add(i.Name);
-                        xDocument = new XDocument(new XElement(i.Name));
-                        i.GetType().GetProperties().ToList().Where(o => o.Name != "ExtensionData").ToList().ForEach(
-                             m => xDocument.Element(i.Name).Add(new XElement(m.Name, Convert.ToString(m.GetValue(i, null), CultureInfo.InvariantCulture)))
+                        object value = i.GetValue(this, null);
+                        XElement item = new XElement(i.Name);
+                        xDocument.Root.Add(item);
+                        if (value == null)
+                        {
+                            return;
+                        }
+
+                        if (value is string || value.GetType().IsValueType)
+                        {
+                            item.Value = Convert.ToString(value, CultureInfo.InvariantCulture);
+                            return;
+                        }
+
+                        value.GetType().GetProperties().ToList().Where(o => o.Name != "ExtensionData" && o.GetIndexParameters().Length == 0).ToList().ForEach(
+                             m => item.Add(new XElement(m.Name, Convert.ToString(m.GetValue(value, null), CultureInfo.InvariantCulture)))
                                          );
                     }
                 );
