@@ -79,7 +79,11 @@ namespace Fenvato.MessageExchange
         // Potential black hole -- Never unsubscribes!
         public void Subscribe<TMessage>(Action<TMessage> handler) where TMessage : class
         {
-            subscriptions[typeof(TMessage)].Add(msg => handler((TMessage)msg));
+            var list = subscriptions[typeof(TMessage)];
+            lock (list)
+            {
+                list.Add(msg => handler((TMessage)msg));
+            }
         }
 
         public void Notify<TMessage>(TMessage message) where TMessage : class
@@ -167,7 +171,12 @@ namespace Fenvato.MessageExchange
 
         private void HandleMessage(MessageContainer messageContainer)
         {
-            var handlers = subscriptions[messageContainer.TypeName];
+            var list = subscriptions[messageContainer.TypeName];
+            Action<object>[] handlers;
+            lock (list)
+            {
+                handlers = list.ToArray();
+            }
             foreach (var handler1 in handlers)
             {
                 var handler = handler1;
