@@ -88,7 +88,7 @@ namespace Fenvato.MessageExchange.ServerConfigurations
 
         private MessageBusEndpoints LoadEndpoints()
         {
-            var filename = !string.IsNullOrWhiteSpace(configFileName) ? configFileName : GetConfigFilePath(false);
+            var filename = GetConfigFilePath(false);
 
             if (!File.Exists(filename))
             {
