@@ -178,7 +178,12 @@ namespace Fenvato.MessageExchange
                     }
 
                     var messageLength = BitConverter.ToInt32(messageLengthBytes, 0);
-                    var messageBytes = ReceiveData(socket, messageLength, out timedout);
+                    byte[] messageBytes;
+                    do
+                    {
+                        messageBytes = ReceiveData(socket, messageLength, out timedout);
+                    }
+                    while (timedout && !cancellation.IsCancellationRequested);
                     if (timedout)
                     {
                         continue;
@@ -210,7 +215,7 @@ namespace Fenvato.MessageExchange
             }
         }
 
-        private static byte[] ReceiveData(Socket socket, int length, out bool timedout)
+        private byte[] ReceiveData(Socket socket, int length, out bool timedout)
         {
             var receivedBytes = 0;
             var data = new byte[length];
@@ -228,6 +233,10 @@ namespace Fenvato.MessageExchange
                 {
                     if (e.SocketErrorCode == SocketError.TimedOut)
                     {
+                        if (receivedBytes > 0 && !cancellation.IsCancellationRequested)
+                        {
+                            continue;
+                        }
                         timedout = true;
                         return null;
                     }
