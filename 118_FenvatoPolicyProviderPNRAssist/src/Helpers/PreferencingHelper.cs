@@ -848,7 +848,7 @@ namespace Fenvato.PolicyProvider.PNRAssist.Helpers {
             if (benchmarkingSearch)
             {
                 fareSearch.IncludePublishedFares = rule.BenchmarkingPreferenceRule.Published;
-                if (BmPreferenceRuleNet && !fareSearch.IncludeAgencyPrivateFares && !fareSearch.IncludeAirlinePrivateFares && !fareSearch.IncludePublishedFares)
+                if (BmPreferenceRuleNet && !rule.AgencyPrivateOnly && !rule.AirlinePrivateOnly && !fareSearch.IncludePublishedFares)
                 {
                     fareSearch.IncludeNetFaresOnly = true;
                 }
