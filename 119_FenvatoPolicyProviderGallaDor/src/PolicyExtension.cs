@@ -114,9 +114,12 @@ namespace Fenvato.PolicyProvider.GallaDor
                     };
 
                     // An empty stream deserializes to null, so after a failed call the collection
-                    // receives a single null entry rather than none.
+                    // receives no entry.
                     var hostedData = serializer.Deserialize<RailPreferencingRuleModel>(reader);
-                    policyRulesCollectionResponse.PreferencingRulesCollection.Add(hostedData);
+                    if (hostedData != null)
+                    {
+                        policyRulesCollectionResponse.PreferencingRulesCollection.Add(hostedData);
+                    }
                 }
             }                
 
