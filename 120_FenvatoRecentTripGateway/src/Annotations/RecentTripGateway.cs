@@ -301,9 +301,9 @@ namespace Fenvato.RecentTripGateway.Models.BookingHistory
                     this.DecodedSectionText = "NUMBER OF SEATS: " + this.currentAirSegment.NumberOfSeats;
                     break;
                 case "Hours":
-                    // "hh" is the 12-hour clock with no AM/PM marker, so 14:05 displays as 02:05.
-                    this.DecodedSectionText = "HOURS (DEPERTURE - ARRIVAL): " + this.currentAirSegment.StartDateTime.ToString("hh:mm") + " - "
-                        + this.currentAirSegment.EndDateTime.ToString("hh:mm");
+                    // "HH" is the 24-hour clock, so 14:05 displays as 14:05.
+                    this.DecodedSectionText = "HOURS (DEPERTURE - ARRIVAL): " + this.currentAirSegment.StartDateTime.ToString("HH:mm") + " - "
+                        + this.currentAirSegment.EndDateTime.ToString("HH:mm");
                     break;
                 case "SegmentNumber":
                     this.DecodedSectionText = "SEGMENT NUMBER: " + this.currentAirSegment.SegmentNumber;
