@@ -80,6 +80,10 @@ namespace Fenvato.Smartpanel.Core.Behaviours
 
         private void CheckAirModifiersChanges()
         {
+            if (AssociatedObject == null)
+            {
+                return;
+            }
             bool changed = HaveAirModifiersChanged();
             AssociatedObject.Style = changed ? (Style)smartPanelPlusResourceDictionary["SettingsModifiedImageButtonStyle"] : (Style)smartPanelPlusResourceDictionary["SettingsImageButtonStyle"];
         }
