@@ -59,13 +59,12 @@ namespace Fenvato.Smartpanel.Core.Behaviours
             {
                 this.currentPopup.Closed += new EventHandler(this.OnPopupClosed);
 
-                // This is a class handler, so it receives mouse-downs for every RadListBoxItem in
-                // the application, and it is registered again with each attach. The container
-                // lookup below filters out items from other lists.
-                EventManager.RegisterClassHandler(
-                    typeof(RadListBoxItem),
+                // Handled on the list itself, including mouse-downs already marked handled by the
+                // items. The container lookup below maps the source to its list item.
+                AssociatedObject.AddHandler(
                     UIElement.MouseLeftButtonDownEvent,
-                    new RoutedEventHandler(AssociatedObject_MouseDown));
+                    new RoutedEventHandler(AssociatedObject_MouseDown),
+                    true);
 
                 currentAutocompleteBox = currentPopup.ParentOfType<RadAutoCompleteBox>();
                 if (currentAutocompleteBox != null)
@@ -74,6 +73,12 @@ namespace Fenvato.Smartpanel.Core.Behaviours
                     currentAutocompleteBox.KeyUp += new KeyEventHandler(OnKeyUp);
                 }
             }
+        }
+
+        protected override void OnDetaching()
+        {
+            AssociatedObject.RemoveHandler(UIElement.MouseLeftButtonDownEvent, new RoutedEventHandler(AssociatedObject_MouseDown));
+            base.OnDetaching();
         }
 
         private bool GetUseDefaultCity(DependencyObject dp)
