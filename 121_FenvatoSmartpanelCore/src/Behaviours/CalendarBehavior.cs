@@ -53,11 +53,16 @@ namespace Fenvato.Smartpanel.Core.Behaviours
                         text = (e.OriginalSource as Telerik.Windows.Controls.RadWatermarkTextBox).Text;
                     }
 
-                    // Text such as "5JAN" fails a plain parse, so next year's number is appended
+                    // Text such as "5JAN" fails a plain parse, so the current year's number is appended
                     // and it is parsed again. If that also fails, the key is ignored.
-                    if (Regex.Match(text).Success == false || !DateTime.TryParse(text, out DateTime parsedDate))
+                    if (Regex.Match(text).Success == false)
                     {
-                        if (!DateTime.TryParse(text + DateTime.Now.AddYears(+1).Year.ToString(), out parsedDate))
+                        return;
+                    }
+
+                    if (!DateTime.TryParse(text, out DateTime parsedDate))
+                    {
+                        if (!DateTime.TryParse(text + DateTime.Now.Year.ToString(), out parsedDate))
                         {
                             return;
                         }
