@@ -32,23 +32,26 @@ namespace Fenvato.Smartpanel.Core.Behaviours
                 var dialogResultButton = d as Button;
                 if (dialogResultButton != null)
                 {
-                    // A new Click handler is added on every value change, so changing the property
-                    // repeatedly adds duplicate handlers; each reads the current value when
+                    // A single Click handler is kept on the button; it reads the current value when
                     // clicked.
-                    dialogResultButton.Click += (sender, e2) =>
-                    {
-                        var window = Window.GetWindow(dialogResultButton);
-                        if (window != null)
-                        {
-                            // Setting DialogResult is only allowed on a window opened with
-                            // ShowDialog; otherwise WPF throws.
-                            window.DialogResult = GetDialogResult(dialogResultButton);
-                            window.Close();
-                        }
-                    };
+                    dialogResultButton.Click -= DialogResultButtonClick;
+                    dialogResultButton.Click += DialogResultButtonClick;
                 }
                 else throw new InvalidOperationException(
                 "DialogResultButtonBehavior.DialogResult is valid only on Button controls.");
+            }
+        }
+
+        private static void DialogResultButtonClick(object sender, RoutedEventArgs e2)
+        {
+            var dialogResultButton = (Button)sender;
+            var window = Window.GetWindow(dialogResultButton);
+            if (window != null)
+            {
+                // Setting DialogResult is only allowed on a window opened with
+                // ShowDialog; otherwise WPF throws.
+                window.DialogResult = GetDialogResult(dialogResultButton);
+                window.Close();
             }
         }
     }
