@@ -67,11 +67,10 @@ namespace Fenvato.Smartpanel.Core.Common
 
             set
             {
-                // This writes the inner Items list directly rather than going through the base
-                // indexer.
+                // This goes through the base indexer so the change notifications are raised.
                 lock (this.sync)
                 {
-                    this.Items[index] = value;
+                    base[index] = value;
                 }
             }
         }
