@@ -16,11 +16,8 @@ namespace Fenvato.Smartpanel.Core.Converters
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The first non-empty value is kept for the life of this converter instance.
-            if(String.IsNullOrEmpty(this.originalCarrierValue))
-            {
-                this.originalCarrierValue = (string)value;
-            }
+            // The most recent value shown is kept so that ConvertBack restores the current record's modifier.
+            this.originalCarrierValue = (string)value;
 
             var carrierValue = (string)value;
             if(!String.IsNullOrEmpty(carrierValue))
@@ -36,7 +33,7 @@ namespace Fenvato.Smartpanel.Core.Converters
             var carrierValue = (string)value;
             // Text equal to the stored value without its modifier is turned back into the stored
             // value; other text passes through as typed.
-            if(!string.IsNullOrEmpty(carrierValue) && CommonHelper.RemoveCarrierModifier(this.originalCarrierValue).Equals(carrierValue))
+            if(!string.IsNullOrEmpty(carrierValue) && !string.IsNullOrEmpty(this.originalCarrierValue) && CommonHelper.RemoveCarrierModifier(this.originalCarrierValue).Equals(carrierValue))
                 carrierValue = this.originalCarrierValue;
 
             return carrierValue;
