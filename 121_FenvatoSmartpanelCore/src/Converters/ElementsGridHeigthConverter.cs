@@ -26,8 +26,8 @@ namespace Fenvato.Smartpanel.Core.Converters
         {
             double elementsRightGridHeigth = 0;
 
-            // With null or fewer than four values the result falls to the 90 floor.
-            if (values != null && values.Count() > 3)
+            // With null or fewer than five values the result falls to the 90 floor.
+            if (values != null && values.Count() > 4)
             {
                 double actualHeight = 0;
                 // An unset binding is detected by its string form; the height then stays 0.
