@@ -102,6 +102,12 @@ namespace Fenvato.Smartpanel.Core.Helpers
                             nextColumnToEdit = rgv.Columns[colIndex + 1];
 
                             var selectedIndex = rgv.Items.IndexOf(rgv.SelectedItem);
+                            if (selectedIndex < 0)
+                            {
+                                this.tabOrEnterKeyPressedToMoveNext = 0;
+                                break;
+                            }
+
                             // Stays on the selected row and opens the next column's cell for
                             // editing.
                             rgv.CurrentCellInfo = new GridViewCellInfo(rgv.Items[selectedIndex], nextColumnToEdit);
