@@ -270,9 +270,8 @@ namespace Fenvato.Smartpanel.Core.Helpers
                 {
                     if (isTop)
                     {
-                        // The cast assumes every closeable tab holds a DoubleTEControl; any other
-                        // content throws here.
-                        if (!UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.Items.OfType<CloseableTabItem>().Any(c => ((DoubleTEControl)c.Content).TopTEControl.Guid == firstTeControl.Guid))
+                        // Tabs whose content is not a DoubleTEControl are skipped in this lookup.
+                        if (!UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.Items.OfType<CloseableTabItem>().Any(c => (c.Content as DoubleTEControl)?.TopTEControl.Guid == firstTeControl.Guid))
                         {
                             firstTeControl = ((DoubleTEControl)UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.SelectedContent).TopTEControl;
                             UIHelper.Instance.SetFocusToTEControl(firstTeControl);
@@ -280,7 +279,7 @@ namespace Fenvato.Smartpanel.Core.Helpers
                     }
                     else
                     {
-                        if (!UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.Items.OfType<CloseableTabItem>().Any(c => ((DoubleTEControl)c.Content).BottomTEControl.Guid == firstTeControl.Guid))
+                        if (!UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.Items.OfType<CloseableTabItem>().Any(c => (c.Content as DoubleTEControl)?.BottomTEControl.Guid == firstTeControl.Guid))
                         {
                             firstTeControl = ((DoubleTEControl)UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.SelectedContent).BottomTEControl;
                             UIHelper.Instance.SetFocusToTEControl(firstTeControl);
