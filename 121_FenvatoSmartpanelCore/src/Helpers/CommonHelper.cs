@@ -422,10 +422,10 @@ namespace Fenvato.Smartpanel.Core.Helpers
                     // check whether the TE which is currently focused belongs to none of the tabs
                     if (isTop)
                     {
-                        // The cast assumes every CloseableTabItem holds a DoubleTEControl. When
-                        // the focused terminal belongs to no tab, the selected tab's terminal is
-                        // used and focused.
-                        if (!UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.Items.OfType<CloseableTabItem>().Any(c => ((DoubleTEControl)c.Content).TopTEControl.Guid == firstTeControl.Guid))
+                        // Tabs whose content is not a DoubleTEControl are skipped. When the
+                        // focused terminal belongs to no tab, the selected tab's terminal is used
+                        // and focused.
+                        if (!UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.Items.OfType<CloseableTabItem>().Any(c => (c.Content as DoubleTEControl)?.TopTEControl.Guid == firstTeControl.Guid))
                         {
                             firstTeControl = ((DoubleTEControl)UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.SelectedContent).TopTEControl;
                             UIHelper.Instance.SetFocusToTEControl(firstTeControl);
@@ -433,7 +433,7 @@ namespace Fenvato.Smartpanel.Core.Helpers
                     }
                     else
                     {
-                        if (!UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.Items.OfType<CloseableTabItem>().Any(c => ((DoubleTEControl)c.Content).BottomTEControl.Guid == firstTeControl.Guid))
+                        if (!UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.Items.OfType<CloseableTabItem>().Any(c => (c.Content as DoubleTEControl)?.BottomTEControl.Guid == firstTeControl.Guid))
                         {
                             firstTeControl = ((DoubleTEControl)UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.SelectedContent).BottomTEControl;
                             UIHelper.Instance.SetFocusToTEControl(firstTeControl);
