@@ -616,7 +616,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
                     {
                         // When the current terminal belongs to no tab in this control, the
                         // selected tab's terminal is used instead and receives focus.
-                        if (!UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.Items.OfType<CloseableTabItem>().Any(c => ((DoubleTEControl)c.Content).TopTEControl.Guid == firstTeControl.Guid))
+                        if (!UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.Items.OfType<CloseableTabItem>().Any(c => (c.Content as DoubleTEControl)?.TopTEControl.Guid == firstTeControl.Guid))
                         {
                             firstTeControl = ((DoubleTEControl)UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.SelectedContent).TopTEControl;
                             UIHelper.Instance.SetFocusToTEControl(firstTeControl);
@@ -624,7 +624,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
                     }
                     else
                     {
-                        if (!UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.Items.OfType<CloseableTabItem>().Any(c => ((DoubleTEControl)c.Content).BottomTEControl.Guid == firstTeControl.Guid))
+                        if (!UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.Items.OfType<CloseableTabItem>().Any(c => (c.Content as DoubleTEControl)?.BottomTEControl.Guid == firstTeControl.Guid))
                         {
                             firstTeControl = ((DoubleTEControl)UIHelper.Instance.CurrentSmartpointUserControl.TETabControl.SelectedContent).BottomTEControl;
                             UIHelper.Instance.SetFocusToTEControl(firstTeControl);
