@@ -168,7 +168,12 @@ namespace Fenvato.Smartpanel.Core.Services
             if (File.Exists(this.baseDirectory + "//" + fileName + ".bin"))
             {
                 ITemplateModel templateToFind = this.LoadTemplate(fileName);
-                if (this.DeleteTemplate(templateToFind, Resources.UPDATE_TEMPLATE_CONFIRMATION_MESSAGE))
+                bool canOverwrite = templateToFind != null
+                    ? this.DeleteTemplate(templateToFind, Resources.UPDATE_TEMPLATE_CONFIRMATION_MESSAGE)
+                    : this.smartpointCoreService.ShowMessageBox(Resources.UPDATE_TEMPLATE_CONFIRMATION_MESSAGE, MessageBoxButton.YesNo,
+                        MessageBoxImage.Warning,
+                        MessageBoxResult.No) == MessageBoxResult.Yes;
+                if (canOverwrite)
                 {
                     using (FileStream fs = new FileStream(
                                 this.baseDirectory + "//" + fileName + ".bin",
@@ -485,7 +490,7 @@ namespace Fenvato.Smartpanel.Core.Services
         private string GetMatchedAccountCode(Match accountCodeMatch)
         {
             string result = string.Empty;
-            if (accountCodeMatch.Groups["ACCOUNTCODE"].Success)
+            if (accountCodeMatch.Groups["ACCOUNTCODE"].Success && !accountCodeMatch.Groups["VENDORCODE"].Success)
             {
                 result = accountCodeMatch.Groups["ACCOUNTCODE"].Value;
             }
