@@ -208,6 +208,7 @@ namespace Fenvato.Smartpanel.Models.Air
             this.segmentNumber = 0;
             this.bookingClass = string.Empty;
             this.flightNumber = string.Empty;
+            this.departureDate = DateTime.Now;
             this.directFlightsOnly = string.Empty;
             // Here the fields start as empty strings rather than "N". The Should... properties
             // still read false, but the string properties return empty.
