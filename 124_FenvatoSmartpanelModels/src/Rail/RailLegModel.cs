@@ -612,7 +612,7 @@ namespace Fenvato.Smartpanel.Models.Rail
         public override int GetHashCode()
         {
             // Null and whitespace-only strings both contribute 0.
-            return DepartureDate.GetHashCode() ^
+            return DepartureDate.Date.GetHashCode() ^
                 (!string.IsNullOrWhiteSpace(FromRail) ? FromRail.GetHashCode() : 0) ^
                 (!string.IsNullOrWhiteSpace(ToRail) ? ToRail.GetHashCode() : 0) ^
                 (!string.IsNullOrWhiteSpace(ViaFromRail) ? ViaFromRail.GetHashCode() : 0) ^
