@@ -376,7 +376,8 @@ namespace Fenvato.SmartPanelPlus.PolicyBridge
                 // Insert at index 4 needs TimeOfDay to hold at least four entries beforehand.
                 if (preferencingRules.SearchAction != null)
                 {
-                    airLeg.TimeOfDay.Insert(4, "POLICY");
+                    if (!airLeg.TimeOfDay.Contains("POLICY"))
+                        airLeg.TimeOfDay.Insert(4, "POLICY");
                 }
                 else
                 {
