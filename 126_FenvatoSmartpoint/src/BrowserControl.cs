@@ -14,6 +14,7 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Windows.Media;
 using System.Windows.Interop;
+using System.Windows.Threading;
 using Fenvato.Smartpoint.Properties;
 using Fenvato.Smartpoint.Marketplace.Core;
 using Fenvato.Smartpoint.Marketplace.Core.Interfaces;
@@ -97,7 +98,7 @@ namespace Fenvato.Smartpoint
         /// </summary>
         public bool CanStop
         {
-            get { return !this.IsBrowserProgressing; }
+            get { return this.IsBrowserProgressing; }
         }
         #endregion public bool CanStop
 
@@ -152,7 +153,7 @@ namespace Fenvato.Smartpoint
         {
             // Reacts only to the control going from visible to hidden. If the parent window itself
             // is hidden, the window is only hidden; otherwise the window is closed.
-            if (e.Property.Name.Equals("IsVisible") && Convert.ToBoolean(e.OldValue) == true && Convert.ToBoolean(e.NewValue) == false)
+            if (e.Property.Name.Equals("IsVisible") && Convert.ToBoolean(e.OldValue) == true && Convert.ToBoolean(e.NewValue) == false && this.ParentWindow != null)
             {
                 if (this.ParentWindow.Visibility == Visibility.Hidden)
                 {
@@ -732,12 +733,14 @@ namespace Fenvato.Smartpoint
             browserControl.ChangeTargetURL = this.ChangeTargetURL;
 
             browserControl.WebBrowserControl.Navigate(new Uri(AboutBlank));
-            // Polls every 100 ms until the new control has a document, because the cast to the
-            // service provider below needs that document object. The loop has no time limit and
-            // returns only once a document exists.
+            // Processes pending dispatcher messages until the new control has a document, because
+            // the cast to the service provider below needs that document object. The loop has no
+            // time limit and returns only once a document exists.
             while (browserControl.WebBrowserControl.Document == null)
             {
-                Thread.Sleep(100);
+                DispatcherFrame frame = new DispatcherFrame();
+                this.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => frame.Continue = false));
+                Dispatcher.PushFrame(frame);
             }
 
             // To get an IE object, we need to query the service of the ActiveX control
@@ -774,6 +777,7 @@ namespace Fenvato.Smartpoint
             object obj = new object();
             ISmartpointWindow window = this.OpenNewWindow(ref obj);
             BrowserControl aBrowser = new BrowserControl();
+            aBrowser.ChangeTargetURL = this.ChangeTargetURL;
             aBrowser.ShowNavigationButtons = this.ShowNavigationInPopup();
             window.Content = aBrowser;
 
