@@ -48,8 +48,8 @@ namespace Fenvato.Smartpoint.Collections
             if (collection == null)
                 throw new ArgumentNullException("collection");
 
-            // Copying once means a lazy sequence is enumerated only once, and the event lists
-            // exactly the items added.
+            // Copying once means a lazy sequence is enumerated only once. A single Reset event
+            // covers the range, since bound collection views reject multi-item Add events.
             var asList = collection.ToList();
             // Empty input raises no event.
             if (asList.Count == 0)
@@ -62,7 +62,7 @@ namespace Fenvato.Smartpoint.Collections
                 this.Items.Add(item);
             }
 
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, asList));
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
         /// <summary>
@@ -77,15 +77,18 @@ namespace Fenvato.Smartpoint.Collections
             // There is no empty check here, so an empty input still raises a Remove event with no
             // items.
             var asList = collection.ToList();
+            var removedItems = new List<T>();
 
             foreach (var item in asList)
             {
-                // Removes the first equal item only. A missing item is skipped, but it still
-                // appears in the event below.
+                // Removes the first equal item only. A missing item is skipped and does not
+                // appear in the event below.
                 var removed = this.Items.Remove(item);
+                if (removed)
+                    removedItems.Add(item);
             }
 
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, asList));
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, removedItems));
         }
         #endregion
         
