@@ -74,21 +74,17 @@ namespace Fenvato.Smartpoint.Collections
             if (collection == null)
                 throw new ArgumentNullException("collection");
 
-            // There is no empty check here, so an empty input still raises a Remove event with no
-            // items.
+            // There is no empty check here, so an empty input still raises a Reset event. As in
+            // AddRange, one Reset covers the range and lists no items.
             var asList = collection.ToList();
-            var removedItems = new List<T>();
 
             foreach (var item in asList)
             {
-                // Removes the first equal item only. A missing item is skipped and does not
-                // appear in the event below.
+                // Removes the first equal item only. A missing item is skipped.
                 var removed = this.Items.Remove(item);
-                if (removed)
-                    removedItems.Add(item);
             }
 
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, removedItems));
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
         #endregion
         
