@@ -83,7 +83,7 @@ namespace Fenvato.Smartpoint.Common
         internal static string GetLastCarAvailabilityUsedCommand(out int segmentNo)
         {
             string command = string.Empty;
-            string pattern = @"^(?>1\*(?<sno>\d{1,2})\s*)?(?>R\-|(?>CARD)\,?[A-Z]*[L-Z]\@)([A-Z]{3})(?>\/(?<pickup_Date>\d{1,2}\w{3}(?>\d{2})?))?(?>\/(?<pickup_Time>\d{1,4}))?(?>\-(?<dropOff_Date>\d{1,2}\w{3}))?(?>\/(?<dropOff_Time>\d{1,4}))?(?>\/\.?(?<country_Code>[A-Z]{2}|(?>PR)))?(?>\/[A-Z]?(?<additionalQual>[A-Z]\D{2,4})(?>\-\w{2})?(?>[\/\.](?<additionalQualValue>\w{3,9}))?)*(?(pickup_Date)(?>\/(?>(?<specResFlagInd1>AIR)|(?<specResFlagInd2>AIRHTL)|(?<specResFlagInd3>HTL)))?)";
+            string pattern = @"^(?>1\*(?<sno>\d{1,2})\s*)?(?<cardcarcmd>(?>R\-|(?>CARD)\,?[A-Z]*[L-Z]\@)([A-Z]{3})(?>\/(?<pickup_Date>\d{1,2}\w{3}(?>\d{2})?))?(?>\/(?<pickup_Time>\d{1,4}))?(?>\-(?<dropOff_Date>\d{1,2}\w{3}))?(?>\/(?<dropOff_Time>\d{1,4}))?(?>\/\.?(?<country_Code>[A-Z]{2}|(?>PR)))?(?>\/[A-Z]?(?<additionalQual>[A-Z]\D{2,4})(?>\-\w{2})?(?>[\/\.](?<additionalQualValue>\w{3,9}))?)*(?(pickup_Date)(?>\/(?>(?<specResFlagInd1>AIR)|(?<specResFlagInd2>AIRHTL)|(?<specResFlagInd3>HTL)))?))";
             // IgnoreCase lets lowercase commands match as well.
             Regex cardCarAvailRegex = new Regex(pattern, RegexOptions.IgnoreCase);
             // Zero means no segment was referenced, and it is returned as zero when nothing
