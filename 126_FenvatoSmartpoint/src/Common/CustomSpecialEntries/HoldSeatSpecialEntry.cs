@@ -41,10 +41,10 @@ namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
             }
             else
             {
-                // Vendor codes are two characters from z and digits and dashes, joined by
+                // Vendor codes are two characters from a-z and digits and dashes, joined by
                 // whitespace or by dashes, for example "#HOLDSEATVENDORS ab-cd". Lowercase input
                 // is stored uppercased.
-                string search = @"^\#(HOLDSEATVENDORS|HOLDSEATVEND)\s+(?<limit>[z0-9-]{2}(|\s+|\-[z0-9-]{2})*)";
+                string search = @"^\#(HOLDSEATVENDORS|HOLDSEATVEND)\s+(?<limit>[a-z0-9-]{2}(|\s+|\-[a-z0-9-]{2})*)";
                 Regex regEx = new Regex(search, RegexOptions.IgnoreCase);
                 Match match = regEx.Match(commandString);
                 if (match.Success)
