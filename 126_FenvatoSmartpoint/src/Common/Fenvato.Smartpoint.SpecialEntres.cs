@@ -285,7 +285,12 @@ namespace Fenvato.Smartpoint.Common
                                    // in memory.
                                    control.LostFocus += new RoutedEventHandler((sender, e) =>
                                    {
-                                       UpdateProperties(sender as Control);
+                                       try
+                                       {
+                                           UpdateProperties(sender as Control);
+                                       }
+                                       catch (FormatException) { }
+                                       catch (OverflowException) { }
                                    });
                                 }
 
@@ -639,9 +644,9 @@ namespace Fenvato.Smartpoint.Common
                                 // An empty session ID prints no Session line at all.
                                 if (aux.Connection.SessionID.Length > 0)
                                 {
-                                    // Shows only the last 15 characters of the session ID. An ID
-                                    // of 1 to 14 characters makes Substring throw.
-                                    format += string.Format("    Session: {0}", aux.Connection.SessionID.Substring(aux.Connection.SessionID.Length - 15, 15) + "..." + Environment.NewLine);
+                                    // Shows only the last 15 characters of the session ID, or the
+                                    // whole ID when it is shorter.
+                                    format += string.Format("    Session: {0}", aux.Connection.SessionID.Substring(Math.Max(0, aux.Connection.SessionID.Length - 15)) + "..." + Environment.NewLine);
                                 }
                                 format += string.Format("    IsDefault: {0}", aux.Connection.ConnectionType.IsDefault.ToString() + Environment.NewLine);
                             }
@@ -672,7 +677,7 @@ namespace Fenvato.Smartpoint.Common
                                 format += string.Format("    Universal API Key: {0}", aux.Connection.ConnectionType.UniversalApiKey + Environment.NewLine);
                                 if (aux.Connection.SessionID.Length > 0)
                                 {
-                                    format += string.Format("    Session: {0}", aux.Connection.SessionID.Substring(aux.Connection.SessionID.Length - 15, 15) + "..." + Environment.NewLine);
+                                    format += string.Format("    Session: {0}", aux.Connection.SessionID.Substring(Math.Max(0, aux.Connection.SessionID.Length - 15)) + "..." + Environment.NewLine);
                                 }
                                 format += string.Format("    IsDefault: {0}", aux.Connection.ConnectionType.IsDefault.ToString() + Environment.NewLine);
                             }
