@@ -36,11 +36,11 @@ namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
                     strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorConnType, te.Connection.ConnectionType.GetType()));
                     strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorDescription, te.Connection.ConnectionType.Description));
                     strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorUApiKey, te.Connection.ConnectionType.UniversalApiKey));
-                    // An empty session ID prints no session line; a non-empty ID needs at least 15
-                    // characters for the Substring below.
+                    // An empty session ID prints no session line; an ID shorter than 15
+                    // characters is shown whole.
                     if (te.Connection.SessionID.Length > 0)
                     {
-                        strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorConnection, te.Connection.SessionID.Substring(te.Connection.SessionID.Length - 15, 15) + ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorConnectionNotSANS));
+                        strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorConnection, te.Connection.SessionID.Substring(Math.Max(0, te.Connection.SessionID.Length - 15)) + ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorConnectionNotSANS));
                     }
                     strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorIsDefault, te.Connection.ConnectionType.IsDefault.ToString()));
                 }
