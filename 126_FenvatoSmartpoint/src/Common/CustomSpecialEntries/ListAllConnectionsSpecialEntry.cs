@@ -47,11 +47,11 @@ namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
                     }
                     strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorDescription, te.Connection.ConnectionType.Description));
                     strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorUApiKey, te.Connection.ConnectionType.UniversalApiKey));
-                    // Only the last 15 characters of a session ID are shown; a non-empty ID
-                    // shorter than 15 makes Substring throw.
+                    // Only the last 15 characters of a session ID are shown; a shorter ID is
+                    // shown whole.
                     if (te.Connection.SessionID.Length > 0)
                     {
-                        strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorConnection, te.Connection.SessionID.Substring(te.Connection.SessionID.Length - 15, 15) + ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorConnectionNotSANS));
+                        strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorConnection, te.Connection.SessionID.Substring(Math.Max(0, te.Connection.SessionID.Length - 15)) + ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorConnectionNotSANS));
                     }
                     strBuilder.AppendLine(string.Format(ConnectPipeApiNames.ApiMethodResponseSuccess.ListConnSelectorIsDefault, te.Connection.ConnectionType.IsDefault.ToString()));
                 }
