@@ -610,7 +610,7 @@ namespace Fenvato.Smartpoint.Common
             // the local city code. With no agency or AAA/AAT data it stays empty.
             if (this.CurrentAgencyInformation != null && this.CurrentAgencyInformation.AAAandAATInformation != null)
             {
-                timeCity = !string.IsNullOrEmpty(this.CurrentAgencyInformation.AAAandAATInformation.TimeCity) ? this.CurrentAgencyInformation.AAAandAATInformation.TimeCity : this.LocalCity.CityCode;
+                timeCity = !string.IsNullOrEmpty(this.CurrentAgencyInformation.AAAandAATInformation.TimeCity) ? this.CurrentAgencyInformation.AAAandAATInformation.TimeCity : (this.LocalCity != null ? this.LocalCity.CityCode : string.Empty);
             }
 
             AgencyInformation agencyInformation = this.CurrentAgencyInformation;
