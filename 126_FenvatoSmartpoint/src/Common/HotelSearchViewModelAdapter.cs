@@ -44,7 +44,7 @@ namespace Fenvato.Smartpoint.Common
                     // command text is read differently per language.
                     string primaryLanguage = UIHelper.Instance.GetPrimaryCrypticLanguage(UIHelper.Instance.CurrentTEControl);
                     ConversionFactory factory = ConversionFactory.CreateFactory(primaryLanguage);
-                    HotelSearch hotelSearch = factory.GetHotelAvailabilitySearch(System.Text.RegularExpressions.Regex.Match(lastHotelAvailabilityUsedCommand, "HA(//|[A-Z])*").Groups[1].Value);
+                    HotelSearch hotelSearch = factory.GetHotelAvailabilitySearch(lastHotelAvailabilityUsedCommand);
 
                     // Both conditions are needed. A segment reference alone leaves an explicit
                     // check-in date untouched, and a missing date with no segment reference falls
@@ -54,7 +54,7 @@ namespace Fenvato.Smartpoint.Common
                         // Runs only when the command references a segment (";" then a digit or "P"
                         // and a digit) and the parsed command has no check-in date of its own. A
                         // date typed in the command always wins over the flight date.
-                        hotelSearch = PopulateSearchObjectFromSegment(int.Parse(System.Text.RegularExpressions.Regex.Match(lastHotelAvailabilityUsedCommand, @"HA(//|[A-Z])*\d*(;([0-9]|P[0-9]))+").Groups["SegmentNumber"].Value),hotelSearch);
+                        hotelSearch = PopulateSearchObjectFromSegment(int.Parse(System.Text.RegularExpressions.Regex.Match(lastHotelAvailabilityUsedCommand, @"HA(//|[A-Z])*\d*(;((?<SegmentNumber>[0-9])|P(?<SegmentNumber>[0-9])))+").Groups["SegmentNumber"].Value),hotelSearch);
                     }
                     PopulateReservationDetail(hotelSearchViewModel, hotelSearch);
                     PopulateAddtionalSearchOptions(hotelSearchViewModel, hotelSearch);
@@ -93,10 +93,11 @@ namespace Fenvato.Smartpoint.Common
         static void PopulateReservationDetail(HotelSearchViewModel hotelSearchViewModel, HotelSearch hotelSearch)
         {
             // With no check-in date, the form opens on today.
-            hotelSearchViewModel.ArrivalDate = hotelSearch.CheckInDate == DateTime.MinValue ? DateTime.Now : hotelSearch.CheckInDate;
+            DateTime arrivalDate = hotelSearch.CheckInDate == DateTime.MinValue ? DateTime.Now : hotelSearch.CheckInDate;
+            hotelSearchViewModel.ArrivalDate = arrivalDate;
             // Check-out must fall after check-in. Otherwise it becomes check-in plus one day, so
             // an equal or earlier check-out also becomes a one-night stay.
-            hotelSearchViewModel.DepartureDate = hotelSearch.CheckOutDate > hotelSearch.CheckInDate ? hotelSearch.CheckOutDate : hotelSearch.CheckInDate.AddDays(1);
+            hotelSearchViewModel.DepartureDate = hotelSearch.CheckOutDate > arrivalDate ? hotelSearch.CheckOutDate : arrivalDate.AddDays(1);
             // The collection index is zero based, so one adult maps to index 0 and two adults to
             // index 1.
             hotelSearchViewModel.AdultCollectionIndex = hotelSearch.NumberOfAdults - 1;
@@ -135,8 +136,8 @@ namespace Fenvato.Smartpoint.Common
                     };
                 }
                 // The reference point stands in as the city name when the address gives none.
-                hotelSearchViewModel.CityName = string.IsNullOrEmpty(hotelSearch.HotelAddress.City) ? hotelSearch.ReferencePoint : hotelSearch.HotelAddress.City;
-                hotelSearchViewModel.State = hotelSearch.HotelAddress.State;
+                hotelSearchViewModel.CityName = hotelSearch.HotelAddress == null || string.IsNullOrEmpty(hotelSearch.HotelAddress.City) ? hotelSearch.ReferencePoint : hotelSearch.HotelAddress.City;
+                if (hotelSearch.HotelAddress != null) hotelSearchViewModel.State = hotelSearch.HotelAddress.State;
             }
             // A reference point found in the combo list is selected by index. One not in the list
             // is typed into the city name instead.
@@ -166,7 +167,7 @@ namespace Fenvato.Smartpoint.Common
             hotelSearchViewModel.SelectedCountry = hotelSearch.HotelAddress != null && hotelSearchViewModel.Countries != null ? hotelSearchViewModel.Countries.FirstOrDefault(x => string.Compare(x.IsoCodeAlpha2, hotelSearch.HotelAddress.CountryCode, StringComparison.InvariantCultureIgnoreCase) == 0) : null;
             if (hotelSearch.Chains != null && hotelSearch.Chains.Any())
                 hotelSearchViewModel.SelectedVendor = hotelSearch.Chains.First().Description;
-            hotelSearchViewModel.StreetAddress = hotelSearch.HotelAddress.Street != null ? hotelSearch.HotelAddress.Street : null;
+            hotelSearchViewModel.StreetAddress = hotelSearch.HotelAddress != null ? hotelSearch.HotelAddress.Street : null;
         }
         /// <summary>
         /// Fills only dates that are still DateTime.MinValue, the value that marks "not given"
