@@ -423,7 +423,8 @@ namespace Fenvato.Smartpoint
                         {
                             newResults = conn.SendEntry("MD");
                             // Paging ends when a page's last line starts with ">" or when the
-                            // joined page equals the text that was on screen when the copy began.
+                            // joined page equals the page fetched before it (at first, the text
+                            // that was on screen when the copy began).
                             // Only the first Count-1 lines of that final page are kept as well.
                             if (newResults[newResults.Count - 1].StartsWith(">") ||
                                 newResults.ToStringWithLineBreaks().Equals(previousData))
@@ -435,6 +436,7 @@ namespace Fenvato.Smartpoint
                             }
                             ReadOnlyCollection<string> prev = newResults.Take(itemsToTake - 1).ToList().AsReadOnly();
                             prevResults.AddRange(prev);
+                            previousData = newResults.ToStringWithLineBreaks();
                             // Lets the UI process pending messages between pages, so the window
                             // keeps repainting during a long paging loop.
                             App.HostContainer.DoEvents();
@@ -508,6 +510,11 @@ namespace Fenvato.Smartpoint
 
         private void CanRemoveTerminalTab(object sender, CanExecuteRoutedEventArgs e)
         {
+            if (App.UIHelper.CurrentTEControl == null)
+            {
+                e.CanExecute = false;
+                return;
+            }
             CloseableTabItem currentTabItem = (CloseableTabItem)App.UIHelper.CurrentTEControl.ParentSmartpointContainer;
             TETabControl currentTabControl = currentTabItem.ParentSmartpointContainer;
             //This sould be the last terminal tab (not counting always present plugins)
