@@ -26,13 +26,16 @@ namespace Fenvato.Smartpoint.Controls
 
 		/// <summary>
 		/// Each change appends and never removes, so setting Item twice leaves two inlines. A null
-		/// result from BuildInline is added too.
+		/// result from BuildInline is not added.
 		/// </summary>
 		private static void OnItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
 			var inlineIterator = (InlineContainer)d;
 			var inline = BuildInline(e.NewValue, inlineIterator);
-			inlineIterator.Inlines.Add(inline);
+			if (inline != null)
+			{
+				inlineIterator.Inlines.Add(inline);
+			}
 		}
 
 		public object Item
