@@ -182,7 +182,7 @@ namespace Fenvato.Smartpoint.Controls
                 lastIndex += PageSize;
                 // On the last page lastIndex is clamped to the item count and no new link is
                 // added. Example: 23 items with PageSize 10 gives pages 0-9, 10-19 and 20-22.
-                if (lastIndex > totalItems)
+                if (lastIndex >= totalItems)
                 {
                     lastIndex = totalItems;
                     addLink = false;
