@@ -107,7 +107,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr
                         // A hotel end at hour 0 is treated as noon of that day, which gives a
                         // checkout day a late cut-off. For example, an end of 10 Jun 00:00 becomes
                         // 10 Jun 12:00.
-                        if (segment.GetType().Equals(typeof(HotelSegment)) && endTime.Hour == 0)
+                        if (segment.GetType().Equals(typeof(HotelSegment)) && endTime != DateTime.MinValue && endTime.Hour == 0)
                         {
                             endTime = endTime.AddHours(12);
                         }
@@ -654,12 +654,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr
 
                 if (bookingFileProperty.TicketIssue.InternalAccountNumber != null)
                 {
-                    ticketIssue += NonLocalizableResources.SIMBOL_SLASH + 
-                                                             bookingFileProperty.TicketIssue.ActionDateTime.ToDDDFormatString() + Common.FormatedDate(bookingFileProperty.TicketIssue.ActionDateTime);
-                    if (bookingFileProperty.TicketIssue.ActionDateTime.TOHHMMFormatString() != "0000")
-                    {
-                        ticketIssue += NonLocalizableResources.SIMBOL_SLASH + bookingFileProperty.TicketIssue.ActionDateTime.TOHHMMFormatString();
-                    }
+                    ticketIssue += NonLocalizableResources.SIMBOL_SLASH + bookingFileProperty.TicketIssue.InternalAccountNumber;
                 }
             }
             else if (bookingFileProperty.TicketIssue.IssuanceType.Equals(TicketIssuance.TimeLimit) || bookingFileProperty.TicketIssue.IssuanceType.Equals(TicketIssuance.ManualNotTicketing))
@@ -1413,7 +1408,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr
             if (spn != null)
             {
                 // The host's no-booking reply is replaced with a no-passenger message.
-                if (spn.Inlines.FirstInline.GetType().Equals(typeof(Run)) && (spn.Inlines.FirstInline as Run).Text.Equals(NonLocalizableResources.LINE_NOBOOKINGFILE))
+                if (spn.Inlines.FirstInline != null && spn.Inlines.FirstInline.GetType().Equals(typeof(Run)) && (spn.Inlines.FirstInline as Run).Text.Equals(NonLocalizableResources.LINE_NOBOOKINGFILE))
                 {
                     spanPassengerInfoLine.Inlines.Add(NonLocalizableResources.LINE_NOPASSENGER);
                 }
