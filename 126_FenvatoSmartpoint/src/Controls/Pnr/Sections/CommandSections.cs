@@ -283,7 +283,10 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
             notePadLink.PreviewMouseLeftButtonDownCommand = new RelayCommand(NotePadRemarkLink);
             // The edit link is placed at the top of the section, after the command output has been
             // written, with a break between the link and that output.
-            spannotePadRemarks.Inlines.InsertBefore(spannotePadRemarks.Inlines.FirstInline, notePadLink);
+            if (spannotePadRemarks.Inlines.FirstInline != null)
+                spannotePadRemarks.Inlines.InsertBefore(spannotePadRemarks.Inlines.FirstInline, notePadLink);
+            else
+                spannotePadRemarks.Inlines.Add(notePadLink);
             spannotePadRemarks.Inlines.InsertAfter(notePadLink, new LineBreak());
         }
 
@@ -308,7 +311,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
             SmartRunHyperlink ssrLink = new SmartRunHyperlink();
             ssrLink.Style = (Style)Application.Current.FindResource("SMARTICON_TYPE");
             ssrLink.Text = NonLocalizableResources.EDIT_LINK;
-            ssrLink.PreviewMouseLeftButtonDownCommand = new RelayCommand(NotePadRemarkLink);
+            ssrLink.PreviewMouseLeftButtonDownCommand = new RelayCommand(ServiceSpecialRequirementsLink);
 
             // As with the notepad section, the link goes first and is followed by a break.
             spanLine.Inlines.InsertBefore(spanLine.Inlines.FirstInline, ssrLink);
