@@ -314,7 +314,10 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
             ssrLink.PreviewMouseLeftButtonDownCommand = new RelayCommand(ServiceSpecialRequirementsLink);
 
             // As with the notepad section, the link goes first and is followed by a break.
-            spanLine.Inlines.InsertBefore(spanLine.Inlines.FirstInline, ssrLink);
+            if (spanLine.Inlines.FirstInline != null)
+                spanLine.Inlines.InsertBefore(spanLine.Inlines.FirstInline, ssrLink);
+            else
+                spanLine.Inlines.Add(ssrLink);
             spanLine.Inlines.InsertAfter(ssrLink, new LineBreak());
         }
 
@@ -375,7 +378,10 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
             SmartRun hypEllipses = new SmartRun();
             hypEllipses.Text = NonLocalizableResources.HYPERLINK_ELLIPSES;
             // The ellipsis run is placed before the command output, on its own line.
-            spanDocumentInstructionsLine.Inlines.InsertBefore(spanDocumentInstructionsLine.Inlines.FirstInline, hypEllipses);
+            if (spanDocumentInstructionsLine.Inlines.FirstInline != null)
+                spanDocumentInstructionsLine.Inlines.InsertBefore(spanDocumentInstructionsLine.Inlines.FirstInline, hypEllipses);
+            else
+                spanDocumentInstructionsLine.Inlines.Add(hypEllipses);
             spanDocumentInstructionsLine.Inlines.InsertAfter(hypEllipses, new LineBreak());
 
         }
