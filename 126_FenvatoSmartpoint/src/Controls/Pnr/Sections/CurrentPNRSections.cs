@@ -578,12 +578,12 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
                 
                 try
                 {
-                    // Sorting by segment number only happens when every SSR has a segment, since
-                    // the key selector would otherwise dereference null; any failure is logged and
-                    // the unsorted order is kept.
-                    if (listSsr.Any() && listSsr.All(p => p.Segment != null))
+                    // Sorted by segment number so that the SSRs of one segment are adjacent; SSRs
+                    // with no segment count as 0 and come first. Any failure is logged and the
+                    // unsorted order is kept.
+                    if (listSsr.Any())
                     {
-                        listSsr = bookingFileProperty.ProgrammaticSsrs.OrderBy(p => p.Segment.SegmentNumber).ToList();
+                        listSsr = bookingFileProperty.ProgrammaticSsrs.OrderBy(p => p.Segment != null ? p.Segment.SegmentNumber : 0).ToList();
                     }
                 }
                 catch (Exception ex)
@@ -596,9 +596,9 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
                 firstSegment = listSsr.First().Segment;
                 for (int index = 0; index < listSsr.Count; index++)
                 {
-                    // When the first SSR has no segment, firstSegment stays null for the whole
-                    // loop and every later group is matched against null segments only.
-                    if (firstSegment != null && firstSegment != listSsr[index].Segment)
+                    // A new group starts whenever the segment differs from the current one; SSRs
+                    // with no segment form a group of their own.
+                    if (firstSegment != listSsr[index].Segment)
                     {
                         firstSegment = listSsr[index].Segment;
                     }
@@ -768,7 +768,10 @@ namespace Fenvato.Smartpoint.Controls.Pnr.Sections
                         spanLoadTicketing.Inlines.Add(itemTicketing);
                     }
 
-                    data = data + BuildElsavanApolloTicketing(bookingFileProperty);
+                    if (bookingFileProperty.TicketIssue != null)
+                    {
+                        data = data + BuildElsavanApolloTicketing(bookingFileProperty);
+                    }
                     break;
             }
 
