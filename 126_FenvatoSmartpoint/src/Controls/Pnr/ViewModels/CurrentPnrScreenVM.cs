@@ -2506,6 +2506,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
             if (this.BookingFileProperty.FareDataExistsInd && this.BookingFileProperty.FiledFares.Any(filedFare => filedFare.Fares.Any(fare => fare != null && !string.IsNullOrEmpty(fare.QuoteType) && fare.QuoteType == "1")))
             {
                 PricingRecordExistText = NonLocalizableResources.PRICING_RECORD_EXIST;
+                PricingRecordExistVisible = true;
             }
             else
             {
@@ -2524,14 +2525,16 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
                 if (!string.IsNullOrEmpty(this.BookingFileProperty.QueueInformation.QueueTitle))
                 {
                     QueueInformation = this.BookingFileProperty.QueueInformation;
+                    SpanQueueCategoryVisible = true;
+                    SpanQueueDateRangeVisible = true;
                     if (string.IsNullOrEmpty(QueueInformation.QueueCategory))
                     {
-                        spanQueueCategoryVisible = false;
+                        SpanQueueCategoryVisible = false;
                     }
 
                     if (!queueInformation.DateRange.HasValue || !QueueInformation.DateRange.HasValue || queueInformation.DateRange.Value == 0)
                     {
-                        spanQueueDateRangeVisible = false;
+                        SpanQueueDateRangeVisible = false;
                     }
                 }
                 else
@@ -2625,6 +2628,10 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
             if (!string.IsNullOrEmpty(this.BookingFileProperty.Rloc))
             {
                 this.RlocBoundText = "R/LOC: " + this.BookingFileProperty.Rloc;
+            }
+            else
+            {
+                this.RlocBoundText = string.Empty;
             }
         }
 
@@ -2867,6 +2874,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
 
             if (connectionUsed != Connection)
             {
+                this.Connection = connectionUsed;
                 this.InitializeButtonsDictionaries();
 
                 foreach (PnrSectionModel item in this.ListButtonsControls)
