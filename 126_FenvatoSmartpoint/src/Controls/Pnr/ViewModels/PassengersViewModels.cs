@@ -333,9 +333,10 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
                 Smartpoint.Helpers.Tracing.LogVerbose(string.Format(System.Globalization.CultureInfo.InvariantCulture, "Miscellaneous Line view model - " + NonLocalizableResources.ExceptionMessageOverrider, this));
                 throw;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return null;
+                Smartpoint.Helpers.Tracing.LogVerbose("Miscellaneous Line view model - " + ex.ToString());
+                return span;
             }
         }
 
