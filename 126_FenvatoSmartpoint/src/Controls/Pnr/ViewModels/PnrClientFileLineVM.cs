@@ -51,6 +51,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
                 // Worldspan. The slash then separates it from the rest of the reference.
                 string host = ClientFileAssociationProperty.Host == Gds.Elsavan ? Resources.DigitHostForElsavan : Resources.DigitHostForWorldSpan;
                 HostCodeBoundText = host + NonLocalizableResources.SIMBOL_SLASH;
+                HostCodeVisibility = true;
             }
 
             // The current agency PCC is read from the booking file and not from the terminal, so
@@ -76,6 +77,8 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
                 // Otherwise, the agency title is shown so the agent can see the file belongs to
                 // another PCC.
                 PccRunBoundText = ClientFileAssociationProperty.AgencyTitle;
+                PccRunVisibility = true;
+                SeparatorSlashVisibility = true;
             }
 
             // Separator Slash
