@@ -303,10 +303,8 @@ namespace Fenvato.Smartpoint.Controls
                     if (adsPopup == null) adsPopup = CurrentPopupAds();
                 }
 
-                // Restarts the auto-hide timer unless the pointer is over the alerts of the
-                // current terminal window. That is the window UIHelper tracks, which may not be
-                // this instance.
-                if (!UIHelper.Instance.CurrentSmartTerminalWindow.SmartpointUserControl.PnrViewerControl.AgentAlerts.IsMouseOver)
+                // Restarts the auto-hide timer unless the pointer is over this instance's alerts.
+                if (!this.AgentAlerts.IsMouseOver)
                 {
                     this.AgentAlerts.StopTimer();
                     this.AgentAlerts.StartTimer();
