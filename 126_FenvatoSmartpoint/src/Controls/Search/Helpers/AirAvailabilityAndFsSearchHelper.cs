@@ -226,9 +226,11 @@ namespace Fenvato.Smartpoint.Controls.Search.Helpers
                         }
                         firstPartAirEntry = classAndPassenger + "/" + firstPartAirEntry;
                     }
-                    else if (passengers >= 1 && !string.IsNullOrEmpty(bookingCode))
+                    else if (passengers >= 1)
                     {
-                        firstPartAirEntry = "CLSGIVEN" + bookingCode + passengers + "/" + firstPartAirEntry;
+                        // adding filler 'BaaPH1'(B-Booking code) if none is added by user
+                        string bookingCode1 = string.IsNullOrEmpty(bookingCode) ? "BaaPH1" : bookingCode;
+                        firstPartAirEntry = "CLSGIVEN" + bookingCode1 + passengers + "/" + firstPartAirEntry;
                     }
                 }
                 // Worldspan adds the class only when a booking code is given.
