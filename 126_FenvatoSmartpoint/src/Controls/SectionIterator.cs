@@ -195,8 +195,8 @@ namespace Fenvato.Smartpoint.Controls
         /// <param name="e">The <see cref="NotifyCollectionChangedEventArgs"/> instance containing the event data.</param>
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Only Add and Remove are handled; Replace, Move and Reset leave the blocks as they
-            // are.
+            // Add and Remove are handled item by item; Replace, Move and Reset rebuild the blocks
+            // from the source.
             if (e.Action == NotifyCollectionChangedAction.Add)
             {
                 IList items = e.NewItems;
@@ -206,6 +206,11 @@ namespace Fenvato.Smartpoint.Controls
             {
                 IList list = e.OldItems;
                 DeleteItems(list);
+            }
+            else
+            {
+                this.Blocks.Clear();
+                this.AddNewItems((IEnumerable)sender);
             }
 
         }
@@ -317,9 +322,9 @@ namespace Fenvato.Smartpoint.Controls
             var sectionIterator = d as SectionIterator;
             if (sectionIterator != null)
             {
-                // The snapshot is taken only while it is empty, so blocks added after the first
-                // hide are not in it and are lost on the next toggle.
-                if (sectionIterator.blockCollection==null || sectionIterator.blockCollection.Count==0)
+                // The snapshot is taken on each hide, so it holds the blocks rendered at that
+                // time; an empty snapshot is taken again on show.
+                if (!sectionIterator.IsVisible || sectionIterator.blockCollection==null || sectionIterator.blockCollection.Count==0)
                 {
                     sectionIterator.blockCollection = sectionIterator.Blocks.ToList();
                 }
@@ -333,9 +338,9 @@ namespace Fenvato.Smartpoint.Controls
                 {
                     foreach (Block block in sectionIterator.blockCollection)
                     {
-                        // Restored blocks get the iterator's DataContext, which replaces the
-                        // per-item view model set in AddNewItems.
-                        block.DataContext = sectionIterator.DataContext;
+                        // Restored blocks keep the per-item view model set in AddNewItems; only a
+                        // block without one gets the iterator's DataContext.
+                        block.DataContext = block.DataContext ?? sectionIterator.DataContext;
                         sectionIterator.Blocks.Add(block);
                     }
                 }
