@@ -122,7 +122,7 @@ namespace Fenvato.Smartpoint.Controls
                 this.IsUserIdValid = true;
                 // When the ID was accepted, all response lines are joined with newlines; otherwise
                 // only the first line is kept.
-                for (int i = 0; i < result.Count; i++)
+                for (int i = 0; result != null && i < result.Count; i++)
                 {
                     response += i > 0 ? Environment.NewLine : String.Empty;
                     response += result[i];
