@@ -19,13 +19,13 @@ namespace Fenvato.Smartpoint.Controls
  private readonly ContextMenu bookingClassLinkContextMenu = new ContextMenu();
 
  /// <summary>
- /// Static Image elements are shared by every link's menu, while a WPF element can have only one
+ /// Each link creates its own Image elements for its menu, since a WPF element can have only one
  /// parent.
  /// </summary>
- private static readonly Image SellActiveIcon = GetImage(A.FL.B(91463));
- private static readonly Image SellPassiveIcon1 = GetImage(A.FL.B(91492));
- private static readonly Image SellPassiveIcon2 = GetImage(A.FL.B(91492));
- private static readonly Image SellPassiveIcon3 = GetImage(A.FL.B(91492));
+ private readonly Image SellActiveIcon = GetImage(A.FL.B(91463));
+ private readonly Image SellPassiveIcon1 = GetImage(A.FL.B(91492));
+ private readonly Image SellPassiveIcon2 = GetImage(A.FL.B(91492));
+ private readonly Image SellPassiveIcon3 = GetImage(A.FL.B(91492));
  /// <summary>
  /// Static and rewritten by each new instance, so it reflects the last constructed link's system.
  /// </summary>
