@@ -118,8 +118,8 @@ namespace Fenvato.Smartpoint.Controls
             Reset = false;
 
             // Starts with the full day selected: 0 to 23.99 hours.
-            this.SmartDateTimeDualSliderControl.SelectionStart = Minimum;
-            this.SmartDateTimeDualSliderControl.SelectionEnd = Maximum;
+            this.SetValue(SelectionStartTimeProperty, Minimum);
+            this.SetValue(SelectionEndTimeProperty, Maximum);
 
             // The XAML binds TextInfo through the DataContext, so the control is its own
             // DataContext.
@@ -168,9 +168,9 @@ namespace Fenvato.Smartpoint.Controls
 
             set
             {
-                // The property is typed as double, so setting a string here is rejected by the
-                // dependency system.
-                SetValue(SelectionEndTimeProperty, value);
+                // The property is typed as double, so the time string is stored as hours of the
+                // day.
+                SetValue(SelectionEndTimeProperty, DateTime.Parse(value).TimeOfDay.TotalHours);
                 this.OnPropertyChanged("SelectionEndTime");
             }
         }
@@ -197,7 +197,7 @@ namespace Fenvato.Smartpoint.Controls
 
             set
             {
-                SetValue(SelectionStartTimeProperty, value);
+                SetValue(SelectionStartTimeProperty, DateTime.Parse(value).TimeOfDay.TotalHours);
                 this.OnPropertyChanged("SelectionStartTime");
             }
         }
