@@ -3,6 +3,7 @@ namespace Fenvato.Smartpoint.Controls
     using System;
     using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Data;
     using Fenvato.Smartpoint;
 
     /// <summary>
@@ -43,9 +44,29 @@ namespace Fenvato.Smartpoint.Controls
         /// <returns>A new object that is a copy of this instance.</returns>
         public object Clone()
         {
-            // A shallow copy: reference fields and the dependency property value store are shared
-            // with the original and not duplicated.
-            return this.MemberwiseClone();
+            // A new element receiving the locally set, writable dependency property values of this instance.
+            var clone = new SmartMenuItem();
+            var enumerator = this.GetLocalValueEnumerator();
+            while (enumerator.MoveNext())
+            {
+                var entry = enumerator.Current;
+                if (entry.Property.ReadOnly)
+                {
+                    continue;
+                }
+
+                var expression = entry.Value as BindingExpressionBase;
+                if (expression != null)
+                {
+                    BindingOperations.SetBinding(clone, entry.Property, expression.ParentBindingBase);
+                }
+                else
+                {
+                    clone.SetValue(entry.Property, entry.Value);
+                }
+            }
+
+            return clone;
         }
         #endregion Method(s) from ICloneable
     }
