@@ -29,8 +29,13 @@ namespace Fenvato.Smartpoint.Controls
             // button is checked.
             base.OnChecked(e);
 
-            // Assumes the whole chain from UIHelper down to AgentAlerts is non-null here.
-            // OnLostFocus checks only AgentAlerts.
+            // Assumes the chain from UIHelper down to PnrViewerControl is non-null here.
+            // As in OnLostFocus, only AgentAlerts is checked.
+            if (UIHelper.Instance.CurrentSmartTerminalWindow.SmartpointUserControl.PnrViewerControl.AgentAlerts == null)
+            {
+                return;
+            }
+
             UIHelper.Instance.CurrentSmartTerminalWindow.SmartpointUserControl.PnrViewerControl.AgentAlerts.RefreshMessages();
             this.NewMessages = UIHelper.Instance.CurrentSmartTerminalWindow.SmartpointUserControl.PnrViewerControl.AgentAlerts.NewMessages;
         }
