@@ -33,7 +33,7 @@ namespace Fenvato.Smartpoint.Controls
 
         public string Text
         {
-            get { return (string)GetValue(TextProperty); }
+            get { return (string)GetValue(TextProperty) ?? string.Empty; }
             set { SetValue(TextProperty, value);  }
         }
 
