@@ -64,7 +64,7 @@ namespace Fenvato.Smartpoint.Controls
 
  public string Text
  {
- get { return (string) GetValue(TextProperty); }
+ get { return (string) GetValue(TextProperty) ?? string.Empty; }
  set { SetValue(TextProperty, value); }
  }
 
@@ -151,9 +151,9 @@ namespace Fenvato.Smartpoint.Controls
  switch (self.Alignment)
  {
  case HorizontalAlignment.Center:
- // Padding depends on Width parity, not on the gap: Width 9 and text 4 gives 2 before and 3 after,
- // while Width 10 and text 5 gives 2 and 2, one short of 10.
- if (self.Width%2 > 0)
+ // Padding depends on the gap's parity: an odd gap puts the extra space after the text, so
+ // Width 10 and text 5 gives 2 before and 3 after.
+ if ((self.Width - self.Text.Length)%2 > 0)
  {
  preSpace = string.Empty.PadLeft((self.Width - self.Text.Length)/2);
  postSpace = string.Empty.PadLeft((self.Width - self.Text.Length)/2 + 1);
@@ -194,7 +194,10 @@ namespace Fenvato.Smartpoint.Controls
  {
  // Without a parameter, the hyperlink itself is passed so the command can find its context.
  var passParameter = text.CommandParameter ?? link;
+ if (text.Command.CanExecute(passParameter))
+ {
  text.Command.Execute(passParameter);
+ }
  }
  }
 
