@@ -160,7 +160,10 @@ namespace Fenvato.Smartpoint.Controls
                 // With no CommandParameter the link itself is passed. The event is marked handled
                 // so the click goes no further.
                 object parameterObject = parent.CommandParameter ?? link;
-                parent.Command.Execute(parameterObject);
+                if (parent.Command.CanExecute(parameterObject))
+                {
+                    parent.Command.Execute(parameterObject);
+                }
             }
             mouseButtonEventArgs.Handled = true;
         }
