@@ -24,8 +24,9 @@ namespace Fenvato.Smartpoint.Controls
         /// <param name="e">EventArgs object representing the current processed event.</param>
         protected override void OnOpened(EventArgs e)
         {
-            // The base OnOpened is not called, so the Opened event is not raised for this popup;
-            // only the visibility check runs.
+            // The base OnOpened is called so the Opened event is raised for this popup;
+            // then the visibility check runs.
+            base.OnOpened(e);
             this.CheckVisibility();
         }
 
