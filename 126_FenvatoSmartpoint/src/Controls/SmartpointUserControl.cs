@@ -1143,6 +1143,7 @@ namespace Fenvato.Smartpoint.Controls
 			using (var stream = new MemoryStream())
 			{
 				original.Save(stream, DataFormats.XamlPackage);
+				stream.Position = 0;
 				dest.Load(stream, DataFormats.XamlPackage);
 			}
 
