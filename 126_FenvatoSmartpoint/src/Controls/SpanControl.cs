@@ -72,6 +72,7 @@ namespace Fenvato.Smartpoint.Controls
                 // in place.
                 scontrol.Inlines.Clear();
                 scontrol.Inlines.Add(newspan);
+                scontrol.inlineCollection = null;
             }
         }
 
@@ -83,8 +84,8 @@ namespace Fenvato.Smartpoint.Controls
 
             if (spControl != null)
             {
-                // The original inlines are captured once, on the first visibility change, so later
-                // changes restore that same set. If the collection is empty when captured, it is
+                // The original inlines are captured on the first visibility change after the span is
+                // bound, so later changes restore that same set. If the collection is empty when captured, it is
                 // captured again on the next change.
                 if (spControl.inlineCollection == null || spControl.inlineCollection.Count == 0)
                 {
