@@ -624,9 +624,11 @@ namespace Fenvato.Smartpoint.Controls
             commands.RemoveAt(index);
             commands.Add(string.Empty);
             UsedCommands = commands.ToArray();
-            // Nothing stops the count going below zero if the removed command sat beyond the
-            // current count.
-            NumberOfUsedCommands--;
+            // The count drops only when the removed command sat within the current count.
+            if (index < NumberOfUsedCommands)
+            {
+                NumberOfUsedCommands--;
+            }
         }
 
         /// <summary>
@@ -3350,7 +3352,7 @@ namespace Fenvato.Smartpoint.Controls
                             {
                                 hyperlink.ContextMenu.Placement = PlacementMode.Relative;
                                 hyperlink.ContextMenu.PlacementTarget = this.CaretCanvas;
-                                hyperlink.ContextMenu.PlacementRectangle = this.caretPosition.GetCharacterRect(LogicalDirection.Forward);
+                                hyperlink.ContextMenu.PlacementRectangle = (this.caretPosition ?? this.TerminalRTB.CaretPosition).GetCharacterRect(LogicalDirection.Forward);
                                 hyperlink.ContextMenu.IsOpen = true;
                             }
                         }
@@ -3388,10 +3390,12 @@ namespace Fenvato.Smartpoint.Controls
             while (string.IsNullOrWhiteSpace(text))
             {
                 position = position.GetPositionAtOffset(-1, LogicalDirection.Backward);
-                if (position != null)
+                if (position == null)
                 {
-                    text = position.GetTextInRun(LogicalDirection.Backward);
+                    return caret.DocumentStart;
                 }
+
+                text = position.GetTextInRun(LogicalDirection.Backward);
             }
 
             // Moves back over trailing spaces in that run. For example, "ABC  " gives 2, so the
@@ -3468,10 +3472,7 @@ namespace Fenvato.Smartpoint.Controls
             {
                 var runAfter = new Run(textAfter) { Language = run.Language, Foreground = run.Foreground, Tag = run.Tag };
                 position.DeleteTextInRun(textAfter.Length);
-                if (!this.caretIsBlinking)
-                {
-                    position.Paragraph.Inlines.InsertAfter(run, runAfter);
-                }
+                position.Paragraph.Inlines.InsertAfter(run, runAfter);
             }
 
             // Only the mask is displayed; the foreground is cleared so the mask uses the default
