@@ -60,12 +60,12 @@ namespace Fenvato.Smartpoint.Controls
         #region Private members
 
         /// <summary>
-        /// This runs both for SelectionChanged and for Items.CurrentChanged. The sender is cast to
-        /// TETabControl, so it relies on the sender being this control.
+        /// This runs both for SelectionChanged and for Items.CurrentChanged. The selected index is
+        /// read from this control, so it does not depend on the sender.
         /// </summary>
         void TeTabControlSelectionChanged(object sender, EventArgs eventArgs)
         {
-            SizingMethod(false, false, true,((TETabControl)sender).SelectedIndex);
+            SizingMethod(false, false, true, this.SelectedIndex);
         }
 
         /// <summary>
