@@ -1243,7 +1243,7 @@ namespace Fenvato.Smartpoint.Controls.ViewModels
 
             var localTypes =
                 from file in from strFile in files select strFile.Substring(strFile.LastIndexOf('\\') + 1)
-                select new { filename = file, description = this.GetSkinDescription(file) }
+                select new { filename = file, description = this.GetSkinDescription(Path.Combine(dir, file)) }
                 into a
                 where a.description != string.Empty
                 select new SkinsModel { Description = a.description, Skin = a.filename };
