@@ -282,9 +282,8 @@ namespace Fenvato.Smartpoint.Helpers.AreaSwitcher
                 emulationWindow.SizeToContent = SizeToContent.WidthAndHeight;
                 emulationWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 
-                // targetTerminal must be non-null here, because its SmartTerminalWindow supplies
-                // the owner.
-                emulationWindow.Owner = UIHelper.Instance.GetOwnerWindow(targetTerminal.SmartTerminalWindow);
+                // The owner comes from the parent window passed in.
+                emulationWindow.Owner = UIHelper.Instance.GetOwnerWindow(parentWindow);
               
                 Nullable<bool> blah = emulationWindow.ShowDialog();
                 // The outcome is read from the form, not from the ShowDialog return value.
