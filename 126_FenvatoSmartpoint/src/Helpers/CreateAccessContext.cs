@@ -13,16 +13,16 @@ namespace Fenvato.Smartpoint.Helpers
 	{
 		/// <summary>
 		/// Builds a context from the active session. Each fallback covers only the object it tests,
-		/// so a null CurrentSession or ActiveArea still throws on the earlier dereferences.
+		/// so a null CurrentSession still throws on the earlier dereferences.
 		/// </summary>
 		public static AccessContext GetAccessContext()
 		{
-			// AgentDutyCode is read here without the ActiveArea null check used further down, so
-			// this line throws whenever ActiveArea is null.
+			// AgentDutyCode uses the same ActiveArea null check as further down, falling back to an
+			// empty string when ActiveArea is null.
 			var achAccess = new AchProviderAccessContext
 			{
 				ProviderCode = UIHelper.Instance.GetPrimaryCrypticLanguage(UIHelper.Instance.CurrentTEControl),
-				AgentDutyCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentSession.ActiveArea.AgentDutyCode,
+				AgentDutyCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentSession.ActiveArea != null ? UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentSession.ActiveArea.AgentDutyCode : "",
 				AccessProfile = "AR",
 				Password = "<PASSWORD>",
 				UserId = "<USER_ID>"
@@ -76,15 +76,14 @@ namespace Fenvato.Smartpoint.Helpers
 						"<ACH_PASSWORD>");
 			}
 
-			// GeoCityCode is guarded by CurrentAgencyInformation rather than by LocalCity, so
-			// agency information paired with a null LocalCity throws here.
+			// GeoCityCode is guarded by LocalCity, so a null LocalCity falls back to "DFW".
 			var ctx = new AccessContext
 			{
 				PccGdsAffinity = "VV",
 				AchAccessContext = achAccess,
 				GdsAccessContext = gdsAccess,
 				CountryCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation != null ? UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation.IsoCountryCode : "US",
-				GeoCityCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation != null ? UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.LocalCity.CityCode : "DFW",
+				GeoCityCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.LocalCity != null ? UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.LocalCity.CityCode : "DFW",
 				IataCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation != null ? UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation.AgencyAccountNumber : "03461286",
 				PseudoCityCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation != null ? UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation.Identifier : "11B1",
                 CurrencyCode = "USD"
@@ -128,7 +127,7 @@ namespace Fenvato.Smartpoint.Helpers
 				AchAccessContext = achAccess,
 				GdsAccessContext = gdsAccess,
 				CountryCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation != null ? UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation.IsoCountryCode : "US",
-				GeoCityCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation != null ? UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.LocalCity.CityCode : "DFW",
+				GeoCityCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.LocalCity != null ? UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.LocalCity.CityCode : "DFW",
 				IataCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation != null ? UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation.AgencyAccountNumber : "03461286",
 				PseudoCityCode = UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation != null ? UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentAgencyInformation.Identifier : "11B1",
 				ERSPNumber = "03461286",
