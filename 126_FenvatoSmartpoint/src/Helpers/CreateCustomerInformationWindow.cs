@@ -125,7 +125,7 @@ namespace Fenvato.Smartpoint.Helpers
                         if (terminalLine.StartsWith(ENETT_VAN_TEXT))
                         {
                             // Set text field regex  
-                            const string ItemNumbRegexStr = @":(?<ITEM_NUM>\d*)$";
+                            const string ItemNumbRegexStr = @"(?<ITEM_NUM>\d*)$";
                             var itemNumRegex = new Regex(ItemNumbRegexStr);
 
                             // Parse the item number
@@ -637,13 +637,13 @@ namespace Fenvato.Smartpoint.Helpers
             // Hitting command 
             BookingFile bookingFile = GetBookingFile();
 
-            // Loading APIS data which is parsed in repos parser
-            SyncAPISRequiremensWithCachedBookingFile(bookingFile);
-
             if (bookingFile == null || bookingFile.Passengers == null)
             {
                 return;
             }
+
+            // Loading APIS data which is parsed in repos parser
+            SyncAPISRequiremensWithCachedBookingFile(bookingFile);
 
             var gds = UIHelper.Instance.CurrentTEControl.Gds;
             var customerInformationWindow = UIHelper.Instance.CreateNewSmartDialogWindow("CustomerInformationWindowName");
