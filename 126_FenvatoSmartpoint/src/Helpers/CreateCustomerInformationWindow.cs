@@ -569,6 +569,11 @@ namespace Fenvato.Smartpoint.Helpers
         {
             BookingFile bookingFile = GetBookingFile();
 
+            if (bookingFile == null || bookingFile.Passengers == null)
+            {
+                return;
+            }
+
             // Group PNRs are not supported by this dialog, so only a warning is shown.
             bool pnrIsAGroup = bookingFile.Passengers.Any(p => p.IsGroup == true);
 
