@@ -11,7 +11,7 @@ namespace Fenvato.Smartpoint.Helpers.FindPNRViewerControl
     /// </summary>
     public static class LogicalTreeUtility
     {
-        public static IEnumerable GetChildren(DependencyObject obj, bool allChildrenInHierachy)
+        public static IEnumerable GetChildren(this DependencyObject obj, bool allChildrenInHierachy)
         {
             if (!allChildrenInHierachy)
                 return LogicalTreeHelper.GetChildren(obj);
@@ -22,7 +22,7 @@ namespace Fenvato.Smartpoint.Helpers.FindPNRViewerControl
             return returnValues;
         }
 
-        public static IEnumerable<TReturnType> GetChildren<TReturnType>(System.Windows.DependencyObject obj, bool allChildrenInHierachy)
+        public static IEnumerable<TReturnType> GetChildren<TReturnType>(this System.Windows.DependencyObject obj, bool allChildrenInHierachy)
         {
             return LogicalTreeUtility.GetChildren(obj, allChildrenInHierachy).OfType<TReturnType>();
         }
