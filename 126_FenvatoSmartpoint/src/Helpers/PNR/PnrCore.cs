@@ -126,15 +126,14 @@ namespace Fenvato.Smartpoint.Helpers.PNR
             }
 
             // With no file address, the connection's own factory retrieves by locator alone. With
-            // a file address, only a ElsavanFactory on the current terminal is used, even when a
-            // different terminal was passed in.
+            // a file address, only a ElsavanFactory on the passed terminal's connection is used.
             if (string.IsNullOrEmpty(fileAddress) && (com != null))
             {
                 bookingFile = com.RetrieveBookingFile(recordLocator);
             }
             else
             {
-                var sabreCf = UIHelper.Instance.CurrentTEControl.Connection.CommunicationFactory as ElsavanFactory;
+                var sabreCf = com as ElsavanFactory;
                 if (sabreCf != null)
                 {
                     bookingFile = sabreCf.RetrieveBookingFile(recordLocator, fileAddress, host);
