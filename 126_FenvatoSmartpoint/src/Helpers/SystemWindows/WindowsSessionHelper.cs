@@ -46,9 +46,9 @@ namespace Fenvato.Smartpoint.Helpers.SystemWindows
 
                 //Store the returned pointer in an integer
                 int dataSize = Marshal.SizeOf(typeof(NativeMethods.WTS_SESSION_INFO));
-                // The pointer is narrowed to a 32-bit int, so this walk through the native array
-                // relies on addresses that fit in 32 bits.
-                int currentSession = (int)_pSessionInfo;
+                // The pointer is held as a 64-bit value, so this walk through the native array
+                // works for addresses of any width.
+                long currentSession = _pSessionInfo.ToInt64();
 
                 UInt32 _bytesReturned = 0;
 
