@@ -822,7 +822,7 @@ namespace Fenvato.Smartpoint.Helpers
                 this.availableConnectionTypes = this.ReadConnectionFile();
 
                 // Re-subscribe configured connections to TEControl
-                IEnumerable<SmartpointUserControl> smartPointUserControls = UIHelper.Instance.SmartTerminalWindows.Select(x => x.SmartpointUserControl).Where(x => connectionsToUpdate.Contains(x.CurrentConnectionType.Description));
+                IEnumerable<SmartpointUserControl> smartPointUserControls = UIHelper.Instance.SmartTerminalWindows.Select(x => x.SmartpointUserControl).Where(x => x.CurrentConnectionType != null && connectionsToUpdate.Contains(x.CurrentConnectionType.Description));
                 foreach (SmartpointUserControl smartPointUserControl in smartPointUserControls)
                 {
                     smartPointUserControl.AvailableConnectionTypes = this.availableConnectionTypes;                    
