@@ -181,14 +181,13 @@ namespace Fenvato.Smartpoint.Helpers.UI
                 throw new ArgumentNullException(Strings.EXCEP_APP_MENU_ITEM_NOT_FOUND);
             }
             var terminalMenu = terminalControl.SmartpointUserControl.SmartTerminalMenu;
-            // The test matches by name, but the lookup below uses the instance itself; if a
-            // different object with the same name was passed, IndexOf gives -1 and the indexer
-            // assignment throws.
+            // The test matches by name, and the lookup below also finds the existing entry by
+            // name, so a different object with the same name still replaces that entry.
             if (terminalMenu.Items.OfType<SmartMenuItem>().Any(menu => menu.Name.Equals(replaceMenuItem.Name)))
             {
                 // Setting the slot in place keeps the new item at the old one's position instead
                 // of appending it.
-                var index = terminalMenu.Items.IndexOf(replaceMenuItem);
+                var index = terminalMenu.Items.IndexOf(terminalMenu.Items.OfType<SmartMenuItem>().First(menu => menu.Name.Equals(replaceMenuItem.Name)));
                 terminalMenu.Items[index] = withMenuItem;
                 return true;
             }
