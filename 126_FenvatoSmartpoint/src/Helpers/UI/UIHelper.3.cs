@@ -837,9 +837,9 @@ namespace Fenvato.Smartpoint.Helpers.UI
         /// </summary>
         public void CopyTEContentToClipboard(TEControl teControl, bool includeMDtext)
         {
-            // The text is read from the application's current terminal control, while selection,
-            // copy and the status changes below use the teControl argument.
-            TEControl control = Instance.CurrentTEControl;
+            // The text, selection, copy and the status changes below all use the teControl
+            // argument.
+            TEControl control = teControl;
             if (control != null)
             {
                 string text = Instance.GetTextFromTerminal(control.TerminalRTB.Document);
