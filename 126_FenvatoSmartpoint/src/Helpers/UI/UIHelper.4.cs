@@ -621,8 +621,7 @@ namespace Fenvato.Smartpoint.Helpers.UI
                             line = new StringBuilder();
                             // Consecutive '\r' and '\n' characters close only one line, so "\r\n"
                             // and blank lines collapse into a single LineBreak. Text after the
-                            // last line break is never added to the paragraph, so a final line
-                            // without a trailing newline is not printed.
+                            // last line break is added to the paragraph after the loop.
                             last = true;
                         }
                     }
@@ -631,6 +630,10 @@ namespace Fenvato.Smartpoint.Helpers.UI
                         line.Append(c);
                         last = false;
                     }
+                }
+                if (line.Length > 0)
+                {
+                    para.Inlines.Add(new Run(line.ToString()));
                 }
                 FlowDocument document2Print = new FlowDocument(para);
                 // The printed document is sized from the printer's printable area, and ColumnWidth
