@@ -41,11 +41,18 @@ namespace Fenvato.Smartpoint.Instrumentation
                     // With no resolver, loading the document never fetches external DTDs or
                     // entities.
                     ConnectionsFileReader.XmlDocument.XmlResolver = null;
-                    ConnectionsFileReader.XmlDocument.Load(ConnectionsFileReader.FilePath);
-                    // Any read error inside GetConnections is logged there and yields an empty
-                    // list, so a bad file leaves the manager with no preloaded entries rather than
-                    // failing construction.
-                    connectionsData = ConnectionsFileReader.GetConnections();
+                    try
+                    {
+                        ConnectionsFileReader.XmlDocument.Load(ConnectionsFileReader.FilePath);
+                        // Any read error inside GetConnections is logged there and yields an empty
+                        // list, so a bad file leaves the manager with no preloaded entries rather than
+                        // failing construction.
+                        connectionsData = ConnectionsFileReader.GetConnections();
+                    }
+                    catch (XmlException)
+                    {
+                        connectionsData = new List<ConnectionDataItem>();
+                    }
                 }
             }
         }
