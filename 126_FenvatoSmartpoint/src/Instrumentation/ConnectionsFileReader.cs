@@ -51,9 +51,8 @@ namespace Fenvato.Smartpoint.Instrumentation
         private static string GetDefaultConnectionId()
         {
             // Queries with the "elsavan:" prefix need a namespace manager on SelectSingleNode or
-            // SelectNodes; without one they throw an XPathException that the catch in
-            // GetConnections logs.
-            XmlNode defaultConnectionNode = XmlDocument.SelectSingleNode("/elsavan:List/elsavan:DefaultConnection");
+            // SelectNodes.
+            XmlNode defaultConnectionNode = XmlDocument.SelectSingleNode("/elsavan:List/elsavan:DefaultConnection", GetNamespaceManager());
             return GetSubNodeValue(defaultConnectionNode, "elsavan:ConnectionID");
         }
 
@@ -67,7 +66,7 @@ namespace Fenvato.Smartpoint.Instrumentation
             {
                 return null;
             }
-            XmlNode subNode = node.SelectSingleNode(subnodeName);
+            XmlNode subNode = node.SelectSingleNode(subnodeName, GetNamespaceManager());
             if (subNode == null || string.IsNullOrEmpty(subNode.InnerText))
             {
                 return null;
@@ -91,7 +90,7 @@ namespace Fenvato.Smartpoint.Instrumentation
             XmlNode node = null;
             // Linear scan over all connections on each property read, so GetConnections is
             // quadratic in the number of connections.
-            foreach (XmlNode n in XmlDocument.SelectNodes("/elsavan:List/elsavan:Connections/*"))
+            foreach (XmlNode n in XmlDocument.SelectNodes("/elsavan:List/elsavan:Connections/*", GetNamespaceManager()))
             {
                 if (GetSubNodeValue(n, "elsavan:ConnectionID") == connectionName)
                 {
@@ -105,13 +104,20 @@ namespace Fenvato.Smartpoint.Instrumentation
         private static List<string> GetConnectionIds()
         {
             List<string> ids = new List<string>();
-            foreach (XmlNode node in XmlDocument.SelectNodes("/elsavan:List/elsavan:Connections/*"))
+            foreach (XmlNode node in XmlDocument.SelectNodes("/elsavan:List/elsavan:Connections/*", GetNamespaceManager()))
             {
                 // A connection with no ConnectionID adds a null entry, which then matches no node
                 // and gets default properties.
                 ids.Add(GetSubNodeValue(node, "elsavan:ConnectionID"));
             }
             return ids;
+        }
+
+        private static XmlNamespaceManager GetNamespaceManager()
+        {
+            XmlNamespaceManager manager = new XmlNamespaceManager(XmlDocument.NameTable);
+            manager.AddNamespace("elsavan", XmlDocument.DocumentElement.NamespaceURI);
+            return manager;
         }
     }
 }
