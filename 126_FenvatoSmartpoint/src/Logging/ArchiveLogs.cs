@@ -100,7 +100,7 @@ namespace Fenvato.Smartpoint.Logging
         /// <returns></returns>
         private string GetBackupFileName(string fileName)
         {
-            string date = "{0}$0";
+            string date = FileDateFormat;
 
             return RenameFile(fileName, date);
         }
