@@ -56,14 +56,15 @@ namespace Fenvato.Smartpoint
             if (null == obj)
                 return;
             SearchBottomToolbar sbt = (SearchBottomToolbar)d;
+            sbt.QuantityCombo.SelectionChanged -= QuantityCombo_SelectionChanged;
 
             if (obj.GetType().Equals(typeof(CarAvailabilitySearch)))
                 sbt.LoadCarValues((CarAvailabilitySearch)obj);
             else if (obj.GetType().Equals(typeof(AirAvailabilitySearch)))
             {
                 sbt.LoadAirValues((AirAvailabilitySearch)obj);
-                // The handler is static and is added again on every new air SearchObject, so a
-                // toolbar rebound several times runs the sync once per binding.
+                // The handler is static and is removed on every new SearchObject, then added back
+                // only for an air search, so a toolbar runs the sync at most once per change.
                 sbt.QuantityCombo.SelectionChanged += QuantityCombo_SelectionChanged;
             }
             else if (obj.GetType().Equals(typeof(HotelSearch)))
