@@ -153,6 +153,8 @@ namespace Fenvato.Smartpoint
             {
                 IsUserIdValid = DoSwitchableAccessSignOn(SignOn, PASSWORD.Password.ToUpper().Trim(), elsavanFactory,
                                                          out result);
+                IsSignonSuccessful = IsUserIdValid &&
+                                     result.IndexOf("SIGN-ON COMPLETE", StringComparison.OrdinalIgnoreCase) > -1;
             }
             else
             {
