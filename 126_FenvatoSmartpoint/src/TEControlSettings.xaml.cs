@@ -91,7 +91,9 @@ namespace Fenvato.Smartpoint {
         }
 
         void LineHeightcb_SelectionChanged(object sender, SelectionChangedEventArgs e) {
-            App.UIHelper.CurrentTEControl.TerminalRTB.Document.LineHeight = (double)((ComboBox)sender).SelectedValue;
+            if (((ComboBox)sender).SelectedValue != null) {
+                App.UIHelper.CurrentTEControl.TerminalRTB.Document.LineHeight = (double)((ComboBox)sender).SelectedValue;
+            }
         }
     }
 }
