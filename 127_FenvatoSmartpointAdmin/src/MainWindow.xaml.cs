@@ -51,6 +51,8 @@ namespace Fenvato.Smartpoint.Admin
         private void SaveSettings()
         {
             var configuration = GetConfiguration();
+            if (!configuration.HasFile)
+                return;
             var settingsSection = configuration.SectionGroups["applicationSettings"]
                                       .Sections["Fenvato.Smartpoint.Properties.Settings"] as ClientSettingsSection;
 
