@@ -62,12 +62,18 @@ namespace Fenvato.Smartpoint.Calculator.Helpers
         {
             // The view and view model are reused if they still exist, so lines added before the
             // window opens are shown when it opens.
+            if (null != this.calculatorWindow && null != this.calculatorView)
+            {
+                this.calculatorWindow.Show();
+                return;
+            }
+
             this.calculatorView = this.calculatorView ?? new CalculatorView();
             this.calculatorViewModel = this.calculatorViewModel ?? new CalculatorViewModelBase();
 
             this.calculatorView.DataContext = this.calculatorViewModel;
 
-            // A new window is created on every call even when one already exists; the field then
+            // A new window is created only when no window still hosts the view; the field then
             // refers only to the latest window.
             this.CreatePopUp(this.calculatorView, "Calculator");
         }
