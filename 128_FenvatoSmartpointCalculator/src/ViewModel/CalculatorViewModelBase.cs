@@ -365,7 +365,7 @@ namespace Fenvato.Smartpoint.Calculator.ViewModel
 
                     // Only the first line with the caption decides whether it is a single or a
                     // multiple action, and the dispatch covers all lines.
-                    var calculatorLine = this.CalculatorLines.FirstOrDefault(c => c.CalculatorActions.Any(ac => ac.Caption.Equals(parameter.ToString(), StringComparison.InvariantCultureIgnoreCase)));
+                    var calculatorLine = this.CalculatorLines.FirstOrDefault(c => c.CalculatorActions != null && c.CalculatorActions.Any(ac => ac.Caption.Equals(parameter.ToString(), StringComparison.InvariantCultureIgnoreCase)));
                     if (calculatorLine != null)
                     {
                         var action = calculatorLine.CalculatorActions.First(ac => ac.Caption.Equals(parameter.ToString(), StringComparison.InvariantCultureIgnoreCase));
@@ -406,7 +406,7 @@ namespace Fenvato.Smartpoint.Calculator.ViewModel
                 this.CanExecuteCommand = false;
 
                 // Execute the single actions having the given caption on every line.
-                this.CalculatorLines.ToList().ForEach(cl =>
+                this.CalculatorLines.Where(cl => cl.CalculatorActions != null).ToList().ForEach(cl =>
                 {
                     // Each line runs every single action with this caption, so a line holding two
                     // matches runs both.
@@ -433,7 +433,7 @@ namespace Fenvato.Smartpoint.Calculator.ViewModel
             this.lastSubActions = new List<CalculatorSingleActionModel>();
             // Lines are kept only when they hold a multiple action with this caption, and single
             // actions with the same caption are ignored here.
-            var commandsLines = this.CalculatorLines.Where(cl => cl.CalculatorActions.Any(ac => ac.Caption.Equals(caption, StringComparison.InvariantCultureIgnoreCase) && ac.GetType() == typeof(CalculatorMultipleActionModel))).ToList();
+            var commandsLines = this.CalculatorLines.Where(cl => cl.CalculatorActions != null && cl.CalculatorActions.Any(ac => ac.Caption.Equals(caption, StringComparison.InvariantCultureIgnoreCase) && ac.GetType() == typeof(CalculatorMultipleActionModel))).ToList();
             commandsLines.ForEach(cl =>cl.CalculatorActions.Where(ac => ac.Caption.Equals(caption, StringComparison.InvariantCultureIgnoreCase))
                 .OfType<CalculatorMultipleActionModel>()
                 .ToList()
@@ -509,7 +509,7 @@ namespace Fenvato.Smartpoint.Calculator.ViewModel
             errorMessage = string.Empty;
 
             // Only the currency code is compared, without case, and the symbol is not.
-            if(!this.CalculatorLines.All(c => c.Currency.Equals(calculatorLine.Currency, StringComparison.InvariantCultureIgnoreCase)))
+            if(!this.CalculatorLines.All(c => string.Equals(c.Currency, calculatorLine.Currency, StringComparison.InvariantCultureIgnoreCase)))
             {
                 errorMessage = Properties.Resources.ERROR_CALCULATOR_SAME_CURRENCY;
             }
