@@ -13,6 +13,8 @@ namespace Fenvato.Quavanor.Enterprise.Helpers
 {
     public class MessagesHelper
     {
+        private static volatile Thread _lastClearThread;
+
         /// <summary>
         /// Overload for string content: builds an HTML-typed IgnorableMessage whose Source repeats
         /// the category. A string argument always binds here rather than to the object overload.
@@ -56,8 +58,13 @@ namespace Fenvato.Quavanor.Enterprise.Helpers
             {
                 // The push runs on a new STA thread that blocks in Dispatcher.Invoke until the UI
                 // thread has run it. The caller returns as soon as the thread starts.
+                var pendingClear = _lastClearThread;
                 var thread = new Thread(() =>
                 {
+                    if (pendingClear != null)
+                    {
+                        pendingClear.Join();
+                    }
                     UIHelper.Instance.CurrentTEControl.Dispatcher.Invoke(DispatcherPriority.Normal,
                         new Action(() =>
                         {
@@ -85,6 +92,7 @@ namespace Fenvato.Quavanor.Enterprise.Helpers
                         }));
                 });
                 thread.SetApartmentState(ApartmentState.STA);
+                _lastClearThread = thread;
                 thread.Start();
             }
         }
@@ -94,7 +102,12 @@ namespace Fenvato.Quavanor.Enterprise.Helpers
         {
             var result = MessageBoxResult.No;
 
-            // The box is shown by the UI dispatcher, invoked from a separate STA thread.
+            if (UIHelper.Instance.CurrentTEControl.Dispatcher.CheckAccess())
+            {
+                return UIHelper.Instance.ShowMessageBox(message, buttons, imageToDisplay);
+            }
+
+            // Off the UI thread, the box is shown by the UI dispatcher, invoked from a separate STA thread.
             var thread = new Thread(() =>
             {
                 UIHelper.Instance.CurrentTEControl.Dispatcher.Invoke(DispatcherPriority.Normal,
@@ -107,6 +120,7 @@ namespace Fenvato.Quavanor.Enterprise.Helpers
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
+            thread.Join();
 
             return result;
         }
