@@ -194,7 +194,7 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
                 try
                 {
                     DateTime localTime = elsavanFactory.GetLocalDateTime(location);
-                    hour = utcNow.Subtract(localTime).Hours;
+                    hour = (int)Math.Round(utcNow.Subtract(localTime).TotalHours);
                 }
                 catch (Exception exc)
                 {
