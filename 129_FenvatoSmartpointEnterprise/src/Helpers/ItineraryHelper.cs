@@ -676,9 +676,9 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
             DateTime utcTime = DateTime.UtcNow;
             DateTime localTime = elsavanFactory.GetLocalDateTime(location);
 
-            // Only the whole-hours component is used, and the value is UTC minus local. Example:
-            // 15:30 UTC against 10:00 local gives 5, while a 5:30 offset also yields 5.
-            return utcTime.Subtract(localTime).Hours;
+            // The difference is rounded to whole hours, and the value is UTC minus local. Example:
+            // 15:00 UTC against 10:00 local gives 5, and so does a local time a few seconds ahead.
+            return (int)Math.Round(utcTime.Subtract(localTime).TotalHours);
         }
 
         /// <summary>
