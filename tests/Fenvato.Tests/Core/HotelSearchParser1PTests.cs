@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using Fenvato.Core.Domain;
+using Fenvato.Core.Domain.Pnr;
 using Fenvato.Core.Interfaces;
+using Fenvato.Core.Interfaces.Hub;
 using Fenvato.Core.Services.SearchParser.Exceptions;
 using Fenvato.Core.Services.SearchParser.Worldspan;
 using Xunit;
@@ -20,6 +22,20 @@ namespace Fenvato.Tests.Core
             public void PopulateParametersBySegment(ISearchParameters parameters, bool isAirport) { }
             public List<string> GetMasterPlanCodesMappings(string masterPlanCode, string pccCode) => new List<string>();
             public string GetDefaultTableContent() => string.Empty;
+        }
+
+        /// <summary>The terminal: each file display has no entries to show.</summary>
+        private class Terminal : IWorldSpanCommandProvider
+        {
+            public ProviderType ProviderType => ProviderType.Worldspan;
+            public string RunDirectCommand(string commandText, bool useCommandCache = true) => "DISPLAY INDEX NOT FOUND";
+            public AgentData1P GetCurrentAgentData() => null;
+            public string GetAgencyFile() => null;
+            public string GetGrsFile() => null;
+            public string GetBusinessFile(string name) => null;
+            public string GetPersonalFile(string name) => null;
+            public GeoCoordinates GetGeoCoordinatesByCode(bool isAirport, string code) => null;
+            public bool CheckProviderAccessibility() => true;
         }
 
         private class Mapper : IWorldspanModifiersMapper
@@ -62,6 +78,16 @@ namespace Fenvato.Tests.Core
             var parameters = new SearchParameters();
             HotelSearchParser1P.UpdateWorldspanUnsupportedModifiersMessage(parameters, "HLLON/NP-2/XYZ-1");
             Assert.Equal("UNSUPPORTED PARAMETER(S):/XYZ-1", parameters.SearchParametersWarning);
+        }
+
+        [Fact]
+        public void Iwf_data_is_read_for_a_pnr_with_only_a_personal_file()
+        {
+            var parser = new WorldspanIwfParser(new Terminal());
+            var pnr = new PnrDetails { HasInteractiveWordFiles = true, BusinessFileNames = new List<string>(), PersonalFileNames = new List<string> { "SMITH" } };
+            var search = new SearchParameters { HotelAddressParameters = new AddressParameters { CityCode = "LON" } };
+
+            Assert.True(parser.ParseIwfIntoBookingPreferences(new BookingPreferences(), pnr, new HotelIdentifier("HI", "12345"), "LON", search));
         }
 
         [Fact]
