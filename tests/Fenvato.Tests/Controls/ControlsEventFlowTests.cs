@@ -6,6 +6,8 @@ using Fenvato.Controls.Events.ViewModelEvents.EventExtensions;
 using Fenvato.Controls.Models;
 using Fenvato.Controls.Models.Terminal;
 using Fenvato.Controls.ViewModels;
+using Fenvato.Core.Domain;
+using Fenvato.DataServices.LaunchParameters;
 using Fenvato.HotelRetail.Logging;
 using Xunit;
 
@@ -31,6 +33,16 @@ namespace Fenvato.Tests.Controls
             // A new hotel search closes the trip quotes.
             eventAggregator.PublishOnUIThread(new HotelsSearchStartedEvent());
             Assert.False(tripQuotes.IsVisible);
+        }
+
+        [Fact]
+        public void HotelSelectedBeforeTheTerminalIsRegisteredLeavesNoCommand()
+        {
+            var eventAggregator = new EventAggregator();
+            var terminal = new TerminalViewModel(null, null, null, eventAggregator, null, null, new LaunchParametersService(), null, null, new LoggingService(), null);
+
+            eventAggregator.PublishOnUIThread(new HotelSelectedEvent(new HotelIdentifier("HI", "12345")));
+            Assert.Null(terminal.LastEnteredCommand);
         }
 
         [Fact]
