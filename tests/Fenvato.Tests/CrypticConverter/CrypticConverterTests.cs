@@ -39,6 +39,16 @@ namespace Fenvato.Tests.CrypticConverter
         }
 
         [Fact]
+        public void A_low_fare_search_whose_legs_have_no_time_is_written_as_an_entry()
+        {
+            var search = new LowCostFareSearch();
+            search.Routing.Add(new AirAvailabilitySearch("LON", "NYC", new DateTime(2030, 3, 15)));
+
+            Assert.StartsWith("FSLON15MARNYC", ConversionFactory.CreateFactory("1G").GetLowFareSearchCrypticCommand(search));
+            Assert.StartsWith("FSLON15MARNYC", ConversionFactory.CreateFactory("1V").GetLowFareSearchCrypticCommand(search));
+        }
+
+        [Fact]
         public void A_fare_display_with_a_modifier_the_converter_does_not_know_is_refused()
         {
             var error = Assert.Throws<UnsupportedCrypticEntryException>(() =>
