@@ -49,6 +49,14 @@ namespace Fenvato.Tests.CrypticConverter
         }
 
         [Fact]
+        public void A_car_pickup_at_twelve_pm_is_read_as_noon()
+        {
+            CarAvailabilitySearch search = ConversionFactory.CreateFactory("1G").GetCarAvailabilitySearch("CAL10MAR-12MARLHR/ARR-12P");
+
+            Assert.Equal(12, search.PickupDateTime.Hour);
+        }
+
+        [Fact]
         public void A_fare_display_with_a_modifier_the_converter_does_not_know_is_refused()
         {
             var error = Assert.Throws<UnsupportedCrypticEntryException>(() =>
