@@ -36,6 +36,22 @@ namespace Fenvato.Tests.DesktopHelper
         }
 
         [Fact]
+        public void A_fare_component_after_a_new_start_point_ends_where_its_fare_breaks()
+        {
+            var coupons = new ReadOnlyCollection<TicketCoupon>(new[]
+            {
+                new TicketCoupon { StartAirportCode = "LHR", EndAirportCode = "JFK", VendorCode = "BA", StartDate = "10MAR" },
+                new TicketCoupon { StartAirportCode = "FRA", EndAirportCode = "LHR", VendorCode = "BA", StartDate = "20MAR" },
+            });
+            var construction = new FareConstruction("LON BA NYC 100.00 //FRA BA LON 100.00 NUC200.00END", coupons);
+
+            var search = construction.GetFareSearchCriteria(construction.RelatedSegments[1], "ADT");
+
+            Assert.NotNull(search.Destination);
+            Assert.Equal("LHR", search.Destination.Code);
+        }
+
+        [Fact]
         public void A_selection_that_does_not_rise_is_refused()
         {
             Exception error = Assert.Throws<Exception>(() => StringHelper.ParseDotsAndDashesSelectionString("5-8.7"));
