@@ -45,5 +45,20 @@ namespace Fenvato.Tests.DocumentGenerator
                 Assert.Equal("10,2,3", Setting.AirlineCode);
             }
         }
+
+        [Fact]
+        public void A_link_with_a_query_string_saved_by_the_settings_window_is_read_back()
+        {
+            using (var work = new DocumentSettings())
+            {
+                Setting.URL = "http://localhost/terms?lang=en&page=2";
+                Assert.True(Setting.SetSetting());
+                Setting.URL = "";
+
+                Assert.True(Setting.GetSetting());
+
+                Assert.Equal("http://localhost/terms?lang=en&page=2", Setting.URL);
+            }
+        }
     }
 }

@@ -113,6 +113,30 @@ namespace Fenvato.Tests.Hads
         }
 
         [Fact]
+        public void A_rate_without_nightly_amounts_is_read_in_the_asked_currency()
+        {
+            XNamespace soap = "http://schemas.xmlsoap.org/soap/envelope/";
+            var answer = new XElement(soap + "Envelope", new XElement(soap + "Body", new XElement(Hs3 + "HS3_HotelAvailRS",
+                new XElement(Hs3 + "HotelStays",
+                    new XElement(Hs3 + "HotelStay",
+                        new XElement(Hs3 + "HotelInfo", new XAttribute("ChainCode", "XY"), new XAttribute("HotelCode", "123")),
+                        new XElement(Hs3 + "RoomStays", new XAttribute("NumOfRates", "1"), new XElement(Hs3 + "RoomStay",
+                            new XElement(Hs3 + "RatePlans", new XAttribute("BookingCode", "A1KRAC"), new XElement(Hs3 + "Rate", new XAttribute("ISOCurrency", "EUR"),
+                                new XElement(Hs3 + "Total", new XAttribute("AmountBeforeTax", "200"), new XAttribute("AmountAfterTax", "220"))))))),
+                    new XElement(Hs3 + "SearchCriteria", new XElement(Hs3 + "StayDateRange", new XAttribute("Start", "2030-05-01"), new XAttribute("End", "2030-05-03")))),
+                new XElement(Hs3 + "CurrencyConversions", new XElement(Hs3 + "CurrencyConversion", new XAttribute("SourceCurrencyCode", "EUR"),
+                    new XAttribute("RequestedCurrencyCode", "USD"), new XAttribute("RateConversion", "1.5"), new XAttribute("DecimalPlaces", "2"))))));
+            var id = new HotelIdentifier("XY", "123");
+
+            var rates = new HadsContentMapper(new LoggingService()).GetHotelRates(new RestSharp.RestResponse { Content = answer.ToString() }, new List<IHotelIdentifier> { id },
+                new RateAccessCodesBlock(Search()), new Dictionary<string, Dictionary<string, string>>(), new Dictionary<string, List<string>>(), new List<string>());
+
+            var rate = rates[id].Single();
+            Assert.Equal("A1KRAC", rate.RatePlanType);
+            Assert.Equal(330m, Amount(rate.RatePrices["USD"].Total));
+        }
+
+        [Fact]
         public void A_refused_session_token_is_renewed_and_the_request_sent_again()
         {
             var hotel = new HadsHotel { ChainCode = "XY", HotelCode = "123", Currency = "USD", Rates = { new HadsRate { BookingCode = "A1KRAC", NightlyAmount = 80m } } };

@@ -93,6 +93,21 @@ namespace Fenvato.Tests.Hcp
         }
 
         [Fact]
+        public void A_hotel_without_contact_details_is_mapped_with_the_others()
+        {
+            const string noContact = @"{ 'chainName': 'Example Hotels', 'currencyCode': 'USD', 'hotelInfo': { 'HotelName': { 'HotelShortName': 'OTHER INN' } } }";
+            using (var server = Server(Hotel("456", "OTHER INN", 30.2672, -97.7431, noContact), Hotel("123", "EXAMPLE INN", 30.2672, -97.7431, Content)))
+            {
+                var hotels = CreateClient(server, "1G").GetHotelDetails(
+                    new List<IHotelIdentifier> { new HotelIdentifier("EX", "456"), new HotelIdentifier("EX", "123") }, CancellationToken.None).Result;
+
+                Assert.Equal("OTHER INN", hotels[0].ShortName);
+                Assert.Null(hotels[0].Contact);
+                Assert.Equal("12 Main St, Suite 4, Austin, Texas, TX 78701, United States", hotels[1].Contact.Address);
+            }
+        }
+
+        [Fact]
         public void Hotels_around_a_position_are_found_within_the_radius()
         {
             using (var server = Server(Hotel("1", "NEAR HOTEL", 30.27, -97.74), Hotel("2", "FAR HOTEL", 30.50, -97.74)))
