@@ -91,5 +91,22 @@ namespace Fenvato.Tests.Marketplace
 
             Assert.False(Directory.Exists(Path.Combine(Custom, "Demo")));
         }
+
+        [Fact]
+        public void Undoing_a_copied_file_leaves_the_other_files_of_its_folder()
+        {
+            Directory.CreateDirectory(Path.Combine(Custom, "Demo"));
+            File.WriteAllText(Path.Combine(Custom, "Demo", "Keep.txt"), "kept");
+            var cache = CachePackage(
+                "<CopyFile fromFileName=\"Demo.dll\" toFileName=\"Demo/Demo.dll\"/>" +
+                "<CopyFile fromFileName=\"Missing.dll\" toFileName=\"Other/Missing.dll\"/>",
+                "Demo.dll");
+
+            Assert.Throws<ManifestException>(() =>
+                PackageHandlingHelper.InstallPackage(cache[PluginGuid].GetMaxVersion().PackageFile, Environment, false));
+
+            Assert.False(File.Exists(Path.Combine(Custom, "Demo", "Demo.dll")));
+            Assert.Equal("kept", File.ReadAllText(Path.Combine(Custom, "Demo", "Keep.txt")));
+        }
     }
 }
