@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using Fenvato.Smartpoint.Controls.Search.Helpers;
 using Fenvato.Smartpoint.Helpers.Core;
 using Xunit;
 
@@ -24,6 +25,14 @@ namespace Fenvato.Tests.Smartpoint
             Assert.Equal(1, mark.Length);
             Assert.False(("A" + today).EndsWith(mark, StringComparison.Ordinal));
             Assert.False(("TTBA117/" + today).EndsWith(mark, StringComparison.Ordinal));
+        }
+
+        [Fact]
+        public void An_apollo_round_trip_for_two_without_a_class_carries_the_count_on_both_legs()
+        {
+            string entry = AirAvailabilityAndFsSearchHelper.CreateAirEntry("1V", false, true, new DateTime(2030, 3, 10), new DateTime(2030, 3, 15), "LON", "PAR", null, string.Empty, 2);
+
+            Assert.Equal("0CLSGIVENBaaPH12/10MARLONPAR/RCLSGIVENBaaPH12/15MARPARLON", entry);
         }
     }
 }
