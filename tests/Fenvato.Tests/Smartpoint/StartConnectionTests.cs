@@ -1,7 +1,11 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Xml;
 using System.Xml.Linq;
+using Fenvato.Smartpoint.Instrumentation;
 using Fenvato.TravelData.Factory;
 using XmlSelectService;
 using Xunit;
@@ -35,6 +39,18 @@ namespace Fenvato.Tests.Smartpoint
                 // An entry typed in the terminal comes back whole, with the host's prompt after it.
                 Assert.Equal(new[] { ">*R", ">" }, factory.SendTerminalCommand("*R"));
             }
+        }
+
+        [Fact]
+        public void The_grid_connection_list_gives_each_connections_client_id_and_office()
+        {
+            var list = new XmlDocument();
+            list.LoadXml("<List xmlns='urn:grid'><Connections><Connection><ConnectionID>Host</ConnectionID><ID>C1</ID><UsePcc>1</UsePcc><PCC>7XK1</PCC></Connection></Connections></List>");
+            typeof(ConnectionsFileReader).GetField("XmlDocument", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, list);
+
+            object item = ((IEnumerable)typeof(ConnectionsFileReader).GetMethod("GetConnections", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null)).Cast<object>().Single();
+            Assert.Equal("C1", item.GetType().GetProperty("ClientId").GetValue(item));
+            Assert.Equal("7XK1", item.GetType().GetProperty("Gtid").GetValue(item));
         }
     }
 }
