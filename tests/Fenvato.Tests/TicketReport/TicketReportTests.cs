@@ -67,7 +67,12 @@ namespace Fenvato.Tests.TicketReport
 
             using (var form = new MainForm())
             {
+                // Mono's Windows Forms context posts to the thread that first made one, which need
+                // not be this test's; the window's worker then reports to the window itself.
+                SynchronizationContext previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new WindowContext(form));
                 form.Show();
+                SynchronizationContext.SetSynchronizationContext(previous);
                 var generate = (Button)form.Controls.Find("uxGenerateReport", true).Single();
                 var pcc = (ComboBox)form.Controls.Find("uxPCC", true).Single();
                 var status = ((StatusStrip)form.Controls.Find("statusStrip1", true).Single()).Items["uxStatusLabel"];
@@ -84,6 +89,22 @@ namespace Fenvato.Tests.TicketReport
                 DataGridViewRow totals = ((DataGridView)form.Controls.Find("dataGridViewTotals", true).Single()).Rows.Cast<DataGridViewRow>().Single();
                 Assert.Equal(new object[] { "7XK1", "GBP", 595.50, 345.00, 940.50 },
                     new[] { "Pcc", "Currency", "Cash", "CreditCard", "Total" }.Select(name => totals.Cells.Cast<DataGridViewCell>().Single(c => c.OwningColumn.DataPropertyName == name).Value));
+            }
+        }
+
+        /// <summary>Posts to the window's own thread, whose messages WaitUntil runs.</summary>
+        private sealed class WindowContext : SynchronizationContext
+        {
+            private readonly Control window;
+
+            public WindowContext(Control window)
+            {
+                this.window = window;
+            }
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                window.BeginInvoke(callback, state);
             }
         }
 
