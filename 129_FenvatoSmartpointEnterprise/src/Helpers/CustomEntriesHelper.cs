@@ -215,8 +215,7 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
                             break;
                         case "%TAXMARKUP%":
                             //Re-assign the current matched key value pair from line
-                            taxMarkup = taxMarkup * fare.Passengers.Count();
-                            line = line.Replace(currentMatch, (fare.EquivalentAmountCurrency ?? fare.TotalAmountCurrency) + " " + String.Format(usaNumberFormat, "{0:0.00}", taxMarkup));
+                            line = line.Replace(currentMatch, (fare.EquivalentAmountCurrency ?? fare.TotalAmountCurrency) + " " + String.Format(usaNumberFormat, "{0:0.00}", taxMarkup * fare.Passengers.Count()));
                             break;
                         case "%TOTALMARKUP%":
                             //Re-assign the current matched key value pair from line
@@ -225,8 +224,7 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
                             break;
                         case "%MARKUPFARE%":
                             //Re-assign the current matched key value pair from line
-                            fareMarkup = fareMarkup * fare.Passengers.Count();
-                            line = line.Replace(currentMatch, (fare.EquivalentAmountCurrency ?? fare.TotalAmountCurrency) + " " + String.Format(usaNumberFormat, "{0:0.00}", fareMarkup));
+                            line = line.Replace(currentMatch, (fare.EquivalentAmountCurrency ?? fare.TotalAmountCurrency) + " " + String.Format(usaNumberFormat, "{0:0.00}", fareMarkup * fare.Passengers.Count()));
                             break;
                         case "%FILEDFARE%":
                             //Re-assign the current matched key value pair from line
