@@ -229,9 +229,10 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
         /// <param name="currentFactory">current factory instance</param>
         private void SendArnkCommand(List<int> arnkPositions, ElsavanFactory currentFactory)
         {
-            // Positions are sent in ascending order, one command each. Position 3, for example,
+            // Positions are sent in descending order, one command each. Position 3, for example,
             // sends "/3+Y".
             arnkPositions.Sort();
+            arnkPositions.Reverse();
             foreach (var item in arnkPositions)
             {
                 string command = string.Format("/{0}+Y", item);
