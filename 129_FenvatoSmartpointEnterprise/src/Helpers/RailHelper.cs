@@ -160,10 +160,11 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
         /// <returns>the arrival date and time of a rail segment.</returns>
         public DateTime GetRailSegmentArrivalDateTime(OtherSegment segment)
         {
-            // "ddMMM" carries no year, so the parsed date falls in the current year. If the date
-            // fails to parse, DateTime.MinValue is returned. If only the time fails, the arrival
-            // date at midnight is returned.
-            if (DateTime.TryParseExact(GetRailSegmentDestinationDate(segment), @"ddMMM", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime arrivalDate) && TimeSpan.TryParseExact(GetRailSegmentDestinationTime(segment), @"hhmm", CultureInfo.InvariantCulture, out TimeSpan arrivalTimeSpan))
+            // "ddMMM" carries no year, so the year is taken from the departure date, moving to the
+            // next year when the arrival would fall before departure. If the date fails to parse,
+            // DateTime.MinValue is returned. If only the time fails, the arrival date at midnight
+            // is returned.
+            if (TryParseArrivalDate(GetRailSegmentDestinationDate(segment), segment.StartDateTime, out DateTime arrivalDate) && TimeSpan.TryParseExact(GetRailSegmentDestinationTime(segment), @"hhmm", CultureInfo.InvariantCulture, out TimeSpan arrivalTimeSpan))
             {
                 arrivalDate = arrivalDate.Date + arrivalTimeSpan;
             }
@@ -1040,6 +1041,16 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
             }
 
             return segmentNumber;
+        }
+
+        private bool TryParseArrivalDate(string arrivalDay, DateTime departureDate, out DateTime arrivalDate)
+        {
+            if (DateTime.TryParseExact(arrivalDay + departureDate.Year.ToString(CultureInfo.InvariantCulture), @"ddMMMyyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out arrivalDate) && arrivalDate >= departureDate.Date)
+            {
+                return true;
+            }
+
+            return DateTime.TryParseExact(arrivalDay + (departureDate.Year + 1).ToString(CultureInfo.InvariantCulture), @"ddMMMyyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out arrivalDate);
         }
 
         private string ReplaceOddCharacters(string inputString)
