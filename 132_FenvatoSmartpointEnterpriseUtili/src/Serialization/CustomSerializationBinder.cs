@@ -91,20 +91,30 @@ namespace Fenvato.Smartpoint.Enterprise.Utilities.Serialization
         /// <returns> <see langword="true" /> if the type can be deserialized; otherwise, <see langword="false" />. </returns>
         private bool ValidType(Type t)
         {
-            // A closed generic type is judged only by its arguments. Each argument must come from
-            // the core library or pass this check itself.
+            // A closed generic type is judged by its definition and its arguments. The definition
+            // must pass this check, and each argument must come from the core library or pass it.
             if (t.IsGenericType && !t.IsGenericTypeDefinition)
             {
-                return t.GetGenericArguments().All(argument => argument.Assembly == typeof(object).Assembly || this.ValidType(argument));
+                return this.ValidType(t.GetGenericTypeDefinition())
+                    && t.GetGenericArguments().All(argument => argument.Assembly == typeof(object).Assembly || this.ValidType(argument));
             }
 
-            var types = whiteTypeNames.Where(type => string.Equals(type.FullName, t.FullName, StringComparison.Ordinal));
-            // The name match ignores the namespace and assembly, and any type from an assembly
-            // whose name contains "EntityFramework" is accepted.
-            return t.Name == "EnterpriseCachedContextAdapter"
+            string assemblySimpleName = t.Assembly.GetName().Name ?? string.Empty;
+            var types = whiteTypeNames.Where(type => string.Equals(type.FullName, t.FullName, StringComparison.Ordinal)
+                                                     && string.Equals(type.Assembly.GetName().Name, assemblySimpleName, StringComparison.Ordinal));
+            // The adapter name match requires an assembly of this product, and any type from an
+            // assembly whose simple name starts with "EntityFramework" is accepted. A generic
+            // definition must come from the framework assemblies that hold the cached collections
+            // (List, HashSet, ObservableCollection) or from this product (CustomDbSet).
+            bool productAssembly = assemblySimpleName.StartsWith("Fenvato.Smartpoint.Enterprise.", StringComparison.Ordinal);
+            return (t.Name == "EnterpriseCachedContextAdapter" && productAssembly)
                     || types.Any() 
-                    || t.IsGenericTypeDefinition
-                    || t.Assembly.FullName.IndexOf("EntityFramework", StringComparison.InvariantCulture) != -1;
+                    || (t.IsGenericTypeDefinition
+                        && (productAssembly
+                            || t.Assembly == typeof(object).Assembly
+                            || t.Assembly == typeof(HashSet<>).Assembly
+                            || t.Assembly == typeof(System.Collections.ObjectModel.ObservableCollection<>).Assembly))
+                    || assemblySimpleName.StartsWith("EntityFramework", StringComparison.Ordinal);
         }
     }
 }
