@@ -51,7 +51,7 @@ namespace Fenvato.Smartpoint.Enterprise.Utilities.Serialization
 
                         // The date format is RFC3339 (derived from ISO 8601).
                         // The date is arranged so that it may be treated as a simple string. The seven fraction digits keep the full tick precision.
-                        DateTime modified = DateTime.ParseExact(reader[ModifiedDateAttribute], "yyyy-MM-ddTHH:mm:ss.fffffffZ", CultureInfo.InvariantCulture);
+                        DateTime modified = DateTime.ParseExact(reader[ModifiedDateAttribute], "yyyy-MM-ddTHH:mm:ss.fffffffZ", CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
                         // A missing or malformed attribute makes ParseExact or bool.Parse throw.
                         // Nothing is caught here.
                         serializationData = new SerializationData
