@@ -87,7 +87,9 @@ namespace Fenvato.Smartpoint.SdkReflector.Models
         public override int GetHashCode()
         {
             var hashCode = -1765489318;
-            hashCode = hashCode * -1521134295 + base.GetHashCode();
+            hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(AssemblyName);
+            hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(AssemblyVersion);
+            hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(SdkClass);
             hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(SdkMethod);
             return hashCode;
         }
