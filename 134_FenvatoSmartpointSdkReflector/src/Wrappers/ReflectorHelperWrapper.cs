@@ -123,7 +123,7 @@ namespace Fenvato.Smartpoint.SdkReflector.Wrappers
         /// </summary>
         public IEnumerable<Instruction> GetCalledSdkMethodsFromAssembly(AssemblyDefinition assembly)
         {
-            return assembly.MainModule.Types.SelectMany(type => type.Methods)
+            return assembly.MainModule.GetTypes().SelectMany(type => type.Methods)
                 .Where(method => method.Body != null)
                 .SelectMany(method => method.Body?.Instructions)
                 .Where(instruction => (instruction.OpCode == OpCodes.Call ||
@@ -274,9 +274,8 @@ namespace Fenvato.Smartpoint.SdkReflector.Wrappers
 
                 if (label.Contains(IsLocalLabel))
                 {
-                    // A value other than true or false makes bool.Parse throw, and nothing here
-                    // catches it.
-                    Settings.Default.IsLocal = bool.Parse(value);
+                    // A value other than true or false is read as false.
+                    Settings.Default.IsLocal = bool.TryParse(value, out var isLocal) && isLocal;
                     Settings.Default.Save();
                     return;
                 }
