@@ -179,6 +179,7 @@ namespace Fenvato.Smartpoint.SdkReflector.Wrappers
                 try
                 {
                     CreateReportPath();
+                    filePath = Path.Combine(Settings.Default.ReportPath, Settings.Default.FilePath);
                 }
                 catch(IOException exception)
                 {
