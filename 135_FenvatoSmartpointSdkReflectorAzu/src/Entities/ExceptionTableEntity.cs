@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Table;
 
 namespace Fenvato.Smartpoint.SdkReflector.AzureTableReporter.Entities
@@ -41,6 +43,21 @@ namespace Fenvato.Smartpoint.SdkReflector.AzureTableReporter.Entities
             RowKey = Guid.NewGuid().ToString();
             // The service sets Timestamp on write, so this local value is not what ends up stored.
             Timestamp = DateTime.Now;
+        }
+
+        /// <summary>
+        /// Serializes the entity, storing the exception as its string representation.
+        /// </summary>
+        /// <param name="operationContext">The operation context.</param>
+        /// <returns>The properties to store.</returns>
+        public override IDictionary<string, EntityProperty> WriteEntity(OperationContext operationContext)
+        {
+            IDictionary<string, EntityProperty> properties = base.WriteEntity(operationContext);
+            if (Exception != null)
+            {
+                properties["Exception"] = new EntityProperty(Exception.ToString());
+            }
+            return properties;
         }
     }
 }
