@@ -67,7 +67,7 @@ namespace Fenvato.GallaDor.Business.Managers
         public void ApplyTo(Panel control)
         {
             if (control == null) return;
-            if (background != null) control.Background = background;
+            control.Background = background;
             control.Opacity = opacity;
         }
     }
