@@ -32,8 +32,8 @@ namespace Fenvato.GallaDor.Business.Managers
 
         /// <summary>
         /// Keys count down from 1 (1, 0, -1, ...), so the sorted order puts the newest window first
-        /// and FirstOrDefault picks the latest pushed. Keys can repeat after a Pop lowers the
-        /// count, which makes Add throw.
+        /// and FirstOrDefault picks the latest pushed. Each new key is one below the lowest key
+        /// in use, so keys do not repeat after a Pop.
         /// </summary>
         private readonly SortedDictionary<int, ISmartpointWindow> windowCreationParametersMapping =
             new SortedDictionary<int, ISmartpointWindow>();
@@ -178,7 +178,7 @@ namespace Fenvato.GallaDor.Business.Managers
             window.Closed += OnWindowClosed;
             // Pushing the same window twice subscribes OnWindowClosed twice and stores it under
             // two keys.
-            windowCreationParametersMapping.Add(1 - windowCreationParametersMapping.Count, window);
+            windowCreationParametersMapping.Add(windowCreationParametersMapping.Count == 0 ? 1 : windowCreationParametersMapping.Keys.First() - 1, window);
         }
 
         /// <summary>
