@@ -361,7 +361,7 @@ namespace Fenvato.GallaDor.Business.Services
         {
             // A null booking file resets previousFlow so the next comparison always counts as a
             // change, then falls back to the service's current booking file. If that is also null,
-            // the RecordLocator read below throws.
+            // the record locator is taken as null.
             if (bookingFile == null)
             {
                 previousFlow = null;
@@ -380,9 +380,9 @@ namespace Fenvato.GallaDor.Business.Services
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() => OnFlowChanged(newFlow)));
             }
 
-            if (previousRecordLocator != bookingFile.RecordLocator)
+            if (previousRecordLocator != bookingFile?.RecordLocator)
             {
-                previousRecordLocator = bookingFile.RecordLocator;
+                previousRecordLocator = bookingFile?.RecordLocator;
 
                 // The lambda reads the field previousRecordLocator when the dispatcher runs it,
                 // not the value captured here, so a later Init that runs first changes what is
@@ -1017,7 +1017,7 @@ namespace Fenvato.GallaDor.Business.Services
                     {
                         var pnrAssistButton = new PnrAssistMenuToolbarButtonView();
 
-                        if (window.LeftToolbar.IndexOf(pnrAssistButton) != 1)
+                        if (!window.LeftToolbar.Any(x => x.GetType() == pnrAssistButton.GetType()))
                         {
                             MenuBuilderMultiLayout(window, items);
                         }
