@@ -269,8 +269,8 @@ namespace Fenvato.GallaDor.Business.Services
             string format = this.CorrectDateFormat(currentDateRegex.Match(textToResolve).Groups["FORMAT"].Value);
             foreach (Match match in currentDatePlusDaysRegex.Matches(textToResolve))
             {
-                // Each plus-days match uses its own format. ReplaceDatePlusDays, however, replaces
-                // all plus-days matches with the date computed from the first one.
+                // Each plus-days match uses its own format. ReplaceDatePlusDays replaces the first
+                // remaining plus-days match, which is this one.
                 format = this.CorrectDateFormat(match.Groups["FORMAT"].Value);
                 textToResolve = ReplaceDatePlusDays(currentDatePlusDaysRegex, textToResolve, format);
             }
@@ -343,10 +343,9 @@ namespace Fenvato.GallaDor.Business.Services
         /// <returns>The replaced text</returns>
         private static string ReplaceDatePlusDays(Regex currentDateRegex, string input, string format)
         {
-            // Reads the day count from after the plus sign. For "(%CURDATE(ddMMM)%+3)" this gives
-            // 3. In the "3+ %CURDATE…%" form the part after the plus sign is the date token, so
-            // Double.Parse throws.
-            double days = Double.Parse(Regex.Replace(currentDateRegex.Match(input).Value, @"\(|\)", string.Empty).Split('+')[1]);
+            // Reads the day count from the side of the plus sign that is not the date token. For
+            // "(%CURDATE(ddMMM)%+3)" and "3+ %CURDATE(ddMMM)%" this gives 3.
+            double days = Double.Parse(Regex.Replace(currentDateRegex.Match(input).Value, @"\(|\)", string.Empty).Split('+').First(p => !p.Contains("%")));
             string newDateString = string.Empty;
 
             DateTime newDate = DateTime.Now;
@@ -355,8 +354,8 @@ namespace Fenvato.GallaDor.Business.Services
             // "MAR".
             newDateString = newDate.ToString(format, new System.Globalization.CultureInfo(UsCulture)).ToUpper(System.Globalization.CultureInfo.InvariantCulture);
 
-            // Replaces every plus-days match in the text with this single date.
-            return currentDateRegex.Replace(input, newDateString);
+            // Replaces only the first plus-days match in the text with this date.
+            return currentDateRegex.Replace(input, newDateString, 1);
         }
     }
 }
