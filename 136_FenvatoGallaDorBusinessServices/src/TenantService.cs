@@ -68,7 +68,7 @@ namespace Fenvato.GallaDor.Business.Services
         {
             Stopwatch sw = new Stopwatch();
             sw.Start();
-            byte[] logo = this.tenantRepository.GetCurrentTenant().Logo;
+            byte[] logo = this.tenantRepository.GetCurrentTenant()?.Logo;
             if (logo == null)
             {
                 return null;
