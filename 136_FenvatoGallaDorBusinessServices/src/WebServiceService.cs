@@ -103,8 +103,8 @@ namespace Fenvato.GallaDor.Business.Services
 
                     if (cachedKey != null)
                     {
-                        // A cached entry may hold null if the earlier call failed, and that null
-                        // is returned without calling the service again.
+                        // Only non-null replies are stored, so a hit is returned without calling
+                        // the service again.
                         return cache[cachedKey];
                     }
                 }
@@ -120,8 +120,8 @@ namespace Fenvato.GallaDor.Business.Services
             connectorResponse = connector.GetData();
             DataTable connectionResponse = null;
 
-            // A null response shows a popup on the UI thread and still falls through, so for
-            // cached connections the failure itself gets cached.
+            // A null response shows a popup on the UI thread and still falls through, but it is
+            // not stored in the cache, so a later identical call reaches the service again.
             if (connectorResponse == null)
             {
                 //dispatch the call on the UI thread for thread safety.
@@ -133,7 +133,7 @@ namespace Fenvato.GallaDor.Business.Services
                 connectionResponse = connectorResponse.CollectionResponse;
             }
 
-            if (connection.Cached)
+            if (connection.Cached && connectionResponse != null)
             {
                 lock (cache)
                 {
