@@ -30,10 +30,10 @@ namespace Fenvato.GallaDor.Data.Repositories
 
                     var nhProvConf = providerCredential.Provider.NonHostProviderConfiguration;
 
-                    // With no configured vendor providers, the content type defaults to
-                    // TravelogueContent.
-                    if (!providerCredential.ConfiguredVendorsProvider.Any() &&
-                        !providerCredential.ConfiguredVendorsProvider.SelectMany(cv => cv.ConfiguredVendors).Any())
+                    // With no configured vendor providers, or no vendors on the first one, the
+                    // content type defaults to TravelogueContent.
+                    if (!providerCredential.ConfiguredVendorsProvider.Any() ||
+                        !providerCredential.ConfiguredVendorsProvider.First().ConfiguredVendors.Any())
                     {
                         tmp.ContentTpe = NHCProviderContentType.TravelogueContent;
                     }
