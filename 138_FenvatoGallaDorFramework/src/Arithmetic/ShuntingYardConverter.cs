@@ -310,8 +310,8 @@ namespace Fenvato.GallaDor.Framework.Arithmetic
         private void FlushOperatorStack(Stack<ArithmeticToken> operatorStack, List<char> output)
         {
             // Stops at the first '(' found, leaving anything below it unwritten. The output so far
-            // is still returned as the result, and only the trace marks the mismatch: "(1+2" gives
-            // "1 2 +".
+            // is replaced by the '(' itself, which is returned as the offending token: "(1+2" gives
+            // "(".
             while (operatorStack.Count > 0)
             {
                 // While there are still operator tokens in the stack
@@ -321,6 +321,8 @@ namespace Fenvato.GallaDor.Framework.Arithmetic
                 if (token == LeftParenthesis)
                 {
                     System.Diagnostics.Trace.WriteLine($"{Fenvato.GallaDor.Utils.Properties.Resources.WARNING} : The algebraic string contains mismatched parentheses (extra left parenthesis).");
+                    output.Clear();
+                    output.Add(LeftParenthesis);
                     return;
                 }
 
