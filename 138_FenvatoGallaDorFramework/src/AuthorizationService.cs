@@ -136,7 +136,7 @@ namespace Fenvato.GallaDor.Framework
                 return;
             }
 
-            // Stays empty if the first request throws, and that empty value is still cached by the
+            // Stays empty if the first request throws; an empty value is not cached by the
             // finally block.
             string token = string.Empty;
 
@@ -147,17 +147,17 @@ namespace Fenvato.GallaDor.Framework
             }
             else
             {
-                // The finally block caches the key even when a request throws, so the next check
-                // for this key reads the cache and does not ask again.
+                // The finally block caches the key only when a token was obtained, so the next check
+                // for this key asks again otherwise.
                 try
                 {
-                    // Loop while token is null or we have end < 3 times
+                    // Loop while token is null or empty or we have end < 3 times
                     for (int end = 3, count = 0; count < end; count++)
                     {
-                        // RequestNewTenantToken never returns null in the code shown, so the loop
-                        // stops after the first call.
+                        // RequestNewTenantToken returns an empty string when no token comes back,
+                        // so the loop retries on that.
                         token = RequestNewTenantToken();
-                        if (token != null)
+                        if (!string.IsNullOrEmpty(token))
                             break;
                     }
                 }
@@ -168,12 +168,17 @@ namespace Fenvato.GallaDor.Framework
                 finally
                 {
                     //add token to local cache and propagate to service layer
-                    this.cacheDictionary.Add(clientPcc, token);
+                    if (!string.IsNullOrEmpty(token))
+                        this.cacheDictionary.Add(clientPcc, token);
+                    else
+                        this.currentProfile = null;
                 }
             }
 
-            // Raised with no null check, so it throws unless a handler is attached.
-            this.OnTenantTokenChanged(this, new TenantTokenChangedEventArgs() {NewToken = token});
+            // Raised only when a handler is attached.
+            var handler = this.OnTenantTokenChanged;
+            if (handler != null)
+                handler(this, new TenantTokenChangedEventArgs() {NewToken = token});
         }
 
         /// <summary>
