@@ -35,7 +35,7 @@ namespace Fenvato.GallaDor.Framework
         /// <summary>
         /// parentheses regug extression regex instance
         /// </summary>
-        private static readonly Regex parenthesesRegex = new Regex(string.Format("\\((?<{0}>.[^\\(\\)]+)\\)", leafGroupName), RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        private static readonly Regex parenthesesRegex = new Regex(string.Format("\\((?<{0}>[^\\(\\)]+)\\)", leafGroupName), RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         /// <summary>
         /// And/Or regular expression regex instance
@@ -133,9 +133,8 @@ namespace Fenvato.GallaDor.Framework
 
         private string BooleanOperation(string expression)
         {
-            // Split keeps the captured AND/OR words, which are dropped here; only upper-case words
-            // are dropped, so operators written in lower case stay in the term list.
-            var terms = andOrRegex.Split(expression).Where(p => !p.Equals("OR") && !p.Equals("AND")).ToList();
+            // Split keeps the captured AND/OR words, which are dropped here in any letter case.
+            var terms = andOrRegex.Split(expression).Where(p => !p.Equals("OR", StringComparison.OrdinalIgnoreCase) && !p.Equals("AND", StringComparison.OrdinalIgnoreCase)).ToList();
             bool result = EvaluateEquality(terms[0]);
             var matches = andOrRegex.Matches(expression);
 
@@ -143,8 +142,8 @@ namespace Fenvato.GallaDor.Framework
             // worked out as "(A OR B) AND C".
             for (int i = 1; i < terms.Count(); i++)
             {
-                // Only upper-case "AND" counts as AND here; any other match is taken as OR.
-                if (matches[i - 1].Groups[operatorGroupName].Value.Equals("AND"))
+                // "AND" in any letter case counts as AND here; any other match is taken as OR.
+                if (matches[i - 1].Groups[operatorGroupName].Value.Equals("AND", StringComparison.OrdinalIgnoreCase))
                     result &= EvaluateEquality(terms[i]);
                 else
                     result |= EvaluateEquality(terms[i]);
@@ -368,14 +367,26 @@ namespace Fenvato.GallaDor.Framework
 
         private bool ParseDoubles(string s1, string s2, out double db1, out double db2)
         {
-            // Uses & and not &&, so both out values are always set; the parse uses the current
-            // culture.
-            return double.TryParse(s1, out db1) & double.TryParse(s2, out db2);
+            // Uses & and not &&, so both out values are always set; the parse tries the invariant
+            // culture first, then the current culture.
+            return TryParseDouble(s1, out db1) & TryParseDouble(s2, out db2);
+        }
+
+        private static bool TryParseDouble(string s, out double value)
+        {
+            return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value)
+                || double.TryParse(s, out value);
         }
 
         private bool ParseDates(string s1, string s2, out DateTime d1, out DateTime d2)
         {
-            return DateTime.TryParse(s1, out d1) & DateTime.TryParse(s2, out d2);
+            return TryParseDate(s1, out d1) & TryParseDate(s2, out d2);
+        }
+
+        private static bool TryParseDate(string s, out DateTime value)
+        {
+            return DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out value)
+                || DateTime.TryParse(s, out value);
         }
 
 
