@@ -1210,11 +1210,11 @@ namespace Fenvato.PnrBuilderLibrary
             if (segment is CarRentalSegment)
             {
                 // Builds "LAST/FIRST" from the "NL" and "NF" optional data entries. If either
-                // entry is missing, FirstOrDefault returns null and reading Description throws.
+                // entry is missing, that side is left empty.
                 var keywordLast = ((CarRentalSegment)segment).OptionalData.FirstOrDefault(
-                        k => k.Code.Equals("NL", StringComparison.InvariantCultureIgnoreCase)).Description;
+                        k => k.Code.Equals("NL", StringComparison.InvariantCultureIgnoreCase))?.Description;
                 var keywordFirst = ((CarRentalSegment)segment).OptionalData.FirstOrDefault(
-                        k => k.Code.Equals("NF", StringComparison.InvariantCultureIgnoreCase)).Description;
+                        k => k.Code.Equals("NF", StringComparison.InvariantCultureIgnoreCase))?.Description;
 
                 return string.Format("{0}/{1}", keywordLast, keywordFirst);
             }
