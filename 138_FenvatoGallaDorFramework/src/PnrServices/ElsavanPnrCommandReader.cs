@@ -143,15 +143,23 @@ namespace Fenvato.GallaDor.Framework.PnrServices
             var freeText = parsedInstruction.Groups[freeTextGroup].Value;
             var freeTextRegex = new Regex(CreateRegexForText(freeText), RegexOptions.IgnoreCase);
             foreach (var remark in bookingFile.ItineraryRemarks) {
-                // A pattern with no segment matches only remarks with no segment number. A pattern
-                // with a segment matches only remarks tied to that segment.
-                if (string.IsNullOrEmpty(segment)) {
+                // A pattern with no segment or interval matches only remarks with no segment number.
+                // A pattern with a segment or interval matches only remarks tied to a segment in it.
+                if (string.IsNullOrEmpty(segment) && string.IsNullOrEmpty(segmentInterval)) {
                     if (!remark.SegmentNumber.HasValue && freeTextRegex.IsMatch(remark.Text))
                         result.Add(remark.Number, RiDot + remark.Text);
                 }
                 else if (remark.SegmentNumber.HasValue) {
+                    if (!string.IsNullOrEmpty(segmentInterval)) {
+                        var bounds = segmentInterval.Split('-');
+                        var number = remark.SegmentNumber.Value;
+                        if (number >= int.Parse(bounds[0], CultureInfo.InvariantCulture) &&
+                            number <= int.Parse(bounds[1], CultureInfo.InvariantCulture) &&
+                            freeTextRegex.IsMatch(remark.Text))
+                            result.Add(remark.Number, RiDot + "S" + segmentInterval + "*" + remark.Text);
+                    }
                     // The segment is compared as invariant digits, so segment 3 matches "3".
-                    if (remark.SegmentNumber.Value.ToString(CultureInfo.InvariantCulture).Equals(segment) &&
+                    else if (remark.SegmentNumber.Value.ToString(CultureInfo.InvariantCulture).Equals(segment) &&
                         freeTextRegex.IsMatch(remark.Text)) {
                         result.Add(remark.Number, RiDot + "S" + segment + "*" + remark.Text);
                     }
@@ -245,9 +253,9 @@ namespace Fenvato.GallaDor.Framework.PnrServices
             var result = new Dictionary<int, string>();
             if (bookingFile.TicketIssue == null)
                 return result;
-            // "ddMMM" uses the current culture's month abbreviation, so the command text depends
-            // on the thread culture. The entry is always keyed as line 1.
-            result.Add(1, "T.TAU/" + bookingFile.TicketIssue.ActionDateTime.ToString("ddMMM") + "/" + bookingFile.TicketIssue.Text);
+            // "ddMMM" uses the invariant culture's month abbreviation, so the command text doesn't
+            // depend on the thread culture. The entry is always keyed as line 1.
+            result.Add(1, "T.TAU/" + bookingFile.TicketIssue.ActionDateTime.ToString("ddMMM", CultureInfo.InvariantCulture) + "/" + bookingFile.TicketIssue.Text);
             return result;
         }
 
