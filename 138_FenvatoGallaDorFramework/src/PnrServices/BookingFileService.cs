@@ -346,9 +346,9 @@ s => (s is OtherSegment && ((OtherSegment)s).SegmentSubtype != null && ((OtherSe
 				if (ti.ActionDateTime != null)
 				{
 					// 01JAN01 marks a date that was never set, and it is left out of the output.
-					if (!ti.ActionDateTime.Date.ToString(ddMMMyy).Equals(MinDate, StringComparison.OrdinalIgnoreCase))
+					if (!ti.ActionDateTime.Date.ToString(ddMMMyy, CultureInfo.InvariantCulture).Equals(MinDate, StringComparison.OrdinalIgnoreCase))
 					{
-						tktIssuedText = tktIssuedText + (ti.ActionDateTime.Date.ToString(ddMMM)).ToUpper() + Divide;
+						tktIssuedText = tktIssuedText + (ti.ActionDateTime.Date.ToString(ddMMM, CultureInfo.InvariantCulture)).ToUpper() + Divide;
 					}
 				}
 				if (!string.IsNullOrEmpty(ti.Text))
