@@ -423,9 +423,8 @@ namespace Fenvato.GallaDor.Framework.PnrServices
         {
             if (commandLineNumberInPnr.HasValue)
             {
-                // The Apollo form with a line number ends in a colon, while the default form does
-                // not.
-                return this.traveldataService.CurrentGds == Gds.Elsavan ? string.Format("SI.{0}@", commandLineNumberInPnr) : string.Format("C:{0}¤:3:", commandLineNumberInPnr);
+                // The Apollo form with a line number has the same shape as the default form.
+                return this.traveldataService.CurrentGds == Gds.Elsavan ? string.Format("SI.{0}@", commandLineNumberInPnr) : string.Format("C:{0}¤:3", commandLineNumberInPnr);
             }
 
             return this.traveldataService.CurrentGds == Gds.Elsavan ? "SI.@" : "C:1¤:3";
