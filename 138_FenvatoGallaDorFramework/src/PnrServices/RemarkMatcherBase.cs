@@ -22,9 +22,9 @@ namespace Fenvato.GallaDor.Framework.PnrServices
         {
             var variables = Fenvato.GallaDor.Utils.Constants.Constants.PnrAssistVariableRegx.Matches(text);
             var variableSubstrings = variables.Cast<Match>().Select(m => m.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)).ToArray();
-            // If the template contains no variables, the split array is empty. Split then returns
-            // the whole text, so the result is the anchored, escaped template.
-            var parts = text.Split(variableSubstrings, System.StringSplitOptions.None)
+            // If the template contains no variables, the whole text is the only part,
+            // so the result is the anchored, escaped template.
+            var parts = (variableSubstrings.Length == 0 ? new[] { text } : text.Split(variableSubstrings, System.StringSplitOptions.None))
                 .Select(Regex.Escape);
 
             return "^" + parts.Aggregate((prev, next) => prev + ".*" + next);
