@@ -194,9 +194,13 @@ namespace Fenvato.GallaDor.Framework.PnrServices
                     ticket.FOPType = fopType.Value;
                     if (ticket.FOPType.Equals("05"))
                     {
-                        // For FOP "05" the invoice is read without a null check, so a missing
-                        // Additional 0005 node throws.
-                        ticket.InvoiceNumber = response.SelectSingleNode("//ETicketRetrieval_10/EticketRetrieval/OtherFOP/AdditionalInfoAry/Additional[InfoType = '0005']/Dt").Value;
+                        // For FOP "05" the invoice is read from the Additional 0005 node, when
+                        // that node is present.
+                        var invoice = response.SelectSingleNode("//ETicketRetrieval_10/EticketRetrieval/OtherFOP/AdditionalInfoAry/Additional[InfoType = '0005']/Dt");
+                        if (invoice != null)
+                        {
+                            ticket.InvoiceNumber = invoice.Value;
+                        }
                     }
                     else if (ticket.FOPType.Equals("99"))
                     {
