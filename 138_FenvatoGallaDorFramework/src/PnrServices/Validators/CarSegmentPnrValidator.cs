@@ -12,12 +12,10 @@ namespace Fenvato.GallaDor.Framework.PnrServices.Validators
 
         public bool Validate(BookingFile booking)
         {
-            // With zero or one car segment the check passes without looking at confirmation
+            // With zero car segments the check passes without looking at confirmation
             // numbers.
-            if (booking.CarRentalSegments.Count() <= 1) return true;
-            // Compares against the empty string, so a segment whose confirmation number is null
-            // throws here rather than failing.
-            return booking.CarRentalSegments.All(segment => !segment.ConfirmationNumber.Equals(string.Empty));
+            if (booking.CarRentalSegments.Count() < 1) return true;
+            return booking.CarRentalSegments.All(segment => !string.IsNullOrEmpty(segment.ConfirmationNumber));
         }
     }
 }
