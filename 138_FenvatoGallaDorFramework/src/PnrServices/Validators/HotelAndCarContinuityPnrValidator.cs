@@ -17,10 +17,9 @@ namespace Fenvato.GallaDor.Framework.PnrServices.Validators
             // hotels are never checked.
             foreach (HotelSegment hotel in booking.HotelSegments)
             {
-                // Needs the flight end date to be no later than the hotel start date and at least
-                // one day after it, so for dates alone this only holds when the times fall on the
-                // same day.
-                List<AirSegment> airSegments = booking.AirSegments.Where(air => air.Destination.Code.Equals(hotel.PropertyLocation.Code) && air.EndDateTime.Date <= hotel.StartDateTime.Date && air.EndDateTime.AddDays(-1) >= hotel.StartDateTime.Date).ToList();
+                // Needs the flight end date to be no later than the hotel start date and at most
+                // one day before it.
+                List<AirSegment> airSegments = booking.AirSegments.Where(air => air.Destination.Code.Equals(hotel.PropertyLocation.Code) && air.EndDateTime.Date <= hotel.StartDateTime.Date && air.EndDateTime.AddDays(1) >= hotel.StartDateTime.Date).ToList();
                 if (airSegments.Any())
                 {
                     AirSegment airSegment = airSegments[0];
