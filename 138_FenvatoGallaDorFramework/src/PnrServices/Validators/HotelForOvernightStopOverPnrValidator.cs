@@ -25,9 +25,9 @@ namespace Fenvato.GallaDor.Framework.PnrServices.Validators
                     if (!segment1.Destination.Code.Equals(segment2.Origin.Code)) continue;
                     // The layover counts as overnight only when the gap is 24 hours or more.
                     if (!(segment2.StartDateTime.Subtract(segment1.EndDateTime).TotalHours >= 24)) continue;
-                    // The first qualifying stopover decides the result: there must be a hotel at
+                    // Every qualifying stopover must pass: there must be a hotel at
                     // that city starting between the arrival date and the onward departure date.
-                    return booking.HotelSegments.Where(h => h.PropertyLocation.Code.Equals(segment2.Origin.Code)).ToList().Any(hotel => hotel.StartDateTime.Date >= segment1.EndDateTime.Date && hotel.StartDateTime.Date <= segment2.StartDateTime.Date);
+                    if (!booking.HotelSegments.Where(h => h.PropertyLocation.Code.Equals(segment2.Origin.Code)).ToList().Any(hotel => hotel.StartDateTime.Date >= segment1.EndDateTime.Date && hotel.StartDateTime.Date <= segment2.StartDateTime.Date)) return false;
                 }
             }
 
