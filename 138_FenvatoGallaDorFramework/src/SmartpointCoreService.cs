@@ -606,7 +606,7 @@ namespace Fenvato.GallaDor.Framework
         /// <param name="addSOM">set to true to add the command number</param>
         public void SetMessageInCurrentTerminal(string message, bool addSOM)
         {
-            CurrentUIHelper.ShowMessageInTerminal(message, CurrentUIHelper.CurrentTEControl, true);
+            CurrentUIHelper.ShowMessageInTerminal(message, CurrentUIHelper.CurrentTEControl, addSOM);
         }
 
         /// <summary>
@@ -758,12 +758,32 @@ namespace Fenvato.GallaDor.Framework
 
             if (isDialog)
             {
-                // ShowDialog blocks until the window closes. Show returns at once.
+                // ShowDialog blocks until the window closes. Show returns at once unless
+                // waitUntilClosed is set.
                 window.ShowDialog();
             }
             else
             {
                 window.Show();
+
+                if (waitUntilClosed)
+                {
+                    Task.Factory.StartNew(() =>
+                    {
+                        bool isOpened = true;
+
+                        do
+                        {
+                            System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                            {
+                                isOpened = window.IsVisible;
+                            });
+
+                            System.Threading.Thread.Sleep(1000);
+                        }
+                        while (isOpened);
+                    }).WaitWithPumping();
+                }
             }
         }
 
