@@ -76,8 +76,8 @@ namespace Fenvato.GallaDor.Utils.ViewModels
         /// </summary>
         public override void FlexibleThemeCommand()
         {
-            // The content is built first; if it is null, no new window is created, but ShowPanel
-            // still runs.
+            // The content is built first; if it is null, no new window is created, but an existing
+            // window is still shown.
             var contentToDisplay = CurrentUnusedTicketGateway.ShowUtt(UttRequestModeEnum.Both);
 
             if (contentToDisplay != null)
@@ -103,9 +103,12 @@ namespace Fenvato.GallaDor.Utils.ViewModels
                 }
              }
 
-            // Throws if SmartpanelWindow is still null, which happens when the content was null
-            // and no earlier window exists.
-            this.ShowPanel();
+            // SmartpanelWindow is still null when the content was null and no earlier window
+            // exists; nothing is shown then.
+            if (this.SmartpanelWindow != null)
+            {
+                this.ShowPanel();
+            }
         }
 
         /// <summary>
