@@ -79,7 +79,7 @@ namespace Fenvato.TicketHelper
                                     {
                                         foreach (XmlNode child in crChildren)
                                         {
-                                            string host = Utilities.GetChildNodeText(item, "Host");
+                                            string host = (child.Name == "Host") ? child.InnerText : null;
                                             if (!String.IsNullOrEmpty(host))
                                             {
                                                 cancelRefundHosts.Add(host);
@@ -96,7 +96,7 @@ namespace Fenvato.TicketHelper
                                     {
                                         foreach (XmlNode child in ceChildren)
                                         {
-                                            string host = Utilities.GetChildNodeText(item, "Host");
+                                            string host = (child.Name == "Host") ? child.InnerText : null;
                                             if (!String.IsNullOrEmpty(host))
                                             {
                                                 voidExchangeHosts.Add(host);
@@ -340,9 +340,9 @@ namespace Fenvato.TicketHelper
                             fresh = true;
                             i++;
 
-                            // The outer segment loop only repeats the work: each pass rebuilds the
-                            // same fare from all segments. A fare is produced only when parsing
-                            // reported no error.
+                            // The outer segment loop stops after the first fare, since each pass
+                            // would rebuild the same fare from all segments. A fare is produced
+                            // only when parsing reported no error.
                             foreach (int s in ff.AssociatedSegments.Keys)
                             {
                                 if (String.IsNullOrEmpty(ffib.errorString))
@@ -371,8 +371,11 @@ namespace Fenvato.TicketHelper
                                             // Need to process Segment List nuance
                                             if ( segmentInt != (temp+1) )
                                             {
+                                                if ( temp != prevSegNum )
+                                                    uff.SegmentNumberForDisplay = uff.SegmentNumberForDisplay + "-" + temp.ToString();
                                                 uff.SegmentNumberForDisplay = uff.SegmentNumberForDisplay + "," + segmentInt.ToString();
-                                                temp = -1;
+                                                prevSegNum = segmentInt;
+                                                temp = segmentInt;
                                             }
                                             else
                                                 temp = segmentInt;
@@ -561,6 +564,7 @@ namespace Fenvato.TicketHelper
                                     }
 
                                     fareData.Add( uff );
+                                    break;
                                 }
                             }
                         }
@@ -603,9 +607,9 @@ namespace Fenvato.TicketHelper
         /// <summary>
         /// Expands a conjunctive ticket range "first-lastdigits" into full first and last numbers.
         /// The input must contain '-'; both callers check this first. The search walks up from
-        /// first for at most 1000 numbers until the last three digits, without leading zeros, equal
-        /// the suffix. Example: "9771234567891-893" gives last 9771234567893. Both outputs stay
-        /// empty when first is not a positive number or nothing matches.
+        /// first for at most 1000 numbers until the last three digits, with or without leading
+        /// zeros, equal the suffix. Example: "9771234567891-893" gives last 9771234567893. Both
+        /// outputs stay empty when first is not a positive number or nothing matches.
         /// </summary>
         public static void GetLastTktNumber(string conjunctedTktNumbers, out string firstTktNumber, out string lastTktNumber)
         {
@@ -635,7 +639,7 @@ namespace Fenvato.TicketHelper
 
                     string modiValue = intDiv.ToString();
 
-                    if (last.CompareTo(modiValue) == 0)
+                    if (last.CompareTo(modiValue) == 0 || last.CompareTo(intDiv.ToString("000")) == 0)
                     {
                         firstTktNumber = first;
                         lastTktNumber = whole.ToString();
@@ -687,11 +691,12 @@ namespace Fenvato.TicketHelper
                 if (!Int64.TryParse(last, out lastTktNumber))
                     return null;
 
-                // Each ticket in the range is fetched in turn, and each result replaces
+                // Each ticket in the range is fetched in turn, and each result is added to
                 // couponItems.
                 for (long i = firstTktNumber; i <= lastTktNumber; i++)
                 {
-                    couponItems = GetCoupons(i, couponNumberOnly);
+                    foreach (CouponItem ci in GetCoupons(i, couponNumberOnly))
+                        couponItems.Add(ci);
                 }
             }
             else
@@ -784,7 +789,7 @@ namespace Fenvato.TicketHelper
 
                 for (long i = firstTktNumber; i <= lastTktNumber; i++)
                 {
-                    couponItems = GetETktCoupons(i);
+                    couponItems.AddRange(GetETktCoupons(i));
                 }
             }
             else
