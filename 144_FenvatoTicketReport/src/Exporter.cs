@@ -321,7 +321,7 @@ namespace Fenvato.TicketReport
                         {
                             // This row looks columns up by name, unlike the rows above, which skip
                             // headers that are absent. A grid missing any of these headers throws
-                            // here, and the table is returned without this row.
+                            // here, and the table is returned without rows.
                             dr["PNR"] = "Grand TTL";
                             // Grand TTL adds the cash and card rows. Those two rows split every
                             // ticket by whether FormOfPayment starts with "Credit Card", so each
@@ -341,8 +341,8 @@ namespace Fenvato.TicketReport
             }
             catch (Exception)
             {
-                // After any failure the caller gets the table as built so far. It may lack summary
-                // rows or hold no rows at all.
+                // After any failure the caller gets the table with its columns but no rows.
+                dt.Rows.Clear();
                 MessageBox.Show("Export Error, Please check with your Account Manager");
             }
 
@@ -359,6 +359,8 @@ namespace Fenvato.TicketReport
                 return;
 
             DataTable sldtReport = ConvertTicketsDataGridSourceToExcel(dataGridView);
+            if (sldtReport.Rows.Count <= 0)
+                return;
             // The IATA number is read before trimming, since the removals below may drop this
             // column. Rows[0] is the first ticket row.
             string iatano = sldtReport.Rows[0]["IATA Number"].ToString();
