@@ -368,6 +368,14 @@ namespace Fenvato.TicketReport
 
         private void OrganisationWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show("Organisation data could not be updated: " + e.Error.Message);
+                uxStatusLabel.Text = "Organisation data could not be updated";
+                SetWaitStatus(false);
+                uxGenerateReport.Enabled = organisationData.Organisations.Count > 0;
+                return;
+            }
             // Filter entries with no organisations returned is treated as a bad PCC, and the
             // filter dialog is reopened.
             if (organisationData.Organisations.Count <= 0 && organisationData.PccFilteredList != null && organisationData.PccFilteredList.Length >= 1)
@@ -375,6 +383,8 @@ namespace Fenvato.TicketReport
                 // Invalid PCC entered into filter, raise screen again
                 MessageBox.Show("Invalid PCC entered");
                 uxUpdatePCCUserDataToolStripMenuItem_Click(null, null);
+                if (OrganisationWorker.IsBusy)
+                    return;
             }
             FillPccCombo();
             uxStatusLabel.Text = "Ready";
@@ -638,7 +648,7 @@ namespace Fenvato.TicketReport
                 }
             }
 
-            while (m_rowPos < dataGridView1.Rows.Count)
+            while (!dataGrid1Printed && m_rowPos < dataGridView1.Rows.Count)
             {
                 DataGridViewRow GridRow = dataGridView1.Rows[m_rowPos];
 
@@ -921,6 +931,13 @@ namespace Fenvato.TicketReport
                     }
                 }
 
+                if (t.TransactionType.Equals("RF - Refund"))
+                {
+                    searchResultsForTotals[current_pcc_position].CashRefunds = searchResultsForTotals[current_pcc_position].CashRefunds + (t.RefundAmount.HasValue? t.RefundAmount.Value : 0);
+                    amount_totals[current_pcc_position] = amount_totals[current_pcc_position] + (t.TotalFare.HasValue? t.TotalFare.Value : 0);
+                    continue;
+                }
+
                 switch (t.FormOfPayment)
                 {
                     case "Non Ref":
@@ -956,12 +973,6 @@ namespace Fenvato.TicketReport
                             }
                         }
                         break;
-                }
-
-                if (t.TransactionType.Equals("RF - Refund"))
-                {
-                    searchResultsForTotals[current_pcc_position].CashRefunds = searchResultsForTotals[current_pcc_position].CashRefunds + (t.RefundAmount.HasValue? t.RefundAmount.Value : 0);
-                    amount_totals[current_pcc_position] = amount_totals[current_pcc_position] + (t.TotalFare.HasValue? t.TotalFare.Value : 0);
                 }
             }
 
