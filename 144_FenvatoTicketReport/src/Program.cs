@@ -161,13 +161,14 @@ namespace Fenvato.TicketReport
                 // is why the polling loop follows.
                 procStart.WaitForInputIdle();
 
-                // The counter is declared outside the loop, so matches found on earlier passes
-                // still count toward the total of two.
+                // The counter is declared outside the loop and reset at the start of each pass, so
+                // only matches found on the current pass count toward the total of two.
                 int iCntModules = 0;
                 // This loop has no timeout. It exits only once the new process is responding and
                 // the two modules have been counted, and it checks about every ten seconds.
                 while (true)
                 {
+                    iCntModules = 0;
                     // Refresh first so that Responding and Modules describe the process as it is
                     // now rather than a cached snapshot.
                     procStart.Refresh();
@@ -249,6 +250,7 @@ namespace Fenvato.TicketReport
                         int iCntModules = 0;
                         while (true)
                         {
+                            iCntModules = 0;
                             procStart.Refresh();
                             Thread.Sleep(10000);
                             for (int i = 0; i < procStart.Modules.Count; i++)
