@@ -312,13 +312,22 @@ namespace Fenvato.XmlPro.Utility
 
 			// finally get response
 			httpResp = (HttpWebResponse)httpReq.GetResponse();
-			streamResponse = httpResp.GetResponseStream();
+			try
+			{
+				streamResponse = httpResp.GetResponseStream();
 
-			// create and return xml doc
-			XmlDocument retVal = new XmlDocument();
-			retVal.LoadXml(Uncompress(streamResponse));
+				// create and return xml doc
+				XmlDocument retVal = new XmlDocument();
+				retVal.LoadXml(Uncompress(streamResponse));
 
-			return retVal;
+				return retVal;
+			}
+			finally
+			{
+				if (streamResponse != null)
+					streamResponse.Close();
+				httpResp.Close();
+			}
 		}
 
 		private byte[] Compress(byte[] originalBytes)
