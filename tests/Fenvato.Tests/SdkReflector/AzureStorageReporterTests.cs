@@ -54,5 +54,16 @@ namespace Fenvato.Tests.SdkReflector
             Assert.Equal(2, afterFlush.Count);
             Assert.Single(afterFlush, e => (string)e["PartitionKey"] == (string)afterFullBatch[0]["PartitionKey"] && (string)e["RowKey"] != (string)afterFullBatch[0]["RowKey"]);
         }
+
+        /// <summary>
+        /// A reported exception is stored with its text, not only the keys.
+        /// </summary>
+        [Fact]
+        public void ReportError_StoresTheExceptionText()
+        {
+            Reporter().ReportError(new InvalidOperationException("Batch refused"));
+
+            Assert.Contains("Batch refused", (string)Assert.Single(storage.Entities("exceptions"))["Exception"]);
+        }
     }
 }
