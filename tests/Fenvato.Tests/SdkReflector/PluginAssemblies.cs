@@ -10,7 +10,8 @@ namespace Fenvato.Tests.SdkReflector
     /// <summary>
     /// Writes the assemblies the reflector reads: an SDK assembly with the public class
     /// Fenvato.Sdk.Booking (Save, Cancel), and plug-in assemblies whose class carries the
-    /// Smartpoint plug-in attribute and calls Booking.Save and Booking.Cancel.
+    /// Smartpoint plug-in attribute and calls Booking.Save and Booking.Cancel, or whose nested
+    /// class (as the compiler makes for a lambda) makes those calls.
     /// </summary>
     internal static class PluginAssemblies
     {
@@ -30,7 +31,7 @@ namespace Fenvato.Tests.SdkReflector
             assembly.Write(path);
         }
 
-        public static void WritePlugin(string path, string name)
+        public static void WritePlugin(string path, string name, bool callsInNestedType = false)
         {
             var assembly = AssemblyDefinition.CreateAssembly(new AssemblyNameDefinition(name, new Version(2, 1, 0, 0)), name + ".dll", ModuleKind.Dll);
             var module = assembly.MainModule;
@@ -60,7 +61,14 @@ namespace Fenvato.Tests.SdkReflector
                 il.Emit(OpCodes.Callvirt, new MethodReference(call, module.TypeSystem.Void, booking) { HasThis = true });
             }
             il.Emit(OpCodes.Ret);
-            plugin.Methods.Add(run);
+            if (callsInNestedType)
+            {
+                var nested = new TypeDefinition("", "<>c", TypeAttributes.NestedPrivate | TypeAttributes.Sealed | TypeAttributes.Class, module.TypeSystem.Object);
+                nested.Methods.Add(run);
+                plugin.NestedTypes.Add(nested);
+            }
+            else
+                plugin.Methods.Add(run);
             module.Types.Add(plugin);
             assembly.Write(path);
         }
