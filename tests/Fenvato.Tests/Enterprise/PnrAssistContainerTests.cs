@@ -3,6 +3,7 @@ using System.Reflection;
 using Autofac;
 using Autofac.Core;
 using Fenvato.GallaDor.Business.Interfaces;
+using Fenvato.GallaDor.Business.Services;
 using Fenvato.GallaDor.Container;
 using Fenvato.GallaDor.Data;
 using Fenvato.GallaDor.Framework.Interfaces;
@@ -101,6 +102,17 @@ namespace Fenvato.Tests.Enterprise
             Assert.True(TenantHelper.Instance.IsAutomaticZfsEnabled());
             tenant.IsAutomaticZfsEnabled = false;
             Assert.False(TenantHelper.Instance.IsAutomaticZfsEnabled());
+        }
+
+        [Fact]
+        public void Every_current_date_plus_days_token_gets_its_own_date()
+        {
+            // Built directly: the core service it takes is WPF-bound and so not in the container
+            // under Mono, and the date tokens use none of its dependencies.
+            ISessionVariablesService sessionVariables = new SessionVariablesService(null, null, null, null, null, null);
+            string Day(int days) => System.DateTime.Now.AddDays(days).ToString("ddMMM", new System.Globalization.CultureInfo("en-US")).ToUpperInvariant();
+
+            Assert.Equal("OUT " + Day(3) + " BACK " + Day(10), sessionVariables.ResolveSystemVariables("OUT (%CURDATE(ddMMM)%+3) BACK 10+ %CURDATE(ddMMM)%"));
         }
 
         [Fact]
