@@ -124,5 +124,13 @@ namespace Fenvato.Tests.Enterprise
             Assert.True(evaluator.EvaluateBooleanExpression("(2*150 > 299) AND ('ADT' = 'ADT')"));
             Assert.False(evaluator.EvaluateBooleanExpression("(10-4 < 5) OR (7 = 8)"));
         }
+
+        [Fact]
+        public void A_rule_with_a_group_inside_a_group_and_a_lower_case_operator_is_evaluated()
+        {
+            var evaluator = Container.Resolve<IExpressionEvaluatorService>();
+
+            Assert.True(evaluator.EvaluateBooleanExpression("((1 = 1) and ('ADT' = 'ADT'))"));
+        }
     }
 }
