@@ -35,6 +35,40 @@ namespace Fenvato.Tests.TicketHelper
         }
 
         [Fact]
+        public void A_conjunctive_ticket_gives_the_coupons_of_each_of_its_tickets()
+        {
+            session.Desktop.SetRecord("TicketRetrieval", "1761234567005",
+                "<TicketRetrieval><ETicket><TktNum>1761234567005</TktNum><Coupon><CpnNum>1</CpnNum><Status>O</Status></Coupon>" +
+                "<Coupon><CpnNum>2</CpnNum><Status>O</Status></Coupon><Coupon><CpnNum>3</CpnNum><Status>O</Status></Coupon>" +
+                "<Coupon><CpnNum>4</CpnNum><Status>O</Status></Coupon></ETicket></TicketRetrieval>");
+            session.Desktop.SetRecord("TicketRetrieval", "1761234567006",
+                "<TicketRetrieval><ETicket><TktNum>1761234567006</TktNum><Coupon><CpnNum>1</CpnNum><Status>O</Status></Coupon>" +
+                "</ETicket></TicketRetrieval>");
+
+            var coupons = Fenvato.TicketHelper.Helper.FindCoupons("1761234567005-006", true);
+
+            Assert.Equal(new[] { "1", "2", "3", "4", "1" }, coupons.Select(c => c.Coupon));
+        }
+
+        [Fact]
+        public void A_filed_fare_over_several_segments_gives_one_fare_with_its_segments_in_runs()
+        {
+            session.Desktop.SetRecord("PNRRetrieve", null,
+                "<PNRRetrieve><RecLoc>K7X2PQ</RecLoc>" +
+                "<Psgr><AbsNameNum>1</AbsNameNum><LNameNum>1</LNameNum><FNameNum>1</FNameNum><LName>JONES</LName><FName>ANNA MRS</FName><PTC>ADT</PTC></Psgr>" +
+                "<FiledFare><FareNum>1</FareNum><PsgrAry><AbsNameNum>1</AbsNameNum></PsgrAry>" +
+                "<SegAry><SegNum>1</SegNum><SegNum>2</SegNum><SegNum>4</SegNum></SegAry>" +
+                "<BaseFareCurrency>GBP</BaseFareCurrency><TotalCurrency>GBP</TotalCurrency></FiledFare></PNRRetrieve>");
+            session.Desktop.SetRecord("StoredFareDisplay", null,
+                "<StoredFareDisplay><PlatingAirV>EK</PlatingAirV><PsgrFare><UniqueKey>1</UniqueKey><PsgrAry><AbsNameNum>1</AbsNameNum></PsgrAry>" +
+                "<BaseFareAmt>500.00</BaseFareAmt><TotalAmt>620.00</TotalAmt></PsgrFare></StoredFareDisplay>");
+
+            var fares = Fenvato.TicketHelper.Helper.FindFiledFares(null);
+
+            Assert.Equal("1-2,4", Assert.Single(fares).SegmentNumberForDisplay);
+        }
+
+        [Fact]
         public void A_ticket_the_host_does_not_hold_gives_no_coupons()
         {
             Assert.Empty(Fenvato.TicketHelper.Helper.FindCoupons("1769999999999", true));
