@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -89,6 +90,39 @@ namespace Fenvato.Tests.TicketReport
                 DataGridViewRow totals = ((DataGridView)form.Controls.Find("dataGridViewTotals", true).Single()).Rows.Cast<DataGridViewRow>().Single();
                 Assert.Equal(new object[] { "7XK1", "GBP", 595.50, 345.00, 940.50 },
                     new[] { "Pcc", "Currency", "Cash", "CreditCard", "Total" }.Select(name => totals.Cells.Cast<DataGridViewCell>().Single(c => c.OwningColumn.DataPropertyName == name).Value));
+            }
+        }
+
+        [Fact]
+        public void An_organisation_read_the_desktop_cannot_answer_is_told_to_the_agent_instead_of_showing_ready()
+        {
+            // No organisations kept from an earlier start, and the desktop no longer answers.
+            File.Delete(Fenvato.GDTools.Locations.CurrentUserFolder + "TicketReportOrganisations.xml");
+            session.Desktop.Dispose();
+
+            using (var form = new MainForm())
+            {
+                var messages = new List<Form>();
+                var closer = new System.Windows.Forms.Timer { Interval = 200 };
+                closer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                    {
+                        messages.Add(box);
+                        box.Close();
+                    }
+                };
+                closer.Start();
+                SynchronizationContext previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new WindowContext(form));
+                form.Show();
+                SynchronizationContext.SetSynchronizationContext(previous);
+                var status = ((StatusStrip)form.Controls.Find("statusStrip1", true).Single()).Items["uxStatusLabel"];
+                WaitUntil(() => status.Text != "Updating organisation data. Please wait.");
+                closer.Stop();
+
+                Assert.Equal("Organisation data could not be updated", status.Text);
+                Assert.Single(messages);
             }
         }
 
