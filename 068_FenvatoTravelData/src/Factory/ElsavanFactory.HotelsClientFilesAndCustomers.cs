@@ -215,7 +215,7 @@ namespace Fenvato.TravelData.Factory
         }
 
         /// <summary>
-        /// PHPNET-1642, PHPNET-1838 - Gets the additional hotel listing
+        /// Gets the additional hotel listing
         /// </summary>
         /// <param name="hotelSearch"></param>
         /// <param name="hotelResponse"></param>
@@ -373,7 +373,7 @@ namespace Fenvato.TravelData.Factory
         }
 
         /// <summary>
-        /// PHPNET-2097 - Gets the additional hotel advertiser description.
+        /// Gets the additional hotel advertiser description.
         /// </summary>
         /// <param name="hodRequest">The hotelDescriptionRequest.</param>
         /// <returns></returns>
