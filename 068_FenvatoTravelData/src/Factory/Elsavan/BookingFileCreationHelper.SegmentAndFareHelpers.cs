@@ -369,7 +369,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                     // private fare modifiers below it are added after that node for the same
                     // segment.
                     segmentNumberArrayNode.AddNode(@"SegNum", segnum.ToString("00", NumberFormatInfo.InvariantInfo));
-                    //for one valCarrier multiple segment PTC#2698077
+                    //for one valCarrier multiple segment
                     if (fareBasisCodes != null && fareBasisCodes.Any())
                     {
                         // Lookups use the real segment number even when segnum is sequential, so
@@ -422,7 +422,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
                 segmentRangeNode.AddNode(@"FareType", @"P");
 
                 XmlNode privateFareQualifierNode = segmentRangeNode.AddNode(@"PFQual");
-                //PTC# 1406866 Elsavan willbe sending published fare then we will lose private fares
+                //Elsavan willbe sending published fare then we will lose private fares
                 AddPrivateFareRestrictions(privateFareQualifierNode, privateFarePcc,
                                             privateFareAccountCode, privateFareContractCode,
                                             includePublishedFares,
