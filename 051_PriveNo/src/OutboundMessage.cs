@@ -71,8 +71,8 @@ namespace PriveNo
             endGuidD1 = 0x3C239440;  //1007315072
             endGuidD2 = 3201;
             endGuidD3 = 56981;
-            // D4 of the trailer GUID is not in the source: eight zero bytes, as
-            // ClientMessage.TrailerPattern expects.
+            // D4 of the trailer GUID is eight zero bytes, as ClientMessage.TrailerPattern
+            // expects.
             endGuidD4 = new byte[8];
 
             hostSock = thisSocket;

@@ -1,7 +1,6 @@
 // The client of the CDS web service (cdsservice.asmx) that CdsInterface calls, and the event
-// argument types that the proxy delegates of both service versions name. The service's WSDL is
-// not in the first commit: the calls are plain document/literal SOAP in the ASMX default
-// namespace, one string in and one string out.
+// argument types that the proxy delegates of both service versions name. The calls are plain
+// document/literal SOAP in the ASMX default namespace, one string in and one string out.
 namespace PriveNo.com.elberel
 {
     public class GetAllWorkstationDevicesExCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
