@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 namespace DravaLin
 {
     // The interfaces below complete the interop declarations of the DravaLin type library that
-    // the first commit holds only in part. They carry only what the first-commit files use.
+    // Interop.DravaLin.cs holds only in part. They carry only what this code uses.
 
     /// <summary>
     /// The .NET-side event interface of the Server coclass; its event provider is
