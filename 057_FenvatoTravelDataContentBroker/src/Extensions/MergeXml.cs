@@ -408,17 +408,17 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
             int odnum = 1;
             int sequence = 0;
             bool getConnectionsOrigine = true;
-            IEnumerable<Connection> mystupidogcznx = null;
+            IEnumerable<Connection> mergedConnections = null;
             IEnumerable<Connection> connectionToInsert = null;
 
             try
             {
                 // Works on a copy so that rewriting IndexNum never changes the transaction's own
                 // response.
-                XElement responseTransaction2 = new XElement(responseTransaction);
-                var connectionsR = responseTransaction2.GetConnections();
+                XElement responseTransactionCopy = new XElement(responseTransaction);
+                var connectionsR = responseTransactionCopy.GetConnections();
 
-                foreach (var fareInfo in responseTransaction2.Descendants("FareInfo"))
+                foreach (var fareInfo in responseTransactionCopy.Descendants("FareInfo"))
                 {
                     if (!FareInfoExistsIn(fareInfo, superFareInfos, fareFamilyApply))
                     {
@@ -443,14 +443,14 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
                                     // Connections in the merged AirAvails are read again for each
                                     // connection, because earlier iterations may have appended
                                     // flights.
-                                    mystupidogcznx = airAvailsResponse.GetConnections();
+                                    mergedConnections = airAvailsResponse.GetConnections();
                                     Connection connectionR = (connectionsR.Where(i => i.ODNum == odnum && i.FlightSequence == indexValue)).FirstOrDefault();
                                     if (connectionR != null)
                                     {
                                         // Connections are matched by Connection.Key. If a match is
                                         // found, the IndexNum takes the merged FlightSequence of
                                         // the match.
-                                        connectionToInsert = mystupidogcznx.Where(c => c.Key == connectionR.Key);
+                                        connectionToInsert = mergedConnections.Where(c => c.Key == connectionR.Key);
                                         if (connectionToInsert.Count() > 0)
                                         {
                                             sequence = (connectionToInsert.FirstOrDefault()).FlightSequence;
@@ -473,7 +473,7 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
                                     // merged AirAvail for this odnum. Its new 1-based position
                                     // becomes the IndexNum. Only the single AvailFlt at indexValue
                                     // is appended.
-                                    XElement flightToInsert = responseTransaction2.Descendants("AirAvail").Skip(odnum - 1).FirstOrDefault().Descendants("AvailFlt").Skip(indexValue - 1).FirstOrDefault();
+                                    XElement flightToInsert = responseTransactionCopy.Descendants("AirAvail").Skip(odnum - 1).FirstOrDefault().Descendants("AvailFlt").Skip(indexValue - 1).FirstOrDefault();
                                     airAvailsResponse.Descendants("AirAvail").Skip(odnum - 1).FirstOrDefault().Add(flightToInsert);
                                     int numberOfFlightsForODNum = airAvailsResponse.Descendants("AirAvail").Skip(odnum - 1).FirstOrDefault().Descendants("AvailFlt").Count();
                                     indexNum.Value = numberOfFlightsForODNum.ToString();
