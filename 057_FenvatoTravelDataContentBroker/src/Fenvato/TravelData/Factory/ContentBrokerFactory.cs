@@ -118,7 +118,7 @@ namespace Fenvato.TravelData.Factory
         {
             this.watch.Reset();
             this.watch.Start();
-            Stopwatch watch1 = new Stopwatch();
+            Stopwatch stepWatch = new Stopwatch();
             Collection<AdditionalRailModifiersModel> additionalRailModifiersList =
                 new Collection<AdditionalRailModifiersModel>();
             string flexibilityCriteria = string.Empty;
@@ -145,7 +145,7 @@ namespace Fenvato.TravelData.Factory
                 // This must run before serialization. It rewrites passengers and routing and fills
                 // the modifier list and flexibility code that the service call reads.
                 this.AssignDiscountCardForAllPassengers(ref request, commandAsKey, ref additionalRailModifiersList, ref flexibilityCriteria);
-                watch1.Start();
+                stepWatch.Start();
 
                 // This is the culture from the Language setting, or the current thread culture
                 // when that setting is empty.
@@ -247,15 +247,15 @@ namespace Fenvato.TravelData.Factory
 
                          });
 
-                watch1.Stop();
-                watch1.Reset();
-                watch1.Start();
+                stepWatch.Stop();
+                stepWatch.Reset();
+                stepWatch.Start();
 
                 SearchNonHostContentRailFaresNoWrapResponse response = shopProxyClient.SearchNonHostContentRailFaresNoWrap(lccSearchRequest);
 
-                watch1.Stop();
-                watch1.Reset();
-                watch1.Start();
+                stepWatch.Stop();
+                stepWatch.Reset();
+                stepWatch.Start();
 
                 // A null result is passed through as null, and the conversion then returns null.
                 lowCostFareResponse = this.GetLowCostFareResponseFromResultXElement(response?.SearchNonHostContentRailFaresNoWrapResult, commandAsKey);
@@ -281,7 +281,7 @@ namespace Fenvato.TravelData.Factory
         {
             this.watch.Reset();
             this.watch.Start();
-            Stopwatch watch1 = new Stopwatch();
+            Stopwatch stepWatch = new Stopwatch();
 
             this.searchObject = originalRequest;
             LowCostFareResponse lowCostFareResponse = null;
@@ -292,7 +292,7 @@ namespace Fenvato.TravelData.Factory
             try
             {
                 ILCCShopManager shopProxyClient = this.GetNonHostContentShopProxyClient();
-                watch1.Start();
+                stepWatch.Start();
                 SearchNonHostContentRailPriceNoWrapRequest lccSearchRequest =
                      new SearchNonHostContentRailPriceNoWrapRequest(
                          new SearchNonHostContentRailPriceNoWrap
@@ -301,15 +301,15 @@ namespace Fenvato.TravelData.Factory
                              lowCostFareSearch = SerializeToXElement(originalRequest, "LowCostFareSearch"),
                              request = this.GetRequestRailPriceModelXElement(originalRequest, carrierCode, vendorShortName, enterpriseCacheKey, selectedShoppingOptionId)
                          });
-                watch1.Stop();
-                watch1.Reset();
-                watch1.Start();
+                stepWatch.Stop();
+                stepWatch.Reset();
+                stepWatch.Start();
 
                 SearchNonHostContentRailPriceNoWrapResponse response = shopProxyClient.SearchNonHostContentRailPriceNoWrap(lccSearchRequest);
 
-                watch1.Stop();
-                watch1.Reset();
-                watch1.Start();
+                stepWatch.Stop();
+                stepWatch.Reset();
+                stepWatch.Start();
 
                 // avoidEncodingTwice is set because price responses can carry RCS tokens that are
                 // already Base64 from the shop step. Those tokens are left as they are.
