@@ -52,25 +52,25 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization.Converters
             {
                 pseudoTypeCode = item.GetValue("PseudoTypeCode").ToString();
             }
-            bool success = false;
+            bool carSizeParsed = false;
             CarSize carSize;
-            success = Enum.TryParse(item.GetValue("CarSize").ToString(), out carSize);
+            carSizeParsed = Enum.TryParse(item.GetValue("CarSize").ToString(), out carSize);
 
-            bool success2 = false;
+            bool carCategoryParsed = false;
             CarCategory carCategory;
-            success2 = Enum.TryParse(item.GetValue("CarCategory").ToString(), out carCategory);
+            carCategoryParsed = Enum.TryParse(item.GetValue("CarCategory").ToString(), out carCategory);
 
-            bool success3 = false;
+            bool carDriveTypeParsed = false;
             CarTransmissionAndDrive carDriveType;
-            success3 = Enum.TryParse(item.GetValue("CarTransmissionAndDrive").ToString(), out carDriveType);
+            carDriveTypeParsed = Enum.TryParse(item.GetValue("CarTransmissionAndDrive").ToString(), out carDriveType);
 
-            bool success4 = false;
+            bool carFuelACParsed = false;
             CarFuelAndAirConditioning carFuelAC;
-            success4 = Enum.TryParse(item.GetValue("CarFuelAndAirConditioning").ToString(), out carFuelAC);
+            carFuelACParsed = Enum.TryParse(item.GetValue("CarFuelAndAirConditioning").ToString(), out carFuelAC);
 
             object retCarType = null;
 
-            if (string.IsNullOrEmpty(pseudoTypeCode) && success && success2 && success3 && success4)
+            if (string.IsNullOrEmpty(pseudoTypeCode) && carSizeParsed && carCategoryParsed && carDriveTypeParsed && carFuelACParsed)
             {
                 retCarType = Activator.CreateInstance(objectType, carSize, carCategory, carDriveType, carFuelAC);
             }
