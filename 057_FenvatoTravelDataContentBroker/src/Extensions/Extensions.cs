@@ -68,8 +68,7 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
             }
             // A missing DateOfBirth element throws NullReferenceException. Its text must be "true"
             // or "false" for bool.Parse.
-            bool value = bool.Parse(xml.Element("DateOfBirth").Value);
-            return value;
+            return bool.Parse(xml.Element("DateOfBirth").Value);
         }
 
         public static bool HasDefaultDepartureTimeWindowValue(this AirAvailabilitySearch request)

@@ -110,8 +110,7 @@ namespace Fenvato.TravelData.ContentBroker.Helpers
             JToken jtokenJson = JToken.Parse(jsonResponse);
             // The response is parsed only to check that it is JSON and reformat it.
             // ParseRailStationsResponse then parses it again.
-            string result = jtokenJson.ToString();
-            return result;
+            return jtokenJson.ToString();
         }
 
         private List<RailStation> ParseRailStationsResponse(string resultsFormatted)
