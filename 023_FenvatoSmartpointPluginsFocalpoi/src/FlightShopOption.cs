@@ -271,9 +271,9 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
                 // Walks the chain from its head, so the copy lists one group per leg in leg order.
                 List<FlightGroup> flightGroupList = currentNode.GetListOfFlightGroups();
                 FlightGroupCollection newColection = new FlightGroupCollection();
-                foreach (FlightGroup flightGroup2 in flightGroupList)
+                foreach (FlightGroup legGroup in flightGroupList)
                 {
-                    newColection.Add(flightGroup2);
+                    newColection.Add(legGroup);
                 }
 
                 this.ItineraryOptions.Add(newColection);

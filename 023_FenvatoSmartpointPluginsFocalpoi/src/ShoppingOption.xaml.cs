@@ -628,13 +628,13 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping
                     AirFiledFareQuote filedFare = response.BookingFile.FiledFares[response.BookingFile.FiledFares.Count - 1];
 
                     Dictionary<string, object> pluginParams = new Dictionary<string, object>();
-                    Dictionary<string, object> results1 = new Dictionary<string, object>();
+                    Dictionary<string, object> filedFareDisplay = new Dictionary<string, object>();
 
                     pluginParams.Add("FiledFares", new Collection<AirFiledFareQuote>() { filedFare }.ToList().AsReadOnly());
 
-                    results1 = App.HostContainer.InvokePluginCommand("GetFiledFareDisplay", pluginParams, null);
+                    filedFareDisplay = App.HostContainer.InvokePluginCommand("GetFiledFareDisplay", pluginParams, null);
 
-                    results.Inlines.Add((Span)results1["Span"]);
+                    results.Inlines.Add((Span)filedFareDisplay["Span"]);
                 }
             }
             else

@@ -142,7 +142,7 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost
         }
         internal override void DisplayResults()
         {
-            Collection<LccTripSolution> options2 = new Collection<LccTripSolution>();
+            Collection<LccTripSolution> displayedOptions = new Collection<LccTripSolution>();
             var isSameDayReturn = (SearchParameters.Routing.Count == 2 && SearchParameters.Routing[0].DepartureDate.DayOfYear == SearchParameters.Routing[1].DepartureDate.DayOfYear
                 && DepartureShopOptions.Count > 1);
             int i = 1;
@@ -157,28 +157,28 @@ namespace Fenvato.Smartpoint.Plugins.FocalpointShopping.LowCost
                 if (!isSameDayReturn || IsValidGroundTime(this.LccShopOptions[j]))
                 {
                     bool found = false;
-                    for (int k = 0; k < options2.Count && found == false; k++)
+                    for (int k = 0; k < displayedOptions.Count && found == false; k++)
                     {
-                        found = options2[k].TotalFareAmount == this.LccShopOptions[j].TotalFareAmount;
+                        found = displayedOptions[k].TotalFareAmount == this.LccShopOptions[j].TotalFareAmount;
                         if (found)
                         {
-                            options2[k].IsMoreDisplay = true;
+                            displayedOptions[k].IsMoreDisplay = true;
                         }
                     }
                     if (!found)
                     {
-                        options2.Add(this.LccShopOptions[j]);
+                        displayedOptions.Add(this.LccShopOptions[j]);
                     }
                 }
             }
-            foreach (var option2 in options2)
+            foreach (var displayedOption in displayedOptions)
             {
                 // Control keys run from 1 upward in display order; they depend on
                 // LccOptionControls being cleared before a redisplay.
                 i = LccOptionControls.Count + 1;
                 // The full option list is handed over with each control, not just the options at
                 // its price.
-                var optionControl = new LccShoppingOption(this.LccShopOptions, option2.FlightShopOptions, option2.TotalFareAmount, this.IsUnbookedRequest, option2.IsMoreDisplay, false, 0, i, isSameDayReturn, option2.GroundTime);
+                var optionControl = new LccShoppingOption(this.LccShopOptions, displayedOption.FlightShopOptions, displayedOption.TotalFareAmount, this.IsUnbookedRequest, displayedOption.IsMoreDisplay, false, 0, i, isSameDayReturn, displayedOption.GroundTime);
                 this.LccOptionControls.Add(i, optionControl);
                 this.OptionsSpan.Inlines.Add(optionControl);
             }
