@@ -250,22 +250,22 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
             // Both ends must match. An airport code on the routing needs the same airport in the
             // search; a city code matches any airport of that city, e.g. routing LON matches a
             // search from LHR.
-            bool isMatch = false;
-            bool isMatch2 = false;
+            bool originMatches = false;
+            bool destinationMatches = false;
 
             //do orgins match? match if: (1)City to City, (2)City to Airport(same city), (3)Airport to Airport
             if (routing.Origin.IsAirport)
             {
                 if (routing.Origin.Code.Equals(search.Origin.Code, StringComparison.OrdinalIgnoreCase))
                 {
-                    isMatch = true;
+                    originMatches = true;
                 }
             }
             else
             {
                 if (routing.Origin.CityCode.Equals(search.Origin.CityCode, StringComparison.OrdinalIgnoreCase))
                 {
-                    isMatch = true;
+                    originMatches = true;
                 }
             }
 
@@ -273,18 +273,18 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
             {
                 if (routing.Destination.Code.Equals(search.Destination.Code, StringComparison.OrdinalIgnoreCase))
                 {
-                    isMatch2 = true;
+                    destinationMatches = true;
                 }
             }
             else
             {
                 if (routing.Destination.CityCode.Equals(search.Destination.CityCode, StringComparison.OrdinalIgnoreCase))
                 {
-                    isMatch2 = true;
+                    destinationMatches = true;
                 }
             }
 
-            return isMatch && isMatch2;
+            return originMatches && destinationMatches;
         }
 
         /// <summary>
