@@ -16,8 +16,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
         public virtual AirAvailabilityResponse GetAvailability(AirAvailabilitySearch search)
         {
             CommunicationFactory factory = App.UIHelper.CurrentTEControl.Connection.CommunicationFactory;
-            AirAvailabilityResponse result = factory.GetAvailability(search);
-            return result;
+            return factory.GetAvailability(search);
         }
 
         /// <summary>
@@ -27,8 +26,7 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
         internal AirAvailabilityResponse GetAdditionalAvailability(string MoreFlightsToken)
         {
             CommunicationFactory factory = App.UIHelper.CurrentTEControl.Connection.CommunicationFactory;
-            AirAvailabilityResponse result = factory.GetAdditionalAvailability(MoreFlightsToken);
-            return result;
+            return factory.GetAdditionalAvailability(MoreFlightsToken);
         }
     }
 }
