@@ -37,20 +37,20 @@ namespace Fenvato.Smartpoint.Plugins.SecondaryCrypticLanguage
             }
 
             // get the secondary cryptic language
-            var fromLanguage2 = App.UIHelper.GetSecondaryCrypticLanguage(App.UIHelper.CurrentTEControl);
+            var secondaryLanguage = App.UIHelper.GetSecondaryCrypticLanguage(App.UIHelper.CurrentTEControl);
 
             // if we're not tagged, and the secondary cryptic language is not set, return
-            if (!tagged && string.IsNullOrEmpty(fromLanguage2))
+            if (!tagged && string.IsNullOrEmpty(secondaryLanguage))
             {
                 return;
             }
 
             // get the primary cryptic language
-            var fromLanguage1 = App.UIHelper.GetPrimaryCrypticLanguage(App.UIHelper.CurrentTEControl);
+            var primaryLanguage = App.UIHelper.GetPrimaryCrypticLanguage(App.UIHelper.CurrentTEControl);
 
             // if we're not tagged, and the from language is not set, or we're sending from the secondary cryptic language to the secondary cryptic language, return
             // this could happen if we're in a toBeLogged session where the cryptic from languages would normally be reversed
-            if (!tagged && string.IsNullOrEmpty(fromLanguage1) || string.Equals(fromLanguage2, fromLanguage1, StringComparison.OrdinalIgnoreCase))
+            if (!tagged && string.IsNullOrEmpty(primaryLanguage) || string.Equals(secondaryLanguage, primaryLanguage, StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
@@ -59,9 +59,9 @@ namespace Fenvato.Smartpoint.Plugins.SecondaryCrypticLanguage
             // cryptic language; the to host comes from the primary cryptic language.
             if (!tagged)
             {
-                hostFromTag = CrypticTranslator.GetHost(fromLanguage2);
+                hostFromTag = CrypticTranslator.GetHost(secondaryLanguage);
             }
-            hostToTag = CrypticTranslator.GetHost(fromLanguage1);
+            hostToTag = CrypticTranslator.GetHost(primaryLanguage);
 
             var currentHost = CrypticTranslator.GetHost(App.UIHelper.CurrentTEControl.CurrentGds);
 
