@@ -95,8 +95,7 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.Common
                     Equipment = seg.EquipmentType
                 });
             }
-            var result = GetHtml(flightDetailsList);
-            return result;
+            return GetHtml(flightDetailsList);
         }
 
         /// <summary>

@@ -77,12 +77,11 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.ViewModels
                     var line = viewModelLine.Value;
                     var hotelProperty = line.Property;
                     // The line carries the availability and BAR participation texts shown on it.
-                    var line2 = line;
                     Hotels.Add(new Hotel()
                     {
                         HotelId = hotelProperty.PropertyIdentifier,
-                        Availability = line2.Availability,
-                        BAR = line2.BestAvailableRateParticipant,
+                        Availability = line.Availability,
+                        BAR = line.BestAvailableRateParticipant,
                         HotelName = hotelProperty.ShortName,
                         Rating = !hotelProperty.TripAdvisorScore.HasValue
                             ? 0
