@@ -334,7 +334,7 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
             foreach (AirTariff tariff in fareResponse.Tariffs)
             {
                 // Keys run from 1 upward in tariff order, so line numbers follow display order.
-                int lineNumber = (int)Lines.Count + 1;
+                int lineNumber = Lines.Count + 1;
                 FareLine fareLine = new FareLine(this, tariff, lineNumber);
                 Lines.Add(lineNumber, fareLine);
 
