@@ -747,7 +747,7 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.ViewModel
         {
             // The clone builds a new view model from the same model, so user selections such as
             // reason codes and flags are not copied.
-            return (object)new OptionViewModel(optionModel, smartpointCoreService);
+            return new OptionViewModel(optionModel, smartpointCoreService);
         }
 
         /// <summary>
