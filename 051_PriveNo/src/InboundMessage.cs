@@ -32,8 +32,8 @@ namespace PriveNo
         internal InboundMessage(HostSocket Socket)
         {
             hostSocket = Socket;
-            myHeaderLength = 24;
-            myTrailerLength = 16;
+            myHeaderLength = HeaderLength;
+            myTrailerLength = TrailerLength;
             header = new byte[myHeaderLength];
             RecvMsgInit();
         }

@@ -128,25 +128,25 @@ namespace PriveNo
             {
                 // GuidD1
                 guidBuff = FlipString(BitConverter.GetBytes(IPAddress.NetworkToHostOrder((int)guidD1)), 0, 4);
-                Array.Copy(guidBuff, 0, msgBuffer, 0, 4);
+                Array.Copy(guidBuff, 0, msgBuffer, HdrPosGuidD1, HdrLenGuidD1);
 
                 // GuidD2
                 guidBuff = FlipString(BitConverter.GetBytes(IPAddress.NetworkToHostOrder((short)guidD2)), 0, 2);
-                Array.Copy(guidBuff, 0, msgBuffer, 4, 2);
+                Array.Copy(guidBuff, 0, msgBuffer, HdrPosGuidD2, HdrLenGuidD2);
                 // GuidD3
                 guidBuff = FlipString(BitConverter.GetBytes(IPAddress.NetworkToHostOrder((short)guidD3)), 0, 2);
-                Array.Copy(guidBuff, 0, msgBuffer, 6, 2);
+                Array.Copy(guidBuff, 0, msgBuffer, HdrPosGuidD3, HdrLenGuidD3);
 
                 // GuidD4
-                Array.Copy(guidD4, 0, msgBuffer, 8, 8);
+                Array.Copy(guidD4, 0, msgBuffer, HdrPosGuidD4, HdrLenGuidD4);
 
                 // Length & MsgType
                 msgLength = (uint)(length + 16);
                 guidBuff = FlipString(BitConverter.GetBytes(IPAddress.NetworkToHostOrder((int)msgLength)), 0, 4);
-                Array.Copy(guidBuff, 0, msgBuffer, HdrPosLength, 4);
+                Array.Copy(guidBuff, 0, msgBuffer, HdrPosLength, HdrLenLength);
 
                 guidBuff = FlipString(BitConverter.GetBytes(IPAddress.NetworkToHostOrder((int)this.msgType)), 0, 4);
-                Array.Copy(guidBuff, 0, msgBuffer, HdrPosMsgType, 4);
+                Array.Copy(guidBuff, 0, msgBuffer, HdrPosMsgType, HdrLenMsgType);
 
                 // Data
                 if (length > 0)
