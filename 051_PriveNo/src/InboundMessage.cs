@@ -430,7 +430,7 @@ namespace PriveNo
             }
             else
             {
-				int dataLen = (int)data.Length - (int)(this.myTrailerLength);
+				int dataLen = data.Length - this.myTrailerLength;
 				if (hostSocket.terminalConnection.EncryptStatus == EncryptionStatus.NeedsEncrypting)
 				{
 					if (this.data != null)
@@ -457,7 +457,7 @@ namespace PriveNo
 							dataLen = 0;
 						}
 						else
-							dataLen = (int)this.data.Length;
+							dataLen = this.data.Length;
 					}
 
 					hostSock.terminalConnection.HostMessageReceived(this.data, 0, dataLen, status);
