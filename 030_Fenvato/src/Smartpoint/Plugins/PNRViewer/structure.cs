@@ -537,14 +537,14 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
         {
             // When IsFrom is set, the number passed to the customer dialog is one higher than the
             // stored number; for example, number 2 is sent as 3.
-            int num = EmailAddressProperty.Number;
+            int addressNumber = EmailAddressProperty.Number;
 
             if (IsFrom)
             {
-                num++;
+                addressNumber++;
             }
 
-            object[] parameters = new object[] { 6, num };
+            object[] parameters = new object[] { 6, addressNumber };
 
             try
             {
