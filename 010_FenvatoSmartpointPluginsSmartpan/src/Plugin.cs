@@ -356,11 +356,11 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirSearch
         /// <summary>
         /// Method for Tab Refrehs is required 
         /// </summary>
-        /// <param name="obj"></param>
-        private void RefreshAction(ITemplateModel obj)
+        /// <param name="template"></param>
+        private void RefreshAction(ITemplateModel template)
         {
             // A refresh before the tab exists is ignored.
-            this.airSearchTabViewModel?.LoadData(obj, true);
+            this.airSearchTabViewModel?.LoadData(template, true);
         }
 
         /// <summary>
