@@ -199,10 +199,10 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.AirPricing
             _airPricingTabViewModel.ContainerHeight = height;
         }
 
-        private void RefreshAction(ITemplateModel obj)
+        private void RefreshAction(ITemplateModel template)
         {
             if (_airPricingTabViewModel != null)
-                _airPricingTabViewModel.LoadData(obj, true);
+                _airPricingTabViewModel.LoadData(template, true);
         }
 
         /// <summary>
