@@ -848,8 +848,8 @@ namespace Fenvato.Smartpoint.Plugins.PKeys.Helper
             {
                 // Undo is switched on through the control's private TextContainer, found by
                 // reflection on TextBox; this throws if that private member is missing.
-                object o = typeof(TextBox).GetProperty("TextContainer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rtb, null);
-                o.GetType().GetProperty("UndoEnabled", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, true, null);
+                object textContainer = typeof(TextBox).GetProperty("TextContainer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rtb, null);
+                textContainer.GetType().GetProperty("UndoEnabled", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(textContainer, true, null);
 
                 string sOut = newText.ToString();
                 sOut = sOut.ToUpper();
