@@ -489,10 +489,10 @@ namespace Fenvato.Common.Controls.AncillaryServices
             // so the view is told to query it again here.
             OnPropertyChanged("CanExecuteApplyCommand");
 
-            object o = CoreHelper.Instance.GetObjectFromGeneralStorage(Properties.Resources.ancillaryReviewDataProcessingStartTimeKey);
-            if (o != null)
+            object storedStartTime = CoreHelper.Instance.GetObjectFromGeneralStorage(Properties.Resources.ancillaryReviewDataProcessingStartTimeKey);
+            if (storedStartTime != null)
             {
-                DateTime dataProcessingStartTime = (DateTime)o;
+                DateTime dataProcessingStartTime = (DateTime)storedStartTime;
                 Tracing.LogInformation(string.Format("{0} {1} sec", Properties.Resources.ancillaryReviewDataEndMessage, (DateTime.Now - (dataProcessingStartTime)).TotalSeconds));
             }
             Tracing.LogInformation(string.Format("{0} {1} sec", Properties.Resources.ancillaryReviewEndMessage, (DateTime.Now - start).TotalSeconds));
