@@ -167,8 +167,7 @@ namespace Fenvato.Smartpoint.Plugins.ReferenceDataUpdater
             using (FileStream fs = File.Open(file, FileMode.Open, FileAccess.Read))
             {
                     var sha = new SHA256Managed();
-                    var result = BitConverter.ToString(sha.ComputeHash(fs)).Replace("-", string.Empty);
-                    return result;
+                    return BitConverter.ToString(sha.ComputeHash(fs)).Replace("-", string.Empty);
                 }
         }
 
