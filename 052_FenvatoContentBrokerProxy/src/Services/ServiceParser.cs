@@ -903,8 +903,7 @@ namespace Fenvato.ContentBrokerProxy.Services
             // negative parts.
             string hours = duration.Hours.ToString();
             string mins = duration.Minutes.ToString().PadLeft(2, '0');
-            string dur = hours + "h" + " " + mins;
-            return dur;
+            return hours + "h" + " " + mins;
         }
 
         private string GetSegmentDescription(string airport, string cityName, string code)
