@@ -389,8 +389,7 @@ namespace Fenvato.Uapi
         {
             loggingService.LogInfo();
             var uapiResponse = await requestService.HotelDetailsRequestAsync(cancellationToken, request);
-            var result = hotelDetailsMapper.ResponseToHotelDetails(uapiResponse, searchparameters);
-            return result;
+            return hotelDetailsMapper.ResponseToHotelDetails(uapiResponse, searchparameters);
         }
     }
 }
