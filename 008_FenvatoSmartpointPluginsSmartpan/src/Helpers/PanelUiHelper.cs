@@ -173,7 +173,7 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
             {
                 SmartPanelControlView.ErrorCollection.Clear();
 
-                // Cancel any edit on each binding group, this will remove actual binding errors. Fix ST-16809.
+                // Cancel any edit on each binding group, this will remove actual binding errors.
                 foreach (ITabItemModel tabItem in SmartPanelControlView.TabControl.Items)
                 {
                     // Cast assumes every tab control is a UserControl; any other type throws here.
