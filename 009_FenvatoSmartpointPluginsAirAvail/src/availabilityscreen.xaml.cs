@@ -651,7 +651,6 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability {
 
         /// <summary>
         /// Handles the PreviewMouseLeftButtonDown event of the TravelScreenLink control.
-        /// UNISCR-158
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.Windows.Input.MouseButtonEventArgs"/> instance containing the event data.</param>
