@@ -187,7 +187,7 @@ namespace Fenvato.Smartpoint.Plugins.CarAvailability
             get
             {
                 // return empty string because don't show 0.00
-                if (Segment.ApproximateTotalAmount == (double)0.00)
+                if (Segment.ApproximateTotalAmount == 0.00)
                 {
                     return string.Empty;
                 }
