@@ -244,22 +244,22 @@ namespace Fenvato.Plugins.QueueCount
             // The border goes from its own color to yellow and back. The count stops start from
             // pure red, not their resource colors, so each flash starts at a color slightly
             // different from the resting gradient.
-            ColorAnimation myColorAnimation = GetAutoReverseColorAnimation(borderBackground.Color, Brushes.Yellow.Color);
-            ColorAnimation myColorAnimation2 = GetAutoReverseColorAnimation(Brushes.Red.Color, Brushes.Yellow.Color);
-            ColorAnimation myColorAnimation3 = GetAutoReverseColorAnimation(Brushes.Red.Color, Brushes.Yellow.Color);
+            ColorAnimation borderAnimation = GetAutoReverseColorAnimation(borderBackground.Color, Brushes.Yellow.Color);
+            ColorAnimation startGradientStopAnimation = GetAutoReverseColorAnimation(Brushes.Red.Color, Brushes.Yellow.Color);
+            ColorAnimation endGradientStopAnimation = GetAutoReverseColorAnimation(Brushes.Red.Color, Brushes.Yellow.Color);
 
-            Storyboard.SetTargetName(myColorAnimation, "BorderBackground");
-            Storyboard.SetTargetProperty(myColorAnimation, new PropertyPath(SolidColorBrush.ColorProperty));
+            Storyboard.SetTargetName(borderAnimation, "BorderBackground");
+            Storyboard.SetTargetProperty(borderAnimation, new PropertyPath(SolidColorBrush.ColorProperty));
 
-            Storyboard.SetTargetName(myColorAnimation2, "QueueCountStartBrush");
-            Storyboard.SetTargetProperty(myColorAnimation2, new PropertyPath(GradientStop.ColorProperty));
+            Storyboard.SetTargetName(startGradientStopAnimation, "QueueCountStartBrush");
+            Storyboard.SetTargetProperty(startGradientStopAnimation, new PropertyPath(GradientStop.ColorProperty));
 
-            Storyboard.SetTargetName(myColorAnimation3, "QueueCountEndBrush");
-            Storyboard.SetTargetProperty(myColorAnimation3, new PropertyPath(GradientStop.ColorProperty));
+            Storyboard.SetTargetName(endGradientStopAnimation, "QueueCountEndBrush");
+            Storyboard.SetTargetProperty(endGradientStopAnimation, new PropertyPath(GradientStop.ColorProperty));
 
-            this.Storyboard.Children.Add(myColorAnimation);
-            this.Storyboard.Children.Add(myColorAnimation2);
-            this.Storyboard.Children.Add(myColorAnimation3);
+            this.Storyboard.Children.Add(borderAnimation);
+            this.Storyboard.Children.Add(startGradientStopAnimation);
+            this.Storyboard.Children.Add(endGradientStopAnimation);
 
             // This plays one flash when the control is created. Later flashes come from
             // RunPollingNotificationAnimations.

@@ -128,10 +128,10 @@ public partial class QueueCountLine : Span
     {
         // The casts assume this line sits directly in LineSpan inside a QueueCountScreen; placing
         // it anywhere else throws InvalidCastException.
-        var parent1 = (Span)this.Parent;
-        var parent2 = (QueueCountScreen)parent1.Parent;
+        var lineSpan = (Span)this.Parent;
+        var queueCountScreen = (QueueCountScreen)lineSpan.Parent;
 
-        var queueList = Helper.GetQueueListScreen(this.QueueInfo.Number, this.QueueInfo.Pcc, parent2, false);
+        var queueList = Helper.GetQueueListScreen(this.QueueInfo.Number, this.QueueInfo.Pcc, queueCountScreen, false);
         UIHelper.SetTerminalContent(UIHelper.CurrentTEControl, queueList, true);
     }
 
