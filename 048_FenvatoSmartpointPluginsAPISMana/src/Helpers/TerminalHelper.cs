@@ -154,7 +154,7 @@ namespace Fenvato.Smartpoint.Plugins.APISManager.Helpers
                 }
                 else
                 {
-                    //v3.2.1: Send Analytics Data for successful SSR cryptic entries
+                    //Send Analytics Data for successful SSR cryptic entries
                     string ssrAnalyticsData = GetAnalyticsDataForSsr(passenger, enabledSSR?.XmlName);
                     // Analytics are recorded only after the host answered "*"; SSR kinds without a
                     // mapping give an empty string and are not logged.
