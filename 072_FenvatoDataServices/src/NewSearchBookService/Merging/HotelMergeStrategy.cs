@@ -18,51 +18,51 @@ namespace Fenvato.DataServices.NewSearchBookService.Merging
 		/// </summary>
 		public void MergeRates(IDictionary<IHotelIdentifier, HotelInfo> loadedHotels, IDictionary<IHotelIdentifier, HotelInfo> hotelsWithRates, ISearchParameters searchParameters, bool useMarkIsNewInRates = true)
 		{
-			string text = searchParameters.Currency;
-			foreach (KeyValuePair<IHotelIdentifier, HotelInfo> item in hotelsWithRates)
+			string searchCurrency = searchParameters.Currency;
+			foreach (KeyValuePair<IHotelIdentifier, HotelInfo> hotelWithRates in hotelsWithRates)
 			{
-				if (loadedHotels == null || !loadedHotels.TryGetValue(item.Key, out var value))
+				if (loadedHotels == null || !loadedHotels.TryGetValue(hotelWithRates.Key, out var loadedHotel))
 				{
 					continue;
 				}
-				if (value.Rating == null)
+				if (loadedHotel.Rating == null)
 				{
-					value.Rating = item.Value.Rating;
+					loadedHotel.Rating = hotelWithRates.Value.Rating;
 				}
-				else if (item.Value.Rating != null)
+				else if (hotelWithRates.Value.Rating != null)
 				{
-					value.Rating.Merge(item.Value.Rating);
+					loadedHotel.Rating.Merge(hotelWithRates.Value.Rating);
 				}
 				// Location is taken from the supplier when missing; if both sides lack it, it
 				// stays null.
-				value.Location = value.Location ?? item.Value.Location;
-				LocationInfo location = value.Location;
+				loadedHotel.Location = loadedHotel.Location ?? hotelWithRates.Value.Location;
+				LocationInfo location = loadedHotel.Location;
 				if (location != null)
 				{
-					location.LocationCode = value.Location.LocationCode ?? item.Value.Location?.LocationCode;
+					location.LocationCode = loadedHotel.Location.LocationCode ?? hotelWithRates.Value.Location?.LocationCode;
 				}
-				foreach (KeyValuePair<string, RateList> item2 in item.Value.RatesByCurrency)
+				foreach (KeyValuePair<string, RateList> currencyRates in hotelWithRates.Value.RatesByCurrency)
 				{
-					if (!value.RatesByCurrency.TryGetValue(item2.Key, out var value2))
+					if (!loadedHotel.RatesByCurrency.TryGetValue(currencyRates.Key, out var loadedRates))
 					{
-						Dictionary<string, RateList> ratesByCurrency = value.RatesByCurrency;
-						RateList obj = (value2 = new RateList());
-						ratesByCurrency.Add(item2.Key, obj);
+						Dictionary<string, RateList> ratesByCurrency = loadedHotel.RatesByCurrency;
+						loadedRates = new RateList();
+						ratesByCurrency.Add(currencyRates.Key, loadedRates);
 					}
-					value2.HasRatesForLoading = item2.Value.HasRatesForLoading;
-					value2.RatesLoadingFailed = item2.Value.RatesLoadingFailed;
-					value2.VendorMessages = item2.Value.VendorMessages;
+					loadedRates.HasRatesForLoading = currencyRates.Value.HasRatesForLoading;
+					loadedRates.RatesLoadingFailed = currencyRates.Value.RatesLoadingFailed;
+					loadedRates.VendorMessages = currencyRates.Value.VendorMessages;
 					// When the currency already holds rates, existing ones lose IsNew and incoming
 					// ones gain it unless useMarkIsNewInRates is false.
-					if (value2.Any())
+					if (loadedRates.Any())
 					{
-						value2.ForEach(delegate(RateInfo t)
+						loadedRates.ForEach(delegate(RateInfo t)
 						{
 							t.IsNew = false;
 						});
 						if (useMarkIsNewInRates)
 						{
-							item2.Value.ForEach(delegate(RateInfo t)
+							currencyRates.Value.ForEach(delegate(RateInfo t)
 							{
 								t.IsNew = true;
 							});
@@ -70,23 +70,23 @@ namespace Fenvato.DataServices.NewSearchBookService.Merging
 					}
 					// Only rates whose plan type is not yet present are appended; a second rate
 					// with a known plan type is dropped, keeping the first one seen.
-					List<RateInfo> list = item2.Value.Where((RateInfo newRate) => !value2.Any((RateInfo existing) => existing.RatePlanType == newRate.RatePlanType)).ToList();
-					list.ForEach(delegate(RateInfo r)
+					List<RateInfo> newRates = currencyRates.Value.Where((RateInfo newRate) => !loadedRates.Any((RateInfo existing) => existing.RatePlanType == newRate.RatePlanType)).ToList();
+					newRates.ForEach(delegate(RateInfo r)
 					{
 						// New rates are switched to average or per-stay-averaged pricing to match
 						// the search setting before joining the list.
 						r.SwapDailyPriceType((searchParameters.ShowAverageDailyRates ? DailyRatePriceType.Average : DailyRatePriceType.PerStayAveraged));
 					});
-					value2.AddRange(list);
-					value2.MoreRatesTokens = item2.Value.MoreRatesTokens;
+					loadedRates.AddRange(newRates);
+					loadedRates.MoreRatesTokens = currencyRates.Value.MoreRatesTokens;
 				}
-				RateList value3;
+				RateList searchCurrencyRates;
 				// Hotel currency becomes the search currency only if that currency still has rates
 				// to load or at least one rate with a daily price.
-				bool flag = value.RatesByCurrency.TryGetValue(searchParameters.Currency, out value3);
-				if (flag && (value3.HasRatesForLoading || value3.Any((RateInfo r) => !string.IsNullOrWhiteSpace(r.DailyRate))))
+				bool hasSearchCurrencyRates = loadedHotel.RatesByCurrency.TryGetValue(searchParameters.Currency, out searchCurrencyRates);
+				if (hasSearchCurrencyRates && (searchCurrencyRates.HasRatesForLoading || searchCurrencyRates.Any((RateInfo r) => !string.IsNullOrWhiteSpace(r.DailyRate))))
 				{
-					value.Currency = text;
+					loadedHotel.Currency = searchCurrency;
 				}
 			}
 		}
