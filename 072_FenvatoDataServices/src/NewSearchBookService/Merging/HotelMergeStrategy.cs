@@ -176,14 +176,10 @@ namespace Fenvato.DataServices.NewSearchBookService.Merging
 			newHotel.Location = newHotel.Location ?? hotelWithDetails.Location;
 			if (newHotel.Location != null)
 			{
-				LocationInfo location = newHotel.Location;
 				// Coordinates are taken per axis, so a latitude present on one side and longitude on
 				// the other both survive.
-				double? latitude = newHotel.Location.Latitude;
-				location.Latitude = ((!latitude.HasValue) ? hotelWithDetails.Location?.Latitude : latitude);
-				LocationInfo location2 = newHotel.Location;
-				latitude = newHotel.Location.Longitude;
-				location2.Longitude = ((!latitude.HasValue) ? hotelWithDetails.Location?.Longitude : latitude);
+				newHotel.Location.Latitude = newHotel.Location.Latitude ?? hotelWithDetails.Location?.Latitude;
+				newHotel.Location.Longitude = newHotel.Location.Longitude ?? hotelWithDetails.Location?.Longitude;
 			}
 			newHotel.Images = hotelWithDetails.Images ?? new List<MediaInfo>();
 			newHotel.RoomsCount = hotelWithDetails.RoomsCount;
