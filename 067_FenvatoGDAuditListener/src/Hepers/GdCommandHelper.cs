@@ -80,11 +80,11 @@ namespace Fenvato.GDAudit.Listener.Hepers
         {
             try
             {
-                using (ComHelper<Viewpoint.IPartition> comHelper = ViewpointInterfaces.GetVisiblePartition())
+                using (ComHelper<Viewpoint.IPartition> partition = ViewpointInterfaces.GetVisiblePartition())
                 {
-                    using (ComHelper<Viewpoint.IScreenBuffer> comHelper2 = new ComHelper<Viewpoint.IScreenBuffer>(comHelper.Instance?.screenBuffer))
+                    using (ComHelper<Viewpoint.IScreenBuffer> screen = new ComHelper<Viewpoint.IScreenBuffer>(partition.Instance?.screenBuffer))
                     {
-                        comHelper2.Instance?.ResetKeyboard();
+                        screen.Instance?.ResetKeyboard();
                     }
                 }
             }
@@ -122,16 +122,16 @@ namespace Fenvato.GDAudit.Listener.Hepers
             // unchanged.
             if (msg.Length < maxLength)
             {
-                char[] array;
-                int num;
+                char[] padding;
+                int promptIndex;
 
-                array = new char[maxLength - msg.Length];
-                for (int i = 0; i < array.Length; i++)
+                padding = new char[maxLength - msg.Length];
+                for (int i = 0; i < padding.Length; i++)
                 {
-                    array[i] = ' ';
+                    padding[i] = ' ';
                 }
-                num = msg.LastIndexOf("\r>");
-                msg = ((num <= 0) ? (msg + new string(array)) : msg.Insert(num, new string(array)));
+                promptIndex = msg.LastIndexOf("\r>");
+                msg = ((promptIndex <= 0) ? (msg + new string(padding)) : msg.Insert(promptIndex, new string(padding)));
             }
             return msg;
         }
