@@ -43,7 +43,7 @@ namespace Fenvato.GDAudit.Listener
             {
                 // If the named mutex can be opened, another copy already created it; the opened
                 // handle is released at once and only its existence matters.
-                using (Mutex.OpenExisting("Fenvato.GDAudit.Listener"))
+                using (Mutex.OpenExisting(ProcessMutexNam))
                 {
                     return true;
                 }
@@ -57,7 +57,7 @@ namespace Fenvato.GDAudit.Listener
                 mutexSecurity.AddAccessRule(value);
                 // The handle is kept in a field so the name stays registered while this instance
                 // lives; Dispose closes it.
-                processMutex = new Mutex(initiallyOwned: false, "Fenvato.GDAudit.Listener", out var _, mutexSecurity);
+                processMutex = new Mutex(initiallyOwned: false, ProcessMutexNam, out var _, mutexSecurity);
                 return false;
             }
         }
@@ -71,7 +71,7 @@ namespace Fenvato.GDAudit.Listener
             {
                 // Only the existence of the beacon's named mutex is checked; any failure to open
                 // it, including access denied, counts as not running.
-                using (Mutex.OpenExisting("SmartpointHRiBeaconMutex"))
+                using (Mutex.OpenExisting(SmartpointBeaconMutexName))
                 {
                     return true;
                 }
@@ -92,7 +92,7 @@ namespace Fenvato.GDAudit.Listener
                 {
                     // Polls once a second. When no process named viewpoint is found, the loop
                     // stops and the exit is posted to the dispatcher thread.
-                    if (Process.GetProcessesByName("viewpoint").Length == 0)
+                    if (Process.GetProcessesByName(ViewpointProcessName).Length == 0)
                     {
                         processRunning = false;
                         dispatcher.BeginInvoke(new Action(delegate
