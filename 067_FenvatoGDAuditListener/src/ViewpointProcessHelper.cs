@@ -52,9 +52,9 @@ namespace Fenvato.GDAudit.Listener
             {
                 // The mutex grants full control to Everyone, so copies running under other
                 // accounts can still open it and see that this copy is running.
-                MutexAccessRule value = new MutexAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), MutexRights.FullControl, AccessControlType.Allow);
+                MutexAccessRule everyoneFullControl = new MutexAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), MutexRights.FullControl, AccessControlType.Allow);
                 MutexSecurity mutexSecurity = new MutexSecurity();
-                mutexSecurity.AddAccessRule(value);
+                mutexSecurity.AddAccessRule(everyoneFullControl);
                 // The handle is kept in a field so the name stays registered while this instance
                 // lives; Dispose closes it.
                 processMutex = new Mutex(initiallyOwned: false, ProcessMutexNam, out var _, mutexSecurity);
