@@ -493,7 +493,7 @@ namespace Fenvato.TravelData.Factory
             // for every connection in the AppDomain, not just this factory's.
             ServicePointManager.Expect100Continue = false;
 	        // http://msdn.microsoft.com/en-us/library/system.net.servicepointmanager.usenagglealgorithm.aspx
-	        // TSWEB-15455 Reduce Apollo latency
+	        // Reduce Apollo latency
 	        ServicePointManager.UseNagleAlgorithm = false;
             
 	       IXmlSelect svc = null;

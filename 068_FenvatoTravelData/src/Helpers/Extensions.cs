@@ -1018,7 +1018,7 @@ namespace Fenvato.TravelData.Helpers
         /// <returns>BookingFileManualSsr</returns>
         public static BookingFileManualSsr GetMatchingManualSsrCompareSSRTextOnly(this ICollection<BookingFileManualSsr> manualSsrs, BookingFileManualSsr manualSsr)
         {
-            //// DevDefect #62460 Need to ignore trailing -n SSR (where n = some integer). GetMatchingManualSsr fails when trailing -n not all SSRs.
+            //// Need to ignore trailing -n SSR (where n = some integer). GetMatchingManualSsr fails when trailing -n not all SSRs.
             string manualSsrText = StripTrailingIdentifiersFromSSR(manualSsr.Text);
 
             // A candidate matches when its stripped text is contained in the stripped text being
@@ -1035,7 +1035,7 @@ namespace Fenvato.TravelData.Helpers
         /// <returns>BookingFileManualSsr</returns>
         public static BookingFileManualSsr GetMatchingManualSsrCompareIDOnly(this ICollection<BookingFileManualSsr> manualSsrs, BookingFileManualSsr manualSsr)
         {
-            //// DevDefect #62460 Need to be able to compare only by SSRID
+            //// Need to be able to compare only by SSRID
             return manualSsrs.FirstOrDefault(ssr => ssr.ID == manualSsr.ID);
         }
 

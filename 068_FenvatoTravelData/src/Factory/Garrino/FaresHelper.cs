@@ -764,7 +764,6 @@ namespace Fenvato.TravelData.Factory.Garrino
             // The footer always gets one entry. It is empty when the reply shows no more fares.
             string moreFareInfoMessage = isMoreFareTariffIndicator ? "OTHER FARES EXIST, DO MORE SPECIFIC 4F" : string.Empty;
 
-            // V//MPM-5624//
             CreateMileageHeaderLine(headerInfoMessages, rootNode);
 
             // build table header
