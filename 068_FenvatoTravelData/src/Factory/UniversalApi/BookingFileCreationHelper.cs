@@ -35,7 +35,7 @@ namespace Fenvato.TravelData.Factory.UniversalApi
 
     internal static AirSegment[] CreateSegmentArray(IEnumerable<Fenvato.TravelData.AirSegment> segments, List<HostToken> hostTokens)
     {
-      AirSegment[] array = new AirSegment[segments.Count()];
+      AirSegment[] airSegments = new AirSegment[segments.Count()];
       int count = 0;
       foreach (var segment in segments)
       {
@@ -60,7 +60,7 @@ namespace Fenvato.TravelData.Factory.UniversalApi
         airSegment.FlightTime = segment.Duration.TotalMinutes.ToString(DateTimeFormatInfo.InvariantInfo);
         airSegment.ClassOfService = segment.BookingClass;
         airSegment.ProviderCode = segment.FactoryProviderCode;
-        array[count] = airSegment;
+        airSegments[count] = airSegment;
 
         // When no operating carrier is given, the marketing carrier is sent as the operating
         // carrier.
@@ -109,7 +109,7 @@ namespace Fenvato.TravelData.Factory.UniversalApi
         hostTokens.Add(hostToken);
         count++;
       }
-      return array;
+      return airSegments;
     }
 
     internal static BookingFileResponse ParseBookingFileResponse(AirCreateReservationRsp hostResponse)
@@ -132,7 +132,7 @@ namespace Fenvato.TravelData.Factory.UniversalApi
     /// </summary>
     private static GeneralRemark[] CreateNotepadRemarks(NewBookingFile bookingFile)
     {
-      GeneralRemark[] array = new GeneralRemark[bookingFile.NotepadRemarks.Count()];
+      GeneralRemark[] generalRemarks = new GeneralRemark[bookingFile.NotepadRemarks.Count()];
       int count = 0;
       foreach (var remark in bookingFile.NotepadRemarks)
       {
@@ -141,10 +141,10 @@ namespace Fenvato.TravelData.Factory.UniversalApi
         generalRemark.Category = remark.Category;
         generalRemark.Value = remark.Text;
         generalRemark.TypeInGds = typeGdsRemark.Basic;
-        array[count] = generalRemark;
+        generalRemarks[count] = generalRemark;
         count++;
       }
-      return array;
+      return generalRemarks;
     }
 
     private static OptionalServices CreateOptionalServices(NewBookingFile bookingFile)
@@ -185,7 +185,7 @@ namespace Fenvato.TravelData.Factory.UniversalApi
 
     private static OSI[] CreateOsiRemarks(NewBookingFile bookingFile)
     {
-      OSI[] array = new OSI[bookingFile.OsiRemarks.Count()];
+      OSI[] osiRemarks = new OSI[bookingFile.OsiRemarks.Count()];
       int count = 0;
       foreach (var remark in bookingFile.OsiRemarks)
       {
@@ -193,10 +193,10 @@ namespace Fenvato.TravelData.Factory.UniversalApi
         osi.Key = count.ToKey();
         osi.Carrier = remark.Carrier.Code;
         osi.Text = remark.Message;
-        array[count] = osi;
+        osiRemarks[count] = osi;
         count++;
       }
-      return array;
+      return osiRemarks;
     }
 
     private static FormOfPayment CreateFormOfPayment(NewBookingFile bookingFile)
