@@ -17,9 +17,9 @@ namespace Fenvato.Utility
 			var busyPorts = tcpConnInfoArray.Select(c => c.LocalEndPoint.Port);
 
 			var tcpEndPointsArray = ipGlobalProperties.GetActiveTcpListeners();
-			var busyPorts2 = tcpEndPointsArray.Select(c => c.Port);
+			var listeningPorts = tcpEndPointsArray.Select(c => c.Port);
 
-			busyPorts = busyPorts.Concat(busyPorts2);
+			busyPorts = busyPorts.Concat(listeningPorts);
 
 			var busyPortsSet = new HashSet<int>(busyPorts);
 			var res = new List<int>(portsCount);
