@@ -25,7 +25,7 @@ namespace Fenvato.Utility
 			var res = new List<int>(portsCount);
 
 			startingFrom = startingFrom == 0 ? 1 : startingFrom;
-			for (var i = startingFrom; i <= 65535; ++ i)
+			for (var i = startingFrom; i <= IPEndPoint.MaxPort; ++ i)
 			{
 				if (!busyPortsSet.Contains(i))
 				{
