@@ -489,18 +489,18 @@ namespace Fenvato.GdsCommandParser
 		/// </summary>
 		private static void SetAlliancePref(Match match, ShopRequest shopRequest)
 		{
-			string match1 = match.Groups["alliance"].Value;
+			string allianceCode = match.Groups["alliance"].Value;
 			if (match.Value.EndsWith("-"))
 			{
 				if (shopRequest.SearchModifiers.ExcludeAllianceCarriers == null)
 					shopRequest.SearchModifiers.ExcludeAllianceCarriers = new List<string>();
-				shopRequest.SearchModifiers.ExcludeAllianceCarriers.Add(match1);
+				shopRequest.SearchModifiers.ExcludeAllianceCarriers.Add(allianceCode);
 			}
 			else
 			{
 				if (shopRequest.SearchModifiers.IncludeAllianceCarriers == null)
 					shopRequest.SearchModifiers.IncludeAllianceCarriers = new List<string>();
-				shopRequest.SearchModifiers.IncludeAllianceCarriers.Add(match1);
+				shopRequest.SearchModifiers.IncludeAllianceCarriers.Add(allianceCode);
 			}
 		}
 
