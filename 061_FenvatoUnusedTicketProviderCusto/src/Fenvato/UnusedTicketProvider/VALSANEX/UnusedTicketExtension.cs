@@ -445,7 +445,7 @@ namespace Fenvato.UnusedTicketProvider.VALSANEX
             {
                 var data = new Dictionary<string, object>();
                 var result = CoreHelper.Instance.InvokePluginCommand(REFRESHBOOKINGFILE, data);
-                bookingFile = ((Dictionary<string, object>)result)[BookingFile] as BookingFile;
+                bookingFile = result[BookingFile] as BookingFile;
             }
             catch (Exception)
             { }
