@@ -160,7 +160,7 @@ namespace Fenvato.RecentTripProvider.Demo.Helpers
             bool isRteGuaranteed = true;
             // A live terminal connection is needed here. UIHelper.Instance.CurrentTEControl must
             // have a Connection, or building a car segment fails.
-            CarRentalSegment carSegment = new CarRentalSegment((CommunicationFactory)UIHelper.Instance.CurrentTEControl.Connection.CommunicationFactory);
+            CarRentalSegment carSegment = new CarRentalSegment(UIHelper.Instance.CurrentTEControl.Connection.CommunicationFactory);
             carSegment.SegmentNumber = segmentNumber;
             carSegment.ActualPickUpLocation = new IataLocation(location, LocationType.AirportCityNotSpecified);
             carSegment.Address = supplierAddress;
