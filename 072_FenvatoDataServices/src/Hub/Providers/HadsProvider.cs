@@ -336,7 +336,7 @@ namespace Fenvato.DataServices.Hub.Providers
                 }
             }
 
-            return rates?.ToDictionary(rate => rate.Key, rate => (HotelInfo)new HotelInfo
+            return rates?.ToDictionary(rate => rate.Key, rate => new HotelInfo
             {
                 RatesByCurrency = new Dictionary<string, RateList>()
                             {

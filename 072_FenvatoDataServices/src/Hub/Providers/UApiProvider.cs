@@ -65,11 +65,11 @@ namespace Fenvato.DataServices.Hub.Providers
 
         /// <inheritdoc />
         public ISearchParameters ParseParameters(string terminalEntry) =>
-            ((ISearchParametersService)uapiClient).ParseTerminalEntry(terminalEntry);
+            uapiClient.ParseTerminalEntry(terminalEntry);
 
         /// <inheritdoc />
         public void UpdateParameters(ISearchParameters searchParameters, string terminalEntry) =>
-            ((ISearchParametersService)uapiClient).UpdateParameters(searchParameters, terminalEntry);
+            uapiClient.UpdateParameters(searchParameters, terminalEntry);
 
         /// <inheritdoc />
         public IHotelSearchResponseInfo SearchHotels(ISearchParameters searchParameters, INextResultReferenceInfo nextResultReferenceInfo, CancellationToken token)
@@ -272,7 +272,7 @@ namespace Fenvato.DataServices.Hub.Providers
 
         /// <inheritdoc />
         public bool ValidateParameters(string terminalEntry, out string validationMessage) =>
-            ((ISearchParametersService)uapiClient).ValidateParameters(terminalEntry, out validationMessage);
+            uapiClient.ValidateParameters(terminalEntry, out validationMessage);
 
         protected virtual void OnRateLoadProgressChanged(ProgressChangedArgs args) =>
             RateLoadProgressChanged?.Invoke(this, args);
