@@ -832,16 +832,16 @@ namespace Fenvato.TravelData.Factory
 			// from the XML response.
 			if (group != null && string.IsNullOrEmpty(bookingFile.RecordLocator))
 			{
-				ReadOnlyCollection<string> response2 = this.EnsureCommandTransaction("*N");
+				ReadOnlyCollection<string> nameDisplay = this.EnsureCommandTransaction("*N");
 
 				// The name display needs at least three lines before its second line is read; a
 				// shorter reply leaves the group count unchanged.
-				if (response2.Count > 2)
+				if (nameDisplay.Count > 2)
 				{
 					// Reads the count from the second line of the name display. For a line such as
 					// "  1.C/12ABC" the NumberOfPassengers group is 12. Leading spaces are
 					// optional, and the line must carry the "1.C/" prefix.
-					Match match = Regex.Match(response2[1], @"^([\s]+)?(1\.C/)(?<NumberOfPassengers>[\d]+)(.+)");
+					Match match = Regex.Match(nameDisplay[1], @"^([\s]+)?(1\.C/)(?<NumberOfPassengers>[\d]+)(.+)");
 
 					if (match.Success)
 					{
