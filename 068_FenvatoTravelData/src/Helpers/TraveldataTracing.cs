@@ -130,31 +130,31 @@ namespace Fenvato.TravelData.Helpers
             if (Properties.Settings.Default.UsePerformanceCounters && PerformanceCounterCategory.Exists("Fenvato Travel Data"))
             {
                 // The counters are declared outside the try so the finally block can dispose them.
-                PerformanceCounter p1 = null;
-                PerformanceCounter p2 = null;
-                PerformanceCounter p3 = null;
+                PerformanceCounter durationCounter = null;
+                PerformanceCounter durationBaseCounter = null;
+                PerformanceCounter transactionCounter = null;
                 try
                 {
                     // averageTransactionDuration
-                    p1 = new PerformanceCounter("Fenvato Travel Data", "Average transaction duration", false);
+                    durationCounter = new PerformanceCounter("Fenvato Travel Data", "Average transaction duration", false);
                     // An average-timer counter needs a base counter. The value counter takes the
                     // summed ticks and the base counts the samples, so each reading is the ticks
                     // added divided by the samples added.
-                    p2 = new PerformanceCounter("Fenvato Travel Data", "Average transaction duration base", false);
-                    p3 = new PerformanceCounter("Fenvato Travel Data", "Total number of transactions", false);
+                    durationBaseCounter = new PerformanceCounter("Fenvato Travel Data", "Average transaction duration base", false);
+                    transactionCounter = new PerformanceCounter("Fenvato Travel Data", "Total number of transactions", false);
                     // The value grows by the elapsed ticks and the base by one, so that each
                     // transaction counts as a single sample. For example, a 2-second call adds
                     // 20,000,000 ticks and one sample.
-                    p1.IncrementBy(duration.Ticks);
-                    p2.Increment();
+                    durationCounter.IncrementBy(duration.Ticks);
+                    durationBaseCounter.Increment();
                     // The total count is a separate counter and is not the base of the average.
-                    p3.Increment();
+                    transactionCounter.Increment();
                 }
                 finally
                 {
-                    p1.Dispose();
-                    p2.Dispose();
-                    p3.Dispose();
+                    durationCounter.Dispose();
+                    durationBaseCounter.Dispose();
+                    transactionCounter.Dispose();
                 }
             }
         }
