@@ -678,10 +678,10 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
 
                 ISearchParameters searchParameters = searchParametersFactory.GetCopyOfSearchParametersWithCurrency(currency);
 
-                var dictionary = await this.hotelRatesProvider.GetHotelRates(new List<IHotelIdentifier> { hotelIdentifier },
+                var hotelsWithRates = await this.hotelRatesProvider.GetHotelRates(new List<IHotelIdentifier> { hotelIdentifier },
                                                                             searchParameters, this.token);
 
-                this.hotelMergeStrategy.MergeRates(this.loadedHotels, dictionary, searchParameters, true);
+                this.hotelMergeStrategy.MergeRates(this.loadedHotels, hotelsWithRates, searchParameters, true);
 
                 return this.loadedHotels[hotelIdentifier];
             });
@@ -700,12 +700,12 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
 
                 ISearchParameters searchParameters = searchParametersFactory.GetCopyOfSearchParametersWithCurrency(currency);
 
-                var dictionary = await this.hotelRatesProvider.GetHotelRates(new List<IHotelIdentifier> { hotelIdentifier },
+                var hotelsWithRates = await this.hotelRatesProvider.GetHotelRates(new List<IHotelIdentifier> { hotelIdentifier },
                                                                              searchParameters, this.token);
 
                 // Returns an empty list when the provider gives nothing for this hotel in the
                 // requested currency; loadedHotels is not changed.
-                if (dictionary?.TryGetValue(hotelIdentifier, out HotelInfo hotel) == true
+                if (hotelsWithRates?.TryGetValue(hotelIdentifier, out HotelInfo hotel) == true
                             && hotel.RatesByCurrency.ContainsKey(currency))
                 {
                     return hotel.RatesByCurrency[currency];
@@ -741,10 +741,10 @@ namespace Fenvato.DataServices.NewSearchBookService.Search
                     int? oldRateCount = rateList?.Count;
                     List<RateReference> moreRatesTokens = rateList?.MoreRatesTokens;
 
-                    var dictionary = await this.hotelRatesProvider.GetMoreHotelRates(hotelIdentifier,
+                    var hotelsWithRates = await this.hotelRatesProvider.GetMoreHotelRates(hotelIdentifier,
                         searchParameters, moreRatesTokens, this.token);
 
-                    hotelMergeStrategy.MergeRates(loadedHotels, dictionary, searchParameters, true);
+                    hotelMergeStrategy.MergeRates(loadedHotels, hotelsWithRates, searchParameters, true);
                     rateList = hotel.RatesByCurrency[currency];
                     loadMore = rateList?.Count == oldRateCount && rateList?.MoreRatesTokens?.Count > 0;
                 }
