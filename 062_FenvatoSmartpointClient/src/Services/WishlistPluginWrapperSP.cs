@@ -71,15 +71,15 @@ namespace Fenvato.SmartpointClient.Services
         private static string GenerateHotelSearchCodesCachekey(HotelSearch search)
         {
             var result = new StringBuilder("tvpt_search_");
-            foreach (var source in (IEnumerable<string>)search.MultiLevelRateAccessCodes)
+            foreach (var rateAccessCode in (IEnumerable<string>)search.MultiLevelRateAccessCodes)
             {
-                result.Append(source);
+                result.Append(rateAccessCode);
             }
             if (search.RateCategories != null)
             {
-                foreach (var item in (IEnumerable<string>)search.RateCategories)
+                foreach (var rateCategory in (IEnumerable<string>)search.RateCategories)
                 {
-                    result.Append(item);
+                    result.Append(rateCategory);
                 }
             }
             return result.ToString();
