@@ -71,13 +71,13 @@ namespace Fenvato.SmartpointClient.Services
         private static string GenerateHotelSearchCodesCachekey(HotelSearch search)
         {
             var result = new StringBuilder("tvpt_search_");
-            foreach (var rateAccessCode in (IEnumerable<string>)search.MultiLevelRateAccessCodes)
+            foreach (var rateAccessCode in search.MultiLevelRateAccessCodes)
             {
                 result.Append(rateAccessCode);
             }
             if (search.RateCategories != null)
             {
-                foreach (var rateCategory in (IEnumerable<string>)search.RateCategories)
+                foreach (var rateCategory in search.RateCategories)
                 {
                     result.Append(rateCategory);
                 }
