@@ -192,7 +192,7 @@ namespace Fenvato.TravelData.Factory.Elsavan
             followUpEntriesNode.AddNode("QuoteNum", componentNumber.ToString(NumberFormatInfo.InvariantInfo));
             // All paragraphs are requested only when there is no category and a summary is not
             // requested.
-            followUpEntriesNode.AddNode("AllParaReqind", categoryNumber == 0 && !summaryOnly);
+            followUpEntriesNode.AddNode("AllParaReqind", categoryNumber == RuleSections.All && !summaryOnly);
             followUpEntriesNode.AddNode("SumRuleReqInd", summaryOnly);
 
             // add the sub category number
