@@ -1,5 +1,5 @@
 // Types of the OTM catalog model that the adapters and the other model classes use and no
-// first-commit file defines. Written from their callers: only the members they use.
+// other model file defines. Written from their callers: only the members they use.
 namespace Fenvato.Contentbroker.OTM.Adapter.Models.OTM
 {
     [System.SerializableAttribute()]

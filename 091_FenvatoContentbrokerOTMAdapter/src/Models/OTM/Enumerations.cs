@@ -1,4 +1,4 @@
-// Enumerations of the OTM catalog model that the model classes use and no first-commit file
+// Enumerations of the OTM catalog model that the model classes use and no other model file
 // defines: the values that the code names. An enum whose values the code never names holds only
 // Unspecified, so that the XML serializer can map it.
 namespace Fenvato.Contentbroker.OTM.Adapter.Models.OTM
