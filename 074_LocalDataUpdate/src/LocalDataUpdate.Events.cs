@@ -2,8 +2,8 @@ namespace LocalDataUpdate
 {
     using System.Runtime.InteropServices;
 
-    // Completes the interop declarations of the LocalDataUpdate type library that the first
-    // commit holds only in part: the event interface, its delegate and its sink.
+    // Completes the interop declarations of the LocalDataUpdate type library that the event
+    // provider's file holds only in part: the event interface, its delegate and its sink.
 
     /// <summary>
     /// Receives the component's status changes: a status code and its text.
