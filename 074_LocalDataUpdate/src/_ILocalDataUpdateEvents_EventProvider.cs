@@ -16,7 +16,7 @@ namespace LocalDataUpdate
             System.Runtime.InteropServices.ComTypes.IConnectionPoint pCP = null;
             Guid tmp = new Guid(new byte[] { 0x27, 0xB, 0x32, 0xEC, 0xBF, 0xB2, 0xCB, 0x4B, 0x82, 0x15, 0x55, 0xBE, 0x70, 0xB9, 0x43, 0xE9 });
             m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out pCP);
-            m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)pCP;
+            m_ConnectionPoint = pCP;
             m_aEventSinkHelpers = new ArrayList();
         }
 
