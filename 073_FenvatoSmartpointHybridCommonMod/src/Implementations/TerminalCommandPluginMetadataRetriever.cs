@@ -180,8 +180,8 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Implementations
                using (StreamReader file = System.IO.File.OpenText(fullPath))
                using (JsonTextReader reader = new JsonTextReader(file))
                {
-                  JObject o2 = (JObject)JToken.ReadFrom(reader);
-                  currentVersion = (string)o2.Property("version").Value;
+                  JObject versionJson = (JObject)JToken.ReadFrom(reader);
+                  currentVersion = (string)versionJson.Property("version").Value;
                }
                logger.LogInfo($"Plugin current version: {currentVersion}, new version: {pluginVersion}");
                return System.Version.Parse(pluginVersion) > System.Version.Parse(currentVersion);

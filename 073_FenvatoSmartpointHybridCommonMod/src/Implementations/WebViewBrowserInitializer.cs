@@ -57,11 +57,11 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Implementations
                     return initializationResult;
                 }
 
-                var t1 = TryInitializeWebView();
+                var initializationTask = TryInitializeWebView();
                 // The environment is created on the UI thread and resumes there, so the wait keeps
                 // that thread's messages going.
-                t1.WaitWithPumping();
-                initializationResult = t1.Result;
+                initializationTask.WaitWithPumping();
+                initializationResult = initializationTask.Result;
                 return initializationResult;
             }
         }

@@ -329,11 +329,11 @@ namespace Fenvato.Smartpoint.HybridCommonModule.Wrappers
             IWpfWebBrowserAdapter wpfWebBrowser = _uiHelperWrapper.GetSmartChromiumWebBrowser();
             if (wpfWebBrowser != null && hybridCommonModel != null)
             {
-                var abc = this.CreateHybridCommonModel(
+                var updatedModel = this.CreateHybridCommonModel(
                        hybridCommonModel.RouteOption,
                        wpfWebBrowser, hybridCommonModel.CompanionPath);
 
-                string json = this.GetJson(abc);
+                string json = this.GetJson(updatedModel);
                 if (wpfWebBrowser.IsBrowserInitialized)
                 {
                     wpfWebBrowser.ExecuteScriptAsync(
