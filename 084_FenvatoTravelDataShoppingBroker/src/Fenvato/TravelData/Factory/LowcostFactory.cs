@@ -1818,13 +1818,13 @@ namespace Fenvato.TravelData.Factory
         {
             // These flags cover public and non-public members, both instance and static, so the
             // private card field is found whatever its declared access.
-            var myInnerValue = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+            var bindingFlags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
             // Card lists are cleared through reflection on the private field
             // "_underlyingDiscountCards" of Person, because the shown API only adds cards. If that
             // field is renamed or its type changes, GetField returns null and the GetValue call
             // throws, so this name must track the Person class.
-            List<Fenvato.TravelData.Domain.Common.DiscountCard> underlayingList = pax.GetType().GetField("_underlyingDiscountCards", myInnerValue).GetValue(pax) as List<Fenvato.TravelData.Domain.Common.DiscountCard>;
+            List<Fenvato.TravelData.Domain.Common.DiscountCard> underlayingList = pax.GetType().GetField("_underlyingDiscountCards", bindingFlags).GetValue(pax) as List<Fenvato.TravelData.Domain.Common.DiscountCard>;
             // When the field exists but holds no list, nothing is cleared and the selected cards
             // are added on top of whatever the passenger already carries.
             if (underlayingList != null)
