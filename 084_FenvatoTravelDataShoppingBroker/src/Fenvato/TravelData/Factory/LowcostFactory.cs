@@ -839,7 +839,7 @@ namespace Fenvato.TravelData.Factory
             try
             {
                 // The text is Unicode-normalized to form C before parsing.
-                var obj = (JObject)JObject.Parse(resultLowcostBooking.Normalize());
+                var obj = JObject.Parse(resultLowcostBooking.Normalize());
 
                 // The JSON path searches at any depth for the first bookingPassengers entry. When
                 // nothing matches, SelectToken returns null and ToString throws, and the exception
