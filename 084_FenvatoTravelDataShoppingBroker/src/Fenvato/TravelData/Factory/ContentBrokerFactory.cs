@@ -136,26 +136,26 @@ namespace Fenvato.TravelData.Factory
                 var token = Fenvato.TravelData.SharedServices.TokenInfo.Instance;
                 request.TokenInfo = token;
 
-                XElement requestNode1;
+                XElement requestNode;
                 using (var memoryStreamData = new System.IO.MemoryStream())
                 {
                     SerializerHelper.Instance.SerializeToStream(memoryStreamData, request);
                     var requestString = Encoding.UTF8.GetString(memoryStreamData.ToArray());
-                    requestNode1 = new XElement("FareQuoteSuperBB_" + FareQuoteSuperBestBuyVersion, requestString);
+                    requestNode = new XElement("FareQuoteSuperBB_" + FareQuoteSuperBestBuyVersion, requestString);
                 }
-                var requestNode2 = new XElement("AdditionalModifiersAry");
+                var additionalModifiersAry = new XElement("AdditionalModifiersAry");
                 //To Pass Additional Modifier to ContentBrokerService
-                requestNode2.SetElementValue("PCC", UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentPcc.PadLeft(4, '0'));
-                requestNode2.SetElementValue("GDS", UIHelper.Instance.CurrentTEControl.Connection.ConnectionType.TypeString);
-                requestNode2.SetElementValue("Product", NonLocalizableResources.AIR_PRODUCT);
-                requestNode2.SetElementValue("AuthorizationToken", Token);
-                requestNode2.SetElementValue("ContextSharingSessionId", Fenvato.TravelData.SharedServices.TokenInfo.Instance.SessionToken);
-                requestNode2.SetElementValue("ContextSharingToken", Fenvato.TravelData.SharedServices.TokenInfo.Instance.SecurityContextToken);
-                requestNode2.SetElementValue("SerializeOTM", true);
-                requestNode2.SetElementValue("PCCCURRENCY", UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.GetAgencyRelatedTokenInfoParameters().AgencyCurrencyCode);
+                additionalModifiersAry.SetElementValue("PCC", UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.CurrentPcc.PadLeft(4, '0'));
+                additionalModifiersAry.SetElementValue("GDS", UIHelper.Instance.CurrentTEControl.Connection.ConnectionType.TypeString);
+                additionalModifiersAry.SetElementValue("Product", NonLocalizableResources.AIR_PRODUCT);
+                additionalModifiersAry.SetElementValue("AuthorizationToken", Token);
+                additionalModifiersAry.SetElementValue("ContextSharingSessionId", Fenvato.TravelData.SharedServices.TokenInfo.Instance.SessionToken);
+                additionalModifiersAry.SetElementValue("ContextSharingToken", Fenvato.TravelData.SharedServices.TokenInfo.Instance.SecurityContextToken);
+                additionalModifiersAry.SetElementValue("SerializeOTM", true);
+                additionalModifiersAry.SetElementValue("PCCCURRENCY", UIHelper.Instance.CurrentTEControl.Connection.HostUserSettings.GetAgencyRelatedTokenInfoParameters().AgencyCurrencyCode);
 
                 swToken.Stop(); swToken.Reset(); swToken.Start();
-                var responseXmlNode = client.AirShop(requestNode1, requestNode2);
+                var responseXmlNode = client.AirShop(requestNode, additionalModifiersAry);
                 swToken.Stop(); swToken.Reset(); swToken.Start();
                 if (responseXmlNode != null)
                 {
@@ -231,7 +231,7 @@ namespace Fenvato.TravelData.Factory
                 }
                 else
                 {
-                    bool flag = true;
+                    bool addAsNewQuote = true;
                     foreach (var faresQuote in faresQuotes)
                     {
                         if (CheckAddSolution(faresQuote, fareQuote))
@@ -252,11 +252,11 @@ namespace Fenvato.TravelData.Factory
                             {
                                 extraDataContainer.AirFareQuotes.Add(item);
                             }
-                            flag = false;
+                            addAsNewQuote = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (addAsNewQuote)
                     {
                         faresQuotes.Add(fareQuote);
                     }
@@ -272,7 +272,7 @@ namespace Fenvato.TravelData.Factory
 
         private bool CheckAddSolution(AirfareQuote airfareQuoteList, AirfareQuote airfareQuote)
         {
-            bool flag = true;
+            bool canAddSolution = true;
             if (airfareQuoteList.TotalFareAmount == airfareQuote.TotalFareAmount)
             {
                 if (airfareQuoteList.OriginDestinations.Count() == airfareQuote.OriginDestinations.Count())
@@ -281,7 +281,7 @@ namespace Fenvato.TravelData.Factory
                     {
                         if (airfareQuoteList.OriginDestinations[i].Solutions[0].Segments.Count != airfareQuote.OriginDestinations[i].Solutions[0].Segments.Count)
                         {
-                            flag = false;
+                            canAddSolution = false;
                             break;
                         }
 
@@ -289,15 +289,15 @@ namespace Fenvato.TravelData.Factory
                 }
                 else
                 {
-                    flag = false;
+                    canAddSolution = false;
                 }
             }
             else
             {
-                flag = false;
+                canAddSolution = false;
             }
 
-            return flag;
+            return canAddSolution;
         }
     }
 }
