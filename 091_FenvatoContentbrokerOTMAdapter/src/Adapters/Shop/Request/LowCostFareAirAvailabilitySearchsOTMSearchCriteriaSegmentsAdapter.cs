@@ -30,7 +30,7 @@ namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Request
 
 		private static SearchCriteriaSegment CreateOTMSearchCriteriaSegment(AirAvailabilitySearch routing)
 		{
-			var generalSearchModifiersAir_Detail1 = CreateOTMGeneralSearchModifiersAir_DetailForSearchCriteriaSegment(routing);
+			var generalSearchModifiersAir = CreateOTMGeneralSearchModifiersAir_DetailForSearchCriteriaSegment(routing);
             // The search date, passenger count and origin and destination travel as XML in the
             // segment's extension point.
             var anyElement = new XElement("Any");
@@ -58,7 +58,7 @@ namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Request
 				{
 					Value = routing.Destination?.Code
                 },
-				GeneralSearchModifiersAirSubGrp = generalSearchModifiersAir_Detail1,
+				GeneralSearchModifiersAirSubGrp = generalSearchModifiersAir,
                 ExtensionPoint = new ExtensionPoint
                 {
                     Any = new System.Xml.XmlElement[] { anyElement.GetXmlElement() }
