@@ -119,7 +119,7 @@ namespace Fenvato.APISManager.Controls
       UIHelper.DateLostKeyboardFocus(sender as TextBox);
       if (this.DocsType.ToUpper().Equals("PRIMARY"))
       {
-        ((SSRDocs)((StackPanel)((StackPanel)this.Parent)).Children[1]).DateOfBirthBox.Text = this.DateOfBirthBox.Text;
+        ((SSRDocs)((StackPanel)this.Parent).Children[1]).DateOfBirthBox.Text = this.DateOfBirthBox.Text;
       }
     }
     private void GenderCombo_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -128,7 +128,7 @@ namespace Fenvato.APISManager.Controls
       // the control has loaded.
       if (this.IsLoaded && DocsType.ToUpper().Equals("PRIMARY"))
       {
-        ((SSRDocs)((StackPanel)((StackPanel)this.Parent)).Children[1]).GenderCombo.SelectedIndex = this.GenderCombo.SelectedIndex;
+        ((SSRDocs)((StackPanel)this.Parent).Children[1]).GenderCombo.SelectedIndex = this.GenderCombo.SelectedIndex;
       }
     }
     private string ReturnDate()
@@ -346,7 +346,7 @@ namespace Fenvato.APISManager.Controls
     {
        if (this.IsLoaded && DocsType.ToUpper().Equals("PRIMARY"))
       {
-       ((SSRDocs)((StackPanel)((StackPanel) this.Parent)).Children[1]).SecondGivenNameBox.Text = this.SecondGivenNameBox.Text;
+       ((SSRDocs)((StackPanel) this.Parent).Children[1]).SecondGivenNameBox.Text = this.SecondGivenNameBox.Text;
       } 
     }
 
