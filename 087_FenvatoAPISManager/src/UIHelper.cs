@@ -104,12 +104,12 @@ namespace Fenvato.APISManager
                 }
                 else
                 {
-                    int s = 0;
+                    int dayOfMonth = 0;
                     // Reads the first two characters, which hold the day.
                     if (IsNumeric(FieldValue.Substring(0, 2)))
                     {
-                        s = Convert.ToInt32(FieldValue.Substring(0, 2));
-                        if (s > 31 || s < 1)
+                        dayOfMonth = Convert.ToInt32(FieldValue.Substring(0, 2));
+                        if (dayOfMonth > 31 || dayOfMonth < 1)
                         {
                             return false;
                         }
