@@ -18,28 +18,28 @@ namespace Fenvato.Controls.Services.Data.HotelData
         {
             // Each Where only wraps the query; hotels are not read until the result is enumerated,
             // so parameters read inside the lambdas are read at that time.
-            IEnumerable<HotelInfoDisplayModel> hotels1 = hotels;
+            IEnumerable<HotelInfoDisplayModel> filteredHotels = hotels;
 
             if (hotelFilteringParameters.FilterByRatesAboveMax)
-                hotels1 = hotels1.Where(h => !h.IsOverrated);
+                filteredHotels = filteredHotels.Where(h => !h.IsOverrated);
 
             if (hotelFilteringParameters.IsAvailableFilter)
-                hotels1 = hotels1.Where(h => h.IsAvailable);
+                filteredHotels = filteredHotels.Where(h => h.IsAvailable);
 
             if (hotelFilteringParameters.IsBreakfastFilter)
-                hotels1 = hotels1.Where(h => h.IsBreakfastIncluded);
+                filteredHotels = filteredHotels.Where(h => h.IsBreakfastIncluded);
 
             if (hotelFilteringParameters.IsAirportShuttleFilter)
-                hotels1 = hotels1.Where(h => h.HasAirportShuttle);
+                filteredHotels = filteredHotels.Where(h => h.HasAirportShuttle);
 
             if (hotelFilteringParameters.IsRefundableFilter)
-                hotels1 = hotels1?.Where(h => h.OnlyRefundableRates);
+                filteredHotels = filteredHotels?.Where(h => h.OnlyRefundableRates);
 
             if (hotelFilteringParameters.IsWiFiFilter)
-                hotels1 = hotels1.Where(h => h.HasWiFi);
+                filteredHotels = filteredHotels.Where(h => h.HasWiFi);
 
             if (hotelFilteringParameters.IsChainsFilter)
-                hotels1 = hotels1.Where(h => hotelFilteringParameters.SelectedChains.Select(c => c.Code).Contains(h.Chain.Code));
+                filteredHotels = filteredHotels.Where(h => hotelFilteringParameters.SelectedChains.Select(c => c.Code).Contains(h.Chain.Code));
 
             decimal distanceValue;
             // A distance text that does not parse as a decimal leaves the distance filter off
@@ -52,7 +52,7 @@ namespace Fenvato.Controls.Services.Data.HotelData
 
                 // Hotels with no location or distance are dropped. Both sides are rounded to whole
                 // units, so 5.4 passes a limit of 5 and 5.5 does not.
-                hotels1 = hotels1.Where(h => h.Location?.Distance != null
+                filteredHotels = filteredHotels.Where(h => h.Location?.Distance != null
                                 && Math.Round(h.Location.Distance.Value, MidpointRounding.AwayFromZero)
                                 <= Math.Round(distance.Value, MidpointRounding.AwayFromZero));
             }
@@ -63,7 +63,7 @@ namespace Fenvato.Controls.Services.Data.HotelData
                 // its address contains the text, ignoring case.
                 if (!string.IsNullOrEmpty(hotelFilteringParameters.SearchText))
                 {
-                    hotels1 = hotels1.Where(t => t.ShortName != null &&
+                    filteredHotels = filteredHotels.Where(t => t.ShortName != null &&
                                                  t.ShortName.IndexOf(
                                                                      hotelFilteringParameters.SearchText,
                                                                      StringComparison.InvariantCultureIgnoreCase)
@@ -76,7 +76,7 @@ namespace Fenvato.Controls.Services.Data.HotelData
                 }
             }
 
-            return hotels1;
+            return filteredHotels;
         }
     }
 }
