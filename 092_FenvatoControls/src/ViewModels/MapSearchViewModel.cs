@@ -931,7 +931,7 @@ namespace Fenvato.Controls.ViewModels
 
             var locations = LocationSearchResults.ToList();
             string firstSuitableLocation = GetFirstSuitableLocation(LocationText);
-            MapPlaceItem mapPlaceItem1 = string.IsNullOrWhiteSpace(firstSuitableLocation) ? locations.FirstOrDefault() : new MapPlaceItem(firstSuitableLocation);
+            MapPlaceItem suitablePlaceItem = string.IsNullOrWhiteSpace(firstSuitableLocation) ? locations.FirstOrDefault() : new MapPlaceItem(firstSuitableLocation);
             // No results shows the empty-results notice. One result starts a city search at once.
             // With several results, the best prefix match, or else the first result, goes through
             // ItemSelected.
@@ -942,7 +942,7 @@ namespace Fenvato.Controls.ViewModels
             }
             else if (locations.Count == 1)
             {
-                DescriptiveLocation searchedLocation = FindTheMostSuitableLocation(mapPlaceItem1.Address, mapPlaceItem1.PlaceID);
+                DescriptiveLocation searchedLocation = FindTheMostSuitableLocation(suitablePlaceItem.Address, suitablePlaceItem.PlaceID);
 
                 if (searchedLocation == null)
                 {
@@ -956,11 +956,11 @@ namespace Fenvato.Controls.ViewModels
                 loggingService.LogInfo($"{nameof(HotelsSearchByLocationRequestedEvent)} has been PublishOnUIThread. " +
                                        $"{nameof(LocationText)}: {LocationText.ToUpper()}. {nameof(SearchTypes.FromTerminal)}");
                 eventAggregator.PublishOnUIThread(new HotelsSearchByLocationRequestedEvent(searchedLocation, SearchTypes.SearchByCity, false));
-                LocationText = mapPlaceItem1.Address;
+                LocationText = suitablePlaceItem.Address;
             }
-            else if (!string.IsNullOrEmpty(mapPlaceItem1?.Address))
+            else if (!string.IsNullOrEmpty(suitablePlaceItem?.Address))
             {
-                ItemSelected(mapPlaceItem1);
+                ItemSelected(suitablePlaceItem);
             }
         }
 
@@ -1564,12 +1564,12 @@ namespace Fenvato.Controls.ViewModels
                 return null;
             }
 
-            string location1 = null;
+            string suitableLocation = null;
             try
             {
                 // The candidate is returned only if a full location lookup finds it. Otherwise
                 // null is returned, and callers fall back to the first suggestion.
-                location1 = geoLocationService.FindLocations(locationOriginal)?.Count > 0 ? locationOriginal : null;
+                suitableLocation = geoLocationService.FindLocations(locationOriginal)?.Count > 0 ? locationOriginal : null;
             }
             catch (Exception e)
             {
@@ -1579,7 +1579,7 @@ namespace Fenvato.Controls.ViewModels
                 eventAggregator.PublishOnUIThread(new HostErrorEvent(e.Message));
             }
 
-            return location1;
+            return suitableLocation;
         }
 
         private void SetCurrentSearchLocationAddress()
