@@ -608,7 +608,7 @@ public partial class HotelDetailsInfoView : UserControl
         return propertyDetails;
     }
 
-    private void OverviewOptionsSetMarkup1Column(List<Table> propertyDetails, Table t1)
+    private void OverviewOptionsSetMarkup1Column(List<Table> propertyDetails, Table table)
     {
         foreach (var it in propertyDetails)
         {
@@ -616,24 +616,24 @@ public partial class HotelDetailsInfoView : UserControl
             TableRow row = new TableRow();
             row.Cells.Add(new TableCell(it) { LineHeight = 1d });
             group.Rows.Add(row);
-            t1.RowGroups.Add(group);
+            table.RowGroups.Add(group);
         }
 
-        MarkupSetTableColumnsWidth(table: t1, columnWidths: new[] { 200d});
+        MarkupSetTableColumnsWidth(table: table, columnWidths: new[] { 200d});
     }
 
     /// <summary>
     /// Fills at most two rows of two cells. Missing items become empty cells so every row keeps two
     /// columns; e.g. three details give a second row with floors absent and one empty cell.
     /// </summary>
-    private void OverviewOptionsSetMarkup2Columns(List<Table> propertyDetails, Table t1)
+    private void OverviewOptionsSetMarkup2Columns(List<Table> propertyDetails, Table table)
     {
         TableRowGroup group = new TableRowGroup();
         TableRow row = new TableRow();
         row.Cells.Add(propertyDetails.Count > 0 ? new TableCell(propertyDetails[0]) { LineHeight = 1D } : new TableCell());
         row.Cells.Add(propertyDetails.Count > 1 ? new TableCell(propertyDetails[1]) { LineHeight = 1D } : new TableCell());
         group.Rows.Add(row);
-        t1.RowGroups.Add(group);
+        table.RowGroups.Add(group);
 
         if (propertyDetails.Count > 2)
         {
@@ -649,10 +649,10 @@ public partial class HotelDetailsInfoView : UserControl
                 row2.Cells.Add(new TableCell());
             }
             group2.Rows.Add(row2);
-            t1.RowGroups.Add(group2);
+            table.RowGroups.Add(group2);
         }
 
-        MarkupSetTableColumnsWidth(table: t1, columnWidths: new[] { 200d, 200d});
+        MarkupSetTableColumnsWidth(table: table, columnWidths: new[] { 200d, 200d});
     }
 
     private void MarkupTableAutoresizeColumns(Table table, int width)
