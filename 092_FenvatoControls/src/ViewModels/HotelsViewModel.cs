@@ -943,7 +943,7 @@ namespace Fenvato.Controls.ViewModels
                 // division. For example, index 0 to 14 gives page 1 and index 15 gives page 2.
                 // This must match the page size the data service uses, or the hotel lands on a
                 // neighbouring page.
-                PaginationParameters.CurrentPage = indexOfHotel / 15 + 1;
+                PaginationParameters.CurrentPage = indexOfHotel / PaginationParameters.PageSize + 1;
                 ReloadPaginatedHotels();
             }
             await hotelDataService.SelectHotel(lineNumber);
