@@ -190,7 +190,7 @@ namespace Fenvato.Controls.Views
 
       // Terminal target is 15 percent of the total; with 100 + 500 + 200 px that is 120 px, so
       // rates gain 80 px.
-      var terminalRowToOccupy = (this.HotelsRow.MinHeight + restHeight + this.TerminalRow.ActualHeight) * 15 / 100;
+      var terminalRowToOccupy = (this.HotelsRow.MinHeight + restHeight + this.TerminalRow.ActualHeight) * MinTerminalPerc / 100;
       restHeight -= terminalRowToOccupy - this.TerminalRow.ActualHeight;
 
       // calculating height through stars not to break star restrictions
@@ -407,7 +407,7 @@ namespace Fenvato.Controls.Views
       // Smallest terminal height: 15 percent of the grid minus both splitters; for 800 px and 5 px
       // splitters, 110 px.
       this.lowestTerminalHeightCanBeDragged =
-        this.LeftGrid.ActualHeight * 15 / 100 -
+        this.LeftGrid.ActualHeight * MinTerminalPerc / 100 -
         this.TerminalViewGridSplitter.ActualHeight -
         this.RatesViewGridSplitter.ActualHeight; // color line above the rates area
     }
