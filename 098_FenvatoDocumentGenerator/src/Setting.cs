@@ -920,7 +920,7 @@ namespace Fenvato.DocumentGenerator
         #region "RefundNoticeSetSetting"
 
         /// <summary>
-        /// To set the value of Ticket number, Airline code and Passenger name as per RD-570.
+        /// To set the value of Ticket number, Airline code and Passenger name.
         /// </summary>       
         public static bool RefundNoticeSetSetting()
         {
@@ -1047,7 +1047,7 @@ namespace Fenvato.DocumentGenerator
 
         #region EMDReceiptSetSetting
         /// <summary>
-        /// To set the value of Emd number, Emd Passenger name and Emd record locator as per RD-570.
+        /// To set the value of Emd number, Emd Passenger name and Emd record locator.
         /// </summary> 
         public static bool EmdReceiptSetSetting()
         {
@@ -1162,7 +1162,7 @@ namespace Fenvato.DocumentGenerator
         }
 
         /// <summary>
-        /// To Get the value of Ticket number, Airline code and Passenger name as per RD-570 from FileName.xml.
+        /// To Get the value of Ticket number, Airline code and Passenger name from FileName.xml.
         /// </summary> 
         public static bool RefundNoticeGetSetting()
         {
@@ -1190,7 +1190,7 @@ namespace Fenvato.DocumentGenerator
         }
 
         /// <summary>
-        /// To Get the value of Emd number, Emd Passenger name and Emd record locator as per RD-570 from EmdFilename.xml.
+        /// To Get the value of Emd number, Emd Passenger name and Emd record locator from EmdFilename.xml.
         /// </summary> 
         public static void EmdReceiptGetSetting()
         {

@@ -42,7 +42,7 @@ namespace Fenvato.DocumentGenerator.DocumentConversion
                 // whether the source used CRLF or CR endings.
                 Contents = Contents.Replace("\r\n", "\r");
                 string[] fileContent = Contents.Split('\r');
-                //Fix Issue 50- Updated file path for button creation
+                // Updated file path for button creation
                 Setting.OutputFileName = FilePath;
                 #region "Word"
                 if (Setting.OutputFileFormat == Enumerators.EnumDocumentConverter.FileFormat.DOC)
@@ -170,7 +170,6 @@ namespace Fenvato.DocumentGenerator.DocumentConversion
             // never returns false.
             bool res = true;
 
-            /*AC-3498 - Local Variable*/
             string boldLines = string.Empty;
             string EmphasisLine = string.Empty;
             string FOCLine = string.Empty;
@@ -512,7 +511,6 @@ namespace Fenvato.DocumentGenerator.DocumentConversion
         /// <summary>
         /// 
         /// Inserting logo in PAX receipt document. 
-        /// [AC : #5808]
         /// </summary>
         /// <param name="document">The document need to be logo should be inserted.</param>
         /// <returns></returns>
@@ -578,7 +576,6 @@ namespace Fenvato.DocumentGenerator.DocumentConversion
             bool check = false;
             #region "Word"
 
-            /*AC-3498 - Local Variable*/
             string urlCheck = string.Empty;
             string EmphasisLine = string.Empty;
             string FOCLine = string.Empty;
