@@ -1013,7 +1013,7 @@ namespace Fenvato.HostAccess
                     // freed here with FreeHGlobal once copied.
                     IntPtr sdPtr = (this.isDAAFormatRequested ? ConvertXMLRequestToSDDAA(entry) : ConvertXMLRequestToSD(entry));
                     string sendTo = Marshal.PtrToStringAnsi(sdPtr);
-                    //ZPS #536: Freeing up unmanaged dll memory to avoid memory leak
+                    // Freeing up unmanaged dll memory to avoid memory leak
                     Marshal.FreeHGlobal(sdPtr);
 
                     // An empty conversion means the request could not be turned into structured
@@ -1500,7 +1500,7 @@ namespace Fenvato.HostAccess
                 }
             }
 
-            //ZPS #536: JNP response conversion is complete setting it back to False
+            // JNP response conversion is complete setting it back to False
             isDAAFormatRequested = false;
         }
 

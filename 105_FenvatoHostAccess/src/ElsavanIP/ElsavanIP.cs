@@ -32,7 +32,7 @@ namespace Fenvato.HostAccess.ElsavanIP
                  // Disconnected.
                  tunnel.Connect(username, password, endpoint, responseCallback, tunnelDisconnectedCallback);
 
-                //2016-JAN-06 ONITAWARE-7776 push the connected event		
+                // push the connected event		
                 OnConnected(new EventArgs());
             }
             catch (Exception e)
@@ -55,7 +55,6 @@ namespace Fenvato.HostAccess.ElsavanIP
 
         public void DisconnectFromServer()
         {
-            //2015-DEC-03 ONITAWARE-2667
             tunnel.Disconnect();
           
         }
@@ -92,7 +91,6 @@ namespace Fenvato.HostAccess.ElsavanIP
 
         private void ServerDisconnected_Handler()
         {
-            //2015-DEC-03 ONITAWARE-2667
              OnDisconnected(new EventArgs());
         }
 

@@ -171,7 +171,6 @@ namespace Fenvato.HostAccess.ElsavanIP
 
             client.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, true);
 
-            //2017-FEB-01 OGPNRENON-8427	
             bool b = SetKeepAlive(client.Client, (ulong)HostAccessHelper.GetKeepalivePeriod(), 1000);
         }
 
