@@ -319,8 +319,8 @@ namespace Fenvato.EMDGenerator
                     // GroupDepositRFISubCode is a comma-separated list compared
                     // case-insensitively; a missing key makes Split throw.
                     string[] groupDepositCodeList = (System.Configuration.ConfigurationManager.AppSettings["GroupDepositRFISubCode"]).Split(',');
-                    int flag = Array.FindIndex(groupDepositCodeList, dr => dr.Equals(rfiSubCode, StringComparison.InvariantCultureIgnoreCase));
-                    if (flag > -1)
+                    int groupDepositCodeIndex = Array.FindIndex(groupDepositCodeList, dr => dr.Equals(rfiSubCode, StringComparison.InvariantCultureIgnoreCase));
+                    if (groupDepositCodeIndex > -1)
                     {
                         if (!UIHelper.IsGroupPNR())
                         {
@@ -332,9 +332,9 @@ namespace Fenvato.EMDGenerator
                     // Apollo branch below stops instead.
                     if (UIHelper.IsEticketRequired(rfiSubCode,persons))
                     {
-                        string str1 = "Should not add SVC segment for non-ticketed passenger(s)-";
-                        string str2=UIHelper.GetPassengerName(persons);
-                        var res = MessageBox.Show(string.Format("{0} {1}", str1, str2 + " Would you like to continue ?"), "EMD-S Generator", MessageBoxButton.YesNo);
+                        string message = "Should not add SVC segment for non-ticketed passenger(s)-";
+                        string passengerNames=UIHelper.GetPassengerName(persons);
+                        var res = MessageBox.Show(string.Format("{0} {1}", message, passengerNames + " Would you like to continue ?"), "EMD-S Generator", MessageBoxButton.YesNo);
                         if (res == MessageBoxResult.No)
                             return;
                     }
@@ -449,9 +449,9 @@ namespace Fenvato.EMDGenerator
                         }
                         if (UIHelperApolo.IsEticketRequired(rfiSubCode, persons))
                         {
-                            string str1 = "Cannot add SVC segment for non-ticketed passenger(s)-";
-                            string str2 = UIHelperApolo.GetPassengerName(persons);
-                            MessageBox.Show(string.Format("{0} {1}", str1, str2), "EMD-S Generator");
+                            string message = "Cannot add SVC segment for non-ticketed passenger(s)-";
+                            string passengerNames = UIHelperApolo.GetPassengerName(persons);
+                            MessageBox.Show(string.Format("{0} {1}", message, passengerNames), "EMD-S Generator");
                             return;
                         }
                         string returnString = UIHelperApolo.AddSVC(segment, RFICombo.SelectedValue.ToString(), rfiSubCode, rfiSubCodeDescription, AmountBox.Text, persons);
@@ -2405,8 +2405,8 @@ namespace Fenvato.EMDGenerator
                                                                 // the name match in GetListForNonETKTPassenger.
                                                                 string str1 = os.Description.Substring(dindex + "/NM-".Length + 1);
                                                                 string[] groupDepositCodeList = (System.Configuration.ConfigurationManager.AppSettings["GroupDepositRFISubCode"]).Split(',');
-                                                                int flag = Array.FindIndex(groupDepositCodeList, dr => dr.Equals(segment.RFISubCode, StringComparison.InvariantCultureIgnoreCase));
-                                                                if (flag > -1)
+                                                                int groupDepositCodeIndex = Array.FindIndex(groupDepositCodeList, dr => dr.Equals(segment.RFISubCode, StringComparison.InvariantCultureIgnoreCase));
+                                                                if (groupDepositCodeIndex > -1)
                                                                 {
                                                                     Person person = file.Passengers.SingleOrDefault(p => p.IsGroup);
                                                                     if (null != person)
@@ -2597,8 +2597,8 @@ namespace Fenvato.EMDGenerator
                                 {
                                     string str1 = os.Description.Substring(dindex + "/NM-".Length);
                                     string[] groupDepositCodeList = (System.Configuration.ConfigurationManager.AppSettings["GroupDepositRFISubCode"]).Split(',');
-                                    int flag = Array.FindIndex(groupDepositCodeList, dr => dr.Equals(svcSegment.RFISubCode, StringComparison.InvariantCultureIgnoreCase));
-                                    if (flag > -1)
+                                    int groupDepositCodeIndex = Array.FindIndex(groupDepositCodeList, dr => dr.Equals(svcSegment.RFISubCode, StringComparison.InvariantCultureIgnoreCase));
+                                    if (groupDepositCodeIndex > -1)
                                     {
                                         int index = os.Description.IndexOf("//");
                                         int countfromIndex = index - (dindex + "/NM-".Length);
@@ -2657,8 +2657,8 @@ namespace Fenvato.EMDGenerator
                                 if (-1 < dindex)
                                 {
                                     string[] groupDepositCodeList = (System.Configuration.ConfigurationManager.AppSettings["GroupDepositRFISubCode"]).Split(',');
-                                    int flag = Array.FindIndex(groupDepositCodeList, dr => dr.Equals(svcSegment.RFISubCode, StringComparison.InvariantCultureIgnoreCase));
-                                    if (flag > -1)
+                                    int groupDepositCodeIndex = Array.FindIndex(groupDepositCodeList, dr => dr.Equals(svcSegment.RFISubCode, StringComparison.InvariantCultureIgnoreCase));
+                                    if (groupDepositCodeIndex > -1)
                                     {
                                         Person person = file.Passengers.SingleOrDefault(p => p.IsGroup);
                                         if (null != person)

@@ -566,9 +566,9 @@ namespace Fenvato.EMDGenerator
                                         // whole ticket number and keeping the leading zeros, so
                                         // "0995530238002-04" walks 0995530238003, 0995530238004
                                         // and stops once the number ends with "04".
-                                        long num = long.Parse(ticket);
-                                        num++;
-                                        string strNew = num.ToString();
+                                        long ticketNumber = long.Parse(ticket);
+                                        ticketNumber++;
+                                        string strNew = ticketNumber.ToString();
                                         string strResult = string.Empty;
                                         if (ticket.Length > strNew.Length)
                                         {
@@ -761,9 +761,9 @@ namespace Fenvato.EMDGenerator
                                     bool found = false;
                                     while (!found)
                                     {
-                                        long num = long.Parse(ticket);
-                                        num++;
-                                        string strNew = num.ToString();
+                                        long ticketNumber = long.Parse(ticket);
+                                        ticketNumber++;
+                                        string strNew = ticketNumber.ToString();
                                         string strResult = string.Empty;
                                         if (ticket.Length > strNew.Length)
                                         {
