@@ -1658,7 +1658,7 @@ namespace Fenvato.Smartpoint.Controls
                     }
 
                     IsPnrViewerVisible = false;
-                    SmartTerminalWindow.SizeToContent = System.Windows.SizeToContent.Width; //Fix PCON-644
+                    SmartTerminalWindow.SizeToContent = System.Windows.SizeToContent.Width;
                     // Hiding the viewer pins MinWidth and MaxWidth to the terminal width plus 80,
                     // so the agent cannot widen the window past the terminal. With a 700-wide
                     // terminal, both limits become 780.

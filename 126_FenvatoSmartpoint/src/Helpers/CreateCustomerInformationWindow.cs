@@ -150,7 +150,7 @@ namespace Fenvato.Smartpoint.Helpers
 
                 BookingFile editedBookingFile = GetBookingFile();
 
-                // Set the Credit Card Holder name as it is not returned during PNR retrieve command #93328
+                // Set the Credit Card Holder name as it is not returned during PNR retrieve command
                 LoadCreditCardHolderNameFromCachedBookingFile(editedBookingFile);
 
                 // Cancel the changing events if the edited Booking file is null or the same refance of original Booking file

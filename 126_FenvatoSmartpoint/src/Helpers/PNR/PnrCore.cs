@@ -294,7 +294,7 @@ namespace Fenvato.Smartpoint.Helpers.PNR
             return tempPnr;
         }
 
-        // CheckPnrViewerIsHidden (FSP-3145)
+        // CheckPnrViewerIsHidden
         // Checks if the PNR Viewer is Hidden or Grid View mode is on
         // return if PNR Viewer Control must show.
         private bool CheckPnrViewerIsHidden(PnrViewerControl pnrControl)
@@ -307,7 +307,7 @@ namespace Fenvato.Smartpoint.Helpers.PNR
             return result;
         }
 
-        //// FSP-5161 This method add a Paragraph Error.
+        //// This method add a Paragraph Error.
         private void AddParagraphError(SmartParagraph paragraphError, string text)
         {
             paragraphError.Inlines.Add(new LineBreak());
@@ -317,8 +317,8 @@ namespace Fenvato.Smartpoint.Helpers.PNR
         }
 
         /// <summary>
-        /// This method is a temporal fix for FSP-4428
-        /// FSP-4428: The finishTransaction returns the active booking file (even if the change is Sell after End Transaction)
+        /// This method is a temporal fix.
+        /// The finishTransaction returns the active booking file (even if the change is Sell after End Transaction)
         /// In this special case there is no difference with the previous iteration, therefore the booking file will hit the new if for "no data"
         /// The condition setted here is "if the booking file contains no air, car or hotel segments, segments, passengers, vendor locators, client file associations and remarks" then is an empty booking file.
         /// </summary>

@@ -482,7 +482,7 @@ namespace Fenvato.Smartpoint.Controls.TcpIpSettings.ViewModels
       // add keyboard mode nodes
       AddNewKeyboardModeNodes(connectionNode, editConnection);
 
-      // SWS-4552 workaround because of a random exception
+      // Workaround because of a random exception
       connectionNode.AddNode(Globals.IpConcentratorXmlNode, null);
       
       // The default node is updated only if this connection is flagged as default, as in the
