@@ -111,13 +111,13 @@ namespace Fenvato.Smartpanel.Core.Common
         /// <returns>True if contained , false otherwise.</returns>
         public new bool Contains(T item)
         {
-            var flag = false;
+            var contains = false;
             lock (this.sync)
             {
-                flag = base.Contains(item);
+                contains = base.Contains(item);
             }
 
-            return flag;
+            return contains;
         }
 
         /// <summary>
@@ -158,13 +158,13 @@ namespace Fenvato.Smartpanel.Core.Common
         public new bool Remove(T item)
         {
             // Only the first equal item is removed; false is returned when none is present.
-            var flag = false;
+            var removed = false;
             lock (this.sync)
             {
-                flag = base.Remove(item);
+                removed = base.Remove(item);
             }
 
-            return flag;
+            return removed;
         }
 
         /// <summary>
