@@ -299,8 +299,8 @@ namespace Fenvato.Core.Services
                     case ModifierType.InfantCrib:
                         // This unboxing requires the value to be boxed as a byte; any other
                         // numeric type throws InvalidCastException.
-                        var num = (byte)value;
-                        result = num > 0 ? num.ToString() : string.Empty;
+                        var count = (byte)value;
+                        result = count > 0 ? count.ToString() : string.Empty;
                         break;
                     default:
                         result = string.Empty;
