@@ -489,10 +489,10 @@ namespace Fenvato.Core.Services.SearchParser.Worldspan
         {
             if (!fileName.StartsWith("-"))
             {
-                return 2;
+                return IwfLevel2;
             }
 
-            return 3;
+            return IwfLevel3;
         }
 
         private struct IwfData
