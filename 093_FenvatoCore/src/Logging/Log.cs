@@ -77,7 +77,7 @@ namespace Fenvato.Core.Logging
                 System.IO.Directory.CreateDirectory(dirpathLog);
 
             // Replaces the global Serilog logger; calling Configure again swaps in a new one.
-            Serilog.Log.Logger = (ILogger) logConfig.AddRollingFileConfiguration(settings).CreateLogger();
+            Serilog.Log.Logger = logConfig.AddRollingFileConfiguration(settings).CreateLogger();
         }
     }
 
