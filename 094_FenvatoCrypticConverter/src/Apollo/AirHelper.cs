@@ -1124,11 +1124,11 @@ namespace Fenvato.CrypticConverter.Apollo
             {
                 if (privateFaresPccAndAccountCodeMatch.Groups[2].Captures.Count > 0)
                 {
-                    ((AirfareSearchCriteria)search).PrivateFareAccountCode = privateFaresPccAndAccountCodeMatch.Groups[3].ToString().ToUpper();
+                    search.PrivateFareAccountCode = privateFaresPccAndAccountCodeMatch.Groups[3].ToString().ToUpper();
                 }
                 if (privateFaresPccAndAccountCodeMatch.Groups[4].Captures.Count > 0)
                 {
-                    ((AirfareSearchCriteria)search).PrivateFarePcc = privateFaresPccAndAccountCodeMatch.Groups[5].ToString();
+                    search.PrivateFarePcc = privateFaresPccAndAccountCodeMatch.Groups[5].ToString();
                 }
                 modifiers = modifiers.Remove(privateFaresPccAndAccountCodeMatch.Index, privateFaresPccAndAccountCodeMatch.Length);
             }
@@ -1203,7 +1203,7 @@ namespace Fenvato.CrypticConverter.Apollo
             {
                 var paxNumberPTCSelect = passengerSelectMatch.Groups[1].ToString();
                 var paxNumberPTCs = paxNumberPTCSelect.Split(new string[] { "+" }, StringSplitOptions.RemoveEmptyEntries);
-                ((AirfareSearchCriteria)search).Passengers.Clear();
+                search.Passengers.Clear();
 
                 int previousPaxNumber = 0;
 
@@ -1250,7 +1250,7 @@ namespace Fenvato.CrypticConverter.Apollo
                     {
                         throw new InvalidCrypticEntryException("PSGR SELECT MUST INCLUDE PSGR 1 AND BE SEQUENTIAL");
                     }
-                    ((AirfareSearchCriteria)search).Passengers.Add(newPax);
+                    search.Passengers.Add(newPax);
 
                 }
                 modifiers = modifiers.Remove(passengerSelectMatch.Index, passengerSelectMatch.Length);
@@ -1270,7 +1270,7 @@ namespace Fenvato.CrypticConverter.Apollo
             var paxMatch = checkPax.Match(modifiers);
             if (paxMatch.Success)
             {
-                foreach (var pax in ((AirfareSearchCriteria)search).Passengers)
+                foreach (var pax in search.Passengers)
                 {
                     var priceThisPtcOnly = paxMatch.Groups[2].Success;
                     SetPTC(pax, paxMatch.Groups[3].ToString(), priceThisPtcOnly);
@@ -1291,7 +1291,7 @@ namespace Fenvato.CrypticConverter.Apollo
             var discountAmountMatch = checkDiscountAmount.Match(modifiers);
             if (discountAmountMatch.Success)
             {
-                foreach (var pax in ((AirfareSearchCriteria)search).Passengers)
+                foreach (var pax in search.Passengers)
                 {
                     pax.DiscountCode = discountAmountMatch.Groups[2].ToString();
                     pax.AmountOrPercent = discountAmountMatch.Groups[3].ToString();
@@ -1358,7 +1358,7 @@ namespace Fenvato.CrypticConverter.Apollo
             var PrivateFaresContractCodeMatch = checkPrivateFaresContractCode.Match(modifiers);
             if (PrivateFaresContractCodeMatch.Success)
             {
-                ((AirfareSearchCriteria)search).PrivateFareContractCode = PrivateFaresContractCodeMatch.Groups[2].ToString().ToUpper();
+                search.PrivateFareContractCode = PrivateFaresContractCodeMatch.Groups[2].ToString().ToUpper();
                 modifiers = modifiers.Remove(PrivateFaresContractCodeMatch.Index, PrivateFaresContractCodeMatch.Length);
             }
         }
@@ -1383,20 +1383,20 @@ namespace Fenvato.CrypticConverter.Apollo
                         //* means send those codes to the string of Alpha3Country codes format
                         //that you see in the TX_TAXCODEXMPCNT element in the XML
 
-                        ((AirfareSearchCriteria)search).ExemptTaxCountryCodes.Add(taxAirportCodes);
+                        search.ExemptTaxCountryCodes.Add(taxAirportCodes);
                     }
                     else
                     {
                         //no * means send those codes to the string of Alpha2AirportCode
                         //that you see in the TX_TAXAIRPTCODXMP element in the XML
 
-                        ((AirfareSearchCriteria)search).ExemptTaxCodes.Add(taxAirportCodes);
+                        search.ExemptTaxCodes.Add(taxAirportCodes);
                     }
 
                 }
                 else
                 {
-                    ((AirfareSearchCriteria)search).ExemptAllTaxes = true;
+                    search.ExemptAllTaxes = true;
                 }
                 modifiers = modifiers.Remove(taxExemptCodesMatch.Index, taxExemptCodesMatch.Length);
             }
