@@ -125,7 +125,7 @@ namespace Fenvato.EMDGenerator
                     List<Person> persons = new List<Person>();
                     foreach (SelectedPassenger person in SelectedPassengerList)
                     {
-                        SelectedPassenger selectedPerson = person as SelectedPassenger;
+                        SelectedPassenger selectedPerson = person;
                         if (selectedPerson.IsSelected)
                         {
                             persons.Add(selectedPerson.AssociatedPerson);
@@ -134,7 +134,7 @@ namespace Fenvato.EMDGenerator
                     List<PassengerAndTicketPair> listPassAndTkt = new List<PassengerAndTicketPair>();
                     foreach (PassengerAndTicketPair etkt in SelectedPassengerListWithTicketNumbers)
                     {
-                        PassengerAndTicketPair pair = etkt as PassengerAndTicketPair;
+                        PassengerAndTicketPair pair = etkt;
                         if (pair.IsSelected)
                         {
                             listPassAndTkt.Add(pair);
@@ -195,7 +195,7 @@ namespace Fenvato.EMDGenerator
                         List<Person> persons = new List<Person>();
                         foreach (SelectedPassenger person in SelectedPassengerList)
                         {
-                            SelectedPassenger selectedPerson = person as SelectedPassenger;
+                            SelectedPassenger selectedPerson = person;
                             if (selectedPerson.IsSelected)
                             {
                                 persons.Add(selectedPerson.AssociatedPerson);
@@ -204,7 +204,7 @@ namespace Fenvato.EMDGenerator
                         List<PassengerAndTicketPair> listPassAndTkt = new List<PassengerAndTicketPair>();
                         foreach (PassengerAndTicketPair etkt in SelectedPassengerListWithTicketNumbers)
                         {
-                            PassengerAndTicketPair pair = etkt as PassengerAndTicketPair;
+                            PassengerAndTicketPair pair = etkt;
                             if (pair.IsSelected)
                             {
                                 listPassAndTkt.Add(pair);
@@ -280,7 +280,7 @@ namespace Fenvato.EMDGenerator
                     BookingFile bookingFile = UIHelper.CurrentBooking;
                     foreach (SelectedPassenger person in SelectedPassengerList)
                     {
-                        SelectedPassenger selectedPerson = person as SelectedPassenger;
+                        SelectedPassenger selectedPerson = person;
                         if (selectedPerson.IsSelected)
                         {
                             persons.Add(selectedPerson.AssociatedPerson);
@@ -405,7 +405,7 @@ namespace Fenvato.EMDGenerator
                         BookingFile bookingFile = UIHelperApolo.CurrentBooking;
                         foreach (SelectedPassenger person in SelectedPassengerList)
                         {
-                            SelectedPassenger selectedPerson = person as SelectedPassenger;
+                            SelectedPassenger selectedPerson = person;
                             if (selectedPerson.IsSelected)
                             {
                                 persons.Add(selectedPerson.AssociatedPerson);
@@ -679,7 +679,7 @@ namespace Fenvato.EMDGenerator
                 //Check the Airline Initial with our config airline initials
                 foreach (PassengerAndTicketPair pair in SelectedPassengerListWithTicketNumbers)
                 {
-                    PassengerAndTicketPair pn = pair as PassengerAndTicketPair;
+                    PassengerAndTicketPair pn = pair;
                     if (pn.IsSelected)
                     {
                         // The key check uses the passenger-ticket pair's Name against the
@@ -712,7 +712,7 @@ namespace Fenvato.EMDGenerator
                 //Check the Airline Initial with our config airline initials
                 foreach (PassengerAndTicketPair pair in SelectedPassengerListWithTicketNumbers)
                 {
-                    PassengerAndTicketPair pn = pair as PassengerAndTicketPair;
+                    PassengerAndTicketPair pn = pair;
                     if (pn.IsSelected)
                     {
                         if (airlineInitials.ContainsKey(pn.Name))
@@ -1579,7 +1579,7 @@ namespace Fenvato.EMDGenerator
                         List<EMDType> copyList = new List<EMDType>();
                         foreach (EMDType emd in emdCarrierData[idx].EMDTypes)
                         {
-                            EMDType item = emd as EMDType;
+                            EMDType item = emd;
                             EMDType anotherItem = new EMDType();
                             anotherItem.Code = item.Code;
                             anotherItem.SubCode = item.SubCode;
@@ -1607,7 +1607,7 @@ namespace Fenvato.EMDGenerator
                                 emdCarrierData[idx].EMDTypes.Clear();
                                 foreach (EMDType emd in EMDData.ItemsSource)
                                 {
-                                    EMDType item = emd as EMDType;
+                                    EMDType item = emd;
                                     EMDType anotherItem = new EMDType();
                                     anotherItem.Code = item.Code;
                                     anotherItem.SubCode = item.SubCode;

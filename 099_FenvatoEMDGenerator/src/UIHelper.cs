@@ -1131,7 +1131,7 @@ namespace Fenvato.EMDGenerator
                 // after the last flight date. This changes the caller's segment object too.
                 if (EMDRFISubCode.Equals("992") && segment.Carrier == ConfigurationManager.AppSettings["ConfiguredAirlines"])
                 {
-                    Gridbound svcSegment = ((Gridbound)segment);
+                    Gridbound svcSegment = segment;
                     DateTime maxDate = CurrentBooking.AirSegments.Max(z => z.StartDateTime.Date);
                     maxDate = maxDate.AddDays(1);
                     svcSegment.Date = maxDate.ToString("ddMMM").ToUpper();
