@@ -99,7 +99,7 @@ namespace Fenvato.GDTools
                 if (rbItem != null && !itemsToExclude.Contains(rbItem) &&
                     rbItem.Equals(this, compareItemNumber))
                 {
-                    rbItemFound = (Object)rbItem;
+                    rbItemFound = rbItem;
                     break;
                 }
             }
