@@ -461,7 +461,7 @@ namespace Fenvato.HostAccess.NexusHandler
         if (this.DeviceType == CDSConfiguration.DeviceEnums.DIR)
         {
           // if DIRMQ
-          if ((requestLength >= "#DIRMQ#PING".Length) && (request[0] == '#') && (request[1] == "#DIRMQ#PING"[1]) && (request[2] == "#DIRMQ#PING"[2]))
+          if ((requestLength >= cDIRPing.Length) && (request[0] == '#') && (request[1] == cDIRPing[1]) && (request[2] == cDIRPing[2]))
           {
             // save DIR request
             dirMessage = new byte[requestLength];
@@ -478,7 +478,7 @@ namespace Fenvato.HostAccess.NexusHandler
             else
             {
               // query the DIR with a DIRMQ PING
-              gdasSSLTunnel.SendAsync(NexusData.OSIData(OSIDataTypes.HostRequest, Encoding.UTF8.GetBytes("#DIRMQ#PING"), (uint)"#DIRMQ#PING".Length));
+              gdasSSLTunnel.SendAsync(NexusData.OSIData(OSIDataTypes.HostRequest, Encoding.UTF8.GetBytes(cDIRPing), (uint)cDIRPing.Length));
             }
 
             // True tells SendDataAsync the request was handled here and must not also be sent as a
@@ -528,7 +528,7 @@ namespace Fenvato.HostAccess.NexusHandler
                   firstDIR = false;
 
                   // query the DIR with a DIRMQ PING
-                  gdasSSLTunnel.SendAsync(NexusData.OSIData(OSIDataTypes.HostRequest, Encoding.UTF8.GetBytes("#DIRMQ#PING"), (uint)"#DIRMQ#PING".Length));
+                  gdasSSLTunnel.SendAsync(NexusData.OSIData(OSIDataTypes.HostRequest, Encoding.UTF8.GetBytes(cDIRPing), (uint)cDIRPing.Length));
                 }
                 break;
 
