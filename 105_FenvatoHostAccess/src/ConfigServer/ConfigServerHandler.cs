@@ -205,12 +205,12 @@ namespace Fenvato.HostAccess.ConfigServer
             // Fixed 300-byte request; the message type at 0 and the cookie at 0xEC match what
             // ParseIpcsResponse checks in the reply.
             byte[] ipcsReq = new byte[300];
-            ipcsReq[0x0] = 0x01;
-            ipcsReq[0xEC] = 0x63;
+            ipcsReq[MSG_TYPE_OFFSET] = 0x01;
+            ipcsReq[MAGIC_COOKIE_OFFSET] = 0x63;
             ipcsReq[0xED] = 0x72;
             ipcsReq[0xEE] = 0x54;
             ipcsReq[0xEF] = 0x63;
-            ipcsReq[0xF0] = 0x3D;
+            ipcsReq[OPTION61_OFFSET] = 0x3D;
             // Option 61 length counts the type byte at 0xF2 plus the id, so a 6-character id
             // stores 7; ids longer than 254 characters overflow this byte, and ids that run past
             // 299 bytes do not fit the buffer.
