@@ -611,7 +611,7 @@ namespace Fenvato.HostAccess.ElsavanSSL
                 Array.Copy(serverBuffer, dataRecieved, totalBytesRead);
 
                 // Send the data that we got off to the receive callback delegate.
-                receiveDataDelegate.Invoke(dataRecieved, (int)totalBytesRead);
+                receiveDataDelegate.Invoke(dataRecieved, totalBytesRead);
 
                 // Only read again if something was received.
                 if (totalBytesRead > 0 && SSLStream.CanRead)
