@@ -86,7 +86,7 @@ namespace Fenvato.Marketplace.Manifest.Actions
                     new XElement("root",
                         new XElement("folder",
                             new XAttribute("relative", "false"),
-                        (object)newTargetPath
+                        newTargetPath
                         )
                     )
             );
