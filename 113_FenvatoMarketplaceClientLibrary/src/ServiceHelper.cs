@@ -33,7 +33,7 @@ namespace Fenvato.Marketplace.ClientLibrary
             foreach (OperationDescription op in channelFactoryWithConfig.Endpoint.Contract.Operations)
             {
                 var dataContractBehavior =
-                    op.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+                    op.Behaviors.Find<DataContractSerializerOperationBehavior>();
 
                 if (dataContractBehavior != null)
                 {
@@ -66,7 +66,7 @@ namespace Fenvato.Marketplace.ClientLibrary
             foreach (OperationDescription op in channelFactoryWithConfig.Endpoint.Contract.Operations)
             {
                 var dataContractBehavior =
-                    op.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+                    op.Behaviors.Find<DataContractSerializerOperationBehavior>();
 
                 if (dataContractBehavior != null)
                 {
