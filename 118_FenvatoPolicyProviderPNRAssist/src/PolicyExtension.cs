@@ -26,7 +26,7 @@ namespace Fenvato.PolicyProvider.PNRAssist
             preferencingHelper = new PreferencingHelper();
             // Resolved once per instance from the shared container; construction fails if the
             // container has no registration for the service.
-            pnrAssistCoreService = ((IComponentContext)PnrAssistContainer.Instance).Resolve<IPnrAssistCoreService>();
+            pnrAssistCoreService = PnrAssistContainer.Instance.Resolve<IPnrAssistCoreService>();
         }
         /// <summary>        
         /// <Description>Override to the PolicyGateway Interface. Call this method when there is a air transaction from any of the Smartpanels.</Description>       
