@@ -21,7 +21,7 @@ namespace Fenvato.Smartpanel.Core.Behaviours
 
             // The filter is combined into any existing Filter delegate and removed again on
             // detach.
-            collectionObj.Filter += (Predicate<object>)NetFaresDisablingFilter;
+            collectionObj.Filter += NetFaresDisablingFilter;
         }
 
         protected override void OnDetaching()
@@ -30,7 +30,7 @@ namespace Fenvato.Smartpanel.Core.Behaviours
 
             var collectionObj = AssociatedObject.Items;
 
-            collectionObj.Filter -= (Predicate<object>)NetFaresDisablingFilter;
+            collectionObj.Filter -= NetFaresDisablingFilter;
         }
 
         private bool NetFaresDisablingFilter(object incomingValue)
