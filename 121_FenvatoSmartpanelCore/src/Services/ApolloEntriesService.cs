@@ -928,7 +928,7 @@ namespace Fenvato.Smartpanel.Core.Services
             var timeWindow = string.Empty;
 
             // "+-3" becomes "/D3". When a policy window also applies, it overrides this value.
-            if (airLeg.SelectedTimeOfDayValue.StartsWith("+-"))
+            if (airLeg.SelectedTimeOfDayValue.StartsWith(PlusMinus))
             {
                 timeWindow = $"/D{airLeg.SelectedTimeOfDayValue.Replace(PlusMinus, string.Empty)}";
             }
