@@ -593,7 +593,7 @@ namespace Fenvato.Smartpanel.Models.Air
             {
                 foreach (var airLeg in currentAirLegs)
                 {
-                    airLeg.AirPricingModifiers = (IAirPricingModifiersModel)this.DeepCopy<AirPricingModifiersModel>();
+                    airLeg.AirPricingModifiers = this.DeepCopy<AirPricingModifiersModel>();
                     // The account code is also set on the leg itself, alongside the copy.
                     airLeg.SelectedAccountCode = this.SelectedAccountCode;
                 }
@@ -611,7 +611,7 @@ namespace Fenvato.Smartpanel.Models.Air
                 {
                     foreach (var leg in legs)
                     {
-                        leg.AirPricingModifiers = (IAirPricingModifiersModel)this.DeepCopy<AirPricingModifiersModel>();
+                        leg.AirPricingModifiers = this.DeepCopy<AirPricingModifiersModel>();
                         leg.SelectedAccountCode = this.SelectedAccountCode;
                     }
                 }
