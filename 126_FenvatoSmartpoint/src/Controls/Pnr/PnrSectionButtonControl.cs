@@ -906,8 +906,8 @@ namespace Fenvato.Smartpoint.Controls.Pnr
                     // With no seat allocations, a fixed message is shown only when a segment has
                     // that carrier. Here this always gives zero, because that case was already
                     // handled by the first branch.
-                    int num = bookingFileProperty.AirSegments.Where(p => p.Carrier.Code == "9F").ToList().Count();
-                    if (num > 0)
+                    int segmentCount = bookingFileProperty.AirSegments.Where(p => p.Carrier.Code == "9F").ToList().Count();
+                    if (segmentCount > 0)
                     {
                         spanSeatLine.Inlines.Add(NonLocalizableResources.SECONDLINE_SEATDATA);
                     }
@@ -1092,7 +1092,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr
             {
                 // Manual SSR numbering continues after the OSI lines when there are any. For
                 // example, 3 OSI remarks make the manual lines start at 4.
-                int num = 1;
+                int lineNumber = 1;
                 spanLine.Inlines.Add(new LineBreak());
                 // Which header is printed depends on which earlier blocks were present. The manual
                 // header is always shown when programmatic SSRs exist.
@@ -1105,7 +1105,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr
                     }
                     else
                     {
-                        num += bookingFileProperty.OtherSupplementaryInformationRemarks.Count;
+                        lineNumber += bookingFileProperty.OtherSupplementaryInformationRemarks.Count;
                     }
                 }
                 else
@@ -1117,7 +1117,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr
                     }
                     else
                     {
-                        num += bookingFileProperty.OtherSupplementaryInformationRemarks.Count;
+                        lineNumber += bookingFileProperty.OtherSupplementaryInformationRemarks.Count;
                     }
 
                     spanLine.Inlines.Add(NonLocalizableResources.FIRSTLINE_SSRLINE_MANUAL);
@@ -1126,10 +1126,10 @@ namespace Fenvato.Smartpoint.Controls.Pnr
 
                 foreach (var ssrManual in bookingFileProperty.ManualSsrs)
                 {
-                    PnrManualDataLineVM manualDLineVM = new PnrManualDataLineVM(this.currentPnr, ssrManual, num);
+                    PnrManualDataLineVM manualDLineVM = new PnrManualDataLineVM(this.currentPnr, ssrManual, lineNumber);
                     PnrManualDataLine manualLine = new PnrManualDataLine { DataContext = manualDLineVM };
                     spanLine.Inlines.Add(manualLine);
-                    num++;
+                    lineNumber++;
                 }
             }
 

@@ -81,7 +81,7 @@ namespace Fenvato.Smartpoint.Helpers.FindPNRViewerControl
             TextPointer textPointer = null;
             if (pattern != null)
             {
-                int num = pattern.Length;
+                int patternLength = pattern.Length;
                 while (currentPointer != null && currentPointer.CompareTo(endPointer) < 0)
                 {
                     if (currentPointer.GetPointerContext(LogicalDirection.Forward) == TextPointerContext.Text)
@@ -100,7 +100,7 @@ namespace Fenvato.Smartpoint.Helpers.FindPNRViewerControl
                 {
                     return null;
                 }
-                TextPointer end = textPointer.GetPositionAtOffset(num, LogicalDirection.Forward);
+                TextPointer end = textPointer.GetPositionAtOffset(patternLength, LogicalDirection.Forward);
                 return new TextRange(textPointer, end);
             }
             return null;
