@@ -502,9 +502,8 @@ namespace Fenvato.Smartpoint
 
         private void RemoveTerminalTabExecute(object sender, ExecutedRoutedEventArgs e)
         {
-            // Assumes the current TE control sits directly in a CloseableTabItem, or the cast
-            // throws.
-            CloseableTabItem currentTab = (CloseableTabItem)App.UIHelper.CurrentTEControl.ParentSmartpointContainer;
+            // Assumes the current TE control sits directly in a CloseableTabItem.
+            CloseableTabItem currentTab = App.UIHelper.CurrentTEControl.ParentSmartpointContainer;
             App.UIHelper.RemoveCloseableTabItem(currentTab);
         }
 
@@ -515,7 +514,7 @@ namespace Fenvato.Smartpoint
                 e.CanExecute = false;
                 return;
             }
-            CloseableTabItem currentTabItem = (CloseableTabItem)App.UIHelper.CurrentTEControl.ParentSmartpointContainer;
+            CloseableTabItem currentTabItem = App.UIHelper.CurrentTEControl.ParentSmartpointContainer;
             TETabControl currentTabControl = currentTabItem.ParentSmartpointContainer;
             //This sould be the last terminal tab (not counting always present plugins)
             if (currentTabItem == currentTabControl.Items[0])

@@ -47,7 +47,7 @@ namespace Fenvato.Smartpoint
             // The dialog is owned by the current terminal's window so CenterOwner in the XAML
             // centers it there; this fails if no terminal control is current.
             SmartpointWindow childWindow = App.UIHelper.CurrentTEControl.GetParentWindow();
-            this.Owner = (Window)childWindow;
+            this.Owner = childWindow;
             childWindow.ShowReady(); 
             
             if (connection != null)

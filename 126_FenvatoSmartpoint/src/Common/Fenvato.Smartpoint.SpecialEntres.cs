@@ -431,9 +431,9 @@ namespace Fenvato.Smartpoint.Common
                                 foreach (CommandHistory history in App.HostContainer.TEContentHistory[teControl])
                                 {
                                     format += "(" + historyIndex + ") Terminal Entry was : " + history.TerminalEntry + Environment.NewLine;                                    
-                                    // Each stored Content is cast to a FlowDocument to extract its
-                                    // text.
-                                    format += App.UIHelper.GetTextFromTerminal((FlowDocument)history.Content) + Environment.NewLine;
+                                    // Each stored Content is a FlowDocument; its text is
+                                    // extracted.
+                                    format += App.UIHelper.GetTextFromTerminal(history.Content) + Environment.NewLine;
                                     format += "***************************************" + Environment.NewLine;
                                     historyIndex++;
                                 }
@@ -618,7 +618,7 @@ namespace Fenvato.Smartpoint.Common
                             format = format + window2.SmartWindowID + Environment.NewLine;
                             // Filter only TE's in this window.
                             var tes = from te in App.UIHelper.GetRegisteredUIElementsByType(typeof(TEControl))
-                                      where Window.GetWindow(te as DependencyObject).Equals(window2)
+                                      where Window.GetWindow(te).Equals(window2)
                                       select te;
                             foreach (TEControl aux in tes)
                             {
@@ -665,7 +665,7 @@ namespace Fenvato.Smartpoint.Common
                             format = format + window3.SmartWindowID + Environment.NewLine;
                             // Filter only TE's in this window.
                             var tes = from te in App.UIHelper.GetRegisteredUIElementsByType(typeof(TEControl))
-                                      where Window.GetWindow(te as DependencyObject).Equals(window3)
+                                      where Window.GetWindow(te).Equals(window3)
                                       select te;
 
                             foreach (TEControl aux in tes)

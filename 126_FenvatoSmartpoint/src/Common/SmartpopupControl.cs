@@ -47,7 +47,7 @@ namespace Fenvato.Smartpoint.Common
 
         public object PopupContent
         {
-            get { return (object)GetValue(PopupContentProperty); }
+            get { return GetValue(PopupContentProperty); }
             set { SetValue(PopupContentProperty, value); }
         }
 

@@ -90,7 +90,7 @@ namespace Fenvato.Smartpoint.Helpers
         private static BookingFile GetBookingFile()
         {
             var connection = UIHelper.Instance.CurrentTEControl.Connection;
-            var currentConnection = (Fenvato.TravelData.Factory.SessionedCommunicationFactory)connection.CommunicationFactory;
+            var currentConnection = connection.CommunicationFactory;
             var bookingFile = currentConnection.RetrieveCurrentBookingFile();
             return bookingFile;
         }

@@ -26,8 +26,7 @@ namespace Fenvato.Smartpoint.Common.CustomSpecialEntries
 
             StringBuilder sb = new StringBuilder();
 
-            // The cast throws if the current window does not implement ISmartTerminalWindow.
-            foreach (TEControl control in ((ISmartTerminalWindow)UIHelper.Instance.CurrentTEControl.SmartTerminalWindow).SmartpointUserControl.TEControls)
+            foreach (TEControl control in UIHelper.Instance.CurrentTEControl.SmartTerminalWindow.SmartpointUserControl.TEControls)
             {
                 sb.AppendLine(control + Environment.NewLine + control.TEControlType);
             }

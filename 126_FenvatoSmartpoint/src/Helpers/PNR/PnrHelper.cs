@@ -447,7 +447,7 @@ namespace Fenvato.Smartpoint.Helpers.PNR
                 var pnrControl = spuc.PnrViewerControl;
                 return
                     pnrControl is PnrViewerControl
-                        ? UIHelper.Instance.GetTextFromTerminal(((PnrViewerControl)pnrControl).PnrDocument)
+                        ? UIHelper.Instance.GetTextFromTerminal(pnrControl.PnrDocument)
                         : null;
             }
 
@@ -461,7 +461,7 @@ namespace Fenvato.Smartpoint.Helpers.PNR
                 var pnrControl = terminalControl.SmartpointUserControl.PnrViewerControl;
                 return
                     pnrControl is PnrViewerControl
-                        ? ((PnrViewerControl)pnrControl).PnrDocument
+                        ? pnrControl.PnrDocument
                         : null;
             }
 
@@ -477,7 +477,7 @@ namespace Fenvato.Smartpoint.Helpers.PNR
             var pnrControl = terminalControl.SmartpointUserControl.PnrViewerControl;
             if (pnrControl is PnrViewerControl)
             {
-                var currentPnrScreen = ((PnrViewerControl)pnrControl).PnrDocument as CurrentPnrScreen;
+                var currentPnrScreen = pnrControl.PnrDocument as CurrentPnrScreen;
                 if (currentPnrScreen != null)
                 {
                     var bf = ((CurrentPnrScreenVM)currentPnrScreen.DataContext).BookingFileProperty;
@@ -501,7 +501,7 @@ namespace Fenvato.Smartpoint.Helpers.PNR
             var pnrControl = terminalControl.SmartpointUserControl.PnrViewerControl;
             if (pnrControl is PnrViewerControl)
             {
-                var currentPnrScreen = ((PnrViewerControl)pnrControl).PnrDocument as CurrentPnrScreen;
+                var currentPnrScreen = pnrControl.PnrDocument as CurrentPnrScreen;
                 if (currentPnrScreen != null)
                 {
                     var bf = ((CurrentPnrScreenVM)currentPnrScreen.DataContext).BookingFileProperty;
