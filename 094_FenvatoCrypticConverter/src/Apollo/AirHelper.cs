@@ -640,23 +640,23 @@ namespace Fenvato.CrypticConverter.Apollo
                     }
                     
                     
-                var x = new ConnectionPointSearchItem();
-                var y = new IataLocation(airportCode, LocationType.Airport);
+                var connectionPoint = new ConnectionPointSearchItem();
+                var location = new IataLocation(airportCode, LocationType.Airport);
 
-                    x.Location = y;
+                    connectionPoint.Location = location;
 
                     if (exclusiveIncludeChar == "#") //means enter stop once with this one
                     {
                         legSearch.AllowOneConnection = true;
-                        x.AllowAsFirstPoint = true;
+                        connectionPoint.AllowAsFirstPoint = true;
                         legSearch.SpecifiedConnectionPointsShouldBeExcluded = false;
                         legSearch.SpecifiedRoutingOnlyUsingConnectionPoints = true;
                     }
                     else if (exclusiveIncludeChar == "-") //excludes certain airports its fine if it changes planes here
                     {
-                        x.AllowAsFirstPoint = true;
-                        x.AllowAsSecondPoint = true;
-                        x.AllowAsThirdPoint = true;
+                        connectionPoint.AllowAsFirstPoint = true;
+                        connectionPoint.AllowAsSecondPoint = true;
+                        connectionPoint.AllowAsThirdPoint = true;
                         legSearch.SpecifiedConnectionPointsShouldBeExcluded = true;
                     }
                     else
@@ -664,10 +664,10 @@ namespace Fenvato.CrypticConverter.Apollo
                         //treated just like the next one but an attempt
                         //to get mutliple legs to have the same connection point
                         legSearch.AllowOneConnection = true;
-                        x.AllowAsFirstPoint = true;
+                        connectionPoint.AllowAsFirstPoint = true;
                     }
 
-                    legSearch.ConnectionPoints.Add(x);
+                    legSearch.ConnectionPoints.Add(connectionPoint);
                 }
 
                 // Replace removes every occurrence of the matched text, not just the first.
