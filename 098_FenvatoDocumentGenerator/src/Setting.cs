@@ -939,9 +939,9 @@ namespace Fenvato.DocumentGenerator
                     XmlTextReader m_xml_reader_RefundNotice = new XmlTextReader(m_file_path_RefundNotice);
                     m_xml_reader_RefundNotice.XmlResolver = null;
 
-                    XmlNode x;
-                    XmlNode y;
-                    XmlNode z;
+                    XmlNode ticketNumberPosition;
+                    XmlNode airlineCodePosition;
+                    XmlNode passengerNamePosition;
 
                     m_xml_document_RefundNotice.Load(m_xml_reader_RefundNotice);
                     m_xml_reader_RefundNotice.Close();
@@ -979,10 +979,10 @@ namespace Fenvato.DocumentGenerator
                     }
                     else
                     {
-                        // In this branch TicketNumber exists but may lack a Position child. Then x
-                        // is null and the assignment throws.
-                        x = root.SelectSingleNode("/DocumentType/RefundNotice/TicketNumber/Position");
-                        x.InnerText = _ticketNumber.Trim();
+                        // In this branch TicketNumber exists but may lack a Position child. Then
+                        // ticketNumberPosition is null and the assignment throws.
+                        ticketNumberPosition = root.SelectSingleNode("/DocumentType/RefundNotice/TicketNumber/Position");
+                        ticketNumberPosition.InnerText = _ticketNumber.Trim();
                     }
                     #endregion
 
@@ -1002,8 +1002,8 @@ namespace Fenvato.DocumentGenerator
                     }
                     else 
                     {
-                        y = root.SelectSingleNode("/DocumentType/RefundNotice/AirlineCode/Position");
-                        y.InnerText = _airlineCode.Trim();
+                        airlineCodePosition = root.SelectSingleNode("/DocumentType/RefundNotice/AirlineCode/Position");
+                        airlineCodePosition.InnerText = _airlineCode.Trim();
                     }
                     #endregion
 
@@ -1024,8 +1024,8 @@ namespace Fenvato.DocumentGenerator
                     }
                     else 
                     {
-                        z = root.SelectSingleNode("/DocumentType/RefundNotice/PassengerName/Position");
-                        z.InnerText = _passengerName.Trim();
+                        passengerNamePosition = root.SelectSingleNode("/DocumentType/RefundNotice/PassengerName/Position");
+                        passengerNamePosition.InnerText = _passengerName.Trim();
                     }
                     #endregion
 
@@ -1095,10 +1095,10 @@ namespace Fenvato.DocumentGenerator
                     }
                     else
                     {
-                        var x = root.SelectSingleNode("/DocumentType/EmdCustomerReceipt/EmdNumber/Position");
+                        var positionNode = root.SelectSingleNode("/DocumentType/EmdCustomerReceipt/EmdNumber/Position");
                         // If Position is missing, the old file content is kept and no error is
                         // raised.
-                        if (x != null) x.InnerText = _emdNumber.Trim();
+                        if (positionNode != null) positionNode.InnerText = _emdNumber.Trim();
                     }
                     #endregion
              
@@ -1119,8 +1119,8 @@ namespace Fenvato.DocumentGenerator
                     }
                     else
                     {
-                        var x = root.SelectSingleNode("/DocumentType/EmdCustomerReceipt/EmdPassengerName/Position");
-                        if (x != null) x.InnerText = _emdPassengerName.Trim();
+                        var positionNode = root.SelectSingleNode("/DocumentType/EmdCustomerReceipt/EmdPassengerName/Position");
+                        if (positionNode != null) positionNode.InnerText = _emdPassengerName.Trim();
                     }
                     #endregion
                    
@@ -1141,8 +1141,8 @@ namespace Fenvato.DocumentGenerator
                     }
                     else
                     {
-                        var x = root.SelectSingleNode("/DocumentType/EmdCustomerReceipt/EmdRecordLocator/Position");
-                        if (x != null) x.InnerText = _recordLocator.Trim();
+                        var positionNode = root.SelectSingleNode("/DocumentType/EmdCustomerReceipt/EmdRecordLocator/Position");
+                        if (positionNode != null) positionNode.InnerText = _recordLocator.Trim();
                     }
                     #endregion
 
