@@ -52,9 +52,9 @@ namespace Fenvato.PolicyProvider.PNRAssist.Helpers
         {
             // Uses the data-contract serializer with the static type T, while JsonDeserialize uses
             // Newtonsoft, so the two are not guaranteed to round-trip the same shape.
-            DataContractJsonSerializer list = new DataContractJsonSerializer(typeof(T));
+            DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(T));
             MemoryStream memoryStream = new MemoryStream();
-            list.WriteObject(memoryStream, t);
+            serializer.WriteObject(memoryStream, t);
             // The stream is read out before closing; ToArray still works after Close, but the text
             // must be taken first here.
             string jsonString = Encoding.UTF8.GetString(memoryStream.ToArray());
