@@ -157,7 +157,6 @@ namespace Fenvato.DocumentGenerator.DocumentConversion
         }
         #region format word doc
         /// <summary>
-        /// AC : 3498 
         /// Creating the word file from the text data
         /// </summary>
         /// <param name="Content"></param>
@@ -328,7 +327,6 @@ namespace Fenvato.DocumentGenerator.DocumentConversion
         }
 
         /// <summary>
-        /// AC : 3498 
         /// Method to format the content with bold representation.
         /// </summary>
         /// <param name="document"></param>
@@ -558,7 +556,6 @@ namespace Fenvato.DocumentGenerator.DocumentConversion
         }
 
         /// <summary>
-        /// AC : 3498 
         /// Creating the word file from the text data
         /// </summary>
         /// <param name="Content"></param>
