@@ -45,7 +45,7 @@ namespace Fenvato.Smartpoint.Admin.code
                     var depObj = obj as DependencyObject;
                     // Logical children can be strings or other plain objects; only
                     // DependencyObjects are passed on.
-                    if (depObj != null) yield return (DependencyObject)obj;
+                    if (depObj != null) yield return depObj;
                 }
             }
             else
