@@ -631,8 +631,7 @@ s => (s is OtherSegment && ((OtherSegment)s).SegmentSubtype != null && ((OtherSe
 
 			if (remark != null)
 			{
-				var searchResult = notePadRegex.Match(remark.Text).Groups[1].Value;
-				return searchResult;
+				return notePadRegex.Match(remark.Text).Groups[1].Value;
 			}
 			return string.Empty;
 		}
@@ -681,8 +680,7 @@ s => (s is OtherSegment && ((OtherSegment)s).SegmentSubtype != null && ((OtherSe
 			}
 			if (remark != null)
 			{
-				var searchResult = invoiceRemarkRegex.Match(remark.Text).Groups[1].Value;
-				return searchResult;
+				return invoiceRemarkRegex.Match(remark.Text).Groups[1].Value;
 			}
 			return string.Empty;
 		}
@@ -747,8 +745,7 @@ s => (s is OtherSegment && ((OtherSegment)s).SegmentSubtype != null && ((OtherSe
 
 				if (remark != null)
 				{
-					var searchResult = notePadRegex.Match(remark.Text).Groups[1].Value;
-					return searchResult;
+					return notePadRegex.Match(remark.Text).Groups[1].Value;
 				}
 				return string.Empty;
 			}
@@ -800,8 +797,7 @@ s => (s is OtherSegment && ((OtherSegment)s).SegmentSubtype != null && ((OtherSe
 				{
 					// Elsavan invoice text returns "@" as "."; this applies only to the value
 					// found here.
-					var searchResult = invoiceRemarkRegex.Match(remark.Text).Groups[1].Value.Replace("@", ".");
-					return searchResult;
+					return invoiceRemarkRegex.Match(remark.Text).Groups[1].Value.Replace("@", ".");
 				}
 				return string.Empty;
 			}
