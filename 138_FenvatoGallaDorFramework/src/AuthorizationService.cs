@@ -120,7 +120,7 @@ namespace Fenvato.GallaDor.Framework
             }
 
             // Create composite string from pcc + ClientId
-            var clientId = ((GdConnection)(object) this.smartpointCoreService.CurrentConnection.ConnectionType).ConnectionName
+            var clientId = ((GdConnection)this.smartpointCoreService.CurrentConnection.ConnectionType).ConnectionName
                 .ClientID;
             // Example: office "ABC1" with client id "XY" gives the key "ABC1XY".
             var clientPcc = pcc + clientId;
