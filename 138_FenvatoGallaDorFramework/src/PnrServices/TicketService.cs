@@ -67,8 +67,7 @@ namespace Fenvato.GallaDor.Framework.PnrServices
             // XML markup characters.
             xdoc.LoadXml(request);
             XPathNavigator nav = CurrentFactory.SendNativeXmlRequest(xdoc).CreateNavigator();
-            var ticket = ParseTicket(nav);
-            return ticket;
+            return ParseTicket(nav);
         }
 
         private TicketInfo? ParseTicket(XPathNavigator response)
