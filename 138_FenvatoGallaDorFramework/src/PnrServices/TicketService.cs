@@ -59,9 +59,9 @@ namespace Fenvato.GallaDor.Framework.PnrServices
         {
             var request = string.Format(ticketRequest, ticketNumber);
 
-            // The `as` cast yields null if the current factory is of another type, and the next
-            // call on it would then throw.
-            ElsavanDesktopFactory CurrentFactory = traveldataService.CurrentFactory as ElsavanDesktopFactory;
+            // The travel data service gives null when the current factory is of another type, and
+            // the next call on it would then throw.
+            ElsavanDesktopFactory CurrentFactory = traveldataService.CurrentFactory;
             XmlDocument xdoc = new XmlDocument();
             // The ticket number is put into the template without escaping, so it must not contain
             // XML markup characters.
