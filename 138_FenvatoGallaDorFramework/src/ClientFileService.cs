@@ -43,11 +43,11 @@ namespace Fenvato.GallaDor.Framework
             {
                 // Lines left from this chunk on, capped at 12; the last chunk of 25 lines starts
                 // at 24 and takes 1.
-                int a = lines.Count() - (i*12);
-                if (a >= 12)
-                    a = 12;
+                int chunkLineCount = lines.Count() - (i*12);
+                if (chunkLineCount >= 12)
+                    chunkLineCount = 12;
                    
-                linesForProfile = lines.GetRange(i*12, a); //Extracting from main collection only 12 lines at time since Apollo limitation
+                linesForProfile = lines.GetRange(i*12, chunkLineCount); //Extracting from main collection only 12 lines at time since Apollo limitation
                 ClientFileResponse res;
                 // The first chunk creates the file and later chunks add lines to it.
                 if (i.Equals(0))
