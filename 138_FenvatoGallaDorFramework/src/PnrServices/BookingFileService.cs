@@ -302,9 +302,9 @@ s => (s is OtherSegment && ((OtherSegment)s).SegmentSubtype != null && ((OtherSe
 								// Any line that is not a known token is sent to the host as a
 								// terminal command. Aggregate throws if the response has no lines.
 								var response = factory.SendTerminalCommand(s, "MD", string.Empty, ")>", string.Empty, true).ToList();
-								var response2 = response.Aggregate((first, second) => first + Environment.NewLine + second);
-								response2 = j + DOTSPACE + response2;
-								snapshot += response2 + Environment.NewLine;
+								var responseText = response.Aggregate((first, second) => first + Environment.NewLine + second);
+								responseText = j + DOTSPACE + responseText;
+								snapshot += responseText + Environment.NewLine;
 								j++;
 							}
 						}
