@@ -421,8 +421,7 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
         {
             // Titles are removed anywhere in the name, not only at the start, and the match is
             // case-sensitive. Spaces left around a removed title stay in the result.
-            string fullName = Regex.Replace(name.Trim(), @"(MRS\.?|MR\.?|MISS\.?|MS\.?|MSS)", string.Empty);
-            return fullName;
+            return Regex.Replace(name.Trim(), @"(MRS\.?|MR\.?|MISS\.?|MS\.?|MSS)", string.Empty);
         }
 
         /// <summary>
@@ -447,8 +446,7 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
         /// <returns>the rail segments.</returns>
         public List<Segment> GetRailSegments(BookingFile currentBookingFile)
         {
-            var segmentCollection = currentBookingFile.Segments.Where(x => x.SegmentType == SegmentType.Other && x is OtherSegment && (x as OtherSegment).IsRailSegment()).ToList();
-            return segmentCollection;
+            return currentBookingFile.Segments.Where(x => x.SegmentType == SegmentType.Other && x is OtherSegment && (x as OtherSegment).IsRailSegment()).ToList();
         }
 
         /// <summary>
