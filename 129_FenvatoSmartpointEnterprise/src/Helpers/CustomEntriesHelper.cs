@@ -318,8 +318,8 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
         public string GetFormatToDeleteRemarksForFareQuote(AirFiledFareQuote fare, BookingFile bf, RemarkType remarkType)
         {
             //format: "begin-end" e.g. "2-N"
-            var fareKey1 = GetFareId(fare);
-            return GetFormatToDeleteRemarks(fareKey1, bf, remarkType);
+            var fareId = GetFareId(fare);
+            return GetFormatToDeleteRemarks(fareId, bf, remarkType);
         }
 
         public string GetDeleteRemarkFormat(AirFiledFareQuote fare, BookingFile bf, RemarkType remarkType)
