@@ -102,8 +102,7 @@ namespace Fenvato.GallaDor.Utils
 
             if (constructor != null)
             {
-                T obj = (T)constructor.Invoke(new object[] { message, innerException });
-                return obj;
+                return (T)constructor.Invoke(new object[] { message, innerException });
             }
 
             // Returns null when T has no matching constructor.
