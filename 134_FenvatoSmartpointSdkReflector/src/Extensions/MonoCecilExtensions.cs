@@ -29,12 +29,12 @@ namespace Fenvato.Smartpoint.SdkReflector.Extensions
         /// </summary>
         internal static T GetPropertyValueOrDefault<T>(this CustomAttribute attribute, string property)
         {
-            var property1 = attribute.Properties.FirstOrDefault(attributeProperty => attributeProperty.Name == property);
+            var namedArgument = attribute.Properties.FirstOrDefault(attributeProperty => attributeProperty.Name == property);
 
-            if (!string.IsNullOrEmpty(property1.Name))
+            if (!string.IsNullOrEmpty(namedArgument.Name))
             {
                 // Throws InvalidCastException if the stored value is not of type T.
-                return (T)property1.Argument.Value;
+                return (T)namedArgument.Argument.Value;
             }
             return default;
         }
