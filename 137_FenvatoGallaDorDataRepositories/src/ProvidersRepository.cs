@@ -26,7 +26,7 @@ namespace Fenvato.GallaDor.Data.Repositories
 
                 foreach (var providerCredential in providerCredentilsList)
                 {
-                    var tmp = new NonHostProviderModel();
+                    var providerModel = new NonHostProviderModel();
 
                     var nhProvConf = providerCredential.Provider.NonHostProviderConfiguration;
 
@@ -35,27 +35,27 @@ namespace Fenvato.GallaDor.Data.Repositories
                     if (!providerCredential.ConfiguredVendorsProvider.Any() ||
                         !providerCredential.ConfiguredVendorsProvider.First().ConfiguredVendors.Any())
                     {
-                        tmp.ContentTpe = NHCProviderContentType.TravelogueContent;
+                        providerModel.ContentTpe = NHCProviderContentType.TravelogueContent;
                     }
                     else
                     {
                         // Uses only the first vendor of the first configured provider. Enum.Parse
                         // throws if the code does not exactly match an NHCProviderContentType
                         // name.
-                        tmp.ContentTpe = (NHCProviderContentType)Enum.Parse(typeof(NHCProviderContentType), providerCredential.ConfiguredVendorsProvider.First().ConfiguredVendors.First().Vendor.NonHostType.Code);
+                        providerModel.ContentTpe = (NHCProviderContentType)Enum.Parse(typeof(NHCProviderContentType), providerCredential.ConfiguredVendorsProvider.First().ConfiguredVendors.First().Vendor.NonHostType.Code);
                     }
 
                     // Shop, price, book and context-sharing flags are copied from the provider's
                     // non-host configuration.
-                    tmp.IsShopEnabled = nhProvConf.IsShopEnabled;
-                    tmp.IsPriceEnabled = nhProvConf.IsPriceEnabled;
-                    tmp.Code = providerCredential.Provider.Code;
-                    tmp.IsBookEnabled = nhProvConf.IsBookEnabled;
-                    tmp.IsContextSharingEnabled = nhProvConf.IsContextSharingEnabled;
+                    providerModel.IsShopEnabled = nhProvConf.IsShopEnabled;
+                    providerModel.IsPriceEnabled = nhProvConf.IsPriceEnabled;
+                    providerModel.Code = providerCredential.Provider.Code;
+                    providerModel.IsBookEnabled = nhProvConf.IsBookEnabled;
+                    providerModel.IsContextSharingEnabled = nhProvConf.IsContextSharingEnabled;
                     // Always false here, whatever the provider's configuration.
-                    tmp.RailContentTab = false;
+                    providerModel.RailContentTab = false;
 
-                    result.Add(tmp);
+                    result.Add(providerModel);
                 }
 
                 return result;
