@@ -203,11 +203,11 @@ namespace Fenvato.SPInterceptor.Util
 
                 if (m.Success)
                 {
-                    string str1 = text.Remove(m.Index); //get the non url string
+                    string textBeforeLink = text.Remove(m.Index); //get the non url string
                     string tempLink = m.Value; 
                     text = text.Substring(m.Index).Remove(0, m.Value.Length); 
 
-                    textBlock.Inlines.Add(new Run(str1));
+                    textBlock.Inlines.Add(new Run(textBeforeLink));
 
                     //create a Hyperlink which can open a browser window
 
@@ -219,7 +219,7 @@ namespace Fenvato.SPInterceptor.Util
                     };
                     // A click hands the URL to the default shell handler instead of the in-app
                     // browser.
-                    hyperlink.PreviewMouseLeftButtonDown += (param0, param1) => { Process.Start(tempLink); };
+                    hyperlink.PreviewMouseLeftButtonDown += (sender, e) => { Process.Start(tempLink); };
                     textBlock.Inlines.Add(hyperlink);
 
                     if (text.Length > 0)
