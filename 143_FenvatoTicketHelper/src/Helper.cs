@@ -217,11 +217,9 @@ namespace Fenvato.TicketHelper
                                 case Action.CancelRefund:
                                     if (item.CancelRefundHosts != null && item.CancelRefundHosts.Count > 0)
                                     {
-                                        foreach (string s in item.CancelRefundHosts)
+                                        foreach (string listedHost in item.CancelRefundHosts)
                                         {
-                                            string h = (string)s;
-
-                                            if (h.ToUpper().CompareTo(host) == 0)
+                                            if (listedHost.ToUpper().CompareTo(host) == 0)
                                             {
                                                 retVal = true;
                                                 // This break leaves only the host loop. The
@@ -236,11 +234,9 @@ namespace Fenvato.TicketHelper
                                 case Action.VoidExchange:
                                     if (item.VoidExchangeHosts != null && item.VoidExchangeHosts.Count > 0)
                                     {
-                                        foreach (string s in item.VoidExchangeHosts)
+                                        foreach (string listedHost in item.VoidExchangeHosts)
                                         {
-                                            string h = (string)s;
-
-                                            if (h.ToUpper().CompareTo(host) == 0)
+                                            if (listedHost.ToUpper().CompareTo(host) == 0)
                                             {
                                                 retVal = true;
                                                 break;
