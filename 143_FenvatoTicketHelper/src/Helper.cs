@@ -351,10 +351,10 @@ namespace Fenvato.TicketHelper
                                     List<int> orderedSegmentList = new List<int>();
 
                                     int prevSegNum = 0;
-                                    int temp = 0;
+                                    int runEnd = 0;
                                     // SegmentNumber lists every segment, for example keys 1,2,3
                                     // give "1, 2, 3". SegmentNumberForDisplay collapses a
-                                    // consecutive run, so the same keys give "1-3". temp tracks
+                                    // consecutive run, so the same keys give "1-3". runEnd tracks
                                     // the end of the current run.
                                     foreach (int segmentInt in ff.AssociatedSegments.Keys)
                                     {
@@ -365,16 +365,16 @@ namespace Fenvato.TicketHelper
                                             uff.SegmentNumber = uff.SegmentNumber + ", " + segmentInt.ToString();
 
                                             // Need to process Segment List nuance
-                                            if ( segmentInt != (temp+1) )
+                                            if ( segmentInt != (runEnd+1) )
                                             {
-                                                if ( temp != prevSegNum )
-                                                    uff.SegmentNumberForDisplay = uff.SegmentNumberForDisplay + "-" + temp.ToString();
+                                                if ( runEnd != prevSegNum )
+                                                    uff.SegmentNumberForDisplay = uff.SegmentNumberForDisplay + "-" + runEnd.ToString();
                                                 uff.SegmentNumberForDisplay = uff.SegmentNumberForDisplay + "," + segmentInt.ToString();
                                                 prevSegNum = segmentInt;
-                                                temp = segmentInt;
+                                                runEnd = segmentInt;
                                             }
                                             else
-                                                temp = segmentInt;
+                                                runEnd = segmentInt;
                                         }
                                         else                        // FIRST SEGMENT
                                         {
@@ -382,14 +382,14 @@ namespace Fenvato.TicketHelper
                                             uff.SegmentNumber = uff.SegmentNumber + segmentInt.ToString();
                                             uff.SegmentNumberForDisplay = segmentInt.ToString();
                                             prevSegNum = segmentInt;
-                                            temp = segmentInt;
+                                            runEnd = segmentInt;
                                         }
                                     }
 
                                     // A run longer than one segment gets its last number appended
                                     // after a dash.
-                                    if ( temp != prevSegNum )
-                                        uff.SegmentNumberForDisplay = uff.SegmentNumberForDisplay + "-" + temp.ToString();
+                                    if ( runEnd != prevSegNum )
+                                        uff.SegmentNumberForDisplay = uff.SegmentNumberForDisplay + "-" + runEnd.ToString();
 
                                     uff.Number = ff.FareNumber;
                                     uff.AssociatedPassengers = ffib.associatedPassengers;
@@ -553,9 +553,9 @@ namespace Fenvato.TicketHelper
                                     {
                                         // Each fare basis overwrites FareCalculation, so only the
                                         // last entry in FareBasisList is kept.
-                                        foreach (string s1 in ff.FareBasisList)
+                                        foreach (string fareBasis in ff.FareBasisList)
                                         {
-                                            uff.FareCalculation = s1;
+                                            uff.FareCalculation = fareBasis;
                                         }
                                     }
 
