@@ -633,9 +633,9 @@ namespace Fenvato.TicketReport
                     // This reduces to GridCol.Width * MarginBounds.Width / m_totalWidth, so the
                     // columns scale to fill the printable width. For example, a 120 px column in a
                     // 1000 px grid on a 750 wide margin prints 90 wide.
-                    tmpWidth = (int)(Math.Floor((double)((double)GridCol.Width /
-                                   (double)m_totalWidth * (double)m_totalWidth *
-                                   ((double)e.MarginBounds.Width / (double)m_totalWidth))));
+                    tmpWidth = (int)(Math.Floor((double)GridCol.Width /
+                                   m_totalWidth * m_totalWidth *
+                                   ((double)e.MarginBounds.Width / m_totalWidth)));
 
                     // This is overwritten for each column, so it ends as the last column's header
                     // height plus 11. Every heading and data row uses this one height.
@@ -748,7 +748,7 @@ namespace Fenvato.TicketReport
                 foreach (DataGridViewColumn GridCol in dataGridViewTotals.Columns)
                 {
                     // Same scaling as the main grid: Width * MarginBounds.Width / m_totalWidth.
-                    tmpWidth = (int)(Math.Floor((double)((double)GridCol.Width / (double)m_totalWidth * (double)m_totalWidth * ((double)e.MarginBounds.Width / (double)m_totalWidth))));
+                    tmpWidth = (int)(Math.Floor((double)GridCol.Width / m_totalWidth * m_totalWidth * ((double)e.MarginBounds.Width / m_totalWidth)));
 
                     m_columnLefts.Add(nLeft);
                     m_columnWidths.Add(tmpWidth);
