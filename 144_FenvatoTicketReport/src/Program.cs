@@ -221,7 +221,7 @@ namespace Fenvato.TicketReport
                 mainWindowsHandle = FindWindow("FrameWndClass", null);
 
                 //if it is not available restart Elsavan
-                if (mainWindowsHandle == (IntPtr)0 && Process.GetProcessesByName("viewpoint").Length > 0)
+                if (mainWindowsHandle == IntPtr.Zero && Process.GetProcessesByName("viewpoint").Length > 0)
                 {
                     return RestartElsavanWindow();
 
@@ -234,7 +234,7 @@ namespace Fenvato.TicketReport
                     {
                         Process currentProc = Process.GetProcessesByName("viewpoint")[i];
                         currentProc.Refresh();
-                        if (!currentProc.Responding || currentProc.MainWindowHandle == (IntPtr)0)
+                        if (!currentProc.Responding || currentProc.MainWindowHandle == IntPtr.Zero)
                         {
                             return RestartElsavanWindow();
 
@@ -242,7 +242,7 @@ namespace Fenvato.TicketReport
                     }
 
                     //if Elsavan is not running then we need to start it
-                    if (mainWindowsHandle == (IntPtr)0)
+                    if (mainWindowsHandle == IntPtr.Zero)
                     {
                         Process procStart = Process.Start("C:\\fp\\swdir\\viewpoint.exe");
                         procStart.WaitForInputIdle();
