@@ -283,10 +283,9 @@ namespace Fenvato.TicketHelper
                 // number. Hashtable.Add throws if two filed fares share a fare number.
                 Hashtable storedFaresByFareNumber = new Hashtable();
 
-                foreach( Fenvato.GDTools.FiledFare filedFareTemp in filedFares )
+                foreach( Fenvato.GDTools.FiledFare ff in filedFares )
                 {
                     // GET STORED FARES FOR THIS PNR
-                    Fenvato.GDTools.FiledFare ff = filedFareTemp;
                     // "D" and the fare number are passed to the host as strings, so the number is
                     // sent in its plain ToString form.
                     XmlDocument xmlDoc = Host.GetStoredFares(currentPnr.RecordLocator, "D", ff.FareNumber.ToString());
@@ -296,10 +295,8 @@ namespace Fenvato.TicketHelper
                 #endregion
 
                 #region Process All Fares
-                foreach( Fenvato.GDTools.FiledFare filedFareTemp2 in filedFares )
+                foreach( Fenvato.GDTools.FiledFare ff in filedFares )
                 {
-                    Fenvato.GDTools.FiledFare ff = filedFareTemp2;
-
                     // GET STORED DATA
                     StoredFareData ffib = new StoredFareData();
 
