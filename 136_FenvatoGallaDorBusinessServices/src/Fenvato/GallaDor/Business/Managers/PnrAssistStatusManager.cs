@@ -349,8 +349,7 @@ namespace Fenvato.GallaDor.Business.Managers
         private void OnWindowClosed(object sender, EventArgs e)
         {
             // Only windows still tracked are popped, so a close after an explicit Pop is ignored.
-            var window = sender as ISmartpointWindow;
-            var closedWindow = window;
+            var closedWindow = sender as ISmartpointWindow;
 
             if (closedWindow != null && Contains(closedWindow))
             {
