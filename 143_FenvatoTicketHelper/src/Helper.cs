@@ -714,11 +714,11 @@ namespace Fenvato.TicketHelper
         /// number alone or a flight summary line, and every row starts unselected. An unknown
         /// ticket gives an empty list.
         /// </summary>
-        public static BindingList<CouponItem> GetCoupons(long i, bool couponNumberOnly)
+        public static BindingList<CouponItem> GetCoupons(long ticketNumber, bool couponNumberOnly)
         {
             BindingList<CouponItem> couponItemList = new BindingList<CouponItem>();
 
-            ETicket eTicket = Host.GetETicket(i.ToString());
+            ETicket eTicket = Host.GetETicket(ticketNumber.ToString());
 
             if (null != eTicket)
             {
@@ -804,11 +804,11 @@ namespace Fenvato.TicketHelper
         /// Copies the ticket's coupons into a new list, so callers can change the list without
         /// touching the ETicket's own list.
         /// </summary>
-        public static List<ETicketCoupon> GetETktCoupons(long i)
+        public static List<ETicketCoupon> GetETktCoupons(long ticketNumber)
         {
             List<ETicketCoupon> couponItems = new List<ETicketCoupon>();
 
-            ETicket eTicket = Host.GetETicket(i.ToString());
+            ETicket eTicket = Host.GetETicket(ticketNumber.ToString());
 
             if (null != eTicket)
             {
