@@ -115,6 +115,21 @@ namespace Fenvato.Tests.ContentBroker
         }
 
         /// <summary>
+        /// A type name in a JSON fare answer binds to the product's own types only: a fare's rail
+        /// extra data reads back as such, and a framework type named there is refused.
+        /// </summary>
+        [Fact]
+        public void Json_fare_answer_creates_only_the_products_own_types()
+        {
+            string fare = "{\"ExtraDataContainer\":{\"$type\":\"" + typeof(RailExtraDataContainer).AssemblyQualifiedName + "\",\"SessionData\":\"S1\"}}";
+            var extraData = Assert.IsType<RailExtraDataContainer>(SerializerHelper.Instance.DeserializeToType<Airfare>(fare).ExtraDataContainer);
+            Assert.Equal("S1", extraData.SessionData);
+
+            string otherType = "{\"ExtraDataContainer\":{\"$type\":\"System.Version, mscorlib\"}}";
+            Assert.Throws<Newtonsoft.Json.JsonSerializationException>(() => SerializerHelper.Instance.DeserializeToType<Airfare>(otherType));
+        }
+
+        /// <summary>
         /// Sends the search to the stand-in as the shop client does and reads the answer back.
         /// </summary>
         private static void OffersResponseFor(ContentBrokerStandIn service, LowCostFareSearch search, out LowCostFareResponse response)

@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -110,10 +111,35 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Serialization
             {
                 ContractResolver = contractResolver,
                 TypeNameHandling = TypeNameHandling.Auto,
+                SerializationBinder = new ProductTypesBinder(),
                 ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
                 PreserveReferencesHandling = PreserveReferencesHandling.None,
                 ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor
             };
+        }
+
+        /// <summary>
+        /// Binds a type name of the JSON only to a type of the product's own assemblies, so that
+        /// the data cannot choose any other type to create.
+        /// </summary>
+        private class ProductTypesBinder : DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = base.BindToType(assemblyName, typeName);
+                if (!IsProductType(type))
+                {
+                    throw new JsonSerializationException("The JSON names a type outside the product: " + type.FullName);
+                }
+                return type;
+            }
+
+            private static bool IsProductType(Type type)
+            {
+                return type.HasElementType
+                    ? IsProductType(type.GetElementType())
+                    : type.Assembly.GetName().Name.StartsWith("Fenvato.") && type.GetGenericArguments().All(IsProductType);
+            }
         }
 
         public LowCostFareResponse DeserializeRailFareResponse(string json)
