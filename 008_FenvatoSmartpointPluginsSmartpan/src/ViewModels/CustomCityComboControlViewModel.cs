@@ -390,11 +390,11 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.ViewModels
         {
             if (!string.IsNullOrEmpty(this.CityText))
             {
-                // Text is read as "<code> - <name>": the part after the last '-' is the city text
-                // and the part before the first '-' is tried first as a name. For "LON - London",
-                // nameText is "LON" and cityText is "London"; text with no '-' gives the whole
-                // trimmed text to both.
-                var cityText = this.CityText.Split('-').Last().Trim();
+                // Text is read as "<code> - <name>": the part after the first " - " is the city
+                // text and the part before the first '-' is tried first as a name. For
+                // "LON - London", nameText is "LON" and cityText is "London"; text with no " - "
+                // (such as "Winston-Salem") gives the whole trimmed text to cityText.
+                var cityText = this.CityText.Split(new[] { " - " }, 2, StringSplitOptions.None).Last().Trim(' ', '-');
                 var nameText = this.CityText.Split('-').First().Trim();
                 if (!string.IsNullOrEmpty(cityText))
                 {

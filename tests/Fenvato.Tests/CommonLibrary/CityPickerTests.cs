@@ -62,5 +62,19 @@ namespace Fenvato.Tests.CommonLibrary
             Assert.Null(picker.SelectedCity);
             Assert.Equal(new[] { "Springfield", string.Empty }, announced);
         }
+
+        [Fact]
+        public void An_unknown_hyphenated_city_keeps_its_whole_name()
+        {
+            var announced = new List<string>();
+            var picker = new CityComboControlViewModel(announced.Add, Cities());
+
+            picker.CityText = "Winston-Salem";
+            picker.LocationLostFocus();
+
+            Assert.Equal("Winston-Salem", picker.SelectedCity.Name);
+            Assert.Equal("N/A - Winston-Salem", picker.CityText);
+            Assert.Equal(new[] { "Winston-Salem" }, announced);
+        }
     }
 }

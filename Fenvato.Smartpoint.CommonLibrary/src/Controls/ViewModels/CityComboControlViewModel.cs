@@ -112,8 +112,9 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.ViewModels
 
         /// <summary>
         /// Matches the typed text to a location: the part before the first '-' is tried, then the
-        /// part after the last '-'. Text that matches nothing becomes a city of its own with the
-        /// not-available code; empty text clears the choice.
+        /// part after the first " - " (the whole text when it has none, as in "Winston-Salem").
+        /// Text that matches nothing becomes a city of its own with the not-available code; empty
+        /// text clears the choice.
         /// </summary>
         public void LocationLostFocus()
         {
@@ -127,7 +128,7 @@ namespace Fenvato.Smartpoint.CommonLibrary.Controls.ViewModels
             }
 
             string nameText = this.CityText.Split('-').First().Trim();
-            string namePart = this.CityText.Split('-').Last().Trim();
+            string namePart = this.CityText.Split(new[] { " - " }, 2, StringSplitOptions.None).Last().Trim(' ', '-');
             if (string.IsNullOrEmpty(namePart))
             {
                 this.SelectedCity = null;
