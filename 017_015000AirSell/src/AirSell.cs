@@ -113,8 +113,8 @@ namespace _0150._00.AirSell
         #region -Private Methods-
 
         /// <summary>
-        /// The communication factory is not used. This always returns true, whatever the low-cost
-        /// plugin reports, and sellResponse stays null when no reply comes back.
+        /// The communication factory is not used. This returns the SellSuccess the low-cost plugin
+        /// reports, false when it reports none, and sellResponse stays null when no reply comes back.
         /// </summary>
         private bool SellLccSegments(Fenvato.TravelData.Factory.CommunicationFactory communicationFactory, Collection<Fenvato.TravelData.AirSegment> segments, int numberOfSeats, out SmartParagraph sellResponse)
         {
@@ -131,7 +131,7 @@ namespace _0150._00.AirSell
             }
             RefreshCurrentPNR();
 
-            return true;
+            return returnParameters.ContainsKey("SellSuccess") && (bool)returnParameters["SellSuccess"];
         }
         #endregion
     }
