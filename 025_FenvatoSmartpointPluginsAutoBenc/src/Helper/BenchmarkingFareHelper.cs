@@ -514,7 +514,16 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
                         break;
 
                     case eCommandType.FareDisplay:
-                        GetATFromFDBasedOnModifiers(policy, airSegments, CurrentBookingFile, pricePoints);
+                        // The fares found are tariffs, not quotes, so each becomes its own option
+                        // here and the policy needs no placeholder.
+                        AirfareResponse fareDisplayResponse;
+                        var fareDisplayFares = GetATFromFDBasedOnModifiers(policy, airSegments, CurrentBookingFile, pricePoints, out fareDisplayResponse);
+                        fareDisplayFares.ToList().ForEach(t => options.Add(new OptionModel(t, string.Empty, OriginalSearch, policy, CurrentFareQuote, fareDisplayResponse)));
+                        if (fareDisplayFares.Any())
+                        {
+                            continue;
+                        }
+
                         break;
 
                     case eCommandType.FareQuote:
@@ -1363,8 +1372,9 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
         /// <param name="segments">The air segments.</param>
         /// <param name="bookingfile">The booking file.</param>
         /// <param name="pricePoints">The price points.</param>
+        /// <param name="response">The fare display's answer.</param>
         /// <returns>Collection of Airfare Quote</returns>
-        public static Collection<AirTariff> GetATFromFDBasedOnModifiers(PnrAssistAirPreferencingRuleModel policy, Collection<AirSegment> segments, BookingFile bookingfile, List<string> pricePoints)
+        public static Collection<AirTariff> GetATFromFDBasedOnModifiers(PnrAssistAirPreferencingRuleModel policy, Collection<AirSegment> segments, BookingFile bookingfile, List<string> pricePoints, out AirfareResponse response)
         {
             var availabilitySearch = policy.AirfareSearch;
             // Origin and destination come from the first journey only. This throws on an empty
@@ -1377,7 +1387,8 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Helper
             OriginalSearch = ConvertToLowCostFareSearch(availabilitySearch, segments, availabilitySearch.Passengers);
 
             Collection<AirTariff> fareQuotes = new Collection<AirTariff>();
-            foreach (var item in Factory.GetFares(availabilitySearch).Tariffs)
+            response = Factory.GetFares(availabilitySearch);
+            foreach (var item in response.Tariffs)
             {
                 fareQuotes.Add(item);
             }
