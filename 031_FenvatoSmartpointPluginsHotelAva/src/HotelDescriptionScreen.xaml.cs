@@ -445,9 +445,13 @@ namespace Fenvato.Smartpoint.Plugins.HotelAvailability
             // check for afternoon time
             if (hours > 12)
             {
-                // Only hours above 12 get "PM", so 15 gives "3PM"; 12 and below, including 0 and
-                // morning hours, use the "N" form, e.g. 11 gives "11N".
+                // Hours above 12 get "PM", so 15 gives "3PM"; morning hours get "AM", with
+                // midnight as "12AM", and noon alone uses the "N" form, "12N".
                 time = string.Format("{0}PM", hours - 12);
+            }
+            else if (hours < 12)
+            {
+                time = string.Format("{0}AM", hours == 0 ? 12 : hours);
             }
             else
             {
