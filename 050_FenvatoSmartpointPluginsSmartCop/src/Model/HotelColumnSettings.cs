@@ -97,12 +97,8 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.Model
         /// </summary>
         public bool Direction
         {
-            // Reads the same ShowHotelInfo key as Info, so this flag and Info always return the
-            // same value.
-            get { return Properties.Settings.Default.ShowHotelInfo; }
-            // Writing here also changes what Info returns, because both properties store to
-            // ShowHotelInfo.
-            set { Properties.Settings.Default.ShowHotelInfo = value; Properties.Settings.Default.Save(); }
+            get { return Properties.Settings.Default.ShowHotelDirection; }
+            set { Properties.Settings.Default.ShowHotelDirection = value; Properties.Settings.Default.Save(); }
         }
 
         /// <summary>

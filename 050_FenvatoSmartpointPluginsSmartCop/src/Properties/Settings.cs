@@ -138,6 +138,9 @@ namespace Fenvato.Smartpoint.Plugins.SmartCopy.Properties
         [UserScopedSetting, DefaultSettingValue("False")]
         public bool ShowHotelInfo { get { return (bool)this["ShowHotelInfo"]; } set { this["ShowHotelInfo"] = value; } }
 
+        [UserScopedSetting, DefaultSettingValue("False")]
+        public bool ShowHotelDirection { get { return (bool)this["ShowHotelDirection"]; } set { this["ShowHotelDirection"] = value; } }
+
         [UserScopedSetting, DefaultSettingValue("True")]
         public bool PNR_ShowPax { get { return (bool)this["PNR_ShowPax"]; } set { this["PNR_ShowPax"] = value; } }
 

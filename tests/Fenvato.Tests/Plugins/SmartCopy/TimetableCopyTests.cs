@@ -43,5 +43,25 @@ namespace Fenvato.Tests.Plugins.SmartCopy
 
             Assert.Equal(new[] { "No", "Yes", "No", "Yes", "No", "Yes", "No" }, new[] { row.Sun, row.Mon, row.Tue, row.Wed, row.Thu, row.Fri, row.Sat });
         }
+
+        [Fact]
+        public void The_hotel_grid_direction_column_is_shown_or_hidden_apart_from_the_info_column()
+        {
+            var columns = new HotelColumnSettings();
+            bool info = columns.Info, direction = columns.Direction;
+            try
+            {
+                columns.Info = false;
+                columns.Direction = true;
+
+                Assert.False(columns.Info);
+                Assert.True(columns.Direction);
+            }
+            finally
+            {
+                columns.Info = info;
+                columns.Direction = direction;
+            }
+        }
     }
 }
