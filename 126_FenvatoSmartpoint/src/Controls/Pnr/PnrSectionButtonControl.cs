@@ -657,7 +657,7 @@ namespace Fenvato.Smartpoint.Controls.Pnr
                     ticketIssue += NonLocalizableResources.SIMBOL_SLASH + bookingFileProperty.TicketIssue.InternalAccountNumber;
                 }
             }
-            else if (bookingFileProperty.TicketIssue.IssuanceType.Equals(TicketIssuance.TimeLimit) || bookingFileProperty.TicketIssue.IssuanceType.Equals(TicketIssuance.ManualNotTicketing))
+            else if (bookingFileProperty.TicketIssue.IssuanceType.Equals(TicketIssuance.TicketAtLocation) || bookingFileProperty.TicketIssue.IssuanceType.Equals(TicketIssuance.ManualNotTicketing))
             {
                 // This prints the ticketing airport and carrier codes directly after the prefix.
                 // The time comes before the date, unlike the other forms.

@@ -378,7 +378,7 @@ namespace Fenvato.Smartpoint.Plugins.PNRViewer
                     bindingStr += "*" + this.BookingFileProperty.TicketIssue.Text;
                 }
             }
-            else if (this.BookingFileProperty.TicketIssue.IssuanceType.Equals(Fenvato.TravelData.TicketIssuance.TimeLimit) || this.BookingFileProperty.TicketIssue.IssuanceType.Equals(Fenvato.TravelData.TicketIssuance.TicketingAtAirport))
+            else if (this.BookingFileProperty.TicketIssue.IssuanceType.Equals(Fenvato.TravelData.TicketIssuance.TicketAtLocation) || this.BookingFileProperty.TicketIssue.IssuanceType.Equals(Fenvato.TravelData.TicketIssuance.TicketingAtAirport))
             {
                 // The entry is "TL", then the airport code, then the carrier code, then the time
                 // unless it is "0000", then "/" and the date.
