@@ -71,7 +71,7 @@ namespace Fenvato.TravelData.ContentBroker.Helpers
                     XElement xmlLCCPrice = new XElement("Price");
 
                     xmlLCCPrice.SetElementValue("GrandTotal", fare.TotalFareAmount);
-                    xmlLCCPrice.SetElementValue("FareTax", fare.TotalFareAmount);
+                    xmlLCCPrice.SetElementValue("FareTax", fare.TotalTaxAmount);
                     xmlLCCPrice.SetElementValue("FareBase", fare.TotalBaseFareAmount);
                     xmlLCCPrice.SetElementValue("FareTotal", fare.TotalBaseFareAmount);
                     xmlLCCPrice.SetElementValue("Currency", fare.TotalFareCurrency);

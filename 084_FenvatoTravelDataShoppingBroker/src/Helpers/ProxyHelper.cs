@@ -618,7 +618,7 @@ namespace Fenvato.TravelData.ShoppingBroker.Helpers
 
                 var priceInfo = new XElement("Price");
                 priceInfo.SetElementValue("GrandTotal", selectedResponse.TotalFareAmount);
-                priceInfo.SetElementValue("FareTax", selectedResponse.TotalFareAmount);
+                priceInfo.SetElementValue("FareTax", selectedResponse.TotalTaxAmount);
                 priceInfo.SetElementValue("FareBase", selectedResponse.TotalBaseFareAmount);
                 priceInfo.SetElementValue("FareTotal", selectedResponse.TotalBaseFareAmount);
                 priceInfo.SetElementValue("Currency", selectedResponse.TotalFareCurrency);

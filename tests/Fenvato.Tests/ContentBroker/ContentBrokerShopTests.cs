@@ -98,6 +98,25 @@ namespace Fenvato.Tests.ContentBroker
             }
         }
 
+        [Fact]
+        public void Price_of_a_chosen_offer_carries_the_tax_of_its_fare_quote()
+        {
+            var search = new LowCostFareSearch { TicketType = TicketType.Electronic };
+            search.Routing.Add(new AirAvailabilitySearch("LHR", "MAN", new DateTime(2030, 5, 1)));
+            search.Passengers.Add(new Person(PassengerType.Adult) { NumberOfPassengers = 2 });
+
+            using (var service = new ContentBrokerStandIn(AnswerWithOffers))
+            {
+                OffersResponseFor(service, search, out LowCostFareResponse response);
+
+                XElement price = Fenvato.TravelData.ContentBroker.Helpers.RailParseHelper.Instance.ParseLowCostFareResponseToXElement(response, "OFFER-1", "S1");
+                XElement shoppingPrice = Fenvato.TravelData.ShoppingBroker.Helpers.RailParseHelper.Instance.ParseLowCostFareResponseToXElement(response, "OFFER-1", "S1");
+
+                Assert.Equal("31", price.Element("Price").Element("FareTax").Value);
+                Assert.Equal("31", shoppingPrice.Element("Price").Element("FareTax").Value);
+            }
+        }
+
         /// <summary>
         /// A fare info of a rail fare answer in the serializer's JSON (the shop's fallback answer)
         /// is read back with its own fare basis code.
