@@ -117,6 +117,14 @@ namespace Fenvato.Tests.ContentBroker
             }
         }
 
+        [Fact]
+        public void Rail_company_given_by_its_code_alone_serializes()
+        {
+            XElement company = new DataModel { Id = "VT" }.Serialize();
+
+            Assert.Equal("VT", company.Element("Id").Value);
+        }
+
         /// <summary>
         /// A fare info of a rail fare answer in the serializer's JSON (the shop's fallback answer)
         /// is read back with its own fare basis code.

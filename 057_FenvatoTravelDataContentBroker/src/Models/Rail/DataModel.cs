@@ -32,8 +32,8 @@ namespace Fenvato.TravelData.ContentBroker.Models.Rail
             get
             {
                 // Hyphens read back as spaces, so "A-B" reads as "A B"; reading before any set
-                // throws, because the field is null.
-                return value.Replace('-',' ');
+                // gives null.
+                return value?.Replace('-',' ');
             }
             set
             {
