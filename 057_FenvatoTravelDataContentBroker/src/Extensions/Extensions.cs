@@ -76,11 +76,11 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
             bool retVal = false;
             if (request.Time.HasValue)
             {
-                if (request.Time.Value.ToString().Equals(DefaultTimeValue))
+                if (request.Time.Value.ToString("hhmm").Equals(DefaultTimeValue))
                 {
                     if (request.TimeWindowStart.HasValue)
                     {
-                        if (request.TimeWindowStart.Value.ToString().Equals(DefaultTimeValue))
+                        if (request.TimeWindowStart.Value.ToString("hhmm").Equals(DefaultTimeValue))
                         {
                             retVal = true;
                         }

@@ -115,11 +115,11 @@ namespace Fenvato.TravelData.ShoppingBroker.Extensions
             bool find = false;
             if (request.Time.HasValue)
             {
-                if (request.Time.Value.ToString().Equals(DefaultTimeValue))
+                if (request.Time.Value.ToString("hhmm").Equals(DefaultTimeValue))
                 {
                     if (request.TimeWindowStart.HasValue)
                     {
-                        if (request.TimeWindowStart.Value.ToString().Equals(DefaultTimeValue))
+                        if (request.TimeWindowStart.Value.ToString("hhmm").Equals(DefaultTimeValue))
                         {
                             find = true;
                         }

@@ -125,6 +125,14 @@ namespace Fenvato.Tests.ContentBroker
             Assert.Equal("VT", company.Element("Id").Value);
         }
 
+        [Fact]
+        public void Search_from_midnight_has_the_default_departure_time_window()
+        {
+            var search = new AirAvailabilitySearch("LHR", "MAN", new DateTime(2030, 5, 1)) { Time = TimeSpan.Zero, TimeWindowStart = TimeSpan.Zero };
+
+            Assert.True(search.HasDefaultDepartureTimeWindowValue());
+        }
+
         /// <summary>
         /// A fare info of a rail fare answer in the serializer's JSON (the shop's fallback answer)
         /// is read back with its own fare basis code.
