@@ -106,7 +106,7 @@ namespace Fenvato.TravelData
         private const string AncillaryGroupCodeSeatAssignment = "SA";
         private const string AncillaryGroupCodeStandby = "SB";
         private const string AncillaryGroupCodeStore = "ST";
-        private const string AncillaryGroupCodeTravelServices = "ST";
+        private const string AncillaryGroupCodeTravelServices = "TS";
         private const string AncillaryGroupCodeEscortedTravel = "UN";
         private const string AncillaryGroupCodeUnescortedTravel = "UU";
         private const string AncillaryGroupCodeUpgrades = "UP";
@@ -337,6 +337,25 @@ namespace Fenvato.TravelData
                         case AncillaryCodeGiftCardCertificate: return Resources.ANCILLARY_TYPE_GIFT_CARD_CERTIFICATE;
                         case AncillaryCodeLogoMerchandise: return Resources.ANCILLARY_TYPE_LOGO_MERCHANDISE;
                         case AncillaryCodeToys: return Resources.ANCILLARY_TYPE_TOYS;
+                    }
+                    break;
+
+                case AncillaryGroupCodeTravelServices:
+                    switch (code)
+                    {
+                        case AncillaryCodeBaggageInsurance: return Resources.ANCILLARY_TYPE_BAGGAGE_INSURANCE;
+                        case AncillaryCodeCharter: return Resources.ANCILLARY_TYPE_CHARTER;
+                        case AncillaryCodeCheckIn: return Resources.ANCILLARY_TYPE_CHECK_IN;
+                        case AncillaryCodeDeniedBoardingCompensation: return Resources.ANCILLARY_TYPE_DENIED_BOARDING_COMPENSATION;
+                        case AncillaryCodeLostTicket: return Resources.ANCILLARY_TYPE_LOST_TICKET;
+                        case AncillaryCodeNoShowFee: return Resources.ANCILLARY_TYPE_NO_SHOW_FEE;
+                        case AncillaryCodePrepaid: return Resources.ANCILLARY_TYPE_PREPAID;
+                        case AncillaryCodePriorityBoarding: return Resources.ANCILLARY_TYPE_PRIORITY_BOARDING;
+                        case AncillaryCodePriorityBaggage: return Resources.ANCILLARY_TYPE_PRIORITY_BAGGAGE;
+                        case AncillaryCodeSecurity: return Resources.ANCILLARY_TYPE_SECURITY;
+                        case AncillaryCodeTripInsurance: return Resources.ANCILLARY_TYPE_TRIP_INSURANCE;
+                        case AncillaryCodeVisaServices: return Resources.ANCILLARY_TYPE_VISA_SERVICES;
+                        case AncillaryCodeWarrenty: return Resources.ANCILLARY_TYPE_WARRENTY;
                     }
                     break;
 

@@ -1,0 +1,17 @@
+using Fenvato.TravelData;
+using Xunit;
+
+namespace Fenvato.Tests.TravelData
+{
+    /// <summary>
+    /// Values the travel data assembly reads from packed codes and date texts.
+    /// </summary>
+    public class TravelDataValueTests
+    {
+        [Fact]
+        public void A_travel_services_check_in_value_is_named_check_in()
+        {
+            Assert.Equal("ANCILLARY TYPE CHECK IN", Ancillary.GetAncillary(null, "TSCI").Name);
+        }
+    }
+}
