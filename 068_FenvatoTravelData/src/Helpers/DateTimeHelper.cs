@@ -219,8 +219,7 @@ namespace Fenvato.TravelData.Helpers
         public static DateTime ddMMyyyyToDateTime(string sCheckInDate)
         {
             // Expects "ddMMMyyyy", e.g. "05JAN2025". An 8-character input is padded with a leading
-            // zero. An input that already has a year is still moved forward a year if it lies in
-            // the past.
+            // zero. The given year is kept, even for a date in the past.
             DateTime retVal = DateTime.MinValue;
 
             if (sCheckInDate.Length < 9)
@@ -247,10 +246,6 @@ namespace Fenvato.TravelData.Helpers
                 {
                     throw new Exception("Not a valid DateTime");
                 }
-            }
-            else if (retVal.Date < DateTime.Now.Date)
-            {
-                retVal = retVal.AddYears(1);
             }
 
             return retVal;
