@@ -271,10 +271,13 @@ namespace Fenvato.TravelData.Helpers
                 {
                     int hour = 0;
                     Int32.TryParse(sTime.Substring(0, 2), out hour);
+                    // "12A" is midnight and "12P" noon; other suffixes keep the 12 as written.
+                    if (hour == 12 && (sTime[2] == 'A' || sTime[2] == 'P'))
+                    {
+                        hour = 0;
+                    }
                     if (sTime[2] == 'P')
                     {
-                        // 12 is added with no special case for noon or midnight, so "12P" gives
-                        // hour 24. That fails to parse and leaves MinValue.
                         hour += 12;
                     }
 
@@ -301,6 +304,10 @@ namespace Fenvato.TravelData.Helpers
                             Int32.TryParse(sTime.Substring(2, 2), out minute);
                         }
 
+                        if (hour == 12 && sTime[index] != 'M')
+                        {
+                            hour = 0;
+                        }
                         if (sTime[index] == 'P')
                         {
                             hour += 12;

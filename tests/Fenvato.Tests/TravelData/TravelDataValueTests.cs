@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Helpers;
 using Xunit;
@@ -20,6 +21,15 @@ namespace Fenvato.Tests.TravelData
         public void A_past_date_with_its_year_keeps_that_year()
         {
             Assert.Equal(new DateTime(2020, 1, 5), DateTimeHelper.ddMMyyyyToDateTime("05JAN2020"));
+        }
+
+        [Fact]
+        public void Twelve_pm_is_noon()
+        {
+            MethodInfo toTime = typeof(DateTimeHelper).GetMethod("ToTime", BindingFlags.Static | BindingFlags.NonPublic);
+
+            Assert.Equal(new TimeSpan(12, 0, 0), ((DateTime)toTime.Invoke(null, new object[] { "12P" })).TimeOfDay);
+            Assert.Equal(new TimeSpan(12, 30, 0), ((DateTime)toTime.Invoke(null, new object[] { "1230P" })).TimeOfDay);
         }
     }
 }
