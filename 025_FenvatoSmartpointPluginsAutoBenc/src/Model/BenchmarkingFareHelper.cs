@@ -183,8 +183,8 @@ namespace Fenvato.Smartpoint.Plugins.AutoBenchmarking.Model
 
                 // The currency comes from the single header line that matches the pattern "XXX
                 // BASIS". SingleOrDefault throws if more than one line matches, and leaves the
-                // currency null if none does.
-                var line = response.HeaderInfoMessages.SingleOrDefault(l => currencyLineRegex.IsMatch(l));
+                // currency null if none does or the answer has no header lines.
+                var line = response.HeaderInfoMessages?.SingleOrDefault(l => currencyLineRegex.IsMatch(l));
                 if (line != null)
                 {
                     currency = new Currency(currencyLineRegex.Match(line).Groups["CURR"].Value);
