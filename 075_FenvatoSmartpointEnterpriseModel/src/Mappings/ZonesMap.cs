@@ -14,8 +14,8 @@ namespace Fenvato.Smartpoint.Enterprise.Model.Mappings
         {
             // Cascade is off, so deleting a zone still referenced by a rule fails rather than
             // removing the rule.
-            HasMany(c => c.Rules).WithRequired(c => c.OriginCriteria).WillCascadeOnDelete(false);
             HasMany(c => c.Rules).WithRequired(c => c.DestinationCriteria).WillCascadeOnDelete(false);
+            HasMany(c => c.Rules).WithRequired(c => c.OriginCriteria).WillCascadeOnDelete(false);
             HasMany(c => c.IncludedExcludedVendors).WithRequired(c => c.DestinationZone).WillCascadeOnDelete(false);
             HasMany(c => c.IncludedExcludedVendors).WithRequired(c => c.OriginZone).WillCascadeOnDelete(false);
             HasMany(c => c.PreferenceVendors).WithRequired(c => c.DestinationZone).WillCascadeOnDelete(false);

@@ -73,6 +73,31 @@ namespace Fenvato.Tests.Enterprise
         }
 
         [Fact]
+        public void A_zone_lists_the_rules_and_vendors_that_start_in_it()
+        {
+            XDocument model;
+            using (var context = new EnterpriseContext())
+            {
+                model = ModelOf(context);
+            }
+
+            // ZonesMap: each collection of a zone follows the origin link of the related entity.
+            XNamespace csdl = "http://schemas.microsoft.com/ado/2009/11/edm";
+            var conceptual = model.Descendants(csdl + "Schema").Single();
+            var zone = conceptual.Elements(csdl + "EntityType").Single(t => (string)t.Attribute("Name") == "Zones");
+            string KeyOf(string collection)
+            {
+                var link = zone.Elements(csdl + "NavigationProperty").Single(n => (string)n.Attribute("Name") == collection).Attribute("Relationship").Value.Split('.').Last();
+                var association = conceptual.Elements(csdl + "Association").Single(a => (string)a.Attribute("Name") == link);
+                return (string)association.Descendants(csdl + "Dependent").Single().Element(csdl + "PropertyRef").Attribute("Name");
+            }
+
+            Assert.Equal("OriginCriteria_Id", KeyOf("Rules"));
+            Assert.Equal("OriginZone_Id", KeyOf("IncludedExcludedVendors"));
+            Assert.Equal("OriginZone_Id", KeyOf("PreferenceVendors"));
+        }
+
+        [Fact]
         public void An_in_memory_set_answers_queries_with_what_was_added_after_it_was_made()
         {
             IDbSet<Carrier> carriers = new CustomDbSet<Carrier>();
