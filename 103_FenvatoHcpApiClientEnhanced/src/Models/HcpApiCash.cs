@@ -8,10 +8,9 @@ namespace Fenvato.Hcp.ApiClientEnhanced.Models
     public class HcpApiCash
     {
         /// <summary>
-        /// The property is protected; Newtonsoft.Json still honours it because it carries
-        /// JsonProperty.
+        /// Null when the reply omits it.
         /// </summary>
         [JsonProperty(PropertyName = "cashIndicator")]
-        protected bool? CashIndicator { get; set; }
+        public bool? CashIndicator { get; set; }
     }
 }

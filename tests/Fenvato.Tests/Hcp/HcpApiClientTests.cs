@@ -6,10 +6,12 @@ using Fenvato.BackendService.Models;
 using Fenvato.Core.Domain;
 using Fenvato.Core.Interfaces;
 using Fenvato.Hcp.ApiClientEnhanced;
+using Fenvato.Hcp.ApiClientEnhanced.Models;
 using Fenvato.Hcp.ApiClientEnhanced.Services;
 using Fenvato.HotelRetail.Logging;
 using Fenvato.Tests.HotelRetailClients;
 using HcpService;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -142,6 +144,14 @@ namespace Fenvato.Tests.Hcp
                 var exception = Assert.IsType<HcpApiClientException>(failure.InnerException);
                 Assert.Equal(401, exception.StatusCode);
             }
+        }
+
+        [Fact]
+        public void An_accepted_payment_tells_whether_cash_is_taken()
+        {
+            var payment = JsonConvert.DeserializeObject<HcpApiAcceptedPayment>("{ 'Cash': { 'cashIndicator': true } }");
+
+            Assert.True(payment.Cash.CashIndicator);
         }
     }
 }
