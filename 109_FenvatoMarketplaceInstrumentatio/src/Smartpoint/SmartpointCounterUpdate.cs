@@ -57,13 +57,12 @@ namespace Fenvato.Marketplace.Instrumentation.Smartpoint
 		}
 
 		/// <summary>
-		/// Shifts the values along. For example, an update 3→5 followed by SetNewValueTo(8) becomes
-		/// 5→8, with the time refreshed.
+		/// Extends the update and keeps its old value. For example, an update 3→5 followed by
+		/// SetNewValueTo(8) becomes 3→8, with the time refreshed.
 		/// </summary>
 		public void SetNewValueTo(int newvalue)
 		{
 			UpdateTimeUtc = DateTime.UtcNow;
-			OldValue = NewValue;
 			NewValue = newvalue;
 		}
 	}
