@@ -682,9 +682,9 @@ namespace Fenvato.EMDGenerator
                     PassengerAndTicketPair pn = pair;
                     if (pn.IsSelected)
                     {
-                        // The key check uses the passenger-ticket pair's Name against the
-                        // carrier-code table.
-                        if (airlineInitials.ContainsKey(pn.Name))
+                        // The plating carrier of the selected SVC segment, which issues the
+                        // EMD, must be one of the carrier-code table.
+                        if (!airlineInitials.ContainsKey((SVCSegmentsGrid.SelectedItem as Gridbound).PlatingCarrier))
                         {
                             MessageBox.Show("Ticket number " + pn.TicketNumber + " has a carrier that is not currently supported for EMD Issuance", "EMD-S Generator");
                             return false;
@@ -715,7 +715,7 @@ namespace Fenvato.EMDGenerator
                     PassengerAndTicketPair pn = pair;
                     if (pn.IsSelected)
                     {
-                        if (airlineInitials.ContainsKey(pn.Name))
+                        if (!airlineInitials.ContainsKey((SVCSegmentsGrid.SelectedItem as Gridbound).Carrier))
                         {
                             MessageBox.Show("Ticket number " + pn.TicketNumber + " has a carrier that is not currently supported for EMD Issuance", "EMD-S Generator");
                             return false;
