@@ -322,7 +322,7 @@ namespace Fenvato.Hads
                     var statKey = rateAccessCodeList.Any() ? TextHelper.Join(rateAccessCodeList, ",") : NoRatesSpecifiedStatKey;
                     statKey = $"{correlationId}:{statKey}";
                     ZToken actualZtoken = null;
-                    // As in the batched path, a missing token makes this method return null.
+                    // A missing token makes this method return null.
                     if (settingsManager.SmartpointEnvironment != SmartpointEnvironmentType.Unknown)
                     {
                         actualZtoken = GetZToken();
@@ -495,13 +495,13 @@ namespace Fenvato.Hads
                     statKey = $"{correlationId}:{statKey}";
                     ZToken actualZtoken = null;
                     // A token is only fetched when an environment is set. When none can be
-                    // obtained, the method returns null instead of a task list.
+                    // obtained, the load fails as an authentication error.
                     if (settingsManager.SmartpointEnvironment != SmartpointEnvironmentType.Unknown)
                     {
                         actualZtoken = GetZToken();
                         if (actualZtoken == null)
                         {
-                            return null;
+                            throw new HadsClientException(AuthenticationCredentialsAreInvalidMessage, null);
                         }
                     }
                     // Seeding the key with 0 means a request that never completes still shows up

@@ -154,6 +154,19 @@ namespace Fenvato.Tests.Hads
         }
 
         [Fact]
+        public void Without_a_session_token_the_rates_fail_as_an_authentication_error_and_nothing_is_sent()
+        {
+            using (var server = new HadsServer(new HadsHotel[0]))
+            {
+                var error = Assert.Throws<AggregateException>(() => CreateClient(server, null).GetHotelRatesAsync(new[] { new HotelIdentifier("XY", "123") }, Search(), CancellationToken.None).Result);
+
+                var failure = Assert.IsType<HadsClientException>(error.InnerException);
+                Assert.Equal("Authentication credentials are invalid.", failure.Message);
+                Assert.Empty(server.Requests);
+            }
+        }
+
+        [Fact]
         public void More_rates_are_loaded_with_the_token_of_the_first_page()
         {
             var hotel = new HadsHotel
