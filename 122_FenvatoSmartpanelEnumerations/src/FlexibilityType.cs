@@ -12,9 +12,9 @@ namespace Fenvato.Smartpanel.Enumerations
         NoSelection,
         [Description("NON FLEX")]
         NotExchangeableAndNotRefundable,
-        [Description("SEMI FLEX")]
-        ExchangeableAndRefundable,
         [Description("FULLY FLEX")]
+        ExchangeableAndRefundable,
+        [Description("SEMI FLEX")]
         Exchangeable
     }
 }

@@ -3,12 +3,15 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
 using Fenvato.ContentBrokerProxy.Services;
+using Fenvato.Smartpoint.FocalpointShopping.Module.ContentBroker.Services;
 using Fenvato.Smartpoint.Helpers.Core;
 using Fenvato.TravelData;
 using Fenvato.TravelData.ContentBroker.Models;
+using Fenvato.TravelData.ShoppingBroker.Extensions;
 using Fenvato.TravelData.ShoppingBroker.Models;
 using Xunit;
 using EnterpriseResources = Fenvato.Smartpoint.Enterprise.Properties.NonLocalizableResources;
+using ShoppingFlexibilityType = Fenvato.TravelData.ShoppingBroker.Models.Rail.FlexibilityType;
 
 namespace Fenvato.Tests.ContentBroker
 {
@@ -67,6 +70,18 @@ namespace Fenvato.Tests.ContentBroker
             {
                 CoreHelper.Instance.RemoveGeneralStorageFor(railSearchKey);
             }
+        }
+
+        /// <summary>
+        /// A mixed rail family names each segment's flexibility by its fare category: 1 is
+        /// exchangeable and refundable, 2 exchangeable only.
+        /// </summary>
+        [Fact]
+        public void Flexibility_of_a_fare_category_names_the_fully_and_the_semi_flexible_fares()
+        {
+            Assert.Equal("FULLY FLEX", FareQuoteService.Instance.GetFlexibilityDescription("1"));
+            Assert.Equal("SEMI FLEX", FareQuoteService.Instance.GetFlexibilityDescription("2"));
+            Assert.Equal("FULLY FLEX", ShoppingFlexibilityType.ExchangeableAndRefundable.GetDescription());
         }
     }
 }

@@ -17,10 +17,10 @@ namespace Fenvato.TravelData.ShoppingBroker.Models.Rail
         [Description("NON FLEX")]
         NotExchangeableAndNotRefundable,
         
-        [Description("SEMI FLEX")]
+        [Description("FULLY FLEX")]
         ExchangeableAndRefundable,
         
-        [Description("FULLY FLEX")]
+        [Description("SEMI FLEX")]
         Exchangeable,
     }
 }
