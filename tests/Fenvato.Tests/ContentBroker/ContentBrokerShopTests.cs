@@ -133,6 +133,21 @@ namespace Fenvato.Tests.ContentBroker
             Assert.True(search.HasDefaultDepartureTimeWindowValue());
         }
 
+        [Fact]
+        public void Shop_query_read_back_keeps_the_leg_that_excludes_ground_transport()
+        {
+            var search = new LowCostFareSearch { TicketType = TicketType.Electronic };
+            search.Routing.Add(new AirAvailabilitySearch("LHR", "MAN", new DateTime(2030, 5, 1)) { ExcludeTransportationType = ExcludeTransportationType.Ground });
+            search.Passengers.Add(new Person(PassengerType.Adult) { NumberOfPassengers = 1 });
+            var modifiers = new XmlDocument();
+            modifiers.LoadXml("<AdditionalModifiersAry />");
+
+            OffersSearchQuery query = LowCostFareSearchOTMOffersSearchQueryAdapter.PerformConversion(search, modifiers.DocumentElement);
+            LowCostFareSearch read = OTMOffersSearchQueryLowCostFareSearchAdapter.PerformConversion(query);
+
+            Assert.Equal(ExcludeTransportationType.Ground, Assert.Single(read.Routing).ExcludeTransportationType);
+        }
+
         /// <summary>
         /// A fare info of a rail fare answer in the serializer's JSON (the shop's fallback answer)
         /// is read back with its own fare basis code.

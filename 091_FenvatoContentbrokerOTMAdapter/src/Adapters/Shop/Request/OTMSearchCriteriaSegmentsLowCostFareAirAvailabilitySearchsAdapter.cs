@@ -67,8 +67,8 @@ namespace Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Request
             if (generalSearchModifiersAir != null && routing != null)
             {
                 // excludeGround is only honoured when excludeGroundSpecified is true. A specified
-                // Include maps to Ground and a specified Exclude maps to Air, otherwise None.
-                routing.ExcludeTransportationType = generalSearchModifiersAir.excludeGroundSpecified == true ? (generalSearchModifiersAir.excludeGround == ExcludeGroundType_Enum.Include ? TravelData.ExcludeTransportationType.Ground : TravelData.ExcludeTransportationType.Air) : TravelData.ExcludeTransportationType.None;
+                // Include maps to Air and a specified Exclude maps to Ground, otherwise None.
+                routing.ExcludeTransportationType = generalSearchModifiersAir.excludeGroundSpecified == true ? (generalSearchModifiersAir.excludeGround == ExcludeGroundType_Enum.Include ? TravelData.ExcludeTransportationType.Air : TravelData.ExcludeTransportationType.Ground) : TravelData.ExcludeTransportationType.None;
             }
         }
     }
