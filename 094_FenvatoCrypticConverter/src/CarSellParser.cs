@@ -90,8 +90,10 @@ namespace Fenvato.CrypticConverter
 						startDateTime = matchedResult.Groups["startDate"].ToString() + matchedResult.Groups["startMonth"];
 						endDateTime = matchedResult.Groups["endDate"].ToString() + matchedResult.Groups["endMonth"];
 
-						var depDate = CustomConverter.ToDateTime(startDateTime);
-						var depTime = CustomConverter.ToDateTime(endDateTime);
+						// A date that is not given keeps the segment's own; an entry that gives
+						// no part at all still goes through the converter, which refuses it.
+						var depDate = matchedResult.Groups["pickUp"].Success || matchedResult.Length == 0 ? CustomConverter.ToDateTime(startDateTime) : carRentalSegment.StartDateTime;
+						var depTime = matchedResult.Groups["dropOff"].Success || matchedResult.Length == 0 ? CustomConverter.ToDateTime(endDateTime) : carRentalSegment.EndDateTime;
 						carRentalSegment.StartDateTime = new DateTime(depDate.Year, depDate.Month, depDate.Day, carRentalSegment.StartDateTime.Hour, carRentalSegment.StartDateTime.Minute, carRentalSegment.StartDateTime.Second);
 						carRentalSegment.EndDateTime = new DateTime(depTime.Year, depTime.Month, depTime.Day, carRentalSegment.EndDateTime.Hour, carRentalSegment.EndDateTime.Minute, carRentalSegment.EndDateTime.Second);
 

@@ -57,6 +57,19 @@ namespace Fenvato.Tests.CrypticConverter
         }
 
         [Fact]
+        public void A_car_date_change_giving_only_the_drop_off_keeps_the_pick_up()
+        {
+            ConversionFactory factory = ConversionFactory.CreateFactory("1G");
+            var car = new CarRentalSegment(null) { StartDateTime = new DateTime(2030, 3, 10, 9, 0, 0), EndDateTime = new DateTime(2030, 3, 12, 17, 0, 0) };
+
+            factory.PopulateCarObjectsForModify(factory.ParseCarModificationTypes("D/-20MAR"), new CarBookingParameters(), car);
+
+            Assert.Equal(new DateTime(2030, 3, 10, 9, 0, 0), car.StartDateTime);
+            Assert.Equal(20, car.EndDateTime.Day);
+            Assert.Equal(17, car.EndDateTime.Hour);
+        }
+
+        [Fact]
         public void A_fare_display_with_a_modifier_the_converter_does_not_know_is_refused()
         {
             var error = Assert.Throws<UnsupportedCrypticEntryException>(() =>
