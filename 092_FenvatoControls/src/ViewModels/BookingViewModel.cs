@@ -423,7 +423,19 @@ namespace Fenvato.Controls.ViewModels
                     }
                 }
 
-                var bookingResult = await this.bookingService.BookProperty(bookingInfo, this.GetBookingRates());
+                IBookingResult bookingResult;
+                try
+                {
+                    bookingResult = await this.bookingService.BookProperty(bookingInfo, this.GetBookingRates());
+                }
+                catch (Exception exception)
+                {
+                    // A call that throws is shown as a failed booking, so the form is released
+                    // and the masked values come back as for a refused one.
+                    this.loggingService.LogError(exception);
+                    bookingResult = new BookingResult { IsSuccess = false, ErrorMessage = exception.Message };
+                }
+
                 // Success is recorded before the in-progress flag is cleared, so the view never
                 // sees "not in progress" while the result is still stale.
                 this.IsSuccessfulBooking = bookingResult.IsSuccess;
