@@ -379,14 +379,14 @@ namespace Fenvato.Smartpanel.Core.Services
             var originAirport = airLeg.From;
             var destinationAirport = airLeg.To;
 
-            if (airLeg.ExpandToAllAirportFromDestination == "M" ||
-                airLeg.ExpandToAllAirportFromDestination == "Y")
+            if (airLeg.ExpandToAllAirportFromOrigin == "M" ||
+                airLeg.ExpandToAllAirportFromOrigin == "Y")
             {
                 originAirport = airLeg.From + "#";
             }
 
-            if (airLeg.ExpandToAllAirportFromOrigin == "M" ||
-                airLeg.ExpandToAllAirportFromOrigin == "Y")
+            if (airLeg.ExpandToAllAirportFromDestination == "M" ||
+                airLeg.ExpandToAllAirportFromDestination == "Y")
             {
                 destinationAirport = airLeg.To + "#";
             }
