@@ -546,10 +546,11 @@ namespace Fenvato.Smartpoint.Plugins.Smartpanel.Helpers
         private static IAirLegModel CreateAirLegPerPnr(IAirLegModel originAirLeg, string destination)
         {
             // The deep copy keeps the source leg unchanged. Locations are then copied back from
-            // the source so the clone shares its location objects rather than separate copies.
+            // the source so the clone shares its location objects rather than separate copies,
+            // before the destination replaces the To location.
             IAirLegModel newAirLeg = originAirLeg.DeepCopy<IAirLegModel>();
-            newAirLeg.To = destination;
             SetLocationsToAirlegCloned(originAirLeg, newAirLeg);
+            newAirLeg.ToLocation = new IataLocation(destination);
             return newAirLeg;
         }
 

@@ -351,8 +351,8 @@ namespace Fenvato.Smartpanel.Core.Helpers
         {
             // The copy is made first so that changing To leaves the source leg untouched.
             var clonedAirLeg = originAirLeg.DeepCopy<IAirLegModel>();
-            clonedAirLeg.To = destination;
             SetLocationsToAirlegCloned(originAirLeg, clonedAirLeg);
+            clonedAirLeg.ToLocation = new IataLocation(destination);
             return clonedAirLeg;
         }
         #region ChangeToFocalShoppingTab
