@@ -168,12 +168,12 @@ namespace Fenvato.Smartpoint.Controls.Calendar
                 this.CanExecuteCommands);
 
             var hotelAvailability = new CommandBinding(
-                CalendarCommand.Availability,
+                CalendarCommand.Hotels,
                 this.OpenHotelsAvailabilityScreen,
                 this.CanExecuteCommands);
 
             var carAvailability = new CommandBinding(
-                CalendarCommand.Availability,
+                CalendarCommand.Cars,
                 this.OpenCarsAvailabilityScreen,
                 this.CanExecuteCommands);
 
