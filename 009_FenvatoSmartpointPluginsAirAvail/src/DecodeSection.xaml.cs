@@ -27,13 +27,13 @@ namespace Fenvato.Smartpoint.Plugins.AirAvailability
                              bool showTechnicalStops)
 		{      
             this.InitializeComponent();
+            // The segment is set before the data context, so no binding reads it unset; every
+            // property below needs it to be non-null.
+            this.airSegment = segment;
+           
             // The bindings in the XAML point at this object's own properties, so the data context
             // must be the section itself.
             this.DataContext = this;
-           
-            // The segment is set after the data context, before any binding is read; every
-            // property below needs it to be non-null.
-            this.airSegment = segment;
 
             if (!showOrigin)
             {

@@ -21,8 +21,8 @@ namespace Fenvato.Smartpoint.Controls
                 this.InitializeComponent();
                 // Bindings in the XAML read this object's properties, which require the segment to
                 // be set before any binding is evaluated.
-                this.DataContext = this;
                 this.airSegment = segment;
+                this.DataContext = this;
                 if (!showOrigin) this.Inlines.Remove(OriginAirport);
                 if (!showDestination) this.Inlines.Remove(DestinationAirport);
                 if (!showAirline) this.Inlines.Remove(Airline);
