@@ -219,14 +219,14 @@ namespace Fenvato.Smartpoint.Controls.Pnr.ViewModels
                 if (EmailAddressProperty.IsToAddress)
                 {
                     FromLinkVisible = false;
-                    return NonLocalizableResources.PnrFromEmailAddress;
+                    return NonLocalizableResources.PnrToEmailAddress;
                 }
                 else
                 {
                     // Exactly one of the From link and the To run stays visible for an address
                     // line. Which one it is depends on IsToAddress alone.
                     ToSmartRunVisible = false;
-                    return NonLocalizableResources.PnrToEmailAddress;
+                    return NonLocalizableResources.PnrFromEmailAddress;
                 }
             }
             else
