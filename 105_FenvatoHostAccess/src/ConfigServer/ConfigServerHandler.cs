@@ -164,8 +164,12 @@ namespace Fenvato.HostAccess.ConfigServer
                     HostAccessTracing.WriteInformation(A.J.B(11764) + Helpers.HostAccessHelper.GetHex(bootp, bootp.Length));
                     bootpInfo = ParseIpcsResponse(bootp);
                     // ParseIpcsResponse returns null for a malformed reply, yet configured is
-                    // still set, and no ConfigReceived event is raised here.
+                    // still set; ConfigReceived is raised only for a parsed reply.
                     configured = true;
+                    if (bootpInfo != null)
+                    {
+                        OnConfigReceived(new ConfigEventArgs(bootpInfo));
+                    }
                 }
             }
             catch (Exception ex)
@@ -197,6 +201,10 @@ namespace Fenvato.HostAccess.ConfigServer
         {
             bootpInfo = ParseIpcsResponse(e.Data);
             configured = true;
+            if (bootpInfo != null)
+            {
+                OnConfigReceived(new ConfigEventArgs(bootpInfo));
+            }
         }
 
         // Construct Ipcs packet from which configuration will be sent.
