@@ -313,11 +313,8 @@ namespace Fenvato.HostAccess.ElsavanIP
                         }
                         catch (Exception)
                         {
-                            // 'ReadTimeout' exception will occur when no more data is to be read.
-                            if (bytesread2 == 0)
-                            {
-                                return;
-                            }
+                            // 'ReadTimeout' exception will occur when no more data is to be read;
+                            // what was read so far is still delivered below.
                         }
                     }
 

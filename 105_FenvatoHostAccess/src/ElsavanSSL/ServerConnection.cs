@@ -591,12 +591,8 @@ namespace Fenvato.HostAccess.ElsavanSSL
                         }
                         catch (Exception)
                         {
-                            if (testbytes == 0)
-                            {
-                                // the socket has been disconnected... Don't receive 
-                                // anymore...and dont send anymore data....
-                                return;
-                            }
+                            // The receive timeout ends the reading when no more data is to be
+                            // read; what was read so far is still delivered below.
                         }
                     }
                     HostAccessTracing.WriteVerbose(string.Format(Constants.ReceiveResponseFromSslServerTrace, SSLUtilities.GetHex(serverBuffer, totalBytesRead)));
