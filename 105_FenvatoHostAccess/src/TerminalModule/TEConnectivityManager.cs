@@ -308,6 +308,16 @@ namespace Fenvato.HostAccess.TerminalModule
             // reconnect.
             if (!this.Connected)
             {
+                // A disconnect removes the plugin's handlers, so they are attached again here;
+                // each is removed first so that a handler is never attached twice.
+                this.hostPluginInterface.ConnectedToHost -= new EventHandler(hostPluginInterface_ConnectedToHost);
+                this.hostPluginInterface.ConnectedToHost += new EventHandler(hostPluginInterface_ConnectedToHost);
+                this.hostPluginInterface.ConnectError -= new ConnectErrorEventHandler(hostPluginInterface_ConnectError);
+                this.hostPluginInterface.ConnectError += new ConnectErrorEventHandler(hostPluginInterface_ConnectError);
+                this.hostPluginInterface.DataReceivedFromHost -= new DataEventHandler(hostPluginInterface_DataReceivedFromHost);
+                this.hostPluginInterface.DataReceivedFromHost += new DataEventHandler(hostPluginInterface_DataReceivedFromHost);
+                this.hostPluginInterface.DisconnectedFromHost -= new EventHandler(hostPluginInterface_DisconnectedFromHost);
+                this.hostPluginInterface.DisconnectedFromHost += new EventHandler(hostPluginInterface_DisconnectedFromHost);
                 this.hostPluginInterface.ConnectToHostAsync(this.TerminalID, this.Username, this.Password,server, endpoint, port, this.ConnectionName);
             }
         }
@@ -338,8 +348,7 @@ namespace Fenvato.HostAccess.TerminalModule
         internal void DisconnectFromHostAsync()
         {
             // Does nothing when not connected. After a disconnect the plugin's handlers are
-            // detached, so this instance no longer receives events and cannot reconnect through
-            // the same plugin.
+            // detached until the next ConnectToHostAsync attaches them again.
             if (this.Connected)
             {
                 this.hostPluginInterface.DisconnectFromHostAsync();

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using System.Xml;
 using Fenvato.TravelData.HostAccess;
 using ReservationHost;
@@ -66,6 +68,29 @@ namespace Fenvato.Tests.HostAccess
 
             Assert.Throws<HostAccessException>(() => hostAccess.MakeEntry("<command>*ABC123</command>", 20));
             Assert.Empty(host.Entries);
+        }
+
+        [Fact]
+        public void A_connection_manager_that_was_disconnected_learns_of_its_next_connect()
+        {
+            const BindingFlags members = BindingFlags.Instance | BindingFlags.NonPublic;
+            Type managerType = typeof(Fenvato.HostAccess.HostAccess).Assembly.GetType("Fenvato.HostAccess.TerminalModule.TEConnectivityManager");
+            object manager = Activator.CreateInstance(managerType, members, null,
+                new object[] { Fenvato.HostAccess.Enumerations.GdsHost.APOLLO, Fenvato.HostAccess.Enumerations.GdsEnvironment.UNKNOWN }, null);
+            managerType.GetField("ConnectionName", members).SetValue(manager, "TEST");
+            FieldInfo connected = managerType.GetField("Connected", members);
+            object[] connect = { "00ABC1", "CLIENT1", string.Empty, string.Empty, "127.0.0.1", host.Port.ToString() };
+            Func<bool> waitForConnected = () => SpinWait.SpinUntil(() => (bool)connected.GetValue(manager), 5000);
+
+            managerType.GetMethod("ConnectToHostAsync", members).Invoke(manager, connect);
+            Assert.True(waitForConnected());
+            managerType.GetMethod("DisconnectFromHostAsync", members).Invoke(manager, null);
+            Assert.False((bool)connected.GetValue(manager));
+            managerType.GetMethod("ConnectToHostAsync", members).Invoke(manager, connect);
+
+            Assert.True(waitForConnected());
+            Assert.Equal(new[] { "00ABC1", "00ABC1" }, host.Terminals);
+            managerType.GetMethod("DisconnectFromHostAsync", members).Invoke(manager, null);
         }
     }
 }
