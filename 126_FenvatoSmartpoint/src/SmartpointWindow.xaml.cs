@@ -361,13 +361,13 @@ namespace Fenvato.Smartpoint
             // app would minimize otherwise
             switch (WindowState)
             {
-                // Only Maximized changes, to Normal. Normal stays Normal, so a double click on the
-                // title bar never maximizes a normal window.
+                // Maximized restores to Normal, and Normal maximizes.
                 case System.Windows.WindowState.Maximized:
                     WindowState = System.Windows.WindowState.Normal;
                     break;
 
                 case System.Windows.WindowState.Normal:
+                    WindowState = System.Windows.WindowState.Maximized;
                     break;
 
                 case System.Windows.WindowState.Minimized:
