@@ -442,10 +442,8 @@ namespace Fenvato.Smartpoint.Controls.TcpIpSettings.Models
             cloneConnection.ClientID = this.ClientID;
             cloneConnection.KeyboardMode = this.KeyboardMode;
             cloneConnection.UseFixedServerAddresses = this.UseFixedServerAddresses;
-            // The IpClass references are shared, not duplicated. Changing an octet through the
-            // clone also changes it on this object, and the reverse.
-            cloneConnection.PrimaryIPCS = this.PrimaryIPCS;
-            cloneConnection.SecondaryIPCS = this.SecondaryIPCS;
+            cloneConnection.PrimaryIPCS = new IpClass(this.PrimaryIPCS.ToString());
+            cloneConnection.SecondaryIPCS = new IpClass(this.SecondaryIPCS.ToString());
             cloneConnection.UseDNS = this.UseDNS;
             cloneConnection.ConfigurationServerName = this.ConfigurationServerName;
             cloneConnection.IPConcentrator = this.IPConcentrator;
