@@ -247,6 +247,12 @@ namespace Fenvato.Smartpoint.Controls.TcpIpSettings.ViewModels
           connections.Add(ccm);
         }
       }
+      else
+      {
+        // No file yet: start the document with the default and list nodes that saving fills.
+        connectionsFile = new XmlDocument();
+        connectionsFile.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?><Root_Section><MainSection /><Connections_List /></Root_Section>");
+      }
 
       // Editing is enabled only when at least one connection exists. A missing file gives an empty
       // list and disables editing.
