@@ -235,8 +235,9 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
             if (deleteFiledFareInformation.Any(r => r.Contains("MUST CANCEL PRICING RECORD")))
             {
                 // When the host asks for the pricing records to be cancelled first, XPR is sent
-                // for the same numbers, and only its reply is checked below.
-                deleteFiledFareInformation = CommandHelper.Instance.SendCommand("XPR" + string.Join("+", filedFaresNumbers), true, true, true, true);
+                // for the same numbers, then XT is sent again, and only its reply is checked below.
+                CommandHelper.Instance.SendCommand("XPR" + string.Join("+", filedFaresNumbers), true, true, true, true);
+                deleteFiledFareInformation = CommandHelper.Instance.SendCommand("XT" + string.Join("+", filedFaresNumbers), true, true, true, true);
             }
 
             // Success is read only from the reply text. When no line confirms the cancellation,
