@@ -304,7 +304,7 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
                 Match completeEntryMatch = Regex.Match(quoteEntry, completeEntryPattern);
                 if (completeEntryMatch.Success)
                 {
-                    foreach (Capture sn in completeEntryMatch.Groups["SegmentNumber"].Captures)
+                    foreach (Capture sn in completeEntryMatch.Groups["SegmentNumber"].Captures.OfType<Capture>().Reverse())
                     {
                         // IndexOf uses Capture reference equality, so this is the position of the
                         // capture. An entry with more segment numbers than currentSegmentsNumbers
@@ -314,9 +314,9 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
                         // A two-digit old number keeps two digits, e.g. old "03" with new segment
                         // 5 becomes "05".
                         newSegmentNumber = sn.Value.Length == 2 ? newSegmentNumber.PadLeft(2, '0') : newSegmentNumber;
-                        // Capture indexes refer to the unchanged entry, so the swap stays in step
-                        // only while each new number has as many characters as the old one; a
-                        // shorter or longer number moves the later positions.
+                        // Capture indexes refer to the unchanged entry; the captures are swapped
+                        // from the last to the first, so a shorter or longer number only moves
+                        // positions that were already swapped.
                         quoteEntry = quoteEntry.Insert(sn.Index, newSegmentNumber);
                         quoteEntry = quoteEntry.Remove(sn.Index + newSegmentNumber.Length, sn.Value.Length);
                     }
