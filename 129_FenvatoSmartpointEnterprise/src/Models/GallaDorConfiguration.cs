@@ -79,10 +79,9 @@ namespace Fenvato.Smartpoint.Enterprise.Models
         {
             get
             {
-                // The getter always builds a fresh list from the repository for the current
-                // booking file. The backing field written by the setter is never read, so values
-                // added to the returned list are lost.
-                return this.GetConfiguredCarriersList(PnrHelper.Instance.RetrieveCurrentBookingFileInfo());
+                // Carriers loaded from the configuration XML are returned as they are; without
+                // them a fresh list is built from the repository for the current booking file.
+                return this.configuredCarriers.Any() ? this.configuredCarriers : this.GetConfiguredCarriersList(PnrHelper.Instance.RetrieveCurrentBookingFileInfo());
             }
 
             private set { this.configuredCarriers = value; }
@@ -123,8 +122,6 @@ namespace Fenvato.Smartpoint.Enterprise.Models
         [SuppressMessage("Microsoft.StyleCop.CSharp.NamingRules", "SA1307:AccessibleFieldsMustBeginWithUpperCaseLetter", Justification = "Necessary for incamelcase solution name.")]
         public void GetGallaDorConfigurationFromXElement(XElement configurationElement)
         {
-            // The carriers setter writes a field that the getter ignores. The Add calls below
-            // therefore go into a list that is built again on each read and then thrown away.
             this.ConfiguredCarriers = new List<NonHostCarrierModel>();
             this.ConfiguredProviders = new List<NonHostProviderModel>();
 
@@ -135,7 +132,7 @@ namespace Fenvato.Smartpoint.Enterprise.Models
                 // Each NonHostCarrier element must carry a ContentType attribute that names an
                 // NHCCarrierContentType member; otherwise parsing throws and the rest of the load
                 // stops.
-                nonHostCarrierAryElement.Descendants("NonHostCarrier").ToList().ForEach(x => this.ConfiguredCarriers.Add(this.GetNonHostCarrierModelFromXelement(x)));
+                nonHostCarrierAryElement.Descendants("NonHostCarrier").ToList().ForEach(x => this.configuredCarriers.Add(this.GetNonHostCarrierModelFromXelement(x)));
             }
 
             var nonHostProviderAryElement = configurationElement.Descendants("NonHostProviderAry").FirstOrDefault();
@@ -329,8 +326,7 @@ namespace Fenvato.Smartpoint.Enterprise.Models
 
         public void GetGallaDorConfigurationFromActivation()
         {
-            // This only empties the lists; as with the XML load, the carriers setter has no effect
-            // on what the getter returns.
+            // This only empties the lists, so the carriers are read from the repository again.
             this.ConfiguredCarriers = new List<NonHostCarrierModel>();
             this.ConfiguredProviders = new List<NonHostProviderModel>();
         }
