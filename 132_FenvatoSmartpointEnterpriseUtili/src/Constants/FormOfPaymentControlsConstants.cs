@@ -43,7 +43,7 @@ namespace Fenvato.Smartpoint.Enterprise.Utilities.Constants
         public const string ExpirationDateWatermark = "FOPEXPIRATIONDATE";
 
         //Card Hold Name
-        public const string CardHoldName = "CARDHOLDERNAME";
+        public const string CardHoldName = "FOPCARDHOLDERNAME";
         public const string CardHoldNameLabel = "CARDHOLDERNAME";
         public const string CardHoldNameWatermark = "CARDHOLDERNAME";
     }
