@@ -97,6 +97,7 @@ namespace Fenvato.DocumentGenerator
             }
             catch (Exception ex)
             {
+                isDocGenerated = false;
                 if (!Setting.LogError)
                 {
                     ExceptionLogger.LogException(ex.Message);

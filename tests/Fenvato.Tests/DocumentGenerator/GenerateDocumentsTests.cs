@@ -54,6 +54,15 @@ namespace Fenvato.Tests.DocumentGenerator
         }
 
         [Fact]
+        public void A_missing_mir_file_is_reported_as_not_converted()
+        {
+            using (var work = new DocumentSettings())
+            {
+                Assert.False(new GenerateDocuments().Generate(Path.Combine(work.Root, "missing.mir"), false));
+            }
+        }
+
+        [Fact]
         public void An_unrecognised_file_is_logged_and_stops_the_run()
         {
             using (var work = new DocumentSettings())
