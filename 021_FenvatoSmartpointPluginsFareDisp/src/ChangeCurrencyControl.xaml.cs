@@ -117,9 +117,10 @@ namespace Fenvato.Smartpoint.Plugins.FareDisplay
             }
             catch (Exception ex)
             {
-                // Any other failure leaves the spinner and empty terminal as they are and only
-                // shows the message.
+                // Any other failure shows the message and puts the window back to ready, since
+                // no fare screen will replace the spinner.
                 App.UIHelper.ShowMessageDialog(ex.Message);
+                App.UIHelper.CurrentTEControl.GetParentWindow().ShowReady();
             }
         }
     }
