@@ -124,8 +124,7 @@ namespace Fenvato.ContentBrokerProxy.Helpers
 
                     #region  Filling Data for Checkbox
                     // Priced controls arrive already selected and are locked. The CheckBox branch
-                    // further down can still overwrite CheckBoxValue from the Value element, and
-                    // that assignment runs after this one.
+                    // further down keeps them selected whatever the Value element holds.
                     if (requiredControl.IsPriced == true)
                     {
                         requiredControl.CheckBoxValue = true;
@@ -169,10 +168,10 @@ namespace Fenvato.ContentBrokerProxy.Helpers
                     {
                         requiredControl.DropdownValue = requiredControl.ItemAry.FirstOrDefault(x => x.Value != string.Empty)?.Value ?? string.Empty;
                     }
-                    // When the control type is not CheckBox, this line sets CheckBoxValue back to
-                    // false. That overrides the true set for priced controls above. A non-boolean
-                    // Value on a CheckBox makes bool.Parse throw.
-                    requiredControl.CheckBoxValue = controlRaw.Descendants("Value").Any() && requiredControl.ControlType.Equals("CheckBox", StringComparison.InvariantCultureIgnoreCase) && !string.IsNullOrEmpty(controlRaw.Descendants("Value").First().Value) && bool.Parse(controlRaw.Descendants("Value").First().Value) ? true : false;
+                    // Without a true Value on a CheckBox, CheckBoxValue falls back to the priced
+                    // preselection set above. A non-boolean Value on a CheckBox makes bool.Parse
+                    // throw.
+                    requiredControl.CheckBoxValue = controlRaw.Descendants("Value").Any() && requiredControl.ControlType.Equals("CheckBox", StringComparison.InvariantCultureIgnoreCase) && !string.IsNullOrEmpty(controlRaw.Descendants("Value").First().Value) && bool.Parse(controlRaw.Descendants("Value").First().Value) ? true : requiredControl.IsPriced;
                     #endregion
 
                     #region ExtraService / Pax Info / PnrInfo
