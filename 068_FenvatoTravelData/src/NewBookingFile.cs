@@ -20,6 +20,11 @@ namespace Fenvato.TravelData
         private int storeFaresToSegment;
 
         /// <summary>
+        /// Value of SearchPublishedFares; null until it is set.
+        /// </summary>
+        private bool? searchPublishedFares;
+
+        /// <summary>
         /// Initializes all internal collections.
         /// </summary>
         public NewBookingFile()
@@ -41,10 +46,6 @@ namespace Fenvato.TravelData
             Ssrs = new Collection<BookingFileProgrammaticSsr>();
             UnassociatedRemarks = new Collection<BookingFileRemark>();
             InvoiceRemarks = new Collection<BookingFileInvoiceRemark>();
-            // Published fares default to on, so a StoreFares request passes the fare-type check in
-            // ValidateParameters without any further settings. Nothing here turns this off when
-            // the private-fare flags are set.
-            SearchPublishedFares = true;
         }
 
         /// <summary>
@@ -211,7 +212,19 @@ namespace Fenvato.TravelData
         /// value defaults to true unless SearchAirlinePrivateFares or SearchAgencyPrivateFares
         /// is true.
         /// </summary>
-        public bool SearchPublishedFares { get; set; }
+        public bool SearchPublishedFares
+        {
+            get
+            {
+                // An unset value reads as true unless a private fare type is searched.
+                return searchPublishedFares ?? !(SearchAgencyPrivateFares || SearchAirlinePrivateFares);
+            }
+
+            set
+            {
+                searchPublishedFares = value;
+            }
+        }
 
         /// <summary>
         /// Calculates the number of passengers that should need seats. The count excludes
@@ -452,8 +465,8 @@ namespace Fenvato.TravelData
                     "Hotel booking parameters must be set when hotel rooms are present.");
             }
 
-            // With the constructor default, SearchPublishedFares is already true, so this fails
-            // only when it has been cleared and neither private flag is set.
+            // Left unset, SearchPublishedFares reads true when neither private flag is set, so
+            // this fails only when it has been cleared and neither private flag is set.
             if (StoreFares && !SearchPublishedFares
                 && !SearchAgencyPrivateFares && !SearchAirlinePrivateFares)
             {

@@ -31,5 +31,14 @@ namespace Fenvato.Tests.TravelData
             Assert.Equal(new TimeSpan(12, 0, 0), ((DateTime)toTime.Invoke(null, new object[] { "12P" })).TimeOfDay);
             Assert.Equal(new TimeSpan(12, 30, 0), ((DateTime)toTime.Invoke(null, new object[] { "1230P" })).TimeOfDay);
         }
+
+        [Fact]
+        public void A_booking_file_searching_private_fares_leaves_published_fares_out_unless_asked()
+        {
+            var bookingFile = new NewBookingFile { SearchAgencyPrivateFares = true };
+
+            Assert.False(bookingFile.SearchPublishedFares);
+            Assert.True(new NewBookingFile().SearchPublishedFares);
+        }
     }
 }
