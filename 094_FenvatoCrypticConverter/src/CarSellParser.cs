@@ -184,7 +184,7 @@ namespace Fenvato.CrypticConverter
 
 		private CarRentalSegment GetCarRentalSegment(Match match, IList<CarRentalSegment> carRentalSegments)
 		{
-			int index = Convert.ToInt32(match.Groups["SegmentNum"].ToString());
+			int index = Convert.ToInt32(match.Groups["SegmentNum"].ToString()) - 1;
 			CarRentalSegment carRentalSegment = carRentalSegments[index];
 
 			return carRentalSegment;

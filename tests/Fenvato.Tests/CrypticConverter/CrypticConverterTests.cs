@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Fenvato.CrypticConverter;
 using Fenvato.TravelData;
@@ -67,6 +68,15 @@ namespace Fenvato.Tests.CrypticConverter
             Assert.Equal(new DateTime(2030, 3, 10, 9, 0, 0), car.StartDateTime);
             Assert.Equal(20, car.EndDateTime.Day);
             Assert.Equal(17, car.EndDateTime.Hour);
+        }
+
+        [Fact]
+        public void A_car_sold_from_line_one_is_the_first_car_of_the_list()
+        {
+            var first = new CarRentalSegment(null);
+            var cars = new List<CarRentalSegment> { first, new CarRentalSegment(null) };
+
+            Assert.Same(first, ConversionFactory.CreateFactory("1G").GetCarRentalSegment("01A1", cars));
         }
 
         [Fact]
