@@ -297,7 +297,7 @@ namespace Fenvato.Hads
         {
             loggingService.LogInfo();
             // This is a plain Dictionary. Keys are added on the loop thread before each task
-            // starts, and the tasks only write to it under the sync lock.
+            // starts, while earlier tasks may be writing, so both go under the sync lock.
             var ratesLoadingStatistics = new Dictionary<string, long>();
             try
             {
@@ -331,7 +331,10 @@ namespace Fenvato.Hads
                             return null;
                         }
                     }
-                    ratesLoadingStatistics.Add(statKey, 0);
+                    lock (sync)
+                    {
+                        ratesLoadingStatistics.Add(statKey, 0);
+                    }
                     var task = Task.Run(async () =>
                     {
                         var stopwatch = Stopwatch.StartNew();
