@@ -958,7 +958,7 @@ namespace Fenvato.Smartpanel.Core.Services
                 // A carrier that is set with the same type on every leg goes into the
                 // itinerary-wide modifiers. Otherwise it is added only to the slots of the legs
                 // that have it. The match is a substring test on the raw list.
-                if (airLegs.All(p => p.AirAvailabilityModifiers.CarrierIncludeExclude.Contains(carrierPreferences[i].Code) &&
+                if (airLegs.All(p => (p.AirAvailabilityModifiers.CarrierIncludeExclude ?? string.Empty).Contains(carrierPreferences[i].Code) &&
                                      p.AirAvailabilityModifiers.SelectedCarrierValue.Equals(carrierPreferences[i].Type)))
                 {
                     // The first carrier opens with "/+" or "/-", and later ones are joined with
@@ -972,7 +972,7 @@ namespace Fenvato.Smartpanel.Core.Services
                 }
                 else
                 {
-                    foreach (var item in airLegs.Where(p => p.AirAvailabilityModifiers.CarrierIncludeExclude.Contains(carrierPreferences[i].Code) &&
+                    foreach (var item in airLegs.Where(p => (p.AirAvailabilityModifiers.CarrierIncludeExclude ?? string.Empty).Contains(carrierPreferences[i].Code) &&
                                  p.AirAvailabilityModifiers.SelectedCarrierValue.Equals(carrierPreferences[i].Type)).ToList())
                     {
                         var inclussionExclussionSubfixAction = legModifiers[airLegs.IndexOf(item)].StartsWith("/") ? "." : "/" + this.GetCarrierInclussionExclussionSubfix(carrierPreferences[i].Type);

@@ -918,14 +918,14 @@ namespace Fenvato.Smartpanel.Core.Services
 
             for (var i = 0; i < carrierPreferences.Count(); ++i)
             {
-                if (airLegs.All(p => p.AirAvailabilityModifiers.CarrierIncludeExclude.Contains(carrierPreferences[i].Code) &&
+                if (airLegs.All(p => (p.AirAvailabilityModifiers.CarrierIncludeExclude ?? string.Empty).Contains(carrierPreferences[i].Code) &&
                                     p.AirAvailabilityModifiers.SelectedCarrierValue.Equals(carrierPreferences[i].Type)))
                 {
                     availabilityModifiers += "/" + carrierPreferences[i].Code + GetCarrierInclussionExclussionSubfix(carrierPreferences[i].Type);
                 }
                 else
                 {
-                    foreach (var airLeg in airLegs.Where(p => p.AirAvailabilityModifiers.CarrierIncludeExclude.Contains(carrierPreferences[i].Code) &&
+                    foreach (var airLeg in airLegs.Where(p => (p.AirAvailabilityModifiers.CarrierIncludeExclude ?? string.Empty).Contains(carrierPreferences[i].Code) &&
                                                             p.AirAvailabilityModifiers.SelectedCarrierValue.Equals(carrierPreferences[i].Type)).ToList())
                     {
                         legModifiers[airLegs.IndexOf(airLeg)] += "/" + carrierPreferences[i].Code + GetCarrierInclussionExclussionSubfix(carrierPreferences[i].Type);
