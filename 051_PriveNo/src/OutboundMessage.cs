@@ -64,7 +64,7 @@ namespace PriveNo
 
             guidD2 = 1785;
             guidD3 = 4563;
-            guidD4 = Encoding.Default.GetBytes("\u0095\u00DE@\0\u0011P\05");
+            guidD4 = Encoding.GetEncoding(28591).GetBytes("\u0095\u00DE@\0\u0011P\05");
             guidD4[0] = 149;
 
             // Trailer

@@ -31,6 +31,9 @@ namespace Fenvato.Tests.PriveNo
         /// <summary>The session key once the client's key exchange has been answered.</summary>
         public byte[] SessionKey { get; private set; }
 
+        /// <summary>The 24-byte header of the frame that <see cref="Receive"/> read last.</summary>
+        public byte[] Header { get; private set; }
+
         public void AcceptClient()
         {
             client = listener.AcceptTcpClient();
@@ -57,6 +60,7 @@ namespace Fenvato.Tests.PriveNo
         public byte[] Receive(out uint type)
         {
             byte[] header = ReadExactly(24);
+            Header = header;
             int length = BitConverter.ToInt32(header, 16);
             type = BitConverter.ToUInt32(header, 20);
             byte[] body = ReadExactly(length);

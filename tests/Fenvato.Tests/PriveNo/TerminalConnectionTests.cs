@@ -97,6 +97,23 @@ namespace Fenvato.Tests.PriveNo
         }
 
         [Fact]
+        public void Frames_a_message_with_the_protocol_guid()
+        {
+            using (var host = new GatewayHost())
+            {
+                var terminal = Connect(host, EncryptionStatus.NotEncrypted);
+                host.Send(GatewayHost.Challenge, "");
+                uint type;
+                host.Receive(out type);
+
+                byte[] guidD4 = new byte[8];
+                Array.Copy(host.Header, 8, guidD4, 0, 8);
+                Assert.Equal(new byte[] { 0x95, 0xDE, 0x40, 0, 0x11, 0x50, 0, 0x35 }, guidD4);
+                terminal.Dispose();
+            }
+        }
+
+        [Fact]
         public void A_host_reject_disposes_the_terminal_with_the_reason()
         {
             using (var host = new GatewayHost())
