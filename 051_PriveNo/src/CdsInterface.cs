@@ -114,6 +114,8 @@ namespace PriveNo
 
                 String _data = _cds.GetPoolInformation(_xml.ToString());
 
+                if (_data.IndexOf("<GWFQDN") < 0)
+                    throw new XmlException("The pool information holds no GWFQDN.");
                 _GWFQDN = _data.Substring(_data.IndexOf("<GWFQDN")+10);
                 _data = _GWFQDN.Substring(_GWFQDN.IndexOf("[CDATA[") + 7);
                 _GWFQDN = _data.Substring(0, _data.IndexOf("]"));

@@ -23,6 +23,8 @@ namespace Fenvato.Tests.PriveNo
             private readonly Thread worker;
             public readonly string Address;
             public string Request;
+            /// <summary>When set, the pool reply given instead of the gateway element.</summary>
+            public string PoolAnswer;
 
             public CdsService()
             {
@@ -62,7 +64,7 @@ namespace Fenvato.Tests.PriveNo
                 else
                 {
                     string pool = xml.SelectSingleNode("//POOLNAME").InnerText;
-                    result = "<GWFQDN _type=\"LPSTR\"><![CDATA[gw-" + pool + "]]></GWFQDN>";
+                    result = PoolAnswer ?? "<GWFQDN _type=\"LPSTR\"><![CDATA[gw-" + pool + "]]></GWFQDN>";
                 }
                 string answer = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"
                     + "<" + call.LocalName + "Response xmlns=\"http://tempuri.org/\"><" + call.LocalName + "Result>" + SecurityElement.Escape(result)
@@ -107,6 +109,20 @@ namespace Fenvato.Tests.PriveNo
                 Assert.Equal(string.Empty, except);
                 Assert.Contains("<CONNECTIONID _type=\"LPSTR\">WS1234</CONNECTIONID>", cds.Request);
                 Assert.Equal("gw-POOL1", gateway);
+            }
+        }
+
+        [Fact]
+        public void A_pool_reply_without_a_gateway_gives_no_gateway_and_the_error_text()
+        {
+            using (var cds = new CdsService())
+            {
+                cds.PoolAnswer = "<POOLNAME _type=\"LPSTR\"><![CDATA[POOL1]]></POOLNAME>";
+                string except = string.Empty;
+                string gateway = CdsInterface.GetPoolInformation(cds.Address, "WS1234", "POOL1", false, false, ref except);
+
+                Assert.Equal(string.Empty, gateway);
+                Assert.NotEqual(string.Empty, except);
             }
         }
 
