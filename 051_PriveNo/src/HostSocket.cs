@@ -519,6 +519,11 @@ namespace PriveNo
             if (isDisposed)
 				throw new ObjectDisposedException(ToString());
 
+			// A message with no buffer is dropped, as on the connection-level queue; IssueSend
+			// would refuse it and leave every later message waiting behind it.
+			if(msgOut.Buffer == null)
+				return;
+
 			if (!dataMsgMutex.WaitOne(mutexTimeout, false))
 			{
 				ClientInterface.ClientLogItem("Lock timeout QueueDataSpecificMessage, lock owner = " + whoHasLock,

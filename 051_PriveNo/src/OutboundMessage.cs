@@ -171,6 +171,8 @@ namespace PriveNo
             catch (Exception e)
             {
                 Console.WriteLine("Error encrypting data: " + e.Message);
+                msgBuffer = null;
+                return false;
             }
             return true;
         }

@@ -114,6 +114,27 @@ namespace Fenvato.Tests.PriveNo
         }
 
         [Fact]
+        public void A_message_that_cannot_be_built_is_not_sent()
+        {
+            using (var host = new GatewayHost())
+            {
+                var wiredUp = new ManualResetEvent(false);
+                var terminal = Connect(host, EncryptionStatus.NotEncrypted);
+                terminal.TerminalWiredUpEvent += (s, id) => wiredUp.Set();
+                host.Send(GatewayHost.Challenge, "");
+                uint type;
+                host.Receive(out type);
+                host.Send(GatewayHost.Accept, "<Root><Gcid _type=\"ULONG\">1</Gcid></Root>");
+                Assert.True(wiredUp.WaitOne(10000));
+
+                terminal.Send(Encoding.ASCII.GetBytes("*R"), 0, 5, FormattingTypes.None);
+                terminal.Send(Encoding.ASCII.GetBytes("*R"));
+                Assert.Equal("*R", Encoding.ASCII.GetString(host.Receive(out type)));
+                terminal.Dispose();
+            }
+        }
+
+        [Fact]
         public void A_host_reject_disposes_the_terminal_with_the_reason()
         {
             using (var host = new GatewayHost())
