@@ -105,13 +105,16 @@ namespace PriveNo
 
                 hostSock.terminalConnection.MessageSending(msgType, data, 0, data == null ? 0 : data.Length);
 
-                tmpBuff = EncryptMessage(data);
+                tmpBuff = new byte[length];
+                Array.Copy(data, offset, tmpBuff, 0, length);
+                tmpBuff = EncryptMessage(tmpBuff);
 
                 if (tmpBuff == null)
                 {
                     return false;
                 }
                 length = tmpBuff.Length;
+                offset = 0;
             }
             else
                 tmpBuff = data;

@@ -135,6 +135,27 @@ namespace Fenvato.Tests.PriveNo
         }
 
         [Fact]
+        public void Encrypts_only_the_given_part_of_the_data()
+        {
+            using (var host = new GatewayHost())
+            {
+                var wiredUp = new ManualResetEvent(false);
+                var terminal = Connect(host, EncryptionStatus.NeedsEncrypting);
+                terminal.TerminalWiredUpEvent += (s, id) => wiredUp.Set();
+                host.Send(GatewayHost.Challenge, "");
+                uint type;
+                host.AnswerKeyExchange(host.Receive(out type));
+                host.Receive(out type);
+                host.Send(GatewayHost.Accept, host.Encrypt("<Root><Gcid _type=\"ULONG\">7</Gcid></Root>"));
+                Assert.True(wiredUp.WaitOne(10000));
+
+                terminal.Send(Encoding.ASCII.GetBytes("XX*R"), 2, 2, FormattingTypes.None);
+                Assert.Equal("*R", host.Decrypt(host.Receive(out type)));
+                terminal.Dispose();
+            }
+        }
+
+        [Fact]
         public void A_host_reject_disposes_the_terminal_with_the_reason()
         {
             using (var host = new GatewayHost())
