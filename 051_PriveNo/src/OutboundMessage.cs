@@ -106,7 +106,10 @@ namespace PriveNo
                 hostSock.terminalConnection.MessageSending(msgType, data, 0, data == null ? 0 : data.Length);
 
                 tmpBuff = new byte[length];
-                Array.Copy(data, offset, tmpBuff, 0, length);
+                if (length > 0)
+                {
+                    Array.Copy(data, offset, tmpBuff, 0, length);
+                }
                 tmpBuff = EncryptMessage(tmpBuff);
 
                 if (tmpBuff == null)

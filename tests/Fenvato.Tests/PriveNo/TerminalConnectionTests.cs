@@ -135,7 +135,7 @@ namespace Fenvato.Tests.PriveNo
         }
 
         [Fact]
-        public void Encrypts_only_the_given_part_of_the_data()
+        public void Encrypts_only_the_given_part_of_the_data_and_a_message_without_data()
         {
             using (var host = new GatewayHost())
             {
@@ -151,6 +151,8 @@ namespace Fenvato.Tests.PriveNo
 
                 terminal.Send(Encoding.ASCII.GetBytes("XX*R"), 2, 2, FormattingTypes.None);
                 Assert.Equal("*R", host.Decrypt(host.Receive(out type)));
+                terminal.Send(null, 0, 0, FormattingTypes.None);
+                Assert.Equal(string.Empty, host.Decrypt(host.Receive(out type)));
                 terminal.Dispose();
             }
         }
