@@ -30,6 +30,11 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
         /// the separator.
         /// </summary>
         private static readonly NumberFormatInfo UsaNumberFormat = new CultureInfo("en-US", false).NumberFormat;
+        /// <summary>
+        /// A serializer built with attribute overrides is not cached by the framework, and each one
+        /// loads a new assembly, so they are kept here by type and ignored members.
+        /// </summary>
+        private static readonly ConcurrentDictionary<string, XmlSerializer> IgnoringSerializers = new ConcurrentDictionary<string, XmlSerializer>();
 
         /// <summary>
         /// The items are added one at a time, so the bag is not updated atomically and other
@@ -184,7 +189,8 @@ namespace Fenvato.TravelData.ContentBroker.Extensions
                 }
             }
 
-            XmlSerializer xmlserializer = new XmlSerializer(unserializedValue.GetType(), myAttributeOverrides);
+            string key = unserializedValue.GetType().AssemblyQualifiedName + "|" + string.Join("|", attributes.Select(a => a.Key.AssemblyQualifiedName + ":" + string.Join(",", a.Value)));
+            XmlSerializer xmlserializer = IgnoringSerializers.GetOrAdd(key, k => new XmlSerializer(unserializedValue.GetType(), myAttributeOverrides));
             StringWriter stringwriter = new StringWriter();
             xmlserializer.Serialize(stringwriter, unserializedValue);
 
