@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.ServiceModel;
+using System.Text;
+using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
@@ -12,6 +14,7 @@ using Fenvato.Contentbroker.OTM.Adapter.Adapters.Shop.Response;
 using Fenvato.Contentbroker.OTM.Adapter.Models.OTM;
 using Fenvato.TravelData;
 using Fenvato.TravelData.ContentBroker.Extensions;
+using Fenvato.TravelData.ContentBroker.Helpers.Connections.Soap;
 using Fenvato.TravelData.ContentBroker.Helpers.Serialization;
 using Fenvato.TravelData.ContentBroker.LccShopService;
 using Fenvato.TravelData.ContentBroker.Models.Rail;
@@ -123,6 +126,14 @@ namespace Fenvato.Tests.ContentBroker
             XElement company = new DataModel { Id = "VT" }.Serialize();
 
             Assert.Equal("VT", company.Element("Id").Value);
+        }
+
+        [Fact]
+        public void Relayed_request_keeps_its_accented_characters()
+        {
+            const string Request = "<Envelope><Body><Shop City=\"Zürich\"/></Body></Envelope>";
+
+            Assert.Equal(Request, BodyRelayedBy(url => new HttpRelay(Request, url)));
         }
 
         [Fact]
@@ -306,6 +317,22 @@ namespace Fenvato.Tests.ContentBroker
             };
 
             return Answer(offers);
+        }
+
+        private static string BodyRelayedBy(Func<string, HttpRelay> relayTo)
+        {
+            using (HttpListener listener = Loopback.Listen("/Relay/", out string url))
+            {
+                Task<string> body = Task.Run(() =>
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    string text = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+                    context.Response.Close();
+                    return text;
+                });
+                relayTo(url).SendRequest();
+                return body.Result;
+            }
         }
 
         private static XElement Answer(Offers offers)

@@ -73,9 +73,9 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Connections.Soap
             request.Headers.Add(HttpRequestHeader.AcceptEncoding, "gzip,deflate");
             request.Timeout = Timeout;
 
-            // ASCII encoding turns any non-ASCII character into '?'. ContentLength must be set
-            // before GetRequestStream, or HttpWebRequest throws.
-            var dataByte = Encoding.ASCII.GetBytes(document.InnerText);
+            // The body is sent as UTF-8, as the other requests of this relay are. ContentLength
+            // must be set before GetRequestStream, or HttpWebRequest throws.
+            var dataByte = Encoding.UTF8.GetBytes(document.InnerText);
             request.ContentLength = dataByte.Length;
             var requestStream = request.GetRequestStream();
             requestStream.Write(dataByte, 0, dataByte.Length);
@@ -96,7 +96,7 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Connections.Soap
             request.Headers.Add(HttpRequestHeader.AcceptEncoding, "gzip,deflate");
             request.Timeout = Timeout;
 
-            var dataByte = Encoding.ASCII.GetBytes(document);
+            var dataByte = Encoding.UTF8.GetBytes(document);
             request.ContentLength = dataByte.Length;
             var requestStream = request.GetRequestStream();
             requestStream.Write(dataByte, 0, dataByte.Length);
