@@ -119,9 +119,9 @@ namespace Fenvato.TravelData {
         /// <see cref="FrequentFlyer"/>; otherwise, <c>false</c>.
         /// </returns>
         public bool Equals(FrequentFlyer other) {
-            // By default only this side's cross accrual vendors are looked up by code, so a longer
-            // list on the other side still compares equal.
-            return this.Equals(other, false);
+            // By default the cross accrual vendors are looked up by code from both sides, so a
+            // longer list on either side compares unequal.
+            return this.Equals(other, false) && other.Equals(this, false);
         }
         #endregion
         #region Equals(FrequentFlyer frequentFlyer, bool compareAllCrossAccrual)
@@ -199,8 +199,8 @@ namespace Fenvato.TravelData {
         /// A hash code for the current <see cref="T:System.Object"/>.
         /// </returns>
         public override int GetHashCode() {
-            // Cross accrual vendors are left out of the hash, since the default Equals ignores
-            // extra vendors on one side.
+            // Cross accrual vendors are left out of the hash, so cards with the same number and
+            // airline hash the same whatever vendors they list.
             int numberHash = this.Number == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(this.Number);
             int airlineHash = this.Airline == null ? 0 : this.Airline.GetHashCode();
             return numberHash ^ airlineHash;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Reflection;
 using Fenvato.TravelData;
 using Fenvato.TravelData.Helpers;
@@ -39,6 +40,18 @@ namespace Fenvato.Tests.TravelData
 
             Assert.False(bookingFile.SearchPublishedFares);
             Assert.True(new NewBookingFile().SearchPublishedFares);
+        }
+
+        [Fact]
+        public void A_card_with_more_cross_accrual_vendors_equals_neither_way()
+        {
+            var fewer = new FrequentFlyer();
+            fewer.AddCrossAccrual(new AirVendor("LH"));
+            var more = new FrequentFlyer();
+            more.AddCrossAccrual(new Collection<AirVendor> { new AirVendor("LH"), new AirVendor("UA") });
+
+            Assert.False(more.Equals(fewer));
+            Assert.False(fewer.Equals(more));
         }
     }
 }
