@@ -137,6 +137,15 @@ namespace Fenvato.Tests.ContentBroker
         }
 
         [Fact]
+        public void Relayed_soap_document_is_sent_as_its_xml()
+        {
+            var document = new XmlDocument();
+            document.LoadXml("<Envelope><Body><Shop>LHR</Shop></Body></Envelope>");
+
+            Assert.Equal(document.OuterXml, BodyRelayedBy(url => new HttpRelay(new RelayDocument(document), url)));
+        }
+
+        [Fact]
         public void Search_from_midnight_has_the_default_departure_time_window()
         {
             var search = new AirAvailabilitySearch("LHR", "MAN", new DateTime(2030, 5, 1)) { Time = TimeSpan.Zero, TimeWindowStart = TimeSpan.Zero };
@@ -332,6 +341,14 @@ namespace Fenvato.Tests.ContentBroker
                 });
                 relayTo(url).SendRequest();
                 return body.Result;
+            }
+        }
+
+        private sealed class RelayDocument : SoapDocument
+        {
+            internal RelayDocument(XmlDocument document)
+                : base(document, document)
+            {
             }
         }
 

@@ -75,7 +75,7 @@ namespace Fenvato.TravelData.ContentBroker.Helpers.Connections.Soap
 
             // The body is sent as UTF-8, as the other requests of this relay are. ContentLength
             // must be set before GetRequestStream, or HttpWebRequest throws.
-            var dataByte = Encoding.UTF8.GetBytes(document.InnerText);
+            var dataByte = Encoding.UTF8.GetBytes(document.OuterXml);
             request.ContentLength = dataByte.Length;
             var requestStream = request.GetRequestStream();
             requestStream.Write(dataByte, 0, dataByte.Length);
