@@ -223,6 +223,7 @@ namespace Fenvato.Smartpoint
             // Powerbuilder embedded window removed from application
             // We need to unhook references
             App.UIHelper.UnRegisterUIElement(this);
+            Windows32APIHelper.OnWindowsRectChanged -= ElsavanDesktopSizeChanged;
         }
 
         /// <summary>
@@ -449,8 +450,9 @@ namespace Fenvato.Smartpoint
                     try
                     {
                         Windows32APIHelper win32API = new Windows32APIHelper(new IntPtr(gdMdiaChildHandle));
-                        // This subscribes to a static event, so the handler stays referenced after
-                        // the window closes. Every load adds another subscription.
+                        // This subscribes to a static event; the Closed handler unsubscribes, so the
+                        // closed window is no longer referenced or moved. The shared timer is left
+                        // running for the other windows.
                         Windows32APIHelper.OnWindowsRectChanged += ElsavanDesktopSizeChanged;
                         win32API.StartTimer();
                     }
