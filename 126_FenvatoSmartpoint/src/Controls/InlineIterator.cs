@@ -78,14 +78,11 @@ namespace Fenvato.Smartpoint.Controls
         /// <summary>
         /// Views will be rendered for each item in this collection.
         /// </summary>
-        public List<string> ItemsSource
+        public IEnumerable ItemsSource
         {
             get
             {
-                // The dependency property is typed as IEnumerable, but this accessor casts to
-                // List<string>. Reading it throws when a different collection type was set through
-                // binding.
-                return (List<string>)GetValue(ItemsSourceProperty);
+                return (IEnumerable)GetValue(ItemsSourceProperty);
             }
 
             set
