@@ -123,9 +123,9 @@ namespace Fenvato.Smartpoint.AirSell.Module.ContentBroker
             out bool isAlternateClassResponse,
             out List<Tuple<string, string, string, string, string>> responseTupleList)
         {
-            // Delegates straight to the base class with an empty cancel list; no risk check is
-            // made in this overload.
-            return base.SellInvoke(terminal, segments, numberOfSeats, new Collection<int>(), out sellResponse, out isAlternateClassResponse, out responseTupleList);
+            // Goes through this class's overload with an empty cancel list, so its risk check and
+            // low-cost routing apply here too.
+            return SellInvoke(terminal, segments, numberOfSeats, new Collection<int>(), out sellResponse, out isAlternateClassResponse, out responseTupleList);
         }
 
         /// <summary>
