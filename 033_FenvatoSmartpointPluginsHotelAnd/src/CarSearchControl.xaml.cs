@@ -119,7 +119,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                 carSearch.DropOffDateTime = new DateTime(dateDropoff.Year, dateDropoff.Month, dateDropoff.Day, hourDropoff, minuteDropoff, 0);
 
                 //Load Pickup location values
-                if (cbi_Location.Tag is CarVendorLocation)
+                if (cbi_Location?.Tag is CarVendorLocation)
                 {
                     CarVendorLocation carVendorLocation_pickup = (CarVendorLocation)cbi_Location.Tag;
                     carSearch.Location = carVendorLocation_pickup.City;
@@ -128,16 +128,16 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                 else
                 {
                     carSearch.Location = new IataLocation(City_TextBox.Text, LocationType.City);
-                    if (cbi_Location.Tag is CarPickupLocation)
+                    if (cbi_Location?.Tag is CarPickupLocation)
                     {
                         carSearch.LocationType = (CarPickupLocation)cbi_Location.Tag;
                     }
                 }
 
                 //Load Dropoff location values
-                if (City_TextBox.Text != City_DropOff_TextBox.Text || cbi_LocationDropoff.Tag is CarVendorLocation)
+                if (City_TextBox.Text != City_DropOff_TextBox.Text || cbi_LocationDropoff?.Tag is CarVendorLocation)
                 {
-                    if (!(cbi_LocationDropoff.Tag is CarVendorLocation)) //don't load drop-off if it's only a geographical dropoff location
+                    if (!(cbi_LocationDropoff?.Tag is CarVendorLocation)) //don't load drop-off if it's only a geographical dropoff location
                     {
                         carSearch.DropOffLocation = new IataLocation(City_DropOff_TextBox.Text, LocationType.City);
                     }
@@ -198,11 +198,11 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
         /// <returns></returns>
         public CarVendorLocation GetDropoffVendorLocation()
         {
-            // Returns null when "Any", a group header or a separator is selected.
+            // Returns null when "Any", a group header or a separator is selected, or nothing is.
             CarVendorLocation carVendorLocation = null;
             System.Windows.Controls.ComboBoxItem cbi_LocationDropOff = new System.Windows.Controls.ComboBoxItem();
             cbi_LocationDropOff = (System.Windows.Controls.ComboBoxItem)Location_DropOff_ComboBox.SelectedItem;
-            if (cbi_LocationDropOff.Tag != null && cbi_LocationDropOff.Tag is CarVendorLocation){
+            if (cbi_LocationDropOff?.Tag != null && cbi_LocationDropOff.Tag is CarVendorLocation){
                 carVendorLocation = (CarVendorLocation)cbi_LocationDropOff.Tag;
             }
             return carVendorLocation;
@@ -319,7 +319,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
             }
 
             //Pick-up Location Box
-            if (validInput && Location_ComboBox.SelectedValue.ToString().Length > 0 && Location_ComboBox.SelectedValue.ToString().Length < 3)
+            if (validInput && Location_ComboBox.SelectedValue?.ToString().Length > 0 && Location_ComboBox.SelectedValue.ToString().Length < 3)
             {
                 App.UIHelper.ShowMessageDialog("Please choose a specific drop-off location");
                 validInput = false;
@@ -337,7 +337,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                 bool isWrongPickupVendor = false;
                 bool isWrongDropoffVendor = false;
                 CarVendorLocation carVendorLocation_pickup = null;
-                if (cbi_Location.Tag is CarVendorLocation)
+                if (cbi_Location?.Tag is CarVendorLocation)
                 {
                     carVendorLocation_pickup = (CarVendorLocation)cbi_Location.Tag;
                     if (!carVendorLocation_pickup.Vendor.Code.Equals(
@@ -348,7 +348,7 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
                 }
 
                 CarVendorLocation carVendorLocation_dropoff = null;
-                if (cbi_LocationDropOff.Tag is CarVendorLocation)
+                if (cbi_LocationDropOff?.Tag is CarVendorLocation)
                 {
                     carVendorLocation_dropoff = (CarVendorLocation)cbi_LocationDropOff.Tag;
                     if (!carVendorLocation_dropoff.Vendor.Code.Equals(
