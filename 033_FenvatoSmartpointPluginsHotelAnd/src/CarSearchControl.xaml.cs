@@ -789,11 +789,12 @@ namespace Fenvato.Smartpoint.Plugins.HotelAndCarSearch
 
         /// <summary>
         /// Skipped when focus moves to a Button, so clicking a button never first triggers a
-        /// location reload. Reloading happens only for a complete two-character vendor code.
+        /// location reload, or leaves the program, which gives it back to the box on return.
+        /// Reloading happens only for a complete two-character vendor code.
         /// </summary>
         private void Vendor_TextBox_PreviewLostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
-            if (!e.NewFocus.GetType().Equals(typeof(Button)) && Vendor_TextBox.Text.Length == 2)
+            if (e.NewFocus != null && !e.NewFocus.GetType().Equals(typeof(Button)) && Vendor_TextBox.Text.Length == 2)
             {
                 // LoadLocations clears each list and reselects the "Any" item, which raises
                 // SelectionChanged. Both selection handlers are detached so that reloading one
