@@ -397,7 +397,7 @@ namespace Fenvato.Controls.ViewModels
                         bookingInfo.CommissionPercent = this.currentRateInfo.CommissionPercent.ToString();
                     }
 
-                    if (this.currentRateInfo.IsCommissionable.Value)
+                    if (this.currentRateInfo.IsCommissionable == true)
                     {
                         bookingInfo.IsCommissionable = true;
                     }
