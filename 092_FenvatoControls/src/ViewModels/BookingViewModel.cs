@@ -647,7 +647,7 @@ namespace Fenvato.Controls.ViewModels
 
         public async void ExecuteBookView(KeyEventArgs keyArgs)
         {
-            if (keyArgs.Key == Key.Return)
+            if (keyArgs.Key == Key.Return && this.BookingDetails.SelectedFormOfPayment != null)
             {
                 this.loggingService.LogInfo("Enter button has been pressed");
                 await this.Book();
