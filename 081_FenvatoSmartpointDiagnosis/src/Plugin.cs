@@ -67,13 +67,13 @@ namespace Fenvato.Smartpoint.Diagnosis
 
         private void OnUnhandledException(object sender, UnhandledExceptionEventArgs unhandledExceptionEventArgs)
         {
-            logManager.PrintCrashUIThreadStack(unhandledExceptionEventArgs);
+            logManager?.PrintCrashUIThreadStack(unhandledExceptionEventArgs);
         }
 
         private void CurrentDomainOnFirstChanceException(object sender,
             FirstChanceExceptionEventArgs firstChanceExceptionEventArgs)
         {
-            logManager.LogDomainException(firstChanceExceptionEventArgs);
+            logManager?.LogDomainException(firstChanceExceptionEventArgs);
         }
     }
 }
