@@ -65,10 +65,10 @@ namespace Fenvato.CrypticConverter
 				switch(modificationType.Key)
 				{
 					case HotelAndCarModifyType.Date:
-						keyString = @"(?<pickUp>(?<startDate>\d{1,2})(?<startMonth>[A-Z]{3}))?(?<dropOff>-(?<endDate>\d{1,2})(?<endMonth>[A-Z]{3}))?(/ARR-(?<arrival>([0-9]{4})|([0-9]{1,2}[AP]))(-(?<flight>[A-Z]{2}\d{1,4}))?)?";
+						keyString = @"^(?<pickUp>(?<startDate>\d{1,2})(?<startMonth>[A-Z]{3}))?(?<dropOff>-(?<endDate>\d{1,2})(?<endMonth>[A-Z]{3}))?(/ARR-(?<arrival>([0-9]{4})|([0-9]{1,2}[APN]))(-(?<flight>[A-Z]{2}\d{1,4}))?)?$";
 						break;
 					case HotelAndCarModifyType.Type:
-						keyString = @"[A-Z]{4}";
+						keyString = @"^[A-Z]{4}$";
 						break;
 					case HotelAndCarModifyType.ModifyOptionalInfo:
 						keyString = @".*";

@@ -71,6 +71,18 @@ namespace Fenvato.Tests.CrypticConverter
         }
 
         [Fact]
+        public void A_car_date_change_with_a_broken_drop_off_is_refused()
+        {
+            ConversionFactory factory = ConversionFactory.CreateFactory("1G");
+            var car = new CarRentalSegment(null) { StartDateTime = new DateTime(2030, 3, 10, 9, 0, 0), EndDateTime = new DateTime(2030, 3, 12, 17, 0, 0) };
+
+            var error = Assert.Throws<InvalidCrypticEntryException>(() =>
+                factory.PopulateCarObjectsForModify(factory.ParseCarModificationTypes("D/15MAR-2"), new CarBookingParameters(), car));
+
+            Assert.Equal("INVALID DATE FORMAT", error.Message);
+        }
+
+        [Fact]
         public void A_car_sold_from_line_one_is_the_first_car_of_the_list()
         {
             var first = new CarRentalSegment(null);
