@@ -256,10 +256,14 @@ namespace Fenvato.GallaDor.Business.Services
         {
             Tenant currentTenant = this.tenantRepository.GetCurrentTenant();
 
+            // As in GetFlowByBookingFile, no tenant means no flow.
+            if (currentTenant == null)
+            {
+                return null;
+            }
+
             string parMarking;
             string barMarking;
-            // Unlike GetFlowByBookingFile, there is no null-tenant check here, so a missing tenant
-            // fails when the markings are built.
             this.GetFlowMarkings(currentTenant, out parMarking, out barMarking);
 
             // The marking is inserted into the pattern unescaped, so regex metacharacters in it

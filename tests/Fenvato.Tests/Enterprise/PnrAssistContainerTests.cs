@@ -6,6 +6,7 @@ using Fenvato.GallaDor.Business.Interfaces;
 using Fenvato.GallaDor.Business.Services;
 using Fenvato.GallaDor.Container;
 using Fenvato.GallaDor.Data;
+using Fenvato.GallaDor.Data.Interfaces;
 using Fenvato.GallaDor.Framework.Interfaces;
 using Fenvato.Smartpanel.Core.Interfaces;
 using Fenvato.Smartpanel.Core.Services;
@@ -70,6 +71,29 @@ namespace Fenvato.Tests.Enterprise
             DALFactory.Initialize(string.Empty);
 
             Assert.Null(Container.Resolve<ITqTemplateService>().GetDefaultTqTemplatesForCurrentTenant());
+        }
+
+        [Fact]
+        public void Without_a_tenant_client_file_lines_give_no_flow()
+        {
+            DALFactory.Initialize(string.Empty);
+            var flows = new FlowService(null, Container.Resolve<ITenantRepository>(), null, new ApolloTerminal(), null, null);
+
+            Assert.Null(flows.GetFlowFromClientFileLines(new System.Collections.Generic.List<global::Fenvato.TravelData.ClientFileLine>()));
+        }
+
+        /// <summary>The travel data of an Apollo terminal, whose own service needs WPF.</summary>
+        private sealed class ApolloTerminal : ITraveldataService
+        {
+            public global::Fenvato.TravelData.Factory.ElsavanDesktopFactory CurrentFactory => null;
+
+            public global::Fenvato.TravelData.Gds CurrentGds => global::Fenvato.TravelData.Gds.Apollo;
+
+            public System.Collections.ObjectModel.ReadOnlyCollection<string> SendTerminalCommand(string terminalEntry) => null;
+
+            public event System.EventHandler<global::Fenvato.TravelData.Factory.SendingXmlRequestEventArgs> SendingXmlRequest { add { } remove { } }
+
+            public event System.EventHandler<global::Fenvato.TravelData.Factory.ReceivedXmlResponseEventArgs> ReceivedXmlResponse { add { } remove { } }
         }
 
         [Fact]
