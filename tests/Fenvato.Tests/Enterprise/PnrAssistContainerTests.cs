@@ -97,6 +97,18 @@ namespace Fenvato.Tests.Enterprise
         }
 
         [Fact]
+        public void A_single_hotel_without_a_confirmation_number_fails_its_check()
+        {
+            var booking = new global::Fenvato.TravelData.BookingFile();
+            booking.Segments.Add(new global::Fenvato.TravelData.HotelSegment());
+            // The quality check's validator is internal, and the booking file service that the
+            // validation service reads needs WPF, so the validator is called directly.
+            var validator = typeof(IPnrValidationService).Assembly.GetType("Fenvato.GallaDor.Framework.PnrServices.Validators.HotelSegmentPnrValidator");
+
+            Assert.False((bool)validator.GetMethod("Validate").Invoke(System.Activator.CreateInstance(validator, true), new object[] { booking }));
+        }
+
+        [Fact]
         public void The_smart_panel_core_services_are_registered_from_its_assembly()
         {
             Assert.Equal(typeof(TemplateManager), Registered(typeof(ITemplateManager)));

@@ -12,10 +12,10 @@ namespace Fenvato.GallaDor.Framework.PnrServices.Validators
 
         public bool Validate(BookingFile booking)
         {
-            // With zero or one hotel segment the check passes without looking at confirmation
+            // With zero hotel segments the check passes without looking at confirmation
             // numbers.
-            if (booking.HotelSegments.Count() <= 1) return true;
-            return booking.HotelSegments.All(segment => !segment.ConfirmationNumber.Equals(string.Empty));
+            if (booking.HotelSegments.Count() < 1) return true;
+            return booking.HotelSegments.All(segment => !string.IsNullOrEmpty(segment.ConfirmationNumber));
         }
     }
 }
