@@ -517,6 +517,12 @@ namespace Fenvato.Smartpoint.Enterprise.Helpers
                             // continuation lines again as separate lines.
                             lastEnsuredElement = hostResponse.IndexOf(possibleIncompleteLines[itemToStopRetrieve - 1]);
                         }
+                        else
+                        {
+                            // No "FQ" line follows, so the ATFQ line is copied as it is.
+                            fixedList.Add(s);
+                            lastEnsuredElement = itemIndex;
+                        }
                     }
                     else
                     {
