@@ -166,9 +166,8 @@ namespace Fenvato.HostAccess
         {
             string propertyValue = null;
 
-            // Throws if Root_Section is absent, because the first SelectSingleNode result is not
-            // checked for null.
-            XmlNode connectionNode = xmlDocument.SelectSingleNode("Root_Section").SelectSingleNode(groupName);
+            // A document without Root_Section, as for a missing file, gives the default.
+            XmlNode connectionNode = xmlDocument.SelectSingleNode("Root_Section")?.SelectSingleNode(groupName);
             if (connectionNode != null)
                 propertyValue = GetSubNodeValue(connectionNode, property);
 

@@ -71,6 +71,15 @@ namespace Fenvato.Tests.HostAccess
         }
 
         [Fact]
+        public void A_connection_file_without_its_root_section_is_reported_as_holding_no_connections()
+        {
+            string path = Path.Combine(folder, "HostAccess.xml");
+            File.WriteAllText(path, "<?xml version=\"1.0\" encoding=\"utf-8\"?><Other_Section />");
+
+            Assert.Throws<Fenvato.HostAccess.HostAccessNoConnectionsException>(() => new Fenvato.HostAccess.HostAccess(Path.Combine(folder, "missing.ini"), path));
+        }
+
+        [Fact]
         public void A_connection_manager_that_was_disconnected_learns_of_its_next_connect()
         {
             const BindingFlags members = BindingFlags.Instance | BindingFlags.NonPublic;
