@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Fenvato.Helper;
 using Xunit;
 
@@ -61,6 +62,17 @@ namespace Fenvato.Tests.Helper
                 Assert.Throws<DirectoryNotFoundException>(() => sheet.Save("bare.xls", true));
                 sheet.Quit();
             }
+        }
+
+        [Fact]
+        public void Disposing_a_sheet_that_was_not_quit_closes_its_workbook_and_quits_excel()
+        {
+            var sheet = new ExcelSheet();
+            var excel = (Microsoft.Office.Interop.Excel.Application)typeof(ExcelSheet).GetField("excel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sheet);
+
+            sheet.Dispose();
+
+            Assert.Equal(0, excel.Workbooks.Count);
         }
 
         [Fact]

@@ -115,8 +115,9 @@ namespace Fenvato.Helper
         /// </summary>
         public void Dispose()
         {
-            // This only restores the culture. It neither closes the workbook nor quits Excel, so
-            // Quit has to be called for that.
+            // Closes the workbook without saving and quits Excel, unless Quit has already done so
+            // or Visible handed Excel over to the user, then restores the culture.
+            if (excel != null && !excel.UserControl) Quit();
             Thread.CurrentThread.CurrentCulture = previousCultureInfo;
             GC.Collect();
             // Dispose has already run, so the finalizer is switched off to keep it from running a
@@ -575,10 +576,12 @@ namespace Fenvato.Helper
         /// </summary>
         public void Quit()
         {
-            // Passing false discards unsaved changes without prompting. The workbook is closed
-            // before Excel quits.
-            workbook.Close(false, Missing.Value, Missing.Value);
+            // Passing false discards unsaved changes without prompting. The workbook, if it was
+            // opened, is closed before Excel quits; Excel is then let go so Dispose does not quit
+            // it again.
+            workbook?.Close(false, Missing.Value, Missing.Value);
             excel.Quit();
+            excel = null;
         }
 
         /// <summary>
