@@ -116,9 +116,11 @@ namespace Fenvato.Helper
         public void Dispose()
         {
             // Closes the workbook without saving and quits Excel, unless Quit has already done so
-            // or Visible handed Excel over to the user, then restores the culture.
+            // or Visible handed Excel over to the user, then restores the culture. A constructor
+            // that threw before saving the culture (a missing file, Excel not installed) left
+            // nothing to restore.
             if (excel != null && !excel.UserControl) Quit();
-            Thread.CurrentThread.CurrentCulture = previousCultureInfo;
+            if (previousCultureInfo != null) Thread.CurrentThread.CurrentCulture = previousCultureInfo;
             GC.Collect();
             // Dispose has already run, so the finalizer is switched off to keep it from running a
             // second time.
