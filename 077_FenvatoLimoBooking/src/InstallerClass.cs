@@ -64,7 +64,7 @@ namespace Fenvato.LimoBooking
             try
             {
                 // The two-argument constructor sets the shared source folder that the nested
-                // installers read; the parameterless one leaves it unset.
+                // installers read; the parameterless one takes the same folder beside the assembly.
                 MiscInstaller installer = new MiscInstaller(_assemblyPath, @"TemporaryInstallFiles\");
                 installer.Install(_applicationPathname);
             }

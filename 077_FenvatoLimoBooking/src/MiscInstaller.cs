@@ -34,10 +34,12 @@ namespace Fenvato.LimoBooking
 
 
         /// <summary>
-        /// Creates an instance of Misc. Installer using the "old" way of reading files from the disk
+        /// Creates an instance of Misc. Installer using the "old" way of reading files from the disk,
+        /// in the TemporaryInstallFiles folder beside this assembly
         /// </summary>
         public MiscInstaller()
         {
+            _mainFolder = Path.GetDirectoryName(typeof(MiscInstaller).Assembly.Location) + @"\TemporaryInstallFiles\";
             Init();
         }
 
