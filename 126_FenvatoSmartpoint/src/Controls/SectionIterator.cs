@@ -26,8 +26,8 @@ namespace Fenvato.Smartpoint.Controls
         public static readonly DependencyProperty RendererFuncProperty = DependencyProperty.Register("RendererFunc", typeof(Func<object, Section>), typeof(SectionIterator), new PropertyMetadata(null));
 
         /// <summary>
-        /// Registered as IEnumerable although the CLR wrapper is List&lt;string&gt;;
-        /// OnSectionsChanged accepts any IEnumerable set through the dependency property.
+        /// Registered as IEnumerable; OnSectionsChanged accepts any IEnumerable set through the
+        /// dependency property.
         /// </summary>
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource",
                  typeof(IEnumerable), typeof(SectionIterator), new PropertyMetadata(null, OnSectionsChanged));
@@ -88,13 +88,11 @@ namespace Fenvato.Smartpoint.Controls
         /// <value>
         /// The items source.
         /// </value>
-        public List<string> ItemsSource
+        public IEnumerable ItemsSource
         {
             get
             {
-                // The cast throws if the property holds any IEnumerable that is not a
-                // List<string>.
-                return (List<string>)GetValue(ItemsSourceProperty);
+                return (IEnumerable)GetValue(ItemsSourceProperty);
             }
             set
             {
