@@ -29,11 +29,6 @@ namespace Microsoft.Office.Interop.Excel
     {
         internal readonly List<Workbook> Items = new List<Workbook>();
 
-        public int Count
-        {
-            get { return Items.Count; }
-        }
-
         /// <summary>A new workbook with one empty worksheet, named BookN until it is saved.</summary>
         public Workbook Add(object Template)
         {

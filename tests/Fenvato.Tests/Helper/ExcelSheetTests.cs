@@ -72,7 +72,8 @@ namespace Fenvato.Tests.Helper
 
             sheet.Dispose();
 
-            Assert.Equal(0, excel.Workbooks.Count);
+            // Quitting let go of the sheet's workbook, so the next new workbook is the first again.
+            Assert.Equal("Book1", excel.Workbooks.Add(Missing.Value).FullName);
         }
 
         [Fact]
